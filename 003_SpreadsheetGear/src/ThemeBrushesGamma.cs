@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing to the professional theme.
+/// </summary>
+internal class ThemeBrushesGamma : ProfessionalThemeBrushes
+{
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Adds nothing; passes both arguments to the base.
+/// </summary>
+internal class ViewDataHandler : 枔
+{
+	internal ViewDataHandler(欎 P_0, 溈 P_1)
+		: base(P_0, P_1)
+	{
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Adds nothing; passes both arguments to the base.
+/// </summary>
+internal class ViewRangeHandler : 朻
+{
+	internal ViewRangeHandler(欎 P_0, 溈 P_1)
+		: base(P_0, P_1)
+	{
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Adds nothing; passes its argument to the base.
+/// </summary>
+internal class ViewResourcesHandler : 柭
+{
+	internal ViewResourcesHandler(欎 P_0)
+		: base(P_0)
+	{
+	}
+}

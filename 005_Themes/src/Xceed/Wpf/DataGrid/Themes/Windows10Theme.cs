@@ -1,0 +1,13 @@
+using Xceed.Wpf.DataGrid.Views;
+
+namespace Xceed.Wpf.DataGrid.Themes
+{
+  /// <summary>
+  /// The theme applies only to the two table views listed here.
+  /// </summary>
+  [TargetView( typeof( TableflowView ) )]
+  [TargetView( typeof( TableView ) )]
+  public class Windows10Theme : Theme
+  {
+  }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Markup;
+using System.Windows.Controls;
+using System.Windows.Automation.Peers;
+
+namespace SpreadsheetGear.Windows.Controls
+{
+	public partial class WorkbookView
+	{
+	}
+}

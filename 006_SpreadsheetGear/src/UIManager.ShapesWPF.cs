@@ -1,0 +1,2 @@
+using System.Windows;
+using System.Windows.Controls;

@@ -1,0 +1,39 @@
+using System;
+using System.Windows;
+using Xceed.Wpf.ListBox.Core;
+
+namespace Xceed.Wpf.ListBox.Themes.Office2007
+{
+  public class Office2007BlackThemeResourceDictionary : ThemeResourceDictionary
+  {
+    /// <summary>
+    /// Resolves the source at construction so the dictionary holds the black styles before any mode
+    /// change triggers an update.
+    /// </summary>
+    public Office2007BlackThemeResourceDictionary()
+      : base()
+    {
+      this.AssignSource();
+    }
+
+    /// <summary>
+    /// Reassigns the source whenever the base asks for a refresh, so the loaded file follows the
+    /// current StyleUsageMode.
+    /// </summary>
+    protected override void UpdateResources()
+    {
+      this.AssignSource();
+    }
+
+    private void AssignSource()
+    {
+      string asmName = "Xceed.Wpf.ListBox.Themes.Office2007";
+
+      // Any mode other than Implicit falls back to the explicit style file.
+      if( this.StyleUsageMode == StyleUsageMode.Implicit )
+        this.Source = new Uri( "/" + asmName + ";component/Office2007BlackTheme/Office2007BlackThemeImplicitStyles.xaml", UriKind.Relative );
+      else
+        this.Source = new Uri( "/" + asmName + ";component/Office2007BlackTheme/Office2007BlackThemeExplicitStyles.xaml", UriKind.Relative );
+    }
+  }
+}

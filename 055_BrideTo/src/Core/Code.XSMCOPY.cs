@@ -1,0 +1,26 @@
+using BrideTo.Data;
+namespace BrideTo.Core
+{
+    internal abstract partial class Code
+    {
+        internal class XSMCOPY : Code
+        {
+            internal XSMCOPY( )
+            {
+            }
+            /// <summary>
+            /// Always throws NonceError at run time.
+            /// </summary>
+            internal override void Exec(Apl apl)
+            {
+                throw new NonceError($"Code.{X} not yet implemented");
+            }
+            public override string ToString()
+            {
+                return "XSMCOPY";
+            }
+
+            internal override X X => X.XSMCOPY;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using BrideTo.Data;
+using System.Diagnostics.CodeAnalysis;
+using DevStatus = BrideTo.Data.Parse.DevStatus;
+using aMC = BrideTo.Data.MC;
+using Q = BrideTo.Data.Parse.QuadName;
+
+namespace BrideTo.Core
+{
+    internal partial class Quad
+    {
+        [ExcludeFromCodeCoverage]
+        [DevStatus(Q.CFDROP, "CodeBy: Riley",
+        "Done", "Implemented as APL32 proxy that needs to be ported to APL64")]
+        internal static Aval CFDROP(Apl apl, Aval left, Aval right)
+        {
+            return apl.ColossalFiles.CFDROP(right);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using BrideTo.Data;
+using DevStatus = BrideTo.Data.Parse.DevStatus;
+using aMC = BrideTo.Data.MC;
+using Q = BrideTo.Data.Parse.QuadName;
+using System.Diagnostics.CodeAnalysis;
+
+namespace BrideTo.Core
+{
+    internal partial class Quad
+    {
+        [ExcludeFromCodeCoverage]
+        [DevStatus(Q.CFINFO, "CodeBy: Riley",
+        "Done", "Implemented as APL32 proxy that needs to be ported to APL64")]
+        internal static Aval CFINFO(Apl apl, Aval left, Aval right)
+        {
+            return apl.ColossalFiles.CFINFO(right);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using BrideTo.Data;
+using DevStatus = BrideTo.Data.Parse.DevStatus;
+using aMC = BrideTo.Data.MC;
+using Q = BrideTo.Data.Parse.QuadName;
+using System.Diagnostics.CodeAnalysis;
+
+namespace BrideTo.Core
+{
+    internal partial class Quad
+    {
+        [ExcludeFromCodeCoverage]
+        [DevStatus(Q.CFNAMES, "CodeBy: Riley",
+        "Done", "Implemented as APL32 proxy that needs to be ported to APL64")]
+        internal static Aval CFNAMES(Apl apl)
+        {
+            return apl.ColossalFiles.CFNAMES();
+        }
+    }
+}

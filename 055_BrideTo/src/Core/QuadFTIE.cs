@@ -1,0 +1,16 @@
+using BrideTo.Data;
+
+namespace BrideTo.Core
+{
+    partial class Quad
+    {
+        /// <summary>
+        /// Pass-through to the legacy component-file layer.
+        /// </summary>
+        [DevStatus(Q.FTIE, "CodeBy: Sam", "Done", dateOfCode: 9)]
+        internal static Aval FTIE(Apl apl, Aval left, Aval right)
+        {
+            return apl.LegacyFiles.FTIE(left, right);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using BrideTo.Data;
+
+namespace BrideTo.Core
+{
+    partial class Quad
+    {
+        /// <summary>
+        /// Pass-through to the legacy component-file layer.
+        /// </summary>
+        [DevStatus(Q.FUNTIE, "CodeBy: Sam", "Done", dateOfCode: 8)]
+        internal static Aval FUNTIE(Apl apl, Aval left, Aval right)
+        {
+            return apl.LegacyFiles.FUNTIE(left, right);
+        }
+    }
+}

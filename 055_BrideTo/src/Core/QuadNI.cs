@@ -1,0 +1,16 @@
+using BrideTo.Data;
+
+namespace BrideTo.Core;
+
+internal partial class Quad {
+
+    [DevStatus(Q.NI, "CodeBy: Alex", "Done", "Implemented as APL32 proxy that needs to be ported to APL64")]
+    internal static Aval NI(Apl apl, Aval left, Aval right) {
+        // SiRestore restores the stack state after the 32-bit call, including when it throws.
+        using (new SiRestore(apl)) {
+            apl.PushWout(Apl32CalloutReason);
+            // A32 must be attached, because it is not checked for null here.
+            return apl.A32.QuadCall(Q32.QNI, right, left);
+        }
+    }
+}

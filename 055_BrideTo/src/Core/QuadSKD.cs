@@ -1,0 +1,118 @@
+using System;
+using BrideTo.Data;
+
+namespace BrideTo.Core
+{
+    internal partial class Quad
+    {
+	[DevStatus(Q.SKD, "CodeBy: Sam", "Done")]
+
+	internal static Aval
+        SKD(Apl apl, Aval avLeft, Aval avRight)
+        {
+            // Quad SKD right argument: 
+            // - just '?' character for documentation
+            // - just 'HELP' characters for documentation
+            if ((avRight.Type == DT.CHAR || avRight.Type == DT.ZOM || avRight.Type == DT.ZC) &&
+                (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP")))
+                return apl.SkdObject.GetSkdDocSummary();
+
+            else
+            {
+                // Quad SKD left argument self name.
+                // - left argument is mandatory and must be provided unless ⎕SKDSELF is set
+                if (avLeft == null)
+                {
+                    if (string.IsNullOrEmpty(apl.SkdObject.SkdSelf))
+                        throw new ValenceError("No ⎕SKD left argument and ⎕SkdSelf is empty");
+                    avLeft = new Aval(apl.SkdObject.SkdSelf);
+                }
+
+                var self = string.Empty;
+                switch (avLeft.Type)
+                {
+                    case DT.ZC: case DT.ZOM:
+                        if (avLeft.Rank > 1)
+                            throw new RankError("⎕SKD: Left argument");
+                        self = avLeft.GetString();
+                        break;
+
+                    case DT.CHAR:
+                        if (avLeft.Rank != 0)
+                            throw new RankError("⎕SKD: Left argument");
+                        self = avLeft.PickString(0);
+                        break;
+
+                    default:
+                        throw new DomainError("⎕SKD: Left argument");
+                }
+
+                // A left argument of "#" turns on verbose output; this is checked before trimming,
+                // so " #" does not.
+                var verbose = self.Equals("#");
+                var operation = string.Empty;
+                Aval parms = null;
+
+                switch (avRight.Type)
+                {
+                    case DT.CHAR:
+                        if (avRight.Rank != 0)
+                            throw new RankError("⎕SKD: Right argument");
+                        operation = avRight.GetString();
+                        break;
+
+                    case DT.ZC: case DT.ZOM:
+                        if (avRight.Rank > 1)
+                            throw new RankError("⎕SKD: Right argument");
+                        operation = avRight.GetString();
+                        break;
+
+                    case DT.NESTED:
+                        switch (avRight.Rank)
+                        {
+                            case 0:
+                                operation = avRight.GetString();
+                                break;
+
+                            case 1:
+                                // A nested vector passes its first item as parms, and that item
+                                // must also name the action.
+                                parms = Prim.Take(apl, new Aval(1), avRight, false);
+                                switch (avRight.Pick(0).Type)
+                                {
+                                    case DT.ZC: case DT.ZOM:
+                                        if (avRight.Pick(0).Rank > 1)
+                                            throw new RankError("⎕SKD: Right argument: 1st element: Action");
+                                        operation = avRight.Pick(0).GetString();
+                                        break;
+
+                                    case DT.CHAR:
+                                        if (avRight.Pick(0).Rank != 0)
+                                            throw new RankError("⎕SKD: Right argument: 1st element: Action");
+                                        operation = avRight.GetString();
+                                        break;
+
+                                    default:
+                                        throw new DomainError("⎕SKD: Right argument: 1st element: Action");
+                                }
+                                break;
+
+                            default:
+                                throw new RankError("⎕SKD: Right argument");
+                        }
+                        break;
+
+                    default:
+                        throw new DomainError("⎕SKD: Right argument");
+                }
+
+                // Self is trimmed but keeps its case; the operation is trimmed and upper-cased
+                // before dispatch.
+                self = self.Trim();
+                operation = operation.Trim().ToUpperInvariant();
+
+                return apl.SkdObject.QdSkd(apl, self, operation, verbose, parms);
+            }
+        }
+    }
+}

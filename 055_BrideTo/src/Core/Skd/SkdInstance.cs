@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using BrideTo.Data;
+
+namespace BrideTo.Core.Skd;
+
+public class SkdInstance
+{
+    public Dictionary<string, Aval> DictSkdInstance { get; set; }
+    public SkdInstance()
+    {
+        DictSkdInstance = new();
+    }
+}

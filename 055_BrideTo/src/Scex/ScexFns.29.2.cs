@@ -1,0 +1,38 @@
+using BrideTo.Core;
+using BrideTo.Core.Scex;
+using BrideTo.Data;
+
+namespace BrideTo.Scex
+{
+  public partial class ScexFns
+  {
+
+    /// <summary>
+    /// Nor fold over floats read as logical through Prim.ToBool. It reads right to left, which
+    /// matters because nor is not associative.
+    /// </summary>
+    internal static void ScexFn2178(ScexState state)
+    {
+      var lfcs = state.lfcs;
+      var zfcs = state.zfcs;
+      int ll = lfcs.px;
+      int zz = zfcs.px;
+      var ld = lfcs.d;
+      var zb = zfcs.b;
+      bool r, rr;
+      int p0 = state.pcount0;
+      r = Prim.ToBool(ld [ll--]);
+      rr = r;
+      // Runs pcount0-1 times. A count of 1 writes the single value converted to bool.
+      while (--p0 > 0)
+      {
+        r = Prim.ToBool(ld [ll--]);
+        r = !(r | rr);
+        rr = r;
+      }
+      zb [zz++] = rr;
+      lfcs.px = ll;
+      zfcs.px = zz;
+    }
+  }
+}

@@ -1,0 +1,42 @@
+using BrideTo.Core;
+using BrideTo.Core.Scex;
+using BrideTo.Data;
+
+namespace BrideTo.Scex
+{
+  public partial class ScexFns
+  {
+
+    internal static void ScexFn2184(ScexState state)
+    {
+      var lfcs = state.lfcs;
+      var zfcs = state.zfcs;
+      int ll = lfcs.px;
+      int zz = zfcs.px;
+      // The read step is inc1+1, moving forward through the input.
+      int inc = lfcs.inc1 + 1;
+      var ld = lfcs.d;
+      var zd = zfcs.d;
+      double r, rr;
+      double r1, r2;
+      int p0 = state.pcount0;
+      r1 = ld [ll]; ll += inc;
+      r2 = r1;
+      r1 = ld [ll]; ll += inc;
+      // The first pair is summed before the loop, so at least two values are always read.
+      r = Num.Check (r1 + r2);
+      rr = r;
+      // Adds pcount0-1 more values. Every partial sum passes through Num.Check.
+      while (--p0 > 0)
+      {
+        r1 = ld [ll]; ll += inc;
+        r2 = r1;
+        r = Num.Check (r2 + rr);
+        rr = r;
+      }
+      zd [zz++] = rr;
+      lfcs.px = ll;
+      zfcs.px = zz;
+    }
+  }
+}

@@ -1,0 +1,44 @@
+using BrideTo.Core;
+using BrideTo.Core.Scex;
+using BrideTo.Data;
+
+namespace BrideTo.Scex
+{
+  public partial class ScexFns
+  {
+
+    internal static void ScexFn2192(ScexState state)
+    {
+      var lfcs = state.lfcs;
+      var zfcs = state.zfcs;
+      int ll = lfcs.px;
+      int zz = zfcs.px;
+      // The read step is inc1+1, moving forward through the input.
+      int inc = lfcs.inc1 + 1;
+      var li = lfcs.i;
+      var zd = zfcs.d;
+      double r, rr;
+      int r1, r2;
+      int p0 = state.pcount0;
+      r1 = li [ll]; ll += inc;
+      r2 = r1;
+      r1 = li [ll]; ll += inc;
+      // Operands are widened to double, so int overflow cannot happen. The first result is the
+      // second value minus the first.
+      r = Num.Check ((double)r1 - (double)r2);
+      rr = r;
+      while (--p0 > 0)
+      {
+        r1 = li [ll]; ll += inc;
+        r2 = r1;
+        // Each new value minus the running result, screened by Num.Check. For example, 5,3,2 gives
+        // -2, then 4.
+        r = Num.Check ((double)r2 - rr);
+        rr = r;
+      }
+      zd [zz++] = rr;
+      lfcs.px = ll;
+      zfcs.px = zz;
+    }
+  }
+}

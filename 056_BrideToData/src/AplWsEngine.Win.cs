@@ -1,0 +1,4 @@
+    using System.Runtime.CompilerServices;
+
+namespace BrideTo.Data {
+}

@@ -1,0 +1,5 @@
+using BrideTo.Interop.Apl;
+using S = System;
+
+namespace BrideTo.Data {
+}
