@@ -8,7 +8,17 @@ namespace AlbeTix.Common
     public enum Lifespan
     {
         Singleton,
-        Transient
+        Transient,
+        /// <summary>
+        /// Other names for Transient: a new instance for every request.
+        /// </summary>
+        InstancePerDependency = Transient,
+        AlwaysNew = Transient,
+        /// <summary>
+        /// One instance per registry scope (workspace); Hierarchy is another name for it.
+        /// </summary>
+        PerWorkspace,
+        Hierarchy = PerWorkspace
     }
 
     public interface IServiceLocator

@@ -3,8 +3,8 @@ using System;
 namespace AlbeTix.Common
 {
     /// <summary>
-    /// Applied at most once per class. The lifespan is required, and every other setting has a
-    /// default.
+    /// Applied at most once per class. The lifespan defaults to Singleton, and every other setting
+    /// has a default.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public class RegisterAsAttribute : Attribute
@@ -42,7 +42,7 @@ namespace AlbeTix.Common
         {
         }
 
-        public RegisterAsAttribute(Lifespan lifespan, params Type[] additionalRegistrations) : this(lifespan, null, false, additionalRegistrations)
+        public RegisterAsAttribute(Lifespan lifespan = Lifespan.Singleton, params Type[] additionalRegistrations) : this(lifespan, null, false, additionalRegistrations)
         {
         }
     }

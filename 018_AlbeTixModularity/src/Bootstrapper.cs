@@ -310,6 +310,9 @@ namespace AlbeTix.Modularity
                             case Lifespan.InstancePerDependency:
                                 registration.InstancePerDependency();
                                 break;
+                            case Lifespan.PerWorkspace:
+                                registration.InstancePerLifetimeScope();
+                                break;
                             // Any other Lifespan value throws and aborts registration of the whole
                             // batch.
                             default:
@@ -336,6 +339,9 @@ namespace AlbeTix.Modularity
                                 break;
                             case Lifespan.InstancePerDependency:
                                 registration.InstancePerDependency();
+                                break;
+                            case Lifespan.PerWorkspace:
+                                registration.InstancePerLifetimeScope();
                                 break;
                             default:
                                 throw new ArgumentOutOfRangeException();

@@ -6,6 +6,8 @@ using NLog.Config;
 using NLog.Extensions.Logging;
 using NLog.Targets;
 using NLog;
+using ILogger = Microsoft.Extensions.Logging.ILogger;
+using LogLevel = NLog.LogLevel;
 
 namespace BrideTo.Logger.Windows;
 [RegisterAs(Lifespan.Singleton)]
