@@ -127,6 +127,22 @@ namespace AlbeTix.WpfVisualTreeTools
 		}
 
 		/// <summary>
+		/// Gets the first visual descendant of type T (see FindDescendant).
+		/// </summary>
+		public static T GetVisualChild<T>(this DependencyObject parent) where T : DependencyObject => FindDescendant<T>(parent);
+
+		/// <summary>
+		/// Gets the element itself if it is a T, else its nearest visual ancestor of type T; null if none or if the start is null.
+		/// </summary>
+		public static T FindUpVisualTree<T>(this DependencyObject initial) where T : DependencyObject
+			=> initial == null ? null : initial as T ?? FindParent<T>(initial);
+
+		/// <summary>
+		/// The same for plain calls: "using static VTreeTools" brings in extension methods only for the x.FindUpVisualTree&lt;T&gt;() form.
+		/// </summary>
+		public static T FindUpVisualTree<T>(Visual initial) where T : DependencyObject => FindUpVisualTree<T>((DependencyObject)initial);
+
+		/// <summary>
 		/// Searches for a parent of the provided DependencyObject that is of type T, or it will return null if it was not found.
 		/// This call is recursive and will go up the visual tree of the UI.
 		/// </summary>

@@ -1,6 +1,5 @@
 using Xceed.Wpf.Themes.MaterialDesign;
 using Xceed.Wpf.DataGrid;
-using Xceed.Wpf.DataGrid.Converters;
 using Xceed.Wpf.DataGrid.Views;
 using System.Windows;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using Xceed.Wpf.ListBox.Core;
 
 namespace Xceed.Wpf.ListBox.Themes.Office2007
 {
