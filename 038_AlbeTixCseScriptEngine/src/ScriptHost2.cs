@@ -18,7 +18,8 @@ namespace AlbeTix.Cse.ScriptEngine {
     public class ScriptHost2 : IScriptHost2
     {
         Microsoft.CodeAnalysis.Scripting.Script CsEngine;
-        Microsoft.CodeAnalysis.Scripting.ScriptState Session;
+        // The session state is kept on the globals object, so its helpers always see the newest state.
+        Microsoft.CodeAnalysis.Scripting.ScriptState Session { get => hostobject?.HostSession; set { if (hostobject != null) hostobject.HostSession = value; } }
         Microsoft.CodeAnalysis.Scripting.Hosting.InteractiveAssemblyLoader AssemblyLoader;
 
         ScriptAssemblyLoadContext scriptAssemblyLoadContext;

@@ -20,7 +20,7 @@ namespace AlbeTix.Cse.ScriptEngine
     /// The globals object of a script session: its public members are in scope for every
     /// submission that ScriptHost2 runs.
     /// </summary>
-    public class ScriptHostObj
+    public partial class ScriptHostObj
     {
         public Script HostCsEngine { get; set; }
         public ScriptState HostSession { get; set; }

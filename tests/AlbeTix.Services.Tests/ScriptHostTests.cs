@@ -28,4 +28,67 @@ public class ScriptHostTests
         Assert.Equal(6, (await host.GetValue("x")).responseData);
         host.Close();
     }
+
+    static async Task<ScriptHost2> Host(params string[] scripts)
+    {
+        var host = new ScriptHost2(NullLogger.Instance);
+        await host.InitializeScriptEngine([]);
+        foreach (string script in scripts)
+            Assert.Equal(0, (await host.Execute(script)).responseCode);
+        return host;
+    }
+
+    [Fact]
+    public async Task SetValueConvertsToTheVariablesTypeOrDeclaresANewOne()
+    {
+        var host = await Host("int n = 1;");
+        Assert.Equal(0, (await host.SetValue("n", 5.0)).responseCode);
+        Assert.Equal(5, (await host.GetValue("n")).responseData);
+        Assert.Equal(0, (await host.SetValue("fresh", "abc")).responseCode);
+        Assert.Equal("abc", (await host.GetValue("fresh")).responseData);
+        host.Close();
+    }
+
+    [Fact]
+    public async Task GetVariablesListsTheNewestDeclarationOfEachSessionVariable()
+    {
+        var host = await Host("int n = 1; var s = new System.Text.StringBuilder();", "string n = \"a\";");
+        Assert.Equal(new[] { "System.String n", "System.Text.StringBuilder s" }, (string[])(await host.GetVariables("", false)).responseData);
+        host.Close();
+    }
+
+    [Fact]
+    public async Task MembersAndTypesOfTheSessionAreListed()
+    {
+        var host = await Host("class Pt { public int X { get; set; } public int Sum(int a, int b) => a + b; } var p = new Pt();");
+        Assert.Contains("System.Int32 Sum(System.Int32 a,System.Int32 b)", (string[])(await host.GetMethods("Pt")).responseData);
+        Assert.Equal(new[] { "System.Int32 X" }, (string[])(await host.GetProperties("p")).responseData);
+        Assert.Equal(new[] { "Pt" }, (string[])(await host.GetSessionTypes()).responseData);
+        host.Close();
+    }
+
+    [Fact]
+    public async Task RoutedEventReachesTheHostWithItsArgs()
+    {
+        var host = await Host("class Args : System.EventArgs { public int Value => 7; } class Src { public event System.EventHandler<Args> Fired; public void Raise() => Fired?.Invoke(this, new Args()); } var s = new Src();");
+        object[] got = null;
+        host.RoutedEventCallback += (obj, evt, key, data) => got = [obj, evt, data[0, 0], data[1, 0], host.GetValue($"((Args)_cseEvt[\"{key}\"]).Value").Result.responseData];
+        Assert.Equal(0, (await host.SetRoutedEvent("s", "Fired")).responseCode);
+        Assert.Equal(0, (await host.Execute("s.Raise();")).responseCode);
+        Assert.Equal(new object[] { "s", "Fired", "Value", 7, 7 }, got);
+        Assert.Equal(new[] { "Fired" }, (string[])(await host.GetRoutedEvents("s")).responseData);
+        host.Close();
+    }
+
+    [Fact]
+    public async Task CustomEventPassesItsOwnArguments()
+    {
+        var host = await Host("class Counter { public event System.Action<int, string> Counted; public void Add() => Counted?.Invoke(3, \"three\"); } var c = new Counter();");
+        object[] got = null;
+        host.CustomEventCallback += (obj, evt, args) => got = args;
+        Assert.Equal(0, (await host.SetCustomEvent("c", "Counted")).responseCode);
+        Assert.Equal(0, (await host.Execute("c.Add();")).responseCode);
+        Assert.Equal(new object[] { 3, "three" }, got);
+        host.Close();
+    }
 }
