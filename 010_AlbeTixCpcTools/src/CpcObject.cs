@@ -161,7 +161,7 @@ namespace AlbeTix.CpcTools
         /// CreateCpc reports its own failures through errCode; this catch only covers what escapes
         /// it. The log path stays empty unless the build produced output.
         /// </summary>
-        public (BrideTo.Data.Aval, string logFilePath) CpcCreate()
+        public (BrideTo.Data.Aval status, string message) CpcCreate()
         {
             int errCode = 0;
             String errMsg = String.Empty;
@@ -418,7 +418,7 @@ namespace AlbeTix.CpcTools
                 // With ⎕CSE excluded, the user's NuGet list is never written into the project. The
                 // flag only records that a non-blank list was dropped, so a note can be appended
                 // to the result.
-                if (IsExcluded(OptionalComponentWre.CSE))
+                if (IsExcluded(OptionalComponentWre.Cse))
                 {
                     neutralizeInjectedReferences = !string.IsNullOrWhiteSpace(crossPlatformComponentInfo.NuGetPackages);
                 }

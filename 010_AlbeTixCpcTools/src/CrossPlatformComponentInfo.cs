@@ -367,9 +367,9 @@ namespace AlbeTix.CpcTools
         {
             get
             {
-                // Returns null when no item has the ClassicScriptingEnabler component. If several
+                // Returns null when no item has the Cse component. If several
                 // match, the first in collection order wins.
-                return _ExcludedItems.FirstOrDefault(e => e.WreComponent == OptionalComponentWre.ClassicScriptingEnabler);
+                return _ExcludedItems.FirstOrDefault(e => e.WreComponent == OptionalComponentWre.Cse);
             }
         }
 

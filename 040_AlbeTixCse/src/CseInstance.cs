@@ -141,7 +141,7 @@ public partial class CseInstance
                 // Otherwise the text itself is passed as a character vector.
                 if (cseEvent.IsExEvent)
                 {
-                    aplEventHandlerResult = host.ExecuteAndWait(aplEventHandlerArg, DefaultOutputLabelFunc);
+                    aplEventHandlerResult = host.ExecuteAndWait(aplEventHandlerArg, DefaultOutputLabelFunc, true);
                 }
                 else
                 {
@@ -150,7 +150,7 @@ public partial class CseInstance
 
                 // Six slots: four name strings, the event data matrix at index 4, and the handler
                 // result at index 5.
-                var eventInfo = new Aval(Ec.VEC, 2 + 4);
+                var eventInfo = new Aval(DT.BOX, 2 + 4);
                 eventInfo.UnPickChars(0, CseInstanceName);
                 eventInfo.UnPickChars(1, objName);
                 eventInfo.UnPickChars(2, evtName);
@@ -159,13 +159,13 @@ public partial class CseInstance
                 // rows and 2 columns, filled row-major, so the name for column j goes to index 2j
                 // and its value to 2j+1. For example, with n = 3 the value of column 2 lands at
                 // index 5.
-                var evtDataMatrix = new Aval(Ec.VEC, evtData.GetLength(1), 2);
+                var evtDataMatrix = new Aval(DT.BOX, evtData.GetLength(1), 2);
                 for (var j = 0; j < evtData.GetLength(1); j++)
                 {
                     evtDataMatrix.UnPick(2*j, Aval.MakeChars(evtData[0, j].ToString()));
                     // errCode and errMsg are instance fields passed by ref, so each conversion
                     // overwrites the result of the one before it.
-                    var aval = Aval.NetToAval(evtData[1, j], ref errCode, ref errMsg);
+                    var aval = Aval.NetToAval(evtData[1, j], out errCode, out errMsg, null);
                     if (errCode == 0)
                     {
                         evtDataMatrix.UnPick(1 + 2*j, aval);
@@ -233,7 +233,7 @@ public partial class CseInstance
                 Aval aplEventHandlerResult = null;
                 if (cseEvent.IsExEvent)
                 {
-                    aplEventHandlerResult = host.ExecuteAndWait(aplEventHandlerArg, DefaultOutputLabelFunc);
+                    aplEventHandlerResult = host.ExecuteAndWait(aplEventHandlerArg, DefaultOutputLabelFunc, true);
                     // A null EX result is replaced with a constant so that SetShared and
                     // CallFunction below always receive a value.
                     if (aplEventHandlerResult == null)
@@ -247,7 +247,7 @@ public partial class CseInstance
                 }
                 aplEventHandlerResult.SetShared();
 
-                var eventInfo = new Aval(Ec.VEC, 2 + 2);
+                var eventInfo = new Aval(DT.BOX, 2 + 2);
                 eventInfo.UnPickChars(0, CseInstanceName);
                 eventInfo.UnPickChars(1, objName);
                 eventInfo.UnPickChars(2, evtName);
@@ -257,7 +257,7 @@ public partial class CseInstance
                 // the remaining handlers.
                 if (csEventData != null)
                 {
-                    customEventDataArray = Aval.NetToAval(csEventData, ref errCode, ref errMsg);
+                    customEventDataArray = Aval.NetToAval(csEventData, out errCode, out errMsg, null);
                     if (errCode != 0)
                     {
                         CseInstanceError($"EventResultCallback: Cse Instance Name: {CseInstanceName} Event Type: {"CustomEvent"} Event Name {evtName} \n{errMsg}", errCode, cseInstanceOptions);
@@ -590,7 +590,7 @@ public partial class CseInstance
                     return CseInstanceError("LENGTH ERROR: Right argument 'replstr' value shape must be 2-columns", -1, cseInstanceOptions);
                 }
 
-                object[,] replStrArr= Aval.AvalToNet(replStrValues, ref errCode, ref errMsg) as object[,];
+                object[,] replStrArr= Aval.AvalToNet(replStrValues, out errCode, out errMsg, null) as object[,];
                 if (errCode !=0)
                 {
                     return CseInstanceError(errMsg, errCode, cseInstanceOptions);
@@ -631,7 +631,7 @@ public partial class CseInstance
                 }
             }
 
-            var aval = Aval.NetToAval(netValue, ref errCode, ref errMsg);
+            var aval = Aval.NetToAval(netValue, out errCode, out errMsg, null);
             if (errCode != 0)
             {
                 return CseInstanceError(errMsg, errCode, cseInstanceOptions);
@@ -848,7 +848,7 @@ public partial class CseInstance
             if (cseRarg.CseRargActionValues.Pick(0).Rank < 2)
             {
                 var script = cseRarg.CseRargActionValues.Pick(0).GetString();
-                script=host.NormalizeNewLine(script);
+                script=host.NormalizeNewLine(script, "\n");
                 
                 return CseExecScript(script.Split("\n"));
             }
@@ -904,7 +904,7 @@ public partial class CseInstance
             }
 
             var script = File.ReadAllText(scriptFileName);
-            script = host.NormalizeNewLine(script);
+            script = host.NormalizeNewLine(script, "\n");
             var scriptLines = script.Split(new[]{"\n"}, StringSplitOptions.None);
             return CseExecScript(scriptLines);
 
@@ -951,7 +951,7 @@ public partial class CseInstance
             {
                 for (var i = 1; i < cseRarg.CseRargActionValues.Shape[0]; i++)
                 {
-                    var aval = Aval.AvalToNet(cseRarg.CseRargActionValues.Pick(i), ref errCode, ref errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
+                    var aval = Aval.AvalToNet(cseRarg.CseRargActionValues.Pick(i), out errCode, out errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
                     if (errCode !=0)
                     {
                         return CseInstanceError(errMsg, errCode, cseInstanceOptions);
@@ -1229,7 +1229,7 @@ public partial class CseInstance
             
 
             var aplVal = cseRarg.CseRargActionValues.Pick(1);
-            var valNet =(object) Aval.AvalToNet(aplVal, ref errCode, ref errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
+            var valNet =(object) Aval.AvalToNet(aplVal, out errCode, out errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
             if (errCode !=0)
             {
                 aval=CseInstanceError(errMsg, errCode, cseInstanceOptions);
@@ -1310,7 +1310,7 @@ public partial class CseInstance
             {
                 for (var i = 1; i < cseRarg.CseRargActionValues.Shape[0]; i++)
                 {
-                        var aval = Aval.AvalToNet(cseRarg.CseRargActionValues.Pick(i), ref errCode, ref errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
+                        var aval = Aval.AvalToNet(cseRarg.CseRargActionValues.Pick(i), out errCode, out errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
                     if (errCode != 0)
                     {
                         if (cseInstanceOptions.ReturnOnError || !isExOverload)
@@ -1397,7 +1397,7 @@ public partial class CseInstance
             }
             
             var aplValue =
-                Aval.NetToAval(csValue, ref errCode, ref errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
+                Aval.NetToAval(csValue, out errCode, out errMsg, cseInstanceOptions.ReplaceString, cseInstanceOptions.Transpose, cseInstanceOptions.UseReplStr);
             if (errCode !=0)
             {
                 if (cseInstanceOptions.ReturnOnError || !isExOverload)

@@ -124,11 +124,11 @@ public class WindowsRuntimeExecutableInfo : INotifyPropertyChanged, IWindowsRunt
     public ObservableCollection<OptionalExcludedItems> ExcludedItems { get => _ExcludedItems; set { _ExcludedItems = value; OnPropertyChanged("ExcludedItems"); OnPropertyChanged("CseExclusion"); } }
 
     /// <summary>
-    /// Computed and get-only, so it is kept out of XML. It returns the first CandidateEvaluator
+    /// Computed and get-only, so it is kept out of XML. It returns the first Cse
     /// entry, or null when there is none.
     /// </summary>
     [XmlIgnore]
-    public OptionalExcludedItems? CseExclusion => _ExcludedItems.FirstOrDefault(e => e.WreComponent == OptionalComponentWre.CandidateEvaluator);
+    public OptionalExcludedItems? CseExclusion => _ExcludedItems.FirstOrDefault(e => e.WreComponent == OptionalComponentWre.Cse);
 
     public static string SerializeToXML(WindowsRuntimeExecutableInfo info) =>
         Tools.SerializeToXML(info);

@@ -111,7 +111,7 @@ namespace AlbeTix.WreTools
         // Exceptions never escape.
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(0);
-        returnVal.AvalValues[1] = MakeChars("New Wre Info successful", caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars("New Wre Info successful", demote: true);
 
         // Must follow the replacement so the component selection reflects the new info's excluded
         // list.
@@ -123,7 +123,7 @@ namespace AlbeTix.WreTools
       {
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(-1);
-        returnVal.AvalValues[1] = MakeChars(ex.Message, caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
       }
     }
@@ -141,7 +141,7 @@ namespace AlbeTix.WreTools
 
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(0);
-        returnVal.AvalValues[1] = MakeChars($"Load Wre Info successful from: {wrteiFilename}", caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars($"Load Wre Info successful from: {wrteiFilename}", demote: true);
 
         AdjustExcludedComponents();
 
@@ -151,12 +151,12 @@ namespace AlbeTix.WreTools
       {
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(-1);
-        returnVal.AvalValues[1] = MakeChars(ex.Message, caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
       }
     }
 
-    public (Aval result, string logFilePath) WreCreate()
+    public (Aval status, string message) WreCreate()
     {
       var errCode = 0;
       var errMsg = string.Empty;
@@ -170,14 +170,14 @@ namespace AlbeTix.WreTools
 
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(errCode);
-        returnVal.AvalValues[1] = MakeChars($"Create WRE result: {errMsg}", caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars($"Create WRE result: {errMsg}", demote: true);
         return (returnVal, logFilePath);
       }
       catch (Exception ex)
       {
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(-1);
-        returnVal.AvalValues[1] = MakeChars(ex.Message, caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return (returnVal, logFilePath);
       }
     }
@@ -205,14 +205,14 @@ namespace AlbeTix.WreTools
 
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(0);
-        returnVal.AvalValues[1] = MakeChars($"Ran WRE: {wrePath} with Exit Code: {exitCode}", caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars($"Ran WRE: {wrePath} with Exit Code: {exitCode}", demote: true);
         return returnVal;
       }
       catch (Exception ex)
       {
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(-1);
-        returnVal.AvalValues[1] = MakeChars(ex.Message, caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
       }
     }
@@ -227,14 +227,14 @@ namespace AlbeTix.WreTools
 
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(0);
-        returnVal.AvalValues[1] = MakeChars($"Save Wre Info successful to: {wrteiFilename}", caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars($"Save Wre Info successful to: {wrteiFilename}", demote: true);
         return returnVal;
       }
       catch (Exception ex)
       {
         var returnVal = new Aval(DT.APLARRAY, 2);
         returnVal.AvalValues[0] = new Aval(-1);
-        returnVal.AvalValues[1] = MakeChars(ex.Message, caseMatters: true);
+        returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
       }
     }
@@ -262,11 +262,11 @@ namespace AlbeTix.WreTools
       errMsg = string.Empty;
       logFilePath = string.Empty;
       var excludedWreSpecified = false;
-      // Both single-file modes bundle into one exe. Only SingleFileSelfContained also sets
+      // Both single-file modes bundle into one exe. Only SelfContainedWithAllDependencies also sets
       // PublishSelfContained.
-      var singleFileOutput = windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SingleFile ||
-                             windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SingleFileSelfContained;
-      var selectContainedOutput = windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SingleFileSelfContained;
+      var singleFileOutput = windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SingleFileWithoutNetRuntime ||
+                             windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SelfContainedWithAllDependencies;
+      var selectContainedOutput = windowsRuntimeExecutableInfo.WreOutputType == WreOutputTypes.SelfContainedWithAllDependencies;
 
       try
       {
@@ -618,9 +618,9 @@ namespace AlbeTix.WreTools
 
         #region NuGet Packages
 
-        // When XWRE is excluded, the user's NuGet list is not written into the project. The flag
+        // When ⎕CSE is excluded, the user's NuGet list is not written into the project. The flag
         // only records that a non-empty list was dropped, so the result message can say so.
-        if (IsExcluded(OptionalComponentWre.XWRE))
+        if (IsExcluded(OptionalComponentWre.Cse))
           excludedWreSpecified = !string.IsNullOrWhiteSpace(windowsRuntimeExecutableInfo.NuGetPackages);
         else
           GeneratedProjectWriter.InjectUserPackageReferences(csProjPath, windowsRuntimeExecutableInfo.NuGetPackages);

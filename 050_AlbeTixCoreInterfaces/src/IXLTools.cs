@@ -89,7 +89,11 @@ public enum RuntimeBaseTargetPaths
     [System.ComponentModel.Description("User Path")]
     UserPath,
     [System.ComponentModel.Description("Custom Path")]
-    CustomPath
+    CustomPath,
+    // The base targets the settings windows start new rows with.
+    None,
+    Base,
+    Root
 }
 
 public enum OptionalComponentWre

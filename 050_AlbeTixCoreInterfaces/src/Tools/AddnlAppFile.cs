@@ -20,7 +20,7 @@ namespace AlbeTix.Core.Interfaces.Tools
         /// <summary>
         /// New entries default to UserPath as their base target.
         /// </summary>
-        private RuntimeBaseTargetPaths _RuntimeBaseTargetPath = RuntimeBaseTargetPaths.UserPath;
+        private Interfaces.RuntimeBaseTargetPaths _RuntimeBaseTargetPath = RuntimeBaseTargetPaths.UserPath;
         private bool _AddnAppFileOverwrite = false;
         private bool _IsFolder = false;
 
@@ -44,7 +44,7 @@ namespace AlbeTix.Core.Interfaces.Tools
             }
         }
 
-        public RuntimeBaseTargetPaths RuntimeBaseTargetPath
+        public Interfaces.RuntimeBaseTargetPaths RuntimeBaseTargetPath
         {
             get => _RuntimeBaseTargetPath;
             set
@@ -98,6 +98,16 @@ namespace AlbeTix.Core.Interfaces.Tools
         public static AddnlAppFile DeSerializeFromXML(string s)
         {
             return AlbeTix.XMLTools.Tools.DeSerializeFromXML<AddnlAppFile>(s);
+        }
+
+        /// <summary>
+        /// The base targets under this class's name (AddnlAppFile.RuntimeBaseTargetPaths.X), as ⎕CPC and ⎕WRE write them.
+        /// </summary>
+        public static class RuntimeBaseTargetPaths
+        {
+            public const Interfaces.RuntimeBaseTargetPaths ExecutablePath = Interfaces.RuntimeBaseTargetPaths.ExecutablePath;
+            public const Interfaces.RuntimeBaseTargetPaths UserPath = Interfaces.RuntimeBaseTargetPaths.UserPath;
+            public const Interfaces.RuntimeBaseTargetPaths CustomPath = Interfaces.RuntimeBaseTargetPaths.CustomPath;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
