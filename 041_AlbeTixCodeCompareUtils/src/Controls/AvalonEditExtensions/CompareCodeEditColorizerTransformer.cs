@@ -8,7 +8,6 @@ using ICSharpCode.AvalonEdit.Document;
 using static ICSharpCode.AvalonEdit.AplCodeCompare;
 using System.Windows;
 using System.Linq.Expressions;
-using ICSharpCode.AvalonEdit.Folding;
 using System.Security.Cryptography;
 
 

@@ -13,7 +13,6 @@ using System.Xml.Linq;
 using System.Windows.Controls;
 using AlbeTix.DiffMatchPatchText;
 using AlbeTix.CodeCompareUtils.Controls.ImaginaryLine;
-using ICSharpCode.AvalonEdit.Folding;
 using static ICSharpCode.AvalonEdit.AplCodeCompare;
 
 
