@@ -5,7 +5,6 @@ using System;
 using System.Text;
 namespace BrideTo.Core;
 
-using Aplc = BrideTo.Data.Aplc;
 using DT = Data.DT;
 
 /// <summary>
@@ -93,7 +92,7 @@ public partial class Prim
                 r2.Append($"|{new string('-', rc[c])}");
             }
         }
-        r1.AppendNL('|');
+        r1.AppendNL("|");
         r1.AppendNL(r2?.ToString() + "|");
         // Rows are filtered in the same way, so an unused left type gets no line.
         for (int r = 0; r < nDT; r++)
@@ -114,7 +113,7 @@ public partial class Prim
                             r1.Append($"|{new string(' ', rc[c])}");
                         }
                     }
-                r1.AppendNL('|');
+                r1.AppendNL("|");
             }
         return r1.ToString();
     }

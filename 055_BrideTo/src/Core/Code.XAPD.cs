@@ -6,10 +6,8 @@ namespace BrideTo.Core;
 internal partial class Code
 {
     [DevStatus(X.XAPD, "CodeBy: Dana", "Done")]
-    internal class XAPD : Code
+    internal partial class XAPD : Code
     {
-        internal char pfn;
-
         /// <summary>
         /// Maps a dyadic non-scalar primitive glyph to its implementation; an unknown glyph raises
         /// a syntax error.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using BrideTo.Data;
-using static BrideTo.Data.TypeExtensions;
 using BrideTo.Data.Extensions;
 using static BrideTo.Core.Prim;
 

@@ -55,7 +55,7 @@ internal partial class Code
                 z.Shape = shp;
                 // Count is the number of result items. For example, 2×3 left and 4 right give
                 // Count 24.
-                z.Count = z.Left.Nelm.wmulle(z.Right.Nelm);
+                z.Count = Num.wmulle(z.Left.Nelm, z.Right.Nelm);
                 z.NelmLeft = z.Left.Nelm;
                 // A one-item argument is picked once up front. An empty argument is replaced by
                 // its prototype, so fill calls have something to work on.

@@ -19,7 +19,7 @@ internal partial class Code
 		/// </summary>
 		internal override void Exec(Apl apl)
 		{
-			qdef.CallMagicFunc(apl);
+			qdef.CallMagicFunc(apl, null, null);
 		}
 
 		public override string ToString()

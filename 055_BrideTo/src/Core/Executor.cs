@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using BrideTo.Common;
 using BrideTo.Data;
 using BrideTo.Base;
 using BrideTo.Core;

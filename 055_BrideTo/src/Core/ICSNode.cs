@@ -1,5 +1,4 @@
 using System;
-using APL;
 
 namespace BrideTo.Core
 {

@@ -68,7 +68,7 @@ internal class UcsConverter_8Bit : UCS_8Bit, UcsConverter
     public bool Set(Aval av)
     {
         // Coerces to the byte type so that later copies read bytes.
-        if (av.Type != this.GetAvalcode()) av.Coerce(new DTX(this.GetAvalcode()));
+        if (av.Type != this.GetAvalcode()) av.Coerce(new DTX(this.GetAvalcode(), 0));
         store = av;
         return true;
     }

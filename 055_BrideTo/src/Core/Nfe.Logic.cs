@@ -1220,7 +1220,7 @@ namespace BrideTo.Core
                 int action = 0; string nettm = string.Empty;
                 // A nonzero action signals a failed conversion, and nettm then holds the message
                 // raised as a DomainError.
-                Aval avTime = Aval.NetDtToAvalTs(fileTime, ref action, ref nettm);
+                Aval avTime = Aval.NetDtToAvalTs(fileTime, out action, out nettm);
                 if (action != 0) throw new DomainError("⎕NFE: " + nettm);
 
                 return avTime;

@@ -23,7 +23,7 @@ internal partial class Parser
     internal SiType                   sie_type_     { get; set; }
     internal char                     wholeSubset_  { get; set; }
     internal int                      deltaVVP_     { get; set; }
-    internal int                      eil           { get; set; }
+    internal int                      eil;
     internal PTW                      ptw           { get; set; }
     internal BrideTo.Data.StackQueue<Sym> nameStack  { get; set; }
 

@@ -20,7 +20,7 @@ namespace BrideTo.Core
             {
                 // Scans a copy of src, so the reads of stmt below come from that copy rather than
                 // the caller's buffer.
-                stmt = new Chars(src);
+                stmt = new Chars(src, 0);
                 this.SynTok = synNodes != null;
                 if (SynTok)
                 {

@@ -511,7 +511,7 @@ namespace BrideTo.Core
 
         internal void TestExec(string stmt, bool throwException = true)
         {
-            TestExec(new Chars(stmt, 0), throwException);
+            TestExec(new Chars(stmt), throwException);
         }
 
         internal void TestExec(Chars src, bool throwException = true)

@@ -12,6 +12,7 @@ namespace BrideTo.Core
 		/// </summary>
 		internal enum PN
 		{
+			INVALID = 0,
 			PJ0100 = 1,
 			PJ0200 = 2,
 			PJ0300 = 3,

@@ -432,7 +432,7 @@ namespace BrideTo.Core
 				}
 				else if (depth == 1)
 				{
-					if (nameStack[0].Value.IsQuad)
+					if (nameStack.First.Value.IsQuad)
 						Emit(new Code.XTAGETSQ(nameStack));
 					else
 						Emit(new Code.XTAGETSV(nameStack));

@@ -151,7 +151,7 @@ public partial class Prim
     // Func invoker
     // *********************************************************************
     internal static Aval Dyadic( Apl apl, DSF dsf,
-        Aval left, Aval right, bool whole=true )
+        Aval left, Aval right, bool CheckConformability=true )
     {
         Prim.Conf conf = extconf( left, right, out int[] shape, out int hasFunction );
 

@@ -10,8 +10,6 @@ using BrideTo.Base;
 using System.Net.NetworkInformation;
 using System.Net.Mail;
 using AlbeTix.CseOptions;
-using static BrideTo.Base.AvalConvert;
-using BrideTo.Math;
 
 namespace BrideTo.Core {
     public partial class Prim {

@@ -22,7 +22,6 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.Data.SqlClient;
 using MySql.Data.MySqlClient;
 using RDotNet;
-using static BrideTo.Base.Cse.Processor;
 using Newtonsoft.Json;
 using IBM.Data.Db2;
 using Microsoft.CodeAnalysis;

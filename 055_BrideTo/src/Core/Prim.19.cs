@@ -48,9 +48,9 @@ public partial class Prim
         {
             switch (c)
             {
-            case 'z': name = "Zc"; type = "byte"; dt = Zc; break;
+            case 'z': name = "Zc"; type = "byte"; dt = DT.Zc; break;
             case 'c': name = "Char"; type = "char"; dt = Char; break;
-            case 'u': name = "Ucs"; type = "uint"; dt = Ucs; break;
+            case 'u': name = "Ucs"; type = "uint"; dt = DT.Ucs; break;
             case 's': name = "String"; type = "string"; dt = Str; break;
             case 'b': name = "Bool"; type = "bool"; dt = Bool; break;
             case 'i': name = "Int"; type = "int"; dt = Int; break;
@@ -64,9 +64,9 @@ public partial class Prim
         {
             switch (dt)
             {
-            case Zc: name = "Zc"; type = "byte"; c = 'z'; break;
+            case DT.Zc: name = "Zc"; type = "byte"; c = 'z'; break;
             case Char: name = "Char"; type = "char"; c = 'c'; break;
-            case Ucs: name = "Ucs"; type = "uint"; c = 'u'; break;
+            case DT.Ucs: name = "Ucs"; type = "uint"; c = 'u'; break;
             case Str: name = "String"; type = "string"; c = 's'; break;
             case Bool: name = "Bool"; type = "bool"; c = 'b'; break;
             case Int: name = "Int"; type = "int"; c = 'i'; break;

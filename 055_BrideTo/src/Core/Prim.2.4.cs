@@ -1,10 +1,6 @@
 using Microsoft.Extensions.Logging;
-using Nat = BrideTo.Core.NumberTools;
 using BrideTo.Data;
-using Loc = BrideTo.Data.Loc;
-using TpNo = BrideTo.Data.Loc.TpNo;
 using BrideTo.WreTools;
-using Nato = BrideTo.Core.NumberTools;
 
 namespace BrideTo.Core;
 public partial class Prim

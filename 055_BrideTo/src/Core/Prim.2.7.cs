@@ -423,7 +423,7 @@ public partial class Prim
                 a -= SONE;
             }
 
-            if (BrideTo.Data.Num.neardint(s, ref r))
+            if (BrideTo.Data.Num.neardint(s, out r))
                 return r;
             return s;
         }

@@ -13,7 +13,7 @@ namespace BrideTo.Core
         [DevStatus(DNF.Join, "CodeBy: Dana", "Done")]
         [DevStatus(DNF.JoinFirst, "CodeBy: Dana", "Done")]
         [DevStatus(DAF.JoinAxis, "CodeBy: Dana", "Done")]
-        internal static Aval Join(Apl apl, Aval larg, Aval rarg, Aval karg, bool first, bool into = false)
+        internal static Aval Join(Apl apl, Aval larg, Aval rarg, Aval karg = null, bool first = false, bool into = false)
         {
             // length
             DT ltype = larg.Type;

@@ -16,7 +16,6 @@ using System.Runtime.Loader;
 using System.Text.Encodings;
 using System.Text.Encodings.Web;
 using System.Text.RegularExpressions;
-using static BrideTo.Data.Impexp;
 
 namespace BrideTo.Core {
 	public partial class Prim {
@@ -239,7 +238,7 @@ namespace BrideTo.Core {
 			internal DSD method;
 			internal DSMethod next;
 
-			internal DSMethod(DT dtRes, DSD method, DSMethod next) {
+			internal DSMethod(DT dtRes, DSD method, DSMethod next = null) {
 				this.dtRes = dtRes;
 				this.method = method;
 				this.next = next;

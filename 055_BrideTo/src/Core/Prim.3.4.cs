@@ -1,8 +1,5 @@
 using Microsoft.Extensions.Logging;
-using Nat = BrideTo.Core.NumberTools;
 using BrideTo.Data;
-using Loc = BrideTo.Data.Loc;
-using TpNo = BrideTo.Data.Loc.TpNo;
 
 namespace BrideTo.Core;
 public partial class Prim

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using static BrideTo.Core.Prim;
-using static BrideTo.Core.Verbs;
 
 namespace BrideTo.Core
 {

@@ -214,7 +214,7 @@ namespace BrideTo.Core
         {
             // Formatting is not limited in width here, and the character result is narrowed to the
             // compact character type when possible.
-            return new Fmt(apl.QuadPP, apl.QuadCT, Int32.MaxValue).Thorn(left, right).DemoteCharToZc();
+            return new Fmt(apl.QuadPP, apl.QuadCT, Int32.MaxValue).Thorn(left, right, false).DemoteCharToZc();
         }
 
         [DevStatus(DNF.Transpose, "CodeBy: Morgan", "Done", null, null, null, null, null, null, null, 17)]

@@ -2,8 +2,6 @@ namespace BrideTo.Core;
 
 using static Prim.MSF;
 using static Prim.DSF;
-using static Monadic;
-using static Dyadic;
 
 using Data;
 using static Data.Num;
@@ -16,7 +14,7 @@ public partial class Prim
 {
     #region Monadic
 
-    [VectorPrim(DIVIDE, Arg.Int), MethodImpl(AggressiveInlining)]
+    [VectorPrim(MSF.DIVIDE, Arg.Int), MethodImpl(AggressiveInlining)]
     internal static double DIVIDEid(int right) {
         // Zero has no reciprocal, so it raises a domain error instead of returning infinity.
         if (right != 0) {
@@ -25,7 +23,7 @@ public partial class Prim
         throw new DomainError("");
     }
 
-    [VectorPrim(DIVIDE, Arg.Double), MethodImpl(AggressiveInlining)]
+    [VectorPrim(MSF.DIVIDE, Arg.Double), MethodImpl(AggressiveInlining)]
     internal static double DIVIDEdd(double right) {
         // Only exact zero is rejected; a tiny nonzero divisor still divides, and Num.Check decides
         // whether the result is allowed.
@@ -40,9 +38,9 @@ public partial class Prim
     /// A whole-array argument is passed to the general monadic routine, which applies the element
     /// routines above to each item.
     /// </summary>
-    [VectorPrim(DIVIDE, Arg.anyA_RA), MethodImpl(AggressiveInlining)]
+    [VectorPrim(MSF.DIVIDE, Arg.anyA_RA), MethodImpl(AggressiveInlining)]
     internal static Aval DIVIDEaaA(Aval right, Apl apl) 
-        => Monadic(apl, DIVIDE, right);
+        => Monadic(apl, MSF.DIVIDE, right);
 
     #endregion
 
@@ -342,7 +340,7 @@ public partial class Prim
     /// The minimum of two true/false values is their AND: false with anything gives false, and only
     /// true with true gives true.
     /// </summary>
-    [VectorPrim(FLOOR, Arg.bool_LA, Arg.bool_RA), MethodImpl(AggressiveInlining)]
+    [VectorPrim(DSF.FLOOR, Arg.bool_LA, Arg.bool_RA), MethodImpl(AggressiveInlining)]
     internal static bool FLOORbbb(bool left, bool right) => left && right;
     #endregion
     #endregion

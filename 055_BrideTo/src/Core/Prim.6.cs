@@ -97,8 +97,8 @@ namespace BrideTo.Core
             // away from zero.
             double n = 0.0;
             // Worked example: `r = 2.7`. The whole part of `3.2` gives `n = 3`.
-            if (r >= 0.0) Num.modf(r + 0.5, ref n);
-            else { Num.modf(0.5 - r, ref n); n = -n; }
+            if (r >= 0.0) Num.modf(r + 0.5, out n);
+            else { Num.modf(0.5 - r, out n); n = -n; }
             // `t` is `n` pulled toward zero by `|n|*quadct`. When `n` is zero, a fixed `-quadct`
             // is used, so small negatives such as `-1e-14` with a `quadct` of `1e-13` still floor
             // to 0.

@@ -1,10 +1,6 @@
 using Microsoft.Extensions.Logging;
-using Nato = BrideTo.Core.NumberTools;
-using Nat = BrideTo.Core.NumberTools;
 using BrideTo.Data;
 using BrideTo.WreTools;
-using Loc = BrideTo.Data.Loc;
-using TpNo = BrideTo.Data.Loc.TpNo;
 namespace BrideTo.Core;
 public partial class Prim
 {

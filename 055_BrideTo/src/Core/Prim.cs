@@ -1,6 +1,5 @@
 namespace BrideTo.Core;
 using static BrideTo.Data.Aval;
-using static BrideTo.Data.NameClass;
 using BrideTo.Data;
 using System;
 

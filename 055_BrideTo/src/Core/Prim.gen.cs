@@ -2,12 +2,8 @@ using System.Numerics;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 
-using static BrideTo.Base.Common;
 using BrideTo.Data;
-using static BrideTo.Data.Valence;
 using static System.Math;
-using static MathUtils.MathUtils;
-using static MathUtils.Constants;
 
 namespace BrideTo.Core;
 

@@ -1,9 +1,6 @@
 using System.Runtime.CompilerServices;
 using AlbeTix.Common.Extensions;
 using BrideTo.Data;
-using static BrideTo.Data.Aplm;
-using static BrideTo.Data.VecUtils;
-using static BrideTo.Data.TypeUtils;
 using BrideTo.Core.Values;
 using MySql.Data.MySqlClient;
 using AlbeTix.Cpc.Tools;

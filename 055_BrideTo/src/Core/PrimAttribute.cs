@@ -20,8 +20,8 @@ public class PrimAttribute : System.Attribute
     internal bool CanOverflow; // Flags that it can overflow
     internal bool NeedCT;
     internal bool NeedApl;
-    internal object Fn;
-    internal string Sig;
+    public object Fn;
+    public string Sig;
     internal string Opts;
     internal string    FilePath;
     internal int       FileLine;

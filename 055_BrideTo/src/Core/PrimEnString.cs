@@ -31,7 +31,7 @@ namespace BrideTo.Core
                                 var v = right.Shape[rank - 1];
                                 // The result drops the last axis; each row of length v becomes one
                                 // string element.
-                                aval = new Aval(DT.LZC, right.SplitShape());
+                                aval = new Aval(DT.LZC, right.SplitShape(-1));
                                 var nelm = aval.Nelm;
                                 var a = aval.StringValues;
                                 for (int x = 0, y = 0; y < nelm; x += v, y++)
@@ -54,7 +54,7 @@ namespace BrideTo.Core
                             else
                             {
                                 var v = right.Shape[rank - 1];
-                                aval = new Aval(DT.LZC, right.SplitShape());
+                                aval = new Aval(DT.LZC, right.SplitShape(-1));
                                 var nelm = aval.Nelm;
                                 var a = aval.StringValues;
                                 for (int x = 0, y = 0; y < nelm; x += v, y++)

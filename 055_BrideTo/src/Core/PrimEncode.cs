@@ -1,5 +1,4 @@
 using BrideTo.Data;
-using static BrideTo.Core.Utility;
 using static BrideTo.Data.Aval;
 using static BrideTo.Data.Num;
 

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using BrideTo.Data;
 using static BrideTo.Data.Aval;
 using static BrideTo.Data.Num;
-using static BrideTo.Data.Error;
 
 namespace BrideTo.Core
 {

@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 using Data;
 using static Aval;
-using static Data.Validation;
 
 public partial class Prim
 {

@@ -1,7 +1,5 @@
 using Microsoft.Extensions.Logging;
 using BrideTo.Data;
-using Base;
-using Files;
 using RDotNet;
 using MySql.Data;
 using MySql.Data.MySqlClient;

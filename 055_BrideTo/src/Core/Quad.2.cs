@@ -498,10 +498,10 @@ namespace BrideTo.Core
                 }
                 else
                 {
-                    Task context = apl.Executor.ActiveTask.Context;
+                    var context = apl.Executor.ActiveTask.Context;
                     apl.Executor.Wait(Who.User, Who.Any, bkc, delegate // allow user to do something while we wait
                     {
-                    });
+                    }, null);
                 }
                 // On the execute branch item 0 is never set here, so retrying depends on the value
                 // already held in res.

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using BrideTo.Data;
-using static BrideTo.Core.AplConst;
 using static BrideTo.Data.Aval;
 using SIPrim = BrideTo.Core.Prim.DSF;
 

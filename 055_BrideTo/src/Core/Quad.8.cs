@@ -9,14 +9,14 @@ namespace BrideTo.Core
         /// When repeat is set the result is the fixed int vector 0 2; otherwise both values are ⎕IO
         /// minus 1.
         /// </summary>
-        static Data.Aval mj(bool repeat, ref bn a)
+        static Data.Aval ShortCircuit(bool repeat, ref Apl apl)
         {
             if (repeat)
             {
                 return new Data.Aval(Data.DT.Int, new int[] { 0, 2 });
             }
 
-            int origin = a.apl.QuadIO - 1;
+            int origin = apl.QuadIO - 1;
             return new Data.Aval(origin, origin);
         }
         /// <summary>
@@ -103,7 +103,7 @@ namespace BrideTo.Core
             CodeBlock codeBlock = def.GetCodeBlock();
             return Data.Aval.Const(codeBlock.Flags.HasFlag(FnFlags.External));
         }
-        static void mn(ref ci a) // Profiling on or off
+        static void TxSession(ref ci a) // Profiling on or off
         {
             // ProfileCodes is allocated only the first time profiling is switched, and ProfileInit
             // then keeps it from being reallocated.
@@ -114,13 +114,13 @@ namespace BrideTo.Core
                 a.apl.ProfileInit = false;
             }
         }
-        static string mo(ref ci a)
+        static string UserStatus(ref ci a)
         {
             // The text reports the state before the call and the state just set.
             string nowResult = a.noprofile ? "OFF" : "ON";
             return "WAS: " + a.was + " NOW: " + nowResult;
         }
-        static Data.Aval mp(string msg, ref ci a) // prepare for exit
+        static Data.Aval Ok(string msg, ref ci a) // prepare for exit
         {
             // Marks the run as ended; a blank or null message gives no result value.
             a.apl.ExChanged = true;
@@ -132,7 +132,7 @@ namespace BrideTo.Core
         /// blanks, with quotes keeping text together; a string vector or nested vector is taken
         /// item by item.
         /// </summary>
-        internal static List<string> mq(Data.Aval args)
+        internal static List<string> GetStrings(Data.Aval args)
         {
             if (args.Rank > 1)
             {
@@ -391,7 +391,7 @@ namespace BrideTo.Core
                             }
                             // The String case takes the delimiter chars from a scalar string; an
                             // empty string is rejected just below.
-                            delimiters = new Data.Chars(avDlms.StringValues[0].ToCharArray(), 0, -1); // manually set length to chars present in string string
+                            delimiters = new Data.Chars(avDlms.StringValues[0], 0, -1); // manually set length to chars present in string string
                             delimiterLen = avDlms.StringValues[0].Length;
                             if (delimiterLen < 1)
                             {
@@ -477,7 +477,7 @@ namespace BrideTo.Core
                             {
                                 throw new Data.RankError();
                             }
-                            linebreakChars = new Data.Chars(avDlms.StringValues[0].ToCharArray(), 0, -1); // manually set length to chars present in string
+                            linebreakChars = new Data.Chars(avDlms.StringValues[0], 0, -1); // manually set length to chars present in string
                             linebreakLen = avDlms.StringValues[0].Length;
                             if (linebreakLen < 1)
                             {
@@ -615,7 +615,7 @@ namespace BrideTo.Core
                             {
                                 throw new Data.RankError();
                             }
-                            delimiters = new Data.Chars(avDlms.StringValues[0].ToCharArray(), 0, -1); // manually set length to chars present in string
+                            delimiters = new Data.Chars(avDlms.StringValues[0], 0, -1); // manually set length to chars present in string
                             delimiterLen = avDlms.StringValues[0].Length;
                             if (delimiterLen < 1)
                             {

@@ -303,6 +303,8 @@ namespace BrideTo.Core {
         {
             public string? Url { get; set; }
             public string? ClientId { get; set; }
+            // Same URL whatever the case and a trailing '/' (LISTEN adds one, PAUSE/RESUME may not).
+            internal static bool AreUrlsEquivalent(string? a, string? b) => string.Equals(a?.TrimEnd('/'), b?.TrimEnd('/'), StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>

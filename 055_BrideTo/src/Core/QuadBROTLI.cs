@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using BrideTo.Data;
-using DevStatus = BrideTo.Data.Parse.DevStatus;
-using Q = BrideTo.Data.Parse.QuadName;
 
 namespace BrideTo.Core
 {

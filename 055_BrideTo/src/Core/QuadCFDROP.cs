@@ -1,8 +1,6 @@
 using BrideTo.Data;
 using System.Diagnostics.CodeAnalysis;
-using DevStatus = BrideTo.Data.Parse.DevStatus;
 using aMC = BrideTo.Data.MC;
-using Q = BrideTo.Data.Parse.QuadName;
 
 namespace BrideTo.Core
 {

@@ -1,7 +1,5 @@
 using BrideTo.Data;
-using DevStatus = BrideTo.Data.Parse.DevStatus;
 using aMC = BrideTo.Data.MC;
-using Q = BrideTo.Data.Parse.QuadName;
 using System.Diagnostics.CodeAnalysis;
 
 namespace BrideTo.Core

@@ -1,7 +1,5 @@
 using BrideTo.Data;
 using BrideTo.Files;
-using DevStatus = BrideTo.Data.Parse.DevStatus;
-using Q = BrideTo.Data.Parse.QuadName;
 using System.Diagnostics.CodeAnalysis;
 
 namespace BrideTo.Core

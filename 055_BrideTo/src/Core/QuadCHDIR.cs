@@ -84,7 +84,7 @@ namespace BrideTo.Core
                 else
                 {
                     var tlpath = avLeft.GetString();
-                    if (!tlpath[0].inrange('A', 'Z') && !tlpath[0].inrange('a', 'z'))
+                    if (!char.IsBetween(tlpath[0], 'A', 'Z') && !char.IsBetween(tlpath[0], 'a', 'z'))
                     {
                         throw new DomainError();
                     }
@@ -131,7 +131,7 @@ namespace BrideTo.Core
                     curDir = false;
 
                     var ts = avRight.GetString();
-                    if (!ts[0].inrange('A', 'Z') && !ts[0].inrange('a', 'z'))
+                    if (!char.IsBetween(ts[0], 'A', 'Z') && !char.IsBetween(ts[0], 'a', 'z'))
                     {
                         throw new DomainError();
                     }

@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
 using System.IO.Ports;
 using System.Linq;
+using AlbeTix.Core.Interfaces.Tools;
 
 using static BrideTo.Core.Q;
 
@@ -125,7 +126,7 @@ namespace BrideTo.Core
                     var cpcResult = apl.cpcObject.CpcCreate();
                     // The message from CpcCreate is not used. Only the result value reaches the
                     // caller.
-                    av = cpcResult.av;
+                    av = cpcResult.status;
                     string message = cpcResult.message;
                     av.IpDemote();
                     return av;

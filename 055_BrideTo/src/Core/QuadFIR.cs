@@ -38,7 +38,7 @@ partial class Quad
         // is needed. Numeric forms use PickBool.
         switch (avRight.Pick(2).Type)
         {
-            case DT.BOOL:
+            case DT.Zc:
             case DT.CHAR:
 
                 if (avRight.Pick(2).Rank > 1)
@@ -67,7 +67,7 @@ partial class Quad
         bool ignoreSubdirectories = true;
         switch (avRight.Pick(3).Type)
         {
-            case DT.BOOL:
+            case DT.Zc:
             case DT.CHAR:
 
                 if (avRight.Pick(3).Rank > 1)
@@ -92,7 +92,7 @@ partial class Quad
         }
 
         // The flag is inverted here: true means search the top level only.
-        var searchOption = ignoreSubdirectories ? SearchOption.SearchTopLevelOnly : SearchOption.SearchAllSubDirectories;
+        var searchOption = ignoreSubdirectories ? Microsoft.VisualBasic.FileIO.SearchOption.SearchTopLevelOnly : Microsoft.VisualBasic.FileIO.SearchOption.SearchAllSubDirectories;
 
         var fileTypeWildcards = new List<string>();
 

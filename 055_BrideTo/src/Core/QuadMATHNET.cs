@@ -657,7 +657,7 @@ namespace BrideTo.Core
             {
                 case 0:
                     // garbage collection
-                    GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
+                    System.GC.Collect(System.GC.MaxGeneration, GCCollectionMode.Forced);
                     return null!;
                 case -1:
                     return new Aval(apl.MfMsPerTick);

@@ -60,7 +60,7 @@ namespace BrideTo.Core
                     // when it is still 0.
                     if(!apl.NoProfile) /// If we are running with NoProfile they will never get Gcc reported
                     {
-                        apl.ProfileGcPauseStart = GC.GetTotalPauseDuration().Ticks;
+                        apl.ProfileGcPauseStart = System.GC.GetTotalPauseDuration().Ticks;
                     }
                     TxSession(ref vars);
                     return Ok("Profile cleared", ref vars);
@@ -127,7 +127,7 @@ namespace BrideTo.Core
                     opts = opts.Skip(1).ToList();
                     // None means the format is inferred from the extension. With no extension,
                     // format and extension default to JSON.
-                    Profile.ProfileFormat saveFormat = ProfileFormat.None; // Default is None which means to inherit from the file extension.
+                    ProfileFormat saveFormat = ProfileFormat.None; // Default is None which means to inherit from the file extension.
 
                     bool saveOpen = false; // Open associated application or web browser after save, because we have the open option
                     bool comment = false;
@@ -301,7 +301,7 @@ namespace BrideTo.Core
                     // Start the GC Pause timer
                     if (apl.ProfileGcPauseStart == 0)
                     {
-                        apl.ProfileGcPauseStart = GC.GetTotalPauseDuration().Ticks;
+                        apl.ProfileGcPauseStart = System.GC.GetTotalPauseDuration().Ticks;
                     }
                     return Ok(UserStatus(ref vars), ref vars);
 
@@ -310,7 +310,7 @@ namespace BrideTo.Core
                     TxSession(ref vars);
                     // The GC pause measured since ON is added to the running total, and both marks
                     // are zeroed so that the next ON starts a fresh interval.
-                    apl.ProfileGcPauseEnd = GC.GetTotalPauseDuration().Ticks;
+                    apl.ProfileGcPauseEnd = System.GC.GetTotalPauseDuration().Ticks;
                     apl.ProfileGcPause += (apl.ProfileGcPauseEnd - apl.ProfileGcPauseStart);
                     apl.ProfileGcPauseStart = apl.ProfileGcPauseEnd = 0;
                     return Ok(UserStatus(ref vars), ref vars);

@@ -7,7 +7,6 @@ using System.Text;
 using DT = BrideTo.Data.DT;
 using W2 = BrideTo.Data.W2;
 using SF = BrideTo.Data.SF;
-using Q = Q.Q;
 
 using OtherIds = System.Int64;
 

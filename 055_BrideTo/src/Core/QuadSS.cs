@@ -86,11 +86,11 @@ namespace BrideTo.Core
             }
 
             Aval result = new Aval(DT.BOOL, ln);
-            var zvals = result.BoolValues;
+            var zvals = new cv { zvals = result.BoolValues };
             // An empty pattern matches everywhere, giving all 1s. Otherwise the result starts at
             // all 0s and only the matchers set bits. For example, with left length 5 and an empty
             // right, the result is 1 1 1 1 1.
-            zvals.Fill(rn == 0);
+            zvals.zvals.Fill(rn == 0);
 
             // No match is possible when either side is empty or the pattern is longer than the
             // text, so the prefilled result is final.
@@ -183,8 +183,8 @@ namespace BrideTo.Core
                 throw new RankError();
 
             Aval result = new Aval(DT.BOOL, ln);
-            var zvals = result.BoolValues;
-            zvals.Fill(rn == 0);
+            var zvals = new cw { zvals = result.BoolValues };
+            zvals.zvals.Fill(rn == 0);
 
             if (ln == 0 || rn == 0 || ln < rn)
                 return result;

@@ -407,18 +407,18 @@ namespace BrideTo.Core
         /// <summary>
         /// Converts a user name for the output type into the enum. Spacing and case are ignored.
         /// </summary>
-        private static WindowsRuntimeExecutableInfo.WreOutputTypes GetWreOutputType(Aval aplWreOutputType)
+        private static AlbeTix.Core.Interfaces.WreOutputTypes GetWreOutputType(Aval aplWreOutputType)
         {
             string wreOutputType = aplWreOutputType.GetString();
 
             switch (wreOutputType.Trim().ToUpperInvariant())
             {
                 case "SELFCONTAINED":
-                    return WindowsRuntimeExecutableInfo.WreOutputTypes.SelfContained;
+                    return AlbeTix.Core.Interfaces.WreOutputTypes.SelfContainedWithAllDependencies;
                 case "FOLDERNONET":
-                    return WindowsRuntimeExecutableInfo.WreOutputTypes.FolderNoDotNet;
+                    return AlbeTix.Core.Interfaces.WreOutputTypes.FolderWithoutNetRuntime;
                 case "SINGLEFILENONET":
-                    return WindowsRuntimeExecutableInfo.WreOutputTypes.SingleFileNoDotNet;
+                    return AlbeTix.Core.Interfaces.WreOutputTypes.SingleFileWithoutNetRuntime;
                 default:
                     throw new DomainError(
                         $"⎕WRE:PropValue Action: WRE Output Type {aplWreOutputType} not recognized");

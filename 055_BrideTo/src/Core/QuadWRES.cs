@@ -1,6 +1,7 @@
 using System;
 using System.Runtime;
 using AlbeTix.WreTools;
+using AlbeTix.Core.Interfaces.Tools;
 using BrideTo.Data;
 
 namespace BrideTo.Core
@@ -11,18 +12,18 @@ namespace BrideTo.Core
         /// Maps the packaging output type to the text form APL code sees; any enum value not listed
         /// here raises a domain error instead of being returned as text.
         /// </summary>
-        private static Aval SetAplWreOutputType(WindowsRuntimeExecutableInfo.WreOutputTypes wreOutputType)
+        private static Aval SetAplWreOutputType(AlbeTix.Core.Interfaces.WreOutputTypes wreOutputType)
         {
             string sWreOutputType;
             switch (wreOutputType)
             {
-                case WindowsRuntimeExecutableInfo.WreOutputTypes.SelfContained:
+                case AlbeTix.Core.Interfaces.WreOutputTypes.SelfContainedWithAllDependencies:
                     sWreOutputType = $"SelfContained";
                     break;
-                case WindowsRuntimeExecutableInfo.WreOutputTypes.FolderNoNet:
+                case AlbeTix.Core.Interfaces.WreOutputTypes.FolderWithoutNetRuntime:
                     sWreOutputType = $"FolderNoNet";
                     break;
-                case WindowsRuntimeExecutableInfo.WreOutputTypes.SingleFileNoNet:
+                case AlbeTix.Core.Interfaces.WreOutputTypes.SingleFileWithoutNetRuntime:
                     sWreOutputType = $"SingleFileNoNet";
                     break;
                 default:
@@ -36,7 +37,7 @@ namespace BrideTo.Core
         /// Builds an N×5 nested matrix, one row per additional file: source path, folder flag, base
         /// target path name, target path, overwrite flag.
         /// </summary>
-        private static Aval GetAddnlAppFiles(Apl apl, System.Collections.ObjectModel.ObservableCollection<AddnlAppFile> addnlAppFiles)
+        private static Aval WreGetAddnlAppFiles(Apl apl, System.Collections.ObjectModel.ObservableCollection<AddnlAppFile> addnlAppFiles)
         {
             // Elements are stored row-major, so item d1 occupies flat positions 5×d1 through
             // 5×d1+4; for example, row 2 fills positions 10 to 14.

@@ -13,7 +13,7 @@ namespace BrideTo.Core
 
         internal static long GetWSSIZE()
         {
-            return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
+            return System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
         }
     }
 }

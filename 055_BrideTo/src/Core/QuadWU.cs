@@ -14,7 +14,7 @@ namespace BrideTo.Core
 
         internal static long GetWU()
         {
-            return GC.GetTotalMemory(false) - Aval.PoolSize();
+            return System.GC.GetTotalMemory(false) - Aval.PoolSize();
         }
     }
 }

@@ -8,7 +8,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Core
 {
-    internal class SessToApl : ISessToApl
+    public class SessToApl : ISessToApl
     {
         internal Apl Apl { get; }   // Apl engine for this session
         private Apl SynApl { get; }  // Apl engine for SynContext
@@ -166,7 +166,7 @@ namespace BrideTo.Core
                 // A missing Def or code block raises an exception here, which the catch turns into
                 // (null, null).
                 var fn = sd.GetCodeBlock();
-                var res = fn.GetLines(out var flags);
+                var res = fn.GetLines(out FnStmtFlags[] flags);
                 return (res, flags);
             }
             catch
@@ -1470,7 +1470,7 @@ namespace BrideTo.Core
             {
                 // The whole edited text is compiled into a throwaway CodeBlock so header and
                 // locals can be read; it is never stored in the symbol table.
-                Apl.ConStruct.DefineFunc(cb, attrs: 0, name: null, lineInfo: null);
+                Apl.ConStruct.DefineFunc(cb, isrc: 0, srcName: null, lineInfo: null);
             }
             catch (DefnError)
             {
@@ -1486,7 +1486,7 @@ namespace BrideTo.Core
             if(cb.ErrorStatementIndex >= 0)
             { return (-1, null, -1, "Names cannot be localized due to outer syntax error"); }
 
-            var lines = cb.GetLines(out var info);
+            var lines = cb.GetLines(out FnLineInfo[] info);
 
             // Unsorted text for header line
             var fnUnsortedHeaderText = lines[caretLine];

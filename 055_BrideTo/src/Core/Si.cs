@@ -16,6 +16,9 @@ using System.Runtime.Serialization;
 [Serializable]
 internal class Si : ISerializable
 {
+    /// <summary>What redefining a function would do to this frame; None means no conflict.</summary>
+    internal enum REDEF_TYPE { None, Sidam }
+
     internal AplExecTask? SiTask;
     internal object? Reason;
     internal int StoppedAt;

@@ -486,6 +486,15 @@ namespace BrideTo.Core {
 			return null;
 		}
 
+		/// <summary>The entry at the given depth, or null past the bottom.</summary>
+		internal SiLevel? GetSiLevel(int level) => GetSiLevel(level, out _);
+
+		/// <summary>The number of levels GetSiLevel can reach: the depth it gets to past the bottom.</summary>
+		internal int GetSiDepth() {
+			GetSiLevel(int.MaxValue, out int depth);
+			return depth;
+		}
+
 		void Append(string s) {
 			Line.Append(s);
 		}

@@ -72,9 +72,9 @@ internal class SymDefQuadLocalRL : SymDef
     {
         Value.GetState(out var state, out var idx, out int incr);
 
-        // A XorShift64 generator with zero increment is shown as one integer taken from the first
+        // The default generator with zero increment is shown as one integer taken from the first
         // four state bytes.
-        if (Value.GenType == PseudorandomNumGen.GenType.XorShift64 && incr == 0)
+        if (Value.GenType == PseudorandomNumGen.APLW_MINSTD_RAND0 && incr == 0)
         {
             return new Aval(BitConverter.ToInt32(state, 0));
         }

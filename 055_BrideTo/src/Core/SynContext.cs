@@ -1,4 +1,4 @@
-using BrideTo.Code;
+using XStmt = BrideTo.Core.Code.XStmt;
 using BrideTo.Data;
 using System;
 using System.Collections.Generic;
@@ -176,7 +176,7 @@ namespace BrideTo.Core
             {
                 // The first prefixLength characters are recolored as prefixType after the name
                 // coloring, so the prefix overrides everything under it.
-                sn = sn.Recolor(prefixType, 0, prefixLength, useAll: true);
+                sn = sn.Recolor(prefixType, 0, prefixLength, offsetRelativeToFirstNode: true);
             }
             return sn;
         }
@@ -549,7 +549,7 @@ namespace BrideTo.Core
                         int offset = 0;
                         if (Parser.ScanEOS(src, ref offset, out _, out _, false, false, false))
                         {
-                            sn = sn.Recolor(SynType.Error, ColoringBlock.HeaderErrorOffset, offset - ColoringBlock.HeaderErrorOffset, useAll: true);
+                            sn = sn.Recolor(SynType.Error, ColoringBlock.HeaderErrorOffset, offset - ColoringBlock.HeaderErrorOffset, offsetRelativeToFirstNode: true);
                             foreach (SynNode sm in sn)
                             {
                                 if (sm.Type == SynType.Error)

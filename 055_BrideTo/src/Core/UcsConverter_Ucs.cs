@@ -17,7 +17,7 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
     public bool Set(Aval av)
     {
         DT avalCode = uu.AvalCode();
-        if (av.Type != avalCode) av.Coerce(new DTX(avalCode));
+        if (av.Type != avalCode) av.Coerce(new DTX(avalCode, 0));
         // A byte layout must hold a whole number of units. For example, 6 bytes read as UCS-4
         // raise a length error.
         if (avalCode == DT.Zc && uu.ValTypeSize() != 1)

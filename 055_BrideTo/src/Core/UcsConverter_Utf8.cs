@@ -20,7 +20,7 @@ internal class UcsConverter_Utf8 : UCS_Utf8, UcsConverter
 
     public bool Set(Aval av)
     {
-        if (av.Type != Avalcode) av.Coerce(new DTX(Avalcode));
+        if (av.Type != Avalcode) av.Coerce(new DTX(Avalcode, 0));
         store = av;
         return true;
     }

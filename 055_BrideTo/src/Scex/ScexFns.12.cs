@@ -10,7 +10,7 @@ namespace BrideTo.Scex
 	/// the descriptors only on normal exit, so an interrupt return leaves the descriptors' px
 	/// values as they were on entry.
 	/// </summary>
-	public class ScexFns  //**************************************************Scex
+	public partial class ScexFns  //**************************************************Scex
 	{
 		internal static void ScexFn328(ScexState state)  //*** i <~ a ~ b   a,b are booleans
 		{

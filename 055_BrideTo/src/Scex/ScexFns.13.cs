@@ -10,7 +10,7 @@ namespace BrideTo.Scex
     /// zfcs.b. It writes its final positions back into those px fields only when it runs to
     /// completion.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Tolerant equality of a boolean left against a floating right. Left, right and result

@@ -10,7 +10,7 @@ namespace BrideTo.Scex;
 /// Each kernel reads its cursors and strides from state, writes pcount2 × pcount1 boolean outputs,
 /// and stores the advanced cursors back in state at the end.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
 	/// <summary>
 	/// Boolean less-than, OR-reduced: an output is true when any left/right pair read along the

@@ -5,7 +5,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Scex;
 
-public class ScexFns
+public partial class ScexFns
 {
     /// <summary>
     /// Compares left whole numbers with right true/false values and stores, for each run, whether

@@ -10,7 +10,7 @@ using Console = System.Console;
 
 namespace BrideTo.Scex;
 
-public class ScexFns
+public partial class ScexFns
 {
 	/// <summary>
 	/// Or-reduces runs of tests into one bit per run, where a test is true when qctcomp(left int,

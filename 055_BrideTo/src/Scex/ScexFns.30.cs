@@ -11,7 +11,7 @@ namespace BrideTo.Scex
     /// stopped. Kernels that test qctcomp == 0 give equality within tolerance, and those that test
     /// != 0 give inequality.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /*-----------------------------------------------------------------*/
         /* ScexLaqR1RE                                                     */

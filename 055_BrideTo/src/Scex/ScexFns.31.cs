@@ -10,7 +10,6 @@ using BrideTo.Core.Scex;
 using AlbeTix.Core.Interfaces;
 using AlbeTix.CseOptions;
 
-using CseGenCnt2 = BrideTo.Classes.CseGenCnt;
 
 namespace BrideTo.Scex
 {

@@ -8,7 +8,7 @@ namespace BrideTo.Scex;
 /// Every kernel reads its cursors from the descriptors in state, walks planes and lines, and writes
 /// the cursors back unless interrupted.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
     
     /// <summary>

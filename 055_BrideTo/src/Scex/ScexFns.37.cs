@@ -12,7 +12,7 @@ namespace BrideTo.Scex
     /// the right element type, how the right and result cursors move, and the test applied to the
     /// qctcomp result.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Tests a double left array against an int right array for equality within tolerance. Both

@@ -12,7 +12,7 @@ namespace BrideTo.Scex;
 /// element per step. They differ in the comparison sign, the right element type, how the right
 /// cursor moves inside a row and how the result cursor moves after a row.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
   /// <summary>
   /// Less-than against a boolean right argument. Right and result both advance by their inc1 plus

@@ -11,7 +11,7 @@ namespace BrideTo.Scex
     /// differ only in the right element type, how the right and result cursors move, and whether
     /// the test is ≤ or ≥.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Left doubles against right booleans. The right cursor stays still during each fold, so

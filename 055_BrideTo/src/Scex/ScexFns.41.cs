@@ -4,7 +4,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Scex
 {
-  public class ScexFns
+  public partial class ScexFns
   {
     /// <summary>
     /// Marks a result cell true when any left double differs from its right int within the

@@ -11,7 +11,7 @@ namespace BrideTo.Scex
     /// Each kernel copies its cursors into locals on entry and stores them back only after all
     /// passes finish.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
           /// <summary>
           /// Compares left doubles with right booleans, both walked backward one element per pair.

@@ -20,7 +20,7 @@ namespace BrideTo.Scex
 {
 	////////////////////////////////////////////////////////////////////////
 
-	public class ScexFns
+	public partial class ScexFns
 	{
 		/// <summary>
 		/// Not-equal test on two byte arrays, folded with "and" along each run, so a result bit is

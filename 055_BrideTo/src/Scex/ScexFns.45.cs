@@ -5,7 +5,7 @@ namespace BrideTo.Scex;
 /// and, where a run is reduced, state.pcount0 extra pairs per bit. Cursors are loaded from the fcs
 /// objects and stored back only when every block finishes.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
     /// <summary>
     /// Left bytes against right bytes. Each result bit is the "or" of the inequalities over one

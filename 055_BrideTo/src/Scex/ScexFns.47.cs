@@ -7,7 +7,7 @@ namespace BrideTo.Scex;
 /// <summary>
 /// ScexFn implementations for character equal / not-equal comparisons reduced with and / or.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
 
     /// <summary>

@@ -12,7 +12,7 @@ namespace BrideTo.Scex;
 /// keeps its place in the px cursors of lfcs, rfcs and zfcs so that the next call continues where
 /// this one ended.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
 #pragma warning disable CA1822 // Mark members as static
     /// <summary>

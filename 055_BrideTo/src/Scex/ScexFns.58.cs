@@ -7,18 +7,11 @@ using BrideTo.Core.Scex;
 using BrideTo.Data;
 
 using Apl = BrideTo.Core.Apl;
-using Ascii = BrideTo.Core.Ascii;
-using Enclose = BrideTo.Core.Enclose;
-using Exception = BrideTo.Core.Exception;
 using Prim = BrideTo.Core.Prim;
 using ScexFcs = BrideTo.Core.ScexFcs;
 
-using A      = BrideTo.Core.Prim.AType;
-using I      = BrideTo.Core.Prim.IType;
-using D_int  = BrideTo.Core.Prim.DType_int;
-using D      = BrideTo.Core.Prim.DType;
 
-public class ScexFns: System.Object {
+public partial class ScexFns: System.Object {
   /// <summary>
   /// Right-to-left fold of a double vector with subtraction: starts from the last element and reads
   /// downward, so lfcs.px must point at the last element of the run. With 5 2 1 it computes 2-1=1,

@@ -11,7 +11,7 @@ namespace BrideTo.Scex
     /// and writes results into state.zfcs (z). Work runs in pcount2 outer passes of pcount1 results
     /// each. A zero result from Num.qctcomp counts as a match.
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Counts tolerant matches between an int m read backward and one double r value held for

@@ -3,7 +3,7 @@ using BrideTo.Core;
 
 namespace BrideTo.Scex
 {
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Folds one strided run of booleans into a single result. The first element seeds the

@@ -9,7 +9,7 @@ namespace BrideTo.Scex
     /// <summary>
     /// Implementations for Scalar Extension Functions
     /// </summary>
-    public class ScexFns
+    public partial class ScexFns
     {
         /// <summary>
         /// Boolean left, double right, one comparison per result under tolerance CT. Right and

@@ -10,7 +10,7 @@ namespace BrideTo.Scex;
 /// counts extra comparisons folded into one result. A method reads px from each ScexFcs at entry
 /// and writes it back only on normal exit.
 /// </summary>
-public class ScexFns {
+public partial class ScexFns {
     /// <summary>
     /// Integer left against integer right, exact "&gt;" with no tolerance. The left cursor stays
     /// put inside a block, so one left element is compared against a whole run of right elements.

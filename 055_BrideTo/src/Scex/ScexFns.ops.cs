@@ -9,7 +9,7 @@ namespace BrideTo.Scex;
 /// routine reads the px cursors from state, produces pcount2 × pcount1 Z elements, and writes the
 /// cursors back only if every loop finishes.
 /// </summary>
-public class ScexFns
+public partial class ScexFns
 {
   /// <summary>
   /// Left int, right bool. Each Z element is the AND of left &gt;= right over pcount0 + 1 right

@@ -1,11 +1,8 @@
 using System;
 using BrideTo.Data;
 using BType = BrideTo.Data.BoolArray;
-using CType = BrideTo.Data.CharArray;
 using IType = int[];
 using NType = double[];
-using RType = BrideTo.Data.RatArray;
-using VType = BrideTo.Data.Array;
 
 
 using BrideTo.Core;

@@ -171,7 +171,7 @@ namespace BrideTo.Core.Cse
                         // When a value cannot be converted, the event key text is put in its place
                         // instead of raising an error, so the handler still receives a full
                         // matrix.
-                        BrideTo.Data.Aval evData = BrideTo.Data.Aval.NetToAval(evtData[1, j], out this.errCode, out this.errMsg);
+                        BrideTo.Data.Aval evData = BrideTo.Data.Aval.NetToAval(evtData[1, j], out this.errCode, out this.errMsg, null);
                         if (this.errCode == 0) show5RArgAval.UnPick((2 * j) + 1, evData);
                         else show5RArgAval.UnPick((2 * j) + 1, BrideTo.Data.Aval.MakeChars(evtKey));
                     }
@@ -250,7 +250,7 @@ namespace BrideTo.Core.Cse
 
                     if (csEventData != null)
                     {
-                        show5RArg = BrideTo.Data.Aval.NetToAval(csEventData, out this.errCode, out this.errMsg);
+                        show5RArg = BrideTo.Data.Aval.NetToAval(csEventData, out this.errCode, out this.errMsg, null);
                         // This error is not forced. With ReturnOnError off its returned code is
                         // discarded and the loop goes on with whatever NetToAval returned.
                         if (this.errCode != 0)
@@ -495,7 +495,7 @@ namespace BrideTo.Core.Cse
                     // column check.
                     if (value.Rank != 2) return this.CseInstanceError("RANK ERROR: Right argument 'replstr' value rank must be 2", -1, this.cseInstanceOptions);
                     if (value.Shape[1] != 2) return this.CseInstanceError("LENGTH ERROR: Right argument 'replstr' value shape must be 2-columns", -1, this.cseInstanceOptions);
-                    object[,] vValue = BrideTo.Data.Aval.AvalToNet(value, ref this.errCode, ref this.errMsg) as object[,];
+                    object[,] vValue = BrideTo.Data.Aval.AvalToNet(value, out this.errCode, out this.errMsg, null) as object[,];
                     if (this.errCode != 0) return this.CseInstanceError(this.errMsg, this.errCode, this.cseInstanceOptions);
                     string[,] newV = new string[value.Shape[0], value.Shape[1]];
                     for (var i = 0; i < vValue.GetLength(0); i++)
@@ -527,7 +527,7 @@ namespace BrideTo.Core.Cse
                         vReturn[i, j] = oldV[i, j].ToCharArray();
                     }
                 }
-                BrideTo.Data.Aval oldRetV = BrideTo.Data.Aval.NetToAval(vReturn, out this.errCode, out this.errMsg);
+                BrideTo.Data.Aval oldRetV = BrideTo.Data.Aval.NetToAval(vReturn, out this.errCode, out this.errMsg, null);
                 if (this.errCode != 0) return this.CseInstanceError(this.errMsg, this.errCode, this.cseInstanceOptions);
 
                 return oldRetV;
@@ -789,7 +789,7 @@ namespace BrideTo.Core.Cse
                     for (int i = 1; i < cseRarg.CseRargActionValues.Shape[0]; i++)
                     {
                         BrideTo.Data.Aval carg = cseRarg.CseRargActionValues.Pick(i);
-                        object valNet = BrideTo.Data.Aval.AvalToNet(carg, ref this.errCode, ref this.errMsg, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
+                        object valNet = BrideTo.Data.Aval.AvalToNet(carg, out this.errCode, out this.errMsg, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
                         if (this.errCode != 0) return this.CseInstanceError(this.errMsg, this.errCode, this.cseInstanceOptions);
 
                         Type valType = valNet.GetType();
@@ -1007,7 +1007,7 @@ namespace BrideTo.Core.Cse
                     return this.CseInstanceError("LENGTH ERROR: Too many argument values.", -1, this.cseInstanceOptions);
 
                 BrideTo.Data.Aval etr = cseRarg.CseRargActionValues.Pick(1);
-                object valNet = BrideTo.Data.Aval.AvalToNet(etr, ref this.errCode, ref this.errMsg, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
+                object valNet = BrideTo.Data.Aval.AvalToNet(etr, out this.errCode, out this.errMsg, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
                 if (this.errCode != 0) return this.CseInstanceError(this.errMsg, this.errCode, this.cseInstanceOptions);
 
                 this.cseScriptHostResponse = this.ScriptExecutor(() => this.cseScriptHost2.SetValue(varName, valNet));
@@ -1078,7 +1078,7 @@ namespace BrideTo.Core.Cse
                     for (int i = 1; i < cseRarg.CseRargActionValues.Shape[0]; i++)
                     {
                         BrideTo.Data.Aval carg = cseRarg.CseRargActionValues.Pick(i);
-                        object valNet = BrideTo.Data.Aval.AvalToNet(carg, ref this.errCode, ref errText, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
+                        object valNet = BrideTo.Data.Aval.AvalToNet(carg, out this.errCode, out errText, this.cseInstanceOptions.ReplaceString, this.cseInstanceOptions.Transpose, this.cseInstanceOptions.UseReplStr);
                         if (this.errCode != 0)
                         {
                             if (this.cseInstanceOptions.ReturnOnError || !isExOverload)

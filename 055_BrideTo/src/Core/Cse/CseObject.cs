@@ -195,7 +195,7 @@ namespace BrideTo.Core.Cse
                             exception = ex;
                         }
                     }
-					);
+					, null);
 
 					if (exception != null)
 					{

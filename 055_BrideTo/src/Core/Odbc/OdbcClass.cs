@@ -12,6 +12,7 @@ using BrideTo.Data;            // constants like DT_BOOL, etc.
 using BrideTo.Base;           // utility methods
 using static BrideTo.Data.DT;
 using static BrideTo.Data.MC;
+using Aval = BrideTo.Data.Aval;
 #endregion
 
 
@@ -544,7 +545,7 @@ namespace BrideTo.Core.Odbc
                 {
                     int lastNetRank = 0;
                     string netShape = null;
-                    object cmdArgValue = Aval.AvalToNet(odbcActionArgs.Pick(cmdArg), ref lastNetRank, ref netShape);
+                    object cmdArgValue = Aval.AvalToNet(odbcActionArgs.Pick(cmdArg), out lastNetRank, out netShape, null);
                     if (lastNetRank != 0) { throw new DomainError($"⎕ODBC: Right Arg: Substitution Value: {cmdArg}\r\n{netShape}"); }
 
 

@@ -14,6 +14,6 @@ namespace BrideTo.Core.PDist {
     /// <summary>
     /// Its runtime type is described by distType.
     /// </summary>
-    public object dist { get; set; }
+    public dynamic dist { get; set; }
   }
 }

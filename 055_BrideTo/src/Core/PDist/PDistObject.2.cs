@@ -118,7 +118,7 @@ internal partial class PDistObject {
                     case "InverseWishart":
                     case "Wishart": {
                             var ax = actionArgs.Pick(0);
-                            var mx = Quad.MathNetAvalToDenseMatrixDouble(apl, ax);
+                            var mx = Quad.MathNetAvalToDenseMatrixDouble(apl, ax, "right");
                             rslt = new Aval(pDistInst.dist.Density(mx));
                         }
                         break;
@@ -156,7 +156,7 @@ internal partial class PDistObject {
                     case "InverseWishart":
                     case "Wishart": {
                             var ax = actionArgs.Pick(0);
-                            var mx = Quad.MathNetAvalToDenseMatrixDouble(apl, ax);
+                            var mx = Quad.MathNetAvalToDenseMatrixDouble(apl, ax, "right");
                             rslt = new Aval(pDistInst.dist.DensityLn(mx));
                         }
                         break;
@@ -398,7 +398,7 @@ internal partial class PDistObject {
                 // The seed is resolved from its name first because the new random source is built
                 // from that seed value.
                 int seedValue = GetRandomSeed(randomSeedName);
-                Random rSrc = GetRandomSource(randomSourceName, seedValue);
+                Random rSrc = GetRandomSource(randomSourceName, seedValue, true);
                 // Only the names are updated here; the rSeed shown by PROPERTIES is left
                 // unchanged.
                 pDistInst.dist.RandomSource = rSrc;

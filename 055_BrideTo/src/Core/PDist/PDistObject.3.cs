@@ -10,7 +10,6 @@ namespace BrideTo.Core.PDist;
 
 internal partial class PDistObject
 {
-    private PDistInstance PDistInstance;
 
     private Type Get1stArgType(PDistInstance instance, string methodName)
     {
@@ -83,7 +82,7 @@ internal partial class PDistObject
                 rSrc = new SystemRandomSource(rSeed, threadSafe);
                 break;
             case "MERSENNETWISTER":
-                rSrc = new MersenneTwister(rSeed, threadSafe);
+                rSrc = new MathNet.Numerics.Random.MersenneTwister(rSeed, threadSafe);
                 break;
             case "XORSHIFT":
                 rSrc = new Xorshift(rSeed, threadSafe);

@@ -23,7 +23,6 @@ namespace BrideTo.Core.PDist
         /// differ only in case are separate instances.
         /// </summary>
         private static Dictionary<string, PDistInstance> dictPDistInstances = new Dictionary<string, PDistInstance>();
-        private PDistInstance? PDistInstance;
 
         private void AddNewInstance(Apl apl, string instName, Aval? actionArgs)
         {

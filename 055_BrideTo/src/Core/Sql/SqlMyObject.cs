@@ -1,4 +1,3 @@
-using BrideTo.Core.Namespace;
 using BrideTo.Data;
 
 using System.Collections.Generic;

@@ -386,8 +386,8 @@ namespace BrideTo.Core.Sql
                 {
                     int decomposable = 0;
                     string decomposableMsg = null;
-                    object elt = Aval.AvalToNet(sqlActionArgs.Pick(elX), ref decomposable,
-                        ref decomposableMsg, null, false, false);
+                    object elt = Aval.AvalToNet(sqlActionArgs.Pick(elX), out decomposable,
+                        out decomposableMsg, null, false, false);
 
                     if (decomposable != 0)
                     {

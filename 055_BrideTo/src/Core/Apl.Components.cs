@@ -1,0 +1,126 @@
+using System;
+using AlbeTix.Common.Session;
+using AlbeTix.Core.Interfaces;
+using AlbeTix.Logger;
+using BrideTo.Base;
+using BrideTo.Core.Cse;
+using BrideTo.Core.EditEvents;
+using BrideTo.Core.Odbc;
+using BrideTo.Core.PDist;
+using BrideTo.Core.Scom;
+using BrideTo.Core.Skd;
+using BrideTo.Core.Sql;
+using BrideTo.Core.WSE;
+using BrideTo.Core.Xml;
+using BrideTo.Data;
+using Microsoft.Extensions.Logging;
+using RDotNet;
+
+namespace BrideTo.Core;
+
+/// <summary>
+/// The objects behind the ⎕ functions that drive components (⎕XML, ⎕SQL…, ⎕ODBC, ⎕SCOM, ⎕PDIST,
+/// ⎕SKD, ⎕CSE, ⎕NFE, ⎕RNET, ⎕WSE, ⎕CPC, ⎕WRE, ⎕EDIT events) and the services the host hands over.
+/// Services the host does not set are resolved from the interpreter's registry at their first use.
+/// </summary>
+public partial class Apl
+{
+    public ILogger Logger { get; set; }
+
+    public ILoggerService LoggerService { get; set; }
+
+    public IOsInfo OsInfo { get; set; }
+
+    public IXLTools XLTools { get; set; }
+
+    public ICseTools CseTools { get; set; }
+
+    private IAplSysState _aplSysState;
+    private IPfDefns _pfDefns;
+    private ICpcObject _cpcObject;
+    private IWreObject _wreObject;
+
+    public IAplSysState aplSysState
+    {
+        get => _aplSysState ??= ServiceLocator.Resolve<IAplSysState>();
+        set => _aplSysState = value;
+    }
+
+    /// <summary>The function-key definitions (⎕PF).</summary>
+    internal IPfDefns pfDefns => _pfDefns ??= ServiceLocator.Resolve<IPfDefns>();
+
+    internal ICpcObject cpcObject
+    {
+        get => _cpcObject ??= ServiceLocator.Resolve<ICpcObject>();
+        set => _cpcObject = value;
+    }
+
+    public IWreObject wreObject
+    {
+        get => _wreObject ??= ServiceLocator.Resolve<IWreObject>();
+        set => _wreObject = value;
+    }
+
+    public CpcInfo cpcInfo { get; } = new CpcInfo();
+
+    public WseInfo wseInfo { get; } = new WseInfo();
+
+    internal XmlObject xmlObject { get; } = new XmlObject();
+
+    internal SqlObject sqlObject { get; } = new SqlObject();
+
+    internal SqliteObject sqliteObject { get; } = new SqliteObject();
+
+    internal SqlMyObject sqlMyObject { get; } = new SqlMyObject();
+
+    internal SqlDb2Object sqlDb2Object { get; } = new SqlDb2Object();
+
+    internal OdbcObject odbcObject { get; } = new OdbcObject();
+
+    internal PDistObject PDistObject { get; } = new PDistObject();
+
+    internal SkdObject SkdObject { get; } = new SkdObject();
+
+    internal CseObject CseObject { get; } = new CseObject();
+
+    internal Nfe.NfeObject NfeObject { get; } = new Nfe.NfeObject();
+
+    private ScomObject _scomObject;
+    private EditEventObject _editEventsObject;
+    private ExtContext _extContext;
+    private Lazy<WseObject> _wseObject;
+
+    internal ScomObject scomObject => _scomObject ??= new ScomObject { apl = this };
+
+    internal EditEventObject editEventsObject => _editEventsObject ??= new EditEventObject { apl = this };
+
+    /// <summary>The interpreter as the external functions of ⎕NA see it.</summary>
+    internal ExtContext ExtContext => _extContext ??= new ExtContext(this);
+
+    /// <summary>The R engine of ⎕RNET, null until its InitR action.</summary>
+    internal REngine rEngine;
+
+    /// <summary>⎕WSE; its manager is resolved when ⎕WSE is first used.</summary>
+    internal Lazy<WseObject> wseObject =>
+        _wseObject ??= new Lazy<WseObject>(() => new WseObject(ServiceLocator.Resolve<IWseManager>(), this));
+
+    /// <summary>The name ⎕WSE uses for this interpreter (⎕WSESELF).</summary>
+    internal string WseSelf { get; set; } = "";
+
+    /// <summary>⎕IT 'Test': no test is built in.</summary>
+    internal Aval It_Test(Apl apl, string name, Aval arg) => throw new NonceError("⎕IT 'Test'");
+
+    // Checks of the settings before ⎕CPC or ⎕WRE creates its project. Each returns the errors
+    // found ("" when none) and the object, which a check may have changed.
+    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart1(ICpcObject cpcObject) =>
+        throw new NotImplementedException("Apl.ValidateCpcInfoPart1: issue 11");
+
+    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart2(ICpcObject cpcObject) =>
+        throw new NotImplementedException("Apl.ValidateCpcInfoPart2: issue 11");
+
+    public (string wreRetMsg, IWreObject wreObject) ValidateWreInfoPart1(IWreObject wreObject) =>
+        throw new NotImplementedException("Apl.ValidateWreInfoPart1: issue 11");
+
+    public (string wreRetMsg, IWreObject wreObject) ValidateWreInfoPart2(IWreObject wreObject) =>
+        throw new NotImplementedException("Apl.ValidateWreInfoPart2: issue 11");
+}

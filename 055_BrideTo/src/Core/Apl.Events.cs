@@ -1,0 +1,120 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading;
+using AlbeTix.Common.Session;
+using AlbeTix.LibraryInfo;
+using BrideTo.Data;
+
+namespace BrideTo.Core
+{
+    /// <summary>The interpreter has failed; the host is told what happened.</summary>
+    public delegate void OnInterpFailHandler(string message, string details);
+
+    /// <summary>
+    /// Apl: events and callbacks to the host session. With a session (SessToApl) they reach its
+    /// events; without one the questions get no answer (null).
+    /// </summary>
+    public partial class Apl
+    {
+        public event OnInterpFailHandler OnInterpFail;
+        public event EventHandler WinSplashShowEvent;
+        public event EventHandler WinSplashHideEvent;
+
+        public AutoResetEvent AsyncCallCompleteEvent { get; } = new(false);
+        public AutoResetEvent AsyncCallCompletionPendingEvent { get; } = new(false);
+        internal ManualResetEventSlim ResendInbufBufferEvent { get; } = new(false);
+        internal ManualResetEventSlim OnSuspendEvent { get; set; }
+
+        internal bool EnableCallbacks { get; set; }
+        internal bool EnableOutput { get; set; } = true;
+        internal bool IsImplicitOutputOn { get; set; }
+        internal bool IsImplicitOutputError { get; set; }
+        internal bool IsImplicitOutputStrict { get; set; }
+        internal bool NoCallbackOutput { get; set; }
+        public bool SuppressValueTips { get; set; }
+        internal int OnExecCount { get; set; }
+
+        public AplLibraries aplLibraries { get; set; }
+        public IAplOutputBuffering aplOutputBuffering { get; set; }
+        public ObservableCollection<IHostErrorMap> hostErrorMapsForOs { get; set; }
+
+        internal OutCache OutCache { get; } = new();
+
+        private WpfDialogsToApl _wpfDialogs;
+
+        /// <summary>The link a host program that can show dialogs listens on.</summary>
+        public WpfDialogsToApl InitWpfDialogs() => _wpfDialogs ??= new WpfDialogsToApl();
+
+        internal Aval OnShowWpfDialog(string wpfDialogDesc, Aval avRight) => _wpfDialogs?.ShowWpfDialog(wpfDialogDesc, avRight);
+
+        /// <summary>Writes a line to the session for the active task.</summary>
+        internal void OnOutput(string text)
+        {
+            if (!EnableOutput) return;
+            OutCache.Add(Executor.ActiveTask, new AplOutput(text));
+            FlushAllBuffers();
+        }
+
+        /// <summary>Displays a value in the session.</summary>
+        internal void OnOutput(Aval av) => throw new NotImplementedException("Apl.OnOutput of a value (issue 8)");
+
+        /// <summary>Displays a value in the session within the width, without a line end when noNewLine is set.</summary>
+        internal void OnOutput(Aval av, int width, bool noNewLine) => throw new NotImplementedException("Apl.OnOutput of a value (issue 8)");
+
+        /// <summary>Hands the output not yet shown to the session.</summary>
+        internal void FlushAllBuffers() => OutCache.Flush(SessToApl);
+
+        internal Aval OnAsk(string caption, string prompt, string defaultValue, string userNote, bool selectDefaultResponse)
+            => SessToApl?.FireOnAsk(caption, prompt, defaultValue, userNote, selectDefaultResponse);
+
+        internal Aval OnAskL(string caption, string[] options, int defaultValue) => SessToApl?.FireOnAskL(caption, options, defaultValue);
+
+        internal Aval OnAskN(string caption, string prompt, string defaultValue) => SessToApl?.FireOnAskN(caption, prompt, defaultValue);
+
+        internal Aval OnEdSs(string avalName, Aval aval, string errPrefix) => SessToApl?.FireOnEdSs(avalName, aval, errPrefix);
+
+        /// <summary>Opens the session's editor on the object named.</summary>
+        internal void OnEdit(Chars what, bool editModal, object[] modalEditSpec, double[] caretPos = null, bool allowStuffing = false,
+            bool throwLocked = true, bool srcIsOpenObjectNamedAtCaret = false)
+            => throw new NotImplementedException("Apl.OnEdit (issue 8)");
+
+        /// <summary>The width of the session's history pane; without a session, ⎕PW.</summary>
+        internal int OnGetHistoryResultsPaneWidth() => SessToApl?.FireOnGetHistoryResultsPaneWidth() ?? QuadPW;
+
+        internal void OnTaskStart(AplExecTask task) => SessToApl?.FireOnTaskStart(task);
+
+        /// <summary>Tells the session the task has ended, then ends it (continuation, completion, waiters).</summary>
+        internal void OnTaskEnd(AplExecTask task)
+        {
+            try
+            {
+                SessToApl?.FireOnTaskEnd(task);
+            }
+            finally
+            {
+                task.Complete();
+            }
+        }
+
+        /// <summary>
+        /// Shows a message in the session. A failure is also reported to the host through
+        /// OnInterpFail: the first line as the message, the rest as the details.
+        /// </summary>
+        internal void ShowMessage(string message, bool fail)
+        {
+            SessToApl?.FireShowMessage(message, fail);
+            if (fail)
+            {
+                string[] parts = message.Split(["\r\n", "\n"], 2, StringSplitOptions.None);
+                OnInterpFail?.Invoke(parts[0], parts.Length > 1 ? parts[1] : "");
+            }
+        }
+
+        internal void ShowWinSplash() => WinSplashShowEvent?.Invoke(this, EventArgs.Empty);
+
+        internal void HideWinSplash() => WinSplashHideEvent?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>Raises the managed-code event of a ⎕WSE server instance in its client.</summary>
+        internal void FireWseMcEvent(Aval arg) => throw new NotImplementedException("⎕WSEMC event (issue 11)");
+    }
+}

@@ -1,0 +1,185 @@
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using AlbeTix.Common.Session;
+using BrideTo.Data;
+
+namespace BrideTo.Core
+{
+    /// <summary>
+    /// Apl: execution, tasks, threads and attention. The work is queued as AplExecTask on the
+    /// Executor, which runs it on the interpreter's execution thread.
+    /// </summary>
+    public partial class Apl
+    {
+        public delegate void CallAsyncCompletionDelegate(Aval result, Exception error);
+        public delegate void CallAsyncProgressDelegate(Aval progress);
+
+        /// <summary>Lock of the executor's task lists and of the counters of asynchronous calls.</summary>
+        public object SyncApl { get; } = new();
+
+        internal Executor Executor { get; private set; }
+        internal SessToApl SessToApl { get; set; }
+        public ISessionVisibility SessionVisibility { get; set; }
+        internal ExecuteCache ExecuteCache { get; private set; }
+        internal ExecuteCache CallbackCache { get; private set; }
+        internal Scex.Scex Scex { get; private set; }
+        internal Prim.GenScex GenScex { get; set; }
+
+        internal bool ExRunning;
+        internal bool ExPending;
+        internal bool ExChanged;
+        internal bool callAsyncCancelled;
+        internal int AttnCount;
+
+        public int AsyncCallCompletionPendingCount;
+        internal int AsyncCallRunningCount;
+
+        internal int StartTick { get; } = Environment.TickCount;
+        internal long StartTime { get; } = Stopwatch.GetTimestamp();
+
+        // The optional native assembly BrideTo.X64.dll, probed once per process (Prim.BindMethod).
+        internal static bool X64Check = true;
+        internal static readonly object X64Sync = new();
+        internal static string X64State = "";
+        internal static Assembly X64Asm;
+        internal static Type X64Type;
+
+        partial void InitExecution()
+        {
+            Executor = new Executor(this);
+            ExecuteCache = new ExecuteCache(this);
+            CallbackCache = new ExecuteCache(this);
+            Scex = new BrideTo.Core.Scex.Scex(this);
+        }
+
+        /// <summary>Attention: an interrupt or an error is pending, so long loops stop.</summary>
+        public bool DATTN() => Abend != 0 || AttnCount > 0;
+
+        /// <summary>Interrupt: the running code stops at the next check.</summary>
+        internal void Pause()
+        {
+            Interlocked.Increment(ref AttnCount);
+            ExRunning = false;
+        }
+
+        /// <summary>Tolerant comparison with ⎕CT: 0 when equal within ⎕CT, else -1 or 1.</summary>
+        internal int Comp(double left, double right)
+        {
+            if (left == right) return 0;
+            if (Math.Abs(left - right) <= QuadCT * Math.Max(Math.Abs(left), Math.Abs(right))) return 0;
+            return left < right ? -1 : 1;
+        }
+
+        internal AplExecTask ExecAsync(string expression, Who who, object context, ExStepFlags step = ExStepFlags.None,
+            SiReasonFunc reasonFunc = null, Action callbackAction = null, bool wantResultValue = false, bool ignoreOnOutput = false)
+            => Executor.ExecAsync(expression, who, context, step, reasonFunc, callbackAction, wantResultValue, ignoreOnOutput);
+
+        /// <summary>Runs the expression as a task of its own and waits for it.</summary>
+        internal void Exec(string expression, Who who = Who.User) => ExecAsync(expression, who, Guid.NewGuid()).Wait();
+
+        /// <summary>Runs the expression for a host command that waits on the interpreter (⎕RNET's APL: lines).</summary>
+        internal void Execute(string expression) => Exec(expression, Who.HostCommand);
+
+        internal void ExecAction(Action action, Who who) => Executor.ExecAction(action, who);
+
+        internal AplExecTask CallAsync(string function, Aval left, Aval right, Who who, SiReasonFunc reasonFunc,
+            Action callbackAction = null, bool wantResultValue = false)
+            => Executor.CallAsync(function, left, right, who, reasonFunc, callbackAction, wantResultValue);
+
+        /// <summary>Calls the function as a task of its own and waits for it.</summary>
+        internal void Call(string function, Aval left, Aval right, Who who, SiReasonFunc reasonFunc)
+            => CallAsync(function, left, right, who, reasonFunc).Wait();
+
+        /// <summary>Calls the function at once, ahead of the queued tasks, and gives its result.</summary>
+        internal Aval CallNow(string function, Aval left, Aval right, Who who, SiReasonFunc reasonFunc, Action callbackAction)
+        {
+            var task = new AplExecTask(this, function, left, right, who, reasonFunc, callbackAction, true) { IsImmediate = true, IsNow = true };
+            Executor.QueueTask(task);
+            task.Wait(out Aval value);
+            return value;
+        }
+
+        /// <summary>
+        /// Calls the function in this (server) interpreter for the client interpreter; the client
+        /// counts the call as running until it ends and is signalled when it does.
+        /// </summary>
+        public Task CallAsync(Apl clientApl, string function, Aval left, Aval right, CallAsyncCompletionDelegate completionCallback,
+            CallAsyncProgressDelegate progressCallback, CancellationToken cancellationToken)
+        {
+            lock (clientApl.SyncApl) clientApl.AsyncCallRunningCount++;
+            return Task.Run(() =>
+            {
+                try
+                {
+                    Executor.CallAsync(function, left, right, completionCallback, progressCallback, cancellationToken);
+                }
+                finally
+                {
+                    lock (clientApl.SyncApl) clientApl.AsyncCallRunningCount--;
+                    clientApl.AsyncCallCompleteEvent.Set();
+                }
+            });
+        }
+
+        internal void Wait(Who whoIsBeingWaitedOn, Who whoCanCallback, SiReasonFunc reason, Action waitAction, Action cancelAction)
+            => Executor.Wait(whoIsBeingWaitedOn, whoCanCallback, reason, waitAction, cancelAction);
+
+        /// <summary>Runs the task while the interpreter waits at most timeout milliseconds (-1: until it ends), then the continuation.</summary>
+        internal void Wait(Who whoIsBeingWaitedOn, int timeout, SiReasonFunc reason, Action task, Action continuation)
+            => throw new NotImplementedException("Apl.Wait with a time limit (issue 8)");
+
+        /// <summary>Lets the pending tasks that may run now run (⎕WGIVE, ⎕DL).</summary>
+        internal void DoGive() => Executor.ExecPending(false, true);
+
+        internal void ClearExecuteCache()
+        {
+            ExecuteCache.ClearExecuteCache();
+            CallbackCache.ClearExecuteCache();
+        }
+
+        /// <summary>The interpreter's loop: runs the code from CurrCode on.</summary>
+        internal void Interpret(Who who) => throw new NotImplementedException("Apl.Interpret (issue 8)");
+
+        /// <summary>Shows one emitted code on the debug output and moves to the next.</summary>
+        internal void ShowCode(ref Code code)
+        {
+            Debug.WriteLine(code);
+            code = code.NextCode;
+        }
+
+        /// <summary>Compiles the current statement.</summary>
+        internal void ParseAndEmit() => throw new NotImplementedException("Apl.ParseAndEmit (issue 7)");
+
+        /// <summary>Compiles a statement of the current block (-1: the current one).</summary>
+        internal void ParseAndEmit(bool isCheck, int stmtIndex) => throw new NotImplementedException("Apl.ParseAndEmit (issue 7)");
+
+        /// <summary>The session wants the value of the statement (var←{...}) but not its error.</summary>
+        internal bool WantResultButNotError { get; set; }
+
+        /// <summary>Wraps and unwraps values (⎕DR, zipped data).</summary>
+        internal Wrapl Wrapl { get; } = new();
+
+        /// <summary>Traces the calls of the colossal-file functions on the debug output.</summary>
+        internal static bool CfsCfsDebug = false;
+
+        /// <summary>
+        /// Whether a :Finally block can be reached from the statement of the block; rc is then
+        /// above 0.
+        /// </summary>
+        internal static void CheckBranchGraph(Si si, CodeBlock block, int stmtIndex, int depth, out int rc)
+            => throw new NotImplementedException("Apl.CheckBranchGraph (issue 6)");
+
+        /// <summary>Pushes an event-stop frame when the debug event stops ask for one, and then gives true.</summary>
+        internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume)
+            => throw new NotImplementedException("Apl.ConditionallyPushEs (issue 6)");
+
+        /// <summary>Pauses the ⎕HTLS listener.</summary>
+        internal Task HTL_Pause() => throw new NotImplementedException("⎕HTLS pause (issue 11)");
+
+        /// <summary>Resumes the ⎕HTLS listener.</summary>
+        internal Task HTL_Resume() => throw new NotImplementedException("⎕HTLS resume (issue 11)");
+    }
+}

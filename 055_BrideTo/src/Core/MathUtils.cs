@@ -1,0 +1,11 @@
+// Prim.gen.cs and Prim.gen.2.cs import these two classes with `using static`; they use no member
+// of either.
+namespace MathUtils;
+
+internal static class MathUtils
+{
+}
+
+internal static class Constants
+{
+}

@@ -1,0 +1,170 @@
+namespace BrideTo.Core;
+
+internal partial class Quad
+{
+    // The handler kinds a system-name entry (QDef) holds; Def tells them apart by their delegate
+    // type. A function's monadic form gets a null left argument (Code.XAQD1, XAQD1A).
+    internal delegate Aval Get(Apl apl);
+    internal delegate void Set(Apl apl, Aval av);
+    internal delegate Aval Mon(Apl apl, Aval left, Aval right);
+    internal delegate Aval Dy(Apl apl, Aval left, Aval right);
+    internal delegate Aval MonAx(Apl apl, Aval left, Aval right, Aval axis);
+    internal delegate Aval DyAx(Apl apl, Aval left, Aval right, Aval axis);
+    /// <summary>Value a localised system variable falls back to when its saved value is refused.</summary>
+    internal delegate Aval UnLocDef();
+    /// <summary>Makes the symbol of an entry that needs its own Sym class (⎕CT, ⎕IO, ⎕PP …).</summary>
+    internal delegate Sym CustomSym(string name, QDef qdef);
+    /// <summary>Defines the APL source of a system function written in APL into apl.MagicFns.</summary>
+    internal delegate void Magic(Apl apl, QDef qdef);
+
+    // Handlers of an entry before Def installs its own: every use is a SYNTAX ERROR.
+    internal static readonly Get synGet = syn;
+    internal static readonly Set synSet = syn;
+    internal static readonly Mon synMon = syn;
+    internal static readonly Dy synDy = syn;
+    internal static readonly MonAx synMonAx = syn;
+    internal static readonly DyAx synDyAx = syn;
+
+    // The valence Def fills in when only the other one is given: a VALENCE ERROR.
+    internal static readonly Mon valMon = val;
+    internal static readonly Dy valDy = val;
+    internal static readonly MonAx valMonAx = val;
+    internal static readonly DyAx valDyAx = val;
+
+    // The axis forms of a function given without one: an AXIS ERROR.
+    internal static readonly MonAx axisMonAx = axis;
+    internal static readonly DyAx axisDyAx = axis;
+
+    /// <summary>
+    /// Installs the handlers of the system variables and niladic system functions (and the
+    /// entries' own symbol classes and APL-defined functions) in Parser.qtab; Parser.Init_qmap
+    /// calls it before it makes the symbols. The functions that take arguments keep the SYNTAX
+    /// ERROR defaults until their Mon/Dy handlers are installed here too.
+    /// </summary>
+    internal static void Init()
+    {
+        Def(Q.A, (Get)A);
+        Def(Q.ACBD, (Get)ACBD);
+        Def(Q.AI, (Get)AI);
+        Def(Q.AL, (Get)AL);
+        Def(Q.ALX, (Get)ALX, (Set)ALX);
+        Def(Q.AV, (Get)AV);
+        Def(Q.CARG, (Get)CARG);
+        Def(Q.CFNAMES, (Get)CFNAMES);
+        Def(Q.CFNUMS, (Get)CFNUMS);
+        Def(Q.CFVERSION, (Get)CFVERSION);
+        Def(Q.CPCINFO, (Get)CPCINFO);
+        Def(Q.CRLF, (Get)CRLF);
+        Def(Q.CSELF, (Get)CSELF, (Set)CSELF);
+        Def(Q.CT, (Get)CT, (Set)CT, (CustomSym)CT);
+        Def(Q.CWAXIS, (Get)CWAXIS);
+        Def(Q.CWLARG, (Get)CWLARG);
+        Def(Q.CWRARG, (Get)CWRARG);
+        Def(Q.CWRES, (Get)CWRES);
+        Def(Q.CWSUB, (Get)CWSUB);
+        Def(Q.CWVAL, (Get)CWVAL);
+        Def(Q.D, (Get)D);
+        Def(Q.DEVCAP, (Get)DEVCAP, (Set)DEVCAP);
+        Def(Q.DM, (Get)DM, (Set)DM);
+        Def(Q.DYADIC, (Get)DYADIC);
+        Def(Q.ELX, (Get)ELX, (Set)ELX);
+        Def(Q.EM, (Get)EM);
+        Def(Q.EXEPATH, (Get)EXEPATH);
+        Def(Q.FAVAIL, (Get)FAVAIL);
+        Def(Q.FN, (Get)FN);
+        Def(Q.FNAMES, (Get)FNAMES);
+        Def(Q.FNUMS, (Get)FNUMS);
+        Def(Q.GUID, (Get)GUID);
+        Def(Q.HT, (Get)HT, (Set)HT);
+        Def(Q.HTLCURL, (Get)HTLCURL, (Set)HTLCURL);
+        Def(Q.IO, (Get)IO, (Set)IO, (CustomSym)IO);
+        Def(Q.L, (Get)L);
+        Def(Q.LC, (Get)LC);
+        Def(Q.LIBS, (Get)LIBS);
+        Def(Q.LX, (Get)LX, (Set)LX);
+        Def(Q.MAGIC, (Magic)MAGIC);
+        Def(Q.MAGIC0, (Magic)MAGIC0);
+        Def(Q.MONADIC, (Get)MONADIC);
+        Def(Q.MSELF, (Get)MSELF);
+        Def(Q.NAN, (Get)NAN);
+        Def(Q.NARG, (Get)NARG, (Set)NARG);
+        Def(Q.NEVENT, (Get)NEVENT, (Set)NEVENT);
+        Def(Q.NEWLINE, (Get)NEWLINE);
+        Def(Q.NNAMES, (Get)NNAMES);
+        Def(Q.NNUMS, (Get)NNUMS);
+        Def(Q.NSELF, (Get)NSELF, (Set)NSELF);
+        Def(Q.ODBCSELF, (Get)ODBCSELF, (Set)ODBCSELF);
+        Def(Q.OS, (Get)OS);
+        Def(Q.PATHCASE, (Get)PATHCASE, (Set)PATHCASE);
+        Def(Q.PDISTSELF, (Get)PDISTSELF, (Set)PDISTSELF);
+        Def(Q.PO, (Get)PO, (Set)PO);
+        Def(Q.PP, (Get)PP, (Set)PP, (CustomSym)PP);
+        Def(Q.PR, (Get)PR, (Set)PR);
+        Def(Q.PW, (Get)PW, (Set)PW, (CustomSym)PW);
+        Def(Q.qname, (Get)qname, (Set)qname, (Mon)qname, (Dy)qname, (MonAx)qname, (DyAx)qname);
+        Def(Q.QQO, (Get)QQO, (Set)QQO);
+        Def(Q.QUAD, (Get)QUAD, (Set)QUAD);
+        Def(Q.QUADP, (Get)QUADP, (Set)QUADP);
+        Def(Q.RL, (Get)RL, (Set)RL, (CustomSym)RL);
+        Def(Q.SA, (Get)SA, (Set)SA, (CustomSym)SA);
+        Def(Q.SI, (Get)SI);
+        Def(Q.SILIMIT, (Get)SILIMIT, (Set)SILIMIT);
+        Def(Q.SINL, (Get)SINL);
+        Def(Q.SKDSELF, (Get)SKDSELF, (Set)SKDSELF);
+        Def(Q.SQLDB2SELF, (Get)SQLDB2SELF, (Set)SQLDB2SELF);
+        Def(Q.SQLITESELF, (Get)SQLITESELF, (Set)SQLITESELF);
+        Def(Q.SQLSELF, (Get)SQLSELF, (Set)SQLSELF);
+        Def(Q.SYMB, (Get)SYMB);
+        Def(Q.SYS, (Get)SYS, (Set)SYS);
+        Def(Q.SYSCONFIGFILE, (Get)SYSCONFIGFILE);
+        Def(Q.SYSID, (Get)SYSID);
+        Def(Q.SYSINIT, (Get)SYSINIT);
+        Def(Q.SYSVER, (Get)SYSVER);
+        Def(Q.SYSVERN, (Get)SYSVERN);
+        Def(Q.TC, (Get)TC);
+        Def(Q.TCBEL, (Get)TCBEL);
+        Def(Q.TCBS, (Get)TCBS);
+        Def(Q.TCDEL, (Get)TCDEL);
+        Def(Q.TCESC, (Get)TCESC);
+        Def(Q.TCFF, (Get)TCFF);
+        Def(Q.TCHT, (Get)TCHT);
+        Def(Q.TCLF, (Get)TCLF);
+        Def(Q.TCNL, (Get)TCNL);
+        Def(Q.TCNUL, (Get)TCNUL);
+        Def(Q.TF, (Get)TF);
+        Def(Q.TL, (Get)TL, (Set)TL);
+        Def(Q.TS, (Get)TS);
+        Def(Q.TT, (Get)TT);
+        Def(Q.TT32, (Get)TT32);
+        Def(Q.UCMDFILE, (Get)UCMDFILE, (Set)UCMDFILE);
+        Def(Q.UL, (Get)UL);
+        Def(Q.USERID, (Get)USERID);
+        Def(Q.USERPATH, (Get)USERPATH);
+        Def(Q.VALENCE, (Get)VALENCE);
+        Def(Q.WA, (Get)WA);
+        Def(Q.WARG, (Get)WARG, (Set)WARG);
+        Def(Q.WATCHPOINTS, (Get)WATCHPOINTS, (Set)WATCHPOINTS);
+        Def(Q.WB, (Get)WB, (Set)WB);
+        Def(Q.WC, (Get)WC, (Set)WC);
+        Def(Q.WEVENT, (Get)WEVENT, (Set)WEVENT);
+        Def(Q.WORDREPLA, (Get)WORDREPLA, (Set)WORDREPLA);
+        Def(Q.WPN, (Get)WPN);
+        Def(Q.WPP, (Get)WPP);
+        Def(Q.WPV, (Get)WPV);
+        Def(Q.WPX, (Get)WPX);
+        Def(Q.WRES, (Get)WRES, (Set)WRES);
+        Def(Q.WSEINFO, (Get)WSEINFO);
+        Def(Q.WSELF, (Get)WSELF, (Set)WSELF);
+        Def(Q.WSESELF, (Get)WSESELF, (Set)WSESELF);
+        Def(Q.WSID, (Get)WSID, (Set)WSID);
+        Def(Q.WSNAME, (Get)WSNAME, (Set)WSNAME);
+        Def(Q.WSOWNER, (Get)WSOWNER);
+        Def(Q.WSSIZE, (Get)WSSIZE);
+        Def(Q.WSTS, (Get)WSTS);
+        Def(Q.WU, (Get)WU);
+        Def(Q.XFNAMES, (Get)XFNAMES);
+        Def(Q.XFNUMS, (Get)XFNUMS);
+        Def(Q.XNNAMES, (Get)XNNAMES);
+        Def(Q.XNNUMS, (Get)XNNUMS);
+    }
+}

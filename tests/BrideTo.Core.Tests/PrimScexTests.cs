@@ -1,0 +1,136 @@
+using BrideTo.Core;
+using BrideTo.Core.Scex;
+using BrideTo.Data;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>The scalar executor's cursors and the primitives that rest on the added types.</summary>
+public class PrimScexTests
+{
+    private static Aval Matrix(int rows, int cols, params int[] values) => new(DT.Int, [rows, cols], values);
+
+    [Fact]
+    public void ScexKernel_WalksCursorsAndStoresPositionsBack()
+    {
+        var state = new ScexState(new Apl(null)) { pcount1 = 3, pcount2 = 1 };
+        state.lfcs.d = [1.0, 2.0, 3.0];
+        state.lfcs.px = 2;
+        state.rfcs.i = [3, 5, 1];
+        state.zfcs.b = new BoolArray(3);
+        // left = right item by item, the left read backwards
+        BrideTo.Scex.ScexFns.ScexFn777(state);
+        Assert.Equal([true, false, true], state.zfcs.b.Unpack());
+        Assert.Equal((-1, 3, 3), (state.lfcs.px, state.rfcs.px, state.zfcs.px));
+    }
+
+    [Theory]
+    [InlineData('⍋', new[] { 4, 2, 1, 3 })]
+    [InlineData('⍒', new[] { 1, 3, 2, 4 })]
+    public void Grade_OrdersDoublesKeepingTiesInPlace(char op, int[] expected)
+    {
+        Aval z = Prim.Grade(new Apl(null), null, new Aval(new[] { 2.5, 1.0, 2.5, 0.5 }), op);
+        Assert.Equal(expected, z.IntValues);
+    }
+
+    [Fact]
+    public void Grade_OrdersMatrixRowsItemByItem()
+    {
+        Aval z = Prim.Grade(new Apl(null), null, Matrix(3, 2, 2, 1, 1, 5, 2, 0), '⍋');
+        Assert.Equal([2, 3, 1], z.IntValues);
+    }
+
+    [Fact]
+    public void Index_TakesFirstAxisFromTopOfStackAndNullAsWholeAxis()
+    {
+        var apl = new Apl(null);
+        apl.Push(new Aval(new[] { 3, 1 }));
+        apl.Push(null);
+        apl.Push(Matrix(2, 3, 1, 2, 3, 4, 5, 6));
+        new Code.XSUBT(2).Exec(apl);
+        Aval z = apl.Peek();
+        Assert.Equal([2, 2], z.Shape);
+        Assert.Equal([3, 1, 6, 4], z.IntValues);
+        Assert.Throws<IndexError>(() => IndexFns.Index(z, [new Aval(3), null], 1));
+    }
+
+    [Fact]
+    public void Dyadic_BindsTheNarrowestResultFirstAndWidensOnOverflow()
+    {
+        var apl = new Apl(null);
+        Assert.Equal(3, Prim.Dyadic(apl, Prim.DSF.PLUS, new Aval(1), new Aval(2)).GetInt());
+        Aval wide = Prim.Dyadic(apl, Prim.DSF.PLUS, new Aval(int.MaxValue), new Aval(1));
+        Assert.Equal(DT.Double, wide.Type);
+        Assert.Equal(2147483648.0, wide.GetDouble());
+    }
+
+    [Fact]
+    public void IndexOfAndMembership_GoThroughTheIntegerHashTable()
+    {
+        var apl = new Apl(null);
+        Aval multiples = new(Enumerable.Range(0, 2000).Select(i => 3 * i).ToArray());
+        Aval probes = new(new[] { 0, 3, 5999, 7, 15, 6000, 6, 1, 5997 });
+        Assert.Equal([1, 2, 2001, 2001, 6, 2001, 3, 2001, 2000], Prim.Epsiota(apl, probes, multiples, '⍳').IntValues);
+        Assert.Equal([true, true, false, false, true, false, true, false, true], Prim.Epsiota(apl, multiples, probes, '∊').BoolValues.Unpack());
+    }
+
+    [Fact]
+    public void Transpose_MovesFlatItemsThroughTheOdometer()
+    {
+        Aval z = Prim.Transpose(new Apl(null), null, Matrix(2, 3, 1, 2, 3, 4, 5, 6));
+        Assert.Equal([3, 2], z.Shape);
+        Assert.Equal([1, 4, 2, 5, 3, 6], z.IntValues);
+    }
+
+    [Fact]
+    public void Replicate_ExtendsAScalarAndTakesNearIntegersOnly()
+    {
+        var apl = new Apl(null);
+        Aval right = new(new[] { 7, 8, 9 });
+        Assert.Equal([7, 7, 8, 8, 9, 9], Prim.ReplicateLastAxis(apl, new Aval(2), right).IntValues);
+        Assert.Equal([7, 9, 9], Prim.ReplicateLastAxis(apl, new Aval(new[] { 1.0, 0.0, 2.0 }), right).IntValues);
+        Assert.Throws<DomainError>(() => Prim.ReplicateLastAxis(apl, new Aval(new[] { 1.5, 0.0, 2.0 }), right));
+    }
+
+    [Theory]
+    [InlineData(null, false, new[] { 3, 2, 1, 6, 5, 4 })]
+    [InlineData(null, true, new[] { 4, 5, 6, 1, 2, 3 })]
+    [InlineData(1, false, new[] { 4, 5, 6, 1, 2, 3 })]
+    public void Reverse_TakesTheAxisOrTheDefaultOne(int? axis, bool first, int[] expected)
+    {
+        var apl = new Apl(null);
+        Aval z = Prim.Reverse(apl, Matrix(2, 3, 1, 2, 3, 4, 5, 6), axis is int k ? new Aval(k) : null, first);
+        Assert.Equal(expected, z.IntValues);
+        Assert.Throws<AxisError>(() => Prim.Reverse(apl, Matrix(2, 3, 1, 2, 3, 4, 5, 6), new Aval(3), false));
+    }
+
+    [Fact]
+    public void Disclose_PadsItemsToTheirCommonShape()
+    {
+        var apl = new Apl(null);
+        Aval nested = new(new Aval(new[] { 1, 2 }), new Aval(new[] { 3, 4, 5 }));
+        Aval z = Prim.DiscloseT(apl, nested);
+        Assert.Equal([2, 3], z.Shape);
+        Assert.Equal([1, 2, 0, 3, 4, 5], z.AsInt());
+        Assert.Equal(2, Prim.Depth(apl, nested).GetInt());
+        Assert.Equal(0, Prim.Depth(apl, new Aval(5)).GetInt());
+    }
+
+    [Fact]
+    public void Domino_InvertsAndSolvesAndRefusesSingularMatrices()
+    {
+        var apl = new Apl(null);
+        Aval inverse = Prim.MonDomino(apl, Matrix(2, 2, 4, 7, 2, 6));
+        Assert.Equal([0.6, -0.7, -0.2, 0.4], inverse.DoubleValues.Select(d => Math.Round(d, 12)));
+        // 3 1 ⌹ 2 2⍴1 1 1 ¯1: the right argument comes first
+        Assert.Equal([2.0, 1.0], Prim.DyDomino(apl, Matrix(2, 2, 1, 1, 1, -1), new Aval(new[] { 3, 1 })).DoubleValues.Select(d => Math.Round(d, 12)));
+        Assert.Throws<DomainError>(() => Prim.MonDomino(apl, Matrix(2, 2, 1, 2, 2, 4)));
+    }
+
+    [Fact]
+    public void Deal_DrawsDistinctItemsOfTheRange()
+    {
+        var apl = new Apl(null);
+        Assert.Equal(Enumerable.Range(1, 6), Prim.Deal(apl, new Aval(6), new Aval(6)).IntValues.Order());
+        Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
+    }
+}
