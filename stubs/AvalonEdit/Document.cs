@@ -1,5 +1,5 @@
 // Stand-in for the AvalonEdit text-editor library (not served), written from its callers: the text document with its
-// lines, offsets and change events, on which the code-compare bookkeeping rests.
+// lines, offsets, locations, anchored segments, undo history and change events, on which the editors' bookkeeping rests.
 using System;
 using System.Collections.Generic;
 
@@ -9,19 +9,29 @@ namespace ICSharpCode.AvalonEdit.Document
     /// A text and its lines. Every change goes through Replace, which raises Changing before and Changed after it. Line
     /// objects before and after the changed range stay (renumbered and moved); those inside it are marked deleted.
     /// </summary>
-    public sealed class TextDocument
+    public sealed class TextDocument : IDocument
     {
         private string text = "";
         private List<DocumentLine> lines = new List<DocumentLine> { new DocumentLine { LineNumber = 1 } };
+        private int updateDepth;
+        private bool changedInUpdate;
+
+        public TextDocument() { UndoStack = new UndoStack(this); }
 
         public event EventHandler<DocumentChangeEventArgs> Changing;
         public event EventHandler<DocumentChangeEventArgs> Changed;
+        /// <summary>
+        /// Raised after a change, or once at the end of the outermost update that held changes.
+        /// </summary>
+        internal event EventHandler TextChanged;
 
-        public UndoStack UndoStack { get; } = new UndoStack();
+        public UndoStack UndoStack { get; }
 
         public IList<DocumentLine> Lines => lines.AsReadOnly();
 
         public int LineCount => lines.Count;
+
+        public int TextLength => text.Length;
 
         public string Text
         {
@@ -31,9 +41,23 @@ namespace ICSharpCode.AvalonEdit.Document
 
         public string GetText(int offset, int length) => text.Substring(offset, length);
 
+        public string GetText(ISegment segment) => GetText(segment.Offset, segment.Length);
+
+        /// <summary>
+        /// The first occurrence of searchText lying wholly within count characters from startIndex, or -1.
+        /// </summary>
+        public int IndexOf(string searchText, int startIndex, int count) => text.IndexOf(searchText, startIndex, count, StringComparison.Ordinal);
+
+        /// <summary>
+        /// The last occurrence of searchText lying wholly within count characters from startIndex, or -1.
+        /// </summary>
+        public int LastIndexOf(string searchText, int startIndex, int count) => text.LastIndexOf(searchText, startIndex + count - 1, count, StringComparison.Ordinal);
+
         public void Insert(int offset, string insertedText) => Replace(offset, 0, insertedText);
 
         public void Remove(int offset, int length) => Replace(offset, length, "");
+
+        public void Replace(ISegment segment, string insertedText) => Replace(segment.Offset, segment.Length, insertedText);
 
         public void Replace(int offset, int length, string insertedText)
         {
@@ -45,7 +69,33 @@ namespace ICSharpCode.AvalonEdit.Document
             int last = GetLineByOffset(offset + length).LineNumber - 1;
             text = text.Remove(offset, length).Insert(offset, e.InsertedText.Text);
             UpdateLines(first, last);
+            UndoStack.Push(e);
             Changed?.Invoke(this, e);
+            if (updateDepth == 0)
+                TextChanged?.Invoke(this, EventArgs.Empty);
+            else
+                changedInUpdate = true;
+        }
+
+        /// <summary>
+        /// Groups the changes up to the matching EndUpdate into one undo step and one TextChanged.
+        /// </summary>
+        public void BeginUpdate()
+        {
+            updateDepth++;
+            UndoStack.StartUndoGroup();
+        }
+
+        public void EndUpdate()
+        {
+            if (updateDepth == 0)
+                throw new InvalidOperationException("EndUpdate without BeginUpdate.");
+            UndoStack.EndUndoGroup();
+            if (--updateDepth == 0 && changedInUpdate)
+            {
+                changedInUpdate = false;
+                TextChanged?.Invoke(this, EventArgs.Empty);
+            }
         }
 
         /// <summary>
@@ -112,12 +162,34 @@ namespace ICSharpCode.AvalonEdit.Document
             }
             return lines[lo];
         }
+
+        IDocumentLine IDocument.GetLineByNumber(int number) => GetLineByNumber(number);
+
+        IDocumentLine IDocument.GetLineByOffset(int offset) => GetLineByOffset(offset);
+
+        /// <summary>
+        /// Line and column (both from 1) of an offset.
+        /// </summary>
+        public TextLocation GetLocation(int offset)
+        {
+            DocumentLine line = GetLineByOffset(offset);
+            return new TextLocation(line.LineNumber, offset - line.Offset + 1);
+        }
+
+        /// <summary>
+        /// The offset of a line and column; a column before the line's start or past its end is taken to that end.
+        /// </summary>
+        public int GetOffset(TextLocation location)
+        {
+            DocumentLine line = GetLineByNumber(location.Line);
+            return line.Offset + Math.Clamp(location.Column - 1, 0, line.Length);
+        }
     }
 
     /// <summary>
     /// One line of a TextDocument; the document keeps its numbers and offsets up to date.
     /// </summary>
-    public sealed class DocumentLine
+    public sealed class DocumentLine : IDocumentLine
     {
         internal DocumentLine() { }
 
@@ -127,7 +199,7 @@ namespace ICSharpCode.AvalonEdit.Document
         /// Without the line delimiter.
         /// </summary>
         public int Length { get; internal set; }
-        internal int DelimiterLength { get; set; }
+        public int DelimiterLength { get; internal set; }
         public int TotalLength => Length + DelimiterLength;
         public int EndOffset => Offset + Length;
         /// <summary>
@@ -136,9 +208,34 @@ namespace ICSharpCode.AvalonEdit.Document
         public bool IsDeleted { get; internal set; }
     }
 
+    public interface ISegment
+    {
+        int Offset { get; }
+        int Length { get; }
+        int EndOffset { get; }
+    }
+
+    public interface IDocumentLine : ISegment
+    {
+        int LineNumber { get; }
+    }
+
     public interface ITextSource
     {
         string Text { get; }
+        string GetText(int offset, int length);
+    }
+
+    /// <summary>
+    /// The document as the senders of its change events are seen.
+    /// </summary>
+    public interface IDocument : ITextSource
+    {
+        int TextLength { get; }
+        int LineCount { get; }
+        IDocumentLine GetLineByNumber(int number);
+        IDocumentLine GetLineByOffset(int offset);
+        TextLocation GetLocation(int offset);
     }
 
     internal sealed class StringTextSource : ITextSource
@@ -146,6 +243,43 @@ namespace ICSharpCode.AvalonEdit.Document
         public StringTextSource(string text) { Text = text; }
 
         public string Text { get; }
+
+        public string GetText(int offset, int length) => Text.Substring(offset, length);
+    }
+
+    /// <summary>
+    /// A position by line and column, both counted from 1; the default (0, 0) is the empty location.
+    /// </summary>
+    public readonly record struct TextLocation(int Line, int Column)
+    {
+        public bool IsEmpty => Line == 0 && Column == 0;
+    }
+
+    /// <summary>
+    /// A fixed range of offsets; Invalid stands for no range.
+    /// </summary>
+    public readonly record struct SimpleSegment(int Offset, int Length) : ISegment
+    {
+        public static readonly SimpleSegment Invalid = new SimpleSegment(-1, -1);
+
+        public int EndOffset => Offset + Length;
+    }
+
+    /// <summary>
+    /// A range whose ends follow the document's later changes, like the caret does.
+    /// </summary>
+    public sealed class AnchorSegment : ISegment
+    {
+        public AnchorSegment(TextDocument document, int offset, int length)
+        {
+            Offset = offset;
+            EndOffset = offset + length;
+            document.Changed += (sender, e) => (Offset, EndOffset) = (e.GetNewOffset(Offset), Math.Max(e.GetNewOffset(Offset), e.GetNewOffset(EndOffset)));
+        }
+
+        public int Offset { get; private set; }
+        public int EndOffset { get; private set; }
+        public int Length => EndOffset - Offset;
     }
 
     /// <summary>
@@ -165,15 +299,127 @@ namespace ICSharpCode.AvalonEdit.Document
         public ITextSource InsertedText { get; }
         public int RemovalLength => RemovedText.Text.Length;
         public int InsertionLength => InsertedText.Text.Length;
+
+        /// <summary>
+        /// Where an offset of the text before the change lies after it: a position in or at the ends of the replaced
+        /// range moves past the inserted text (or stays before it when beforeInsertion), one past the range shifts.
+        /// </summary>
+        internal int GetNewOffset(int offset, bool beforeInsertion = false)
+        {
+            if (offset < Offset)
+                return offset;
+            if (offset > Offset + RemovalLength)
+                return offset + InsertionLength - RemovalLength;
+            return beforeInsertion ? Offset : Offset + InsertionLength;
+        }
     }
 
     /// <summary>
-    /// Undo history of a document. AcceptChanges is false only while an undo or redo replays changes; the stand-in
-    /// gains Undo and Redo with their callers, so until then it replays nothing.
+    /// Undo history of a document: each step is the changes made in one undo group (or one change outside groups), at
+    /// most SizeLimit steps. AcceptChanges is false only while an undo or redo replays changes, which are not recorded.
     /// </summary>
     public sealed class UndoStack
     {
-        public bool AcceptChanges { get; internal set; } = true;
+        private readonly TextDocument document;
+        private readonly List<List<DocumentChangeEventArgs>> undo = new List<List<DocumentChangeEventArgs>>();
+        private readonly List<List<DocumentChangeEventArgs>> redo = new List<List<DocumentChangeEventArgs>>();
+        private List<DocumentChangeEventArgs> group;
+        private int groupDepth;
+        private int sizeLimit = int.MaxValue;
+
+        internal UndoStack(TextDocument document) { this.document = document; }
+
+        public bool AcceptChanges { get; private set; } = true;
+        internal bool CanUndo => undo.Count > 0;
+        internal bool CanRedo => redo.Count > 0;
+
+        /// <summary>
+        /// 0 keeps no history; lowering the limit drops the oldest steps.
+        /// </summary>
+        public int SizeLimit
+        {
+            get => sizeLimit;
+            set
+            {
+                ArgumentOutOfRangeException.ThrowIfNegative(value);
+                sizeLimit = value;
+                if (undo.Count > sizeLimit)
+                    undo.RemoveRange(0, undo.Count - sizeLimit);
+            }
+        }
+
+        public void StartUndoGroup()
+        {
+            if (groupDepth++ == 0)
+                group = null;
+        }
+
+        public void EndUndoGroup()
+        {
+            if (groupDepth == 0)
+                throw new InvalidOperationException("EndUndoGroup without StartUndoGroup.");
+            if (--groupDepth == 0)
+                group = null;
+        }
+
+        public void ClearAll()
+        {
+            undo.Clear();
+            redo.Clear();
+            group = null;
+        }
+
+        internal void Push(DocumentChangeEventArgs e)
+        {
+            if (!AcceptChanges)
+                return;
+            redo.Clear();
+            if (group == null)
+            {
+                group = new List<DocumentChangeEventArgs>();
+                undo.Add(group);
+                if (undo.Count > sizeLimit)
+                    undo.RemoveAt(0);
+            }
+            group.Add(e);
+            if (groupDepth == 0)
+                group = null;
+        }
+
+        /// <summary>
+        /// Takes back the last step, newest change first; false when there is none.
+        /// </summary>
+        internal bool Undo() => Replay(undo, redo, true);
+
+        internal bool Redo() => Replay(redo, undo, false);
+
+        private bool Replay(List<List<DocumentChangeEventArgs>> from, List<List<DocumentChangeEventArgs>> to, bool back)
+        {
+            if (from.Count == 0 || groupDepth > 0)
+                return false;
+            List<DocumentChangeEventArgs> step = from[^1];
+            from.RemoveAt(from.Count - 1);
+            AcceptChanges = false;
+            document.BeginUpdate();
+            try
+            {
+                for (int i = 0; i < step.Count; i++)
+                {
+                    DocumentChangeEventArgs e = step[back ? step.Count - 1 - i : i];
+                    if (back)
+                        document.Replace(e.Offset, e.InsertionLength, e.RemovedText.Text);
+                    else
+                        document.Replace(e.Offset, e.RemovalLength, e.InsertedText.Text);
+                }
+            }
+            finally
+            {
+                document.EndUpdate();
+                AcceptChanges = true;
+            }
+            to.Add(step);
+            return true;
+        }
     }
 
     public static class TextUtilities
@@ -182,5 +428,11 @@ namespace ICSharpCode.AvalonEdit.Document
         /// True for a whole line delimiter: CR LF, LF or CR.
         /// </summary>
         public static bool IsNewLine(string newLine) => newLine == "\r\n" || newLine == "\n" || newLine == "\r";
+
+        /// <summary>
+        /// Every CR LF, LF and CR of the input replaced by newLine.
+        /// </summary>
+        public static string NormalizeNewLines(string input, string newLine) =>
+            input?.Replace("\r\n", "\n").Replace('\r', '\n').Replace("\n", newLine);
     }
 }
