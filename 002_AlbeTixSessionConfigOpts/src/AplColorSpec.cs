@@ -62,7 +62,32 @@ namespace AlbeTix.SessionConfigOpts
             StringLiteral,
             UndefinedName,
 
-            Cont
+            Cont,
+
+            AllFindMatch,
+            APLDebugMode,
+            AplSessionLogBackground,
+            AplSessionLogSelectionText,
+            BackgroundColor,
+            ColorSetAplTextBackground,
+            ColorSetAplTextEmbeddedFillBackground,
+            ColorSetAplTextLineNumber,
+            CompareDeleted,
+            CompareInserted,
+            CompareModified,
+            CompareModifiedText,
+            EditObjectNameLabels,
+            EditorBackground,
+            FunctionEditor,
+            MatchBracket,
+            RowNumbers,
+            SearchInSelection,
+            SelectedText,
+            SelectionBackground,
+            SelectionColor,
+            SessionHistoryEntityBackgroundColor,
+            SessionLineNumberForeground,
+            SessionSelectionHighligh
         };
 
         string _ColorDescription;
@@ -124,7 +149,10 @@ namespace AlbeTix.SessionConfigOpts
             [Description("Syntactic Elements")]
             Syntactic,
             [Description("All Elements")]
-            All
+            All,
+            IsTextBlock,
+            IsSyntaxColoringRadioButton,
+            IsBackgroundColoringRadioButton
         }
 
         /// <summary>

@@ -456,7 +456,7 @@ namespace AlbeTix.SessionConfigOpts
     /// <summary>
     /// Registered as a singleton, so every consumer shares one instance and sees the same limits.
     /// </summary>
-    [RegisterAs(Common.Lifespan.Singleton)]
+    [Common.RegisterAs(Common.Lifespan.Singleton)]
     public class AplOutputBuffering : INotifyPropertyChanged, Common.Session.IAplOutputBuffering
     {
         /// <summary>

@@ -29,12 +29,12 @@ namespace AlbeTix.XL
 		private void SetSsgLicense()
 		{
 			// Set license
-			Factory.SetSignedLicense(_externalConfiguration.GetProvider(AlbeTix.ExternalConfiguration.Sources.DllConfig));
+			Factory.SetSignedLicense(_externalConfiguration.GetProvider(AlbeTix.ExternalConfiguration.Sources.SpreadsheetGear));
 		}
 
 		public Aval AddHyperlink(string wbPath, string wsName, string cellId, string hlAddr, string hlSubAddr, string hlTip, string hlText)
 		{
-			if (!File.Exists(wbPath)) return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access " + wbPath + "."));
+			if (!File.Exists(wbPath)) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access " + wbPath + "."));
 
 
 			SetSsgLicense();
@@ -56,7 +56,7 @@ namespace AlbeTix.XL
 						break;
 					}
 				}
-				if (!wsExist) return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access worksheet: " + wsName + "."));
+				if (!wsExist) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access worksheet: " + wsName + "."));
 				var useRange = targetWsh.Cells[cellId];
 				// Existing links on the cell are removed first so the new link replaces, not
 				// stacks on, any old one.
@@ -65,14 +65,14 @@ namespace AlbeTix.XL
 
 
 				var saveRet = SaveWorkbook(wbPath, wBook);
-				if (saveRet.isError) return new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+				if (saveRet.isError) return new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 
-				var ret = new Aval(1, Aval.MakeChars(""));
+				var ret = new Aval(new Aval(1), Aval.MakeChars(""));
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: " + ex.Message));
+				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: " + ex.Message));
 			}
 			finally
 			{
@@ -82,7 +82,7 @@ namespace AlbeTix.XL
 
 		public Aval RemoveHyperlink(string wbPath, string wsName, string cellId)
 		{
-			if (!File.Exists(wbPath)) return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access " + wbPath + "."));
+			if (!File.Exists(wbPath)) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access " + wbPath + "."));
 
 
 			SetSsgLicense();
@@ -104,20 +104,20 @@ namespace AlbeTix.XL
 						break;
 					}
 				}
-				if (!wsExist) return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access worksheet: " + wsName + "."));
+				if (!wsExist) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access worksheet: " + wsName + "."));
 				// A blank cellId removes every hyperlink on the sheet, not just one.
 				if (string.IsNullOrWhiteSpace(cellId)) targetWsh.Hyperlinks.Delete();
 				else
 					targetWsh.Cells[cellId].Hyperlinks.Delete();
 				var saveRet = SaveWorkbook(wbPath, wBook);
-				if (saveRet.isError) return new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+				if (saveRet.isError) return new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 
-				var ret = new Aval(1, Aval.MakeChars(""));
+				var ret = new Aval(new Aval(1), Aval.MakeChars(""));
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: " + ex.Message));
+				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: " + ex.Message));
 			}
 			finally
 			{
@@ -130,7 +130,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (!File.Exists(wbPath))
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: Cannot access " + wbPath + "."));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: Cannot access " + wbPath + "."));
 			}
 			else
 			{
@@ -153,7 +153,7 @@ namespace AlbeTix.XL
 					}
 					if (wsExist)
 					{
-						ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: Worksheet " + wsName + " already exists."));
+						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: Worksheet " + wsName + " already exists."));
 					}
 					else
 					{
@@ -162,14 +162,14 @@ namespace AlbeTix.XL
 						wBook.Worksheets[wBook.Worksheets.Count - 1].Name = wsName;
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(1, Aval.MakeChars(""));
+							ret = new Aval(new Aval(1), Aval.MakeChars(""));
 					}
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: " + ex.Message));
+					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: " + ex.Message));
 				}
 				finally
 				{
@@ -185,7 +185,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (!File.Exists(wbPath))
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access " + wbPath + "."));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access " + wbPath + "."));
 			}
 			else
 			{
@@ -210,21 +210,21 @@ namespace AlbeTix.XL
 					}
 					if (!wsExist)
 					{
-						ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access worksheet: " + wsName + "."));
+						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access worksheet: " + wsName + "."));
 					}
 					else
 					{
 						targetWsh.Delete();
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(1, Aval.MakeChars(""));
+							ret = new Aval(new Aval(1), Aval.MakeChars(""));
 					}
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: " + ex.Message));
+					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: " + ex.Message));
 				}
 				finally
 				{
@@ -306,13 +306,13 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(1, Aval.MakeChars(""));
+					ret = new Aval(new Aval(1), Aval.MakeChars(""));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: Autofit failed: " + ex.Message));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: Autofit failed: " + ex.Message));
 			}
 			finally
 			{
@@ -327,7 +327,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (File.Exists(wbPath))
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: CreateWorkbook failed: Workbook " + wbPath + " already exists."));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: CreateWorkbook failed: Workbook " + wbPath + " already exists."));
 			}
 			else
 			{
@@ -340,13 +340,13 @@ namespace AlbeTix.XL
 					wBook = wbSet.Workbooks.Add();
 					var saveRet = SaveWorkbook(wbPath, wBook);
 					if (saveRet.isError)
-						ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+						ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 					else
-						ret = new Aval(1, Aval.MakeChars(""));
+						ret = new Aval(new Aval(1), Aval.MakeChars(""));
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(0, Aval.MakeChars("⎕XL: CreateWorkbook failed: " + ex.Message));
+					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: CreateWorkbook failed: " + ex.Message));
 				}
 				finally
 				{
@@ -359,7 +359,7 @@ namespace AlbeTix.XL
 
 		public Aval SaveWorksheetAsCsv(string srcWbPath, string srcWsName, string tgtCsvPath, bool overWrite, string decimalSeparator, string fieldSeparator) {
 
-			var ret = new Aval(1, Aval.MakeChars(""));
+			var ret = new Aval(new Aval(1), Aval.MakeChars(""));
 			SetSsgLicense();
 			var wbSet = Factory.GetWorkbookSet();
 			wbSet.GetLock();
@@ -367,10 +367,10 @@ namespace AlbeTix.XL
 			{
 
 				if (File.Exists(tgtCsvPath) && !overWrite) 
-					ret=new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Target csv file exists and overwite not permitted: " + tgtCsvPath + " "));
+					ret=new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Target csv file exists and overwite not permitted: " + tgtCsvPath + " "));
 
 				else if (!File.Exists(srcWbPath))
-					ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access workbook: " + srcWbPath));
+					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access workbook: " + srcWbPath));
 				else
 				{
 					var wbOpened = wbSet.Workbooks.Open(srcWbPath);
@@ -385,7 +385,7 @@ namespace AlbeTix.XL
 						}
 					}
 					if (wsSource is null)
-						ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access source worksheet " + srcWsName));
+						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access source worksheet " + srcWsName));
 					else
 					{
 						if (File.Exists(tgtCsvPath)) File.Delete(tgtCsvPath);
@@ -460,7 +460,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: " + ex.Message));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: " + ex.Message));
 			}
 			finally
 			{
@@ -472,7 +472,7 @@ namespace AlbeTix.XL
 
 		public Aval SortSelectedRange(string wbPath, string wsName, string rangeInfo, bool sortIsCaseSensitive, Object[,] sortLevelsInfo)
 		{
-			var ret = new Aval(1, Aval.MakeChars(""));
+			var ret = new Aval(new Aval(1), Aval.MakeChars(""));
 			SetSsgLicense();
 			var wbSet = Factory.GetWorkbookSet();
 			wbSet.GetLock();
@@ -480,12 +480,12 @@ namespace AlbeTix.XL
 			try
 			{
 				if (sortLevelsInfo.GetLength(0) == 0)
-					ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: No sortLevelsInfo provided"));
+					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: No sortLevelsInfo provided"));
 				else
 				{
 					var wbOpened = Factory.GetWorkbook();
 					if (!File.Exists(wbPath))
-						ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access workbook " + wbPath));
+						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access workbook " + wbPath));
 					else
 					{
 						wbOpened = wbSet.Workbooks.Open(wbPath);
@@ -500,7 +500,7 @@ namespace AlbeTix.XL
 							}
 						}
 						if (wsSource is null)
-							ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access worksheet " + wsName));
+							ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access worksheet " + wsName));
 						else
 						{
 							IRange wsSortRange = wsSource.Range[rangeInfo];
@@ -545,9 +545,9 @@ namespace AlbeTix.XL
 							wsForSort.Delete();
 							var saveRet = SaveWorkbook(wbPath, wbOpened);
 							if (saveRet.isError)
-								ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+								ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 							else
-								ret = new Aval(1, Aval.MakeChars(""));
+								ret = new Aval(new Aval(1), Aval.MakeChars(""));
 
 						}
 					}
@@ -555,7 +555,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: " + ex.Message));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: " + ex.Message));
 			}
 			finally
 			{
@@ -610,9 +610,9 @@ namespace AlbeTix.XL
 						posTrack++;
 						var curCell = sourceAplValues.Pick(posTrack);
 
-						if (xlDateTimeOpt==Core.Interfaces.XLDateTimeOpts.XL_DT) // Is date/time value
+						if (xlDateTimeOpt==Core.Interfaces.XLDateTimeOpts.APLDATETIME) // Is date/time value
 						{
-							// With XL_DT, an integer vector of length 3 to 7 is read as year,
+							// With APLDATETIME, an integer vector of length 3 to 7 is read as year,
 							// month, day, hour, minute, second, millisecond. Any other shape falls
 							// through to the ordinary type handling below.
 							if ((curCell.IsNum()) && (curCell.Rank == 1) && (curCell.Shape[0] <= 7) && (curCell.Shape[0] > 2) && (curCell.Type == DT.I32))
@@ -646,14 +646,14 @@ namespace AlbeTix.XL
 
 						// Any nested item aborts the whole call before saving, so cells written
 						// earlier in the loop are not persisted.
-						if (curCell.IsNested) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Individual source APL values cannot be nested."));
+						if (curCell.IsNested) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Individual source APL values cannot be nested."));
 
 						switch (curCell.Type)
 						{
 							case DT.I16:
 							case DT.I32:
 							case DT.F64:
-								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 0) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								rng[r, c].Value = curCell.GetDouble();
 								break;
 							case DT.CHAR:
@@ -661,7 +661,7 @@ namespace AlbeTix.XL
 							case DT.C16:
 								// A character vector, or a scalar, is one cell's text. A matrix is
 								// rejected.
-								if (curCell.Rank > 1) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 1) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								var useString = curCell.GetString();
 								if (CheckCellWrap(useString))
 								{
@@ -670,7 +670,7 @@ namespace AlbeTix.XL
 								rng[r, c].Value = useString;
 								break;
 							case DT.STRING:
-								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 0) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								var useStringBox = curCell.PickString(0);
 								if (CheckCellWrap(useStringBox))
 								{
@@ -679,7 +679,7 @@ namespace AlbeTix.XL
 								rng[r, c].Value = useStringBox;
 								break;
 							default:                             // Unsupported data type
-								return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Unsported data type in sourceAplValues."));
+								return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Unsported data type in sourceAplValues."));
 						}
 					} // for each column
 				} // for each row
@@ -688,14 +688,14 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(1, Aval.MakeChars(""));
+					ret = new Aval(new Aval(1), Aval.MakeChars(""));
 
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: " + ex.Message));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: " + ex.Message));
 			}
 			finally
 			{
@@ -709,7 +709,7 @@ namespace AlbeTix.XL
 		{
 			Aval ret = null;
 			if (!ConvertReferenceStyleA1ToR1C1(range, out var rowN0, out var colN0, out var destRowN1, out var destColN1)) {
-				ret = new Aval(false, new(Aval.MakeChars($"⎕XL: ToAPLfromRange failed: Check address: {range}")));
+				ret = new Aval(new Aval(false), Aval.MakeChars($"⎕XL: ToAPLfromRange failed: Check address: {range}"));
 			}
 			else
 			{
@@ -791,13 +791,13 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(1, Aval.MakeChars(""));
+					ret = new Aval(new Aval(1), Aval.MakeChars(""));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(0, Aval.MakeChars("⎕XL: NumberFormatRanges failed: " + ex.Message));
+				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: NumberFormatRanges failed: " + ex.Message));
 			}
 			finally
 			{
@@ -853,11 +853,11 @@ namespace AlbeTix.XL
 				// A throwaway in-memory workbook is used only to format the address. For example
 				// row 0 and column 27 give "$AB$1".
 				var a1CellAddr = wsCells.GetAddress(true, true, ReferenceStyle.A1, false, wsCells);
-				ret = new Aval(true, new(a1CellAddr.ToString()));
+				ret = new Aval(new Aval(true), new(a1CellAddr.ToString()));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetA1AddrFromAbsR1C1Addr failed: " + ex.Message)));
+				ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetA1AddrFromAbsR1C1Addr failed: " + ex.Message));
 			}
 			finally
 			{
@@ -881,11 +881,11 @@ namespace AlbeTix.XL
 				var wsRng = wSheet.Cells[1, colNum];
 				// For "$C$2" the split gives "", "C", "2", so element 1 is the column letters.
 				var colName = wsRng.GetAddress(true, true, ReferenceStyle.A1, false, wsRng).ToString().Split('$');
-				ret = new Aval(true, new(colName[1]));
+				ret = new Aval(new Aval(true), new(colName[1]));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetA1ColNameFromColNum failed: " + ex.Message)));
+				ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetA1ColNameFromColNum failed: " + ex.Message));
 			}
 			finally
 			{
@@ -905,12 +905,12 @@ namespace AlbeTix.XL
 
 			if (!ConvertReferenceStyleA1ToR1C1(a1Addr, out fromRow, out fromCol, out toRow, out toCol))
 			{
-				ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetR1C1AddrFromAbsA1Addr failed: Check address: "+a1Addr)));
+				ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetR1C1AddrFromAbsA1Addr failed: Check address: "+a1Addr));
 			}
 			else
 			{
 				// Converts the 0-based output back to the caller's index origin.
-				ret = new Aval(true, new(new int[] { fromRow + io, fromCol + io, toRow + io, toCol + io }));
+				ret = new Aval(new Aval(true), new(new int[] { fromRow + io, fromCol + io, toRow + io, toCol + io }));
 			}
 			//validate
 
@@ -940,7 +940,7 @@ namespace AlbeTix.XL
 
 				if (!File.Exists(wbPath))
 				{
-					ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetUsedRange failed: Cannot access workbook: " + wbPath + ".")));
+					ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetUsedRange failed: Cannot access workbook: " + wbPath + "."));
 				}
 				else
 				{
@@ -956,7 +956,7 @@ namespace AlbeTix.XL
 						}
 					}
 					if (targetWsh is null)
-						ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetUsedRange failed: Worksheet with name " + wsName + " not found.")));
+						ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetUsedRange failed: Worksheet with name " + wsName + " not found."));
 					else
 					{
 						var used = targetWsh.UsedRange;
@@ -980,11 +980,11 @@ namespace AlbeTix.XL
 
 						if (!ConvertReferenceStyleA1ToR1C1(usedAddr0, out fromRow, out fromCol, out toRow, out toCol))
 						{
-							ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetUsedRange failed: " + usedAddr0)));
+							ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetUsedRange failed: " + usedAddr0));
 						}
 						else
 						{
-							ret = new Aval(true, new(new int[] { fromRow + io, fromCol + io, toRow + io, toCol + io }));
+							ret = new Aval(new Aval(true), new(new int[] { fromRow + io, fromCol + io, toRow + io, toCol + io }));
 						}
 					}
 				}
@@ -993,7 +993,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				return new Aval(false, new(Aval.MakeChars("⎕XL: GetUsedRange failed: " + ex.Message)));
+				return new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetUsedRange failed: " + ex.Message));
 			}
 			finally
 			{
@@ -1012,7 +1012,7 @@ namespace AlbeTix.XL
 				var wBook = Factory.GetWorkbook();
 				if (!File.Exists(wbPath))
 				{
-					ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetWorksheetNames failed: Cannot access workbook " + wbPath)));
+					ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetWorksheetNames failed: Cannot access workbook " + wbPath));
 
 				}
 				else
@@ -1024,14 +1024,14 @@ namespace AlbeTix.XL
 					{
 						rngAddrs.Add(shs[i].Name);
 					}
-					ret = new Aval(true, new(rngAddrs));
+					ret = new Aval(new Aval(true), new(rngAddrs));
 				}
 				ret.IpDemote();
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(false, new(Aval.MakeChars("⎕XL: GetWorksheetNames failed: " + ex.Message)));
+				return new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetWorksheetNames failed: " + ex.Message));
 			}
 			finally
 			{
@@ -1050,7 +1050,7 @@ namespace AlbeTix.XL
 				var wBook = Factory.GetWorkbook();
 				if (!File.Exists(wbPath))
 				{
-					ret = new Aval(false, new(Aval.MakeChars("⎕XL: RenameWorksheet failed: Cannot access workbook " + wbPath)));
+					ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: RenameWorksheet failed: Cannot access workbook " + wbPath));
 				}
 				else
 				{
@@ -1065,20 +1065,20 @@ namespace AlbeTix.XL
 					// in the other methods.
 					if (!wsNames.Contains(srcWsName))
 					{
-						ret = new Aval(false, new(Aval.MakeChars("⎕XL: RenameWorksheet failed: Cannot access worksheet "+srcWsName)));
+						ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: RenameWorksheet failed: Cannot access worksheet "+srcWsName));
 					}
 					else if (wsNames.Contains(tgtWsName))
 					{
-						ret = new Aval(false, new(Aval.MakeChars("⎕XL: RenameWorksheet failed: " + tgtWsName + " already exists")));
+						ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: RenameWorksheet failed: " + tgtWsName + " already exists"));
 					}
 					else
 					{
 						wBook.Worksheets[srcWsName].Name = tgtWsName;
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(1, Aval.MakeChars(""));
+							ret = new Aval(new Aval(1), Aval.MakeChars(""));
 
 					}
 				}
@@ -1087,7 +1087,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				return new Aval(false, new(Aval.MakeChars("⎕XL: RenameWorksheet failed: " + ex.Message)));
+				return new Aval(new Aval(false), Aval.MakeChars("⎕XL: RenameWorksheet failed: " + ex.Message));
 			}
 			finally
 			{
@@ -1107,20 +1107,20 @@ namespace AlbeTix.XL
 				var wBook = Factory.GetWorkbook();
 				if (!File.Exists(wbPath))
 				{
-					ret = new Aval(false, new(Aval.MakeChars("⎕XL: GetWorksheetCount failed: Cannot access workbook " + wbPath)));
+					ret = new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetWorksheetCount failed: Cannot access workbook " + wbPath));
 				}
 				else
 				{
 					var wbOpen = wbSet.Workbooks.Open(wbPath);
 					var wbCount = wbOpen.Worksheets.Count;
-					ret = new Aval(true, new(wbCount));
+					ret = new Aval(new Aval(true), new(wbCount));
 				}
 				ret.IpDemote();
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(false, new(Aval.MakeChars("⎕XL: GetWorksheetNames failed: " + ex.Message)));
+				return new Aval(new Aval(false), Aval.MakeChars("⎕XL: GetWorksheetNames failed: " + ex.Message));
 			}
 			finally
 			{
@@ -1172,7 +1172,7 @@ namespace AlbeTix.XL
 								break;
 							case SpreadsheetGear.ValueType.Number:
 								SpreadsheetGear.IRange thisRng = rngs[i, j];
-								if (xlDateTimeOpt == Core.Interfaces.XLDateTimeOpts.XL_DT)
+								if (xlDateTimeOpt == Core.Interfaces.XLDateTimeOpts.APLDATETIME)
 								{
 									if ((thisRng.NumberFormatType == NumberFormatType.DateTime) ||
 										(thisRng.NumberFormatType == NumberFormatType.Date) ||
@@ -1200,11 +1200,11 @@ namespace AlbeTix.XL
 					}
 				}
 				ret.IpDemote();
-				return new Aval(1, ret);
+				return new Aval(new Aval(1), ret);
 			}
 			catch (Exception ex)
 			{
-				return new Aval(0, Aval.MakeChars("⎕XL: ToAPLFromCsv failed: " + ex.Message));
+				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: ToAPLFromCsv failed: " + ex.Message));
 			}
 			finally { wbSet.ReleaseLock(); }
 		}
@@ -1258,7 +1258,7 @@ namespace AlbeTix.XL
 								break;
 							case SpreadsheetGear.ValueType.Number:
 								SpreadsheetGear.IRange thisRng = rngs[i, j];
-								if (xlDateTimeOpt == Core.Interfaces.XLDateTimeOpts.XL_DT)
+								if (xlDateTimeOpt == Core.Interfaces.XLDateTimeOpts.APLDATETIME)
 								{
 									if ((thisRng.NumberFormatType == NumberFormatType.DateTime) ||
 										(thisRng.NumberFormatType == NumberFormatType.Date) ||
@@ -1287,11 +1287,11 @@ namespace AlbeTix.XL
 				}
 				ret.IpDemote();
 
-				return new Aval(1, ret);
+				return new Aval(new Aval(1), ret);
 			}
 			catch (Exception ex)
 			{
-				return new Aval(0, Aval.MakeChars("⎕XL: ToAPL failed: " + ex.Message));
+				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: ToAPL failed: " + ex.Message));
 			}
 			finally { wbSet.ReleaseLock(); }
 
@@ -1303,7 +1303,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (!ConvertReferenceStyleA1ToR1C1(range, out var rowN0, out var colN0, out var destRowN1, out var destColN1))
 			{
-				ret = new Aval(false, new(Aval.MakeChars($"⎕XL: ToAPLfromRange failed: Check address: {range}")));
+				ret = new Aval(new Aval(false), Aval.MakeChars($"⎕XL: ToAPLfromRange failed: Check address: {range}"));
 			}
 			else
 			{
@@ -1334,9 +1334,9 @@ namespace AlbeTix.XL
 			}
 
 			var wbFrmt1 = (Core.Interfaces.XLWookbookFmts)wbFrmt;
-			// Row and column limits are only checked for the EXCEL12XLSX value. The limits tested
+			// Row and column limits are only checked for the EXCEL8 value. The limits tested
 			// are the 65536-row, 256-column grid. Other recognized formats are not checked.
-			if (wbFrmt1 != Core.Interfaces.XLWookbookFmts.EXCEL12XLSX)
+			if (wbFrmt1 != Core.Interfaces.XLWookbookFmts.EXCEL8)
 				return;
 			if ((row < 0) || (row > 65535))
 				throw new Exception("Excel8/Excel97: Invalid row index");
@@ -1346,7 +1346,7 @@ namespace AlbeTix.XL
 
 		private Aval ToAplConvertToXLTextOpt(Core.Interfaces.XLTextOpts xlTextOpt, string s)
 		{
-			if (xlTextOpt == Core.Interfaces.XLTextOpts.XL_String)
+			if (xlTextOpt == Core.Interfaces.XLTextOpts.APLSTRING)
 				return new Aval((string)s);
 
 			return Aval.MakeChars(s);

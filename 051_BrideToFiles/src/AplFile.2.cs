@@ -6,7 +6,7 @@ using BrideTo.Data;
 namespace BrideTo.Files
 {
     public enum ChkTieParam { NUNTIE = 1, FUNTIE, NATIVE, COMPONENT, COLOSSAL }
-    public enum ExFlag { Trad, Ext }
+    public enum ExFlag { Trad, Ext, Short = Trad }
 
     public class NativeFile : AplFile
     {

@@ -27,9 +27,15 @@ public abstract class AplFile : IDisposable {
     internal const int InitBufferSize = 1024;
     internal const uint MaxBuff = 262144;
     internal const uint MinBuff = 1024;
+    internal const int FILE_BUFFSIZE_MAX = (int)MaxBuff, MIN_FILE_BUFFSIZE = (int)MinBuff;
     internal const int NFLEN = 14;
     internal const int DNET = 8;
     internal static Network Network = Network.Yes;
+    // Flag bits of a tie. FReadOnly marks a shared tie; as an access bit it is the one a shared tie needs.
+    internal const int FReadOnly = 0x2, FHold = 0x4, FHldLock = 0x10, ShrNetwork = 0x20;
+    [Flags] internal enum FileFlags { LINESTATES = 0x40 }
+    // Access-matrix bits that ⎕FHOLD and ⎕FFLUSH need.
+    internal const int RdHold = (int)LegacyFile.AccessMatrixVal.FHOLD, FsyncComponent = (int)LegacyFile.AccessMatrixVal.FFLUSH;
 
     public void Dispose() {
         Dispose(true);
@@ -78,7 +84,7 @@ public abstract class AplFile : IDisposable {
             usedname = Path.GetFullPath(filename);
         }
         catch (Exception exc) {
-            throw new FxHostError(nameof(Path.GetFullPath), HostErrorNo.GetFullPathErr, exc);
+            throw new FxHostError(nameof(Path.GetFullPath), HostErrorNo.FileFnsErr1, exc);
         }
 
         // If full path was modified swap the start of the path with the original directory entry.
@@ -149,7 +155,7 @@ public abstract class AplFile : IDisposable {
                     var j = 0;
                     // Floats must be near-integers to be used as character codes. Anything else
                     // raises DomainError.
-                    if (!Num.isnearint(ch, ref j))
+                    if (!Num.isnearint(ch, out j))
                         throw new DomainError();
                     sb.Append(Convert.ToChar(j));
                 }
@@ -177,7 +183,7 @@ public abstract class AplFile : IDisposable {
                             break;
                         case DT.APLFLT:
                             var j = 0;
-                            if (!Num.isnearint(avscr.GetDouble(), ref j))
+                            if (!Num.isnearint(avscr.GetDouble(), out j))
                                 throw new DomainError();
                             sb.Append(Convert.ToChar(j));
                             break;
@@ -245,11 +251,11 @@ public abstract class AplFile : IDisposable {
                         return fsi;
                     }
                     catch (Exception e) {
-                        throw new FxHostError("Open", HostErrorNo.SopenW32RetryErr, e);
+                        throw new FxHostError("Open", HostErrorNo.FileFnsErr5, e);
                     }
                 }
 
-            throw new FxHostError("Open", HostErrorNo.SopenW32Err, exc);
+            throw new FxHostError("Open", HostErrorNo.FileFnsErr6, exc);
         }
 
         return fsi!;
@@ -393,7 +399,7 @@ public abstract class AplFile : IDisposable {
                         fsi = Open(ShortName, newopenmode);
                     }
                     catch (Exception exc) {
-                        throw new WsHostError("Open", HostErrorNo.OS_CANT_OPENFILE, exc);
+                        throw new WsHostError("Open", HostErrorNo.DretieErr1, exc);
                     }
                 }
             }

@@ -6,7 +6,6 @@ using System.Security.Cryptography;
 using AlbeTix.LibraryInfo;
 using BrideTo.Base;
 using BrideTo.Data;
-using BrideTo.Data.Sys;
 namespace BrideTo.Files;
 /// <summary>
 /// Implements the component-file system functions on top of the shared tie table. Every function

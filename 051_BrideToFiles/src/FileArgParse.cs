@@ -146,15 +146,15 @@ namespace BrideTo.Files
                             case AplFileValue.APL_FILE_comp:
                             case AplFileValue.APL_FILE_start:
                             case AplFileValue.APL_FILE_dirsize:
-                                if (Num.integralfloat(da[i], ref val) != 1)
+                                if (Num.integralfloat(da[i], out val) != 1)
                                     throw new DomainError();
                                 break;
                             case AplFileValue.APL_FILE_compcount:
-                                if (Num.integralfloat(da[i], ref val) != 0)
+                                if (Num.integralfloat(da[i], out val) != 0)
                                     throw new DomainError();
                                 break;
                             default:
-                                if (Num.isnearint(da[i], ref exitVal) == false)
+                                if (Num.isnearint(da[i], out exitVal) == false)
                                     throw new DomainError();
                                 val = (long)exitVal;
                                 break;
@@ -361,19 +361,19 @@ namespace BrideTo.Files
                             case AplFileValue.APL_FILE_comp:
                             case AplFileValue.APL_FILE_start:
                             case AplFileValue.APL_FILE_dirsize:
-                                if (Num.integralfloat(da[i], ref val) != 1)
+                                if (Num.integralfloat(da[i], out val) != 1)
                                     throw new DomainError();
                                 values.Add(val);
                                 break;
 
                             case AplFileValue.APL_FILE_compcount:
-                                if (Num.integralfloat(da[i], ref val) != 0)
+                                if (Num.integralfloat(da[i], out val) != 0)
                                     throw new DomainError();
                                 values.Add((long)val);
                                 break;
 
                             default:
-                                if (Num.isnearint(da[i], ref exitVal) == false)
+                                if (Num.isnearint(da[i], out exitVal) == false)
                                     throw new DomainError();
                                 values.Add((long)exitVal);
                                 break;
@@ -454,7 +454,7 @@ namespace BrideTo.Files
                                 {
                                     case AplFileValue.APL_FILE_tieno:
                                         if (arg.AvalValues[i].Rank > 0 ||
-                                            Num.integralfloat(arg.AvalValues[i].GetDouble(), ref val) != 1)
+                                            Num.integralfloat(arg.AvalValues[i].GetDouble(), out val) != 1)
                                             throw new DomainError();
                                         values.Add(val);
                                         break;
@@ -462,7 +462,7 @@ namespace BrideTo.Files
                                     case AplFileValue.APL_FILE_comp:
                                         if (arg.AvalValues[i].Rank == 0)
                                         {
-                                            if (Num.integralfloat(arg.AvalValues[i].GetDouble(), ref val) != 1)
+                                            if (Num.integralfloat(arg.AvalValues[i].GetDouble(), out val) != 1)
                                                 throw new DomainError();
                                             values.Add(val);
                                         }
@@ -474,7 +474,7 @@ namespace BrideTo.Files
                                             for (int k = 0; k < arg.AvalValues[i].Nelm; k++)
                                             {
                                                 if (Num.integralfloat(arg.AvalValues[i].DoubleValues[k],
-                                                        ref val) != 1)
+                                                        out val) != 1)
                                                     throw new DomainError();
                                                 values.Add(val);
                                             }

@@ -189,7 +189,7 @@ namespace BrideTo.Files
             uint bytesNum = dirEntrySize * entriesNum;
             DirectoryEntryStruct[] dirEntries = new DirectoryEntryStruct[entriesNum];
             offset = directory + ((long)(startComp - compOffset) * dirEntrySize);
-            OS.ReadData(fs, MemoryMarshal.Cast<DirectoryEntryStruct, byte>(dirEntries), offset, bytesNum);
+            OS.ReadData(fs, MemoryMarshal.Cast<DirectoryEntryStruct, byte>(dirEntries.AsSpan()), offset, bytesNum);
             return dirEntries;
         }
 
@@ -202,7 +202,7 @@ namespace BrideTo.Files
             int bytesNum = 24 * size;
 
             if (directoryEntries == null) directoryEntries = new DirectoryEntryStruct[size];
-            OS.ReadData(fs, MemoryMarshal.Cast<DirectoryEntryStruct, byte>(directoryEntries), this.directory, (uint)bytesNum);
+            OS.ReadData(fs, MemoryMarshal.Cast<DirectoryEntryStruct, byte>(directoryEntries.AsSpan()), this.directory, (uint)bytesNum);
         }
 
         public long Directory { get => directory; set => directory = value; }

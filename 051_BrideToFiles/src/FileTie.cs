@@ -113,7 +113,7 @@ public class FileTie
     /// </summary>
     internal AplFile GetFileByTieNumber(int tieno, bool throwErr = true)
     {
-        AplFile aplFile = (AplFile)_table[tieno];
+        AplFile aplFile = (AplFile)_table[(object)tieno];
 
         if (aplFile != null)
             return aplFile;
@@ -219,7 +219,7 @@ public class FileTie
         get
         {
             if (_table.Contains(tieno))
-                return (AplFile)_table[tieno];
+                return (AplFile)_table[(object)tieno];
             return null;
         }
     }

@@ -65,7 +65,7 @@ namespace BrideTo.Files
 
             this.ReverseHoleDirectory();
             offset = this.HoleDirAddr;
-            OS.WriteData(this.Fs, MemoryMarshal.Cast<HoleEntryStruct, byte>(this.Holes), System.IO.SeekOrigin.Begin, ref offset, (uint)(this.HoleSize * 16));
+            OS.WriteData(this.Fs, MemoryMarshal.Cast<HoleEntryStruct, byte>(this.Holes.AsSpan()), System.IO.SeekOrigin.Begin, ref offset, (uint)(this.HoleSize * 16));
             this.ReverseHoleDirectory();
         }
 
@@ -82,7 +82,7 @@ namespace BrideTo.Files
 
             holeBytes = this.HoleSize * 16;
             this.Holes = new HoleEntryStruct[this.HoleSize];
-            OS.ReadData(this.Fs, MemoryMarshal.Cast<HoleEntryStruct, byte>(this.Holes), this.HoleDirAddr, (uint)holeBytes);
+            OS.ReadData(this.Fs, MemoryMarshal.Cast<HoleEntryStruct, byte>(this.Holes.AsSpan()), this.HoleDirAddr, (uint)holeBytes);
             this.ReverseHoleDirectory();
         }
 

@@ -496,7 +496,7 @@ namespace BrideTo.Files
                         // Writes 234 longs (936 bytes) starting at header byte 88, the directory
                         // area. These become the first lower-level block. Header slot 0 is then
                         // pointed at that block.
-                        SwapWritelongs(newOffset, HeaderBuffer, 88, 234, HostErrorNo.IDS_SYSWRITE);
+                        SwapWritelongs(newOffset, HeaderBuffer, 88, 234, HostErrorNo.SetncnErr1);
 
                         newOffsetArray = BitConverter.GetBytes(newOffset);
                         Array.Copy(newOffsetArray, 0, HeaderBuffer, 88, 4);
@@ -557,7 +557,7 @@ namespace BrideTo.Files
                         if (0 == newOffset) return 0;
 
                         newOffsetArray = BitConverter.GetBytes(newOffset);
-                        SwapWritelongs((uint)(iblk3offset + 4*j), newOffsetArray, 0, 1, HostErrorNo.IDS_SYSWRITE_SDIR);
+                        SwapWritelongs((uint)(iblk3offset + 4*j), newOffsetArray, 0, 1, HostErrorNo.SetncnErr2);
 
                         if (!NewFend(newOffset, CFBSIZ)) return 0;
                         sdiroffset = newOffset;
@@ -566,8 +566,8 @@ namespace BrideTo.Files
                     {
                        // Otherwise the existing block offset is read back from the pointer block
                        // on disk.
-                       SeekOrError(iblk3offset + 4 * j, SeekOrigin.Begin, 0, HostErrorNo.IDS_SYSSEEK);
-                       newOffsetArray = ReadOrError(4, HostErrorNo.IDS_SYSREAD);
+                       SeekOrError(iblk3offset + 4 * j, SeekOrigin.Begin, 0, HostErrorNo.SetncnErr4);
+                       newOffsetArray = ReadOrError(4, HostErrorNo.SetncnErr5);
                        sdiroffset = BitConverter.ToUInt32(newOffsetArray, 0);
                     }
             }
@@ -606,7 +606,7 @@ namespace BrideTo.Files
 
                 // In stages above FIRST the entry is written to disk at once. In FIRST it only
                 // changes HeaderBuffer, so the caller must write the header to keep it.
-                SwapWritelongs((uint)(sdiroffset + 8*i), ne, 0, 2, HostErrorNo.IDS_SYSWRITE_DIRENT);
+                SwapWritelongs((uint)(sdiroffset + 8*i), ne, 0, 2, HostErrorNo.SetncnErr6);
             }
             else
             {
@@ -786,9 +786,9 @@ namespace BrideTo.Files
                 // The component starts with its own 4-byte length. That length is read first, then
                 // the reader steps back 4 bytes and reads the whole component including the
                 // prefix.
-                SeekOrError(Acmp, SeekOrigin.Begin, 0, HostErrorNo.IDS_SEEKERR);
+                SeekOrError(Acmp, SeekOrigin.Begin, 0, HostErrorNo.SetAccErr1);
             
-                matrixSize = ReadOrError(4, HostErrorNo.IDS_SYSREADACCSIZE);
+                matrixSize = ReadOrError(4, HostErrorNo.SetAccErr2);
             }
             catch
             {
@@ -804,9 +804,9 @@ namespace BrideTo.Files
             byte[] acm = null;
             try
             {
-                SeekOrError(-4, SeekOrigin.Current, 0, HostErrorNo.IDS_SEEKERRRESET);
+                SeekOrError(-4, SeekOrigin.Current, 0, HostErrorNo.SetAccErr3);
            
-                acm = ReadOrError(acsize, HostErrorNo.IDS_SEEKERRRDACM);           
+                acm = ReadOrError(acsize, default(HostErrorNo));           
             }
             catch (Exception)
             {
@@ -910,7 +910,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new WsHostError("Read", HostErrorNo.IDS_SYSREADHDR, e);
+                throw new WsHostError("Read", default(HostErrorNo), e);
             }
             
             if (read != HeaderSize)
@@ -945,7 +945,7 @@ namespace BrideTo.Files
                 catch (Exception e)
                 {
                     if (e.HResult != -2147024809) //lock violation
-                        throw new WsHostError("Unlock", HostErrorNo.IDS_LOCKERR, e);
+                        throw new WsHostError("Unlock", HostErrorNo.ReloplkErr1, e);
 
                     DnetFail();
                 }
@@ -1054,7 +1054,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new WsHostError("Seek", HostErrorNo.IDS_SYSSEEK_READBG, e);
+                throw new WsHostError("Seek", HostErrorNo.ReadbgErr1, e);
             }
 
             try
@@ -1063,7 +1063,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new WsHostError("ReadBytes", HostErrorNo.IDS_SYSREAD_READBG, e);
+                throw new WsHostError("ReadBytes", HostErrorNo.ReadbgErr2, e);
             }
 
             if (sr != nbytes)
@@ -1124,7 +1124,7 @@ namespace BrideTo.Files
                     }
                     catch(Exception e)
                     {
-                        throw new WsHostError("Flush", HostErrorNo.IDS_FFLUSHERR, e);
+                        throw new WsHostError("Flush", HostErrorNo.ConditionalSyncErr1, e);
                     }
 
                     break;
@@ -1145,7 +1145,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("Length", HostErrorNo.IDS_GETSIZE, e);
+                throw new FxHostError("Length", HostErrorNo.CheckFileHeaderErr1, e);
             }
             
             /* Check recorded size against real size */
@@ -1196,7 +1196,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new WsHostError("Read", HostErrorNo.IDS_SYSREAD_TRYRUT, e);
+                throw new WsHostError("Read", HostErrorNo.QFrdciErr2, e);
             }
 
             return;
@@ -1214,7 +1214,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.IDS_SYSSEEK_WRITEHEADER, e);
+                throw new FxHostError("Seek", HostErrorNo.WriteHdrErr1, e);
             }
 
             try
@@ -1223,7 +1223,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.IDS_SYSWRITE_WRITEHEADER, e);
+                throw new FxHostError("Write", HostErrorNo.WriteHdrErr2, e);
             }
 
             if (bWithTiedLockBytes)
@@ -1235,7 +1235,7 @@ namespace BrideTo.Files
                 }
                 catch (Exception e)
                 {
-                    throw new FxHostError("Write", HostErrorNo.IDS_SYSWRITE_WRITEHEADER, e);
+                    throw new FxHostError("Write", HostErrorNo.WriteHdrErr3, e);
                 }
             }
         }
@@ -1318,7 +1318,7 @@ namespace BrideTo.Files
             /* Point to the first component in the new file */
             uint fpn = HeaderSize + 32;
 
-            SeekOrError(fpn, SeekOrigin.Begin, 0, HostErrorNo.SETSF_1, destFs);
+            SeekOrError(fpn, SeekOrigin.Begin, 0, HostErrorNo.WruCommonErr1, destFs);
 
             /* Copy any current access matrix component if it exists */
             uint fpo = Acmp;
@@ -1334,7 +1334,7 @@ namespace BrideTo.Files
 
                 var o3 = BitConverter.ToInt32(ltacm, 0);
 
-                if (!CopyOneComponent(srcFs, destFs, fpo, o3, HostErrorNo.SETSF_ACM))
+                if (!CopyOneComponent(srcFs, destFs, fpo, o3, HostErrorNo.WruCommonErr7))
                     return false;
 
                 Acmp = fpn;
@@ -1363,7 +1363,7 @@ namespace BrideTo.Files
                     throw new FileFullError();
             }
 
-            SeekOrError(fpn, SeekOrigin.Begin, 0, HostErrorNo.SETSF_2, destFs);
+            SeekOrError(fpn, SeekOrigin.Begin, 0, HostErrorNo.WruCommonErr2, destFs);
 
             /* copy and process components */
             for (int cnt = ffc; cnt < fff; cnt++)
@@ -1400,7 +1400,7 @@ namespace BrideTo.Files
                     }
                 }
 
-                if (!CopyOneComponent(srcFs, destFs, ocal.ca, ocal.cl, HostErrorNo.SETSF_ZERO))
+                if (!CopyOneComponent(srcFs, destFs, ocal.ca, ocal.cl, HostErrorNo.WruCommonErr8))
                     return false;
                 
                 if (Stage == (int)FileStage.SECOND || Stage == (int)FileStage.THIRD)
@@ -1426,7 +1426,7 @@ namespace BrideTo.Files
             /* Write out the remaining indirection data */
             if (Stage == (int)FileStage.THIRD)
             {
-                SeekOrError(nd3seek, SeekOrigin.Begin, ErrorOnPoint.FXHOSTERROR, HostErrorNo.SETSF_3, destFs);
+                SeekOrError(nd3seek, SeekOrigin.Begin, ErrorOnPoint.FXHOSTERROR, HostErrorNo.WruCommonErr3, destFs);
 
                 uint j = 1024;
 
@@ -1435,12 +1435,12 @@ namespace BrideTo.Files
                 for (int loffset = 0; loffset < j; loffset++)
                     Array.Copy(BitConverter.GetBytes(nbfe[loffset]), 0, nf3c, loffset * 4, 4);
 
-                WriteOrError(nf3c, 4096, HostErrorNo.SETSF_4, 0, destFs);
+                WriteOrError(nf3c, 4096, HostErrorNo.WruCommonErr4, 0, destFs);
             }
 
             if (Stage != (int)FileStage.FIRST)
             {
-                SeekOrError(ndseek, SeekOrigin.Begin, ErrorOnPoint.FXHOSTERROR, HostErrorNo.SETSF_5, destFs);
+                SeekOrError(ndseek, SeekOrigin.Begin, ErrorOnPoint.FXHOSTERROR, HostErrorNo.WruCommonErr5, destFs);
 
                 uint n = 128;
 
@@ -1452,7 +1452,7 @@ namespace BrideTo.Files
                     Array.Copy(BitConverter.GetBytes(nryci[loffset].cl), 0, ndirarray, loffset * 8 + 4, 4);
                 }
 
-                WriteOrError(ndirarray, 1024, HostErrorNo.SETSF_5A, 0, destFs);
+                WriteOrError(ndirarray, 1024, HostErrorNo.WruCommonErr5, 0, destFs);
 
                 // The header pointer for the last block is stored here. The earlier ones were
                 // stored by UpNdir as it moved past each block.
@@ -1514,7 +1514,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.SETSF_6, e);
+                throw new FxHostError("Write", HostErrorNo.WruCommonErr6, e);
             }
 
             return true;
@@ -1627,18 +1627,18 @@ namespace BrideTo.Files
                         Array.Copy(BitConverter.GetBytes(nd3seek), 0,
                                 HeaderBuffer, DirOffset + (((cn - 1) >> 17) * 4), 4);
 
-                        SeekOrError(nd3seek, SeekOrigin.Begin, 0, HostErrorNo.INM_1, destFs);
+                        SeekOrError(nd3seek, SeekOrigin.Begin, 0, HostErrorNo.UpNdirErr1, destFs);
 
                         oryrd = new byte[4096];
                         uint j = 1024;
                         for (ushort loffset = 0; loffset < j; loffset++)
                             Array.Copy(BitConverter.GetBytes(ndir3[loffset]), 0, oryrd, loffset * 4, 4);
 
-                        WriteOrError(oryrd, 4096, HostErrorNo.INM_2, 0, destFs);
+                        WriteOrError(oryrd, 4096, HostErrorNo.UpNdirErr2, 0, destFs);
 
                         // After writing a directory block, the stream returns to the end of the
                         // file, where the next component will be appended.
-                        SeekOrError(0, SeekOrigin.End, 0, HostErrorNo.INM_3, destFs);
+                        SeekOrError(0, SeekOrigin.End, 0, HostErrorNo.UpNdirErr3, destFs);
 
                         for (ushort i = 0; i < j; i++)
                             ndir3[i] = 0;
@@ -1666,7 +1666,7 @@ namespace BrideTo.Files
                     if (Stage == (int)FileStage.SECOND)
                         Array.Copy(BitConverter.GetBytes(ndseek), 0, HeaderBuffer, DirOffset + (((cn - 1) >> 7) * 4), 4);
 
-                    SeekOrError(ndseek, SeekOrigin.Begin, 0, HostErrorNo.INM_4, destFs);
+                    SeekOrError(ndseek, SeekOrigin.Begin, 0, HostErrorNo.UpNdirErr4, destFs);
 
                     oryrd = new byte[1024];
                     uint j = 128;
@@ -1676,9 +1676,9 @@ namespace BrideTo.Files
                         Array.Copy(BitConverter.GetBytes(ndir[loffset].cl), 0, oryrd, loffset * 8 + 4, 4);
                     }
 
-                    WriteOrError(oryrd, 1024, HostErrorNo.INM_5, 0, destFs);
+                    WriteOrError(oryrd, 1024, HostErrorNo.UpNdirErr5, 0, destFs);
 
-                    SeekOrError(0, SeekOrigin.End, 0, HostErrorNo.INM_6, destFs);
+                    SeekOrError(0, SeekOrigin.End, 0, HostErrorNo.UpNdirErr6, destFs);
 
                     for (ushort i = 0; i < j; i++)
                     {
@@ -2125,7 +2125,7 @@ namespace BrideTo.Files
                     /* No write perms (open for reading) */
                     if (null == fs && e is UnauthorizedAccessException)
                     {
-                        openmode = Network != '\0' ? (int)FileOpenMode.OPEN_RN : (int)FileOpenMode.OPEN_RD;
+                        openmode = Network != 0 ? (int)FileOpenMode.OPEN_RN : (int)FileOpenMode.OPEN_RD;
                         fs = AplFile.Open(filePath, openmode);
                     }
 
@@ -2157,7 +2157,7 @@ namespace BrideTo.Files
                     /* No write perms (open for reading) */
                     if (null == fs && e is UnauthorizedAccessException)
                     {
-                        openmode = Network != '\0' ? (int)FileOpenMode.OPEN_RDLOCK : (int)FileOpenMode.OPEN_RD;
+                        openmode = Network != 0 ? (int)FileOpenMode.OPEN_RDLOCK : (int)FileOpenMode.OPEN_RD;
                         fs = AplFile.Open(filePath, openmode);
                     }
 
@@ -2221,7 +2221,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("CreateNew", HostErrorNo.IDS_SYSCREATEFILE, e);
+                throw new FxHostError("CreateNew", HostErrorNo.QXfCreateErr1, e);
             }
 
             try
@@ -2230,7 +2230,7 @@ namespace BrideTo.Files
             }
             catch (Exception e)
             {
-                throw new FxHostError("Close", HostErrorNo.IDS_CANTCLOSEFILE, e);
+                throw new FxHostError("Close", HostErrorNo.QXfCreateErr2, e);
             }
 
             FileAccess fm;
@@ -2438,8 +2438,8 @@ namespace BrideTo.Files
                 }
                 else
                 {
-                    SeekOrError(acmp, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.IDS_SEEKERRACSZ);
-                    ocsize = BitConverter.ToInt32(ReadOrError(4, HostErrorNo.IDS_SYSREADACSZ), 0);
+                    SeekOrError(acmp, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.QFstacErr1);
+                    ocsize = BitConverter.ToInt32(ReadOrError(4, HostErrorNo.QFstacErr2), 0);
 
                     /* Reuse the old matrix space if the new one fits */
                     if (ocsize >= nsize)    
@@ -2462,8 +2462,8 @@ namespace BrideTo.Files
                     }
                 }
 
-                SeekOrError(acmp, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.IDS_SEEKERRWACM);
-                WriteOrError(newsizearray, nsize, HostErrorNo.IDS_SYSWRITEACM);
+                SeekOrError(acmp, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.QFstacErr3);
+                WriteOrError(newsizearray, nsize, HostErrorNo.QFstacErr4);
 
                 /* Write new access matrix info */
                 Acmp = acmp;
@@ -2519,7 +2519,7 @@ namespace BrideTo.Files
                 if (GetCN(compNo) == 0)
                     return 0;
 
-                SeekOrError(Ca, SeekOrigin.Begin, ErrorOnPoint.NOERRORONINT, HostErrorNo.IDS_RECFNFND);
+                SeekOrError(Ca, SeekOrigin.Begin, ErrorOnPoint.NOERRORONINT, HostErrorNo.QFrdciErr1);
 
                 // Cl includes the stamp fields kept at the start of the component, so they are
                 // taken off the reported size.
@@ -2564,8 +2564,8 @@ namespace BrideTo.Files
 
                 byte[] acsizearray;
                 
-                SeekOrError(Acmp, SeekOrigin.Begin, 0, HostErrorNo.IDS_SEEKERRRDACSZ);
-                acsizearray = ReadOrError(4, HostErrorNo.IDS_SYSREADRDACSZ);
+                SeekOrError(Acmp, SeekOrigin.Begin, 0, HostErrorNo.QFrdacErr1);
+                acsizearray = ReadOrError(4, HostErrorNo.QFrdacErr2);
                
                 int acsize = BitConverter.ToInt32(acsizearray, 0);
 
@@ -2573,8 +2573,8 @@ namespace BrideTo.Files
                 if (acsize < 12 || (ulong)Acmp + (uint)acsize > Fend)
                     throw new DamagedFile();
 
-                SeekOrError(4, SeekOrigin.Current, 0, HostErrorNo.IDS_MALLERR);
-                acsizearray = ReadOrError(acsize-12, HostErrorNo.IDS_SYSREADACM);
+                SeekOrError(4, SeekOrigin.Current, 0, HostErrorNo.QFrdacErr3);
+                acsizearray = ReadOrError(acsize-12, default(HostErrorNo));
 
                 var awaccm = Wrapl.UnWrap(acsizearray, Wrapl.Mode.bits, true);
 
@@ -2690,9 +2690,9 @@ namespace BrideTo.Files
                            return null;  //we couldn't read - check file system is shutdown
 
                     /* Seek to the actual starting byte of the component */
-                    SeekOrError(Ca + 8, SeekOrigin.Begin, 0, HostErrorNo.IDS_SEEKERRRDSZ);
+                    SeekOrError(Ca + 8, SeekOrigin.Begin, 0, default(HostErrorNo));
 
-                    byte[] qryval = ReadOrError(Cl - 8, HostErrorNo.IDS_SYSREADVAL);
+                    byte[] qryval = ReadOrError(Cl - 8, default(HostErrorNo));
 
                     comp = Wrapl.UnWrap(qryval, Wrapl.Mode.bits, true);
                 }
@@ -2772,7 +2772,7 @@ namespace BrideTo.Files
                 Setncn(lnn + 8);
 
                 /* seek c.a */
-                SeekOrError(Ca, SeekOrigin.Begin, 0, HostErrorNo.IDS_SEEKERRAPPEND);
+                SeekOrError(Ca, SeekOrigin.Begin, 0, HostErrorNo.QFappendErr1);
 
                 // The top bit marks the user number as written in the current time scheme.
                 // CompInfo relies on it to skip the one-day adjustment.
@@ -2805,7 +2805,7 @@ namespace BrideTo.Files
                 Exception returnError = null;
                 try
                 {
-                    WriteOrError(bydat, 8 + lnn, HostErrorNo.IDS_SYSWRITEVAL);
+                    WriteOrError(bydat, 8 + lnn, HostErrorNo.QFappendErr2);
                 }
                 catch (Exception e)
                 {
@@ -2937,8 +2937,8 @@ namespace BrideTo.Files
 
                         // Growing at the end first writes the first lr bytes of bydat at Fend,
                         // then rewrites the whole value from Ca below.
-                        SeekOrError(Fend, SeekOrigin.Begin, 0, HostErrorNo.IDS_SYSSEEKING);
-                        WriteOrError(bydat, lr, HostErrorNo.IDS_SYSWRITINGING);
+                        SeekOrError(Fend, SeekOrigin.Begin, 0, HostErrorNo.QFreplaceErr1);
+                        WriteOrError(bydat, lr, HostErrorNo.QFreplaceErr2);
                     }
                 }
                 else
@@ -3015,8 +3015,8 @@ namespace BrideTo.Files
                     lne = lnn2;
                 }
 
-                SeekOrError((UInt32)ne, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.IDS_SYSSEEKREP);
-                WriteOrError(bydat, lne, HostErrorNo.IDS_SYSWRITEREP);
+                SeekOrError((UInt32)ne, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.QFreplaceErr4);
+                WriteOrError(bydat, lne, HostErrorNo.QFreplaceErr5);
 
                 if (Stage == (int)FileStage.FIRST)
                 {
@@ -3034,8 +3034,8 @@ namespace BrideTo.Files
                     Array.Copy(BitConverter.GetBytes(Ca), 0, directoryEntry, 0, 4);
                     Array.Copy(BitConverter.GetBytes(Cl), 0, directoryEntry, 4, 4);
 
-                    SeekOrError(lu1, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, HostErrorNo.IDS_SYSSEEKDIRUPDATE);
-                    WriteOrError(directoryEntry, 8, HostErrorNo.IDS_SYSWRITEDIRUPDATE);
+                    SeekOrError(lu1, SeekOrigin.Begin, ErrorOnPoint.LOOPONINT, default(HostErrorNo));
+                    WriteOrError(directoryEntry, 8, default(HostErrorNo));
                 }
 
                 Writer = userno;
@@ -3221,7 +3221,7 @@ namespace BrideTo.Files
                 }
                 catch (Exception e)
                 {                    
-                    throw new WsHostError("Create", HostErrorNo.IDS_CANTCREATEWS, e);
+                    throw new WsHostError("Create", HostErrorNo.QFdupErr1, e);
                 }
 
                 if (file.WruCommon(srcFile.Fs, file.Fs, ex, (trgFileSizeLimit != 0 ? 1 : 0), trgFileSizeLimit, trgFirstCompNo, userno) == false)
@@ -3237,7 +3237,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new WsHostError("Close", HostErrorNo.IDS_SYSCLOSEING, e);
+                        throw new WsHostError("Close", HostErrorNo.QFdupErr2, e);
                     }
 
                     try
@@ -3247,7 +3247,7 @@ namespace BrideTo.Files
                     catch (Exception e)
                     {
                         file.Fs = null;
-                        throw new WsHostError("Close", HostErrorNo.IDS_SYSCLOSING, e);
+                        throw new WsHostError("Close", HostErrorNo.QFdupErr3, e);
                     }
 
                     //rename old file
@@ -3261,7 +3261,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        ex2 = new WsHostError("Move", HostErrorNo.IDS_SYSMV, e);
+                        ex2 = new WsHostError("Move", HostErrorNo.QFdupErr4, e);
                         try
                         {
                             File.Delete(filen);
@@ -3281,7 +3281,7 @@ namespace BrideTo.Files
                         }
                         catch (Exception e)
                         {
-                            ex2 = new WsHostError("Move", HostErrorNo.IDS_SYSMV2, e);
+                            ex2 = new WsHostError("Move", HostErrorNo.QFdupErr5, e);
                             // If the second move fails, the old file is moved back under its name
                             // and the copy is removed.
                             try
@@ -3305,7 +3305,7 @@ namespace BrideTo.Files
                         catch (Exception e)
                         {
                             throw new WsHostError(string.Format("unlink FILE DUPED BUT UNABLE TO REMOVE TEMP FILE {0}", lofile), 
-                                HostErrorNo.IDS_SYSRM, e);
+                                HostErrorNo.QFdupErr9, e);
                         }
                     }
 
@@ -3324,7 +3324,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new WsHostError("Close", HostErrorNo.IDS_SYSCLOSING2, e);
+                        throw new WsHostError("Close", HostErrorNo.QFdupErr10, e);
                     }
                 }
             }
@@ -3382,7 +3382,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new FxHostError("Pah.Combine", HostErrorNo.DUPX_1, e);
+                        throw new FxHostError("Pah.Combine", HostErrorNo.QXfDupErr1, e);
                     }
 
                     FileStream newfs = null;
@@ -3392,7 +3392,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new FxHostError("CreateNew", HostErrorNo.DUPX_2, e);
+                        throw new FxHostError("CreateNew", HostErrorNo.QXfDupErr2, e);
                     }
 
                     try
@@ -3430,7 +3430,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new FxHostError("Close", HostErrorNo.DUPX_5, e);
+                        throw new FxHostError("Close", HostErrorNo.QXFDupErr5, e);
                     }
 
                     /* Name under which the old file is kept until the new one is in place */
@@ -3441,7 +3441,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        FxHostError err = new FxHostError("Path.Combine", HostErrorNo.DUPX_6, e);
+                        FxHostError err = new FxHostError("Path.Combine", HostErrorNo.QXfDupErr6, e);
                         try
                         {
                             File.Delete(newfile);
@@ -3461,7 +3461,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        FxHostError err = new FxHostError("Delete", HostErrorNo.DUPX_8, e);
+                        FxHostError err = new FxHostError("Delete", HostErrorNo.QXfDupErr8, e);
                         try
                         {
                             File.Delete(newfile);
@@ -3479,7 +3479,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new FxHostError("Close", HostErrorNo.DUPX_10, e);
+                        throw new FxHostError("Close", HostErrorNo.QXfDupErr10, e);
                     }
 
                     try
@@ -3491,7 +3491,7 @@ namespace BrideTo.Files
                         // Once the source is closed, a failed move leaves it untied, so TieNo is
                         // cleared.
                         srcFile.TieNo = 0;
-                        throw new FxHostError("File.Move", HostErrorNo.DUPX_11, e);
+                        throw new FxHostError("File.Move", HostErrorNo.QXfDupErr11, e);
                     }
 
                     try
@@ -3501,7 +3501,7 @@ namespace BrideTo.Files
                     catch (Exception e)
                     {
                         srcFile.TieNo = 0;
-                        throw new FxHostError("File.Move", HostErrorNo.DUPX_12, e);
+                        throw new FxHostError("File.Move", HostErrorNo.QXfDupErr12, e);
                     }
 
                     /* Retie the new file */
@@ -3527,7 +3527,7 @@ namespace BrideTo.Files
                     }
                     catch (Exception e)
                     {
-                        throw new FxHostError("File.Delete", HostErrorNo.DUPX_13, e);
+                        throw new FxHostError("File.Delete", HostErrorNo.QXfDupErr13, e);
                     }
                 }
 
@@ -3539,7 +3539,7 @@ namespace BrideTo.Files
                 }
                 catch (Exception e)
                 {
-                    throw new FxHostError("CreateNew", HostErrorNo.DUPX_14, e);
+                    throw new FxHostError("CreateNew", HostErrorNo.QXfDupErr14, e);
                 }
 
                 try
@@ -3576,7 +3576,7 @@ namespace BrideTo.Files
                 }
                 catch(Exception e)
                 {
-                    throw new FxHostError("Close", HostErrorNo.DUPX_17, e);
+                    throw new FxHostError("Close", HostErrorNo.QXFDupErr17, e);
                 }
             }
             finally
@@ -3703,7 +3703,7 @@ namespace BrideTo.Files
                 }
                 catch(Exception e)
                 {
-                    throw new FxHostError("Close", HostErrorNo.IDS_CANTCLOSERENAME, e);
+                    throw new FxHostError("Close", HostErrorNo.QXfRenameErr1, e);
                 }
 
                 srcFile.Fs = null;
@@ -3715,7 +3715,7 @@ namespace BrideTo.Files
                 catch (Exception e)
                 {
                     /* Restore the old file */
-                    HostError err = new FxHostError("File.Move", HostErrorNo.IDS_CANTMVFILE, e);
+                    HostError err = new FxHostError("File.Move", HostErrorNo.QXfRenameErr2, e);
 
                     try
                     {

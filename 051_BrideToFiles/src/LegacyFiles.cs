@@ -573,7 +573,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       }
       catch (Exception de)
       {
-        throw new WsHostError("Delete", HostErrorNo.ERROR_ACCESS_FILE_OPEN, de);
+        throw new WsHostError("Delete", HostErrorNo.QFcreateErr1, de);
       }
       throw;
     }
@@ -728,7 +728,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       {
         DecrementFhold(f.Flag);
         TieTable.RemoveTie(f.TieNo);
-        throw new WsHostError("Close", HostErrorNo.ERROR_FILE_CANT_START_THREAD, e);
+        throw new WsHostError("Close", HostErrorNo.QFeraseErr1, e);
       }
 
       // open file in contention mode
@@ -768,7 +768,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     {
       DecrementFhold(f.Flag);
       TieTable.RemoveTie(f.TieNo);
-      throw new WsHostError("Close", HostErrorNo.WSFORM_FXICORRUPT, e);
+      throw new WsHostError("Close", HostErrorNo.QFeraseErr2, e);
     }
 
     // Erase file name
@@ -827,7 +827,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     {
       if (e is DiskError)
         ClrHold();	// clear out hold on contention error
-      throw new FxHostError("Flush", HostErrorNo.WSFORM_DESTROY, e);
+      throw new FxHostError("Flush", HostErrorNo.QFflushErr1, e);
     }
   }
 
@@ -924,7 +924,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       {
         if (e is DiskError)
           ClrHold();
-        throw new FxHostError("Lock", HostErrorNo.WSFORM_DESTROY, e);
+        throw new FxHostError("Lock", HostErrorNo.QFlockErr1, e);
       }
     }
     else
@@ -937,7 +937,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       {
         if (e is DiskError)
           ClrHold();
-        throw new FxHostError("Unlock", HostErrorNo.PROGRAM_RETURNED_INVALID_RESULT, e);
+        throw new FxHostError("Unlock", HostErrorNo.QFlockErr2, e);
       }
     }
     return null;
@@ -1711,7 +1711,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     }
     catch (Exception e)
     {
-      throw new FxHostError("Close", HostErrorNo.ERROR_FILE_NO_LONGER_EXISTS_OR_READONLY, e);
+      throw new FxHostError("Close", HostErrorNo.QXfEraseErr1, e);
     }
     // The tie is removed before deleting, so a failed delete still leaves the file untied.
     TieTable.RemoveTie(tno);
@@ -1722,7 +1722,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     }
     catch (Exception e)
     {
-      throw new FxHostError("Delete", HostErrorNo.BAD_COMPONENT_INSTANTIATION_PROVIDED, e);
+      throw new FxHostError("Delete", HostErrorNo.QXfEraseErr2, e);
     }
 
     return null;
@@ -1898,7 +1898,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
         }
         catch (Exception e)
         {
-          throw new FxHostError("Close", HostErrorNo.ERROR_INVALID_HANDLE, e);
+          throw new FxHostError("Close", HostErrorNo.QXfTieErr4, e);
         }
       }
     }

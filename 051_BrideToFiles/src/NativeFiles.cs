@@ -79,7 +79,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Read", HostErrorNo.Read, e);
+            throw new FxHostError("Read", HostErrorNo.QNReadErr1, e);
         }
     }
 
@@ -100,7 +100,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Read", HostErrorNo.Read, e);
+            throw new FxHostError("Read", HostErrorNo.QNReadErr1, e);
         }
     }
 
@@ -127,7 +127,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Read", HostErrorNo.Read, e);
+            throw new FxHostError("Read", HostErrorNo.QNReadErr1, e);
         }
     }
 
@@ -194,7 +194,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.NAppendWrite, e);
+                throw new FxHostError("Write", HostErrorNo.QNAppendErr1, e);
             }
         }
 
@@ -206,7 +206,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.NAppendWrite, e);
+                throw new FxHostError("Write", HostErrorNo.QNAppendErr1, e);
             }
         }
 
@@ -246,7 +246,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Seek", HostErrorNo.NAppendSeek, e);
+            throw new FxHostError("Seek", HostErrorNo.QNAppendErr2, e);
         }
 
         switch (left.Type)
@@ -363,7 +363,7 @@ public class NativeFiles : AplFiles
         catch (Exception e)
         {
             TieTable.RemoveTie(tieNumber);
-            throw new WsHostError("Close", HostErrorNo.Close, e);
+            throw new WsHostError("Close", default(HostErrorNo), e);
         }
 
         try
@@ -422,7 +422,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Flush", HostErrorNo.Flush, e);
+            throw new FxHostError("Flush", HostErrorNo.QNFlushErr1, e);
         }
 
         return null;
@@ -450,7 +450,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Lock", HostErrorNo.Lock, e);
+                throw new FxHostError("Lock", HostErrorNo.QNLockErr1, e);
             }
         }
         else
@@ -462,7 +462,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Unlock", HostErrorNo.Unlock, e);
+                throw new FxHostError("Unlock", HostErrorNo.QNLockErr2, e);
             }
         }
 
@@ -565,7 +565,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.NReadSeek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNReadErr2, e);
             }
         }
 
@@ -743,7 +743,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.NReplaceWrite, e);
+                throw new FxHostError("Write", HostErrorNo.QNReplaceErr1, e);
             }
         }
 
@@ -755,7 +755,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Write", HostErrorNo.NReplaceWrite, e);
+                throw new FxHostError("Write", HostErrorNo.QNReplaceErr2, e);
             }
         }
 
@@ -792,7 +792,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Length", HostErrorNo.NReplaceLength, e);
+            throw new FxHostError("Length", HostErrorNo.QNReplaceErr3, e);
         }
 
         // A start beyond the current end first grows the file up to start. For example, length 100
@@ -811,7 +811,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.NReplaceExtendSeek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNReplaceErr4, e);
             }
 
             int i = buff.Length;
@@ -835,7 +835,7 @@ public class NativeFiles : AplFiles
                 }
                 catch (Exception e)
                 {
-                    throw new FxHostError("Write", HostErrorNo.NReplaceExtendWrite, e);
+                    throw new FxHostError("Write", HostErrorNo.QNReplaceErr5, e);
                 }
             }
         }
@@ -847,7 +847,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.NReplaceSeek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNReplaceErr6, e);
             }
         }
 
@@ -900,7 +900,7 @@ public class NativeFiles : AplFiles
         // A float length is accepted only when Num.integralfloat reports it as integral.
         if (left.Type == DT.FLOAT8)
         {
-            if (1 != Num.integralfloat(left.GetDouble(), ref length))
+            if (1 != Num.integralfloat(left.GetDouble(), out length))
             {
                 throw new DomainError();
             }
@@ -926,7 +926,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Length", HostErrorNo.Length, e);
+            throw new FxHostError("Length", HostErrorNo.QNResizeErr1, e);
         }
 
         // Three cases: shrink with SetLength, grow by writing, or leave the size alone. In each
@@ -939,7 +939,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.Seek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNResizeErr2, e);
             }
 
             try
@@ -948,7 +948,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("SetLength", HostErrorNo.SetLength, e);
+                throw new FxHostError("SetLength", HostErrorNo.QNResizeErr3, e);
             }
         }
         else if (length > fileLength)
@@ -965,7 +965,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.Seek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNResizeErr4, e);
             }
 
             var i = buff.Length;
@@ -987,7 +987,7 @@ public class NativeFiles : AplFiles
                 }
                 catch (Exception e)
                 {
-                    throw new FxHostError("Write", HostErrorNo.Write, e);
+                    throw new FxHostError("Write", HostErrorNo.QNResizeErr5, e);
                 }
             }
         }
@@ -999,7 +999,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Seek", HostErrorNo.Seek, e);
+                throw new FxHostError("Seek", HostErrorNo.QNResizeErr6, e);
             }
         }
 
@@ -1041,7 +1041,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Length", HostErrorNo.NSizeLength, e);
+            throw new FxHostError("Length", HostErrorNo.QNSizeErr1, e);
         }
 
         // Sizes that fit in an int are returned as an integer. Larger sizes, for example a 3 GB
@@ -1183,7 +1183,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("CreateNew", HostErrorNo.CreateNew, e);
+            throw new FxHostError("CreateNew", HostErrorNo.QXnCreateErr1, e);
         }
 
         var f = new NativeFile()
@@ -1265,7 +1265,7 @@ public class NativeFiles : AplFiles
         }
         catch (Exception e)
         {
-            throw new FxHostError("Delete", HostErrorNo.Delete, e);
+            throw new FxHostError("Delete", HostErrorNo.QXnEraseErr1, e);
         }
 
         return null;
@@ -1324,7 +1324,7 @@ public class NativeFiles : AplFiles
                 TieTable.RemoveTie(tieNumber);
             }
 
-            throw new HostError("File.Move", HostErrorNo.Move, e);
+            throw new HostError("File.Move", HostErrorNo.QXnRenameErr1, e);
         }
 
         // The file is reopened at its new path before the old entry is removed. If the open fails,
@@ -1363,7 +1363,7 @@ public class NativeFiles : AplFiles
             }
             catch (Exception e)
             {
-                throw new FxHostError("Close", HostErrorNo.XNRenameClose, e);
+                throw new FxHostError("Close", HostErrorNo.QXnRenameErr2, e);
             }
         }
 

@@ -21,5 +21,6 @@ namespace BrideTo.Data {
         I = 2,
         F = 3,
         N = 4,
+        CHAR = C, INT = I, FLOAT = F, BOOLEAN = N, InvertCellFrame = I,
     }
 }

@@ -63,6 +63,8 @@ namespace BrideTo.Data
 
         [NonSerialized]
         public static readonly Aval BoolZero = new Aval(false).SetShared();
+        public static Aval FALSE => BoolZero;
+        public const DT DT_NEST = DT.Aval;
 
         [NonSerialized]
         private static long PoolKey = 0, PoolNext = 1;
@@ -3577,7 +3579,7 @@ namespace BrideTo.Data
 
         private static Aval[] Init_Const()
         {
-            Aval[] c = new Aval[38];
+            Aval[] c = new Aval[39];
             c[0] = new Aval(DT.Bool, 0);
             c[1] = new Aval(DT.Zc, 0);
             c[2] = new Aval(c[0]);
@@ -3607,7 +3609,8 @@ namespace BrideTo.Data
             c[34] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_", true);
             c[36] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_⎕", true);
             c[37] = new Aval(DT.String, new int[] { 1, 1 }, new string[] { "DBNull" });
-            for (int i = 0; i < 38; i++)
+            c[38] = new Aval(4);
+            for (int i = 0; i < 39; i++)
                 c[i]?.SetShared();
             return c;
         }

@@ -164,5 +164,9 @@ namespace BrideTo.Data {
         /// check that stops at it.
         /// </summary>
         ERR_END = 223,
+        ERR_NONE = NOERROR, NONE = NOERROR, None = NOERROR, E203 = UNCAUGHT,
+        SINFO = 142,
+        ERROR = 143,
+        STOP_SI = 144,
     }
 }

@@ -152,5 +152,10 @@ namespace BrideTo.Data {
         QFflushErr1 = 4042,
         QFlockErr1 = 4043,
         QFlockErr2 = 4044,
+        // Other names the parts use for the same ids (aliases; they add no stored value).
+        Dir_SetCurrentDirectory3 = QChdirErr1, Dir_GetCurrentDirectory2 = QChdirErr2, DriveInfo = QChdirErr3, Dir_SetCurrentDirectory1 = QChdirErr4,
+        Dir_GetCurrentDirectory3 = QChdirErr5, Dir_GetCurrentDirectory4 = QChdirErr6, Dir_SetCurrentDirectory4 = QChdirErr7, Dir_GetCurrentDirectory6 = QChdirErr8,
+        Path_Root = QChdirErr9, Dir_SetCurrentDirectory6 = QChdirErr10, Dir_SetCurrentDirectory5 = QChdirErr11, Dir_SetCurrentDirectory7 = QChdirErr12,
+        Dir_GetCurrentDirectory7 = QChdirErr17, HostCallIOException = QMkdirErr1, operationFailed = QRmdirErr1, CmdProcessStart = QCmdErr1,
     }
 }

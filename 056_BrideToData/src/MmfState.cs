@@ -19,5 +19,8 @@ namespace BrideTo.Data {
         CommandError,
         Callback,
         CallbackDone,
+        TerminateCppAvail,
+        A32BufAvail = Empty, NoFuncAvail = Command0, Func1Avail = Command1, Func2Avail = Command2,
+        QpxArgResAvail = CommandDone, QpxArgErrAvail = CommandError, QpxCbkRestAvail = Callback,
     }
 }

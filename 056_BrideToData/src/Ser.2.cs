@@ -44,6 +44,7 @@ namespace BrideTo.Data {
         /// </summary>
         NextVersion = 203,
         CurrVersion = 202,
+        S_Ver8 = Version8, S_Ver105 = Version105,
     }
 
     /// <summary>

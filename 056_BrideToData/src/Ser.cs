@@ -12,6 +12,7 @@ namespace BrideTo.Data
 {
     internal class Ser
     {
+        internal const SerVersion Version201 = SerVersion.Version201;
         public delegate void WriterDelegate(Ser ser, object obj);
         public delegate object ReaderDelegate(Ser ser);
 

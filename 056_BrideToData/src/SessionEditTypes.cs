@@ -14,6 +14,9 @@ namespace BrideTo.Data {
         /// <summary>A variable was edited.</summary>
         Variable,
         /// <summary>A function was edited.</summary>
-        Function
+        Function,
+        /// <summary>Other names for the two kinds, as the session options offer them.</summary>
+        EditableVariable = Variable,
+        EditableFunction = Function
     }
 }

@@ -37,5 +37,16 @@ namespace BrideTo.Data {
       DiffDiffsCurr,
       DiffDiffsOrig,
       DiffRemoveOrig,
+      // Other names the parts use for the same kinds (aliases; they add no stored value).
+      NUMx = Num, STRING = String, STR_Q = String, CHARS = Char, Chars = Char, CHINT2 = Char, WHITE = White, Keyword = Key,
+      Paren = Prim, PunctuationHighlight = Prim, OPR = Prim, QUAD = QFn, CONST = QVar, ARRAY = QVar, FunctionID = Fn, NameFunction = Fn, Locked = Fn,
+      DataID = Var, Name = Var, IDNOUN = Var, LocalLHSID = LocVar, NameVariable = LocVar, FunctionLHSID = LocFn, NameDfn = LocFn, Parens = Selected,
+      Undf = Undef, REMARK = Comment, LineComment = Comment, Stop = Comment, EOS = Diamond, Break = NewLine, NEWLINE = NewLine, ERROR = Error,
+      Command = Cmd, CONTINUATION = Cont, UNI_ESCAPE = Escape, Unknown = NoType, Syntax = NoType, UNCLASSIFIED = NoType,
+      // The colour-entry names of the session options (002).
+      CE_BLANK = White, CONSTCH = Char, CE_ERRORP = Error, CE_COMM = Comment, CTLNAME = Key, CE_EXHC = CurFn, CE_EXTC = Diamond,
+      CE_DIC_CUR_ADD = DiffAddedCurr, CE_DIC_CUR_DIF = DiffDiffsCurr, CE_DIC_ORI_DIF = DiffDiffsOrig, CE_DIC_ORI_REM = DiffRemoveOrig,
+      CE_DEBUGC = Executing, DFRAME = Fn, CE_QARG = QVar, CE_CUST = Var, CE_LABC = Label, CE_CONT = Cont, CE_LUF = LocFn, CE_LQARG = LocQVar,
+      CE_LVAR = LocVar, CE_HOTC = Selected, CONSTN = Num, FNNAME = Prim, FNSYS = QFn, CE_OUTC = Output, CONSTST = String, CE_ERRORC = Cmd, CE_ERRORV = Undef,
     }
 }

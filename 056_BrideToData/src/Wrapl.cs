@@ -9,7 +9,9 @@ namespace BrideTo.Data;
 /// Nelm, type as DT, rank), the shape, then the values: Zc one byte each, Ucs and Int four bytes,
 /// Double eight, Bool packed MSB first; nested and mixed arrays hold the offsets (from the start
 /// of the wrapped bytes) of their items' blocks, which follow. An empty nested array holds its
-/// prototype. Blocks are padded to a multiple of four bytes.
+/// prototype. Blocks are padded to a multiple of four bytes; a simple block ends with a 4-byte
+/// trailer. The type is read from byte 8 alone (the file systems set byte 9). Mode array adds 4
+/// spare bytes at the end; mode bits unwraps a block whose first 8 bytes were left out.
 /// </summary>
 public class Wrapl
 {
@@ -18,11 +20,13 @@ public class Wrapl
     private const int HeaderLength = 16;
     private byte[] _data;
     private int _pos;
+    private int _shift; // bits: the data starts 8 bytes into a block
 
     public byte[] Wrap(Aval av, Mode mode)
     {
         var w = new BinaryWriter(new MemoryStream());
         WriteBlock(w, av);
+        if (mode == Mode.array) w.Write(0);
         return ((MemoryStream)w.BaseStream).ToArray();
     }
 
@@ -30,19 +34,20 @@ public class Wrapl
     public Aval UnWrap(byte[] data, Mode mode, bool check)
     {
         _data = data;
-        try { return check && DrGetLeadingLength(data) > data.Length ? throw new ConversionError("Wrapped data truncated") : ReadBlock(0); }
+        _shift = mode == Mode.bits ? 8 : 0;
+        try { return check && _shift == 0 && DrGetLeadingLength(data) > data.Length ? throw new ConversionError("Wrapped data truncated") : ReadBlock(0); }
         catch (Exception e) when (e is ArgumentException or IndexOutOfRangeException) { throw new ConversionError("Wrapped data damaged"); }
         finally { _data = null; }
     }
 
     private static void WriteBlock(BinaryWriter w, Aval av)
     {
+        if (av.Type == DT.String) av = av.DeString();
         if (av.Type == DT.Char) av = av.DemoteCharToZc() is { Type: DT.Zc } zc ? zc : new Aval(DT.Ucs, av.Shape, Array.ConvertAll(av.CharValues, c => (uint)c));
-        else if (av.Type == DT.String) av = av.DeString();
         int start = (int)w.BaseStream.Position;
         w.Write(0);
         w.Write(av.Nelm);
-        w.Write((int)av.WraplType);
+        w.Write((int)av.WraplType); // byte 8: type; byte 9: status, set by the file systems
         w.Write(av.Rank);
         foreach (int d in av.Shape) w.Write(d);
         switch (av.Type)
@@ -68,6 +73,7 @@ public class Wrapl
             default: throw new ConversionError("Unsupported data type DT.{0}", av.Type.ToString());
         }
         while (w.BaseStream.Position % 4 != 0) w.Write((byte)0);
+        if (av.Type != DT.Aval) w.Write(0); // trailer: the component files leave it out
         int end = (int)w.BaseStream.Position;
         w.Seek(start, SeekOrigin.Begin);
         w.Write(end - start);
@@ -81,16 +87,16 @@ public class Wrapl
         int[] shape = rank == 0 ? Aval.ScalarShape : new int[rank];
         for (int i = 0; i < rank; i++) shape[i] = ReadInt(start + HeaderLength + 4 * i);
         _pos = start + HeaderLength + 4 * rank;
-        var av = new Aval(this, (DT)ReadInt(start + 8), shape, ReadInt(start + 4));
+        var av = new Aval(this, (DT)_data[start + 8 - _shift], shape, start == 0 && _shift != 0 ? Aval.ProdShape(shape) : ReadInt(start + 4));
         av.UnWrap(this);
         return av;
     }
 
-    private int ReadInt(int pos) => BinaryPrimitives.ReadInt32LittleEndian(_data.AsSpan(pos));
+    private int ReadInt(int pos) => BinaryPrimitives.ReadInt32LittleEndian(_data.AsSpan(pos - _shift));
 
     private ReadOnlySpan<byte> Take(int n)
     {
-        var span = _data.AsSpan(_pos, n);
+        var span = _data.AsSpan(_pos - _shift, n);
         _pos += n;
         return span;
     }

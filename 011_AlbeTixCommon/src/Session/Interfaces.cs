@@ -10,7 +10,8 @@ namespace AlbeTix.Common.Session
     {
         Windows,
         IOS,
-        Android
+        Android,
+        File
     }
 
     /// <summary>
@@ -19,7 +20,8 @@ namespace AlbeTix.Common.Session
     public enum PfKeyActionOption
     {
         Insert = 0,
-        Execute = 1
+        Execute = 1,
+        Edit = 2
     }
 
     public interface IHostErrorMap

@@ -1,0 +1,115 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Xml.Linq;
+using AlbeTix.Common.Session;
+using AlbeTix.EnumLib;
+using BrideTo.Data;
+
+namespace AlbeTix.SessionConfigOpts.Tests;
+
+public class SessionConfigOptsTests
+{
+    // The session writes each option section into one settings root and reads them back from it.
+    private static XElement Config() => new XElement("APL64Config");
+
+    [Fact]
+    public void SessionOptionsReadBackFromTheSettingsKeepTheirValues()
+    {
+        AplSessionOptions saved = new AplSessionOptions
+        {
+            SessHistFmt = AplSessionOptions.SessHistFmts.Grouped,
+            MaxNoAplExecStmtsInSessionHistory = 123,
+            AplStmtsEditStateOpt = Enums.AplStmtsEditStateOpts.ReadOnlyStDocFns,
+            ConfirmExit = false,
+        };
+        saved.aplOutputBuffering.LineLimit = 7;
+        saved.RecentWorkspaceNames.Add(@"C:\ws\one");
+        saved.RecentObjectNames.Add(new AplSessionOptions.RecentObjectNameInfo("foo", true, true, true, 10, 20, 300, 400));
+
+        AplSessionOptions loaded = AplSessionOptions.GetAplSessionOptions(AplSessionOptions.SetAplSessionOptions(Config(), saved), new AplSessionOptions());
+
+        Assert.Equal(AplSessionOptions.SessHistFmts.Grouped, loaded.SessHistFmt);
+        Assert.Equal(123, loaded.MaxNoAplExecStmtsInSessionHistory);
+        Assert.Equal(Enums.AplStmtsEditStateOpts.ReadOnlyStDocFns, loaded.AplStmtsEditStateOpt);
+        Assert.False(loaded.ConfirmExit);
+        Assert.Equal(7, loaded.aplOutputBuffering.LineLimit);
+        Assert.Equal(@"C:\ws\one", Assert.Single(loaded.RecentWorkspaceNames));
+        AplSessionOptions.RecentObjectNameInfo info = loaded.GetSpecificRecentObjectNameInfo("foo");
+        Assert.True(info.IsObjectEditorFloating);
+        Assert.Equal(400, info.FloatingWidth);
+    }
+
+    [Fact]
+    public void EditorOptionsReadBackFromTheSettingsKeepTheirValues()
+    {
+        AplEditorOptions saved = new AplEditorOptions { DefaultEditSessionType = SessionEditTypes.EditableVariable, NumberOfSpacesInTab = 2 };
+
+        AplEditorOptions loaded = AplEditorOptions.GetAplEditorOptions(AplEditorOptions.SetAplEditorOptions(Config(), saved), new AplEditorOptions());
+
+        Assert.Equal(SessionEditTypes.EditableVariable, loaded.DefaultEditSessionType);
+        Assert.Equal(2, loaded.NumberOfSpacesInTab);
+    }
+
+    [Theory]
+    [InlineData(600, 500)]
+    [InlineData(10, 25)]
+    public void ViewScaleIsHeldWithinItsLimits(double set, double stored)
+    {
+        Assert.Equal(stored, new AplSessionOptions { ViewScale = set }.ViewScale);
+    }
+
+    [Fact]
+    public void SessionLogResumesOnlyWhenSetToLogAtSessionStart()
+    {
+        AplSessionLogOptions saved = new AplSessionLogOptions { AplSessionLogCurrentlyLogging = true, AplSessionLogAtSessionStart = false };
+
+        AplSessionLogOptions loaded = AplSessionLogOptions.GetAplSessionLogOptions(AplSessionLogOptions.SetAplSessionLogOptions(Config(), saved), new AplSessionLogOptions());
+
+        Assert.False(loaded.AplSessionLogCurrentlyLogging);
+        Assert.Equal("", loaded.AplSessionLogLastLogFile);
+    }
+
+    [Fact]
+    public void ToolbarLayoutReadBackFromTheSettingsKeepsItsBands()
+    {
+        ToolbarTrayInfo tray = new ToolbarTrayInfo { ToolbarTrayName = "Top" };
+        tray.ToolbarInfoColl.Add(new ToolbarInfo { ToolbarName = "Debug", ToolbarBand = 1, ToolbarBandIndex = 2 });
+        ToolbarTraysInfo trays = new ToolbarTraysInfo { ToolbarTraysName = "Main" };
+        trays.ToolbarTraysColl.Add(tray);
+        ToolBarTraysInfoForAPL64 saved = new ToolBarTraysInfoForAPL64();
+        saved.ToolbarTraysInfosColl.Add(trays);
+
+        ToolBarTraysInfoForAPL64 loaded = ToolBarTraysInfoForAPL64.GetToolBarTraysInfoForAPL64(ToolBarTraysInfoForAPL64.SetToolBarTraysInfoForAPL64(Config(), saved), null);
+
+        ToolbarInfo toolbar = loaded.ToolbarTraysInfosColl.Single().ToolbarTraysColl.Single().ToolbarInfoColl.Single();
+        Assert.Equal(("Debug", 1, 2), (toolbar.ToolbarName, toolbar.ToolbarBand, toolbar.ToolbarBandIndex));
+    }
+
+    [Fact]
+    public void HostErrorMappingsReadBackFromTheSettingsKeepTheUserEntries()
+    {
+        HostErrorMappings saved = new HostErrorMappings();
+        saved.HostErrorMapColl.Add(new HostErrorMap { HostType = HostTypes.File, HResult = -5, HostErrorNo = 9, HostMessage = "mine", HostMapUse = false });
+
+        HostErrorMappings loaded = HostErrorMappings.GetHostErrorMappings(HostErrorMappings.SetHostErrorMappings(Config(), saved), null);
+
+        IHostErrorMap map = Assert.Single(loaded.HostErrorMapColl);
+        Assert.Equal((HostTypes.File, -5, 9, "mine", false), (map.HostType, map.HResult, map.HostErrorNo, map.HostMessage, map.HostMapUse));
+    }
+
+    [Fact]
+    public void UserHostErrorMapsComeFirstAndHideTheDefaultsTheyMatchEvenWhenUnused()
+    {
+        HostErrorMappings mappings = new HostErrorMappings();
+        // Same key as two defaults: one user entry in use, one switched off.
+        mappings.HostErrorMapColl.Add(new HostErrorMap { HostType = HostTypes.File, HResult = -2147024816, HostErrorNo = 1018, HostMessage = "mine" });
+        mappings.HostErrorMapColl.Add(new HostErrorMap { HostType = HostTypes.File, HResult = -2147024891, HostErrorNo = 1006, HostMapUse = false });
+
+        ObservableCollection<IHostErrorMap> maps = mappings.GetHostErrorMaps(HostTypes.File);
+
+        Assert.Equal("mine", maps[0].HostMessage);
+        Assert.Equal(mappings.DefaultHostErrorMapColl.Count - 1, maps.Count);
+        Assert.DoesNotContain(maps, m => m.HResult == -2147024891 && m.HostErrorNo == 1006);
+        Assert.Empty(mappings.GetHostErrorMaps(HostTypes.Windows));
+    }
+}

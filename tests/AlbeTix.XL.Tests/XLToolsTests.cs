@@ -1,0 +1,201 @@
+using AlbeTix.Common.Fakes;
+using AlbeTix.Core.Interfaces;
+using AlbeTix.Modularity;
+using BrideTo.Data;
+
+namespace AlbeTix.XL.Tests;
+
+/// <summary>
+/// Runs each ⎕XL job of 043's XLTools once on temporary workbooks. Every job answers (1 result) or (0 'message').
+/// </summary>
+public class XLToolsTests : IDisposable
+{
+    private static readonly IXLTools xl = Resolve();
+    private readonly string dir = Directory.CreateTempSubdirectory("xl").FullName;
+
+    // As 052's EngineFactory does: the bootstrapper registers 043's assembly and IXLTools comes from the registry
+    // (its ServiceRegistry is internal to 018, hence the reflection).
+    private static IXLTools Resolve()
+    {
+        var registry = (IServiceRegistry)Activator.CreateInstance(typeof(Bootstrapper).Assembly.GetType("AlbeTix.Modularity.ServiceRegistry")!, true);
+        var bootstrapper = new Bootstrapper(new AplMemoryBoundLogger(false), registry, new FakeResourceLoader());
+        bootstrapper.RegisterPreStartUp([typeof(XLTools).Assembly]);
+        bootstrapper.RegisterPluginsAndFeatures(null);
+        return registry.Resolve<IXLTools>();
+    }
+
+    public void Dispose() => Directory.Delete(dir, true);
+
+    private string P(string name) => Path.Combine(dir, name);
+
+    private static Aval Ok(Aval r)
+    {
+        Assert.True(r.PickInt(0) == 1, r.PickInt(0) == 1 ? "" : r.Pick(1).GetString());
+        return r.Pick(1);
+    }
+
+    private static string Fail(Aval r)
+    {
+        Assert.Equal(0, r.PickInt(0));
+        Assert.Equal(2, r.Nelm);
+        Assert.Equal(1, r.Pick(1).Rank);
+        return r.Pick(1).GetString();
+    }
+
+    private static int[] Ints(Aval a) => Enumerable.Range(0, a.Nelm).Select(a.PickInt).ToArray();
+
+    private static Aval Items(params Aval[] items) => new(items);
+
+    [Theory]
+    [InlineData("book.xlsx")]
+    [InlineData("book.xls")]
+    public void CellsWrittenFromAplAreReadBackWithTheirTypes(string name)
+    {
+        var wb = P(name);
+        Ok(xl.FromAPL(wb, "Data", [0], [0, 1, 2], XLDateTimeOpts.APLDATETIME, Items(new Aval(2.5), Aval.MakeChars("text"), new Aval(new[] { 2024, 2, 29, 13, 45, 30 }))));
+        Ok(xl.NumberFormatRanges(wb, "Data", ["C1"], ["yyyy-mm-dd hh:mm:ss"]));
+
+        var back = Ok(xl.ToAPL(wb, "data", [0], [0, 1, 2, 3], XLTextOpts.APLCHAR, XLDateTimeOpts.APLDATETIME, new Aval(-1), new Aval(-2)));
+        Assert.Equal([1, 4], back.Shape);
+        Assert.Equal(2.5, back.Pick(0).GetDouble());
+        Assert.Equal("text", back.Pick(1).GetString());
+        Assert.Equal([2024, 2, 29, 13, 45, 30, 0], Ints(back.Pick(2)));
+        Assert.Equal(-1, back.Pick(3).PickInt(0));
+    }
+
+    [Fact]
+    public void TextAndDateOptionsChooseStringsAndSerialNumbers()
+    {
+        var wb = P("opts.xlsx");
+        Ok(xl.FromAPLToRange(wb, "Sheet1", "A1:B1", XLDateTimeOpts.APLDATETIME, Items(Aval.MakeChars("ab"), new Aval(new[] { 2024, 1, 2 }))));
+        Ok(xl.NumberFormatRanges(wb, "Sheet1", ["B1"], ["yyyy-mm-dd"]));
+
+        var back = Ok(xl.ToAPLfromRange(wb, "Sheet1", "A1:B1", XLTextOpts.APLSTRING, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0)));
+        Assert.Equal(DT.String, back.Pick(0).Type);
+        Assert.Equal(45293, back.Pick(1).GetDouble());
+    }
+
+    [Fact]
+    public void FromAplRejectsNestedAndNonScalarNumbers()
+    {
+        var wb = P("bad.xlsx");
+        Assert.Contains("DOMAIN ERROR", Fail(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(Items(new Aval(1), Aval.MakeChars("x"))))));
+        Assert.Contains("RANK ERROR", Fail(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(new Aval(new[] { 1, 2, 3 })))));
+        Assert.False(File.Exists(wb));
+    }
+
+    [Fact]
+    public void WorksheetsAreAddedRenamedCountedAndDeleted()
+    {
+        var wb = P("sheets.xlsx");
+        Ok(xl.CreateWorkbook(wb));
+        Ok(xl.AddWorksheet(wb, "Two"));
+        Ok(xl.RenameWorksheet(wb, "Two", "Second"));
+        var names = Ok(xl.GetWorksheetNames(wb));
+        Assert.Equal(["Sheet1", "Second"], Enumerable.Range(0, names.Nelm).Select(names.PickString));
+        Ok(xl.DeleteWorksheet(wb, "SHEET1"));
+        Assert.Equal(1, Ok(xl.GetWorksheetCount(wb)).PickInt(0));
+    }
+
+    [Fact]
+    public void MissingFilesAndSheetsAreReportedNotThrown()
+    {
+        var wb = P("errs.xlsx");
+        Ok(xl.CreateWorkbook(wb));
+        Assert.Contains("already exists", Fail(xl.CreateWorkbook(wb)));
+        Assert.Contains("already exists", Fail(xl.AddWorksheet(wb, "SHEET1")));
+        Assert.Contains("Cannot access worksheet", Fail(xl.DeleteWorksheet(wb, "Nope")));
+        Assert.Contains("Cannot access worksheet", Fail(xl.RenameWorksheet(wb, "sheet1", "X")));
+        Assert.Contains("not found", Fail(xl.ToAPL(wb, "Nope", [0], [0], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0))));
+        Assert.Contains("not found", Fail(xl.GetUsedRange(wb, "Nope", 1, false)));
+        Assert.Contains("Cannot access", Fail(xl.GetWorksheetCount(P("missing.xlsx"))));
+    }
+
+    [Fact]
+    public void AFileThatIsNoWorkbookIsReportedAsAFailure()
+    {
+        var bad = P("bad.xlsx");
+        File.WriteAllBytes(bad, [0x50, 0x4B, 3, 4, 1, 2, 3, 4]);
+        Assert.Contains("ToAPL failed", Fail(xl.ToAPL(bad, "Sheet1", [0], [0], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0))));
+        Assert.Contains("GetWorksheetNames failed", Fail(xl.GetWorksheetNames(bad)));
+    }
+
+    [Fact]
+    public void SortSelectedRangeOrdersRowsByAKeyInsideTheRange()
+    {
+        var wb = P("sort.xlsx");
+        Ok(xl.FromAPLToRange(wb, "S", "B1:C3", XLDateTimeOpts.XLDATETIME,
+            Items(new Aval(1), Aval.MakeChars("aa"), new Aval(3), Aval.MakeChars("cc"), new Aval(2), Aval.MakeChars("bb"))));
+        Ok(xl.SortSelectedRange(wb, "S", "B1:C3", false, new object[,] { { "C", "Descending" } }));
+        Assert.Equal([3, 2, 1], Ints(Ok(xl.ToAPLfromRange(wb, "S", "B1:B3", XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0)))));
+        Assert.Contains("not in the current selection", Fail(xl.SortSelectedRange(wb, "S", "B1:C3", false, new object[,] { { "A", "A" } })));
+    }
+
+    [Fact]
+    public void GetUsedRangeGivesTheCornersInTheCallersIndexOrigin()
+    {
+        var wb = P("used.xls");
+        Ok(xl.FromAPLToRange(wb, "U", "B2:C3", XLDateTimeOpts.XLDATETIME, new Aval(new[] { 1, 2, 3, 4 })));
+        Assert.Equal([2, 2, 3, 3], Ints(Ok(xl.GetUsedRange(wb, "U", 1, false))));
+        Assert.Equal([1, 1, 2, 2], Ints(Ok(xl.GetUsedRange(wb, "U", 0, true))));
+    }
+
+    [Fact]
+    public void HyperlinksAreAddedAndRemoved()
+    {
+        var wb = P("links.xlsx");
+        Ok(xl.CreateWorkbook(wb));
+        Ok(xl.AddHyperlink(wb, "Sheet1", "B2", "https://example.com/", "", "tip", "text"));
+        Assert.Equal(1, SpreadsheetGear.Factory.GetWorkbook(wb).Worksheets["Sheet1"].Cells["B2"].Hyperlinks.Count);
+        Ok(xl.RemoveHyperlink(wb, "Sheet1", ""));
+        Assert.Equal(0, SpreadsheetGear.Factory.GetWorkbook(wb).Worksheets["Sheet1"].Cells["B2"].Hyperlinks.Count);
+        Assert.Contains("Cannot access worksheet", Fail(xl.AddHyperlink(wb, "Nope", "B2", "https://example.com/", "", "", "")));
+    }
+
+    [Fact]
+    public void AutofitWidensAColumnToItsTextAndCreatesAMissingWorkbook()
+    {
+        var wb = P("fit.xlsx");
+        Ok(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(Aval.MakeChars(new string('x', 40)))));
+        Ok(xl.Autofit(wb, "Sheet1", "COLS", [""]));
+        using (var book = NPOI.SS.UserModel.WorkbookFactory.Create(wb))
+            Assert.True(book.GetSheetAt(0).GetColumnWidth(0) > 30 * 256);
+        Ok(xl.Autofit(P("new.xls"), "Fit", "COLS", ["A1"]));
+        Assert.Equal(2, Ok(xl.GetWorksheetCount(P("new.xls"))).PickInt(0));
+    }
+
+    [Fact]
+    public void CsvIsWrittenWithTheChosenSeparatorsAndReadBack()
+    {
+        var wb = P("csv.xlsx");
+        var csv = P("out.csv");
+        Ok(xl.FromAPL(wb, "Data", [0], [0, 1, 2], XLDateTimeOpts.APLDATETIME, Items(new Aval(1.5), Aval.MakeChars("ab"), new Aval(new[] { 2024, 1, 2 }))));
+        Ok(xl.NumberFormatRanges(wb, "Data", ["C1"], ["yyyy-mm-dd"]));
+        Ok(xl.SaveWorksheetAsCsv(wb, "Data", csv, false, ",", ";"));
+        Assert.Equal("1,5;ab;2024-01-02", File.ReadAllText(csv).Trim());
+
+        var back = Ok(xl.ToAPLFromCsv(csv, [0], [0, 1], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0), ",", ";"));
+        Assert.Equal(1.5, back.Pick(0).GetDouble());
+        Assert.Equal("ab", back.Pick(1).GetString());
+        Assert.Contains("overwite not permitted", Fail(xl.SaveWorksheetAsCsv(wb, "Data", csv, false, ".", ",")));
+    }
+
+    [Fact]
+    public void AddressesConvertBetweenA1AndRowColumnNumbers()
+    {
+        Assert.Equal("$AB$1", Ok(xl.GetA1AddrFromAbsR1C1Addr(1, 28, 1, "OPENWB")).GetString());
+        Assert.Equal("C", Ok(xl.GetA1ColNameFromColNum(2, 0, "openwb")).GetString());
+        Assert.Equal([3, 2, 10, 4], Ints(Ok(xl.GetR1C1AddrFromA1Addr("$B$3:D10", 1, "OPENWB"))));
+        Assert.Contains("Check address", Fail(xl.GetR1C1AddrFromA1Addr("A1:B2:C3", 1, "OPENWB")));
+    }
+
+    [Fact]
+    public void Excel8LimitsApplyOnlyToExcel8AndUnknownFormatsFail()
+    {
+        Assert.Equal("$A$65537", Ok(xl.GetA1AddrFromAbsR1C1Addr(65537, 1, 1, "OpenWb")).GetString());
+        Assert.Contains("Invalid row index", Fail(xl.GetA1AddrFromAbsR1C1Addr(65537, 1, 1, "Excel8")));
+        Assert.Contains("Invalid column index", Fail(xl.GetA1ColNameFromColNum(257, 1, "EXCEL8")));
+        Assert.Contains("Unrecognized Excel format", Fail(xl.GetA1ColNameFromColNum(1, 1, "XLSB")));
+        Assert.Throws<Exception>(() => xl.GetR1C1AddrFromA1Addr("A70000", 1, "EXCEL8"));
+    }
+}
