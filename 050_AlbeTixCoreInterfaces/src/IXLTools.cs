@@ -58,14 +58,18 @@ public enum XLWookbookFmts
 public enum XLTextOpts
 {
     APLCHAR,
-    APLSTRING
+    APLSTRING,
+    // Other names the parts use; declared after the originals, whose names ToString() keeps giving.
+    AplChar = APLCHAR, AplString = APLSTRING
 }
 
 
 public enum XLDateTimeOpts
 {
     APLDATETIME,
-    XLDATETIME
+    XLDATETIME,
+    // Other names the parts use (DateTime: APL time stamps become date cells; Serial: numbers stay serials).
+    AplDateTime = APLDATETIME, XlDateTime = XLDATETIME, DateTime = APLDATETIME, Serial = XLDATETIME
 }
 
 public enum WreOutputTypes

@@ -1978,6 +1978,7 @@ namespace BrideTo.Data
         }
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        [OverloadResolutionPriority(1)]     // a collection expression such as [rows, cols] takes this overload, not List<int>
         public Aval(int[] v)
         {
             Type = DT.Int;
@@ -2903,7 +2904,7 @@ namespace BrideTo.Data
 
         // ── .Net interchange ──────────────────────────────────────────────────
 
-        public static object? AvalToNet(Aval? aval, out int errCode, out string errMsg, string[,]? ReplaceString, bool transpose = false, bool UseReplStr = false)
+        public static object? AvalToNet(Aval? aval, out int errCode, out string errMsg, string[,]? ReplaceString = null, bool transpose = false, bool UseReplStr = false)
         {
             errCode = 0;
             errMsg = string.Empty;
@@ -3042,7 +3043,7 @@ namespace BrideTo.Data
             return null;
         }
 
-        public static Aval? NetToAval(object obj, out int errCode, out string errMsg, string[,]? ReplaceString, bool transpose = false, bool UseReplStr = false)
+        public static Aval? NetToAval(object obj, out int errCode, out string errMsg, string[,]? ReplaceString = null, bool transpose = false, bool UseReplStr = false)
         {
             errCode = 0;
             errMsg = string.Empty;

@@ -30,6 +30,8 @@ public class Chars
 
     public Chars(string s) : this(s, 0, -1) { }
 
+    public static implicit operator Chars(string s) => new Chars(s);
+
     /// <summary>A length of -1 takes the rest of the string.</summary>
     public Chars(string s, int start, int length)
     {

@@ -1,4 +1,4 @@
-namespace BrideTo.Data;
+namespace BrideTo.Data.Extensions;
 
 /// <summary>Case mapping of Unicode code points.</summary>
 public static class Ucs

@@ -1,4 +1,4 @@
-namespace BrideTo.Data;
+namespace BrideTo.Data.Extensions;
 
 /// <summary>Case mapping of Zc bytes, through their chars.</summary>
 public static class Zc

@@ -198,4 +198,14 @@ public class XLToolsTests : IDisposable
         Assert.Contains("Unrecognized Excel format", Fail(xl.GetA1ColNameFromColNum(1, 1, "XLSB")));
         Assert.Throws<Exception>(() => xl.GetR1C1AddrFromA1Addr("A70000", 1, "EXCEL8"));
     }
+
+    // 055's ⎕XL picks an option by comparing the upper-cased text with the option's ToString(), so the aliases
+    // 055 names must keep giving the upper-case names.
+    [Fact]
+    public void OptionAliasesKeepTheUpperCaseNames()
+    {
+        Assert.Equal(["APLCHAR", "APLSTRING"], new[] { XLTextOpts.AplChar, XLTextOpts.AplString }.Select(o => o.ToString()));
+        Assert.Equal(["APLDATETIME", "XLDATETIME", "APLDATETIME", "XLDATETIME"],
+            new[] { XLDateTimeOpts.AplDateTime, XLDateTimeOpts.XlDateTime, XLDateTimeOpts.DateTime, XLDateTimeOpts.Serial }.Select(o => o.ToString()));
+    }
 }

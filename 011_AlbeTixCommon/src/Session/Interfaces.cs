@@ -11,7 +11,10 @@ namespace AlbeTix.Common.Session
         Windows,
         IOS,
         Android,
-        File
+        File,
+        Unix,
+        MacOs,
+        APLNG
     }
 
     /// <summary>
@@ -21,7 +24,9 @@ namespace AlbeTix.Common.Session
     {
         Insert = 0,
         Execute = 1,
-        Edit = 2
+        Edit = 2,
+        Redefinable = 3,
+        NotRedefinable = 4
     }
 
     public interface IHostErrorMap
