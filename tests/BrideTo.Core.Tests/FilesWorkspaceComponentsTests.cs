@@ -55,7 +55,7 @@ public class FilesWorkspaceComponentsTests
         gen.GetGenState(out byte[] state, out int n, out int discard);
         int[] first = [gen.GenInt(1000), gen.GenInt(1000)];
         Assert.True(gen.SetGenState(state, n, discard));
-        Assert.Equal(first, [gen.GenInt(1000), gen.GenInt(1000)]);
+        Assert.Equal(first, new[] { gen.GenInt(1000), gen.GenInt(1000) });
         Assert.False(gen.SetGenState(state, n + 1, discard));
     }
 

@@ -1,3 +1,4 @@
+using AlbeTix.Common;
 using BrideTo.Core;
 using BrideTo.Core.Scex;
 using BrideTo.Data;
@@ -7,12 +8,14 @@ namespace BrideTo.Core.Tests;
 /// <summary>The scalar executor's cursors and the primitives that rest on the added types.</summary>
 public class PrimScexTests
 {
+    private static Apl NewApl() => new((IServiceLocator)null);
+
     private static Aval Matrix(int rows, int cols, params int[] values) => new(DT.Int, [rows, cols], values);
 
     [Fact]
     public void ScexKernel_WalksCursorsAndStoresPositionsBack()
     {
-        var state = new ScexState(new Apl(null)) { pcount1 = 3, pcount2 = 1 };
+        var state = new ScexState(NewApl()) { pcount1 = 3, pcount2 = 1 };
         state.lfcs.d = [1.0, 2.0, 3.0];
         state.lfcs.px = 2;
         state.rfcs.i = [3, 5, 1];
@@ -28,21 +31,21 @@ public class PrimScexTests
     [InlineData('⍒', new[] { 1, 3, 2, 4 })]
     public void Grade_OrdersDoublesKeepingTiesInPlace(char op, int[] expected)
     {
-        Aval z = Prim.Grade(new Apl(null), null, new Aval(new[] { 2.5, 1.0, 2.5, 0.5 }), op);
+        Aval z = Prim.Grade(NewApl(), null, new Aval(new[] { 2.5, 1.0, 2.5, 0.5 }), op);
         Assert.Equal(expected, z.IntValues);
     }
 
     [Fact]
     public void Grade_OrdersMatrixRowsItemByItem()
     {
-        Aval z = Prim.Grade(new Apl(null), null, Matrix(3, 2, 2, 1, 1, 5, 2, 0), '⍋');
+        Aval z = Prim.Grade(NewApl(), null, Matrix(3, 2, 2, 1, 1, 5, 2, 0), '⍋');
         Assert.Equal([2, 3, 1], z.IntValues);
     }
 
     [Fact]
     public void Index_TakesFirstAxisFromTopOfStackAndNullAsWholeAxis()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         apl.Push(new Aval(new[] { 3, 1 }));
         apl.Push(null);
         apl.Push(Matrix(2, 3, 1, 2, 3, 4, 5, 6));
@@ -56,7 +59,7 @@ public class PrimScexTests
     [Fact]
     public void Dyadic_BindsTheNarrowestResultFirstAndWidensOnOverflow()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Assert.Equal(3, Prim.Dyadic(apl, Prim.DSF.PLUS, new Aval(1), new Aval(2)).GetInt());
         Aval wide = Prim.Dyadic(apl, Prim.DSF.PLUS, new Aval(int.MaxValue), new Aval(1));
         Assert.Equal(DT.Double, wide.Type);
@@ -66,7 +69,7 @@ public class PrimScexTests
     [Fact]
     public void IndexOfAndMembership_GoThroughTheIntegerHashTable()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Aval multiples = new(Enumerable.Range(0, 2000).Select(i => 3 * i).ToArray());
         Aval probes = new(new[] { 0, 3, 5999, 7, 15, 6000, 6, 1, 5997 });
         Assert.Equal([1, 2, 2001, 2001, 6, 2001, 3, 2001, 2000], Prim.Epsiota(apl, probes, multiples, '⍳').IntValues);
@@ -76,7 +79,7 @@ public class PrimScexTests
     [Fact]
     public void Transpose_MovesFlatItemsThroughTheOdometer()
     {
-        Aval z = Prim.Transpose(new Apl(null), null, Matrix(2, 3, 1, 2, 3, 4, 5, 6));
+        Aval z = Prim.Transpose(NewApl(), null, Matrix(2, 3, 1, 2, 3, 4, 5, 6));
         Assert.Equal([3, 2], z.Shape);
         Assert.Equal([1, 4, 2, 5, 3, 6], z.IntValues);
     }
@@ -84,7 +87,7 @@ public class PrimScexTests
     [Fact]
     public void Replicate_ExtendsAScalarAndTakesNearIntegersOnly()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Aval right = new(new[] { 7, 8, 9 });
         Assert.Equal([7, 7, 8, 8, 9, 9], Prim.ReplicateLastAxis(apl, new Aval(2), right).IntValues);
         Assert.Equal([7, 9, 9], Prim.ReplicateLastAxis(apl, new Aval(new[] { 1.0, 0.0, 2.0 }), right).IntValues);
@@ -97,7 +100,7 @@ public class PrimScexTests
     [InlineData(1, false, new[] { 4, 5, 6, 1, 2, 3 })]
     public void Reverse_TakesTheAxisOrTheDefaultOne(int? axis, bool first, int[] expected)
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Aval z = Prim.Reverse(apl, Matrix(2, 3, 1, 2, 3, 4, 5, 6), axis is int k ? new Aval(k) : null, first);
         Assert.Equal(expected, z.IntValues);
         Assert.Throws<AxisError>(() => Prim.Reverse(apl, Matrix(2, 3, 1, 2, 3, 4, 5, 6), new Aval(3), false));
@@ -106,7 +109,7 @@ public class PrimScexTests
     [Fact]
     public void Disclose_PadsItemsToTheirCommonShape()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Aval nested = new(new Aval(new[] { 1, 2 }), new Aval(new[] { 3, 4, 5 }));
         Aval z = Prim.DiscloseT(apl, nested);
         Assert.Equal([2, 3], z.Shape);
@@ -118,7 +121,7 @@ public class PrimScexTests
     [Fact]
     public void Domino_InvertsAndSolvesAndRefusesSingularMatrices()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Aval inverse = Prim.MonDomino(apl, Matrix(2, 2, 4, 7, 2, 6));
         Assert.Equal([0.6, -0.7, -0.2, 0.4], inverse.DoubleValues.Select(d => Math.Round(d, 12)));
         // 3 1 ⌹ 2 2⍴1 1 1 ¯1: the right argument comes first
@@ -129,7 +132,7 @@ public class PrimScexTests
     [Fact]
     public void Deal_DrawsDistinctItemsOfTheRange()
     {
-        var apl = new Apl(null);
+        var apl = NewApl();
         Assert.Equal(Enumerable.Range(1, 6), Prim.Deal(apl, new Aval(6), new Aval(6)).IntValues.Order());
         Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
     }

@@ -92,7 +92,7 @@ public partial class Apl
 
     internal ScomObject scomObject => _scomObject ??= new ScomObject { apl = this };
 
-    internal EditEventObject editEventsObject => _editEventsObject ??= new EditEventObject { apl = this };
+    public EditEventObject editEventsObject => _editEventsObject ??= new EditEventObject { apl = this };
 
     /// <summary>The interpreter as the external functions of ⎕NA see it.</summary>
     internal ExtContext ExtContext => _extContext ??= new ExtContext(this);

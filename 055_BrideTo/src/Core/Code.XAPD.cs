@@ -17,17 +17,17 @@ internal partial class Code
             switch (pfn)
             {
                 case '⍪':
-                    return Prim.Join(apl, left, right, null, JAxisIsLast: true, StrandAllowed: false);
+                    return Prim.Join(apl, left, right, null, first: true, into: false);
                 case ',':
-                    return Prim.Join(apl, left, right, null, JAxisIsLast: false, StrandAllowed: false);
+                    return Prim.Join(apl, left, right, null, first: false, into: false);
                 case '⌽':
-                    return Prim.Rotate(apl, left, right, null, FirstAxis: false);
+                    return Prim.Rotate(apl, left, right, null, first: false);
                 case '≡':
                     return Prim.Match(apl, left, right);
                 case '≢':
                     return Prim.NotMatch(apl, left, right);
                 case '⊖':
-                    return Prim.Rotate(apl, left, right, null, FirstAxis: true);
+                    return Prim.Rotate(apl, left, right, null, first: true);
                 case '⍴':
                     return Prim.Reshape(apl, left, right);
                 case '⊃':

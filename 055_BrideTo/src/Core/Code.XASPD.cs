@@ -59,9 +59,9 @@ internal partial class Code
             switch (dsfn)
             {
                 // Only plus, minus and multiply fold, and only when both operands are constants.
-                case Prim.DSF.Plus:
-                case Prim.DSF.Minus:
-                case Prim.DSF.Multi:
+                case Prim.DSF.PLUS:
+                case Prim.DSF.MINUS:
+                case Prim.DSF.TIMES:
                 {
                     if (wae.CheckPrevConst(2))
                     {

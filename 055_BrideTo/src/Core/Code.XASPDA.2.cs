@@ -19,17 +19,17 @@ namespace BrideTo.Core
                 public Aval aExpanded, aLesser;
             }
             /// <summary>
-            /// Walks every frame position and, within it, every cell position, copying runs from
-            /// aExpanded into aLesser. Both walkers are reset first, so the struct can be reused
+            /// Walks every frame position and, within it, every cell position, copying runs of aLesser
+            /// into aExpanded. Both walkers are reset first, so the struct can be reused
             /// across calls.
             /// </summary>
-            internal static void bdd(ref js a)
+            private static void ShapeCheckingLoop(ref ShapeLoopState a)
             {
                 a.sixGFrame.Reset();
                 while (a.sixGFrame.NotComplete)
                 {
-                    // Destination offset restarts at zero for each frame, so aLesser receives one
-                    // cell's worth of elements per frame and is overwritten frame after frame.
+                    // The source offset restarts at zero for each frame, so aLesser is copied whole
+                    // into every frame of aExpanded.
                     int loopZ = 0;
                     a.sixGCell.Reset();
                     while (a.sixGCell.NotComplete)

@@ -42,7 +42,7 @@ namespace BrideTo.Core
             internal override int CanMergeConst(Parser.Wae wae) =>
                 msfn switch
                 {
-                    Prim.MSF.ADD or Prim.MSF.SUB or Prim.MSF.MUL when wae.CheckPrevConst(1) => 1,
+                    Prim.MSF.PLUS or Prim.MSF.MINUS or Prim.MSF.TIMES when wae.CheckPrevConst(1) => 1,
                     _ => 0
                 };
         }

@@ -102,7 +102,7 @@ namespace BrideTo.Core
                 if (ests == null)               // if EachState isn't there then we need to create it
                 {
                     primed = false;
-                    apl.Replace(statesi, new Aval(DT.APLBOX) { Values = ests = new EachState() });
+                    apl.Replace(statesi, new Aval(DT.Other) { Values = ests = new EachState() });
 
                     if (Dyadic)
                     {
@@ -352,7 +352,7 @@ namespace BrideTo.Core
                 // There are three pops in the dyadic case and two in the monadic case: the top
                 // slot, the state box, and the left argument if there is one.
                 apl.PopFree();      // We're done with the state.
-                System.Diagnostics.Debug.Assert(apl.Peek()?.Type == DT.APLBOX, "EachBase expected apl.Peek()?.Type == DT.Other");
+                System.Diagnostics.Debug.Assert(apl.Peek()?.Type == DT.Other, "EachBase expected apl.Peek()?.Type == DT.Other");
                 System.Diagnostics.Debug.Assert(apl.Peek()?.Values is EachState, "EachBase expected apl.Peek()?.Values is EachState");
                 apl.PopFree();
                 if (Dyadic)

@@ -10,7 +10,7 @@ internal partial class Code
     /// counts, the pick flags, the partial result z, the position Index of Count, and the result
     /// Shape.
     /// </summary>
-    [Ser(SerType.EACH)]
+    [Ser]
     [Serializable]
     internal class EachState : IDisposable, ISerializable
     {

@@ -478,13 +478,37 @@ public class DevStatusAttribute : DevBaseAttribute
         string? status1 = default, string? status2 = default, string? status3 = default,
         string? status4 = default, string? status5 = default, string? status6 = default,
         string? status7 = default, string? status8 = default, string? status9 = default,
+        int priority = 0, int ws = 0, int dateOfCode = 0,
         [System.Runtime.CompilerServices.CallerLineNumber] int fileLine = 0,
     [System.Runtime.CompilerServices.CallerFilePath] string filePath = "")
     {
         FilePath = filePath;
         FileLine = fileLine;
+        (Priority, Ws, DateOfCode) = (priority, ws, dateOfCode);
         SaveArgs(devItem, status1, status2, status3, status4, status5, status6, status7, status8, status9);
     }
+    // Author, Status and codeby are typed object so that positional calls of strings keep the first constructor.
+    public DevStatusAttribute(object devItem, object Author, object Status,
+        [System.Runtime.CompilerServices.CallerLineNumber] int fileLine = 0,
+        [System.Runtime.CompilerServices.CallerFilePath] string filePath = "")
+    {
+        FilePath = filePath;
+        FileLine = fileLine;
+        SaveArgs(devItem, Author, Status);
+    }
+    public DevStatusAttribute(object status, object codeby, string sogen, string testby, string tested, string document,
+        string dStatus, string asT2, string seqPart, string reg,
+        [System.Runtime.CompilerServices.CallerLineNumber] int fileLine = 0,
+        [System.Runtime.CompilerServices.CallerFilePath] string filePath = "")
+    {
+        FilePath = filePath;
+        FileLine = fileLine;
+        SaveArgs(status, codeby is null ? null : "CodeBy: " + codeby, sogen, testby is null ? null : "TestBy: " + testby,
+            tested, document, dStatus, asT2, seqPart, reg);
+    }
+    internal int Priority { get; }
+    internal int Ws { get; }
+    internal int DateOfCode { get; }
     public override string ToString()
     {
         string rc = base.ToString();

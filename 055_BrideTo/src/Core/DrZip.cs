@@ -27,7 +27,7 @@ namespace BrideTo.Core
         internal const int TRAILCOUNTLEN = 4;
         internal const int Overhead = 20;
         internal const int Padding = 32;
-        internal static Dictionary<int, DT> typeMap = new Dictionary<int, DT> { {2,DT.INT},{0,DT.CHAR},{1,DT.BIT},{3,DT.FLOAT},{12,DT.INT16} };
+        internal static Dictionary<int, DT> typeMap = new Dictionary<int, DT> { {2,DT.INT},{0,DT.ZC},{1,DT.BIT},{3,DT.FLOAT},{12,DT.INT16} };
 
         internal static Aval Diflate(Apl apl, Aval left, Aval right)
         {
@@ -114,14 +114,14 @@ namespace BrideTo.Core
 
             if (deflated.Rank != 1) RankError.Throw();
             if (deflated.Nelm < 0) LengthError.Throw();
-            if (deflated.Type != DT.CHAR) DomainError.Throw();
+            if (deflated.Type != DT.ZC) DomainError.Throw();
 
             byte[] cvptr = deflated.ZcValues;
             int nelm;
             int leading_length;
             int idoffset = 0;
             int val_off;
-            DT type = DT.CHAR;
+            DT type = DT.ZC;
 
             int look_for = 0;
             byte[] datapointer = null;
@@ -145,7 +145,7 @@ namespace BrideTo.Core
 
                 int inRank = Wrapl.DrGetRank(cvptr);
                 if (inRank < 0) RankError.Throw();
-                if (type != DT.INT && type != DT.FLOAT && type != DT.COMPLEX && type != DT.BIT && type != DT.CHAR && type != DT.VAR)
+                if (type != DT.INT && type != DT.FLOAT && type != DT.COMPLEX && type != DT.BIT && type != DT.ZC && type != DT.VAR)
                 {
                     DomainError.Throw();
                 }
@@ -162,7 +162,7 @@ namespace BrideTo.Core
                     // value offset is taken as input.
                     look_for = cvptr.Length - Wrapl.DrGetValueOffset(cvptr);
                 }
-                else if (type == DT.CHAR)
+                else if (type == DT.ZC)
                 {
                     look_for = nelm;
                 }
@@ -222,7 +222,7 @@ namespace BrideTo.Core
                 nelm = cvptr.Length;
                 leading_length = nelm;
                 val_off = 0;
-                type = DT.CHAR;
+                type = DT.ZC;
                 datapointer = new byte[result_size_estimate];
             }
 
@@ -342,13 +342,13 @@ namespace BrideTo.Core
                     // Unwrapped output is returned as a plain character vector holding exactly the
                     // bytes produced.
                     nelm = (int)(locstream.total_out);
-                    Aval retAval_0 = new Aval(DT.CHAR, nelm);
+                    Aval retAval_0 = new Aval(DT.ZC, nelm);
                     Array.Copy(datapointer, retAval_0.ZcValues, nelm);
                     return retAval_0;
                 }
 
                 //wrapl is true
-                if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0 && type == DT.CHAR)
+                if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0 && type == DT.ZC)
                 {
                     long outval = locstream.total_out;
                     byte[] returnbytes = new byte[outval];
@@ -361,7 +361,7 @@ namespace BrideTo.Core
                     int validitems = (type == DT.VAR) ? 0 : 4;
                     long outval = locstream.total_out;
 
-                    if (type == DT.CHAR || type == DT.BIT)
+                    if (type == DT.ZC || type == DT.BIT)
                     {
                         long valdwords = outval / 8;
                         int extrabytes;
@@ -464,10 +464,10 @@ namespace BrideTo.Core
             {
                 validptr = apl.Wrapl.Wrap(right, Wrapl.Mode.AV);
                 idoffset = DrZip.SIG_LITTLE_N_ZLIB_V0;
-                from_type = DT.CHAR;
+                from_type = DT.ZC;
             }
 
-            if (from_type != DT.CHAR && from_type != DT.BIT && from_type != DT.FLOAT && from_type != DT.INT)
+            if (from_type != DT.ZC && from_type != DT.BIT && from_type != DT.FLOAT && from_type != DT.INT)
             {
                 DomainError.Throw();
             }
@@ -491,7 +491,7 @@ namespace BrideTo.Core
             }
 
             int actuallen = 0;
-            if (from_type == DT.CHAR)
+            if (from_type == DT.ZC)
             {
                 if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0)
                 {
@@ -701,7 +701,7 @@ namespace BrideTo.Core
 
             var type = av.Type;
             // A simple character vector counts as one string, so only index 0 is valid for it.
-            if (index > 0 && (type == DT.CHAR || type == DT.CHAR16 || type == DT.CHAR32)) return 0;
+            if (index > 0 && (type == DT.ZC || type == DT.CHAR16 || type == DT.CHAR32)) return 0;
 
             if (index >= av.Nelm) return 0;
 
@@ -716,7 +716,7 @@ namespace BrideTo.Core
             }
             else
             {
-                if (type != DT.CHAR && type != DT.CHAR16 && type != DT.CHAR32)
+                if (type != DT.ZC && type != DT.CHAR16 && type != DT.CHAR32)
                 {
                     return 0;
                 }
@@ -732,7 +732,7 @@ namespace BrideTo.Core
             if (avtest.Rank > 1) return 0;
 
             type = avtest.Type;
-            if (type != DT.CHAR && type != DT.CHAR16 && type != DT.CHAR32) return 0;
+            if (type != DT.ZC && type != DT.CHAR16 && type != DT.CHAR32) return 0;
 
             str = avtest.GetString().Trim();
             return str.Length;

@@ -28,7 +28,7 @@ namespace BrideTo.Core
         LIB, LIBD, LIBS, LJUST, LOAD, LOCK, LOG, LX, MAGIC, MAGIC0,
         MATHNET, MATRIFY, MATTOSS, MESSAGEBOX, MF, MIX, MKDIR, MOM, MONADIC, MSELF,
         NA, NAN, NAPPEND, NARG, NBLENGTH, NC, NCREATE, NERASE, NEVENT, NEWLINE,
-        NEXTO, NFE, NFLUSH, NI, NL, NLOCK, NNAMES, NNUMS, NREAD, NRENAME,
+        NEXTO, NFE, NFLUSH, NI, NL, NLOCK, NNAMES, NNUMS, NOVALUE, NREAD, NRENAME,
         NREPLACE, NRESIZE, NSELF, NSIZE, NTIE, NUNTIE, ODBC, ODBCSELF, OPENFILEDIALOG, OPENFOLDERDIALOG,
         OS, OVER, OVERV, PATH, PATHCASE, PCOPY, PDIST, PDISTSELF, PENCLOSE, PF,
         PO, PP, PR, PROFILE, PROGRESS, PSAVE, PW, QLOAD, qname, QQDEFAULT,
@@ -56,8 +56,10 @@ namespace BrideTo.Core
         Var,
         Func,
         Fn0,
-        Const,
-        SpecVar,
+        // The lexer's names for the same kinds: niladic functions lex as constants, variables as
+        // special variables.
+        Const = Fn0,
+        SpecVar = Var,
     }
 
     /// <summary>

@@ -37,6 +37,18 @@ namespace BrideTo.Core
         None = 0,
         Quad = 0x1,
         SAME_CTX = 0x2,
+        Run = 0x4,
+        RunEventStopsSuppressed = 0x8,
+        StepToNextLine = 0x10,
+        StepToNextStatement = 0x20,
+        StepOverByPrimitive = 0x40,
+        StepIntoFunction = 0x80,
+        StepOutOfFunction = 0x100,
+        StepIntoByPrimitive = 0x200,
+        RunToCursor = 0x400,
+        SetNextLine = 0x800,
+        // The session's other names for the same steps.
+        RunResume = Run, StepNextLine = StepToNextLine, StepNextStatement = StepToNextStatement, RunCursorOrBelow = RunToCursor,
     }
 
     /// <summary>
@@ -212,7 +224,7 @@ namespace BrideTo.Core
     }
 
     /// <summary>Text for the state indicator entry of a task or callback, made when it is shown.</summary>
-    internal delegate string SiReasonFunc(Si si);
+    public delegate string SiReasonFunc(object si);
 
     public delegate void OnSessionModeChangedHandler(SessionMode mode);
     public delegate void OnFnSavedHandler();

@@ -13,9 +13,8 @@ internal partial class Parser
 
     internal static readonly QDef qdefQUAD = qtab[(int)Q.QUAD];
     internal static readonly QDef qdefQUADP = qtab[(int)Q.QUADP];
-    // ⎕NOVALUE (the "no result" of :RETURN) has no Q id of its own: it is compiled, never looked
-    // up, so it stays out of qtab.
-    internal static readonly QDef qdefNOVALUE = new QDef("NOVALUE", QT.Fn0, QS.CS);
+    // ⎕NOVALUE (the "no result" of :RETURN) is compiled to XQDNOVALUE, never called.
+    internal static readonly QDef qdefNOVALUE = qtab[(int)Q.NOVALUE];
 
     private static QDef[] Init_qtab()
     {
@@ -48,7 +47,7 @@ internal partial class Parser
     private const string QtFn0 =
             "A ACBD AI AL AV CARG CFNAMES CFNUMS CFVERSION CPCINFO CRLF CWAXIS CWLARG CWRARG CWRES CWSUB " +
             "CWVAL D DYADIC EM EXEPATH FAVAIL FN FNAMES FNUMS GUID L LC LIBS MAGIC0 MONADIC MSELF NAN NEWLINE " +
-            "NNAMES NNUMS OS SI SINL SYMB SYSCONFIGFILE SYSID SYSINIT SYSVER SYSVERN TC TCBEL TCBS TCDEL " +
+            "NNAMES NNUMS NOVALUE OS SI SINL SYMB SYSCONFIGFILE SYSID SYSINIT SYSVER SYSVERN TC TCBEL TCBS TCDEL " +
             "TCESC TCFF TCHT TCLF TCNL TCNUL TF TS TT TT32 UL USERID USERPATH VALENCE WA WP WPN WPP WPV WPX " +
             "WSEINFO WSOWNER WSSIZE WSTS WU XFNAMES XFNUMS XNNAMES XNNUMS";
 

@@ -499,7 +499,7 @@ namespace BrideTo.Core
                 else
                 {
                     var context = apl.Executor.ActiveTask.Context;
-                    apl.Executor.Wait(Who.User, Who.Any, bkc, delegate // allow user to do something while we wait
+                    apl.Executor.Wait(Who.User, Who.Any, si => siFuncReason, delegate // allow user to do something while we wait
                     {
                     }, null);
                 }
@@ -513,13 +513,6 @@ namespace BrideTo.Core
             res.UnPick(0, Aval.MakeChars(expr));
             res = Demote(res);
             return res;
-
-            // nested callback to determine which log entries are relevant to our 'wait' for this ⎕ASKEX
-            bool bkc(Apl apl, Si si)
-            {
-                // Priorities 0..2 are the dependents
-                return (si.Type == SiType.FNQCONTINUE || si.Type == SiType.FNQQCONTINUE || Executor.OutputLogEtx.IsDependent(si));
-            }
         }
         #endregion
     }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using BrideTo.Data;
+using BrideTo.Data.Extensions;
 using static BrideTo.Data.Aval;
 using SIPrim = BrideTo.Core.Prim.DSF;
 

@@ -88,7 +88,7 @@ namespace BrideTo.Core
         {
             if (a is not null)
             {
-                if (a.Flags.HasFlag(AvalFlags.String))
+                if (a.Type == DT.String)
                 {
                     s.Append('S');
                 }
@@ -172,7 +172,7 @@ namespace BrideTo.Core
                 case 1:
                     switch (avRight.Type)
                     {
-                        case DT.BOOL:
+                        case DT.Zc:
                         case DT.CHAR:
                             action = avRight.GetString();
                             break;

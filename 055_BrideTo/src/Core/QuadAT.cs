@@ -80,7 +80,7 @@ namespace BrideTo.Core
                 {
                     // A nested right argument is turned into a character matrix first, so rows and
                     // cols are reset to that matrix's shape.
-                    var matrix = new CharRepr(right, getOption: apl.aplSysState.CharScalarAsCharVectInCmCnCvDefFx).MatrixRepr(null);
+                    var matrix = new CharRepr(right, apl.aplSysState.CharScalarAsCharVectInCmCnCvDefFx).MatrixRepr(null);
 
                     names = new Chars(matrix.CharValues);
                     rows = matrix.Shape[0];

@@ -43,7 +43,7 @@ namespace BrideTo.Core
             }
 
             int ix = 0;
-            Chars chars = right.GetChars(preserveLast0: false, nullOut1: false);
+            Chars chars = right.GetChars(false, false);
             int p = chars.Length;
             Sym sym = apl.ParseName(chars, ref ix, p);
             SymDef symDef = sym != null ? apl.SymDefAtScope(sym, scope) : null;

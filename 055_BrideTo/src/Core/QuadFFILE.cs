@@ -37,7 +37,7 @@ partial class Quad
         {
             switch (right.Type)
             {
-                case DT.BOOL:
+                case DT.Zc:
                 case DT.CHAR:
                 case DT.CHAR1:
                     fields = FldCount(right.GetString());

@@ -194,11 +194,11 @@ partial class Quad
                 throw new DomainError(rpe.Message);
             }
 
-            // Regex needs chars, so boolean left data is read as characters, and numeric left data
+            // Regex needs chars, so 1-byte char left data is read as characters, and numeric left data
             // is a DOMAIN ERROR.
             lChar = lType switch
             {
-                DT.BOOL => left.AsChar(),
+                DT.Zc => left.AsChar(),
                 DT.CHAR => left.CharValues,
                 DT.CHAR1 => left.GetString(),
                 _ => throw new DomainError(),
@@ -209,11 +209,11 @@ partial class Quad
         {
             switch (rType)
             {
-                case DT.BOOL:
+                case DT.Zc:
                     {
-                        // The byte path is taken only when both sides are boolean. A boolean
+                        // The byte path is taken only when both sides are 1-byte chars. A 1-byte
                         // pattern against char data is compared as chars.
-                        if (lType == DT.BOOL)
+                        if (lType == DT.Zc)
                         {
                             // bool -> bool
                             lByte = left.ZcValues;
@@ -247,7 +247,7 @@ partial class Quad
 
                         lChar = lType switch
                         {
-                            DT.BOOL => left.AsChar(),
+                            DT.Zc => left.AsChar(),
                             DT.CHAR => left.CharValues,
                             DT.CHAR1 => left.GetString(),
                             _ => throw new DomainError(),
@@ -369,7 +369,7 @@ partial class Quad
 
                 // The result has one row of (start end) per match. Count >> 1 is the row count,
                 // and no matches gives a 0×2 result.
-                return new Aval(foundData, foundData.Count >> 1, 2);
+                return new Aval(foundData, [foundData.Count >> 1, 2]);
             }
             else
             {
@@ -443,7 +443,7 @@ partial class Quad
                 }
 
                 // each flags is used when 'all' of the matches are requested
-                return new Aval(foundData, foundData.Count >> 1, 2);
+                return new Aval(foundData, [foundData.Count >> 1, 2]);
             }
             else
             {

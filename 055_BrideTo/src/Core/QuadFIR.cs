@@ -103,7 +103,7 @@ partial class Quad
             switch (avRight.Pick(4).Type)
             {
                 // Single wildcard character vector
-                case DT.BOOL:
+                case DT.Zc:
                 case DT.CHAR:
                     if (avRight.Pick(4).Rank != 1)
                         throw new RankError("⎕FINDINFILES: Right argument: File type wild card(s)");
@@ -137,7 +137,7 @@ partial class Quad
                         // Inner values must be string 
                         switch (inner.Type)
                         {
-                            case DT.BOOL:
+                            case DT.Zc:
                             case DT.CHAR:
                                 fileTypeWildcards.Add(inner.GetString());
                                 // Both cases add the wildcard and move on to the next inner value.

@@ -461,7 +461,7 @@ namespace BrideTo.Core
                 delimit = '\r';
             else
             {
-                var arg = avLeft.GetChars(padEnd: true);
+                var arg = avLeft.GetChars();
                 if (arg.Length != 1)
                     throw new LengthError("");
                 delimit = arg[0];

@@ -40,7 +40,7 @@ internal partial class Quad {
         int rank = right.Rank;
 
         if (rank == 0)
-            return right.FirstDisclose();
+            return IndexFns.FirstDisclose(right);
 
 
     #region Axis handling

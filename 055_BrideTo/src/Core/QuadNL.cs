@@ -38,7 +38,7 @@ internal partial class Quad {
         if (sortList is List<string> sortThis) {
             sortThis.Sort(StringComparer.Ordinal);
         }
-        return Aval.MakeCharMat((from name in sortList where ChkLarg(avLeft, name) select name).ToArray());
+        return Aval.MakeCharMat((from name in sortList where ChkLarg(avLeft, name, 0) select name).ToArray());
     } // end NL
 
     internal static string[] NlGuts(Apl apl, Aval avLeft, Aval avRight, int scope = 0) {

@@ -22,7 +22,7 @@ namespace BrideTo.Core
                         avRetn.StringValues[i] = RjustString(avRight.StringValues![i]);
                     break;
 
-                case DT.UCS:
+                case DT.CHAR:
                 {
                     switch (avRight.Rank)
                     {

@@ -156,7 +156,7 @@ namespace BrideTo.Core
                             long lvl = 0;
                             // A discard given as a float must be integral and within MaxDiscard;
                             // with no third item lvl stays 0.
-                            if (nelm == 3 && (Num.integralfloat(dA[2], ref lvl) == 0 || !IsValidDiscardVal(lvl, apl.aplSysState.MaxDiscard)))
+                            if (nelm == 3 && (Num.integralfloat(dA[2], out lvl) == 0 || !IsValidDiscardVal(lvl, apl.aplSysState.MaxDiscard)))
                                 throw new DomainError("");
                             discard = (int)lvl;
                             if (gen == 0)
@@ -236,7 +236,7 @@ namespace BrideTo.Core
 
                             case DT.FLT:
                                 long lDvin = 0;
-                                if (Num.integralfloat(avDiscard.GetDouble(), ref lDvin) == 0 || !IsValidDiscardVal(lDvin, apl.aplSysState.MaxDiscard))
+                                if (Num.integralfloat(avDiscard.GetDouble(), out lDvin) == 0 || !IsValidDiscardVal(lDvin, apl.aplSysState.MaxDiscard))
                                     throw new DomainError("");
                                 discard = (int)lDvin;
                                 break;

@@ -13,7 +13,7 @@ namespace BrideTo.Core
                 throw new RankError("");
             }
 
-            if (avRight.Type != DT.UCS && avRight.Type != DT.ZC8 && avRight.Type != DT.CL1)
+            if (avRight.Type != DT.CHAR && avRight.Type != DT.ZC8 && avRight.Type != DT.CL1)
             {
                 throw new DomainError("");
             }

@@ -32,14 +32,14 @@ namespace BrideTo.Core
 
             switch (right.Type)
             {
-                case DT.CHAR1:
+                case DT.ZC:
                 case DT.CHAR2:
                 case DT.CHAR4:
                     arg1 = right.GetString();
                     break;
-                // For a nested vector every item is read as a string, so the action's values
+                // For a string vector every item is read as a string, so the action's values
                 // arrive as text.
-                case DT.NESTED:
+                case DT.STRING:
                     if (right.Rank == 0) arg1 = right.GetString();
                     else
                     {
@@ -304,7 +304,7 @@ namespace BrideTo.Core
                     var rNetArgs = new List<object>();
                     for (int sub = 1; sub < cmdArg2.Shape[0]; sub++)
                     {
-                        object sub1 = Aval.AvalToNet(cmdArg2.Pick(sub), ref errNum, ref errStr, null, false, false);
+                        object sub1 = Aval.AvalToNet(cmdArg2.Pick(sub), out errNum, out errStr, null, false, false);
                         if (errNum!=0) throw new Data.DomainError($"⎕RNET: Right Arg: Substitution Value: {sub}\r\n{errStr}");
                         Type v = sub1.GetType();
                         // Character values become strings and booleans become lowercase text
@@ -365,7 +365,7 @@ namespace BrideTo.Core
                     var rNetArgs = new List<object>();
                     for (int sub = 1; sub < cmdArg2.Shape[0]; sub++)
                     {
-                        object sub1 = Aval.AvalToNet(cmdArg2.Pick(sub), ref errNum, ref errStr, null, false, false);
+                        object sub1 = Aval.AvalToNet(cmdArg2.Pick(sub), out errNum, out errStr, null, false, false);
                         if (errNum!=0) throw new Data.DomainError($"⎕RNET: Right Arg: Substitution Value: {sub}\r\n{errStr}");
                         Type v = sub1.GetType();
                         if (v == typeof(char[])) rNetArgs.Add(new string(sub1 as char[]));
@@ -529,11 +529,11 @@ namespace BrideTo.Core
             Aval.Demote(tempCol);
             switch (tempCol.Type)
             {
-                case DT.CHAR1:
+                case DT.ZC:
                 case DT.CHAR2:
                 case DT.CHAR4:
                 case DT.NESTED:
-                case DT.MIXED:
+                case DT.STRING:
                     var trows = new string[tempCol.Shape[0]];
                     for (int r = 0; r < tempCol.Shape[0]; r++)
                     {
@@ -557,7 +557,7 @@ namespace BrideTo.Core
                     logicalColumns.Add(colN);
                     break;
 
-                case DT.NUM:
+                case DT.FLOAT:
                     dfCols[colN] = tempCol.DoubleValues;
                     if (tempCol.DoubleValues.All(i => i == 0 || i == 1)) logicalColumns.Add(colN);
                     break;

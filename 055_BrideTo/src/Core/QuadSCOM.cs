@@ -25,18 +25,18 @@ using System.Text;
             // Validate left argument action
             //
             if (avLeft == null) throw new ValenceError("⎕SCOM: Left argument: Action must be specified");
-            // CHAR0 and CHAR1 accept a scalar or a vector of text, while CHAR2 must be a scalar.
+            // 1- and 2-byte chars may be a scalar or a vector of text, while a string must be a scalar.
             // Any other type is rejected before dispatch.
             switch (avLeft.Type)
             {
                 case DT.CHAR0:
-                case DT.CHAR1:
+                case DT.CHAR:
                     if (avLeft.Rank > 1)
                         throw new RankError("⎕SCOM: Left argument: Action");
                     action = avLeft.GetString();
                     break;
 
-                case DT.CHAR2:
+                case DT.STRING:
                     if (avLeft.Rank != 0)
                         throw new RankError("⎕SCOM: Left argument: Action");
                     action = avLeft.GetString();
@@ -56,10 +56,10 @@ using System.Text;
                 switch (avRight.Type)
                 {
                     case DT.CHAR0:
-                    case DT.CHAR1:
+                    case DT.CHAR:
                         break;
 
-                    case DT.CHAR2:
+                    case DT.STRING:
                         if (avRight.Rank != 0) throw new DomainError("'?'⎕SCOM: Right Argument");
                         break;
 
@@ -144,7 +144,7 @@ using System.Text;
                 // Right Argument: portName (string) bool
                 // If right argument bool present then set break on/off
                 // before returning break state
-                case DT.CHAR4:
+                case DT.NESTED:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument");
                     switch (avRight.Pick(0).Type)
@@ -316,7 +316,7 @@ using System.Text;
                 configs = configs.Where(e => e.StartsWith(portName, true, System.Globalization.CultureInfo.InvariantCulture)).ToList();
             // A nested result of one text vector per port is built first. IpDemote then reduces it
             // in place to the interpreter's simpler form.
-            Aval avResult = new Aval(DT.CHAR4, new[] { configs.Count });
+            Aval avResult = new Aval(DT.NESTED, new[] { configs.Count });
             for (int i = 0; i < configs.Count; i++)
             {
                 avResult.UnPick(i, new Aval(configs[i].ToCharArray()));
@@ -330,7 +330,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ConfigurePort(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR4)
+            if (avRight.Type != DT.NESTED)
             {
                 throw new DomainError("⎕SCOM: Right argument");
             }
@@ -468,7 +468,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval DataReceivedEvent(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR4) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
@@ -570,7 +570,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ErrorReceivedEvent(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR4) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
@@ -667,7 +667,7 @@ using System.Text;
             if (!string.IsNullOrWhiteSpace(portName))
                 portNames = portNames.Where(e => e.StartsWith(portName, true, System.Globalization.CultureInfo.InvariantCulture)).ToList();
 
-            avResult = new Aval(DT.CHAR4, new[] { portNames.Count });
+            avResult = new Aval(DT.NESTED, new[] { portNames.Count });
             for (int i = 0; i < portNames.Count; i++)
             {
                 avResult.UnPick(i, new Aval(portNames[i].ToCharArray()));
@@ -701,7 +701,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ReadBytes(Apl apl, Aval avRight) 
         {
-            if (avRight.Type != DT.CHAR4) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕SCOM: Right argument: Length must be 4: PortName Buffer(Int32[]) Offset(Int32) Count(Int32)");
 
@@ -713,7 +713,7 @@ using System.Text;
                 // The buffer is a numeric vector whose current values are returned wherever no
                 // bytes are read. This lets scripts reuse one buffer across calls.
                 case DT.INT32: bfrArrayAval = avRight.Pick(1).AsInt(); break;
-                case DT.BINARY: bfrArrayAval = avRight.Pick(1).IntValues; break;
+                case DT.BINARY: bfrArrayAval = avRight.Pick(1).AsInt(); break;
                 default: throw new DomainError("⎕SCOM: Right argument: Buffer");
             }
             int bfrSize = bfrArrayAval.Count();
@@ -769,7 +769,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ReadChars(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR4) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕SCOM: Right argument: Length must be 4: PortName Buffer(char[]) Offset(Int32) Count(Int32)");
 
@@ -844,18 +844,18 @@ using System.Text;
         {
             string portName = string.Empty;
             string readToString = string.Empty;
-            // A pair of simple text items (CHAR2) or a nested pair (CHAR4) is accepted. Both must
+            // A pair of strings or a nested pair is accepted. Both must
             // be vectors of length 2.
             switch (avRight.Type)
             {
-                case DT.CHAR2:
+                case DT.STRING:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument: portName readToString");
                     portName = avRight.PickString(0);
                     readToString = avRight.PickString(1);
                     break;
 
-                case DT.CHAR4:
+                case DT.NESTED:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument: portName readToString");
                     portName = avRight.PickString(0);

@@ -13,7 +13,7 @@ namespace BrideTo.Core
 
             // Normalizes every newline in the right argument to the left-argument string.
             var e = new AplEngine(null);
-            return new Aval(apl.NormalizeNewLine(replacment, text));
+            return new Aval(apl.NormalizeNewLine(text, replacment));
         }
     }
 }

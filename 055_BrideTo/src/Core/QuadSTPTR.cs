@@ -14,7 +14,7 @@ internal partial class Quad
     // An empty name list answers 1 instead of an empty vector.
     if (namesCt == 0)
     {
-      return Aval.Const(1);
+      return Aval.Const(MC.ONE);
     }
 
     List<int> stptrList = [];

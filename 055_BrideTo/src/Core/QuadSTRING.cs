@@ -274,7 +274,7 @@ internal partial class Quad
                 var cReason = string.Empty;
                 // The whole right argument is converted, action name included, so a conversion
                 // failure is reported before the missing-left-argument check below.
-                object[] z = Aval.AvalToNet(avRight, ref error, ref cReason) as object[];
+                object[] z = Aval.AvalToNet(avRight, out error, out cReason) as object[];
                 // The reason text from the conversion goes into the error message so the user can
                 // see which element could not be converted.
                 if(error != 0) throw new AplError("⎕STRING: Right Argument: \n" + cReason);

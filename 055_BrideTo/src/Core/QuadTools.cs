@@ -32,7 +32,7 @@ namespace BrideTo.Core
                 case DT.BL:
                     // Boolean source bits go in packed form, so dest receives the packed bytes and
                     // not one code point per bit.
-                    CopyBoolToSpan(MemoryMarshal.Cast<uint, byte>(dest.UcsValues), src.BoolValues);
+                    CopyBoolToSpan(MemoryMarshal.Cast<uint, byte>(dest.UcsValues.AsSpan()), src.BoolValues);
                     break;
                 case DT.IN:
                     MemoryMarshal.Cast<int, uint>(src.IntValues).CopyTo(dest.UcsValues);
@@ -98,7 +98,7 @@ namespace BrideTo.Core
                     MemoryMarshal.Cast<uint, int>(src.UcsValues).CopyTo(dest.IntValues);
                     break;
                 case DT.BL:
-                    CopyBoolToSpan(MemoryMarshal.Cast<int, byte>(dest.IntValues), src.BoolValues);
+                    CopyBoolToSpan(MemoryMarshal.Cast<int, byte>(dest.IntValues.AsSpan()), src.BoolValues);
                     break;
                 case DT.IN:
                     Array.Copy(src.IntValues, dest.IntValues, src.Nelm);
@@ -134,7 +134,7 @@ namespace BrideTo.Core
                     MemoryMarshal.Cast<uint, short>(src.UcsValues).CopyTo(data);
                     break;
                 case DT.BL:
-                    CopyBoolToSpan(MemoryMarshal.Cast<short, byte>(data), src.BoolValues);
+                    CopyBoolToSpan(MemoryMarshal.Cast<short, byte>(data.AsSpan()), src.BoolValues);
                     break;
                 case DT.IN:
                     MemoryMarshal.Cast<int, short>(src.IntValues).CopyTo(data);
@@ -170,7 +170,7 @@ namespace BrideTo.Core
                     MemoryMarshal.Cast<uint, double>(src.UcsValues).CopyTo(dest.DoubleValues);
                     break;
                 case DT.BL:
-                    CopyBoolToSpan(MemoryMarshal.Cast<double, byte>(dest.DoubleValues), src.BoolValues);
+                    CopyBoolToSpan(MemoryMarshal.Cast<double, byte>(dest.DoubleValues.AsSpan()), src.BoolValues);
                     break;
                 case DT.IN:
                     MemoryMarshal.Cast<int, double>(src.IntValues).CopyTo(dest.DoubleValues);
@@ -187,7 +187,7 @@ namespace BrideTo.Core
         /// Copies bits.Length bytes into the start of the packed storage; it throws if the packed
         /// array is shorter than the span.
         /// </summary>
-        internal static void CopySpanToBool(Span<byte> bits, BoolArray bools)
+        internal static void CopySpanToBool(ReadOnlySpan<byte> bits, BoolArray bools)
         {
             bits.CopyTo(bools.PackedBytes.AsSpan(0, bits.Length));
         }
@@ -224,7 +224,7 @@ namespace BrideTo.Core
             {
                 // Non-integral values raise DOMAIN ERROR; integralfloat reports the integer value
                 // through temp.
-                if (Num.integralfloat(fp[counter], ref temp) == 0) throw new DomainError();
+                if (Num.integralfloat(fp[counter], out temp) == 0) throw new DomainError();
 
                 ip[pos++] = unchecked((int)(temp & 0xffffffffL));
                 // An arithmetic shift keeps the sign, so -1 gives the pair -1 -1.

@@ -68,7 +68,7 @@ internal partial class Quad
 				throw new DomainError("");
 		}
 
-		Chars name = namepart.GetChars(noNqNull: true, strOk: false);
+		Chars name = namepart.GetChars();
 		int length = name.Length;
 		int pos = 0;
 		name.SkipWhite(ref pos);

@@ -20,9 +20,8 @@ internal partial class Quad
             // if the call throws.
             si.Flags |= SiFlags.SFWOUT;
             Aval ret = apl.A32.QuadCall(Q32.QWCALL, right);
-            // Execution stops being marked as running unless the call resumed into a new stack
-            // frame.
-            if (apl.axResume.nResume != SiType.NEWSI)
+            // A resume request made during the call (as ⎕WI checks too) ends the running state.
+            if (apl.axResume.nResume != ResumeReason.None)
                 apl.ExRunning = false;
 
             return ret;

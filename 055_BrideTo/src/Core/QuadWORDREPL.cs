@@ -81,7 +81,7 @@ namespace BrideTo.Core
                         break;
                     }
                     
-                    case DT.CHAR:
+                    case DT.UCS:
                     case DT.CHAR8:
                     case DT.CHAR16:
                     {

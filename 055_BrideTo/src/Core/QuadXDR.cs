@@ -34,7 +34,7 @@ namespace BrideTo.Core
             result.Append($"type>{right.Type} ");
             result.Append($"flags>{right.Flags} ");
             // Shared values show "Shared" in place of a reference count.
-            if ((right.Flags & AvalFlags.Share) != 0) result.Append("refs>Shared ");
+            if ((right.Flags & AvalFlags.IsShared) != 0) result.Append("refs>Shared ");
             else result.Append($"refs>{right.RefCount} ");
             int nelm = right.Nelm;
             result.Append($"nelm>{nelm} ");

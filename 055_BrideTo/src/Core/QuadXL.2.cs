@@ -355,14 +355,14 @@ namespace BrideTo.Core
                     break;
                 }
 
-                case DT.CHARMAT:
+                case DT.STRING:
                 {
                     if (aval.Rank > 2) throw new RankError();
                     tempVals.AddRange(aval.StringValues);
                     break;
                 }
 
-                case DT.CHAR:
+                case DT.NESTED:
                 {
                     switch (aval.Rank)
                     {

@@ -1268,7 +1268,7 @@ namespace BrideTo.Core
             return randBase.RollDouble(n, isZero);
         }
 
-        public void SetGenSeed(UInt32 seed, int discard)
+        public void SetGenSeed(UInt32 seed, int discard = 0)
         {
             randBase.SetSeed(seed, discard);
         }

@@ -795,7 +795,8 @@ namespace BrideTo.Core
                 UCS_2LE,
                 UCS_4,
                 UCS_4BE,
-                UCS_4LE
+                UCS_4LE,
+                X_BRIDETO
         }
 
         internal Encoding index;

@@ -222,7 +222,7 @@ namespace BrideTo.Core.Cse
         {
             if (leftArg != null)
             {
-                if (!(leftArg.Type == DT.CHAR1 || leftArg.Type == DT.APLCHAR || leftArg.Type == DT.APLUNICODE || leftArg.Type == DT.STRING))
+                if (!(leftArg.Type == DT.ZC || leftArg.Type == DT.APLCHAR || leftArg.Type == DT.APLUNICODE || leftArg.Type == DT.STRING))
                     throw new DomainError("CSE left argument");
                 if (leftArg.Rank > 1) throw new RankError("CSE left argument");
             }
@@ -395,7 +395,7 @@ namespace BrideTo.Core.Cse
                         resValues.UnPickString(cnt, text == "TRUE" ? "true" : "false");
                     }
                     break;
-                case DT.CHAR1:
+                case DT.ZC:
                 case DT.APLUNICODE:
                     switch (elt.Rank)
                     {

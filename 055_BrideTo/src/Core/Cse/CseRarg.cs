@@ -38,7 +38,7 @@ namespace BrideTo.Core.Cse
                     if (rArg.Rank == 0)
                     {
                         // single level unpack or single character string
-                        if (!(rArg.Type == DT.CHAR1 || rArg.Type == DT.APLCHAR ||
+                        if (!(rArg.Type == DT.ZC || rArg.Type == DT.APLCHAR ||
                               rArg.Type == DT.APLUNICODE || rArg.Type == DT.STRING))
                         {
                             throw new CseError("Right argument: CSE action must be text data type");
@@ -57,7 +57,7 @@ namespace BrideTo.Core.Cse
                         }
 
                         var res1 = rArg.Pick(0);
-                        if (!(res1.Type == DT.CHAR1 || res1.Type == DT.APLCHAR ||
+                        if (!(res1.Type == DT.ZC || res1.Type == DT.APLCHAR ||
                               res1.Type == DT.APLUNICODE || res1.Type == DT.STRING))
                         {
                             throw new CseError("Right argument: 1st element: CSE Action must be text data type");
@@ -72,7 +72,7 @@ namespace BrideTo.Core.Cse
                     }
 
                     break;
-                case DT.CHAR1:
+                case DT.ZC:
                 case DT.APLCHAR:
                 case DT.APLUNICODE:
                     CseRargActionText = rArg.GetString();

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BrideTo.Data;
 
-internal class EditEventObject
+public class EditEventObject
 {
     public Apl apl;
     

@@ -70,7 +70,7 @@ namespace BrideTo.Core.QuadLog {
             switch (avLeft.Type) {
                case DT.CHAR:
                case DT.NCHAR:
-               case DT.INT:
+               case DT.STRING:
                   // Spaces are removed and case ignored, so 'config', ' CONFIG ' and 'Con fig' all
                   // match.
                   switch (avLeft.GetString().ToUpper().Replace(" ", "")) {
@@ -298,7 +298,7 @@ namespace BrideTo.Core.QuadLog {
          propName = "";
          propValue = "";
 
-         // Accepted ⍵: a name as char vector or int scalar, a 2-element int vector (name, value),
+         // Accepted ⍵: a name as char vector or string scalar, a 2-element string vector (name, value),
          // or a mixed vector whose first two items are name and value. A null or empty value means
          // query only.
          switch (avRight.Type) {
@@ -306,7 +306,7 @@ namespace BrideTo.Core.QuadLog {
                // A mixed vector must have at least two items; items after the second are ignored.
                if (avRight.Rank != 1) throw new RankError();
                switch (avRight.Pick(0).Type) {
-                  case DT.INT:
+                  case DT.STRING:
                      if (avRight.Pick(0).Rank > 1) throw new RankError();
                      propName = avRight.Pick(0).StringValues[0];
                      break;
@@ -321,7 +321,7 @@ namespace BrideTo.Core.QuadLog {
                      throw new DomainError();
                }
                switch (avRight.Pick(1).Type) {
-                  case DT.INT:
+                  case DT.STRING:
                      if (avRight.Pick(1).Rank > 1) throw new RankError();
                      propValue = avRight.Pick(1).StringValues[0];
                      break;
@@ -338,7 +338,7 @@ namespace BrideTo.Core.QuadLog {
                }
                break;
 
-            case DT.INT:
+            case DT.STRING:
                switch (avRight.Rank) {
                   case 0:
                      propName = avRight.StringValues[0];
@@ -511,7 +511,7 @@ namespace BrideTo.Core.QuadLog {
 
                int end = ndx + nc;
                switch (data.Type) {
-                  case DT.CHAR: {
+                  case DT.NCHAR: {
                         byte[] v = data.ZcValues;
                         // Trailing blanks are cut per row; an all-blank row becomes empty but its
                         // separator is still written.
@@ -524,7 +524,7 @@ namespace BrideTo.Core.QuadLog {
                      }
                      break;
 
-                  case DT.NCHAR: {
+                  case DT.CHAR: {
                         var v = data.CharValues;
                         while (end > ndx && v[end - 1] == ' ') {
                            end--;
@@ -590,7 +590,7 @@ namespace BrideTo.Core.QuadLog {
                int end = ndx + nc;
                string text = null!;
                switch (data.Type) {
-                  case DT.CHAR: {
+                  case DT.NCHAR: {
                         byte[] v = data.ZcValues;
                         while (end > ndx && v[end - 1] == 32) {
                            end--;
@@ -601,7 +601,7 @@ namespace BrideTo.Core.QuadLog {
                      }
                      break;
 
-                  case DT.NCHAR: {
+                  case DT.CHAR: {
                         var v = data.CharValues;
                         while (end > ndx && v[end - 1] == ' ') {
                            end--;

@@ -55,7 +55,7 @@ namespace BrideTo.Core.Sql
             {
                 switch (aval.Type)
                 {
-                    case DT.CHAR1:
+                    case DT.ZC:
                     case DT.CHAR:
                         if (aval.Rank > 1) throw new RankError(str + ": " + errMsg);
                         dataElt = aval.GetString();

@@ -53,13 +53,13 @@ internal class WseObject
         switch (rightArg.Type)
         {
             case DT.Text:
-            case DT.Text1:
+            case DT.Char:
                 // Text may be a scalar or a vector, so only rank above 1 is rejected.
                 if (rightArg.Rank > 1) throw new RankError("WSE: Right argument");
                 wseAction = rightArg.GetString();
                 break;
-            case DT.Char:
-                // A single character must be a scalar to be read as an action name.
+            case DT.String:
+                // A string must be a scalar to be read as an action name.
                 if (rightArg.Rank != 0) throw new RankError("WSE: Right argument");
                 wseAction = rightArg.GetString();
                 break;
