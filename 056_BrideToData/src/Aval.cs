@@ -684,6 +684,13 @@ namespace BrideTo.Data
             return new Aval(Type, (int[])Shape.Clone(), CloneValues());
         }
 
+        /// <summary>Item index of the array: reads with Pick, stores with UnPick.</summary>
+        public Aval this[int index]
+        {
+            get => Pick(index);
+            set => UnPick(index, value);
+        }
+
         public Aval Pick(int index)
         {
             switch (Type)

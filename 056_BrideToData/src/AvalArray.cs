@@ -36,7 +36,7 @@ public class AvalArray : ISerializable, IEnumerable<Aval>
     internal void GetObjectData(Ser ser) => ser.AddValue("V", _values);
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public static AvalArray New(int nelm) => new AvalArray { _values = Aval.New<Aval>(nelm) };
+    public static AvalArray New(int nelm) => new AvalArray { _values = Aval.New<Aval>(Math.Max(nelm, 1)) };   // an empty array keeps a slot for its prototype
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     public static AvalArray New(Aval item) => new AvalArray(new Aval[] { item });
