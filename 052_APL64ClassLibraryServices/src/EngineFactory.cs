@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using IServiceLocator = AlbeTix.Common.IServiceLocator;
 using Microsoft.Extensions.Logging;
+using Autofac;
 
 namespace APL64.ClassLibraryServices;
 
@@ -22,6 +23,9 @@ public class EngineFactory
 {
     private Apl _apl;
     private AplEngine _aplEngine;
+    private Task _loadTask;
+    private Stream _apl64ConfigStream;
+    private List<(OptionalComponentWre, Type)> _optionalComponents;
 
     public AplEngine CreateAplEngine(Stream wsContentStream, string runtimeName)
     {
@@ -34,7 +38,19 @@ public class EngineFactory
 
         // _apl is only assigned inside StartApl, so the engine must be built after StartApl
         // succeeds.
-        return new AplEngine(new AplCaller(_apl));
+        return new AplEngine(new AplCaller(_apl, _loadTask));
+    }
+
+    /// <summary>
+    /// The form the generated class libraries call: the configuration stream (may be null) sets the
+    /// system state, and each listed type serves its optional component.
+    /// </summary>
+    public AplEngine CreateAplEngine(Stream wsContentStream, Stream apl64ConfigStream, string runtimeName,
+        List<(OptionalComponentWre, Type)> optionalComponents)
+    {
+        _apl64ConfigStream = apl64ConfigStream;
+        _optionalComponents = optionalComponents;
+        return CreateAplEngine(wsContentStream, runtimeName);
     }
 
     private int StartApl(Stream wsContentStream, string runtimeName)
@@ -64,12 +80,13 @@ public class EngineFactory
 
             bootstrapper.RegisterPreStartUp(new[] { typeof(XLTools).Assembly });
 
-            bootstrapper.RegisterPluginsAndFeatures();
+            bootstrapper.RegisterPluginsAndFeatures(null);
 
             var fakePfDefn = new FakePfDefn();
             var pfDefns = new PfDefns();
             var fakeAplOutputBuffering = new AplOutputBuffering();
-            var fakeAplSysState = new AplSysState(); ;
+            // Without a configuration stream the reader gives the defaults and no error.
+            var fakeAplSysState = AplSysStateReader.Read(_apl64ConfigStream, out string cfgErrorMessage);
             var fakeOsInfo = new Fakes.OsInfo();
             var fakeSessionVisibility = new FakeSessionVisibility();
 
@@ -84,6 +101,16 @@ public class EngineFactory
             registry.Register<IOsInfo>(fakeOsInfo);
             registry.Register<ILoggerService>(fakeLoggerService);
             registry.Register<ISessionVisibility>(fakeSessionVisibility);
+
+            // Registered last, the listed (real or fake) type is the one resolved for its component.
+            foreach (var (component, componentType) in _optionalComponents ?? new())
+                registry.Register(builder => builder.RegisterType(componentType).As(component switch
+                {
+                    OptionalComponentWre.Excel => typeof(IXLTools),
+                    OptionalComponentWre.RNet => typeof(IRNetTools),
+                    OptionalComponentWre.Sql => typeof(ISqlTools),
+                    _ => typeof(ICseTools),
+                }).SingleInstance());
 
             var externalConfig = registry.Resolve<IExternalConfiguration>();
 
@@ -129,9 +156,7 @@ public class EngineFactory
                 _apl.IsRunTime = true;
                 _apl.cpcInfo.IsCpc = true;
 
-                string cfgErrorMessage = string.Empty;
-
-                // cfgErrorMessage is always empty here, so the load branch always runs.
+                // A configuration error stops here: the workspace is not loaded and exitCode stays -1.
                 if (!String.IsNullOrEmpty(cfgErrorMessage))
                 {
                     logger.LogError("Application failed: " +
@@ -178,7 +203,7 @@ public class EngineFactory
     /// </summary>
     private void LoadWs(Stream wsContentStream)
     {
-        Task.Run(() =>
+        _loadTask = Task.Run(() =>
         {
             try
             {
