@@ -622,7 +622,7 @@ namespace AlbeTix.WSEngine
             string username = "APL64WsEngine";
 
             // Init Logger
-            serverAplLogger = new AplMemoryBoundLogger();
+            serverAplLogger = new AplMemoryBoundLogger(false);
 
             // Initialize APL64 Modularity
             ServiceRegistry serviceRegistry = new ServiceRegistry();
@@ -676,7 +676,7 @@ namespace AlbeTix.WSEngine
             
             args.ConfigureAplInstance(
                 baseDir,                              // Base path
-                ref configError,                      // Return any error here
+                out configError,                      // Return any error here
                 serverApl.IsRunTime,                  // This APL Instance is not a RunTime
                 null                                  // Session output archive
                 );
