@@ -40,7 +40,7 @@ public class SqlTools : ISqlTools
         // The help check runs before the left argument is defaulted, so "?" or "HELP" works even
         // when no connection is given and SqlSelf is empty. "?" must match exactly; "HELP" ignores
         // case but not surrounding blanks.
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.INT || avRight.Type == DT.FLOAT)
+        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -63,19 +63,19 @@ public class SqlTools : ISqlTools
         bool isSecure = namespaceName.Equals("#");
         string action = "";
         Aval? bindValues = null;
-        // Accepted shapes: a character or float scalar or vector, an integer scalar, a nested
+        // Accepted shapes: a one- or two-byte character scalar or vector, a string scalar, a nested
         // scalar, or a nested vector whose first item is the action. Anything else is a rank or
         // domain error.
         switch(avRight.Type)
         {
-            case DT.FLOAT:
+            case DT.CHARZ:
             case DT.CHAR:
-                // Rank 0 or 1 is allowed here, while integers below must be scalar.
+                // Rank 0 or 1 is allowed here, while a string below must be scalar.
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQL: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.INT:
+            case DT.STRING:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQL: Right argument");
                 action = avRight.GetString();
@@ -96,13 +96,13 @@ public class SqlTools : ISqlTools
                         // argument.
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.FLOAT:
+                            case DT.CHARZ:
                             case DT.CHAR:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.INT:
+                            case DT.STRING:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -157,7 +157,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.INT || avRight.Type == DT.FLOAT)
+        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -179,13 +179,13 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.FLOAT:
+            case DT.CHARZ:
             case DT.CHAR:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLDB2: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.INT:
+            case DT.STRING:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLDB2: Right argument");
                 action = avRight.GetString();
@@ -201,13 +201,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.FLOAT:
+                            case DT.CHARZ:
                             case DT.CHAR:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLDB2: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.INT:
+                            case DT.STRING:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLDB2: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -259,7 +259,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.INT || avRight.Type == DT.FLOAT)
+        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -281,13 +281,13 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.FLOAT:
+            case DT.CHARZ:
             case DT.CHAR:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLITE: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.INT:
+            case DT.STRING:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLITE: Right argument");
                 action = avRight.GetString();
@@ -303,13 +303,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.FLOAT:
+                            case DT.CHARZ:
                             case DT.CHAR:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.INT:
+                            case DT.STRING:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -361,7 +361,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.INT || avRight.Type == DT.FLOAT)
+        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -383,13 +383,13 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.FLOAT:
+            case DT.CHARZ:
             case DT.CHAR:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLMY: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.INT:
+            case DT.STRING:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLMY: Right argument");
                 action = avRight.GetString();
@@ -405,13 +405,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.FLOAT:
+                            case DT.CHARZ:
                             case DT.CHAR:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLMy: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.INT:
+                            case DT.STRING:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLMY: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -463,7 +463,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.INT || avRight.Type == DT.FLOAT)
+        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -485,13 +485,13 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.FLOAT:
+            case DT.CHARZ:
             case DT.CHAR:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕ODBC: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.INT:
+            case DT.STRING:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕ODBC: Right argument");
                 action = avRight.GetString();
@@ -507,13 +507,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.FLOAT:
+                            case DT.CHARZ:
                             case DT.CHAR:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.INT:
+                            case DT.STRING:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();

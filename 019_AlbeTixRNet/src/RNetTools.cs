@@ -338,7 +338,7 @@ public class RNetTools : IRNetTools
                     var expressionArgs = new List<object>();
                     for (var c = 1; c < rawArgs.Shape[0]; c++)
                     {
-                        object R_Element = Aval.AvalToNet(rawArgs.Pick(c), ref code, ref text);
+                        object R_Element = Aval.AvalToNet(rawArgs.Pick(c), out code, out text);
                         if (code != 0)
                         {
                             throw new DomainError($"⎕RNET: Right Arg: Substitution Value: {c}\r\n{text}");
@@ -388,9 +388,9 @@ public class RNetTools : IRNetTools
                             apl.Executor.Wait(Who.DYALOG,(Who)(-1), (_) => "<[⎕RNET;Transfer Execution to APL64]", ()=>
                             {
                                 apl.ExecAsync(evalExpr.Substring(4), Who.DYALOG, Guid.NewGuid(),
-                                    ExStepFlags.SAME_CTX, (_) => ">[⎕RNET;Transfer Execution to APL64]", null, inheritWho: false)
+                                    ExStepFlags.SAME_CTX, (_) => ">[⎕RNET;Transfer Execution to APL64]", null)
                                     .Wait();
-                            });
+                            }, null);
                         }
                         else
                         {
@@ -423,7 +423,7 @@ public class RNetTools : IRNetTools
                     var expressionArgs = new List<object>();
                     for (var c = 1; c < rawArgs.Shape[0]; c++)
                     {
-                        object R_Element = Aval.AvalToNet(rawArgs.Pick(c), ref code, ref text);
+                        object R_Element = Aval.AvalToNet(rawArgs.Pick(c), out code, out text);
                         if (code != 0)
                         {
                             throw new DomainError($"⎕RNET: Right Arg: Substitution Value: {c}\r\n{text}");

@@ -376,7 +376,7 @@ namespace AlbeTix.SqlTools.Odbc
                 List<object?> items = new();
                 for (int i = 1; i < odbcActionArgs.Shape[0]; i++)
                 {
-                    object? elt = Aval.AvalToNet(odbcActionArgs.Pick(i), ref errorCode, ref errorMessage, null, false, false);
+                    object? elt = Aval.AvalToNet(odbcActionArgs.Pick(i), out errorCode, out errorMessage, null, false, false);
                     if (errorCode != 0)
                         throw new DomainError($"⎕ODBC: Right Arg: Substitution Value: {i}\r\n{errorMessage}");
                     Type elttype = elt.GetType();
@@ -418,7 +418,7 @@ namespace AlbeTix.SqlTools.Odbc
                     if (aval.Rank > 1)
                         throw new RankError($"⎕ODBC: {errMsg}");
                     return aval.GetString();
-                case DT.VARCHAR:
+                case DT.SBOX:
                     if (aval.Rank == 2)
                     {
                         if (ReferenceEquals(aval, GetDBNull()))

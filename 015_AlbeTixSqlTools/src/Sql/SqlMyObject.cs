@@ -52,7 +52,7 @@ public class SqlMyObject {
 		helpText.AppendLine("                       instanceName ⎕SQLMY 'RegionalSettings' dateFormat decimalSeparator numberGroup");
 		helpText.AppendLine("                       instanceName ⎕SQLMY 'RollbackTransaction'");
 		helpText.AppendLine("charVec               ←instanceName ⎕SQLMY 'Self'");
-		return Aval.MakeChars(value: helpText.ToString(), trim: true);
+		return Aval.MakeChars(helpText.ToString(), true);
 	}
 	/// <summary>
 	/// Dispatches one ⎕SQLMY action to the shared instance table. sqlAction arrives in upper case,
@@ -100,7 +100,7 @@ public class SqlMyObject {
 			// DateFormat, DecimalSeparator and GroupSeparator do not check isSqlObject, so only
 			// the instance has to exist.
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = Aval.MakeChars(value: dictSqlMyInstances[instanceName].dateFormat, trim: true);
+			rc = Aval.MakeChars(dictSqlMyInstances[instanceName].dateFormat, true);
 			break;
 		// DBNull needs no instance and no argument checks, so any left argument is accepted.
 		case "DBNULL":
@@ -108,21 +108,21 @@ public class SqlMyObject {
 			break;
 		case "DECIMALSEPARATOR":
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = Aval.MakeChars(value: dictSqlMyInstances[instanceName].decimalSeparator, trim: true);
+			rc = Aval.MakeChars(dictSqlMyInstances[instanceName].decimalSeparator, true);
 			break;
 		case "GETCONNECTIONSTATE":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = Aval.MakeChars(value: dictSqlMyInstances[instanceName].GetConnectionState(), trim: true);
+			rc = Aval.MakeChars(dictSqlMyInstances[instanceName].GetConnectionState(), true);
 			break;
 		case "GETCONNECTIONSTRING":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = Aval.MakeChars(value: dictSqlMyInstances[instanceName].connectionString, trim: true);
+			rc = Aval.MakeChars(dictSqlMyInstances[instanceName].connectionString, true);
 			break;
 		case "COUNT":
 			SqlSharedMethods.ExceptionIfIsNotSqlObject(isSqlObject, sqlAction, sqlType);
-			rc = new Aval(value: dictSqlMyInstances.Count);
+			rc = new Aval(dictSqlMyInstances.Count);
 			break;
 		case "CREATE":
 			SqlSharedMethods.ExceptionIfIsNotSqlObject(isSqlObject, sqlAction, sqlType);
@@ -138,7 +138,7 @@ public class SqlMyObject {
 				dictSqlMyInstances.Remove(instanceName);
 			}
 			dictSqlMyInstances.Add(instanceName, new SqlMyInstance());
-			rc = new Aval(value: instanceName).ConvertToChar().DemoteCharToZc();
+			rc = new Aval(instanceName).ConvertToChar().DemoteCharToZc();
 			break;
 		case "DELETE":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
@@ -155,7 +155,7 @@ public class SqlMyObject {
 			break;
 		case "EXECDELETEQUERY" or "EXECDELQUERY":
 			string? ExecDelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
-			rc = new Aval(value: dictSqlMyInstances[instanceName].ExecuteDeleteQuery(ExecDelQueryCmd));
+			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteDeleteQuery(ExecDelQueryCmd));
 			break;
 		case "EXECINSERTQUERY" or "EXECINSQUERY":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
@@ -174,7 +174,7 @@ public class SqlMyObject {
 			break;
 		case "EXECSELECTQUERY" or "EXECSELQUERY":
 			string? ExecSelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
-			rc = new Aval(value: dictSqlMyInstances[instanceName].ExecuteSelectQuery(ExecSelQueryCmd));
+			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteSelectQuery(ExecSelQueryCmd));
 			break;
 		case "EXECSELECT&GET":
 			string? SelExecRcdCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
@@ -235,7 +235,7 @@ public class SqlMyObject {
 			break;
 		case "GROUPSEPARATOR":
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = Aval.MakeChars(value: dictSqlMyInstances[instanceName].groupSeparator, trim: true);
+			rc = Aval.MakeChars(dictSqlMyInstances[instanceName].groupSeparator, true);
 			break;
 		case "INSTANCES":
 			SqlSharedMethods.ExceptionIfIsNotSqlObject(isSqlObject, sqlAction, sqlType);
@@ -252,7 +252,7 @@ public class SqlMyObject {
 		case "INTRANSACTION":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
 			SqlSharedMethods.ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
-			rc = new Aval(value: dictSqlMyInstances[instanceName].InTransaction);
+			rc = new Aval(dictSqlMyInstances[instanceName].InTransaction);
 			break;
 		case "NEW":
 			SqlSharedMethods.ExceptionIfIsNotSqlObject(isSqlObject, sqlAction, sqlType);
@@ -262,7 +262,7 @@ public class SqlMyObject {
 			if (dictSqlMyInstances.ContainsKey(instanceName))
 				{ throw new DomainError("⎕SQLMY: SqliteInstance: " + instanceName + " already exists"); }
 			dictSqlMyInstances.Add(instanceName, new SqlMyInstance());
-			rc = new Aval(value: instanceName).ConvertToChar().DemoteCharToZc();
+			rc = new Aval(instanceName).ConvertToChar().DemoteCharToZc();
 			break;
 		case "OPEN":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
@@ -295,11 +295,11 @@ public class SqlMyObject {
 			// Returns an empty character vector when the name is not a known instance, rather than
 			// raising an error.
 			string SelfName = dictSqlMyInstances.ContainsKey(instanceName) ? instanceName : "";
-			rc = Aval.MakeChars(value: SelfName, trim: true);
+			rc = Aval.MakeChars(SelfName, true);
 			break;
 		default:
 			// An unknown action raises no error. The message comes back as the result.
-			rc = Aval.MakeChars(value: "⎕SQLMY action name: " + sqlAction + " not recognized", trim: true);
+			rc = Aval.MakeChars("⎕SQLMY action name: " + sqlAction + " not recognized", true);
 			break;
 		}
 		return rc;

@@ -9,7 +9,6 @@ using BrideTo.Data;
 
 using System.Text;
 using AlbeTix.SqlTools;
-using AlbeTix.SqlTools.Sqlite;
 
 namespace AlbeTix.SqlTools.Sql
 {

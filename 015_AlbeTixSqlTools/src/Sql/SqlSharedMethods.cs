@@ -389,7 +389,7 @@ namespace AlbeTix.SqlTools.Sql
                 var arguments = new List<Object>();
                 for (var i = 1; i < sqlActionArgs.Shape[0]; i++)
                 {
-                    var arg = Aval.AvalToNet(sqlActionArgs.Pick(i), ref retCode, ref arglog, null, false, false);
+                    var arg = Aval.AvalToNet(sqlActionArgs.Pick(i), out retCode, out arglog, null, false, false);
 
                     if (retCode != 0)
                     {

@@ -179,7 +179,7 @@ namespace BrideTo.Core
             case DT.Mixed:
                 // av is reassigned here, so the exception text in the inner default reports the
                 // type of the child item, not of the array.
-                av = av.AvalValues[0];
+                av = av.AvalValues[0] ?? new Aval(0);
                 if (av.IsSimpleScalar)
                     switch (av.Type)
                     {
@@ -248,7 +248,7 @@ namespace BrideTo.Core
                 return FillCsDoubleS;
 
             case DT.Mixed:
-                av = av.AvalValues[0];
+                av = av.AvalValues[0] ?? new Aval(0);
                 if (av.IsSimpleScalar)
                     switch (av.Type)
                     {
@@ -315,7 +315,7 @@ namespace BrideTo.Core
                 return FillCsDoubleA;
 
             case DT.Mixed:
-                av = av.AvalValues[0];
+                av = av.AvalValues[0] ?? new Aval(0);
                 if (av.IsSimpleScalar)
                     switch (av.Type)
                     {

@@ -43,8 +43,8 @@ namespace BrideTo.Core
 
             tkib = larg.Type switch
             {
-                DT.BOOL => larg.IntValues,
-                DT.CHAR or DT.DOUB => larg.AsInt(),
+                DT.Int => larg.IntValues,
+                DT.Bool or DT.Double => larg.AsInt(),
                 _ => lnelm > 0 ? throw new DomainError() : new int[0]
             };
 
