@@ -14,7 +14,7 @@ public class SqliteTests : IDisposable
     public void Dispose() => File.Delete(file);
 
     // A nested vector: the action, then its arguments (text, numbers or arrays as given).
-    private static Aval Args(params object[] items)
+    internal static Aval Args(params object[] items)
     {
         var v = new Aval(DT.Aval, new[] { items.Length });
         for (int i = 0; i < items.Length; i++)

@@ -206,7 +206,7 @@ namespace BrideTo.Core {
                 // been bound to the new block.
                 if (sis.Count > 0) {
                     foreach (Si si in sis) { Apl.fnsndof(si, newBlock); }
-                    Apl?.SessToApl.FireOnFnSaved();
+                    Apl.SessToApl?.FireOnFnSaved();
                 }
 
                 return FnDefError.OK;
