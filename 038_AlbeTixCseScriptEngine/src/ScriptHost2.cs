@@ -41,6 +41,8 @@ namespace AlbeTix.Cse.ScriptEngine {
 
         private ScriptHostResponse2 _lastError = null;
         int _cseGlobalEvtCnt;
+        // The handler methods attached per "object.event", so that removal detaches them by name.
+        Dictionary<string, List<string>> _attachedHandlers = new Dictionary<string, List<string>>();
 
         Dictionary<string, NuGet.Versioning.NuGetVersion> _loadedPackages = new Dictionary<string, NuGet.Versioning.NuGetVersion>(StringComparer.OrdinalIgnoreCase);
         Dictionary<string, Assembly> _loadedAssemblies = new Dictionary<string, Assembly>(StringComparer.OrdinalIgnoreCase);
@@ -1781,6 +1783,7 @@ namespace AlbeTix.Cse.ScriptEngine {
                 Session = await Session.ContinueWithAsync(script, ScriptOptions);
                 script = $"{varName}.{eventName} += _APLEvent_{_cseGlobalEvtCnt};";
                 Session = await Session.ContinueWithAsync(script, ScriptOptions);
+                AttachedHandlers(varName, eventName).Add($"_APLEvent_{_cseGlobalEvtCnt}");
 
                 if (TrackEvents)
                 {
@@ -1852,6 +1855,7 @@ namespace AlbeTix.Cse.ScriptEngine {
                 Session = await Session.ContinueWithAsync(script, ScriptOptions);
                 script = $"{varName}.{eventName} += _APLCustomEvent_{_cseGlobalEvtCnt};";
                 Session = await Session.ContinueWithAsync(script, ScriptOptions);
+                AttachedHandlers(varName, eventName).Add($"_APLCustomEvent_{_cseGlobalEvtCnt}");
 
                 if (TrackEvents)
                 {
@@ -1879,6 +1883,14 @@ namespace AlbeTix.Cse.ScriptEngine {
 
             }
 
+        }
+
+        private List<string> AttachedHandlers(string varName, string eventName)
+        {
+            string key = varName + "." + eventName;
+            if (!_attachedHandlers.TryGetValue(key, out var handlers))
+                _attachedHandlers[key] = handlers = new List<string>();
+            return handlers;
         }
 
         private string ExtractVarNames(string eventArguments)
@@ -1914,9 +1926,10 @@ namespace AlbeTix.Cse.ScriptEngine {
 
             try
             {
-                // Detaching uses the handler method name written here, and then the helper drops
+                // Detaching uses the handler names recorded when they were attached, and then the helper drops
                 // the recorded subscription.
-                Session = await Session.ContinueWithAsync($"{varName}.{eventName} -= _APLEvent;", ScriptOptions);
+                Session = await Session.ContinueWithAsync(string.Concat(AttachedHandlers(varName, eventName).Select(h => $"{varName}.{eventName} -= {h};")), ScriptOptions);
+                AttachedHandlers(varName, eventName).Clear();
                 Session = await Session.ContinueWithAsync($"_APLRemoveEvents({varName},\"{varName}\",\"{eventName}\");", ScriptOptions);
 
                 sr.ResponseData = string.Empty;
@@ -1949,7 +1962,8 @@ namespace AlbeTix.Cse.ScriptEngine {
 
             try
             {
-                Session = await Session.ContinueWithAsync($"{varName}.{eventName} -= _APLEvent;", ScriptOptions);
+                Session = await Session.ContinueWithAsync(string.Concat(AttachedHandlers(varName, eventName).Select(h => $"{varName}.{eventName} -= {h};")), ScriptOptions);
+                AttachedHandlers(varName, eventName).Clear();
                 Session = await Session.ContinueWithAsync($"_APLRemoveEvents({varName},\"{varName}\",\"{eventName}\");", ScriptOptions);
 
                 sr.ResponseData = string.Empty;

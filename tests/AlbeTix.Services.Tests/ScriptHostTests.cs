@@ -91,4 +91,20 @@ public class ScriptHostTests
         Assert.Equal(new object[] { 3, "three" }, got);
         host.Close();
     }
+
+    [Fact]
+    public async Task RemovedEventsNoLongerFire()
+    {
+        var host = await Host("class Src { public event System.EventHandler Fired; public event System.Action<int> Counted; public void Raise() { Fired?.Invoke(this, System.EventArgs.Empty); Counted?.Invoke(1); } } var s = new Src();");
+        int fired = 0;
+        host.RoutedEventCallback += (obj, evt, key, data) => fired++;
+        host.CustomEventCallback += (obj, evt, args) => fired++;
+        Assert.Equal(0, (await host.SetRoutedEvent("s", "Fired")).responseCode);
+        Assert.Equal(0, (await host.SetCustomEvent("s", "Counted")).responseCode);
+        Assert.Equal(0, (await host.RemoveRoutedEvent("s", "Fired")).responseCode);
+        Assert.Equal(0, (await host.RemoveCustomEvent("s", "Counted")).responseCode);
+        Assert.Equal(0, (await host.Execute("s.Raise();")).responseCode);
+        Assert.Equal(0, fired);
+        host.Close();
+    }
 }

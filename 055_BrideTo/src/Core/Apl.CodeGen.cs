@@ -110,9 +110,53 @@ public partial class Apl
 
     // Redefining a function that is on the state indicator: the frames that run it, whether the
     // new definition can replace it there, and the replacement.
-    internal List<Si> fnsndof_loc(Sym name) => throw new NotImplementedException("Apl.fnsndof_loc: issue 6");
+    internal List<Si> fnsndof_loc(Sym name)
+    {
+        List<Si> sis = [];
+        for (Si si = Si; si.Type != SiType.FNEOS; si = si.PrevSi)
+            if (si.Type == SiType.FNDEF && si.Block?.BlockName == name)
+                sis.Add(si);
+        return sis;
+    }
 
-    internal Si.REDEF_TYPE cs_check_redef(Si si, CodeBlock newBlock) => throw new NotImplementedException("Apl.cs_check_redef: issue 6");
+    // The new definition damages the frame when the frame's statement is not in it, or sits there
+    // in other control structures than the frame's.
+    internal Si.REDEF_TYPE cs_check_redef(Si si, CodeBlock newBlock)
+    {
+        Code code = si.CurrCode;
+        if (code == null)
+            return Si.REDEF_TYPE.None;
+        if (code.StmtIndex >= newBlock.Stmts.Length)
+            return Si.REDEF_TYPE.Sidam;
+        if (newBlock.Nodes == null)
+            return si.FrameDepth == 0 ? Si.REDEF_TYPE.None : Si.REDEF_TYPE.Sidam;
+        CodeBlock block = si.Block;
+        si.Block = newBlock;
+        try
+        {
+            return si.IsFrameDepthOk(code.StmtIndex) ? Si.REDEF_TYPE.None : Si.REDEF_TYPE.Sidam;
+        }
+        finally
+        {
+            si.Block = block;
+        }
+    }
 
-    internal void fnsndof(Si si, CodeBlock newBlock) => throw new NotImplementedException("Apl.fnsndof: issue 6");
+    // The frame goes on in the new definition at the same point of its statement (as a reloaded
+    // frame does); where that point is not found the frame is damaged and goes on at the
+    // statement's start, and where the statement is gone, at the end of the function.
+    internal void fnsndof(Si si, CodeBlock newBlock)
+    {
+        Code.XSaveProxy proxy = si.GetSaveProxy();
+        si.Block = newBlock;
+        if (proxy?.NextCodes == null)
+            si.CurrCode = null;
+        else if (proxy.NextStmt < newBlock.Stmts.Length)
+            si.CurrCode = si.VerifyCodes(proxy.NextStmt, proxy.NextOffset, proxy.NextCodes).Leader;
+        else
+        {
+            si.Flags |= SiFlags.SFDAM;
+            si.CurrCode = newBlock.Stmts[newBlock.HeadStmt].Leader;
+        }
+    }
 }

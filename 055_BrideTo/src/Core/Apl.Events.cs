@@ -56,10 +56,14 @@ namespace BrideTo.Core
         }
 
         /// <summary>Displays a value in the session.</summary>
-        internal void OnOutput(Aval av) => throw new NotImplementedException("Apl.OnOutput of a value (issue 8)");
+        internal void OnOutput(Aval av) => OnOutput(av, QuadPW, false);
 
-        /// <summary>Displays a value in the session within the width, without a line end when noNewLine is set.</summary>
-        internal void OnOutput(Aval av, int width, bool noNewLine) => throw new NotImplementedException("Apl.OnOutput of a value (issue 8)");
+        /// <summary>
+        /// Displays a value in the session within the width, as ⍞ output when noNewLine is set;
+        /// the lines go as one output, split by '\r'.
+        /// </summary>
+        internal void OnOutput(Aval av, int width, bool noNewLine)
+            => OnOutput(string.Join("\r", new Fmt(QuadPP, QuadCT, width).Display(av, noNewLine)));
 
         /// <summary>Hands the output not yet shown to the session.</summary>
         internal void FlushAllBuffers() => OutCache.Flush(SessToApl);
@@ -73,10 +77,30 @@ namespace BrideTo.Core
 
         internal Aval OnEdSs(string avalName, Aval aval, string errPrefix) => SessToApl?.FireOnEdSs(avalName, aval, errPrefix);
 
-        /// <summary>Opens the session's editor on the object named.</summary>
+        /// <summary>
+        /// Opens the session's editor on the object named at the start of what: a variable, a
+        /// function, or (Unknown) a name without a value. The text after the name goes along when
+        /// stuffing is allowed; a locked function is refused when throwLocked is set.
+        /// </summary>
         internal void OnEdit(Chars what, bool editModal, object[] modalEditSpec, double[] caretPos = null, bool allowStuffing = false,
             bool throwLocked = true, bool srcIsOpenObjectNamedAtCaret = false)
-            => throw new NotImplementedException("Apl.OnEdit (issue 8)");
+        {
+            string text = what.ToString().Trim();
+            int i = text.StartsWith('⎕') ? 1 : 0;
+            while (i < text.Length && Parser.IsID(text[i])) i++;
+            string name = text[..i], rest = text[i..].Trim();
+            SessionNameClass nameClass = SessToApl?.GetNameClassImpl(name) ?? SessionNameClass.AS_NONEXISTENT;
+            if (nameClass == SessionNameClass.AS_LOCKED && throwLocked)
+                throw new DomainError($"{name} is locked");
+            SessionEditTypes type = nameClass switch
+            {
+                SessionNameClass.AS_VARIABLE => SessionEditTypes.Variable,
+                SessionNameClass.AS_FUNCTION or SessionNameClass.AS_LOCKED => SessionEditTypes.Function,
+                _ => SessionEditTypes.Unknown,
+            };
+            SessToApl?.FireOnEdit(name, type, 0, editModal, modalEditSpec, caretPos, allowStuffing && rest.Length > 0 ? rest : null,
+                srcIsOpenObjectNamedAtCaret);
+        }
 
         /// <summary>The width of the session's history pane; without a session, ⎕PW.</summary>
         internal int OnGetHistoryResultsPaneWidth() => SessToApl?.FireOnGetHistoryResultsPaneWidth() ?? QuadPW;

@@ -129,7 +129,10 @@ namespace BrideTo.Core
 
         /// <summary>Runs the task while the interpreter waits at most timeout milliseconds (-1: until it ends), then the continuation.</summary>
         internal void Wait(Who whoIsBeingWaitedOn, int timeout, SiReasonFunc reason, Action task, Action continuation)
-            => throw new NotImplementedException("Apl.Wait with a time limit (issue 8)");
+        {
+            Executor.Wait(whoIsBeingWaitedOn, Who.Any, reason, () => Task.Run(task).Wait(timeout), null);
+            continuation?.Invoke();
+        }
 
         /// <summary>Lets the pending tasks that may run now run (⎕WGIVE, ⎕DL).</summary>
         internal void DoGive() => Executor.ExecPending(false, true);
@@ -140,8 +143,103 @@ namespace BrideTo.Core
             CallbackCache.ClearExecuteCache();
         }
 
-        /// <summary>The interpreter's loop: runs the code from CurrCode on.</summary>
-        internal void Interpret(Who who) => throw new NotImplementedException("Apl.Interpret (issue 8)");
+        /// <summary>
+        /// The interpreter's loop: runs the code after CurrCode until a code halts it (ExRunning
+        /// false). A task queued meanwhile (ExPending) runs in between, and a changed state
+        /// (ExChanged) goes on; an interrupt then is an INTERRUPT error. An error stops it with
+        /// Abend and AbendException set; CurrCode stays on the failing code.
+        /// </summary>
+        internal void Interpret(Who who)
+        {
+            Abend = E.NOERROR;
+            AbendException = null;
+            // The flag may still be up from queueing the task that runs this.
+            ExPending = false;
+            ExRunning = true;
+            try
+            {
+                while (true)
+                {
+                    while (ExRunning)
+                    {
+                        CurrCode = CurrCode.NextCode;
+                        CurrCode.Exec(this);
+                    }
+                    if (Abend != E.NOERROR || !(ExPending || ExChanged)) break;
+                    if (ExPending)
+                    {
+                        ExPending = false;
+                        Executor.ExecPending();
+                    }
+                    if (Interlocked.Exchange(ref AttnCount, 0) > 0) throw new InterruptError();
+                    ExChanged = false;
+                    ExRunning = true;
+                }
+            }
+            catch (Exception exc) when (exc is not AplStopException)
+            {
+                AbendException = exc;
+                Abend = exc is AplError aplError ? aplError.ErrNo : E.SYSTEM_ERROR;
+                AbendMessage = ErrorMessage(exc);
+            }
+            finally
+            {
+                ExRunning = false;
+            }
+        }
+
+        /// <summary>
+        /// Runs a session line or a call as an immediate frame. An error is kept in ⎕DM, shown
+        /// unless the caller wants the value, given to the task, and the frames it left are cut back.
+        /// </summary>
+        internal void RunImmediate(CodeBlock block, AplExecTask task)
+        {
+            Si baseSi = Si;
+            bool saveWantResult = WantResultButNotError;
+            WantResultButNotError = task.WantResultValue;
+            try
+            {
+                PushSi(SiType.FNIMM, block, SiFlags.SFNORM);
+                Interpret(task.Who);
+            }
+            finally
+            {
+                WantResultButNotError = saveWantResult;
+            }
+            if (AbendException != null) ReportError(task, FormDM(true, AbendMessage));
+            while (Si != baseSi) StripSi();
+        }
+
+        /// <summary>Runs a system command line (")name args").</summary>
+        internal void RunCommand(string line, AplExecTask task)
+        {
+            try
+            {
+                Cmds.Exec(new Chars(line, 1, -1));
+            }
+            catch (Exception exc) when (exc is not AplStopException)
+            {
+                ReportError(task, ErrorMessage(exc));
+            }
+        }
+
+        private static string ErrorMessage(Exception exc) => exc is AplError ? exc.Message : $"SYSTEM ERROR: {exc.Message}";
+
+        private void ReportError(AplExecTask task, string dm)
+        {
+            QuadDm = Aval.MakeChars(dm);
+            task.ValueIsError = true;
+            Aval.Replace(ref task.Value, QuadDm);
+            if (!task.WantResultValue) OnOutput(dm);
+        }
+
+        /// <summary>The parser that compiles the statements this interpreter runs.</summary>
+        internal Parser AplParser => aplParser ??= new Parser(this);
+        private Parser aplParser;
+
+        /// <summary>The system commands (lines beginning with ')').</summary>
+        internal Cmd Cmds => cmds ??= new Cmd(this);
+        private Cmd cmds;
 
         /// <summary>Shows one emitted code on the debug output and moves to the next.</summary>
         internal void ShowCode(ref Code code)
@@ -151,10 +249,22 @@ namespace BrideTo.Core
         }
 
         /// <summary>Compiles the current statement.</summary>
-        internal void ParseAndEmit() => throw new NotImplementedException("Apl.ParseAndEmit (issue 7)");
+        internal void ParseAndEmit() => ParseAndEmit(false, -1);
 
-        /// <summary>Compiles a statement of the current block (-1: the current one).</summary>
-        internal void ParseAndEmit(bool isCheck, int stmtIndex) => throw new NotImplementedException("Apl.ParseAndEmit (issue 7)");
+        /// <summary>
+        /// Compiles a statement of the current block (-1: the current one, which then goes on at
+        /// the new code) and attaches the code to it; the :Check and :Stop prefixes are kept.
+        /// </summary>
+        internal void ParseAndEmit(bool isCheck, int stmtIndex)
+        {
+            CodeBlock block = Si.Block;
+            bool isCurrent = stmtIndex < 0;
+            if (isCurrent) stmtIndex = CurrCode.StmtIndex;
+            Code.XStmt stmt = block.Stmts[stmtIndex];
+            Code code = AplParser.ParseAndEmit(new Chars(stmt.GetSource()), stmtIndex == block.TailStmt);
+            block.AttachCode(stmtIndex, code, true, true);
+            if (isCurrent) CurrCode = (Code)stmt.FindLastPrefixCode() ?? stmt;
+        }
 
         /// <summary>The session wants the value of the statement (var←{...}) but not its error.</summary>
         internal bool WantResultButNotError { get; set; }

@@ -82,11 +82,20 @@ namespace BrideTo.Core
         }
 
         /// <summary>
-        /// Gives false with the response when ⎕QQDEFAULT supplies one for ⎕ or ⍞ input, else true
-        /// with the prompt to ask with.
+        /// Gives false with the response when ⎕QQDEFAULT supplies one for ⎕ or ⍞ input (its next
+        /// complete line), else true with the prompt to ask with: the text of an unfinished line,
+        /// which is used up.
         /// </summary>
         internal bool GetQuadOrQuoteQuadInputDefaultResponse(out string prompt)
-            => throw new NotImplementedException("⎕QQDEFAULT responses to ⎕ and ⍞ input (issue 8)");
+        {
+            lock (SyncApl)
+            {
+                int end = QQDefaultBuffer.IndexOf('\n');
+                prompt = end < 0 ? QQDefaultBuffer : QQDefaultBuffer[..end];
+                QQDefaultBuffer = end < 0 ? "" : QQDefaultBuffer[(end + 1)..];
+                return end < 0;
+            }
+        }
 
         /// <summary>Refuses a system command while ⎕ input is pending.</summary>
         internal void CheckNotQuadInput()
@@ -96,8 +105,32 @@ namespace BrideTo.Core
                     throw new DomainError("Not allowed during quad input");
         }
 
-        /// <summary>Forms the ⎕DM text of the message, with the current line when withLine is set.</summary>
-        internal string FormDM(bool withLine, string message) => throw new NotImplementedException("Apl.FormDM (issue 6)");
+        /// <summary>
+        /// Forms the ⎕DM text of the message, with the current line when withLine is set. The rows
+        /// are split by '\r': the message, the statement (after the function's name and line, or
+        /// six blanks) and a caret under the place the error was found.
+        /// </summary>
+        internal string FormDM(bool withLine, string message)
+        {
+            CodeBlock block = Si.Block;
+            if (!withLine || block?.Stmts == null || CurrCode == null || CurrCode.StmtIndex >= block.Stmts.Length) return message;
+            Code.XStmt stmt = block.Stmts[CurrCode.StmtIndex];
+            string source = stmt.GetSource();
+            string prefix = Si.Type == SiType.FNDEF ? $"{block.Name}[{stmt.LineNo}] " : "      ";
+            // A statement that failed to compile has the caret of the parser; a run-time error is
+            // found again by parsing the statement for the failing code.
+            if (stmt.NextCode != null && CurrCode != stmt)
+            {
+                try
+                {
+                    AplParser.ParseAndEmit(new Chars(source), false, true);
+                }
+                catch (Exception) { }
+            }
+            int caret = ptw.cardisp[0];
+            string dm = message + "\r" + prefix + source;
+            return caret < 0 ? dm : dm + "\r" + new string(' ', prefix.Length + caret) + "∧";
+        }
 
         internal Aval EditInfoGet(string objectType, string objectEdId) => SessToApl?.FireEditInfoGet(objectType, objectEdId);
 

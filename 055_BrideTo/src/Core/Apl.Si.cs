@@ -112,14 +112,32 @@ public partial class Apl
         CurrCode = null;
     }
 
+    /// <summary>Stops the interpreter loop after the instruction that is running.</summary>
     internal void xhalt()
     {
-        throw new NotImplementedException("Apl.xhalt: issue 6");
+        ExRunning = false;
     }
 
+    /// <summary>
+    /// )RESET: depth suspended levels (-1: all) are to be cleared. A suspended task is resumed
+    /// with the reset for the executor to unwind; with none suspended only ResetAction is left.
+    /// </summary>
     internal void CmdReset(int depth)
     {
-        throw new NotImplementedException("Apl.CmdReset: issue 6");
+        bool suspended = false;
+        for (Si si = Si; si.Type != SiType.FNEOS; si = si.PrevSi)
+            suspended |= si.IsSuspended;
+        if (suspended)
+        {
+            AxResume(ResumeReason.AXR_RESET, depth, null, null);
+            Executor.Resume(ResumeReason.AXR_RESET);
+        }
+        else
+        {
+            Action action = ResetAction;
+            ResetAction = null;
+            action?.Invoke();
+        }
     }
 
     internal void InterpFail(string message, string details)
@@ -127,39 +145,113 @@ public partial class Apl
         throw new NotImplementedException("Apl.InterpFail: issue 8");
     }
 
+    /// <summary>
+    /// Records the error of the running statement: Abend and its message for the executor, and
+    /// ⎕DM, the message followed by the statement it was found in.
+    /// </summary>
     internal void SetError(E error, string message)
     {
-        throw new NotImplementedException("Apl.SetError: issue 6");
+        Abend = error;
+        AbendMessage = message;
+        QuadDm = Aval.MakeChars(FormDM(true, message));
     }
 
     internal void RecordException(Exception exception)
     {
-        throw new NotImplementedException("Apl.RecordException: issue 6");
+        SetError(exception is AplError error ? error.ErrNo : E.SYSTEM_ERROR, exception.Message);
+        AbendException = exception;
     }
 
+    /// <summary>Leaves the reason execution is to go on with (and its data) for the executor to act on.</summary>
     internal void AxResume(ResumeReason reason, int data, Aval anchor, string text)
     {
-        throw new NotImplementedException("Apl.AxResume: issue 6");
+        axResume.nResume = reason;
+        axResume.nData = data;
+        Aval.Replace(ref axResume.pAnchor, anchor);
+        axResume.pString = text;
+        axResume.nPending = true;
     }
 
+    /// <summary>
+    /// Branches within the top frame's block to a line or statement. The control structures left
+    /// drop their frames; one left from its :Try or :Catch part runs its :Finally block first,
+    /// with the branch (or the error value, then raised again) kept in the frame that ends it.
+    /// An error value only goes to a :Finally block. True when control went on at the target.
+    /// </summary>
     internal bool BranchTo(EsAllow allow, bool isLine, int target, Aval value)
     {
-        throw new NotImplementedException("Apl.BranchTo: issue 6");
+        Si si = Si;
+        CodeBlock block = si.Block;
+        int stmt = isLine ? block.LineToStmt(target) : target;
+        FnNode[] nodes = block.Nodes;
+        int to = block.Stmts[stmt].NodeIndex;
+        int passedFinal = 0;
+        for (int n = nodes == null ? 0 : block.Stmts[CurrCode.StmtIndex].NodeIndex; n > 0 && !IsOwnerNode(nodes, n, to); n = nodes[n].OwnerNode)
+        {
+            FnNode node = nodes[n];
+            if ((node.Flags & FnNodeFlags.nfTypeMask) == FnNodeFlags.ntFinal)
+                passedFinal = node.FinalStmt;
+            else if (node.FinalStmt > 0 && node.FinalStmt != passedFinal)
+            {
+                PopFramesTo(si, nodes[block.Stmts[node.FinalStmt].NodeIndex].Depth - 1);
+                si.PushFrame(value == null ? new SiFrameFinalGoto(stmt) : new SiFrameFinalError(value));
+                // Go on after the :Finally statement's XCSFINAL: the frame that ends the block is pushed here.
+                if (block.Stmts[node.FinalStmt].NextCode == null)
+                    ParseAndEmit(false, node.FinalStmt);
+                Code code = block.Stmts[node.FinalStmt].GetExecCode();
+                while (code.X != X.XCSFINAL && code.NextCode?.StmtIndex == node.FinalStmt)
+                    code = code.NextCode;
+                CurrCode = code.X == X.XCSFINAL ? code : code.Leader;
+                return true;
+            }
+        }
+        if (value != null)
+            return false;
+        FnNode toNode = nodes?[to];
+        int depth = toNode == null ? 0 : toNode.Depth;
+        // The first statement of a :For, :Try, :Finally or :Select block is run before its frame is pushed.
+        if (toNode != null && toNode.FirstStmt == stmt && (toNode.Flags & FnNodeFlags.nfTypeMask) is FnNodeFlags.ntFor
+                or FnNodeFlags.ntTry or FnNodeFlags.ntFinal or FnNodeFlags.ntSel)
+            depth--;
+        PopFramesTo(si, depth);
+        CurrCode = block.Stmts[stmt].GetExecCode().Leader;
+        return true;
     }
 
+    private static bool IsOwnerNode(FnNode[] nodes, int owner, int node)
+    {
+        for (; node >= 0; node = nodes[node].OwnerNode)
+            if (node == owner)
+                return true;
+        return false;
+    }
+
+    private static void PopFramesTo(Si si, int depth)
+    {
+        while (si.SiFrame != null && si.FrameDepth > depth)
+            si.PopFrame();
+    }
+
+    /// <summary>→ in a defined function: an empty target goes on with the next statement, else its first item is the line.</summary>
     internal void BranchToLine(Aval target)
     {
-        throw new NotImplementedException("Apl.BranchToLine: issue 6");
+        if (target == null)
+            throw new ValueError();
+        if (!target.IsNum() && target.Nelm > 0)
+            throw new DomainError();
+        if (target.Nelm == 0 || Si.Type != SiType.FNDEF)
+            return;
+        BranchTo(EsAllow.denyPushES, true, target.Pick(0).GetInt(), null);
     }
 
     internal void BranchToLine(int line, EsAllow allow)
     {
-        throw new NotImplementedException("Apl.BranchToLine: issue 6");
+        BranchTo(allow, true, line, null);
     }
 
     internal void BranchToStmt(int stmt, EsAllow allow)
     {
-        throw new NotImplementedException("Apl.BranchToStmt: issue 6");
+        BranchTo(allow, false, stmt, null);
     }
 
     internal bool csTryNodeElxParent()

@@ -74,14 +74,30 @@ public partial class Apl
 
     internal void Replace(int index, Aval value) => Aval.Replace(ref ValueStack[index], value);
 
+    /// <summary>The value of a variable or system variable (⎕ name) for a host; null when it has none.</summary>
     public Aval GetVar(string name, Who who)
     {
-        throw new NotImplementedException("Apl.GetVar: issue 6");
+        Sym sym = ParseName(name, ParseNameFlags.AllowQuad | ParseNameFlags.Throw);
+        return sym.IsVar ? sym.GetAval(this) : null;
     }
 
+    /// <summary>Assigns a variable or system variable for a host; null when done, else the reason it was refused.</summary>
     public string PutVar(string name, Aval value, Who who)
     {
-        throw new NotImplementedException("Apl.PutVar: issue 6");
+        Sym sym = ParseName(name, ParseNameFlags.AllowQuad);
+        if (sym == null)
+            return $"Invalid name '{name}'";
+        if (sym.HasCode || sym.IsLabel || sym.IsQuad && !sym.IsVar)
+            return $"'{name}' is not a variable";
+        try
+        {
+            sym.SetAval(this, value);
+            return null;
+        }
+        catch (AplError e)
+        {
+            return e.Message;
+        }
     }
 
     /// <summary>Runs an expression on the interpreter's task and waits for its result.</summary>

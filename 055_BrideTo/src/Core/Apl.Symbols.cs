@@ -155,20 +155,33 @@ public partial class Apl
         => SymTab.Table.Values.Where(sym => sym.HasCode).Select(sym => sym.GetCodeBlock()?.DceasInfo)
             .Where(info => info != null).ToList();
 
+    /// <summary>A watchpoint can be set on a well-formed name that is not a function or a label.</summary>
     internal bool IsValidWatchName(string name)
     {
-        throw new NotImplementedException("Apl.IsValidWatchName: issue 6");
+        name = CheckName(name);
+        return name != null && !(SymTab.Table.TryGetValue(name, out Sym sym) && (sym.HasCode || sym.IsLabel));
     }
 
     /// <summary>The trace line of the current statement: the function name, line number and result.</summary>
     internal string FormatFnLn(bool withResult)
     {
-        throw new NotImplementedException("Apl.FormatFnLn: issue 6");
+        string text = $"{(Si.Block.Name.Length > 0 ? Si.Block.Name : "{}")}[{Si.CurrLine}]";
+        Aval result = withResult && StackIndex > Si.PrevVs ? Peek() : null;
+        if (result == null)
+            return text;
+        Aval shown = Prim.Thorn(this, null, result);
+        return shown.Rank <= 1 ? text + " " + shown.GetString() : text;
     }
 
-    /// <summary>Checks, after a call, that a value is there when the code that follows needs one.</summary>
+    /// <summary>
+    /// Checks, after a call, that a value is there when the code that follows needs one: no value
+    /// (null) on top before such code is a VALUE ERROR; a statement end takes none.
+    /// </summary>
     internal void lafvek()
     {
-        throw new NotImplementedException("Apl.lafvek: issue 6");
+        Code next = NextCode;
+        if (StackIndex >= 0 && Peek() == null && next != null && Code.query_lafvek(next)
+            && next is not (Code.XEOSD or Code.XEOSID or Code.XEOSIN or Code.XEOSN or Code.XStmt))
+            throw new ValueError();
     }
 }

@@ -89,14 +89,22 @@ public partial class Apl
     /// <summary>The system options (⎕SYS); all 0 in a new instance.</summary>
     public SysOpt[] SysOpts { get; } = new SysOpt[32];
 
-    internal Aval GetQuadSys()
-    {
-        throw new NotImplementedException("Apl.GetQuadSys: issue 6");
-    }
+    /// <summary>⎕SYS: the system options as an integer vector.</summary>
+    internal Aval GetQuadSys() => new Aval(SysOpts.Select(opt => opt.val).ToArray());
 
+    /// <summary>⎕SYS←: sets the leading options from an integer scalar or vector; check refuses a longer one.</summary>
     internal void SetQuadSys(Apl apl, Aval value, bool check)
     {
-        throw new NotImplementedException("Apl.SetQuadSys: issue 6");
+        if (value.Rank > 1)
+            throw new RankError();
+        if (check && value.Nelm > SysOpts.Length)
+            throw new LengthError();
+        int count = Math.Min(value.Nelm, SysOpts.Length);
+        int[] values = new int[count];
+        for (int i = 0; i < count; i++)
+            values[i] = value.Pick(i).GetInt();
+        for (int i = 0; i < count; i++)
+            apl.SysOpts[i].val = values[i];
     }
 
     private readonly List<int> intList = [];
@@ -109,8 +117,9 @@ public partial class Apl
     }
 
     /// <summary>The argument (⎕CWAXIS, ⎕CWLARG, ⎕CWRARG …) of the primitive a ⎕CW callback runs for.</summary>
-    internal Aval CWQuadPrimArgs(Q which)
-    {
-        throw new NotImplementedException("Apl.CWQuadPrimArgs: issue 6");
-    }
+    /// <summary>
+    /// Null when no ⎕CW environment is there: no code of the interpreter pushes the FNCWPRIM frame
+    /// such an environment would be kept in.
+    /// </summary>
+    internal Aval CWQuadPrimArgs(Q which) => null;
 }

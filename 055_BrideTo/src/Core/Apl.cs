@@ -28,8 +28,9 @@ public partial class Apl
 
     /// <summary>Reads an instance back from a saved workspace; pairs with GetObjectData(Ser).</summary>
     internal Apl(Ser ser)
+        : this((IServiceLocator)null)
     {
-        throw new NotImplementedException("Apl(Ser): issue 9");
+        ReadObjectData(ser);
     }
 
     /// <summary>The registry the instance was created with; services are resolved from it.</summary>

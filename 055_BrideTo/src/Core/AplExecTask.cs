@@ -147,7 +147,22 @@ namespace BrideTo.Core
                 finally { Apl.Executor.EndGive(); }
             }
             else if (TaskAction != null) TaskAction();
-            else throw new NotImplementedException("AplExecTask: running an expression or a function call (issue 8)");
+            else if (Expression == null) Call();
+            else if (Expression.TrimStart().StartsWith(')')) Apl.RunCommand(Expression.TrimStart(), this);
+            else Apl.RunImmediate(Apl.ConStruct.DefineExpr(new Chars(Expression)), this);
+        }
+
+        /// <summary>
+        /// Calls the function by name: niladic without arguments, else monadic or dyadic; the
+        /// arguments go on the value stack, the right one first.
+        /// </summary>
+        private void Call()
+        {
+            Sym sym = Apl.ParseName(Function, ParseNameFlags.AllowQuad | ParseNameFlags.Throw);
+            CodeBlock block = Apl.ConStruct.DefineCall(sym, Right == null ? 0 : Left == null ? 1 : 2);
+            if (Right != null) Apl.Push(Right);
+            if (Left != null) Apl.Push(Left);
+            Apl.RunImmediate(block, this);
         }
 
         /// <summary>

@@ -1,80 +1,433 @@
 namespace BrideTo.Core;
 
-// The semantic actions of the grammar's rules (Init_semantics, index = PN) and the walk-and-emit
-// primitives they rest on. They come with the parse tables ("Parser tables and code generation");
-// until then each one says so when reached.
+// The semantic actions of the grammar's rules (Init_semantics, index = PN; the rules are in
+// Parser.Grammar.txt) and the walk-and-emit primitives they rest on. A node's items x1..xn are in
+// source order. Values go on the stack right to left: the right argument is evaluated first, so
+// the left argument (or the leftmost item of a strand) ends on top.
 internal partial class Parser
 {
     internal partial class Wae
     {
-        private static NotImplementedException Missing(string what) => new($"Parser.Wae.{what} comes with the parse tables (issue 7)");
+        private static NotImplementedException Missing(string what) => new($"Parser.Wae.{what} is not done yet (issue 7)");
 
         /// <summary>Walks a subtree: runs the semantic action of its rule; returns the action's count.</summary>
-        private int Walk(IA b, Node a) => throw Missing(nameof(Walk));
+        private int Walk(IA b, Node a) => semantics[(int)a.pn](b, a);
 
         /// <summary>Appends a code to the statement's code list (codes[0] is the last one emitted).</summary>
-        private void Emit(Code code) => throw Missing(nameof(Emit));
+        private void Emit(Code code) => codes.Insert(0, code);
 
         /// <summary>Links the emitted codes into the chain that runs the statement; returns its first code.</summary>
-        private Code GetCode() => throw Missing(nameof(GetCode));
+        private Code GetCode()
+        {
+            Code next = null;
+            foreach (Code code in codes)
+            {
+                code.NextCode = next;
+                next = code;
+            }
+            return next == null ? null : OptimizeJumpTargets(next);
+        }
 
         /// <summary>Lets the jumps of a code chain go straight to the codes their targets lead to.</summary>
-        internal static Code OptimizeJumpTargets(Code code) => throw Missing(nameof(OptimizeJumpTargets));
+        internal static Code OptimizeJumpTargets(Code code)
+        {
+            for (Code c = code; c != null; c = c.NextCode)
+            {
+                Code target = c.JumpTarget?.UnLeader, t = target;
+                while (t is Code.XJumpTarget && t.NextCode != null)
+                    t = t.NextCode;
+                if (t != target)
+                    c.JumpTarget = t;
+            }
+            return code;
+        }
 
-        /// <summary>Emits a selective-assignment code and stacks its inverse; pops n inverses.</summary>
-        private void EmitXssInv(Code code) => throw Missing(nameof(EmitXssInv));
-        private void EmitXssInvPop(int n) => throw Missing(nameof(EmitXssInvPop));
+        /// <summary>
+        /// Stacks the inverse of a selective-assignment location code (emitted, innermost first,
+        /// once the target is walked); the generic inverse moves the new value down n levels.
+        /// </summary>
+        private void EmitXssInv(Code code) => xssInv.Push(code);
+        private void EmitXssInvPop(int n) => xssInv.Push(new Code.XSSINV(n));
 
         /// <summary>Checks a name (or dotted name) before code that uses it is emitted.</summary>
-        private void Check(Sym sym) => throw Missing(nameof(Check));
-        private void Check(SymDef[] syms) => throw Missing(nameof(Check));
+        /// A name the tokenizer left without a symbol (or a dotted name with a missing part) is a
+        /// syntax error.
+        private void Check(Sym sym)
+        {
+            if (sym == null) throw new SyntaxError("");
+        }
+
+        private void Check(SymDef[] syms)
+        {
+            if (syms == null || syms.Length == 0 || Array.IndexOf(syms, null) >= 0) throw new SyntaxError("");
+        }
 
         /// <summary>Entry 0 and the start rule have no action.</summary>
         private int waeoops(IA b, Node a) => throw new SystemError($"Parser.Wae: no semantic action for rule {a.pn}");
 
-        private int waenone(IA b, Node a) => throw Missing(nameof(waenone));
+        /// <summary>The elideable rules never make a node of their own.</summary>
+        private int waenone(IA b, Node a) => throw new SystemError($"Parser.Wae: elided rule {a.pn} reached");
 
-        private int waej0200(IA b, Node a) => throw Missing(nameof(waej0200));
-        private int waej0500(IA b, Node a) => throw Missing(nameof(waej0500));
-        private int waej0600(IA b, Node a) => throw Missing(nameof(waej0600));
-        private int waej0700(IA b, Node a) => throw Missing(nameof(waej0700));
-        private int waej0800(IA b, Node a) => throw Missing(nameof(waej0800));
+        /// <summary>S → E: the value is shown unless the statement is an assignment.</summary>
+        private int waej0200(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x1);
+            bool quiet = a.x1.pn is PN.PJ1000 or PN.PJ1100 or PN.PJ1200;
+            if (is_last_statement_ && sie_type_ == SiType.FNEX)
+                Emit(quiet ? new Code.XEOSEN() : new Code.XEOSED());
+            else
+                Emit(quiet ? new Code.XEOSN() : new Code.XEOSD());
+            ptw.vvp -= 1;
+            return 0;
+        }
+
+        /// <summary>N → VID: one assignment target.</summary>
+        private int waej0500(IA b, Node a)
+        {
+            waejVIDleft(a.x1);
+            return 1;
+        }
+
+        /// <summary>N → ( NL ): a strand of assignment targets.</summary>
+        private int waej0600(IA b, Node a) => Walk(b, a.x2);
+
+        /// <summary>NL → VID and NL → VID NL: the targets are stacked right to left (the first name pops first).</summary>
+        private int waej0700(IA b, Node a)
+        {
+            waejVIDleft(a.x1);
+            return 1;
+        }
+
+        private int waej0800(IA b, Node a)
+        {
+            int n = Walk(b, a.x2);
+            waejVIDleft(a.x1);
+            return n + 1;
+        }
+
         private int waej1100(IA b, Node a) => throw Missing(nameof(waej1100));
-        private int waej1400(IA b, Node a) => throw Missing(nameof(waej1400));
-        private int waej1600(IA b, Node a) => throw Missing(nameof(waej1600));
-        private int waej1700(IA b, Node a) => throw Missing(nameof(waej1700));
-        private int waej1800(IA b, Node a) => throw Missing(nameof(waej1800));
-        private int waej1900(IA b, Node a) => throw Missing(nameof(waej1900));
-        private int waej2000(IA b, Node a) => throw Missing(nameof(waej2000));
-        private int waej2100(IA b, Node a) => throw Missing(nameof(waej2100));
-        private int waej2300(IA b, Node a) => throw Missing(nameof(waej2300));
-        private int waej2400(IA b, Node a) => throw Missing(nameof(waej2400));
-        private int waej2500(IA b, Node a) => throw Missing(nameof(waej2500));
-        private int waej2600(IA b, Node a) => throw Missing(nameof(waej2600));
-        private int waej2700(IA b, Node a) => throw Missing(nameof(waej2700));
-        private int waej2800(IA b, Node a) => throw Missing(nameof(waej2800));
-        private int waej2900(IA b, Node a) => throw Missing(nameof(waej2900));
-        private int waej3000(IA b, Node a) => throw Missing(nameof(waej3000));
-        private int waej3100(IA b, Node a) => throw Missing(nameof(waej3100));
-        private int waej3200(IA b, Node a) => throw Missing(nameof(waej3200));
-        private int waej3300(IA b, Node a) => throw Missing(nameof(waej3300));
-        private int waej3500(IA b, Node a) => throw Missing(nameof(waej3500));
-        private int waej3600(IA b, Node a) => throw Missing(nameof(waej3600));
-        private int waej3700(IA b, Node a) => throw Missing(nameof(waej3700));
-        private int waej3750(IA b, Node a) => throw Missing(nameof(waej3750));
-        private int waej3800(IA b, Node a) => throw Missing(nameof(waej3800));
-        private int waej3900(IA b, Node a) => throw Missing(nameof(waej3900));
-        private int waej4000(IA b, Node a) => throw Missing(nameof(waej4000));
-        private int waej4100(IA b, Node a) => throw Missing(nameof(waej4100));
-        private int waej4300(IA b, Node a) => throw Missing(nameof(waej4300));
-        private int waej4400(IA b, Node a) => throw Missing(nameof(waej4400));
-        private int waej4500(IA b, Node a) => throw Missing(nameof(waej4500));
-        private int waej4600(IA b, Node a) => throw Missing(nameof(waej4600));
-        private int waej4700(IA b, Node a) => throw Missing(nameof(waej4700));
-        private int waej4800(IA b, Node a) => throw Missing(nameof(waej4800));
-        private int waej4900(IA b, Node a) => throw Missing(nameof(waej4900));
-        private int waej5000(IA b, Node a) => throw Missing(nameof(waej5000));
-        private int waej5100(IA b, Node a) => throw Missing(nameof(waej5100));
-        private int waej5200(IA b, Node a) => throw Missing(nameof(waej5200));
+
+        /// <summary>E → F E: monadic call.</summary>
+        private int waej1400(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x2);
+            Walk(IA.MONADIC, a.x1);
+            return 0;
+        }
+
+        /// <summary>E → A F E: dyadic call; the left argument ends on top of the right one.</summary>
+        private int waej1600(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x3);
+            Walk(IA.NONE, a.x1);
+            Walk(IA.DYADIC, a.x2);
+            return 0;
+        }
+
+        /// <summary>E → T E and A → T A: a strand, joined into one nested value.</summary>
+        private int waej1700(IA b, Node a)
+        {
+            var items = new List<Node>();
+            for (Node n = a; ; n = n.x2)
+            {
+                items.Add(n.x1);
+                if (n.x2.pn != a.pn) { items.Add(n.x2.pn == PN.PJ1800 ? n.x2.x1 : n.x2); break; }
+            }
+            var mask = new bool[items.Count];
+            for (int i = items.Count - 1; i >= 0; --i)
+            {
+                Walk(IA.NONE, items[i]);
+                mask[i] = items[i].pn == PN.PJ2000;
+            }
+            Emit(new Code.XJNS(mask));
+            ptw.vvp -= items.Count - 1;
+            return 0;
+        }
+
+        /// <summary>A → T: a left argument of one item.</summary>
+        private int waej1800(IA b, Node a) => Walk(b, a.x1);
+
+        private int waej1900(IA b, Node a) => waej1700(b, a);
+
+        /// <summary>T → V2CON: a constant.</summary>
+        private int waej2000(IA b, Node a)
+        {
+            Emit(new Code.XFC(a.x1.token.Aval));
+            ++ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>T → VID: a variable, a niladic function or a ⎕ name.</summary>
+        private int waej2100(IA b, Node a)
+        {
+            waejVIDright(a.x1);
+            return 0;
+        }
+
+        /// <summary>T → ( E ).</summary>
+        private int waej2300(IA b, Node a) => Walk(b, a.x2);
+
+        /// <summary>T → T X: indexing; the index items go below the indexed value.</summary>
+        private int waej2400(IA b, Node a)
+        {
+            int rank = Walk(IA.NONE, a.x2);
+            Walk(IA.NONE, a.x1);
+            Emit(new Code.XSUBS(1, rank));
+            ptw.vvp -= rank;
+            return 0;
+        }
+
+        /// <summary>X → [ L ]: returns the number of items.</summary>
+        private int waej2500(IA b, Node a) => Walk(b, a.x2);
+
+        /// <summary>The scalar function of a primitive base function (B → V2FN), if it is one.</summary>
+        private static bool ScalarFn(Node f, out Prim.DSF sfn)
+        {
+            sfn = Prim.DSF.undefined;
+            return f.pn == PN.PJ3400 && f.x1.SIT == SIT.CC && Prim.LookupDS(f.x1.token.CC, out sfn);
+        }
+
+        /// <summary>
+        /// F → F V2MOPR: reduce and scan (of a primitive scalar function, or generic); each and commute of any
+        /// function (commute, dyadic: the arguments swap; monadic: the argument is used on both sides).
+        /// </summary>
+        private int waej2600(IA b, Node a)
+        {
+            char op = a.x2.token.CC;
+            if (IsIA(b, IA.LOCAT))
+                throw Nonce(a);
+            if (op == '⍨')
+            {
+                if (IsIA(b, IA.AXIS))
+                    throw Nonce(a);
+                if (IsIA(b, IA.DYADIC))
+                    Emit(new Code.XCOMMUTE());
+                else
+                {
+                    Emit(new Code.XCOMMUTEM());
+                    ++ptw.vvp;
+                }
+                return Walk(IA.DYADIC, a.x1);
+            }
+            if (op == '¨')
+                return Each(b, a.x1);
+            if (IsIA(b, IA.DYADIC))
+                throw Nonce(a);
+            bool axis = IsIA(b, IA.AXIS);
+            if (!ScalarFn(a.x1, out Prim.DSF sfn))
+                return ReduceScanGeneric(op, axis, a);
+            X x = op switch
+            {
+                '/' => axis ? X.XREDPA : X.XREDPFN,
+                '⌿' => axis ? X.XREDPA : X.XREDPF,
+                '\\' => axis ? X.XSCNPA : X.XSCNPFN,
+                '⍀' => axis ? X.XSCNPA : X.XSCNPF,
+                _ => throw Nonce(a),
+            };
+            var args = new CodeArgs { sfn = sfn };
+            Emit(GenCode(x, ref args));
+            if (axis) --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>
+        /// Reduce and scan of any other function: the init code (last axis, first axis, given
+        /// axis) sets up the loop; the loop code pushes the next item on top of the accumulator
+        /// and falls into f, whose end code goes back to it; when done it jumps past the end code.
+        /// </summary>
+        private int ReduceScanGeneric(char op, bool axis, Node a)
+        {
+            bool scan = op is '\\' or '⍀';
+            X init = op switch
+            {
+                '/' or '\\' => axis ? X.XREDGIA : X.XREDGIL,
+                '⌿' or '⍀' => axis ? X.XREDGIA : X.XREDGIF,
+                _ => throw Nonce(a),
+            };
+            if (scan) init = init == X.XREDGIA ? X.XSCNGIA : init == X.XREDGIL ? X.XSCNGIL : X.XSCNGIF;
+            var args = new CodeArgs();
+            Emit(GenCode(init, ref args));
+            if (axis) --ptw.vvp;
+            Code loop = GenCode(scan ? X.XSCNGL : X.XREDGL, ref args);
+            Emit(loop);
+            Walk(IA.DYADIC, a.x1);
+            Code end = GenCode(scan ? X.XSCNGE : X.XREDGE, ref args);
+            end.JumpTarget = loop;
+            Emit(end);
+            var past = new Code.XJumpTarget();
+            Emit(past);
+            loop.JumpTarget = past;
+            return 0;
+        }
+
+        /// <summary>
+        /// f¨: XEACHI makes room for the item and the loop state; the loop code (XMEACHL, XDEACHL)
+        /// puts the next item(s) on top and falls into f, whose XEACHE goes back to it; when the
+        /// items are done it leaves the result in place of the arguments and jumps past XEACHE.
+        /// </summary>
+        private int Each(IA b, Node f)
+        {
+            IA valence = b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS);
+            if (valence != IA.MONADIC && valence != IA.DYADIC)
+                throw Nonce(f);
+            Emit(new Code.XEACHI());
+            Code.EachBase loop = valence == IA.DYADIC ? new Code.XDEACHL(FF.ITSELF) : new Code.XMEACHL(FF.ITSELF);
+            Emit(loop);
+            Walk(valence, f);
+            var end = new Code.XEACHE { JumpTarget = loop };
+            Emit(end);
+            var past = new Code.XJumpTarget();
+            Emit(past);
+            loop.JumpTarget = past;
+            if (valence == IA.DYADIC) --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>F → T V2MOPR, called monadically: replicate and expand (the array operand is the left argument).</summary>
+        private int waej2700(IA b, Node a)
+        {
+            char op = a.x2.token.CC;
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.MONADIC || op is not ('/' or '⌿' or '\\' or '⍀'))
+                throw Nonce(a);
+            Walk(IA.NONE, a.x1);
+            Emit(new Code.XAPD(op));
+            --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>F → F V2DOPR G: the inner product of two primitive scalar functions.</summary>
+        private int waej2800(IA b, Node a)
+        {
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC || a.x2.token.CC != '.'
+                || !ScalarFn(a.x1, out Prim.DSF left) || !ScalarFn(a.x3, out Prim.DSF right))
+                throw Nonce(a);
+            Emit(new Code.XPFNDOTPFN(left, right));
+            --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>F → ∘ . G: the outer product of a primitive scalar function.</summary>
+        private int waej2900(IA b, Node a)
+        {
+            if (a.x2.token.CC != '.')
+                throw Syntax(a.x2);
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC || !ScalarFn(a.x3, out Prim.DSF sfn))
+                throw Nonce(a);
+            Emit(new Code.XJDPFN(sfn));
+            --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>
+        /// F → F ∘ G: with a function g, f∘g y is f g y and x f∘g y is x f g y (g runs on the right
+        /// argument, brought to the top and back by XCOMMUTE); with an array, f∘A y is y f A.
+        /// </summary>
+        private int waej3000(IA b, Node a)
+        {
+            IA valence = b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS);
+            if (a.x3.pn != PN.PJ3400)
+            {
+                if (valence != IA.MONADIC)
+                    throw Nonce(a);
+                Walk(IA.NONE, a.x3);
+                Emit(new Code.XCOMMUTE());
+                return Walk(IA.DYADIC, a.x1);
+            }
+            if (valence == IA.MONADIC)
+            {
+                Walk(IA.MONADIC, a.x3);
+                return Walk(IA.MONADIC, a.x1);
+            }
+            if (valence != IA.DYADIC)
+                throw Nonce(a);
+            Emit(new Code.XCOMMUTE());
+            Walk(IA.MONADIC, a.x3);
+            Emit(new Code.XCOMMUTE());
+            return Walk(IA.DYADIC, a.x1);
+        }
+
+        /// <summary>F → F X: a function with an axis; the axis goes on top of the arguments.</summary>
+        private int waej3100(IA b, Node a)
+        {
+            if (Walk(IA.NONE, a.x2) != 1)
+                throw Syntax(a.x2);
+            return Walk(b | IA.AXIS, a.x1);
+        }
+
+        /// <summary>F → ( F ).</summary>
+        private int waej3200(IA b, Node a) => Walk(b, a.x2);
+
+        /// <summary>L → I and L → I ; L: the index items, rightmost first; returns their number.</summary>
+        private int waej3300(IA b, Node a) => Walk(b, a.x1);
+
+        private int waej3500(IA b, Node a)
+        {
+            int n = Walk(b, a.x3);
+            return n + Walk(b, a.x1);
+        }
+
+        /// <summary>I → E and I → (empty, an elided axis): one index item.</summary>
+        private int waej3600(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x1);
+            return 1;
+        }
+
+        private int waej3700(IA b, Node a)
+        {
+            Emit(new Code.XCSNULL());   // null: the whole axis
+            ++ptw.vvp;
+            return 1;
+        }
+
+        /// <summary>F → T ∘ G: A∘g y is A g y.</summary>
+        private int waej3750(IA b, Node a)
+        {
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.MONADIC || a.x3.pn != PN.PJ3400)
+                throw Nonce(a);
+            Walk(IA.NONE, a.x1);
+            return Walk(IA.DYADIC, a.x3);
+        }
+
+        /// <summary>F → T V2DOPR G: no dyadic operator takes an array left operand here.</summary>
+        private int waej3800(IA b, Node a) => throw Nonce(a);
+
+        /// <summary>E → F X A F E: a function with an axis applied to a dyadic call.</summary>
+        private int waej3900(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x5);
+            Walk(IA.NONE, a.x3);
+            Walk(IA.DYADIC, a.x4);
+            return AxisCall(a);
+        }
+
+        /// <summary>E → F X F E: a function with an axis applied to a monadic call.</summary>
+        private int waej4000(IA b, Node a)
+        {
+            Walk(IA.NONE, a.x4);
+            Walk(IA.MONADIC, a.x3);
+            return AxisCall(a);
+        }
+
+        /// <summary>Calls x1 with the axis x2 on the value on top.</summary>
+        private int AxisCall(Node a)
+        {
+            if (Walk(IA.NONE, a.x2) != 1)
+                throw Syntax(a.x2);
+            return Walk(IA.MONADIC | IA.AXIS, a.x1);
+        }
+
+        /// <summary>The reserved rules (R → VIDM) cannot be reached: the tokenizer makes no VIDM.</summary>
+        private int waej4100(IA b, Node a) => throw Syntax(a);
+        private int waej4300(IA b, Node a) => throw Syntax(a);
+        private int waej4400(IA b, Node a) => throw Syntax(a);
+        private int waej4500(IA b, Node a) => throw Syntax(a);
+        private int waej4600(IA b, Node a) => throw Syntax(a);
+        private int waej4700(IA b, Node a) => throw Syntax(a);
+        private int waej4800(IA b, Node a) => throw Syntax(a);
+        private int waej4900(IA b, Node a) => throw Syntax(a);
+        private int waej5000(IA b, Node a) => throw Syntax(a);
+        private int waej5100(IA b, Node a) => throw Syntax(a);
+        private int waej5200(IA b, Node a) => throw Syntax(a);
     }
 }

@@ -7,8 +7,8 @@ internal partial class Parser
         /// <summary>Whether the walk was asked for any of the given kinds of call.</summary>
         private static bool IsIA(IA b, IA flag) => (b & flag) != 0;
 
-        // The errors a semantic action raises: the caret goes to the node's leftmost token (the
-        // rule's items are stored right to left).
+        // The errors a semantic action raises: the caret goes to the node's leftmost token (xa[0],
+        // the rule's items being stored in source order).
         private AplError Syntax(Node a, string msg = "") { Caret(a); return new SyntaxError(msg); }
         private AplError Nonce(Node a) { Caret(a); return new NonceError(""); }
         private AplError Evol(Node a) { Caret(a); return new EvolError(""); }
@@ -16,7 +16,7 @@ internal partial class Parser
 
         private void Caret(Node a)
         {
-            while (a.token == null && a.xa != null && a.xa.Length > 0) a = a.xa[^1];
+            while (a.token == null && a.xa != null && a.xa.Length > 0) a = a.xa[0];
             ptw.cardisp[0] = ptw.cardisp[1] = a.token?.carpos ?? a.carpos;
         }
 

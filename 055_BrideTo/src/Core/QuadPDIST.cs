@@ -32,7 +32,7 @@ namespace BrideTo.Core {
                             break;
                         case DT.NESTED:
                             // For a nested right argument the first item is the command, and
-                            // extraArgs holds only the first item.
+                            // extraArgs holds the items after it.
                             cmd = avRight.Pick(0).GetString();
                             extraArgs = Prim.Take(apl,new Aval(1),avRight,false);
                             break;

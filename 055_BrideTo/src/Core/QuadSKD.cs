@@ -25,7 +25,7 @@ namespace BrideTo.Core
                 {
                     if (string.IsNullOrEmpty(apl.SkdObject.SkdSelf))
                         throw new ValenceError("No ⎕SKD left argument and ⎕SkdSelf is empty");
-                    avLeft = new Aval(apl.SkdObject.SkdSelf);
+                    avLeft = Aval.MakeChars(apl.SkdObject.SkdSelf);
                 }
 
                 var self = string.Empty;
@@ -75,8 +75,8 @@ namespace BrideTo.Core
                                 break;
 
                             case 1:
-                                // A nested vector passes its first item as parms, and that item
-                                // must also name the action.
+                                // A nested vector passes all but its first item as parms; the first item
+                                // names the action.
                                 parms = Prim.Take(apl, new Aval(1), avRight, false);
                                 switch (avRight.Pick(0).Type)
                                 {
@@ -89,7 +89,7 @@ namespace BrideTo.Core
                                     case DT.CHAR:
                                         if (avRight.Pick(0).Rank != 0)
                                             throw new RankError("⎕SKD: Right argument: 1st element: Action");
-                                        operation = avRight.GetString();
+                                        operation = avRight.Pick(0).GetString();
                                         break;
 
                                     default:

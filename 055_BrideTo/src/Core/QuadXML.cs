@@ -1662,7 +1662,7 @@ namespace BrideTo.Core
 				// descendant at the 0-based index is removed.
 				case "ELTREMOVE":
 					if (avRight.Rank != 1) throw new RankError("");
-					if (avRight.Shape[0] != 5 && avRight.Shape[0] != 6) throw new LengthError(@"⎕XML: Right Arg: Length≠ 5 or 6");
+					if (avRight.Shape[0] != 4 && avRight.Shape[0] != 5) throw new LengthError(@"⎕XML: Right Arg: Length≠ 4 or 5");
 					var xKeyTgtElt_r = avRight.Pick(1).GetString();
 					if (string.IsNullOrEmpty(xKeyTgtElt_r)) throw new DomainError("⎕XML: keyTgtXElt  is empty");
 					if (!apl.xmlObject.XmlItemDict.ContainsKey(xKeyTgtElt_r))
@@ -1675,7 +1675,7 @@ namespace BrideTo.Core
 					if (string.IsNullOrEmpty(xEltName_rem)) throw new DomainError("⎕XML: childEltName is empty");
 					XNamespace xNaamSpace = avRight.Pick(3).GetString();
 					var eltIndex_r = 0;
-					// The index is read only when there are exactly 5 items. With 6 items it stays
+					// The index is read only when there are exactly 5 items. With 4 items it stays
 					// 0.
 					if (avRight.Shape[0] == 5)
 					{

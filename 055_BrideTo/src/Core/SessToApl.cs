@@ -21,6 +21,8 @@ namespace BrideTo.Core
         public SessToApl(Apl apl)
         {
             Apl = apl;
+            // The first session made for an interpreter gets its output and questions.
+            apl.SessToApl ??= this;
 
             // Create Apl context for SynContext and share SymTab with it.
             SynApl = new Apl(AlbeTix.Common.Modularity.ServiceLocator.Instance);

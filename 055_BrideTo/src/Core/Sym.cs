@@ -127,9 +127,16 @@ internal class Sym : ISerializable
         return prior;
     }
 
+    /// <summary>
+    /// Swaps the def a frame saved for this name with the current one: the current def (for a
+    /// system variable, its value) goes into the slot and the saved one comes back. Swapping
+    /// twice restores both, whichever way (relocal) it goes.
+    /// </summary>
     internal void SwapDef(Apl apl, ref SymDef def, bool relocal)
     {
-        throw new NotImplementedException("Sym.SwapDef: issue 6");
+        SymDef saved = def;
+        def = Localize(apl);
+        saved.UnLocalize(apl);
     }
 
     public override string ToString()

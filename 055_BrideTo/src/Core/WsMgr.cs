@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using BrideTo.Data;
 
 namespace BrideTo.Core;
@@ -47,25 +49,170 @@ internal class WsMgr
 
     internal WsMgr(Apl apl) => _apl = apl;
 
-    /// <summary>Returns the message to show.</summary>
-    internal string Save(string path, SaveOpts opts, bool reset = false) =>
-        throw new NotImplementedException("WsMgr.Save: issue 9");
+    /// <summary>
+    /// Returns the message to show. Without a name the workspace goes back where it came from; a
+    /// file of another workspace is replaced only when opts allows it (the ⎕ forms always do).
+    /// </summary>
+    internal string Save(string path, SaveOpts opts, bool reset = false)
+    {
+        path = path.Length == 0 ? _apl.WsName : _apl.NormalizeWsName(path, false, true);
+        if (path.Length == 0)
+            throw new WsNameError("Name not specified");
+        if (File.Exists(path) && path != _apl.WsName && (opts & (SaveOpts.Overwrite | SaveOpts.save | SaveOpts.load)) == 0)
+            throw new WsFileError($"NOT SAVED, THIS WS IS {_apl.GetWsid(_apl.WsName, true)}");
+        if (reset)
+            _apl.CmdReset(-1);
+        _apl.WsTs = DateTime.UtcNow;
+        _apl.SetWsname(_apl.GetWsid(path, false));
+        _apl.WsName = path;
+        using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
+            Write(_apl, stream);
+        return $"{_apl.GetWsid(path, true)} SAVED {_apl.FormatTs(_apl.WsTs)}";
+    }
 
-    internal void Load(string path, LoadOpts opts, out SerVersion version, out string versionString, bool doLoad) =>
-        throw new NotImplementedException("WsMgr.Load: issue 9");
+    /// <summary>The workspace file: the signature and versions (Ser.WriteSigVer), then the interpreter's object graph.</summary>
+    internal static void Write(Apl apl, Stream stream)
+    {
+        var ser = new Ser(typeof(Apl).Assembly, stream);
+        ser.WriteSigVer(typeof(Apl).Assembly.GetName().Version);
+        ser.Save(apl);
+    }
 
-    /// <summary>Copies the named objects (all when none are named); the ids copied are added to copiedIds. Returns the message to show.</summary>
-    internal string Copy(string namesAndPath, CopyOpts opts, Q ops, List<int> copiedIds, bool doCopy) =>
-        throw new NotImplementedException("WsMgr.Copy: issue 9");
+    /// <summary>
+    /// Reads a workspace file. install, when given, puts the workspace's names where they go and
+    /// returns the interpreter its functions are then defined in (the fixups).
+    /// </summary>
+    private static Apl Read(Stream stream, Func<Apl, Apl> install, out SerVersion version, out string versionString)
+    {
+        var ser = new Ser(typeof(Apl).Assembly, stream);
+        ser.ReadSigVer();
+        var ws = ser.Load<Apl>();
+        version = ser.SerVersion;
+        versionString = ser.AplVersion;
+        if (install != null)
+            ser.DoFixups(install(ws));
+        return ws;
+    }
 
-    internal string Store(string path, CopyOpts opts) =>
-        throw new NotImplementedException("WsMgr.Store: issue 9");
+    /// <summary>Replaces the workspace with the one the stream holds, once it has been read.</summary>
+    internal void Load(Stream stream, out SerVersion version, out string versionString)
+    {
+        Read(stream, ws => { Clear(); return _apl.TakeWorkspace(ws); }, out version, out versionString);
+    }
 
-    internal void Clear() =>
-        throw new NotImplementedException("WsMgr.Clear: issue 9");
+    internal void Load(string path, LoadOpts opts, out SerVersion version, out string versionString, bool doLoad)
+    {
+        path = _apl.NormalizeWsName(path, true, false);
+        using (var stream = File.OpenRead(path))
+        {
+            if (!doLoad)
+            {
+                Read(stream, null, out version, out versionString);
+                return;
+            }
+            Load(stream, out version, out versionString);
+        }
+        _apl.WsName = path;
+        if (!opts.HasFlag(LoadOpts.Quiet))
+            _apl.OnOutput($"SAVED {_apl.FormatTs(_apl.WsTs)}");
+        if (opts.HasFlag(LoadOpts.RunLx))
+            _apl.RunLx();
+    }
+
+    /// <summary>
+    /// Copies the named objects (all when none are named) of the workspace that namesAndPath
+    /// starts with ("ws name name ...; options"); with doCopy a name that has a value here is
+    /// left alone, without it (the w forms) it is replaced. Returns the message to show.
+    /// </summary>
+    internal string Copy(string namesAndPath, CopyOpts opts, Q ops, List<int> copiedIds, bool doCopy)
+    {
+        var words = namesAndPath.Split(';')[0].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            throw new WsNameError("Name not specified");
+        Apl ws;
+        using (var stream = File.OpenRead(_apl.NormalizeWsName(words[0], true, false)))
+            ws = Read(stream, _ => _apl, out _, out _);
+        var names = words.Length > 1 ? words[1..] : ws.SymTab.Table.Keys.ToArray();
+        var notFound = new List<string>();
+        var notCopied = new List<string>();
+        foreach (var name in names)
+        {
+            if (!ws.SymTab.Table.TryGetValue(name, out var from) || !from.HasValue)
+            {
+                notFound.Add(name);
+                continue;
+            }
+            var to = _apl.SymTab[name];
+            if (doCopy && to.HasValue || !to.Erase())
+                notCopied.Add(name);
+            else
+                Take(to, _apl, from, ws);
+        }
+        return $"SAVED {_apl.FormatTs(ws.WsTs)}" + Names("NOT COPIED", notCopied) + Names("NOT FOUND", notFound);
+    }
+
+    /// <summary>Gives to the function or value that from has.</summary>
+    private static void Take(Sym to, Apl toApl, Sym from, Apl fromApl)
+    {
+        if (from.HasCode)
+            to.SetCodeBlock(from.GetCodeBlock());
+        else
+            to.SetAval(toApl, from.GetAval(fromApl));
+    }
+
+    private static string Names(string title, List<string> names) => names.Count == 0 ? "" : $"\r{title}: {string.Join(" ", names)}";
+
+    /// <summary>
+    /// Writes the named objects of this workspace into the workspace file that path starts with
+    /// ("ws name name ..."), over those of the same names there. Returns the message to show.
+    /// </summary>
+    internal string Store(string path, CopyOpts opts)
+    {
+        var words = path.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length < 2)
+            throw new WsNameError("Name not specified");
+        path = _apl.NormalizeWsName(words[0], true, false);
+        Apl ws;
+        using (var stream = File.OpenRead(path))
+            ws = Read(stream, lib => { lib.SymTab.Apl = lib; return lib; }, out _, out _);
+        var notFound = new List<string>();
+        foreach (var name in words[1..])
+        {
+            if (!_apl.SymTab.Table.TryGetValue(name, out var from) || !from.HasValue)
+            {
+                notFound.Add(name);
+                continue;
+            }
+            var to = ws.SymTab[name];
+            to.Erase();
+            Take(to, ws, from, _apl);
+        }
+        ws.WsTs = DateTime.UtcNow;
+        using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
+            Write(ws, stream);
+        return $"{_apl.GetWsid(path, true)} SAVED {_apl.FormatTs(ws.WsTs)}" + Names("NOT FOUND", notFound);
+    }
+
+    /// <summary>Resets the state indicator and gives the interpreter the names and settings of a clear workspace.</summary>
+    internal void Clear()
+    {
+        _apl.CmdReset(-1);
+        foreach (var sym in _apl.SymTab.Table.Values)
+            sym.Def.ReleaseRef();
+        _apl.TakeWorkspace(new Apl(_apl.ServiceLocator));
+        _apl.WsName = "";
+    }
 
     internal static Apl Read(string path) => Read(path, out _);
 
-    internal static Apl Read(string path, out string errors) =>
-        throw new NotImplementedException("WsMgr.Read: issue 9");
+    /// <summary>Reads the workspace at path as an interpreter of its own; errors names the values that could not be read, or is null.</summary>
+    internal static Apl Read(string path, out string errors)
+    {
+        using var stream = File.OpenRead(path);
+        var ws = Read(stream, null, out _, out _);
+        ws.WsName = path;
+        var damaged = ws.SymTab.Table.Values.Where(sym => sym.Def.IsDamaged).Select(sym => sym.Name).ToArray();
+        errors = damaged.Length == 0 ? null : string.Join(" ", damaged);
+        return ws;
+    }
 }

@@ -1,0 +1,44 @@
+// A console session for the interpreter: it starts the interpreter as a host program does
+// (service registry, bootstrapper, new Apl(registry)), wraps it in SessToApl, prints what the
+// session events hand over and runs each line of standard input. It ends at the end of input.
+using AlbeTix.Common.Fakes;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
+using AlbeTix.Modularity;
+using BrideTo.Core;
+
+AplMemoryBoundLogger aplLogger = new(false, 20000u);
+ServiceRegistry registry = new();
+Bootstrapper bootstrapper = new(aplLogger, registry, new FakeResourceLoader(), Array.Empty<Type>());
+ServiceLocator.SetInstance(registry);
+bootstrapper.RegisterPreStartUp([]);
+bootstrapper.RegisterPluginsAndFeatures(null);
+registry.Register<IPfDefn>(new FakePfDefn());
+registry.Register<IPfDefns>(new PfDefns());
+registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
+registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
+registry.Register<ISessionVisibility>(new FakeSessionVisibility());
+
+Apl apl = new(registry)
+{
+    ProductName = "APL64",
+    SessionVisibility = registry.Resolve<ISessionVisibility>(),
+};
+SessToApl session = new(apl);
+// An output may hold several lines, split by '\r'.
+session.OnOutput += (task, output) =>
+{
+    foreach (AplOutput o in output)
+        Console.WriteLine(o.Text.Replace("\r", Environment.NewLine));
+};
+session.OnShowMessage += (message, fail) => Console.Error.WriteLine(message);
+// )OFF: the session may always stop, and stopping ends the program.
+session.OnStop += flags =>
+{
+    if (flags == SessionStopFlags.eDoStop) Environment.Exit(0);
+    return true;
+};
+
+string line;
+while ((line = Console.ReadLine()) != null)
+    session.Exec(line);

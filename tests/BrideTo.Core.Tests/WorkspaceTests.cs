@@ -1,0 +1,123 @@
+using AlbeTix.Common;
+using BrideTo.Data;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>Workspaces saved to a file and loaded back into another interpreter.</summary>
+public class WorkspaceTests
+{
+
+    private static Apl NewApl() => new((IServiceLocator)null);
+
+    private static byte[] SavedWorkspace()
+    {
+        var apl = NewApl();
+        apl.SymTab["V"].SetAval(apl, new Aval(new[] { 1, 2, 3 }));
+        apl.SymTab["T"].SetAval(apl, Aval.MakeChars("text"));
+        apl.DefineFuncEx("R←F X\rR←X+1", out _, out _, out _);
+        apl.QuadLX = "V";
+        apl.QuadIO = 0;
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}");
+        try
+        {
+            Assert.StartsWith(path + " SAVED ", new WsMgr(apl).Save(path, WsMgr.SaveOpts.Normal));
+            return File.ReadAllBytes(path + ".ws64");
+        }
+        finally
+        {
+            File.Delete(path + ".ws64");
+        }
+    }
+
+    [Fact]
+    public void Save_ThenLoadFromStream_GivesBackVariablesFunctionsLxAndWsid()
+    {
+        byte[] bytes = SavedWorkspace();
+        var apl = NewApl();
+        apl.SymTab["Old"].SetAval(apl, new Aval(9));
+
+        Assert.Equal(0, (int)apl.LoadWorkspaceFromStream(new MemoryStream(bytes), false));
+
+        Assert.Equal(new[] { 1, 2, 3 }, apl.SymTab["V"].GetAval(apl).IntValues);
+        Assert.Equal("text", apl.SymTab["T"].GetAval(apl).GetString());
+        Assert.False(apl.SymTab["Old"].HasValue);
+        CodeBlock f = apl.SymTab["F"].GetCodeBlock();
+        Assert.Equal("R←F X\rR←X+1", f.Src.ToString());
+        Assert.Same(apl.SymTab["X"], f.Locals[1]);
+        Assert.Equal("V", apl.QuadLX);
+        Assert.Equal(0, apl.QuadIO);
+        Assert.StartsWith(Path.GetTempPath(), apl.GetWsid(apl.GetWsname(), false));
+        Assert.Same(apl, apl.SymTab.Apl);
+    }
+
+    [Fact]
+    public void Copy_TakesNamedObjectsLeavingThoseWithAValueHere()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}.ws64");
+        File.WriteAllBytes(path, SavedWorkspace());
+        var apl = NewApl();
+        apl.SymTab["V"].SetAval(apl, new Aval(9));
+        try
+        {
+            Assert.EndsWith("\rNOT COPIED: V\rNOT FOUND: Missing", new WsMgr(apl).Copy($"{path} V F T Missing", WsMgr.CopyOpts.Normal, Q.Undefined, null, true));
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+        Assert.Equal(9, apl.SymTab["V"].GetAval(apl).GetInt());
+        Assert.Equal("text", apl.SymTab["T"].GetAval(apl).GetString());
+        Assert.Same(apl.SymTab["X"], apl.SymTab["F"].GetCodeBlock().Locals[1]);
+    }
+
+    [Fact]
+    public void Store_WritesNamedObjectsIntoTheFileOverItsOwn()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}.ws64");
+        File.WriteAllBytes(path, SavedWorkspace());
+        var apl = NewApl();
+        apl.SymTab["T"].SetAval(apl, new Aval(7));
+        apl.DefineFuncEx("G", out _, out _, out _);
+        try
+        {
+            Assert.EndsWith("\rNOT FOUND: Missing", new WsMgr(apl).Store($"{path} T G Missing", WsMgr.CopyOpts.Normal));
+            var ws = WsMgr.Read(path);
+            Assert.Equal(7, ws.SymTab["T"].GetAval(ws).GetInt());
+            Assert.True(ws.SymTab["G"].HasCode);
+            Assert.Equal(new[] { 1, 2, 3 }, ws.SymTab["V"].GetAval(ws).IntValues);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Theory]
+    [InlineData(0)]      // the signature: not a workspace
+    [InlineData(200)]    // the object graph: the hash no longer matches
+    public void LoadFromStream_DamagedByteGivesError(int at)
+    {
+        byte[] bytes = SavedWorkspace();
+        bytes[at] ^= 0xFF;
+        var apl = NewApl();
+        Assert.Equal(LoadStatus.Error, apl.LoadWorkspaceFromStream(new MemoryStream(bytes), false));
+    }
+
+    [Fact]
+    public void SaveOverAnotherWorkspaceWithoutOverwrite_IsRefusedAndLoadOfAMissingOneIsWsNotFound()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}.ws64");
+        try
+        {
+            new WsMgr(NewApl()).Save(path, WsMgr.SaveOpts.Normal);
+            var other = NewApl();
+            Assert.Throws<WsFileError>(() => new WsMgr(other).Save(path, WsMgr.SaveOpts.Normal));
+            new WsMgr(other).Save(path, WsMgr.SaveOpts.Overwrite);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+        Assert.Throws<WsNotFound>(() => new WsMgr(NewApl()).Load(path, WsMgr.LoadOpts.NoLx, out _, out _, true));
+    }
+}
