@@ -124,9 +124,9 @@ internal class Fmt {
 
     private int OutPoint { get; set; }
 
-    private static double[] AdTens { get; }
+    private static double[] AdTens { get; } = Enumerable.Range(0, 32).Select(i => double.Parse("1e" + i, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
-    private static double[] AdTens32 { get; }
+    private static double[] AdTens32 { get; } = [1e32, 1e64, 1e128, 1e256];
 
     private static Data.Aval UnknownMarker { get; }
 

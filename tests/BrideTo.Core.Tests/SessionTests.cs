@@ -1,3 +1,4 @@
+using BrideTo.Data;
 using AlbeTix.Common;
 using AlbeTix.Common.Modularity;
 
@@ -65,6 +66,63 @@ public class SessionTests
         string opened = null;
         Run(s => s.OnEdit += (name, type, index, modal, spec, caret, stuffing, atCaret) => opened = $"{name} {type}", define, line);
         Assert.Equal(expected, opened);
+    }
+
+    [Theory]
+    [InlineData("1+2", "3")]
+    [InlineData("⍴1 2 (3 4)", "3")]                // a multi-number constant gives an item per number
+    [InlineData("\"ab\" \"c\"", " ab c")]
+    [InlineData("⍎\"2×3\"", "6")]                 // the last statement of ⍎ gives ⍎ its value
+    public void Expression_ShowsItsValue(string line, string expected)
+    {
+        Assert.Equal([expected], Run(line));
+    }
+
+    [Fact]
+    public void ExecuteOfAnAssignment_ShowsNothing()
+    {
+        Assert.Equal(["5"], Run("⍎\"y←5\"", "y"));
+    }
+
+    /// <summary>
+    /// Functions defined in the session's interpreter before the lines run. Each ends in →0: the
+    /// last statement of a function is compiled with the XHALT of a session line's last statement.
+    /// </summary>
+    private static List<string> RunWith(string[] fns, params string[] lines)
+        => Run(s => { foreach (string fn in fns) s.Apl.DefineFuncEx(fn, out _, out _, out _); }, lines);
+
+    [Theory]
+    [InlineData("z←f\rz←1\r→0\rz←2", "f", "1")]
+    [InlineData("z←f\rz←1\r→\rz←2", "f", "1")]       // a niladic branch ends the function
+    [InlineData("z←f\rz←1\r→4\rz←2\rz←z+10\r→0", "f", "11")]
+    [InlineData("z←a f b\rz←a-b\r→0", "f\\1 2 3 4", "1 ¯1 2 ¯2")]
+    [InlineData("z←a f b\rz←a-b\r→0", ",f⍀2 3⍴⍳6", "1 2 3 ¯3 ¯3 ¯3")]
+    [InlineData("z←a f b\rz←a-b\r→0", "f\\5", "5")]
+    public void DefinedFunction_RunsItsBranchesAndScans(string fn, string line, string expected)
+    {
+        Assert.Equal([expected], RunWith([fn], line));
+    }
+
+    [Theory]
+    [InlineData(3, new[] { 2, 3 })]         // 1-(2-3), 2-(3-4)
+    [InlineData(-2, new[] { 1, 1, 1 })]     // 2-1, 3-2, 4-3
+    public void NwiseReduceByAPrimitive_ReducesEachWindowFromTheRight(int n, int[] expected)
+    {
+        var apl = new Apl((IServiceLocator)null);
+        apl.Push(new Aval(new[] { 1, 2, 3, 4 }));
+        apl.Push(new Aval(n));
+        new Code.XDREDP(Prim.DSF.MINUS).Exec(apl);
+        Aval z = apl.Peek();
+        Assert.Equal(expected, Enumerable.Range(0, z.Nelm).Select(i => z.Pick(i).GetInt()));
+    }
+
+    [Fact]
+    public void CallRes_And_ExecRes_GiveTheValueInsteadOfShowingIt()
+    {
+        var apl = new Apl((IServiceLocator)null);
+        apl.DefineFuncEx("z←a f b\rz←a-b\r→0", out _, out _, out _);
+        Assert.Equal(3, apl.CallRes("f", new Aval(5), new Aval(2), Who.WSEngine, null).GetInt());
+        Assert.Equal(3, apl.ExecRes("1+2", Who.WSEngine, null).GetInt());
     }
 
     [Fact]

@@ -261,7 +261,7 @@ namespace BrideTo.Core
             bool isCurrent = stmtIndex < 0;
             if (isCurrent) stmtIndex = CurrCode.StmtIndex;
             Code.XStmt stmt = block.Stmts[stmtIndex];
-            Code code = AplParser.ParseAndEmit(new Chars(stmt.GetSource()), stmtIndex == block.TailStmt);
+            Code code = AplParser.ParseAndEmit(new Chars(stmt.GetSource()), stmtIndex == block.TailStmt && Si.Type != SiType.FNDEF);
             block.AttachCode(stmtIndex, code, true, true);
             if (isCurrent) CurrCode = (Code)stmt.FindLastPrefixCode() ?? stmt;
         }

@@ -111,6 +111,7 @@ public partial class Apl
     /// <summary>Calls a function on the interpreter's task and waits for its result.</summary>
     internal Aval CallRes(string fnName, Aval left, Aval right, Who who, SiReasonFunc reasonFunc, Action callbackAction = null)
     {
-        throw new NotImplementedException("Apl.CallRes: issue 8");
+        Executor.CallAsync(fnName, left, right, who, reasonFunc, callbackAction, true).Wait(out Aval res);
+        return res;
     }
 }

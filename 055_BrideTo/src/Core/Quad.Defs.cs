@@ -36,10 +36,10 @@ internal partial class Quad
     internal static readonly DyAx axisDyAx = axis;
 
     /// <summary>
-    /// Installs the handlers of the system variables and niladic system functions (and the
-    /// entries' own symbol classes and APL-defined functions) in Parser.qtab; Parser.Init_qmap
-    /// calls it before it makes the symbols. The functions that take arguments keep the SYNTAX
-    /// ERROR defaults until their Mon/Dy handlers are installed here too.
+    /// Installs the handlers of the system variables and functions (and the entries' own symbol
+    /// classes and APL-defined functions) in Parser.qtab; Parser.Init_qmap calls it before it makes
+    /// the symbols. A name with no handler (⎕UCMD, compiled inline; ⎕WATCHPOINT) keeps the SYNTAX
+    /// ERROR defaults.
     /// </summary>
     internal static void Init()
     {
@@ -166,5 +166,44 @@ internal partial class Quad
         Def(Q.XFNUMS, (Get)XFNUMS);
         Def(Q.XNNAMES, (Get)XNNAMES);
         Def(Q.XNNUMS, (Get)XNNUMS);
+        DefFns();
+    }
+
+    // The ⎕ functions that take arguments, by the valence their handler serves (read from each
+    // handler's body; a monadic call gets a null left argument): QfMon never reads its left
+    // argument, QfDy reads it with no null check (itself or in the helper it hands it to), QfBoth
+    // checks for a null one or hands it on to a helper that decides. The Ax lists name the axis forms.
+    private const string QfMon =
+            "AES ARBIN ARBOUT BROTLI CALL CFDROP CFFLUSH CFHIST CFHOLD CFINFO CFLOCK CFREAD CFSIZE CFUNTIE DEFL " +
+            "DISCLOSE DRIVEINFO DROP DTBR EDIT EMBRCS EVAL FI FINDINFILES FIRST FLIB IDLOC LIB LOAD MATHNET " +
+            "MESSAGEBOX MIX MKDIR MOM OPENFILEDIALOG OPENFOLDERDIALOG PF PROGRESS QLOAD RMDIR RNET SAVEFILEDIALOG " +
+            "SPLASH SPLIT SSLEN SSSHAPE SSUNIQUE STPTR TEST VI VP WSLIB XL XLIB XLOAD XRC";
+
+    private const string QfDy =
+            "ASK ASKL ASKN DIV EXPAND FCREATE FRESIZE FSTAC NAPPEND NEXTO NREPLACE NRESIZE PENCLOSE REPL " +
+            "SETNEWLINES SS SSASSIGN SSDROP SSFIND SSINDEX SSTAKE TEXTREPL ZIP";
+
+    private const string QfBoth =
+            "AT CFAPPEND CFCREATE CFDUP CFERASE CFRDCI CFRENAME CFREPLACE CFSTIE CFSYNC CFTIE CHDIR CM CMD CN " +
+            "COPY CPC CPCIS CR CRC CRL CRLPC CS CSE CSR CV DEB DEF DL DLB DLTB DR DTB DTR DV EDITEVENTS EDITINFO " +
+            "EDSS ENLIST ERASE ERROR EX FAPPEND FDROP FDUP FERASE FF FFLUSH FHIST FHOLD FL FLOCK FMT FNEDHIST " +
+            "FRDAC FRDCI FREAD FRENAME FREPLACE FSIZE FSTIE FTIE FUNTIE FX GC GVTE HTLC HTLS IDLIST INBUF IR IT " +
+            "IT64 LCASE LIBD LJUST LOCK LOG MATRIFY MATTOSS MF NA NBLENGTH NC NCREATE NERASE NFE NFLUSH NI NL " +
+            "NLOCK NREAD NRENAME NSIZE NTIE NUNTIE ODBC OVER OVERV PATH PCOPY PDIST PROFILE PSAVE QQDEFAULT REVA " +
+            "ROUND ROWFIND SAVE SCOM SIX SIZE SKD SQL SQLDB2 SQLITE SQLMY SSCAT SSCOMPRESS SSDEB SSDLB SSDLTB " +
+            "SSDTB SSTOMAT STOP STRING TELPRINT THROW TRACE TRANSLATE TYPE UCASE UCS UTF VGET VR VSET WCALL WGIVE " +
+            "WHERE WI WORDREPL WRE WSE XDR XFCREATE XFDUP XFERASE XFRENAME XFSTIE XFTIE XNCREATE XNERASE XNRENAME " +
+            "XNTIE";
+
+    private const string QfMonAx = "MIX SPLIT";
+    private const string QfDyAx = "EXPAND PENCLOSE REPL";
+
+    /// <summary>Installs each listed function's handler, found by its name, as the delegate kinds given.</summary>
+    private static void DefFns()
+    {
+        foreach (var (names, kinds) in new[] { (QfMon, new[] { typeof(Mon) }), (QfDy, [typeof(Dy)]), (QfBoth, [typeof(Mon), typeof(Dy)]),
+                                                (QfMonAx, [typeof(MonAx)]), (QfDyAx, [typeof(DyAx)]) })
+            foreach (string name in names.Split(' '))
+                Def(Enum.Parse<Q>(name), kinds.Select(kind => (object)Delegate.CreateDelegate(kind, typeof(Quad), name)).ToArray());
     }
 }

@@ -1,0 +1,68 @@
+using AlbeTix.Common;
+using BrideTo.Data;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>Reduce, scan, outer and inner product of the scalar primitives (Scex over Prim.Dyadic).</summary>
+public class ScalarOperatorTests
+{
+    /// <summary>Compiles a line and runs its codes up to the end of the statement; gives the shape and items then on top.</summary>
+    private static string Run(string line)
+    {
+        var apl = new Apl((IServiceLocator)null);
+        Code code = apl.AplParser.ParseAndEmit(new Chars(line));
+        for (; code is not (Code.XEOSD or Code.XEOSN); code = code.NextCode)
+            code.Exec(apl);
+        Aval z = apl.Peek();
+        return $"{string.Join(" ", z.Shape)}: {string.Join(" ", Enumerable.Range(0, z.Nelm).Select(z.PickInt))}";
+    }
+
+    [Theory]
+    [InlineData("+/⍳5", ": 15")]
+    [InlineData("-/⍳4", ": -2")]                  // right to left: 1-(2-(3-4))
+    [InlineData("×/2 3⍴⍳6", "2: 6 120")]          // last axis
+    [InlineData("×⌿2 3⍴⍳6", "3: 4 10 18")]        // first axis
+    [InlineData("×/[1]2 3⍴⍳6", "3: 4 10 18")]
+    [InlineData("+/5", ": 5")]
+    public void Reduce_CombinesAlongTheAxis(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
+    }
+
+    [Theory]
+    [InlineData("+\\⍳4", "4: 1 3 6 10")]
+    [InlineData("-\\⍳4", "4: 1 -1 2 -2")]         // each prefix reduced right to left
+    [InlineData("+⍀2 2⍴⍳4", "2 2: 1 2 4 6")]
+    public void Scan_ReducesEachPrefix(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
+    }
+
+    [Theory]
+    [InlineData("1 2∘.×3 4 5", "2 3: 3 4 5 6 8 10")]
+    [InlineData("1 2∘.-3 4 5", "2 3: -2 -3 -4 -1 -2 -3")]
+    [InlineData("(2 2⍴⍳4)+.×2 2⍴⍳4", "2 2: 7 10 15 22")]
+    [InlineData("1 2 3-.×4 5 6", ": 12")]          // 4-(10-18)
+    [InlineData("2+.×1 2 3", ": 12")]              // a scalar extends
+    public void OuterAndInnerProduct_KeepLeftAndRightApart(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
+    }
+
+    [Theory]
+    [InlineData("+/⍳0", ": 0")]
+    [InlineData("×/2 0⍴0", "2: 1 1")]
+    public void Reduce_EmptyAxisGivesTheIdentity(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
+    }
+
+    [Theory]
+    [InlineData("○/⍳0", typeof(DomainError))]      // no identity
+    [InlineData("+/'ab'", typeof(DomainError))]
+    [InlineData("1 2+.×1 2 3", typeof(LengthError))]
+    public void Operators_RejectWhatTheFunctionCannotTake(string line, Type error)
+    {
+        Assert.IsType(error, Record.Exception(() => Run(line)));
+    }
+}
