@@ -6,7 +6,6 @@ namespace BrideTo.Core.Tests;
 /// <summary>Workspaces saved to a file and loaded back into another interpreter.</summary>
 public class WorkspaceTests
 {
-
     private static Apl NewApl() => new((IServiceLocator)null);
 
     private static byte[] SavedWorkspace()
