@@ -42,7 +42,7 @@ namespace BrideTo.Data {
         NUM = Bool, Cpx = Bool, OBSOLETE_Bool = Bool, BINARY = Bool, NINT = Int, SINT = Int, INT4_INT = Int, integer = Int, AIV = Double, DOUB = Double, CSI = Double, APLFLT = Double, floatn = Double,
         NOSH = Aval, IAV = Aval, ARRAY = Aval, APLNESTEDBOX = Aval, APLNULLSTRING = Aval, LIST = Aval, Map = Aval, NestedC = Aval, APL = Aval, VAR = Aval, LEFTARROW = Aval, JARRAY = Aval, APLAV = Aval, ARB = Aval, Enclosed = Aval, Nest = Aval,
         DT_BOOL = Zc, DT_BYTE = Ucs, DT_SBOOL = Bool, DT_FLOAT = Double, Dbl = Double,
-        OBJECT = Other, Any = Other, IDX = Other, Rational = Other, EMPTY = None, COMPLEX = None, INT16 = None,
+        OBJECT = Other, Any = Other, IDX = Other, Rational = Other, EMPTY = Bool, COMPLEX = None, INT16 = None,
         SIMPLE_NUM_ARR = Zc, MIXED_NUM_ARR = Ucs, SIMPLE_CHAR_ARR = String, BOOL_ARR = Bool, INT_ARR = Int, DOUBLE_ARR = Double, BOX_ARR = Aval,
     }
 
