@@ -52,6 +52,8 @@ public class ScalarOperatorTests
     [Theory]
     [InlineData("+/⍳0", ": 0")]
     [InlineData("×/2 0⍴0", "2: 1 1")]
+    [InlineData("(⍳0)+⍳0", "0: ")]                 // an empty result of a scalar function
+    [InlineData("+/0 3⍴0", "0: ")]
     public void Reduce_EmptyAxisGivesTheIdentity(string line, string result)
     {
         Assert.Equal(result, Run(line));
