@@ -1,0 +1,42 @@
+using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>The ⎕ functions that take arguments, reached by name through SessToApl, by the valence their handler serves.</summary>
+public class QuadFnTests
+{
+    private sealed class Services : IServiceLocator
+    {
+        public TService Resolve<TService>() => default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>Runs the line; gives x as numbers, or the first line of the session output when there is one.</summary>
+    private static string Run(string line)
+    {
+        ServiceLocator.SetInstance(new Services());
+        var session = new SessToApl(new Apl((IServiceLocator)null));
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        session.Exec(line);
+        return output.Count > 0 ? output[0].Split('\r')[0] : string.Join(" ", session.GetVar("x").AsInt());
+    }
+
+    [Theory]
+    [InlineData("x←⎕UCS 'AB'", "65 66")]              // monadic use of a handler serving both valences
+    [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
+    [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
+    [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form
+    [InlineData("x←⎕SS 'b'", "VALENCE ERROR")]
+    [InlineData("x←'a' ⎕SSLEN 'abc'", "VALENCE ERROR")]
+    [InlineData("x←⎕REPL[1] 'ab'", "VALENCE ERROR")]
+    public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
+    {
+        Assert.Equal(expected, Run(line));
+    }
+}
