@@ -29,6 +29,7 @@ public class QuadFnTests
 
     [Theory]
     [InlineData("x←⎕UCS 'AB'", "65 66")]              // monadic use of a handler serving both valences
+    [InlineData("x←⎕UCS ⎕UCS 65 9075", "65 9075")]     // code points to 4-byte text and back
     [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
     [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
     [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form

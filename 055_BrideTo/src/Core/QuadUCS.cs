@@ -46,7 +46,7 @@ internal partial class Quad
 				switch (avLeft.Type)
 				{
 					case DT.ZC:
-					case DT.CHAR:
+					case DT.UCS:
 						leftEncoding = ParseEncoding(avLeft);
 						rightEncoding = UcsEncoding.Encoding.X_AV_UCS;
 						break;
@@ -121,7 +121,7 @@ internal partial class Quad
 		{
 			if (avRight.IsNum())
 			{
-				Aval result0 = new Aval(DT.CHAR, avRight.Shape);
+				Aval result0 = new Aval(DT.UCS, avRight.Shape);
 
 				uint[] resultValues = result0.UcsValues;
 
@@ -136,7 +136,7 @@ internal partial class Quad
 
 				return result0;
 			}
-			else if (avRight.Type == DT.CHAR)
+			else if (avRight.Type == DT.UCS)
 			{
 				Aval result0 = new Aval(DT.INT, avRight.Shape);
 
@@ -201,7 +201,7 @@ internal partial class Quad
 
 		string name = "";
 
-		if (arg.Type == DT.CHAR)
+		if (arg.Type == DT.UCS)
 		{
 			StringBuilder sb = new StringBuilder();
 
@@ -334,7 +334,7 @@ internal partial class Quad
 
 			int count = converter.CountUcs4(ref converter);
 
-			ucs = new OldAval(DT.CHAR, count);
+			ucs = new OldAval(DT.UCS, count);
 
 			return converter.CopyToUcs4(ucs.UcsValues);
 		}
@@ -348,8 +348,8 @@ internal partial class Quad
 					encAval = new OldAval(DT.ZC, count);
 					break;
 
-				case DT.CHAR:
-					encAval = new OldAval(DT.CHAR, count);
+				case DT.UCS:
+					encAval = new OldAval(DT.UCS, count);
 					break;
 
 				case DT.INT:
