@@ -1,0 +1,103 @@
+using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
+using BrideTo.Base;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>
+/// The file systems read the system state from the process-wide service locator when they are made,
+/// so these tests run alone, not beside tests that set a locator without it.
+/// </summary>
+[CollectionDefinition(nameof(FileFunctionTests), DisableParallelization = true)]
+public class FileFunctionCollection { }
+
+/// <summary>Component, native and colossal files and the directory functions, run as session lines on a temp folder.</summary>
+[Collection(nameof(FileFunctionTests))]
+public class FileFunctionTests : IDisposable
+{
+    /// <summary>The service locator the interpreter reads its system state (user number, path case) from.</summary>
+    private sealed class Services : IServiceLocator
+    {
+        readonly IAplSysState _state = new PortableAplSysState();
+        public TService Resolve<TService>() => _state is TService s ? s : default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>What the host hands the file systems: no attention pending, no forced flush.</summary>
+    private sealed class Host : IAplToFiles
+    {
+        public bool Dattn => false;
+        public int FileSync => 0;
+    }
+
+    readonly string _dir = Directory.CreateTempSubdirectory("aplfiles").FullName;
+
+    public void Dispose() => Directory.Delete(_dir, true);
+
+    /// <summary>Runs the lines in one interpreter, '@' standing for the temp folder; gives the first line of each output.</summary>
+    private List<string> Run(params string[] lines)
+    {
+        var services = new Services();
+        ServiceLocator.SetInstance(services);
+        var session = new SessToApl(new Apl(services) { AplToFiles = new Host() });
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text.Split('\r')[0]));
+        foreach (string line in lines)
+            session.Exec(line.Replace("@", _dir));
+        return output;
+    }
+
+    [Fact]
+    public void ComponentFile_IsCreatedAppendedReadReplacedDroppedAndErased()
+    {
+        List<string> output = Run("'@/book' ⎕XFCREATE 1", "(1 2 3) ⎕FAPPEND 1", "'text' ⎕FAPPEND 1", "⎕FREAD 1 1",
+            "'abc' ⎕FREPLACE 1 1", "⎕FREAD 1 1", "⎕FDROP 1 1", "2↑⎕FSIZE 1", "⎕FUNTIE 1",
+            "'@/book' ⎕XFTIE 2", "⎕FREAD 2 2", "'@/book' ⎕XFERASE 2");
+        Assert.Equal(["1", "2", "1 2 3", "abc", "2 3", "text"], output);
+        Assert.False(File.Exists(Path.Combine(_dir, "book")));
+    }
+
+    [Fact]
+    public void NativeFile_IsWrittenReplacedInPlaceAndReadBack()
+    {
+        List<string> output = Run("'@/raw' ⎕XNCREATE ¯1", "(7 8 9) ⎕NAPPEND ¯1", "⎕NSIZE ¯1", "(⍳2) ⎕NREPLACE ¯1 4",
+            "⎕NUNTIE ¯1", "'@/raw' ⎕XNTIE ¯2", "⎕NREAD ¯2 323 3 0", "'@/raw' ⎕XNERASE ¯2");
+        Assert.Equal(["12", "7 1 2"], output);
+        Assert.False(File.Exists(Path.Combine(_dir, "raw")));
+    }
+
+    [Fact]
+    public void ColossalFile_IsCreatedAppendedReplacedReadAndErased()
+    {
+        List<string> output = Run("'@/big' ⎕CFCREATE 1", "(1 2 3) ⎕CFAPPEND 1", "'hi' ⎕CFAPPEND 1", "'new' ⎕CFREPLACE 1 1",
+            "⎕CFUNTIE 1", "'@/big' ⎕CFTIE 1", "⎕CFREAD 1 1", "⎕CFREAD 1 2", "⍴⎕CFSIZE 1", "'@/big' ⎕CFERASE 1");
+        Assert.Equal(["1", "1", "2", "1", "new", "hi", "6"], output);
+        Assert.False(File.Exists(Path.Combine(_dir, "big")));
+    }
+
+    [Fact]
+    public void Mkdir_MakesAFolderThatXlibListsAndRmdirRemoves()
+    {
+        Assert.Equal(["sub\\"], Run("⎕MKDIR '@/sub'", "⎕XLIB '@/'"));
+        Assert.Empty(Run("⎕RMDIR '@/sub'"));
+        Assert.False(Directory.Exists(Path.Combine(_dir, "sub")));
+    }
+
+    [Theory]
+    [InlineData("FILE TIE ERROR", "'@/f' ⎕XFCREATE 1", "⎕FUNTIE 1", "⎕FREAD 1 1")]
+    [InlineData("FILE INDEX ERROR", "'@/f' ⎕XFCREATE 1", "⎕FREAD 1 1")]
+    [InlineData("Could not find file", "'@/none' ⎕XFTIE 1")]      // a host error, shown by its message
+    [InlineData("Could not find file", "'@/none' ⎕XNTIE ¯1")]
+    [InlineData("FILE NOT FOUND", "'@/none' ⎕CFTIE 1")]
+    [InlineData("DOMAIN ERROR", "⎕MKDIR '@'")]                    // the folder is there already
+    [InlineData("LIBRARY NOT FOUND", "⎕XLIB '@/none/'")]
+    public void FileFunction_ReportsTheErrorOfAMissingOrWrongFile(string expected, params string[] lines)
+    {
+        Assert.StartsWith(expected, Run(lines)[^1]);
+    }
+}
