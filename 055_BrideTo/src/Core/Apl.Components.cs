@@ -33,7 +33,10 @@ public partial class Apl
 
     public IXLTools XLTools { get; set; }
 
-    public ICseTools CseTools { get; set; }
+    private ICseTools _cseTools;
+
+    /// <summary>The ⎕CSE plug-in; one handed in here is attached to this interpreter through a CseAplHost.</summary>
+    public ICseTools CseTools { get => _cseTools; set { _cseTools = value; value?.Attach(new CseAplHost(this)); } }
 
     private IAplSysState _aplSysState;
     private IPfDefns _pfDefns;

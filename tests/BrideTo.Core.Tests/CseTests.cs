@@ -1,0 +1,76 @@
+using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>⎕CSE through the interpreter: C# instances made, run, read and closed from APL lines.</summary>
+public class CseTests
+{
+    private sealed class Services : IServiceLocator
+    {
+        public TService Resolve<TService>() => default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>Runs the lines in one session; gives ⍕x, or the first error line when a line fails.</summary>
+    private static string Run(params string[] lines)
+    {
+        ServiceLocator.SetInstance(new Services());
+        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        foreach (var line in lines) session.Exec(line);
+        session.Exec("⍕x");
+        return output.Count > 0 ? output[0].Split('\r', '\n')[0] : "";
+    }
+
+    [Theory]
+    // an instance made, a value set from APL, C# run over it, the result read back, then closed
+    [InlineData("42 1 0 0 0", "x←'c1' ⎕CSE 'Init' 'System'", "x←'c1' ⎕CSE 'SetValue' 'n' (20 2 22)",
+        "x←'c1' ⎕CSE 'Exec' 'int m = n[0] + n[2];'", "x←'c1' ⎕CSE 'GetValue' 'm'",
+        "x←x,(⊂'c1')∊'#' ⎕CSE 'Instances'",
+        "x←x,⍴'c1' ⎕CSE 'Close'", "x←x,(⊂'c1')∊'#' ⎕CSE 'Instances'")]
+    // bad C# gives ¯1 and keeps its message, or stops the line once ReturnOnError is set
+    [InlineData("¯1 1", "x←'c2' ⎕CSE 'Init' 'System'", "x←'c2' ⎕CSE 'Exec' 'int b = ;'",
+        "x←x,∨/'CS1525'⍷'c2' ⎕CSE 'GetLastError'", "y←'c2' ⎕CSE 'Close'")]
+    [InlineData("CSE ERROR:   (1,9): error CS1525: Invalid expression term ';'", "x←'c3' ⎕CSE 'Init' 'System'",
+        "x←'c3' ⎕CSE 'ReturnOnError' 1", "x←'c3' ⎕CSE 'Exec' 'int b = ;'", "y←'c3' ⎕CSE 'Close'")]
+    [InlineData("0", "x←'c6' ⎕CSE 'Init' 'System'", "'#' ⎕CSE 'Reset'", "x←(⊂'c6')∊'#' ⎕CSE 'Instances'")]
+    // an action on a closed instance, and help text read from the embedded help resource
+    [InlineData("DOMAIN ERROR: Cse instance named c4 does not exist", "x←'c4' ⎕CSE 'Init' 'System'",
+        "x←'c4' ⎕CSE 'Close'", "x←'c4' ⎕CSE 'Exec' 'int a = 1;'")]
+    [InlineData("1 1", "x←(∨/'closes every'⍷⊃'#' ⎕CSE '?Reset'),(⊂'tobool')∊'#' ⎕CSE 'methods'")]
+    // a C# event raised by the script calls the APL handler, which reads the event data from ⎕CARG
+    [InlineData("7", "y←⎕FX 'H a' 'x←4⊃⎕CARG'", "x←'c5' ⎕CSE 'Init' 'System'",
+        "x←'c5' ⎕CSE 'Exec' 'public class P { public event System.Action<int> Changed; public void Fire(int v) => Changed?.Invoke(v); } var p = new P();'",
+        "z←'c5' ⎕CSE 'AddCustomEventHandler' 'p' 'Changed' 'H' 'ok'", "y←'c5' ⎕CSE 'Exec' 'p.Fire(7);'", "y←'c5' ⎕CSE 'Close'")]
+    public void Cse_RunsCSharpFromApl(string expected, params string[] lines)
+    {
+        Assert.Equal(expected, Run(lines));
+    }
+
+    [Fact]
+    public void CsePlugIn_HandedToTheInterpreter_RunsThroughItsHost()
+    {
+        ServiceLocator.SetInstance(new Services());
+        var apl = new Apl((IServiceLocator)null) { CseTools = new AlbeTix.Cse.CseTools() };
+        _ = new SessToApl(apl);
+        var name = new BrideTo.Data.Aval("p1");
+        BrideTo.Data.Aval Cse(string action, string value) => apl.CseTools.Cse(name,
+            new BrideTo.Data.Aval(new BrideTo.Data.Aval(action), new BrideTo.Data.Aval(value)));
+        BrideTo.Data.Aval result = null;
+        apl.ExecAction(() =>
+        {
+            Cse("Init", "System");
+            Cse("Exec", "int a = 6 * 7;");
+            result = Cse("GetValue", "a");
+            apl.CseTools.Cse(name, new BrideTo.Data.Aval("Close"));
+        }, Who.User);
+        Assert.Equal(42, result.GetInt());
+    }
+}
