@@ -17,12 +17,14 @@ internal class FmtRankMap
     }
 
     /// <summary>
-    /// The rank that spaces item index from its neighbours: 0 for a nested item, else the rank
-    /// without the mark bit.
+    /// The least gap that spaces item index from its neighbours: 0 for a nested item (it brings its
+    /// own edge blanks), the rank for a marked character item, and one more than the stored value
+    /// for an unmarked item, whose numbers need a blank beyond the one between their own values
+    /// (a character item above rank two is stored as its rank less one).
     /// </summary>
     internal int xfrank(int index)
     {
         uint r = _map[index];
-        return r == uint.MaxValue ? 0 : (int)(r & 0x7FFFFFFFU);
+        return r == uint.MaxValue ? 0 : (r & 0x80000000U) != 0 ? (int)(r & 0x7FFFFFFFU) : (int)r + 1;
     }
 }

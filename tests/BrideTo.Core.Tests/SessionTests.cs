@@ -73,6 +73,9 @@ public class SessionTests
     [InlineData("⍴1 2 (3 4)", "3")]                // a multi-number constant gives an item per number
     [InlineData("\"ab\" \"c\"", " ab c")]
     [InlineData("⍎\"2×3\"", "6")]                 // the last statement of ⍎ gives ⍎ its value
+    [InlineData("'a' 2", "a 2")]                    // a number is one blank from its neighbour
+    [InlineData("(1 2)(3 4)", " 1 2  3 4")]         // numeric vectors two blanks apart
+    [InlineData("2 2⍴'ab' 1 2 (3 4)", " ab    1\r  2  3 4")] // a mixed column is right-aligned
     public void Expression_ShowsItsValue(string line, string expected)
     {
         Assert.Equal([expected], Run(line));
