@@ -469,7 +469,7 @@ namespace AlbeTix.CpcTools
                         File.WriteAllText(startUpLogFilePath, outputLog);
 
                         // See if the publish was successful
-                        hasErrors = hasErrors || !outputLog.Contains("0 Error", StringComparison.InvariantCultureIgnoreCase);
+                        hasErrors = hasErrors || !outputLog.Contains(" 0 Error", StringComparison.InvariantCultureIgnoreCase);
                         string resultMsg = (hasErrors) ? "failed" : "successful";
                         // See if there were warnings...
                         if (!outputLog.Contains("0 WARNING", StringComparison.InvariantCultureIgnoreCase))
@@ -495,7 +495,7 @@ namespace AlbeTix.CpcTools
                     errMsg += "⎕CSE is excluded from this CPC, so the NuGet Packages list was ignored - those packages are only used by ⎕CSE LoadNugetPackages." + Environment.NewLine;
                 }
 
-                var sourcePath = System.IO.Path.Join(crossPlatformComponentInfo.CpcPath, @"\bin\x64\Release\net10.0\", cpcFileName);
+                var sourcePath = System.IO.Path.Join(crossPlatformComponentInfo.CpcPath, "bin/x64/Release/net10.0/", cpcFileName);
                 if (File.Exists(sourcePath))
                 {
                     // Copies the built component up to CpcPath, replacing any existing copy.
@@ -503,7 +503,7 @@ namespace AlbeTix.CpcTools
                 }
                 // Every .nupkg found in the Release folder is copied beside the project, replacing
                 // earlier copies.
-                foreach (var file in Directory.GetFiles(System.IO.Path.Join(crossPlatformComponentInfo.CpcPath, @"\bin\x64\Release\"), "*.nupkg"))
+                foreach (var file in Directory.GetFiles(System.IO.Path.Join(crossPlatformComponentInfo.CpcPath, "bin/x64/Release/"), "*.nupkg"))
                 {
                     var fi = new FileInfo(file);
                     File.Copy(file, System.IO.Path.Join(crossPlatformComponentInfo.CpcPath, fi.Name), true);

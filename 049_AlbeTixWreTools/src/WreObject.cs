@@ -649,7 +649,7 @@ namespace AlbeTix.WreTools
         if (singleFileOutput)
           publishParmStr = publishParmStr + " -p:PublishDir=\"" + windowsRuntimeExecutableInfo.RuntimeExePath + "\"";
         else
-          publishParmStr = publishParmStr + " -p:PublishDir=\"" + windowsRuntimeExecutableInfo.RuntimeExePath + @"\Publish" + "\"";
+          publishParmStr = publishParmStr + " -p:PublishDir=\"" + publishPath + "\"";
 
         // Appended with ';' so it becomes a second property inside the same -p switch. The command
         // is placed between quotes as is, so it must not contain double quotes itself.

@@ -135,7 +135,7 @@ namespace BrideTo.Files
 
         /// <summary>
         /// Splits a trailing wildcard name from its folder. Example: "ws/a*.x" gives folder "ws/"
-        /// and pattern "a*.x". "ws/abc" has no wildcard, so it becomes folder "ws/abc\" with
+        /// and pattern "a*.x". "ws/abc" has no wildcard, so it becomes folder "ws/abc" and a separator, with
         /// pattern "*". Returns true only when a wildcard was found.
         /// </summary>
         static Boolean LibAddPat(ref String acArg, out String findWhat, Boolean pathcase)
@@ -158,7 +158,7 @@ namespace BrideTo.Files
                 }
                 else
                 {
-                    acArg += "\\";
+                    acArg += Path.DirectorySeparatorChar;
                     findWhat = "*";
                 }
             }
@@ -168,7 +168,7 @@ namespace BrideTo.Files
             }
             // An empty folder, e.g. from an argument that was only a pattern, means the current
             // folder.
-            if (acArg.Length == 0) acArg = ".\\";
+            if (acArg.Length == 0) acArg = "." + Path.DirectorySeparatorChar;
             return patOnly;
         }
 
@@ -200,7 +200,7 @@ namespace BrideTo.Files
                         if ((flags & 0x10) != 0 && LibWinRematch(findWhat, 0, s, 0, pathcase) == 0) mt = false;
                         if (mt)
                         {
-                            if ((flags & 0x04) != 0) ls.Add(s + "\\");
+                            if ((flags & 0x04) != 0) ls.Add(s + Path.DirectorySeparatorChar);
                             else ls.Add(s);
                         }
                     }
@@ -485,6 +485,17 @@ namespace BrideTo.Files
             Int32 araglen = arg.Length;
             if (araglen >= MAX_PATH) { return 0; }
             if (araglen == 0) { return 0; }
+            // Off Windows there are no drives and '\' is no separator: the name is resolved with the
+            // machine's paths from pn (else the current directory), its last component upper-cased
+            // as below.
+            if (!OperatingSystem.IsWindows())
+            {
+                try { pn = Path.GetFullPath(arg, pn.Length != 0 ? pn : Directory.GetCurrentDirectory()); } catch { return 0; }
+                String last = Path.GetFileName(pn);
+                if (!pathcase) { pn = pn[..^last.Length] + new String(last.Select(c => c >= 'a' && c <= 'z' ? (char)(c - 'a' + 'A') : c).ToArray()); }
+                ReAddPrefix(ref pn, 0, rsp, tsp, pathcase);
+                return pn.Length;
+            }
             StringBuilder sb = new StringBuilder(pn);
             // A drive prefix is allowed only when pn is empty, so the drive is not doubled. "C:"
             // alone returns 2 and "C:\" returns 3, with no further resolving.

@@ -1905,7 +1905,9 @@ namespace BrideTo.Files
             if (0 == lnn)
                 throw new FileArgumentError();
 
-            libName = libName.ToUpper();
+            // Off Windows the directories keep their case (DoselnEx upper-cased the name).
+            if (OperatingSystem.IsWindows())
+                libName = libName.ToUpper();
             if (lnn > MAXQWSNL)
                 throw new FileArgumentError();
 

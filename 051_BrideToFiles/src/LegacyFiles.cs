@@ -528,7 +528,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     if (left.Rank > 1)
       throw new RankError();
 
-    if (left.Type != DT.CHAR)
+    if (!left.IsCharOrZc())
       throw new DomainError();
 
     Fspec s;
@@ -1374,7 +1374,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       throw new LengthError();
 
     // This check is done before Fspec, MkFspec actually checks it also.
-    if (left.Type != DT.CHAR)
+    if (!left.IsCharOrZc())
       throw new DomainError();
 
     if (left.Rank > 1)

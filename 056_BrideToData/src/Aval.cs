@@ -670,7 +670,7 @@ namespace BrideTo.Data
                     case DT.Bool:   { var bools = BoolArray.New(Nelm); Array.Copy(BoolValues.PackedBytes, bools.PackedBytes, bools.ByteCount); return bools; }
                     case DT.Int:    return EnPool(IntValues);
                     case DT.Double: return EnPool(DoubleValues);
-                    case DT.Aval:   return AvalValues;
+                    case DT.Aval:   return AvalValues.Clone();
                     case DT.Other:  return Values!;
                 }
             }

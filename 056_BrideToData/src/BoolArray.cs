@@ -310,7 +310,7 @@ public class BoolArray : ISerializable, IEnumerable<bool>
     public BoolArray(int nelm)
     {
         Length = nelm;
-        _bytes = Aval.New<byte>(PaddedByteLength(nelm));
+        _bytes = Aval.New<byte>(PaddedByteLength(nelm)); ClearAll();
     }
 
     public BoolArray(bool value)

@@ -5,24 +5,28 @@ using AlbeTix.Common.Fakes;
 using AlbeTix.Common.Modularity;
 using AlbeTix.Common.Session;
 using AlbeTix.Modularity;
+using Autofac;
 using BrideTo.Core;
 
 AplMemoryBoundLogger aplLogger = new(false, 20000u);
 ServiceRegistry registry = new();
 Bootstrapper bootstrapper = new(aplLogger, registry, new FakeResourceLoader(), Array.Empty<Type>());
 ServiceLocator.SetInstance(registry);
-bootstrapper.RegisterPreStartUp([]);
+bootstrapper.RegisterPreStartUp([typeof(AlbeTix.XL.XLTools).Assembly, typeof(AlbeTix.CpcTools.CpcObject).Assembly, typeof(AlbeTix.WreTools.WreObject).Assembly]);
 bootstrapper.RegisterPluginsAndFeatures(null);
 registry.Register<IPfDefn>(new FakePfDefn());
 registry.Register<IPfDefns>(new PfDefns());
 registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
 registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());
+// 050's XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
+registry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
 
 Apl apl = new(registry)
 {
     ProductName = "APL64",
     SessionVisibility = registry.Resolve<ISessionVisibility>(),
+    XLTools = registry.Resolve<AlbeTix.Core.Interfaces.IXLTools>(),
 };
 SessToApl session = new(apl);
 // An output may hold several lines, split by '\r'.
@@ -32,6 +36,7 @@ session.OnOutput += (task, output) =>
         Console.WriteLine(o.Text.Replace("\r", Environment.NewLine));
 };
 session.OnShowMessage += (message, fail) => Console.Error.WriteLine(message);
+session.OnSuspend += () => ResumeReason.None;
 // )OFF: the session may always stop, and stopping ends the program.
 session.OnStop += flags =>
 {

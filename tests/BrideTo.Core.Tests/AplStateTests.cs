@@ -151,4 +151,13 @@ public class AplStateTests
         Assert.Same(apl.SymTab["f"].GetCodeBlock(), apl.Si.Block);
         Assert.NotSame(old, apl.Si.Block);
     }
+
+    [Theory]
+    [InlineData(new[] { "⎕IO←0", "⍳3" }, new[] { "0 1 2" })]
+    [InlineData(new[] { "1=1+1E¯14", "⎕CT←0", "1=1+1E¯14" }, new[] { "1", "0" })]
+    [InlineData(new[] { "x←5", "f 1", "x" }, new[] { "2", "5" })]     // f's local x is gone after it
+    public void Session_SystemVariablesAndLocalsTakeEffect(string[] lines, string[] expected)
+    {
+        Assert.Equal(expected, ControlStructureTests.Run(["r←f y;x\rx←y×2\rr←x"], lines));
+    }
 }

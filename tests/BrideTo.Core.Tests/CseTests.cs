@@ -41,6 +41,8 @@ public class CseTests
     [InlineData("CSE ERROR:   (1,9): error CS1525: Invalid expression term ';'", "x←'c3' ⎕CSE 'Init' 'System'",
         "x←'c3' ⎕CSE 'ReturnOnError' 1", "x←'c3' ⎕CSE 'Exec' 'int b = ;'", "y←'c3' ⎕CSE 'Close'")]
     [InlineData("0", "x←'c6' ⎕CSE 'Init' 'System'", "'#' ⎕CSE 'Reset'", "x←(⊂'c6')∊'#' ⎕CSE 'Instances'")]
+    // no instances: an empty list that is shown, formatted and disclosed through its prototype
+    [InlineData("0 0 0", "'#' ⎕CSE 'Reset'", "y←'#' ⎕CSE 'Instances'", "x←(⍴y),(⍴⍕y),⍴↑y")]
     // an action on a closed instance, and help text read from the embedded help resource
     [InlineData("DOMAIN ERROR: Cse instance named c4 does not exist", "x←'c4' ⎕CSE 'Init' 'System'",
         "x←'c4' ⎕CSE 'Close'", "x←'c4' ⎕CSE 'Exec' 'int a = 1;'")]

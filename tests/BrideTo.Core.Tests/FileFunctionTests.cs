@@ -40,13 +40,16 @@ public class FileFunctionTests : IDisposable
     public void Dispose() => Directory.Delete(_dir, true);
 
     /// <summary>Runs the lines in one interpreter, '@' standing for the temp folder; gives the first line of each output.</summary>
-    private List<string> Run(params string[] lines)
+    private List<string> Run(params string[] lines) => Run(null, lines);
+
+    private List<string> Run(Action<SessToApl> subscribe, params string[] lines)
     {
         var services = new Services();
         ServiceLocator.SetInstance(services);
         var session = new SessToApl(new Apl(services) { AplToFiles = new Host() });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text.Split('\r')[0]));
+        subscribe?.Invoke(session);
         foreach (string line in lines)
             session.Exec(line.Replace("@", _dir));
         return output;
@@ -83,9 +86,51 @@ public class FileFunctionTests : IDisposable
     [Fact]
     public void Mkdir_MakesAFolderThatXlibListsAndRmdirRemoves()
     {
-        Assert.Equal(["sub\\"], Run("⎕MKDIR '@/sub'", "⎕XLIB '@/'"));
+        Assert.Equal(["sub/"], Run("⎕MKDIR '@/sub'", "⎕XLIB '@'"));       // the folder named without a trailing /
         Assert.Empty(Run("⎕RMDIR '@/sub'"));
         Assert.False(Directory.Exists(Path.Combine(_dir, "sub")));
+    }
+
+    [Fact]
+    public void LegacyComponentFile_ByShortName_IsMadeInTheCurrentFolder()
+    {
+        string cwd = Directory.GetCurrentDirectory();
+        try
+        {
+            Assert.Equal([_dir + "/BOOK", "1", "1 2"], Run("x←⎕CHDIR '@'", "'book' ⎕FCREATE 1", "⎕FNAMES", "⎕FUNTIE 1",
+                "'@/book' ⎕FTIE 2", "(1 2) ⎕FAPPEND 2", "⎕FREAD 2 1", "'book' ⎕FERASE 2"));
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(cwd);
+        }
+        Assert.Empty(Directory.GetFiles(_dir));
+    }
+
+    [Fact]
+    public void Lib_ListsASavedWorkspaceUntilItIsDropped()
+    {
+        List<string> output = Run(")SAVE @/ws", ")LIB @", "x←⎕DROP '@/ws'", ")LIB @", "'end'");
+        Assert.Equal(["ws.ws64", "end"], output[1..].Select(o => o.Trim()));
+    }
+
+    [Fact]
+    public void ProtectedSave_LocksTheFunctionsOfTheFileOnly()
+    {
+        List<string> output = Run("⎕FX 'z←f' 'z←1'", ")PSAVE @/ws", "⍴⎕CR 'f'", ")LOAD @/ws", "⍴⎕CR 'f'", "f");
+        Assert.Equal(["2 3", "0", "1"], output.Where(o => !o.Contains("SAVED") && o != "f"));
+    }
+
+    [Fact]
+    public void SuspendedFunction_IsSavedWithTheWorkspaceAndOnlyCutBackAfterLoading()
+    {
+        List<string> output = Run(s =>
+        {
+            s.OnSuspend += () => ResumeReason.None;
+            s.Apl.DefineFuncEx("z←f x\rz←1÷x\rz←z+1\r→0", out _, out _, out _);
+        }, "f 0", ")SAVE @/ws", ")CLEAR", ")LOAD @/ws", ")SI", "→1", "→", ")SI", "'end'");
+        Assert.Equal(["DOMAIN ERROR", "f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0",
+            "SEQUENCE ERROR: Cannot resume this operation in reloaded workspace", "end"], output.Where(o => !o.Contains("SAVED")));
     }
 
     [Theory]

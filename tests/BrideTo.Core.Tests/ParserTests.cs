@@ -124,4 +124,19 @@ public class ParserTests
         Assert.Equal(1, z.Nelm);
         Assert.Equal([1, 2, 3], Enumerable.Range(0, 3).Select(z.Pick(0).PickInt));
     }
+
+    [Theory]
+    [InlineData(new[] { "1+2 ⍝ a comment" }, new[] { "3" })]
+    [InlineData(new[] { "1+2 ⋄ 3×4" }, new[] { "3", "12" })]
+    [InlineData(new[] { "a←1 2 3", "a[2]←9", "a" }, new[] { "1 9 3" })]          // indexed assignment
+    [InlineData(new[] { "a←1 2 3", "a+←1", "a[1]×←10", "a" }, new[] { "20 3 4" })] // modified, modified indexed
+    [InlineData(new[] { "x←1 2 3 4 5", "((x>3)/x)←0", "(2↑x)←9", "x" }, new[] { "9 9 3 0 0" })]  // selective assignment
+    [InlineData(new[] { "z←1 (2 3) 4", "((2 1)⊃z)←9", "z" }, new[] { " 1  9 3  4" })]
+    [InlineData(new[] { ",1⌽[1]2 2⍴⍳4" }, new[] { "3 4 1 2" })]                // the items before f[axis] are its left argument
+    [InlineData(new[] { "2|5" }, new[] { "1" })]                                    // the keyboard's | is residue
+    [InlineData(new[] { "2,/1 2 3", "¯2,/1 2 3", "⍴4,/1 2 3" }, new[] { " 1 2  2 3", " 2 1  3 2", "0" })] // n-wise reduce by any function
+    public void Session_LineShowsItsValue(string[] lines, string[] expected)
+    {
+        Assert.Equal(expected, ControlStructureTests.Run([], lines));
+    }
 }

@@ -67,4 +67,10 @@ public class ScalarOperatorTests
     {
         Assert.IsType(error, Record.Exception(() => Run(line)));
     }
+
+    [Fact]
+    public void Comparison_AfterEarlierResultsAreFreed_GivesOnlyItsOwnBits()
+    {
+        Assert.Equal(["1", "0", "0"], ControlStructureTests.Run([], "3>2", "0>2", "0>1"));
+    }
 }

@@ -37,13 +37,14 @@ public class SessionTests
     [InlineData(")evle", "IS 1")]                 // an abbreviation of four letters or more
     [InlineData(")evl", "INCORRECT COMMAND")]     // a shorter one is refused
     [InlineData(")evlevel2", "INCORRECT COMMAND")]
+    [InlineData(")FRISK", "No problems detected")]
     public void SystemCommand_RunsItsHandler(string line, string expected)
     {
         Assert.Equal([expected], Run(line));
     }
 
     [Theory]
-    [InlineData("x←1÷0", "DOMAIN ERROR\r      x←1÷0")]
+    [InlineData("x←1÷0", "DOMAIN ERROR\r      x←1÷0\r         ∧")]   // the caret under the failing function
     [InlineData("x←", "SYNTAX ERROR\r      x←\r       ∧")]
     public void Error_IsShownWithItsLineAndKeptInQuadDM(string line, string expected)
     {
@@ -117,6 +118,45 @@ public class SessionTests
         new Code.XDREDP(Prim.DSF.MINUS).Exec(apl);
         Aval z = apl.Peek();
         Assert.Equal(expected, Enumerable.Range(0, z.Nelm).Select(i => z.Pick(i).GetInt()));
+    }
+
+    [Fact]
+    public void Crash_ReportsAnInterpreterFailureToTheSession()
+    {
+        string failure = null;
+        Run(s => s.OnShowMessage += (message, fail) => failure = fail ? message : null, ")CRASH");
+        Assert.StartsWith("The )CRASH command caused an intentional failure\r\n", failure);
+    }
+
+    /// <summary>
+    /// A session that handles suspension: f stops at its first line, and the lines after it run
+    /// on top of it. Gives what they show.
+    /// </summary>
+    private static List<string> RunSuspending(params string[] lines)
+    {
+        List<string> output = Run(s =>
+        {
+            s.OnSuspend += () => ResumeReason.None;
+            s.Apl.DefineFuncEx("z←f x\rz←1÷x\rz←z+1\r→0", out _, out _, out _);
+        }, ["f 0", .. lines, "'end'"]);
+        Assert.StartsWith("DOMAIN ERROR\rf[1] z←1÷x", output[0]);
+        return output[1..];
+    }
+
+    [Theory]
+    [InlineData(new[] { "x←1", "→1", ")SI" }, new[] { "2" })]                       // resumed at a line, it ends
+    [InlineData(new[] { "z←5", "→2" }, new[] { "6" })]                              // the session set its local z
+    [InlineData(new[] { "f 0", ")RESET", ")SI" }, new string[0])]                  // all levels cut back
+    [InlineData(new[] { "f 0", ")RESET 1", "→", ")SI" }, new string[0])]           // one level, then the other
+    public void SuspendedFunction_ResumesAtALineOrIsCutBack(string[] lines, string[] expected)
+    {
+        Assert.Equal([.. expected, "end"], RunSuspending(lines).Where(o => !o.StartsWith("DOMAIN ERROR")));
+    }
+
+    [Fact]
+    public void SuspendedFunction_IsShownInTheStateIndicator()
+    {
+        Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending(")SI"));
     }
 
     [Fact]

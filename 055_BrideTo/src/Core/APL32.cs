@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using BrideTo.Data;
 
 namespace BrideTo.Core
@@ -47,7 +48,8 @@ namespace BrideTo.Core
             Hub.WcAfterLoopCount = Apl.WcAfterLoopCount;
         }
 
-        private static NotImplementedException Unported()
-            => new("The requests to the 32-bit helper through MmfHub.Send (issue 8)");
+        /// <summary>The requests to the helper are not served: they report an APL32 ERROR.</summary>
+        private static Apl32Error Unported()
+            => new($"The 32-bit helper's requests are not available in the {RuntimeInformation.OSDescription} operating system");
     }
 }

@@ -67,9 +67,87 @@ public partial class Apl
     }
 
     /// <summary>Generalised n-wise reduce: start along the axis on the stack (first null), the first axis (true) or the last (false).</summary>
-    internal void XNWREDGI(bool? first) => throw new NotImplementedException("Apl.XNWREDGI: issue 7");
+    /// The left argument n is on top of the right one x (the axis above both); z, the loop state and
+    /// the accumulator go on the stack above x, as for a generalised scan.
+    internal void XNWREDGI(bool? first)
+    {
+        Aval axisArg = first == null ? PopKeep() : null;
+        Aval left = PopKeep();
+        try
+        {
+            Aval x = Peek();
+            if (x.Rank == 0)
+                Replace(x = Prim.Ravel(this, x));
+            if (left.Nelm != 1)
+                throw new LengthError();
+            var s = new Scex.Scex.xnwredgstruct { n = left.Pick(0).GetInt(), zs = -1, j = -1 };
+            int axis = Prim.FetchAxis(x, axisArg, first, QuadIO);
+            Code.reddim(x, axis, out _, out s.n1, out s.n2);
+            s.m = s.n1 - Math.Abs(s.n) + 1;
+            if (s.m < 0)
+                throw new DomainError();
+            if (s.n == 0)
+                throw new NonceError();
+            if (s.m == 0)
+            {
+                // No window: the empty result, and the loop is skipped.
+                Replace(Prim.TakeAxis(this, new Aval(0), x, new Aval(axis + QuadIO), true));
+                CurrCode = NextCode.JumpTarget;
+                return;
+            }
+            int[] shape = (int[])x.Shape.Clone();
+            shape[axis] = s.m;
+            Push(new Aval(DT.Aval, shape));
+            PushOther(s);
+            PushNull();
+        }
+        finally
+        {
+            left?.ReleaseRef();
+            axisArg?.ReleaseRef();
+        }
+    }
 
-    internal void XNWREDGL() => throw new NotImplementedException("Apl.XNWREDGL: issue 7");
+    /// <summary>One step of a generalised n-wise reduce; when all is done, goes on past the loop.</summary>
+    /// Item zs of z is its window folded from the right: each step puts the window's next item on
+    /// top of the accumulator for f; when the window is used up the accumulator is item zs of z.
+    internal void XNWREDGL()
+    {
+        int top = StackIndex;
+        var s = (Scex.Scex.xnwredgstruct)Peek(top - 1).Values;
+        Aval z = Peek(top - 2), x = Peek(top - 3);
+        if (s.j < 0)
+        {
+            if (s.zs >= 0)
+                z.UnPick(s.zs, Peek(top) ?? throw new ValueError());
+            if (++s.zs == z.Nelm)
+            {
+                PopFree();
+                PopFree();
+                z = PopKeep();
+                Replace(Aval.Demote(z));
+                z.ReleaseRef();
+                CurrCode = CurrCode.JumpTarget;
+                return;
+            }
+            s.j = Math.Abs(s.n) - 1;
+            Replace(top, NwiseItem(s, x));
+            if (s.j < 0)
+            {
+                XNWREDGL();
+                return;
+            }
+        }
+        Push(NwiseItem(s, x));
+    }
+
+    /// <summary>Item j of the window of result item zs (counted from its end for a negative n); j moves down.</summary>
+    private static Aval NwiseItem(Scex.Scex.xnwredgstruct s, Aval x)
+    {
+        int t = s.n > 0 ? s.j-- : -s.n - 1 - s.j--;
+        int i2 = s.zs % s.n2, p = s.zs / s.n2 % s.m, i0 = s.zs / s.n2 / s.m;
+        return x.Pick((i0 * s.n1 + p + t) * s.n2 + i2);
+    }
 
     /// <summary>Generalised scan: start along the given axis.</summary>
     /// A scalar, or an axis of fewer than two items, is its own scan: the loop (the next code) is
@@ -225,51 +303,220 @@ public partial class Apl
     }
 
     /// <summary>Ends the running function (a niladic end, XNUDE).</summary>
-    internal void xnude() => BranchToStmt(Si.Block.HeadStmt, EsAllow.denyPushES);
+    internal void xnude()
+    {
+        if (Si.Type == SiType.FNDEF || !ResumeFromSession(null))
+            BranchToStmt(Si.Block.HeadStmt, EsAllow.denyPushES);
+    }
 
     /// <summary>Leaves a :Try block.</summary>
-    internal void xcstryleave() => throw new NotImplementedException("Apl.xcstryleave: issue 7");
+    internal void xcstryleave()
+    {
+        Si.CheckFrameType("XCSTRYLEAVE", typeof(SiFrameTry));
+        Si.PopFrame();
+    }
 
     // Selective specification: the Loc forms record where the selected items lie (eil is the
     // first of the instruction's entries), the Inv forms put the new values there.
-    internal void xssApdLoc(char pfn, int eil) => throw new NotImplementedException("Apl.xssApdLoc: issue 7");
+    // The function runs on its arguments as they are (leaving them below for the inverse) and again
+    // with the located value replaced by the positions of its items (1, 2, …; 0 where the function
+    // filled): those positions are kept, innermost last, for the inverse that puts the new items
+    // back there.
+    internal void xssApdLoc(char pfn, int eil) => XssLoc(new Code.XAPD(pfn), 2);
 
-    internal void xssApdaLoc(char pfn, int eil) => throw new NotImplementedException("Apl.xssApdaLoc: issue 7");
+    internal void xssApdaLoc(char pfn, int eil) => XssLoc(new Code.XAPDA(pfn), 3);
 
-    internal void xssApmLoc(char pfn, int eil) => throw new NotImplementedException("Apl.xssApmLoc: issue 7");
+    internal void xssApmLoc(char pfn, int eil) => XssLoc(new Code.XAPM(pfn), 1);
 
-    internal void xssApmaLoc(char pfn, int eil) => throw new NotImplementedException("Apl.xssApmaLoc: issue 7");
+    internal void xssApmaLoc(char pfn, int eil) => XssLoc(new Code.XAPMA(pfn), 2);
 
-    internal void xssEnlistLoc(int eil) => throw new NotImplementedException("Apl.xssEnlistLoc: issue 7");
+    // ∊ and the subscripted forms have no location code here (as ⎕ functions in a target, XSSAQD*).
+    internal void xssEnlistLoc(int eil) => throw new NonceError();
 
-    internal void xssEnlistInv(int eil) => throw new NotImplementedException("Apl.xssEnlistInv: issue 7");
+    internal void xssEnlistInv(int eil) => throw new NonceError();
 
-    internal void xssFirstLoc(int eil) => throw new NotImplementedException("Apl.xssFirstLoc: issue 7");
+    /// <summary>The first item (↑ or ⊃ by evolution level) is selected whole.</summary>
+    internal void xssFirstLoc(int eil)
+    {
+        Aval x = Peek();
+        if (x.Nelm == 0)
+            throw new LengthError();
+        xssLocs.Push(null);
+        Push(x.Pick(0));
+    }
 
-    internal void xssFirstInv(int eil) => throw new NotImplementedException("Apl.xssFirstInv: issue 7");
+    internal void xssFirstInv(int eil) => xssInv(1);
 
-    internal void xssPickLoc(int eil) => throw new NotImplementedException("Apl.xssPickLoc: issue 7");
+    /// <summary>Pick: the item at the path on top (one index per level) is selected whole.</summary>
+    internal void xssPickLoc(int eil)
+    {
+        Aval path = Peek();
+        Push(Prim.Pick(this, path, PeekRight()));
+        xssLocs.Push(new[] { path.AddRef() });
+    }
 
-    internal void xssPickInv(int eil) => throw new NotImplementedException("Apl.xssPickInv: issue 7");
+    internal void xssPickInv(int eil) => xssInv(2);
 
-    internal void xssSubtLoc(int n, int m, int eil) => throw new NotImplementedException("Apl.xssSubtLoc: issue 7");
+    internal void xssSubtLoc(int n, int m, int eil) => throw new NonceError();
 
-    internal void xssSubtInv(int n, int m) => throw new NotImplementedException("Apl.xssSubtInv: issue 7");
+    internal void xssSubtInv(int n, int m) => throw new NonceError();
 
-    internal void xssInv(int nPop) => throw new NotImplementedException("Apl.xssInv: issue 7");
+    /// <summary>The inverse: the new items on top go down nPop levels into the located value, whose selection they replace.</summary>
+    internal void xssInv(int nPop)
+    {
+        Aval n = PopKeep();
+        object at = xssLocs.Pop();
+        try
+        {
+            for (int i = 1; i < nPop; i++)
+                PopFree();
+            Replace(XssPut(Peek(), at, n, 0));
+        }
+        finally
+        {
+            n.ReleaseRef();
+            (at is Aval[] path ? path[0] : at as Aval)?.ReleaseRef();
+        }
+    }
 
-    internal void xssconfw(int offset) => throw new NotImplementedException("Apl.xssconfw: issue 7");
+    /// <summary>The value (offset values below the top) replaces the whole selection on top.</summary>
+    internal void xssconfw(int offset) => Replace(Peek(StackIndex - offset));
 
-    internal void xssconfs(int offset, int eil) => throw new NotImplementedException("Apl.xssconfs: issue 7");
+    /// <summary>The value (offset values below the top) must have the shape of the selection on top, or one item for all of it.</summary>
+    internal void xssconfs(int offset, int eil)
+    {
+        Aval v = Peek(StackIndex - offset), s = Peek();
+        if (v.Nelm == 1)
+            v = Prim.Reshape(this, new Aval(s.Shape), v);
+        else if (v.Rank != s.Rank)
+            throw new RankError();
+        else if (!Aval.IsSameShape(v, s))
+            throw new LengthError();
+        Replace(v);
+    }
 
-    internal void xssgets(Sym sym) => throw new NotImplementedException("Apl.xssgets: issue 7");
+    /// <summary>The new value of the name, made by the inverses, is assigned.</summary>
+    internal void xssgets(Sym sym)
+    {
+        sym.SetAval(this, Peek());
+        PopFree();
+    }
+
+    /// <summary>The positions of the selections of the running selective assignment, innermost on top.</summary>
+    /// (Aval: the positions; Aval[]: the path of a pick; null: the first item.)
+    private readonly Stack<object> xssLocs = new();
+
+    private void XssLoc(Code f, int n)
+    {
+        Aval[] args = new Aval[n];
+        for (int i = 0; i < n; i++)
+            args[i] = Peek(StackIndex - n + 1 + i);
+        Aval at = new Aval(DT.Int, (int[])args[0].Shape.Clone());
+        for (int i = 0; i < at.Nelm; i++)
+            at.IntValues[i] = i + 1;
+        for (int pass = 0; pass < 2; pass++)
+        {
+            Push(pass == 0 ? at : args[0]);
+            for (int i = 1; i < n; i++)
+                Push(args[i]);
+            f.Exec(this);
+            if (pass == 0)
+                xssLocs.Push(PopKeep());
+        }
+    }
+
+    /// <summary>
+    /// x with the new items n put where they were selected: at the positions (0: none), at the
+    /// item a pick's path leads to from its level k, or (null) as x's first item.
+    /// </summary>
+    private Aval XssPut(Aval x, object at, Aval n, int k)
+    {
+        Aval z = new Aval(DT.Aval, (int[])x.Shape.Clone());
+        for (int i = 0; i < x.Nelm; i++)
+            z.UnPick(i, x.Pick(i));
+        if (at == null)
+            z.UnPick(0, n);
+        else if (at is Aval[] path)
+        {
+            Aval index = path[0].Pick(path[0].Rank == 0 ? 0 : k);
+            int p = 0;
+            for (int d = 0; d < x.Rank; d++)
+                p = p * x.Shape[d] + index.Pick(d).GetInt() - QuadIO;
+            z.UnPick(p, k + 1 < path[0].Nelm ? XssPut(x.Pick(p), at, n, k + 1) : n);
+        }
+        else
+        {
+            int[] positions = ((Aval)at).IntValues;
+            for (int i = 0; i < positions.Length; i++)
+                if (positions[i] > 0)
+                    z.UnPick(positions[i] - 1, n.Pick(i));
+        }
+        return Aval.Demote(z);
+    }
 
     // The monitor (⎕MF): a new statement of the monitored function, and the calls it makes.
-    internal void mfnewstmt(int line) => throw new NotImplementedException("Apl.mfnewstmt: issue 7");
+    // A line's time runs from its start to the next line's start (or the function's end); the time
+    // of a call made on it (⎕NA, or a monitored function) is added to the line's total only, and its
+    // start moved on by it, so that its local time leaves the call out. Entry 0 is the whole function.
+    internal void mfnewstmt(int line)
+    {
+        MonEntry[] entries = Si.Block.MonEntries;
+        if (entries == null)
+            return;
+        long now = MfGetTime();
+        MonRec rec = Si.MonCurr;
+        if (rec == null)
+        {
+            Si.MonCurr = rec = new MonRec(now);
+            entries[0].count++;
+        }
+        else
+            MfLineEnd(entries, rec, now);
+        rec.line_number = line;
+        rec.line_timestamp = now;
+        entries[line].count++;
+    }
 
-    internal void mfsubcall() => throw new NotImplementedException("Apl.mfsubcall: issue 7");
+    internal void mfsubcall()
+    {
+        if (Si.MonCurr is MonRec rec)
+            rec.sub_timestamp = MfGetTime();
+    }
 
-    internal void mfsubrtn() => throw new NotImplementedException("Apl.mfsubrtn: issue 7");
+    internal void mfsubrtn()
+    {
+        if (Si.MonCurr is MonRec rec)
+            MfCallTime(Si.Block.MonEntries, rec, MfGetTime() - rec.sub_timestamp);
+    }
+
+    /// <summary>The end of a monitored function's frame: its last line and its whole time are counted, and the call is timed in its caller.</summary>
+    internal void mfreturn(Si si)
+    {
+        MonEntry[] entries = si.Block.MonEntries;
+        long now = MfGetTime();
+        if (entries != null)
+        {
+            MfLineEnd(entries, si.MonCurr, now);
+            entries[0].totalcpu += now - si.MonCurr.function_timestamp;
+            entries[0].localcpu = entries.Skip(1).Sum(e => e.localcpu);
+        }
+        if (si.PrevSi?.MonCurr is MonRec caller)
+            MfCallTime(si.PrevSi.Block.MonEntries, caller, now - si.MonCurr.function_timestamp);
+        si.MonCurr = null;
+    }
+
+    private static void MfLineEnd(MonEntry[] entries, MonRec rec, long now)
+    {
+        entries[rec.line_number].totalcpu += now - rec.line_timestamp;
+        entries[rec.line_number].localcpu += now - rec.line_timestamp;
+    }
+
+    private static void MfCallTime(MonEntry[] entries, MonRec rec, long time)
+    {
+        if (entries != null)
+            entries[rec.line_number].totalcpu += time;
+        rec.line_timestamp += time;
+    }
 
     // Redefining a function that is on the state indicator: the frames that run it, whether the
     // new definition can replace it there, and the replacement.

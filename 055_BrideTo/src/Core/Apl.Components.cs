@@ -115,15 +115,52 @@ public partial class Apl
 
     // Checks of the settings before ⎕CPC or ⎕WRE creates its project. Each returns the errors
     // found ("" when none) and the object, which a check may have changed.
-    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart1(ICpcObject cpcObject) =>
-        throw new NotImplementedException("Apl.ValidateCpcInfoPart1: issue 11");
+    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart1(ICpcObject cpcObject)
+    {
+        var info = cpcObject.crossPlatformComponentInfo;
+        var errors = new System.Text.StringBuilder();
+        CheckTarget(errors, cpcObject.CpcWorkspacePath, info.CpcPath, info.CpcNameSameAsWs, info.CpcNameNoExt);
+        if (!System.Text.RegularExpressions.Regex.IsMatch(info.ClassName ?? "", @"^[A-Za-z_][A-Za-z0-9_]*$"))
+            errors.AppendLine($"The class name \"{info.ClassName}\" is not a C# name.");
+        if (info.VersionSameAsFileVersion) info.Version = info.FileVersion;
+        if (info.AssemblyVersionSameAsFileVersion) info.AssemblyVersion = info.FileVersion;
+        if (info.AssemblyDescriptionSameAsFileDescription) info.Description = info.FileDescription;
+        if (info.AssemblyApplicationDescriptionSameAsFileDescription) info.AppDescription = info.FileDescription;
+        return (errors.ToString(), cpcObject);
+    }
 
-    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart2(ICpcObject cpcObject) =>
-        throw new NotImplementedException("Apl.ValidateCpcInfoPart2: issue 11");
+    /// <summary>The second check, once the workspace is saved as it will be packaged: it must be on disk, and its public functions become the component's methods.</summary>
+    public (string cpcRetMsg, ICpcObject cpcObject) ValidateCpcInfoPart2(ICpcObject cpcObject)
+    {
+        cpcObject.PublicFunctionDefinitions = Quad.GetPublicDefs(this);
+        return (File.Exists(cpcObject.CpcWorkspacePath) ? "" : $"The workspace is not saved: {cpcObject.CpcWorkspacePath}", cpcObject);
+    }
 
-    public (string wreRetMsg, IWreObject wreObject) ValidateWreInfoPart1(IWreObject wreObject) =>
-        throw new NotImplementedException("Apl.ValidateWreInfoPart1: issue 11");
+    public (string wreRetMsg, IWreObject wreObject) ValidateWreInfoPart1(IWreObject wreObject)
+    {
+        var info = wreObject.windowsRuntimeExecutableInfo;
+        var errors = new System.Text.StringBuilder();
+        CheckTarget(errors, wreObject.WreWorkspacePath, info.RuntimeExePath, info.RuntimeExecutableNameSameAsWs, info.RuntimeExecutableNameNoExt);
+        if (info.SignWre && string.IsNullOrWhiteSpace(info.SignCommand))
+            errors.AppendLine("Signing needs a sign command.");
+        if (info.VersionSameAsFileVersion) info.Version = info.FileVersion;
+        if (info.AssemblyVersionSameAsFileVersion) info.AssemblyVersion = info.FileVersion;
+        if (info.AssemblyDescriptionSameAsFileDescription) info.Description = info.FileDescription;
+        if (info.AssemblyApplicationDescriptionSameAsFileDescription) info.AppDescription = info.FileDescription;
+        return (errors.ToString(), wreObject);
+    }
 
     public (string wreRetMsg, IWreObject wreObject) ValidateWreInfoPart2(IWreObject wreObject) =>
-        throw new NotImplementedException("Apl.ValidateWreInfoPart2: issue 11");
+        (File.Exists(wreObject.WreWorkspacePath) ? "" : $"The workspace is not saved: {wreObject.WreWorkspacePath}", wreObject);
+
+    /// <summary>What ⎕CPC and ⎕WRE both need: a saved workspace, an existing target folder and a name for what is made.</summary>
+    private static void CheckTarget(System.Text.StringBuilder errors, string wsPath, string targetFolder, bool nameSameAsWs, string name)
+    {
+        if (string.IsNullOrWhiteSpace(wsPath))
+            errors.AppendLine("The workspace has no name: save it first.");
+        if (string.IsNullOrWhiteSpace(targetFolder) || !Directory.Exists(targetFolder))
+            errors.AppendLine($"The target folder does not exist: {targetFolder}");
+        if (!nameSameAsWs && string.IsNullOrWhiteSpace(name))
+            errors.AppendLine("A name is required.");
+    }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using BrideTo.Data;
 
 namespace BrideTo.Core
 {
@@ -29,11 +30,14 @@ namespace BrideTo.Core
             IsWatching = WatchedNames.Count > 0;
         }
 
-        /// <summary>The variable was assigned: its watchpoints test it.</summary>
+        /// <summary>
+        /// The variable was assigned: its watchpoints test it, one after the other, each as ⍎ runs
+        /// text; the first test whose value is 1 stops execution after the assignment (Watchpoint.Check).
+        /// </summary>
         internal void CheckWatchpoint(Sym sym)
         {
-            if (WatchedNames.ContainsKey(sym.Name))
-                throw new NotImplementedException("Stopping at a watchpoint (issue 11)");
+            if (WatchedNames.TryGetValue(sym.Name, out List<Watchpoint> watchpoints))
+                new Watchpoint.Check(watchpoints, 0, CurrCode).Start(this);
         }
 
         internal void CheckWatchpoints(Sym[] names)
@@ -65,11 +69,19 @@ namespace BrideTo.Core
             else LatentStops[name] = stops;
         }
 
-        /// <summary>The steps the debugger can take in the current state.</summary>
-        internal ExStepFlags DebugCanStep() => throw new NotImplementedException("Apl.DebugCanStep (issue 8)");
+        /// <summary>
+        /// The steps the debugger can take in the current state: a suspended function can run on
+        /// from its line; the interpreter stops at no line of its own, so no other step is offered.
+        /// </summary>
+        internal ExStepFlags DebugCanStep() => Si.IsSuspended && Si.Type == SiType.FNDEF ? ExStepFlags.Run : ExStepFlags.None;
 
-        /// <summary>Takes a debugger step: into, over, out of a line, or to a line of an SI level.</summary>
+        /// <summary>Takes a debugger step that DebugCanStep offers: Run resumes the suspended function at its line.</summary>
         internal void DebugStep(ExStepFlags step, int toSiLevel, int toLineStart, int toLineEnd)
-            => throw new NotImplementedException("Apl.DebugStep (issue 8)");
+        {
+            if (step != ExStepFlags.Run || DebugCanStep() != ExStepFlags.Run)
+                throw new DomainError("The debugger cannot take this step now");
+            AxResume(ResumeReason.None, Si.CurrLine, null, null);
+            Executor.Resume(ResumeReason.None);
+        }
     }
 }

@@ -138,7 +138,9 @@ namespace BrideTo.Core
 
         internal void HideWinSplash() => WinSplashHideEvent?.Invoke(this, EventArgs.Empty);
 
-        /// <summary>Raises the managed-code event of a ⎕WSE server instance in its client.</summary>
-        internal void FireWseMcEvent(Aval arg) => throw new NotImplementedException("⎕WSEMC event (issue 11)");
+        /// <summary>The managed-code event of a ⎕WSE server instance (⎕WSEMC), for the code that hosts it.</summary>
+        public event Action<Aval> OnWseMc;
+
+        internal void FireWseMcEvent(Aval arg) => OnWseMc?.Invoke(arg);
     }
 }

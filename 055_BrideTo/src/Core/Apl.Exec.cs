@@ -163,7 +163,16 @@ namespace BrideTo.Core
                     while (ExRunning)
                     {
                         CurrCode = CurrCode.NextCode;
-                        CurrCode.Exec(this);
+                        try { if (NoProfile) CurrCode.Exec(this); else Profiled(CurrCode); }
+                        // The code redirected execution itself (ExRunning tells whether to go on).
+                        catch (StackManipulationException) when (Abend == E.NOERROR) { }
+                        catch (Exception exc) when (exc is not AplStopException && CatchStmt() > 0) { GoToCatch(exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc); }
+                        // An error a code signalled through Abend (⎕ERROR) stopped the loop without an exception.
+                        if (!ExRunning && AbendException == null && Abend is not (E.NOERROR or E.STOP_SI))
+                        {
+                            AbendException = new GenericError(Abend, AbendMessage);
+                            if (CatchStmt() > 0) GoToCatch(AbendException);
+                        }
                     }
                     if (Abend != E.NOERROR || !(ExPending || ExChanged)) break;
                     if (ExPending)
@@ -178,14 +187,32 @@ namespace BrideTo.Core
             }
             catch (Exception exc) when (exc is not AplStopException)
             {
-                AbendException = exc;
-                Abend = exc is AplError aplError ? aplError.ErrNo : E.SYSTEM_ERROR;
-                AbendMessage = ErrorMessage(exc);
+                // A code that left the error it signals in Abend (⎕ERROR) has thrown StackManipulationException.
+                AbendException = exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc;
+                Abend = AbendException is AplError aplError ? aplError.ErrNo : E.SYSTEM_ERROR;
+                AbendMessage = ErrorMessage(AbendException);
             }
             finally
             {
                 ExRunning = false;
             }
+        }
+
+        /// <summary>Runs a code under ⎕PROFILE: its time goes to its profile item, as an error's when it fails.</summary>
+        private void Profiled(Code code)
+        {
+            ProfileItem item = code.FindProfile(this);
+            long start = Stopwatch.GetTimestamp();
+            try
+            {
+                code.Exec(this);
+            }
+            catch
+            {
+                item?.Error(Stopwatch.GetTimestamp() - start, this);
+                throw;
+            }
+            item?.Record(Stopwatch.GetTimestamp() - start, this);
         }
 
         /// <summary>
@@ -207,6 +234,7 @@ namespace BrideTo.Core
                 WantResultButNotError = saveWantResult;
             }
             if (AbendException != null) ReportError(task, FormDM(true, AbendMessage));
+            SuspendAfterError(task, baseSi);
             while (Si != baseSi) StripSi();
         }
 
@@ -279,17 +307,31 @@ namespace BrideTo.Core
         /// Whether a :Finally block can be reached from the statement of the block; rc is then
         /// above 0.
         /// </summary>
+        /// The block's nodes are walked out from the statement's as BranchTo walks them for a branch
+        /// out of the function: a :Try left from its :Try or :Catch part has its :Finally run.
         internal static void CheckBranchGraph(Si si, CodeBlock block, int stmtIndex, int depth, out int rc)
-            => throw new NotImplementedException("Apl.CheckBranchGraph (issue 6)");
+        {
+            rc = 0;
+            FnNode[] nodes = block.Nodes;
+            int passedFinal = 0;
+            for (int n = nodes == null ? 0 : block.Stmts[stmtIndex].NodeIndex; n > 0 && rc == 0; n = nodes[n].OwnerNode)
+            {
+                if ((nodes[n].Flags & FnNodeFlags.nfTypeMask) == FnNodeFlags.ntFinal)
+                    passedFinal = nodes[n].FinalStmt;
+                else if (nodes[n].FinalStmt > 0 && nodes[n].FinalStmt != passedFinal)
+                    rc = depth + 1;
+            }
+        }
 
         /// <summary>Pushes an event-stop frame when the debug event stops ask for one, and then gives true.</summary>
-        internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume)
-            => throw new NotImplementedException("Apl.ConditionallyPushEs (issue 6)");
+        /// Nothing in this interpreter sets an event stop (the debugger that would is not part of it),
+        /// so none is asked for and the caller goes on as without one.
+        internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume) => false;
 
-        /// <summary>Pauses the ⎕HTLS listener.</summary>
-        internal Task HTL_Pause() => throw new NotImplementedException("⎕HTLS pause (issue 11)");
+        /// <summary>Pauses the ⎕HTLS listener: the PAUSE a client asks for, the same as the server's own action.</summary>
+        internal Task HTL_Pause() => Task.Run(() => Quad.HTLS(this, null, Aval.MakeChars("Pause")));
 
-        /// <summary>Resumes the ⎕HTLS listener.</summary>
-        internal Task HTL_Resume() => throw new NotImplementedException("⎕HTLS resume (issue 11)");
+        /// <summary>Resumes the ⎕HTLS listener: the RESUME a client asks for, the same as the server's own action.</summary>
+        internal Task HTL_Resume() => Task.Run(() => Quad.HTLS(this, null, Aval.MakeChars("Resume")));
     }
 }

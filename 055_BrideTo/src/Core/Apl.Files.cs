@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using BrideTo.Data;
 using BrideTo.Base;
 using BrideTo.Files;
 
@@ -32,9 +34,32 @@ public partial class Apl
     /// <summary>The tie number of the user-command file while a user command runs.</summary>
     internal int UcmdTieNo { get; set; }
 
-    /// <summary>Prepares the user-command file at start-up; initialize is the UcmdInitialize option.</summary>
-    public void InitializeUcmdFiles(bool initialize) => throw new NotImplementedException("Apl.InitializeUcmdFiles: issue 9");
+    /// <summary>
+    /// Prepares the user-command file at start-up; initialize is the UcmdInitialize option: the file
+    /// the Ucmdfile option names is made, as an empty component file, when it is not there yet.
+    /// </summary>
+    public void InitializeUcmdFiles(bool initialize)
+    {
+        string file = aplSysState.Ucmdfile;
+        if (!initialize || string.IsNullOrEmpty(file))
+            return;
+        Aval name = new Aval(file).ConvertToZc();
+        int tieNo = Code.UnqFtn(this);
+        try
+        {
+            Quad.FSTIE(this, name, new Aval(tieNo));
+        }
+        catch (FileNotFoundError)
+        {
+            Quad.FCREATE(this, name, new Aval(tieNo));
+        }
+        Quad.FUNTIE(this, null, new Aval(tieNo));
+    }
 
     /// <summary>Follows the session to the directory of the file it opened (the NavigateDirs option).</summary>
-    internal void NavigateDirs(string filename) => throw new NotImplementedException("Apl.NavigateDirs: issue 9");
+    internal void NavigateDirs(string filename)
+    {
+        if (aplSysState.NavigateDirs)
+            Quad.CHDIR(this, null, Aval.MakeChars(Path.GetDirectoryName(Path.GetFullPath(filename))));
+    }
 }

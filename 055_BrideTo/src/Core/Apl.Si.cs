@@ -92,6 +92,8 @@ public partial class Apl
         Si si = Si;
         while (StackIndex > si.PrevVs)
             PopFree();
+        if (si.MonCurr != null)
+            mfreturn(si);
         try
         {
             si.UnLocAndFreeFrames();
@@ -140,20 +142,22 @@ public partial class Apl
         }
     }
 
+    /// <summary>An interpreter failure ()CRASH, ⎕IT 'Crash'): shown in the session as a failure, the details after the message.</summary>
     internal void InterpFail(string message, string details)
     {
-        throw new NotImplementedException("Apl.InterpFail: issue 8");
+        ShowMessage($"{message}\r\n{details}", true);
     }
 
     /// <summary>
     /// Records the error of the running statement: Abend and its message for the executor, and
-    /// ⎕DM, the message followed by the statement it was found in.
+    /// ⎕DM, the message followed by the statement it was found in; the interpreter loop stops.
     /// </summary>
     internal void SetError(E error, string message)
     {
         Abend = error;
         AbendMessage = message;
         QuadDm = Aval.MakeChars(FormDM(true, message));
+        xhalt();
     }
 
     internal void RecordException(Exception exception)
@@ -232,16 +236,17 @@ public partial class Apl
             si.PopFrame();
     }
 
-    /// <summary>→ in a defined function: an empty target goes on with the next statement, else its first item is the line.</summary>
+    /// <summary>→ in a defined function: an empty target goes on with the next statement, else its first item is the line; typed in the session it goes to a suspended function (ResumeFromSession).</summary>
     internal void BranchToLine(Aval target)
     {
         if (target == null)
             throw new ValueError();
         if (!target.IsNum() && target.Nelm > 0)
             throw new DomainError();
-        if (target.Nelm == 0 || Si.Type != SiType.FNDEF)
-            return;
-        BranchTo(EsAllow.denyPushES, true, target.Pick(0).GetInt(), null);
+        if (Si.Type != SiType.FNDEF)
+            ResumeFromSession(target);
+        else if (target.Nelm > 0)
+            BranchTo(EsAllow.denyPushES, true, target.Pick(0).GetInt(), null);
     }
 
     internal void BranchToLine(int line, EsAllow allow)
@@ -254,8 +259,33 @@ public partial class Apl
         BranchTo(allow, false, stmt, null);
     }
 
+    /// <summary>True when the statement being compiled lies in a :Try whose node pushes a frame (the old form with ⎕ELX).</summary>
     internal bool csTryNodeElxParent()
     {
-        throw new NotImplementedException("Apl.csTryNodeElxParent: issue 7");
+        FnNode[] nodes = Si.Block.Nodes;
+        for (int n = nodes == null ? 0 : nodes[Si.Block.Stmts[Si.CurrStmt].NodeIndex].OwnerNode; n > 0 && (nodes[n].Flags & FnNodeFlags.ntTry) != 0; n = nodes[n].OwnerNode)
+            if ((nodes[n].Flags & FnNodeFlags.nfTryHasELX) != 0)
+                return true;
+        return false;
+    }
+
+    /// <summary>The :Catch statement bound to the running statement's node, or 0.</summary>
+    internal int CatchStmt()
+    {
+        FnNode[] nodes = Si.Type == SiType.FNDEF ? Si.Block.Nodes : null;
+        return nodes == null ? 0 : nodes[Si.Block.Stmts[Si.CurrStmt].NodeIndex].CatchStmt;
+    }
+
+    /// <summary>An error in a :Try part: kept in ⎕DM, the statement's values dropped, and control goes on at its :Catch.</summary>
+    internal void GoToCatch(Exception exception)
+    {
+        int stmt = CatchStmt();
+        RecordException(exception);
+        Abend = E.NOERROR;
+        AbendException = null;
+        ExRunning = true;
+        while (StackIndex > Si.PrevVs)
+            PopFree();
+        BranchTo(EsAllow.denyPushES, false, stmt, null);
     }
 }

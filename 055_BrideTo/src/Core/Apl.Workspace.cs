@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using BrideTo.Data;
 
 namespace BrideTo.Core;
@@ -106,6 +107,19 @@ public partial class Apl
         ser.AddDouble("CT", QuadCT);
         ser.AddInt32("PP", QuadPP);
         ser.AddInt32("PW", QuadPW);
+        ser.AddValue("Si", SuspendedSi() ?? loadedSi);
+    }
+
+    /// <summary>The state indicator of a workspace read from a file, until it is taken over.</summary>
+    private Si loadedSi;
+
+    /// <summary>The state indicator a workspace keeps: the frames from the topmost suspended one down, or null.</summary>
+    private Si SuspendedSi()
+    {
+        Si si = Si;
+        while (si != SiRoot && !si.IsSuspended)
+            si = si.PrevSi;
+        return si == SiRoot ? null : si;
     }
 
     /// <summary>The body of Apl(Ser): reads back what GetObjectData wrote. The symbol table is left without its interpreter until the workspace is taken over.</summary>
@@ -119,6 +133,9 @@ public partial class Apl
         QuadCT = ser.GetDouble("CT");
         QuadPP = ser.GetInt32("PP");
         QuadPW = ser.GetInt32("PW");
+        loadedSi = ser.GetValue<Si>("Si");
+        for (Si si = loadedSi; si != null; si = si.PrevSi)
+            si.Fixup(this);
     }
 
     /// <summary>Takes over the names and settings of a workspace read from a file (or of a clear one).</summary>
@@ -133,11 +150,78 @@ public partial class Apl
         QuadCT = ws.QuadCT;
         QuadPP = ws.QuadPP;
         QuadPW = ws.QuadPW;
+        if (ws.loadedSi != null)
+        {
+            for (Si si = ws.loadedSi; si != null; si = si.PrevSi)
+            {
+                si.Patch(this);
+                si.Fixup(this);
+            }
+            Si top = ws.loadedSi;
+            Executor.QueueTask(new AplExecTask(this, () => ResumeLoaded(top), Who.User) { IsImmediate = false, IsLoading = true });
+        }
         return this;
     }
 
+    /// <summary>
+    /// The state indicator of a loaded workspace goes back on top of this one, its functions
+    /// suspended: a session that handles suspension cuts it back with a naked → (a level) or
+    /// )RESET (the levels it names); → to a line is refused. For another host it is cut back at
+    /// once, which gives the names their values outside the functions.
+    /// </summary>
+    private void ResumeLoaded(Si top)
+    {
+        Si baseSi = Si, bottom = top;
+        while (bottom.PrevSi != null)
+            bottom = bottom.PrevSi;
+        bottom.PrevSi = baseSi;
+        baseSi.PendCurrCode = CurrCode;
+        // The saved places of the frames become codes again (a statement recompiled in its frame).
+        for (Si si = top; si != baseSi; si = si.PrevSi)
+        {
+            Si = si;
+            si.StoreSaveProxy();
+        }
+        Si = top;
+        CurrCode = top.PendCurrCode;
+        top.PendCurrCode = null;
+        while (Si != baseSi && SessToApl?.HasOnSuspend == true)
+        {
+            Si.IsSuspended = ExRunning = false;
+            Executor.Suspend();
+            ResumeReason reason = axResume.nResume;
+            int levels = reason == ResumeReason.AXR_RESET ? axResume.nData : 1;
+            AxResume(ResumeReason.None, 0, null, null);
+            axResume.nPending = false;
+            if (reason is not (ResumeReason.AXR_RESET or ResumeReason.AXR_NUDE or ResumeReason.AXR_ERROR))
+            {
+                OnOutput(FormDM(true, "SEQUENCE ERROR: Cannot resume this operation in reloaded workspace"));
+                continue;
+            }
+            // A level is a suspended function with the frames above it, down to the session's line.
+            for (; levels != 0 && Si != baseSi; levels--)
+                for (Si si = null; si?.Type != SiType.FNIMM && Si != baseSi;)
+                {
+                    si = Si;
+                    StripSi();
+                }
+        }
+        while (Si != baseSi)
+            StripSi();
+    }
+
     /// <summary>Stops the interpreter's task and releases what it holds.</summary>
-    public void Shutdown() => throw new NotImplementedException("Apl.Shutdown: issue 8");
+    public void Shutdown()
+    {
+        ExRunning = false;
+        Executor.ExitEvent.Set();
+        if (!Executor.IsRunThread())
+            Executor.RunTask?.Thread.Join();
+        // The tied files are untied, so what they hold is written and they are free for others.
+        legacyFiles?.FUNTIE(null, new Aval(legacyFiles.TieTable.Table.Keys.Cast<int>().ToArray()));
+        colossalFiles?.CFUNTIE(colossalFiles.CFNUMS());
+        nativeFiles?.NUNTIE(null, new Aval(nativeFiles.TieTable.Table.Keys.Cast<int>().ToArray()));
+    }
 
     public void Dispose() => Shutdown();
 }

@@ -54,7 +54,8 @@ namespace BrideTo.Core
                 }
                 // Keeps everything after the first three characters, e.g. "C:/work/ws" gives
                 // "work/ws", so a failed change can be rolled back to the old drive plus path.
-                chdirDir1 = Aval.MakeChars(prevDir.Substring(3, prevDir.Length - 3), true);
+                // Off Windows there is no drive to take off.
+                chdirDir1 = Aval.MakeChars(OperatingSystem.IsWindows() ? prevDir.Substring(3, prevDir.Length - 3) : prevDir, true);
 
             }
 

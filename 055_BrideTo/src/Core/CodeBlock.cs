@@ -1632,7 +1632,7 @@ namespace BrideTo.Core {
           res = ParseHeaderToken(src, ref i, /*canHaveDefault:*/false);
         }
       }
-      if( res==null || res.Type != DT.SYM ) {
+      if( res==null || res.Type != DT.Unk ) {
         throw new DefnError();
       }
       if( src[i] == '(' ) {

@@ -1067,7 +1067,7 @@ namespace BrideTo.Core {
                 sb.Append(ch);
                 ch = src[++ic];
             }
-            return Parser.LookupKW(sb.ToString());
+            return Parser.LookupKW(sb.ToString(), KW.UNKNOWN);
         }
 
         /// <summary>

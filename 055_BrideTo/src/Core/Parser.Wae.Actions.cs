@@ -8,13 +8,23 @@ internal partial class Parser
 {
     internal partial class Wae
     {
-        private static NotImplementedException Missing(string what) => new($"Parser.Wae.{what} is not done yet (issue 7)");
-
         /// <summary>Walks a subtree: runs the semantic action of its rule; returns the action's count.</summary>
-        private int Walk(IA b, Node a) => semantics[(int)a.pn](b, a);
+        private int Walk(IA b, Node a)
+        {
+            Node parent = walking;
+            walking = a;
+            int n = semantics[(int)a.pn](b, a);
+            walking = parent;
+            return n;
+        }
 
-        /// <summary>Appends a code to the statement's code list (codes[0] is the last one emitted).</summary>
-        private void Emit(Code code) => codes.Insert(0, code);
+        /// <summary>Appends a code to the statement's code list (codes[0] is the last one emitted); the caret of a run-time error is looked for.</summary>
+        private void Emit(Code code)
+        {
+            codes.Insert(0, code);
+            if (errorCodes != null)
+                MarkCaret(code);
+        }
 
         /// <summary>Links the emitted codes into the chain that runs the statement; returns its first code.</summary>
         private Code GetCode()
@@ -105,22 +115,45 @@ internal partial class Parser
             return n + 1;
         }
 
-        private int waej1100(IA b, Node a) => throw Missing(nameof(waej1100));
+        /// <summary>
+        /// E → ( E ) ← E: selective assignment. The value goes first; the target is walked for its
+        /// location (LOCAT): its name's value, and each function on it leaves its arguments and
+        /// pushes its selection. The value is made to conform to the selection, and the inverses
+        /// (innermost first) put it back through the functions into the name. The value stays.
+        /// </summary>
+        private int waej1100(IA b, Node a)
+        {
+            if (IsIA(b, IA.LOCAT))
+                throw Syntax(a);
+            Walk(IA.NONE, a.x5);
+            int vvp = ptw.vvp;
+            xssInv.Clear();
+            eil = 0;
+            wholeSubset_ = 's';
+            Walk(IA.LOCAT, a.x2);
+            if (xssInv.Count < 2 || xssInv.Last() is not Code.XSSGETS)
+                throw Syntax(a.x2);
+            Emit(wholeSubset_ == 'w' ? new Code.XSSCONFW(ptw.vvp - vvp, eil) : new Code.XSSCONFS(ptw.vvp - vvp, eil));
+            while (xssInv.Count > 0)
+                Emit(xssInv.Pop());
+            ptw.vvp = vvp;
+            return 0;
+        }
 
-        /// <summary>E → F E: monadic call.</summary>
+        /// <summary>E → F E: monadic call (in a selective-assignment target, F selects from E).</summary>
         private int waej1400(IA b, Node a)
         {
-            Walk(IA.NONE, a.x2);
-            Walk(IA.MONADIC, a.x1);
+            Walk(b & IA.LOCAT, a.x2);
+            Walk(IA.MONADIC | (b & IA.LOCAT), a.x1);
             return 0;
         }
 
         /// <summary>E → A F E: dyadic call; the left argument ends on top of the right one.</summary>
         private int waej1600(IA b, Node a)
         {
-            Walk(IA.NONE, a.x3);
+            Walk(b & IA.LOCAT, a.x3);
             Walk(IA.NONE, a.x1);
-            Walk(IA.DYADIC, a.x2);
+            Walk(IA.DYADIC | (b & IA.LOCAT), a.x2);
             return 0;
         }
 
@@ -133,6 +166,37 @@ internal partial class Parser
                 items.Add(n.x1);
                 if (n.x2.pn != a.pn) { items.Add(n.x2.pn == PN.PJ1800 ? n.x2.x1 : n.x2); break; }
             }
+            Node tail = items[^1];
+            if (tail.pn is PN.PJ3900 or PN.PJ4000)
+            {
+                // The items before a function with an axis are its left argument: 1 ⌽[1] 2 2⍴⍳4 is 1 ⌽[1] (2 2⍴⍳4).
+                if (tail.pn == PN.PJ3900)
+                {
+                    Walk(IA.NONE, tail.x5);
+                    Walk(IA.NONE, tail.x3);
+                    Walk(IA.DYADIC, tail.x4);
+                }
+                else
+                {
+                    Walk(IA.NONE, tail.x4);
+                    Walk(IA.MONADIC, tail.x3);
+                }
+                items.RemoveAt(items.Count - 1);
+                if (items.Count == 1)
+                    Walk(IA.NONE, items[0]);
+                else
+                    Strand(items);
+                if (Walk(IA.NONE, tail.x2) != 1)
+                    throw Syntax(tail.x2);
+                return Walk(IA.DYADIC | IA.AXIS, tail.x1);
+            }
+            Strand(items);
+            return 0;
+        }
+
+        /// <summary>Pushes the items of a strand, rightmost first, and joins them.</summary>
+        private void Strand(List<Node> items)
+        {
             var mask = new bool[items.Count];
             for (int i = items.Count - 1; i >= 0; --i)
             {
@@ -141,7 +205,6 @@ internal partial class Parser
             }
             Emit(new Code.XJNS(mask));
             ptw.vvp -= items.Count - 1;
-            return 0;
         }
 
         /// <summary>A → T: a left argument of one item.</summary>
@@ -157,10 +220,13 @@ internal partial class Parser
             return 0;
         }
 
-        /// <summary>T → VID: a variable, a niladic function or a ⎕ name.</summary>
+        /// <summary>T → VID: a variable, a niladic function or a ⎕ name (the target of a selective assignment).</summary>
         private int waej2100(IA b, Node a)
         {
-            waejVIDright(a.x1);
+            if (IsIA(b, IA.LOCAT))
+                waejVIDlocat(a.x1);
+            else
+                waejVIDright(a.x1);
             return 0;
         }
 
@@ -211,9 +277,9 @@ internal partial class Parser
             }
             if (op == '¨')
                 return Each(b, a.x1);
-            if (IsIA(b, IA.DYADIC))
-                throw Nonce(a);
             bool axis = IsIA(b, IA.AXIS);
+            if (IsIA(b, IA.DYADIC))
+                return op is '/' or '⌿' ? NwiseReduce(op == '⌿', axis, a) : throw Nonce(a);
             if (!ScalarFn(a.x1, out Prim.DSF sfn))
                 return ReduceScanGeneric(op, axis, a);
             X x = op switch
@@ -261,6 +327,31 @@ internal partial class Parser
         }
 
         /// <summary>
+        /// n f/ x: n-wise reduce, of a primitive scalar function by XDREDP, of any other by the
+        /// generalised loop (XNWREDGL puts the window's next item on top of the accumulator and falls
+        /// into f, whose end code goes back to it; when done it jumps past the end code).
+        /// </summary>
+        private int NwiseReduce(bool first, bool axis, Node a)
+        {
+            if (ScalarFn(a.x1, out Prim.DSF sfn))
+                Emit(axis ? new Code.XDREDPA(sfn) : first ? new Code.XDREDPF(sfn) : new Code.XDREDP(sfn));
+            else
+            {
+                Emit(axis ? new Code.XNWREDGIA() : first ? new Code.XNWREDGIF() : new Code.XNWREDGIL());
+                var loop = new Code.XNWREDGL();
+                Emit(loop);
+                Walk(IA.DYADIC, a.x1);
+                Emit(new Code.XREDGE { JumpTarget = loop });
+                var past = new Code.XJumpTarget();
+                Emit(past);
+                loop.JumpTarget = past;
+            }
+            --ptw.vvp;
+            if (axis) --ptw.vvp;
+            return 0;
+        }
+
+        /// <summary>
         /// f¨: XEACHI makes room for the item and the loop state; the loop code (XMEACHL, XDEACHL)
         /// puts the next item(s) on top and falls into f, whose XEACHE goes back to it; when the
         /// items are done it leaves the result in place of the arguments and jumps past XEACHE.
@@ -287,9 +378,17 @@ internal partial class Parser
         private int waej2700(IA b, Node a)
         {
             char op = a.x2.token.CC;
-            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.MONADIC || op is not ('/' or '⌿' or '\\' or '⍀'))
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.AXIS)) != IA.MONADIC || op is not ('/' or '⌿' or '\\' or '⍀'))
                 throw Nonce(a);
             Walk(IA.NONE, a.x1);
+            if (IsIA(b, IA.LOCAT))
+            {
+                // In a selective-assignment target: the selection of a dyadic call (waej3400).
+                Emit(new Code.XSSAPDLOC(op, ref eil));
+                ++ptw.vvp;
+                EmitXssInvPop(2);
+                return 0;
+            }
             Emit(new Code.XAPD(op));
             --ptw.vvp;
             return 0;

@@ -274,10 +274,6 @@ namespace BrideTo.Core
 				}
 				else if (SIT.KW == t1t)   // KEYWORD
 				{
-					// Keyword-only statements are rejected while sie_type_ is anything but NONE.
-					if (SiType.NONE != sie_type_)
-						throw Syntax(a);
-
 					// Keywords in the first group emit no code here and leave ptw.vvp unchanged.
 					switch (a.x1.Token.KW)                                        // VV SieType
 					{

@@ -6,9 +6,9 @@ namespace BrideTo.Core;
 
 public partial class Prim
 {
-    // Glyphs of the scalar functions (the inverse of Code.ToChar).
-    internal static readonly Dictionary<char, MSF> mmap = Enumerable.Range(0, nMS).ToDictionary(i => Code.ToChar((MSF)i), i => (MSF)i);
-    internal static readonly Dictionary<char, DSF> dmap = Enumerable.Range(0, nDS).ToDictionary(i => Code.ToChar((DSF)i), i => (DSF)i);
+    // Glyphs of the scalar functions (the inverse of Code.ToChar); the keyboard's | is residue too.
+    internal static readonly Dictionary<char, MSF> mmap = new(Enumerable.Range(0, nMS).ToDictionary(i => Code.ToChar((MSF)i), i => (MSF)i)) { ['|'] = MSF.RESIDUE };
+    internal static readonly Dictionary<char, DSF> dmap = new(Enumerable.Range(0, nDS).ToDictionary(i => Code.ToChar((DSF)i), i => (DSF)i)) { ['|'] = DSF.RESIDUE };
 
     internal static bool LookupDS(char pfn, out DSF dsf) => dmap.TryGetValue(pfn, out dsf);
 

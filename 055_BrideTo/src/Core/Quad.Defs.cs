@@ -113,6 +113,7 @@ internal partial class Quad
         Def(Q.SKDSELF, (Get)SKDSELF, (Set)SKDSELF);
         Def(Q.SQLDB2SELF, (Get)SQLDB2SELF, (Set)SQLDB2SELF);
         Def(Q.SQLITESELF, (Get)SQLITESELF, (Set)SQLITESELF);
+        Def(Q.SQLMYSELF, (Get)SQLMYSELF, (Set)SQLMYSELF);
         Def(Q.SQLSELF, (Get)SQLSELF, (Set)SQLSELF);
         Def(Q.SYMB, (Get)SYMB);
         Def(Q.SYS, (Get)SYS, (Set)SYS);

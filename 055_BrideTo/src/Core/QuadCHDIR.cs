@@ -313,7 +313,8 @@ namespace BrideTo.Core
                     var sb = new StringBuilder();
                     sb.AppendFormat(apl.CurDirs.CurDrive + ":");
                     sb.Append(npath);
-                    path = sb.ToString();
+                    // Off Windows there are no drives: the path is taken from the current directory.
+                    path = OperatingSystem.IsWindows() ? sb.ToString() : Path.GetFullPath(npath);
                 }
                 else
                 {

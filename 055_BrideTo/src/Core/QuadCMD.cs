@@ -110,7 +110,7 @@ namespace BrideTo.Core
             // Falls back to a fixed shell path when COMSPEC is unset.
             if (comspec == null)
             {
-                comspec = "C:\\COMMAND.COM";
+                comspec = OperatingSystem.IsWindows() ? "C:\\COMMAND.COM" : "/bin/sh";
             }
 
             if (comspec.Length >= CmdBufLen)
@@ -141,7 +141,8 @@ namespace BrideTo.Core
                     LengthError.Throw();
                 }
 
-                processStartInfo.Arguments = " /c " + cmd;
+                if (OperatingSystem.IsWindows()) processStartInfo.Arguments = " /c " + cmd;
+                else { processStartInfo.ArgumentList.Add("-c"); processStartInfo.ArgumentList.Add(cmd); }
                 if (type > 1)
                 {
                     processStartInfo.CreateNoWindow = true;

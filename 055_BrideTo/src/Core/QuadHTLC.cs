@@ -67,12 +67,13 @@ namespace BrideTo.Core
                 case DT.BOOL:
                 case DT.INT:
                 case DT.DBL:
+                case DT.ZC: case DT.CHAR: case DT.UCS:
                     // A bare numeric right argument still gets turned into a string, so it can
                     // only match an action name by its text form, and otherwise it falls through
                     // to the unknown-action error.
                     action = avRight.GetString();
                     break;
-                case DT.CHAR:
+                case DT.STRING:
                     action = avRight.StringValues[0];
                     break;
                 case DT.APLBOX:

@@ -29,8 +29,8 @@ namespace BrideTo.Core
             string action = string.Empty;
             switch (avRight.Type)
             {
-                case DT.CHAR2: action = avRight.StringValues[0]; break;
-                case DT.CHAR1:
+                case DT.STRING: action = avRight.StringValues[0]; break;
+                case DT.ZC: case DT.CHAR2: case DT.UCS:
                 case DT.INT64:
                 case DT.FLOAT: action = avRight.GetString(); break;
                 case DT.NESTED:
@@ -231,10 +231,10 @@ namespace BrideTo.Core
                     if (avRight.Rank > 1) throw new RankError("⎕HTLS: PAUSE");
                     switch (avRight.Type)
                     {
-                        case DT.CHAR1:
+                        case DT.ZC: case DT.CHAR2: case DT.UCS:
                         case DT.INT64:
                         case DT.FLOAT: break;
-                        case DT.CHAR2:
+                        case DT.STRING:
                         case DT.NESTED:
                             if (avRight.Shape[0] > 1)
                             {
@@ -384,10 +384,10 @@ namespace BrideTo.Core
                     if (avRight.Rank > 1) throw new RankError("⎕HTLS: RESUME");
                     switch (avRight.Type)
                     {
-                        case DT.CHAR1:
+                        case DT.ZC: case DT.CHAR2: case DT.UCS:
                         case DT.INT64:
                         case DT.FLOAT: break;
-                        case DT.CHAR2:
+                        case DT.STRING:
                         case DT.NESTED:
                             // Same layout as PAUSE: element 0 is the action and URLs start at
                             // element 1. With none given, every URL configured by LISTEN is

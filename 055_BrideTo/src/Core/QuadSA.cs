@@ -918,8 +918,9 @@ namespace BrideTo.Core
 
             WsMgr wsMgr = new WsMgr(apl);
 
-            // SAVE uses the save option; any other ops value passed in uses load.
-            wsMgr.Save(filename.ToString(), ops == Q.SAVE ? WsMgr.SaveOpts.save : WsMgr.SaveOpts.load, reset);
+            // SAVE uses the save option; any other ops value passed in uses load, PSAVE with its
+            // functions protected.
+            wsMgr.Save(filename.ToString(), ops == Q.SAVE ? WsMgr.SaveOpts.save : ops == Q.PSAVE ? WsMgr.SaveOpts.load | WsMgr.SaveOpts.Protected : WsMgr.SaveOpts.load, reset);
 
             return null;
         }

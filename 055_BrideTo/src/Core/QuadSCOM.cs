@@ -316,6 +316,7 @@ using System.Text;
                 configs = configs.Where(e => e.StartsWith(portName, true, System.Globalization.CultureInfo.InvariantCulture)).ToList();
             // A nested result of one text vector per port is built first. IpDemote then reduces it
             // in place to the interpreter's simpler form.
+            if (configs.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars("")); // an empty list holds its prototype, an empty name
             Aval avResult = new Aval(DT.NESTED, new[] { configs.Count });
             for (int i = 0; i < configs.Count; i++)
             {
@@ -415,7 +416,7 @@ using System.Text;
                 // rejected aborts the whole configuration.
                 var serialPort = new SerialPort
                 {
-                    PortName = portName,
+                    PortName = avRight.PickString(0).Trim(), // the device as named: on Linux a path, where case counts
                     BaudRate = default_Baudrate,
                     Parity = default_Parity,
                     DataBits = default_DataBits,
@@ -472,9 +473,9 @@ using System.Text;
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
-            // The name is used as typed both for the lookup and for the dictionary indexer below.
-            // A name in a case other than the stored upper-case form will not match.
-            string portName = avRight.Pick(0).GetString();
+            // The name is matched as ConfigurePort stores it, upper-cased and trimmed, both for the
+            // lookup and for the dictionary indexer below.
+            string portName = avRight.Pick(0).GetString().ToUpperInvariant().Trim();
             var serialPortInstance = GetSerialPortFromPortName(apl, portName, true);
 
             string aplEHFnName = avRight.Pick(1).GetString().Trim();
@@ -574,7 +575,7 @@ using System.Text;
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
-            string portName = avRight.Pick(0).GetString();
+            string portName = avRight.Pick(0).GetString().ToUpperInvariant().Trim();
             var serialPortInstance = GetSerialPortFromPortName(apl, portName, true);
 
             string aplEHFnName = avRight.Pick(1).GetString().Trim();
@@ -667,6 +668,7 @@ using System.Text;
             if (!string.IsNullOrWhiteSpace(portName))
                 portNames = portNames.Where(e => e.StartsWith(portName, true, System.Globalization.CultureInfo.InvariantCulture)).ToList();
 
+            if (portNames.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars("")); // an empty list holds its prototype, an empty name
             avResult = new Aval(DT.NESTED, new[] { portNames.Count });
             for (int i = 0; i < portNames.Count; i++)
             {

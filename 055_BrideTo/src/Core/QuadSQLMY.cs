@@ -98,7 +98,7 @@ namespace BrideTo.Core
             return apl.sqlMyObject.QdSqlMy(apl, connString, cmd, dest, actionClause);
         }
 
-        [DevStatus(Q.SQLSELF, "CodeBy: Alex", "Done")]
+        [DevStatus(Q.SQLMYSELF, "CodeBy: Alex", "Done")]
         internal static Aval SQLMYSELF(Apl apl)
         {
             return Aval.MakeChars(apl.sqlMyObject.SqlMySelf);

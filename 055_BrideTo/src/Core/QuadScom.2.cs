@@ -260,6 +260,7 @@ namespace BrideTo.Core
         /// </summary>
         private static SerialPort GetSerialPortFromPortName(Apl apl, string portName, bool throwDomainErrorIfPortNotConfigured = true)
         {
+            portName = portName.ToUpperInvariant().Trim(); // configured names are kept upper-cased and trimmed
             if (!apl.scomObject.DictSComInstances.ContainsKey(portName))
             {
                 if (throwDomainErrorIfPortNotConfigured)

@@ -175,7 +175,7 @@ namespace BrideTo.Core
                                 getStrVal = apl.wreObject.windowsRuntimeExecutableInfo.RuntimeExecutableNameNoExt;
                                 
                                 if (anotherArgForPV)
-                                    apl.wreObject.windowsRuntimeExecutableInfo.RuntimeExePath = avRight.Pick(1).GetString();
+                                    apl.wreObject.windowsRuntimeExecutableInfo.RuntimeExecutableNameNoExt = avRight.Pick(1).GetString();
                                 
                                 return Aval.MakeChars(getStrVal, true);
                             

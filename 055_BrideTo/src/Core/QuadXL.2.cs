@@ -16,7 +16,7 @@ namespace BrideTo.Core
             // Every handler in this file first requires a nested vector, then a rank of 1, then an
             // exact element count. The checks run in that order, so a simple vector gets a DOMAIN
             // ERROR before its length is ever checked.
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 6) throw new LengthError("⎕XL: Six elements required in right argument");
 
@@ -39,7 +39,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetA1AddrFromAbsR1C1Addr(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 3 && avRight.Shape[0] != 4) throw new LengthError("⎕XL: Three or four elements required in right argument");
 
@@ -59,7 +59,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetA1ColNameFromColNum(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3) throw new LengthError("⎕XL: Two or three elements required in right argument");
 
@@ -76,7 +76,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetR1C1AddrFromA1Addr(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3) throw new LengthError("⎕XL: Two or three elements required in right argument");
 
@@ -93,7 +93,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetUsedRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 3 && avRight.Shape[0] != 4) throw new LengthError("⎕XL: Three or four elements required in right argument");
 
@@ -111,7 +111,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetWorksheetCount(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2) throw new LengthError("⎕XL: Two elements required in right argument");
 
@@ -122,7 +122,7 @@ namespace BrideTo.Core
 
         public static Aval GetWorksheetNames(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2) throw new LengthError("⎕XL: Two elements required in right argument");
 
@@ -136,7 +136,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval RenameWorksheet(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕XL: Four elements required in right argument");
 
@@ -153,7 +153,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToApl(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 9) throw new LengthError("⎕XL: Nine elements required in right argument.");
 
@@ -180,7 +180,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToAplFromRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 8) throw new LengthError("⎕XL: Eight elements required in right argument.");
 
@@ -202,7 +202,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToAplFromCsv(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 10) throw new LengthError("⎕XL: Ten elements required in right argument.");
 
@@ -232,7 +232,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval SaveWorksheetAsCsv(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 7) throw new LengthError("⎕XL: Seven elements required in right argument.");
 
@@ -252,7 +252,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval SortSelectedRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.CHAR) throw new DomainError();
+            if (avRight.Type != DT.NESTED) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 6) throw new LengthError("⎕XL: Six elements required in right argument.");
 

@@ -37,9 +37,10 @@ namespace BrideTo.Core
         public void Exec(string expr, Who who = Who.User, SiReasonFunc reasonFunc = null)
         {
             var task = ExecAsync(expr, who, context: Guid.NewGuid(), reasonFunc: reasonFunc);
-            // Blocks the caller until the engine finishes. A fresh Guid context keeps this run
-            // apart from other callers' contexts.
-            task.Wait();
+            // Blocks the caller until the engine finishes, or has suspended the task for the
+            // session's next lines. A fresh Guid context keeps this run apart from other callers'
+            // contexts.
+            while (!task.DoneEvent.Wait(10) && !task.IsSuspended) { }
         }
 
         [DevStatus(S2A.ExecAsync, "CodeBy: Sam", "Done")]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BrideTo.Data;
 
 namespace BrideTo.Core
@@ -28,5 +29,39 @@ namespace BrideTo.Core
 
         internal Aval NameAval => Aval.MakeChars(VariableName);
         internal Aval TestAval => Aval.MakeChars(ExecutableExpression);
+
+        /// <summary>
+        /// Runs the test of watchpoints[index] after an assignment and takes its value: 1 stops
+        /// execution after the assignment, as ⎕STOP stops a line (STOP_SI, the interpreter halts);
+        /// otherwise the next test runs, and after the last execution goes on after the assignment.
+        /// </summary>
+        internal sealed class Check(List<Watchpoint> watchpoints, int index, Code assignment) : Code
+        {
+            /// <summary>Runs the test in a ⍎ frame that returns to this code.</summary>
+            internal void Start(Apl apl)
+            {
+                apl.CurrCode = new XHALT { NextCode = this };
+                apl.PushSi(SiType.FNEX, apl.ExecuteCache.GetCachedExecuteBlock(watchpoints[index].ExecutableExpression), SiFlags.SFNORM);
+            }
+
+            internal override void Exec(Apl apl)
+            {
+                // The value is not released: a test's scalar result may be one of the shared constants.
+                Aval value = apl.PopKeep();
+                bool stop = value?.Nelm == 1 && value.GetDouble() == 1;
+                apl.CurrCode = assignment;
+                if (stop)
+                {
+                    apl.Abend = E.STOP_SI;
+                    apl.ExRunning = false;
+                }
+                else if (index + 1 < watchpoints.Count)
+                    new Check(watchpoints, index + 1, assignment).Start(apl);
+            }
+
+            public override string ToString() => $"Watchpoint.Check({watchpoints[index].VariableName})";
+
+            internal override X X => X.XHALT;
+        }
     }
 }

@@ -67,7 +67,25 @@ internal class WsMgr
         _apl.WsName = path;
         using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
             Write(_apl, stream);
+        if (opts.HasFlag(SaveOpts.Protected))
+            Protect(path, null);
         return $"{_apl.GetWsid(path, true)} SAVED {_apl.FormatTs(_apl.WsTs)}";
+    }
+
+    /// <summary>
+    /// The protected forms ()PSAVE, ⎕PSAVE, )PSTORE): the functions of the workspace file at path
+    /// (those named, or all) are locked there; the functions of this workspace stay as they are.
+    /// </summary>
+    private static void Protect(string path, string[] names)
+    {
+        Apl ws;
+        using (var stream = File.OpenRead(path))
+            ws = Read(stream, lib => { lib.SymTab.Apl = lib; return lib; }, out _, out _);
+        foreach (var sym in ws.SymTab.Table.Values)
+            if (sym.HasCode && (names == null || names.Contains(sym.Name)))
+                sym.GetCodeBlock()?.Lock(true);
+        using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
+            Write(ws, stream);
     }
 
     /// <summary>The workspace file: the signature and versions (Ser.WriteSigVer), then the interpreter's object graph.</summary>
@@ -146,7 +164,12 @@ internal class WsMgr
             if (doCopy && to.HasValue || !to.Erase())
                 notCopied.Add(name);
             else
+            {
                 Take(to, _apl, from, ws);
+                // The protected forms copy functions locked.
+                if (opts is CopyOpts.Protected or CopyOpts.Pcopy && to.HasCode)
+                    to.GetCodeBlock()?.Lock(true);
+            }
         }
         return $"SAVED {_apl.FormatTs(ws.WsTs)}" + Names("NOT COPIED", notCopied) + Names("NOT FOUND", notFound);
     }
@@ -190,6 +213,8 @@ internal class WsMgr
         ws.WsTs = DateTime.UtcNow;
         using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
             Write(ws, stream);
+        if (opts == CopyOpts.Protected)
+            Protect(path, words[1..]);
         return $"{_apl.GetWsid(path, true)} SAVED {_apl.FormatTs(ws.WsTs)}" + Names("NOT FOUND", notFound);
     }
 

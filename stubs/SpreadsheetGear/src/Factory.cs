@@ -2,7 +2,7 @@
 // This file holds the public surface the callers use: Factory, the interfaces, SortKey and the enums.
 namespace SpreadsheetGear;
 
-public static class Factory
+public static partial class Factory
 {
 	// Kept as given; nothing here checks it.
 	private static string signedLicense;
@@ -17,14 +17,14 @@ public static class Factory
 	public static IWorkbook GetWorkbook(string filename) => new WorkbookSet().Open(filename);
 }
 
-public interface IWorkbookSet
+public partial interface IWorkbookSet
 {
 	IWorkbooks Workbooks { get; }
 	void GetLock();
 	void ReleaseLock();
 }
 
-public interface IWorkbooks
+public partial interface IWorkbooks
 {
 	IWorkbook Add();
 	/// <summary>The format (.xls, .xlsx/.xlsm or CSV text) is taken from the content, not the name.</summary>
@@ -32,7 +32,7 @@ public interface IWorkbooks
 	IWorkbook OpenFromMemory(byte[] buffer);
 }
 
-public interface IWorkbook
+public partial interface IWorkbook
 {
 	IWorksheets Worksheets { get; }
 	void SaveAs(string filename, FileFormat fileFormat);
@@ -40,7 +40,7 @@ public interface IWorkbook
 	double DateTimeToNumber(DateTime dateTime);
 }
 
-public interface IWorksheets
+public partial interface IWorksheets
 {
 	int Count { get; }
 	IWorksheet this[int index] { get; }
@@ -50,7 +50,7 @@ public interface IWorksheets
 	IWorksheet Add();
 }
 
-public interface IWorksheet
+public partial interface IWorksheet
 {
 	string Name { get; set; }
 	void Delete();
@@ -63,7 +63,7 @@ public interface IWorksheet
 /// <summary>
 /// A block of cells. Rows and columns are 0-based; indexers are relative to the range's top-left cell.
 /// </summary>
-public interface IRange
+public partial interface IRange
 {
 	IRange this[string address] { get; }
 	IRange this[int row, int column] { get; }
@@ -97,7 +97,7 @@ public interface IStyle
 	bool WrapText { get; set; }
 }
 
-public interface IHyperlinks
+public partial interface IHyperlinks
 {
 	int Count { get; }
 	void Delete();
@@ -105,7 +105,7 @@ public interface IHyperlinks
 }
 
 /// <summary>key is the column offset within the sorted range.</summary>
-public sealed class SortKey(int key, SortOrder sortOrder, SortDataOption sortDataOption)
+public sealed partial class SortKey(int key, SortOrder sortOrder, SortDataOption sortDataOption)
 {
 	public int Key { get; } = key;
 	public SortOrder SortOrder { get; } = sortOrder;

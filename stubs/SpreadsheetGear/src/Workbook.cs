@@ -8,7 +8,7 @@ using NBook = NPOI.SS.UserModel.IWorkbook;
 
 namespace SpreadsheetGear;
 
-internal sealed class WorkbookSet : IWorkbookSet, IWorkbooks
+internal sealed partial class WorkbookSet : IWorkbookSet, IWorkbooks
 {
 	public IWorkbooks Workbooks => this;
 
@@ -40,7 +40,7 @@ internal sealed class WorkbookSet : IWorkbookSet, IWorkbooks
 /// <summary>
 /// Also serves as the named style "Normal" (IRange.Style): setting WrapText on it sets it on every cell format.
 /// </summary>
-internal sealed class Workbook(NBook book) : IWorkbook, IWorksheets, IStyle
+internal sealed partial class Workbook(NBook book) : IWorkbook, IWorksheets, IStyle
 {
 	internal readonly NBook Book = book;
 	internal readonly DataFormatter Formatter = new(CultureInfo.GetCultureInfo("en-US"));
@@ -153,7 +153,7 @@ internal sealed class Workbook(NBook book) : IWorkbook, IWorksheets, IStyle
 	}
 }
 
-internal sealed class Worksheet(Workbook workbook, ISheet sheet) : IWorksheet
+internal sealed partial class Worksheet(Workbook workbook, ISheet sheet) : IWorksheet
 {
 	internal readonly Workbook Workbook = workbook;
 	internal readonly ISheet Sheet = sheet;

@@ -343,6 +343,8 @@ namespace BrideTo.Core.Cse
         {
             // Order follows the dictionary's key enumeration, not creation order guaranteed by the
             // code.
+            // With no instances the empty result still holds its prototype, an empty name.
+            if (dictCseInstances.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars(""));
             var res = new Aval(DT.APLNESTED, dictCseInstances.Count());
             var instanceNames = dictCseInstances.Keys.ToList();
             for (var cnt = 0; cnt < instanceNames.Count(); cnt++)

@@ -174,11 +174,21 @@ namespace BrideTo.Core.Scex {
     /// indicator and saved with the workspace.
     /// </summary>
     internal class xnwredgstruct {
+      // n: the window (negative: reversed); m windows along the axis of n1 items, n2 items after it;
+      // zs: the result item being reduced; j: the next item of its window.
+      internal int n, m, n1, n2, zs, j;
+
       internal xnwredgstruct() { }
 
-      internal xnwredgstruct(Ser ser) { }
+      internal xnwredgstruct(Ser ser) {
+        n = ser.GetInt32(nameof(n)); m = ser.GetInt32(nameof(m)); n1 = ser.GetInt32(nameof(n1));
+        n2 = ser.GetInt32(nameof(n2)); zs = ser.GetInt32(nameof(zs)); j = ser.GetInt32(nameof(j));
+      }
 
-      internal void GetObjectData(Ser ser) { }
+      internal void GetObjectData(Ser ser) {
+        ser.AddValue(nameof(n), n); ser.AddValue(nameof(m), m); ser.AddValue(nameof(n1), n1);
+        ser.AddValue(nameof(n2), n2); ser.AddValue(nameof(zs), zs); ser.AddValue(nameof(j), j);
+      }
     }
   }
 }

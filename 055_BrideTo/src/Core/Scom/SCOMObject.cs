@@ -26,7 +26,7 @@ namespace BrideTo.Core.Scom {
          // Genaerally, this event is buggy and the C# doc says you shouldn't depend on it.
 
          if (sender is SerialPort serialPort) {
-            string portName = serialPort.PortName;
+            string portName = serialPort.PortName.ToUpperInvariant(); // the key ConfigurePort stored
             // Events from a port whose name is not registered in the dictionary are ignored.
             if (DictSComInstances.ContainsKey(portName)) {
                ScomInstance scomInstance = DictSComInstances[portName];
@@ -53,7 +53,7 @@ namespace BrideTo.Core.Scom {
          // Same dispatch as DataReceived, but over ErrorReceivedEventHandlersList; the error kind
          // in e is not passed on, only the port name.
          if (sender is SerialPort serialPort) {
-            string portName = serialPort.PortName;
+            string portName = serialPort.PortName.ToUpperInvariant(); // the key ConfigurePort stored
             if (DictSComInstances.ContainsKey(portName)) {
                ScomInstance scomInstance = DictSComInstances[portName];
                foreach (string handler in scomInstance.ErrorReceivedEventHandlersList) {

@@ -1,0 +1,91 @@
+namespace BrideTo.Core;
+
+using BrideTo.Data;
+
+/// <summary>
+/// Apl: a defined function stopped by an error stays suspended for a session that handles
+/// suspension (it subscribes SessToApl.OnSuspend); the session's lines then run on top of it
+/// until → resumes it at a line, or a naked → or )RESET cuts it back.
+/// </summary>
+public partial class Apl
+{
+    /// <summary>
+    /// Called once the error of a line run by task has been reported, before its frames down to
+    /// baseSi are cut back. A defined function the error stopped in is suspended; when the
+    /// session resumes it at a line, it runs on from there (an error there is reported and
+    /// suspends it again). A reset or a naked branch leaves the frames to be cut back.
+    /// </summary>
+    internal void SuspendAfterError(AplExecTask task, Si baseSi)
+    {
+        bool suspended = false;
+        while (AbendException != null && Si != baseSi && Si.Type == SiType.FNDEF && !task.WantResultValue
+               && SessToApl?.HasOnSuspend == true)
+        {
+            suspended = true;
+            ResumeReason answer = SessToApl.FireOnSuspend();
+            if (answer != ResumeReason.None)
+                AxResume(answer, -1, null, null);
+            else
+                Executor.Suspend();
+            if (axResume.nResume != ResumeReason.None || !axResume.nPending)
+                break;
+            // → line: the values the failed statement left are dropped and the function goes on.
+            axResume.nPending = false;
+            while (StackIndex > Si.PrevVs)
+                PopFree();
+            BranchToLine(axResume.nData, EsAllow.denyPushES);
+            Interpret(task.Who);
+            if (AbendException != null)
+                ReportError(task, FormDM(true, AbendMessage));
+        }
+        if (suspended)
+            EndResume();
+    }
+
+    /// <summary>
+    /// → typed in the session while a function is suspended right below: a naked → (target null)
+    /// or an empty target cuts it back, else it goes on at the target's line. The rest of the
+    /// session's line is not run. False when no function is suspended there.
+    /// </summary>
+    internal bool ResumeFromSession(Aval target)
+    {
+        if (Si.Type != SiType.FNIMM || Si.PrevSi?.IsSuspended != true)
+            return false;
+        if (target == null || target.Nelm == 0)
+            AxResume(ResumeReason.AXR_NUDE, 1, null, null);
+        else
+            AxResume(ResumeReason.None, target.Pick(0).GetInt(), target, null);
+        Executor.Resume(axResume.nResume);
+        xhalt();
+        return true;
+    }
+
+    /// <summary>
+    /// The recorded )RESET of n levels (nData, -1: all) goes on to the next suspended task below;
+    /// when it is done, or the resume was another one, the record is cleared and the action of
+    /// )WRESET runs.
+    /// </summary>
+    private void EndResume()
+    {
+        if (axResume.nResume == ResumeReason.AXR_RESET && axResume.nData != 1)
+        {
+            for (AplExecTask below = Executor.ActiveTask?.Next; below != null; below = below.Next)
+                if (below.IsSuspended)
+                {
+                    if (axResume.nData > 1)
+                        axResume.nData--;
+                    Executor.Resume(ResumeReason.AXR_RESET);
+                    return;
+                }
+        }
+        bool wasReset = axResume.nResume == ResumeReason.AXR_RESET;
+        AxResume(ResumeReason.None, 0, null, null);
+        axResume.nPending = false;
+        if (wasReset)
+        {
+            System.Action action = ResetAction;
+            ResetAction = null;
+            action?.Invoke();
+        }
+    }
+}

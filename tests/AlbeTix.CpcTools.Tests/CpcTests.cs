@@ -1,0 +1,66 @@
+using System.IO.Compression;
+using System.Reflection;
+using AlbeTix.Common.Fakes;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
+using AlbeTix.Core.Interfaces;
+using AlbeTix.CpcTools;
+using AlbeTix.Modularity;
+using AlbeTix.WreTools;
+using Autofac;
+using BrideTo.Core;
+using BrideTo.Data;
+
+namespace AlbeTix.CpcTools.Tests;
+
+// ⎕CPC and ⎕WRE run by an interpreter that a host starts as the session does, with the two tools
+// registered; this test's output folder stands for the tool's folder that generated projects
+// reference.
+public class CpcTests
+{
+    static (SessToApl session, IServiceRegistry registry) Start()
+    {
+        var registry = (IServiceRegistry)Activator.CreateInstance(typeof(Bootstrapper).Assembly.GetType("AlbeTix.Modularity.ServiceRegistry"), true);
+        Bootstrapper bootstrapper = new(new AplMemoryBoundLogger(false, 20000u), registry, new FakeResourceLoader(), Array.Empty<Type>());
+        ServiceLocator.SetInstance(registry);
+        bootstrapper.RegisterPreStartUp([typeof(CpcObject).Assembly, typeof(WreObject).Assembly]);
+        bootstrapper.RegisterPluginsAndFeatures(null);
+        registry.Register(b =>
+        {
+            b.RegisterInstance(new FakePfDefn()).As<IPfDefn>();
+            b.RegisterInstance(new PfDefns()).As<IPfDefns>();
+            b.RegisterInstance(new AplOutputBuffering()).As<IAplOutputBuffering>();
+            b.RegisterInstance(AplSysStateReader.Read((Stream)null, out _)).As<IAplSysState>();
+            b.RegisterInstance(new FakeSessionVisibility()).As<ISessionVisibility>();
+        });
+        return (new SessToApl(new Apl(registry) { ProductName = "APL64" }), registry);
+    }
+
+    static Aval Exec(SessToApl s, string line) => s.ExecRes(line, Who.User, Guid.NewGuid());
+
+    static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"cpc-{Guid.NewGuid():N}")).FullName;
+
+    [Fact]
+    public void CreatedComponentCallsTheWorkspaceFunction()
+    {
+        var dir = NewFolder();
+        var (s, registry) = Start();
+        Assert.Equal("SqRt", Exec(s, "⎕FX ':public double[]@R←SqRt double[]@X' 'R←X*0.5'").GetString());
+        Exec(s, $")SAVE {dir}/Roots");
+        Exec(s, "'New' ⎕CPC ''");
+        foreach (var item in registry.Resolve<ICpcObject>().crossPlatformComponentInfo.ExcludedItems)
+            item.IsSelected = true;                      // the optional components' fakes keep the restore small
+        Exec(s, $"'PropValue' ⎕CPC 'TGTFOLDER' '{dir}'");
+        Exec(s, "'PropValue' ⎕CPC 'COMPCLASSNAME' 'Roots'");
+        Exec(s, "'PropValue' ⎕CPC 'CONAME' 'Test'");
+        var r = Exec(s, "'Create' ⎕CPC ''");
+        Assert.True(r.Pick(0).GetInt() == 0, r.Pick(1).GetString());
+
+        // The component is the package: its lib folder holds the built assembly.
+        ZipFile.ExtractToDirectory(Path.Combine(dir, "Test.Roots.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
+        var type = Assembly.LoadFrom(Path.Combine(dir, "pkg", "lib", "net10.0", "Roots.dll")).GetType("Roots.Roots");
+        using var component = (IDisposable)Activator.CreateInstance(type);
+        Assert.Equal(new[] { 2.0, 3 }, type.GetMethod("SqRt").Invoke(component, [new[] { 4.0, 9 }]));
+        Directory.Delete(dir, true);
+    }
+}

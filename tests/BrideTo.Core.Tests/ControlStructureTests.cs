@@ -1,0 +1,85 @@
+using BrideTo.Data;
+using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>Defined functions (headers, locals, labels, branches, control structures) and control structures on a session line, run through SessToApl.</summary>
+public class ControlStructureTests
+{
+    private sealed class Services : IServiceLocator
+    {
+        public TService Resolve<TService>() => default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>Defines the functions (lines split by '\r'), runs the lines as the session does and gives what it shows.</summary>
+    internal static List<string> Run(string[] fns, params string[] lines)
+    {
+        ServiceLocator.SetInstance(new Services());
+        var session = new SessToApl(new Apl((IServiceLocator)null));
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        foreach (string fn in fns)
+            session.Apl.DefineFuncEx(fn, out _, out _, out _);
+        foreach (string line in lines)
+            session.Exec(line);
+        return output;
+    }
+
+    [Theory]
+    [InlineData("z←f a\r:If a>2\rz←1\r:Else\rz←0\r:EndIf", "x←f 3", "1")]
+    [InlineData("z←f a\r:If a>2\rz←1\r:Else\rz←0\r:EndIf", "x←f 1", "0")]
+    [InlineData("z←f a\r:If a=1\rz←10\r:ElseIf a=2\rz←20\r:Else\rz←30\r:EndIf", "x←f 2", "20")]
+    [InlineData("z←f a;i\rz←0\r:For i :In ⍳a\rz←z+i\r:EndFor", "x←f 4", "10")]
+    [InlineData("z←f a\rz←0\r:While a>0\rz←z+a\ra←a-1\r:EndWhile", "x←f 3", "6")]
+    [InlineData("z←f a\rz←0\r:Repeat\rz←z+1\r:Until z≥a", "x←f 3", "3")]
+    [InlineData("z←f a\r:Select a\r:Case 1\rz←10\r:Case 2\rz←20\r:Else\rz←0\r:EndSelect", "x←f 2", "20")]
+    [InlineData("z←f a\r:Try\rz←1÷a\r:Catch 1\rz←99\r:EndTry", "x←f 0", "99")]
+    [InlineData("z←f a\r:Try\rz←1÷a\r:Catch 1\rz←99\r:EndTry", "x←f 4", "0.25")]
+    [InlineData("z←f a\rz←1\r:If a\rz←2\r:Return\r:EndIf\rz←3", "x←f 1", "2")]
+    [InlineData("z←f a;i\rz←0\r:For i :In ⍳10\r:If i>a\r:Leave\r:EndIf\rz←z+i\r:EndFor", "x←f 3", "6")]   // :Leave is compiled in a :For
+    [InlineData("z←f a;i\rz←0\r:For i :In ⍳a\r:If 2|i\r:Continue\r:EndIf\rz←z+i\r:EndFor", "x←f 5", "6")]
+    [InlineData("z←f a\r→L\rz←1\r→0\rL:z←a×2", "x←f 4", "8")]                                          // a label
+    public void ControlStructure_InAFunction_GivesItsResult(string fn, string line, string expected)
+    {
+        Assert.Equal([expected], Run([fn], line, "x"));
+    }
+
+    [Theory]
+    [InlineData(":If 0 ⋄ 'yes' ⋄ :Else ⋄ 'no' ⋄ :EndIf", new[] { "no" })]
+    [InlineData(":For i :In ⍳3 ⋄ i ⋄ :Leave ⋄ :EndFor", new[] { "1" })]
+    [InlineData(":Select 2 ⋄ :Case 1 ⋄ 'a' ⋄ :Case 2 ⋄ 'b' ⋄ :EndSelect", new[] { "b" })]
+    public void ControlStructure_OnASessionLine_Runs(string line, string[] expected)
+    {
+        Assert.Equal(expected, Run([], line));
+    }
+
+    [Theory]
+    [InlineData(new string[0], ":If 1", "OUTER SYNTAX ERROR: LINE [2] :IF statement at line [1] needs an :END")]
+    [InlineData(new[] { "f\r:Trap 11\r1\r:EndTrap" }, "f", "OUTER SYNTAX ERROR: LINE [1] Unrecognized keyword")]
+    public void MalformedControlStructure_IsAnOuterSyntaxError(string[] fns, string line, string expected)
+    {
+        Assert.Equal([expected], Run(fns, line).Select(o => o.Split('\r')[0]));
+    }
+
+    [Theory]
+    [InlineData("g", new[] { "caught" })]        // the caller's :Try catches the error f signals
+    [InlineData("h", new[] { "fin", "boo" })]    // :Finally runs, then the error goes on
+    public void QuadError_IsCaughtOrRunsFinally(string line, string[] expected)
+    {
+        string[] fns = ["f\r⎕ERROR 'boo'", "g\r:Try\rf\r:Catch\r'caught'\r:EndTry", "h\r:Try\r⎕ERROR 'boo'\r:Finally\r'fin'\r:EndTry"];
+        Assert.Equal(expected, Run(fns, line).Select(o => o.Split('\r')[0]));
+    }
+
+    [Fact]
+    public void MonitoredFunction_CountsTheRunsOfItsLines()
+    {
+        string[] fns = ["z←f n;i\rz←0\r:For i :In ⍳n\rz←z+i\r:EndFor"];
+        Assert.Equal(["1", "6", "3", "2 2 2 5 5"], Run(fns, "1 ⎕MF 'f'", "f 3", "f 2", "(⎕MF 'f')[;3]"));   // row 0: the calls
+    }
+}

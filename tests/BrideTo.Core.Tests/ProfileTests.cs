@@ -1,0 +1,31 @@
+using Newtonsoft.Json.Linq;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>⎕PROFILE: what a function's run costs, per instruction, read back, saved and loaded.</summary>
+public class ProfileTests
+{
+    [Fact]
+    public void RunIsProfiledPerInstructionAndSavedAndLoaded()
+    {
+        string file = Path.Combine(Path.GetTempPath(), $"profile-{Guid.NewGuid():N}.json");
+        string output = TraceTests.Run("⎕FX 'R←F X' 'R←X+1'", "⎕PROFILE 'On'", "y←F 3", "⎕PROFILE 'Off'",
+            "p←⎕PROFILE 'Get' 'Json'", "⍴p", $"⎕PROFILE 'Save' '{file}'", "⎕PROFILE 'Clear'", $"⎕PROFILE 'Load' '{file}'",
+            "p≡⎕PROFILE 'Get' 'Json'", "⎕PROFILE 'On'");
+        try
+        {
+            string[] lines = output.Split('|');
+            Assert.Equal("WAS: OFF NOW: ON", lines[1]);
+            Assert.Equal(file, lines[4]);
+            Assert.Equal(["Profile cleared", $"Profile loaded {file}", "1", "⎕PROFILE ERROR: You must CLEAR loaded profile before it can be enabled"], lines[5..9]);
+            var profile = JObject.Parse(File.ReadAllText(file));
+            var call = profile["Items"].Single(i => (string)i["Name"] == "XAUM");
+            Assert.Equal(1, (int)call["Count"]);
+            Assert.True((long)profile["Ticks"] >= (long)call["Ticks"]);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+}
