@@ -31,11 +31,12 @@ public class TraceTests
     [Theory]
     // each traced line shows its name and value; the old setting is the result
     [InlineData("|F[1]|3|F[2]|7|14|1 2", "1 2 ⎕TRACE 'F'", "F 3", "⎕TRACE 'F'")]
-    // execution stops before line 2 (no result): G keeps line 1's value and the stop stays set
-    [InlineData("| 3  2", "2 ⎕STOP 'F'", "F 3", "G (⎕STOP 'F')")]
+    // execution stops before line 2 and shows F[2]; a session that does not suspend cuts F back
+    // (no result): G keeps line 1's value and the stop stays set
+    [InlineData("|F[2]| 3  2", "2 ⎕STOP 'F'", "F 3", "G (⎕STOP 'F')")]
     [InlineData("|2|14|7 14", "2 ⎕STOP 'F'", "⍬ ⎕STOP 'F'", "F 3", "G H")]
     // a watchpoint stops after the assignment whose test is true; a false test lets the function run
-    [InlineData("7", "⎕WATCHPOINTS←2 2⍴'G' 'G>50' 'G' 'G>5'", "F 3", "G")]
+    [InlineData("F[2]|7", "⎕WATCHPOINTS←2 2⍴'G' 'G>50' 'G' 'G>5'", "F 3", "G")]
     [InlineData("14|7 14", "⎕WATCHPOINTS←1 2⍴'G' 'G>50'", "F 3", "G H")]
     [InlineData("DOMAIN ERROR|      ÷0|      ∧", "⎕WATCHPOINTS←1 2⍴'G' '÷0'", "F 3")]
     public void FunctionLinesAreTracedStoppedAndWatched(string expected, params string[] lines)

@@ -173,6 +173,8 @@ namespace BrideTo.Core
                             AbendException = new GenericError(Abend, AbendMessage);
                             if (CatchStmt() > 0) GoToCatch(AbendException);
                         }
+                        // A debugger step under way may end before the code that comes next (Apl.Debug.cs).
+                        if (ExRunning && ExState.check.HasFlag(ExCheckFlags.Step)) CheckStep();
                     }
                     if (Abend != E.NOERROR || !(ExPending || ExChanged)) break;
                     if (ExPending)
@@ -217,7 +219,8 @@ namespace BrideTo.Core
 
         /// <summary>
         /// Runs a session line or a call as an immediate frame. An error is kept in ⎕DM, shown
-        /// unless the caller wants the value, given to the task, and the frames it left are cut back.
+        /// unless the caller wants the value, given to the task, and the frames it left are cut
+        /// back; a stop shows where it stopped (Apl.Resume.cs).
         /// </summary>
         internal void RunImmediate(CodeBlock block, AplExecTask task)
         {
@@ -233,7 +236,7 @@ namespace BrideTo.Core
             {
                 WantResultButNotError = saveWantResult;
             }
-            if (AbendException != null) ReportError(task, FormDM(true, AbendMessage));
+            ReportAbend(task);
             SuspendAfterError(task, baseSi);
             while (Si != baseSi) StripSi();
         }

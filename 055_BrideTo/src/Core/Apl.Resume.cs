@@ -3,25 +3,29 @@ namespace BrideTo.Core;
 using BrideTo.Data;
 
 /// <summary>
-/// Apl: a defined function stopped by an error stays suspended for a session that handles
-/// suspension (it subscribes SessToApl.OnSuspend); the session's lines then run on top of it
-/// until → resumes it at a line, or a naked → or )RESET cuts it back.
+/// Apl: a defined function stopped by an error, by ⎕STOP, a watchpoint or a debugger step stays
+/// suspended for a session that handles suspension (it subscribes SessToApl.OnSuspend); the
+/// session's lines then run on top of it until → resumes it at a line, or a naked → or )RESET
+/// cuts it back.
 /// </summary>
 public partial class Apl
 {
     /// <summary>
-    /// Called once the error of a line run by task has been reported, before its frames down to
-    /// baseSi are cut back. A defined function the error stopped in is suspended; when the
-    /// session resumes it at a line, it runs on from there (an error there is reported and
-    /// suspends it again). A reset or a naked branch leaves the frames to be cut back.
+    /// Called once the error or stop of a line run by task has been reported, before its frames
+    /// down to baseSi are cut back. A defined function the error or stop (STOP_SI) halted in is
+    /// suspended; when the session resumes it at a line, it runs on from there (an error or a
+    /// stop there is reported and suspends it again); a debugger step (DebugStep) goes on where a
+    /// stop left it, after an error at the line. A reset or a naked branch leaves the frames to
+    /// be cut back.
     /// </summary>
     internal void SuspendAfterError(AplExecTask task, Si baseSi)
     {
         bool suspended = false;
-        while (AbendException != null && Si != baseSi && Si.Type == SiType.FNDEF && !task.WantResultValue
-               && SessToApl?.HasOnSuspend == true)
+        while ((AbendException != null || Abend == E.STOP_SI) && Si != baseSi && Si.Type == SiType.FNDEF
+               && !task.WantResultValue && SessToApl?.HasOnSuspend == true)
         {
             suspended = true;
+            bool stopped = AbendException == null;
             ResumeReason answer = SessToApl.FireOnSuspend();
             if (answer != ResumeReason.None)
                 AxResume(answer, -1, null, null);
@@ -29,17 +33,35 @@ public partial class Apl
                 Executor.Suspend();
             if (axResume.nResume != ResumeReason.None || !axResume.nPending)
                 break;
-            // → line: the values the failed statement left are dropped and the function goes on.
+            // → line (a debugger step after an error: its line): the values the failed statement
+            // left are dropped and the function goes on there. A step after a stop goes on where
+            // the stop left it, so a watchpoint's assignment is not run again.
             axResume.nPending = false;
-            while (StackIndex > Si.PrevVs)
-                PopFree();
-            BranchToLine(axResume.nData, EsAllow.denyPushES);
+            if (axResume.nData2 == 0 || !stopped)
+            {
+                while (StackIndex > Si.PrevVs)
+                    PopFree();
+                BranchToLine(axResume.nData, EsAllow.denyPushES);
+            }
+            axResume.nData2 = 0;
             Interpret(task.Who);
-            if (AbendException != null)
-                ReportError(task, FormDM(true, AbendMessage));
+            ExState.CheckOff(ExCheckFlags.Step);
+            ReportAbend(task);
         }
         if (suspended)
             EndResume();
+    }
+
+    /// <summary>
+    /// Reports how the line of task halted: an error as ReportError does; a stop in a defined
+    /// function shows the function's name and line (F[2]) unless the caller wants the value.
+    /// </summary>
+    private void ReportAbend(AplExecTask task)
+    {
+        if (AbendException != null)
+            ReportError(task, FormDM(true, AbendMessage));
+        else if (Abend == E.STOP_SI && Si.Type == SiType.FNDEF && !task.WantResultValue)
+            OnOutput(FormatFnLn(false));
     }
 
     /// <summary>

@@ -1,0 +1,50 @@
+using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
+
+namespace BrideTo.Core.Tests;
+
+/// <summary>A function halted by ⎕STOP stays suspended; → and the debugger's steps go on from there.</summary>
+public class DebugTests
+{
+    private sealed class Services : IServiceLocator
+    {
+        public TService Resolve<TService>() => default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>
+    /// Runs the lines in a session that handles suspension, after F (called by K) is given a stop
+    /// on line 2; a line naming a step takes it through DebugStep. Gives what the lines showed
+    /// (each case ends in a line that runs once the resumed function has ended).
+    /// </summary>
+    private static string Run(params string[] lines)
+    {
+        ServiceLocator.SetInstance(new Services());
+        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        session.OnSuspend += () => ResumeReason.None;
+        string[] setup = ["⎕FX 'R←F X' 'R←G←X' 'R←G←X+4' 'R←H←R×2'", "⎕FX 'R←K X' 'R←F X' 'R←R+1'", "2 ⎕STOP 'F'"];
+        foreach (string line in setup.Concat(lines))
+            if (Enum.TryParse(line, out ExStepFlags step)) session.DebugStep(step);
+            else session.Exec(line);
+        return string.Join("|", output.Skip(setup.Length));
+    }
+
+    [Theory]
+    // the stop shows where F stopped and leaves it suspended; → at its line runs on from there
+    [InlineData("F[2]|2|14|", "F 3", "⎕LC", "→⎕LC", "⎕LC")]
+    // a step over line 2 stops before line 3, line 2 having run
+    [InlineData("F[2]|F[3]|7|14|", "F 3", "StepToNextLine", "G", "→⎕LC", "⎕LC")]
+    // a step out of F runs it to its end and stops in K before the line after the call
+    [InlineData("F[2]|K[2]|2|15|", "K 3", "StepOutOfFunction", "⎕LC", "→⎕LC", "⎕LC")]
+    public void StoppedFunction_IsSuspendedAndGoesOnByBranchOrStep(string expected, params string[] lines)
+    {
+        Assert.Equal(expected, Run(lines));
+    }
+}
