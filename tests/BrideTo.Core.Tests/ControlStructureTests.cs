@@ -82,4 +82,11 @@ public class ControlStructureTests
         string[] fns = ["z←f n;i\rz←0\r:For i :In ⍳n\rz←z+i\r:EndFor"];
         Assert.Equal(["1", "6", "3", "2 2 2 5 5"], Run(fns, "1 ⎕MF 'f'", "f 3", "f 2", "(⎕MF 'f')[;3]"));   // row 0: the calls
     }
+
+    [Fact]
+    public void CheckCommand_ReflowsTheTestBlocksOfDefinedFunctions()
+    {
+        string[] fns = ["z←f\r:IfTest 1\rz←1\r:Else\rz←2\r:EndIfTest"];
+        Assert.Equal(["2", "WAS OFF", "NOW ON", "1"], Run(fns, "f", ")CHECK ON", "f"));
+    }
 }

@@ -25,7 +25,14 @@ public class HtlsTests
         Assert.Contains(url, Quad.HTLS(apl, null, V("Listen", url)).GetString());
         try
         {
-            Assert.Equal([3, 1, 4], Quad.HTLC(apl, Aval.MakeChars(url), V("GetVar", "X")).Pick(2).IntValues);
+            // The server starts on a task of its own: a request after a start waits until it answers.
+            int[] GetX()
+            {
+                Aval got = null;
+                for (int i = 0; i < 100 && (got = Quad.HTLC(apl, Aval.MakeChars(url), V("GetVar", "X"))).Nelm < 3; i++) Thread.Sleep(50);
+                return got.Pick(2).IntValues;
+            }
+            Assert.Equal([3, 1, 4], GetX());
 
             string pause = Quad.HtlInputData.SerializeToXML(new() { htlClientId = "", htlAction = "Pause", htlActionArgs = new Aval(0) });
             using var http = new HttpClient();
@@ -36,7 +43,7 @@ public class HtlsTests
             Assert.ThrowsAny<Exception>(() => http.PostAsync(url, new StringContent(pause, Encoding.UTF8, "application/xml")).Result);
 
             Assert.Contains("Resumed", Quad.HTLS(apl, null, Aval.MakeChars("Resume")).GetString());
-            Assert.Equal([3, 1, 4], Quad.HTLC(apl, Aval.MakeChars(url), V("GetVar", "X")).Pick(2).IntValues);
+            Assert.Equal([3, 1, 4], GetX());
         }
         finally
         {

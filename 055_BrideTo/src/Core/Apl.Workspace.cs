@@ -71,7 +71,15 @@ public partial class Apl
     }
 
     /// <summary>Applies a new flow state ()CHECK, )DEBUG, )EVLEVEL) to every function of the workspace.</summary>
-    internal void ReflowWs(FlowState flowState) => throw new NotImplementedException("Apl.ReflowWs: issue 7");
+    internal void ReflowWs(FlowState flowState)
+    {
+        FlowState = flowState;
+        // The switches decide where the jumps around debug and test statements go: each function's jumps are
+        // recomputed the way a stop or trace prefix change does it.
+        foreach (var (_, sym) in SymTab.Table)
+            if (sym.Def is { HasCode: true } def && def.GetCodeBlock() is { } cb)
+                cb.ReflowFlow();
+    }
 
     /// <summary>Loads the workspace that the stream holds (the start-up workspace of a runtime); runLx runs its ⎕LX. A stream that holds no readable workspace gives Error.</summary>
     public LoadStatus LoadWorkspaceFromStream(Stream stream, bool runLx)

@@ -598,6 +598,8 @@ namespace BrideTo.Core {
     }
     private bool StopTraceChanged = false;
 
+    internal void ReflowFlow() { StopTraceChanged = true; ReflowStopTrace(); }
+
     /// <summary>
     /// Stop and trace prefixes change jump targets. The function is recompiled into a scratch
     /// CodeBlock from the same source and line info, and only the Next, NextFalse and Fix counts of
