@@ -7,20 +7,10 @@ namespace BrideTo.Core.Tests;
 /// <summary>Defined functions (headers, locals, labels, branches, control structures) and control structures on a session line, run through SessToApl.</summary>
 public class ControlStructureTests
 {
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     /// <summary>Defines the functions (lines split by '\r'), runs the lines as the session does and gives what it shows.</summary>
     internal static List<string> Run(string[] fns, params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null));
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));

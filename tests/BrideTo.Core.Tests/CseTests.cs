@@ -7,20 +7,10 @@ namespace BrideTo.Core.Tests;
 /// <summary>⎕CSE through the interpreter: C# instances made, run, read and closed from APL lines.</summary>
 public class CseTests
 {
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     /// <summary>Runs the lines in one session; gives ⍕x, or the first error line when a line fails.</summary>
     private static string Run(params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
@@ -59,7 +49,7 @@ public class CseTests
     [Fact]
     public void CsePlugIn_HandedToTheInterpreter_RunsThroughItsHost()
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var apl = new Apl((IServiceLocator)null) { CseTools = new AlbeTix.Cse.CseTools() };
         _ = new SessToApl(apl);
         var name = new BrideTo.Data.Aval("p1");

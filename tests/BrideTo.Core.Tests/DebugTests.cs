@@ -7,16 +7,6 @@ namespace BrideTo.Core.Tests;
 /// <summary>A function halted by ⎕STOP stays suspended; → and the debugger's steps go on from there.</summary>
 public class DebugTests
 {
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     /// <summary>
     /// Runs the lines in a session that handles suspension, after F (called by K) is given a stop
     /// on line 2; a line naming a step takes it through DebugStep. Gives what the lines showed
@@ -24,7 +14,7 @@ public class DebugTests
     /// </summary>
     private static string Run(params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));

@@ -6,20 +6,10 @@ namespace BrideTo.Core.Tests;
 /// <summary>The ⎕ functions that take arguments, reached by name through SessToApl, by the valence their handler serves.</summary>
 public class QuadFnTests
 {
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     /// <summary>Runs the line; gives x as numbers, or the first line of the session output when there is one.</summary>
     private static string Run(string line)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null));
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));

@@ -7,22 +7,11 @@ namespace BrideTo.Core.Tests;
 /// <summary>Lines run through SessToApl as the session drives it, and what its OnOutput event hands over.</summary>
 public class SessionTests
 {
-    /// <summary>The service locator SessToApl makes its colouring interpreter with.</summary>
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     private static List<string> Run(params string[] lines) => Run(null, lines);
 
     private static List<string> Run(Action<SessToApl> subscribe, params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null));
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));

@@ -37,16 +37,6 @@ public class SqlTests : IDisposable
 {
     internal static readonly string MariaDb = Environment.GetEnvironmentVariable("BRIDETO_TEST_MYSQL");
 
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     readonly string _file = Path.Combine(Path.GetTempPath(), $"aplsql-{Guid.NewGuid():N}.db");
     // Instance names are global to the process: each test takes its own.
     readonly string _name = "n" + Guid.NewGuid().ToString("N");
@@ -56,7 +46,7 @@ public class SqlTests : IDisposable
     /// <summary>Runs the lines, '@' standing for the instance name and '$' for the database file; gives each output.</summary>
     private List<string> Run(params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null));
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));

@@ -7,20 +7,10 @@ namespace BrideTo.Core.Tests;
 /// <summary>⎕TRACE, ⎕STOP and ⎕WATCHPOINTS on a defined function, run as session lines.</summary>
 public class TraceTests
 {
-    private sealed class Services : IServiceLocator
-    {
-        public TService Resolve<TService>() => default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
-    }
-
     /// <summary>Runs the lines in one session; gives what it showed, one item per line.</summary>
     internal static string Run(params string[] lines)
     {
-        ServiceLocator.SetInstance(new Services());
+        ServiceLocator.SetInstance(new NoServices());
         var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.SelectMany(o => o.Text.Split('\r', '\n')));
