@@ -39,7 +39,7 @@ namespace AlbeTix.WpfVisualTreeTools
 		/// <typeparam name="T">The base type of the children being searched for.</typeparam>
 		/// <param name="dependencyObject">The root DependencyObject to search the logical tree.</param>
 		/// <returns>A collection of T elements.</returns>
-		public static IEnumerable<T> FindLogicalDependencyObjectChildren<T>(DependencyObject dependencyObject) where T : DependencyObject
+		public static IEnumerable<T> FindLogicalDependencyObjectChildren<T>(this DependencyObject dependencyObject) where T : DependencyObject
 		{
 			if (dependencyObject == null) yield break;
 
@@ -62,7 +62,7 @@ namespace AlbeTix.WpfVisualTreeTools
 		/// <typeparam name="T">The type of child being searched for.</typeparam>
 		/// <param name="initial">The DependencyObject from which to start the search down the visual tree.</param>
 		/// <returns>The first visual child of type T.</returns>
-		public static T FindDownVisualTree<T>(DependencyObject initial) where T : DependencyObject
+		public static T FindDownVisualTree<T>(this DependencyObject initial) where T : DependencyObject
 		{
 			// Exact type match only: a subclass of T is skipped here and at the children, unlike
 			// FindDescendant, which accepts subclasses via "is". The start element itself can be
@@ -97,7 +97,7 @@ namespace AlbeTix.WpfVisualTreeTools
 		/// <typeparam name="T">The type of child being searched for.</typeparam>
 		/// <param name="obj">The object from which to start the search.</param>
 		/// <returns>The first visual child of type T.</returns>
-		public static T FindDescendant<T>(DependencyObject obj)
+		public static T FindDescendant<T>(this DependencyObject obj)
 		  where T : DependencyObject
 		{
 			// Unlike FindDownVisualTree, the start element is never returned, and a null start
@@ -171,6 +171,14 @@ namespace AlbeTix.WpfVisualTreeTools
 			}
 
 			return _parent;
+		}
+
+		/// <summary>The nearest ancestor of type T with the given name, or null.</summary>
+		public static T GetFrameworkElementParentByName<T>(DependencyObject child, string name) where T : FrameworkElement
+		{
+			for (DependencyObject p = VisualTreeHelper.GetParent(child); p != null; p = VisualTreeHelper.GetParent(p))
+				if (p is T t && t.Name == name) return t;
+			return null;
 		}
 	}
 }

@@ -224,7 +224,8 @@ namespace AlbeTix.AplKeyboardTools
 	        Shift,
 	        Alt,
 	        AltShift,
-	        All = 99
+	        All = 99,
+	        INVALID = -1
         }
 
         public enum KeyboardDefinitions

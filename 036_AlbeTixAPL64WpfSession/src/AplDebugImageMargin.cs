@@ -211,7 +211,7 @@ namespace AlbeTix.APL64WpfSession {
 						}
 					}
 				} else {
-					if (aplSessionOptions.SessHistFmt == AplSessionOptions.SessHistFmts.Dyalog && aplSessionOptions.ClassicHistorySyntaxColorWhenEditable == true) {
+					if (aplSessionOptions.SessHistFmt == AplSessionOptions.SessHistFmts.Classic && aplSessionOptions.ClassicHistorySyntaxColorWhenEditable == true) {
 						foreach (VisualLine v in textView.VisualLines) {
 							// { Begin code for debugger bar
 							int lineNumber = Math.Max(0, v.FirstDocumentLine.LineNumber);

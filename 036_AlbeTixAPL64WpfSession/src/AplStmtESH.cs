@@ -22,7 +22,7 @@ namespace AlbeTix.APL64WpfSession
         public AplStmtESH()
         {
         }
-        public AplStmtESH(int aplStmtIndicator, int aplStmtMultiLineIndex,  int aplStmtPrevIndicator, SynNodes aplStmtLineSynNodes, DebugFlags aplStmtDF = DebugFlags.NONE)
+        public AplStmtESH(int aplStmtIndicator, int aplStmtMultiLineIndex,  int aplStmtPrevIndicator, SynNodes aplStmtLineSynNodes, DebugFlags aplStmtDF = DebugFlags.None)
         {
             this.AplStmtIndicator  = aplStmtIndicator;
             this.AplStmtMultiLineIndex          = aplStmtMultiLineIndex;

@@ -115,7 +115,7 @@ namespace AlbeTix.APL64WpfSession
         /// </summary>
         public static FnStmtFlags GetFnStmtFlagsFromDebugFlags(DebugFlags df)
         {
-            FnStmtFlags stmtFlgs = FnStmtFlags.Clear;
+            FnStmtFlags stmtFlgs = FnStmtFlags.None;
             if (df.HasFlag(DebugFlags.RegionOpenClosed))
             {
                 stmtFlgs |= FnStmtFlags.Break;

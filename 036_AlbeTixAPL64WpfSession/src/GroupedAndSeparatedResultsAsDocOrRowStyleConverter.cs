@@ -21,15 +21,15 @@ namespace AlbeTix.APL64WpfSession
             Boolean fMRV = false;
             switch (apsopts.SessHistFmt)
             {
-                case AplSessionOptions.SessHistFmts.GDU:
+                case AplSessionOptions.SessHistFmts.Grouped:
                 fMRV = (apsopts.DisplayStmtNumsInSession && apsopts.GroupedHistoryResultsInDocumentStyle);
                 break;
-                case AplSessionOptions.SessHistFmts.SDU:
+                case AplSessionOptions.SessHistFmts.Separated:
                 fMRV = (apsopts.DisplayStmtNumsInSession && apsopts.SeparatedHistoryResultsInDocumentStyle);
                 break;
-                case AplSessionOptions.SessHistFmts.RDU:
+                case AplSessionOptions.SessHistFmts.Sequential:
                 break;
-                case AplSessionOptions.SessHistFmts.STD:
+                case AplSessionOptions.SessHistFmts.Classic:
                 break;
             }
             return fMRV;

@@ -28,7 +28,7 @@ namespace AlbeTix.APL64WpfSession
     /// The control argument is not consulted; every caller gets the same window, which may be null,
     /// hence the null-conditional calls below.
     /// </summary>
-    public static MainWindow GetMainWindow(UserControl t)
+    public static MainWindow GetMainWindow(this UserControl t)
     {
       return mainwindow;
     }

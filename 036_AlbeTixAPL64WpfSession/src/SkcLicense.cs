@@ -25,7 +25,7 @@ namespace AlbeTix.APL64WpfSession
         /// </summary>
         string InstallationName { get; set; }
     }
-    public class SkcLicense : License
+    public class SkcLicense : com.softwarekey.Client.Licensing.License
     , ISkcLicense
     {
         public SkcLicense()

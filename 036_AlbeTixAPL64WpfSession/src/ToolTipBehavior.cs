@@ -49,7 +49,7 @@ namespace AlbeTix.APL64WpfSession
         if (currentToolTipsDisplayOption != (ToolTipsDisplayOptions)itm)
           return (ToolTipsDisplayOptions)itm;
       }
-      return ToolTipsDisplayOptions.AlwaysEnabled;
+      return ToolTipsDisplayOptions.All;
     }
 
     public static void ResetToolTipsDisplayOption(FrameworkElement fe)
@@ -81,7 +81,7 @@ namespace AlbeTix.APL64WpfSession
     /// </summary>
     public static readonly DependencyProperty ToolTipsDisplayOptionsProperty =
                             DependencyProperty.RegisterAttached("ToolTipsDisplayOptions", typeof(ToolTipsDisplayOptions), typeof(ToolTipBehavior),
-                            new FrameworkPropertyMetadata((ToolTipsDisplayOptions)ToolTipsDisplayOptions.AlwaysEnabled, FrameworkPropertyMetadataOptions.Inherits, (sender, e) =>
+                            new FrameworkPropertyMetadata((ToolTipsDisplayOptions)ToolTipsDisplayOptions.All, FrameworkPropertyMetadataOptions.Inherits, (sender, e) =>
                             {
                               var fe = sender as FrameworkElement;
                               if (fe != null)
@@ -89,17 +89,17 @@ namespace AlbeTix.APL64WpfSession
                                 bool enabled = true;
                                 switch ((ToolTipsDisplayOptions)e.NewValue)
                                 {
-                                  case ToolTipsDisplayOptions.AlwaysEnabled:
+                                  case ToolTipsDisplayOptions.All:
                                     enabled = true;
                                     break;
-                                  case ToolTipsDisplayOptions.NeverEnabled:
+                                  case ToolTipsDisplayOptions.None:
                                     enabled = false;
                                     break;
-                                  case ToolTipsDisplayOptions.EnabledInToolbars:
+                                  case ToolTipsDisplayOptions.Toolbars:
                                     // Enabled only when the element lies inside a ToolBar.
                                     enabled = FindUpVisualTree<ToolBar>(fe) != null;
                                     break;
-                                  case ToolTipsDisplayOptions.EnabledInMenusAndToolbars:
+                                  case ToolTipsDisplayOptions.ToolBarsAndMenus:
                                     enabled = (FindUpVisualTree<ToolBar>(fe) != null) || (FindUpVisualTree<MenuItem>(fe) != null);
                                     break;
                                   default:

@@ -24,7 +24,6 @@ using AlbeTix.SessionConfigOpts;
 using AlbeTix.WpfDialogs;
 using AlbeTix.AplKeyboardTools;
 using AlbeTix.MultiKeyGesture;
-using AlbeTix.ObsvColClasses;
 using AlbeTix.WpfVisualTreeTools;
 
 public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChanged
@@ -1125,7 +1124,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructureTopKeywordCurrentCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navTop);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.TopCurr);
     }
 
     private static readonly InputGestureCollection ControlStructureBottomKeywordCurrentCommandIGC =
@@ -1151,7 +1150,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructureBottomKeywordCurrentCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navBottom);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.BottomCurr);
     }
 
     private static readonly InputGestureCollection ControlStructureNextKeywordCurrentCommandIGC =
@@ -1177,7 +1176,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructureNextKeywordCurrentCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navNext);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.NextCurr);
     }
 
     private static readonly InputGestureCollection ControlStructurePreviousKeywordCurrentCommandIGC =
@@ -1203,7 +1202,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructurePreviousKeywordCurrentCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navPrev);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.PrevCurr);
     }
 
     private static readonly InputGestureCollection ControlStructureUpToPreviousCommandIGC =
@@ -1229,7 +1228,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructureUpToPreviousCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navPrevUp);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.UpNext);
     }
 
     private static readonly InputGestureCollection ControlStructureDownToNextCommandIGC =
@@ -1255,7 +1254,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
     private void ControlStructureDownToNextCommand_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.navNextDown);
+        SetCaretOffetControlStructureKeyword(this.textEditorAPL, NavKeywordOp.DownNext);
     }
 
     #endregion

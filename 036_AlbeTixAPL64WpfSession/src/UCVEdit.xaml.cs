@@ -9,6 +9,8 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
 using System.Timers;
+using JetBrains.Annotations;
+using Timer = System.Timers.Timer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -341,9 +343,9 @@ namespace AlbeTix.APL64WpfSession
             // Row and column numbers start at QuadIO, at 1 or at 0, depending on the option. The
             // same axesIo is handed to the text editor, the columns and the status path so that
             // they all agree.
-            this.axesIo = aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.FromOriginAtCurrentLibraryIO
+            this.axesIo = aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.CurrentQuadIO
                 ? apl.QuadIO
-                : aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.FromOriginAtOnlyZero
+                : aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.Zero
                     ? 1
                     : 0;
 
@@ -1078,7 +1080,7 @@ namespace AlbeTix.APL64WpfSession
         /// allowCrLfTab is true, CR, LF and tab stay as they are, which lets a single-line value
         /// keep real line breaks.
         /// </summary>
-        internal static string EncodeSpecialChars(string s, bool allowCrLfTab)
+        internal static string EncodeSpecialChars(string s, bool allowCrLfTab = true)
         {
             bool IsCrLfTab(char ch)
             {
@@ -1909,7 +1911,7 @@ namespace AlbeTix.APL64WpfSession
             if (!string.Equals(PriorVarName, ObjectName)) //Do not check unchanged variable name
             {
                 var _cl = SessToApl.GetNameClass(ObjectName);
-                if (_cl == SessionNameClass.Var || _cl == SessionNameClass.Fn)
+                if (_cl == SessionNameClass.AS_VARIABLE || _cl == SessionNameClass.AS_FUNCTION)
                 {
                     var _txt = new StringBuilder();
 
@@ -1918,7 +1920,7 @@ namespace AlbeTix.APL64WpfSession
                         : PriorVarName;
 
                     _txt.Append($"In the editor this variables's name was changed from '{_oldName}' to '{ObjectName}'.");
-                    var _typeText = _cl == SessionNameClass.Var ? "function" : "variable";
+                    var _typeText = _cl == SessionNameClass.AS_VARIABLE ? "function" : "variable";
                     _txt.Append($" {ObjectName} already exists in the workspace as a {_typeText}.");
                     _txt.AppendLine();
                     _txt.AppendLine();

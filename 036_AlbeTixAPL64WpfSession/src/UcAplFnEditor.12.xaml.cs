@@ -3,10 +3,8 @@ using BrideTo.Core;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Folding;
 using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.Search;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Rendering;
-using ICSharpCode.AvalonEdit.CodeCompletion;
 using ICSharpCode.AvalonEdit.Editing;
 
 using System.Linq;
@@ -20,7 +18,6 @@ using System.Timers;
 using Path = System.Windows.Shapes.Path;
 
 using Xceed.Wpf.DataGrid;
-using Xceed.Wpf.DataGrid.Converters;
 
 using AlbeTix.SessionConfigOpts;
 
@@ -143,7 +140,6 @@ namespace AlbeTix.APL64WpfSession
                                      MessageBoxResult.OK) == MessageBoxResult.OK);
         }
 
-        public delegate void CopyCutUnselectedCurrentTextChangedEH(object source, PropertyChangedEventArgs e);
 
         /// <summary>
         /// The state to set on a folding section: folded, expanded, or the opposite of its current
@@ -164,6 +160,13 @@ namespace AlbeTix.APL64WpfSession
         {
             Traditional,
             Compare,
+            RegularFn = Traditional,
+            OriginalMultiEditor = Traditional,
+            Edit,
+            Open,
+            Create,
+            PrimaryEntry,
+            lineByLine,
         }
     }
 }

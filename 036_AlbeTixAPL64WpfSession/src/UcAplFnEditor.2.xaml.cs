@@ -1,3 +1,5 @@
+using static AlbeTix.EnumLib.Enums;
+using WpfSessionWindow = AlbeTix.APL64WpfSession.MainWindow;
 using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Rendering;
@@ -19,16 +21,12 @@ using AlbeTix.EnumLib;
 using AlbeTix.LibraryInfo;
 using AlbeTix.SessionConfigOpts;
 using AlbeTix.WpfDialogs;
-using AlbeTix.WpfDialogs.Controls;
 using AlbeTix.WpfVisualTreeTools;
-using AlbeTixWpfDiagOutput;
 using ICSharpCode.AvalonEdit.Editing;
 using AlbeTix.CodeCompareUtils.Controls.ImaginaryLine;
 using ICSharpCode.AvalonEdit;
-using AlbeTix.CodeCompareUtils.Dialogs.DetailedCodeCompare;
 using AlbeTix.Common;
 using BrideTo.Core;
-using AlbeTix.CodeCompareUtils.Data;
 using MouseEventHandler = System.Windows.Input.MouseEventHandler;
 
 // ReSharper disable InconsistentNaming
@@ -62,7 +60,7 @@ namespace AlbeTix.APL64WpfSession
             UpdateUcMiniFindRepl();
 
             ToolTipBehavior.ResetToolTipBehavior(this);
-            synContext = APLMagic.OnApl.CreateSynContext(false);
+            synContext = OnApl.CreateSynContext(false);
             // Colouring finishes off the UI thread, so the results are marshalled back through the
             // Dispatcher before folds and margins are touched.
             synContext.OnColoringDone += delegate
@@ -180,7 +178,7 @@ namespace AlbeTix.APL64WpfSession
             UpdateFoldingManager();
             for (int idx = 0; idx < aplFnInfo.FnLinesInfo.Count(); idx++)
             {
-                MarginFlags.Add(APLMagic.ConverterImplementations.GetDebugFlagsFromFnStmtFlags(aplFnInfo.FnLinesInfo[idx].Flags));
+                MarginFlags.Add(ConverterImplementations.GetDebugFlagsFromFnStmtFlags(aplFnInfo.FnLinesInfo[idx].Flags));
             }
 
             functionEditor.AplStmtsEditStateOpt = AplStmtsEditStateOpts.Expanded;
@@ -506,7 +504,7 @@ namespace AlbeTix.APL64WpfSession
         /// against the zero-based caret column, so node positions must be in the same unit as the
         /// chosen path. Returns null when no node contains or touches the caret.
         /// </summary>
-        private SynNode GetCurrentSynNode(Caret caret, Span<SynNode> spansynnodes, bool ispriorfocused)
+        private SynNode GetCurrentSynNode(Caret caret, Span<SynNode> spansynnodes, bool ispriorfocused = false)
         {
             if (spansynnodes == null)
                 return null;

@@ -12,29 +12,18 @@ using AlbeTix.WpfDialogs;
 using AlbeTix.WpfVisualTreeTools;
 using AlbeTix.SyntaxHighlighting;
 using BrideTo.Core;
-using BrideTo.Core.Interfaces;
 using BrideTo.Data;
 using AlbeTix.AplKeyboardTools;
 using AlbeTix.Common;
 using AlbeTix.XMLTools;
 using AlbeTix.WpfDataGridTools;
-using PLUSTypes;
 
 using Xceed.Wpf.DataGrid;
 using Xceed.Wpf.DataGrid.Views;
 using System.ComponentModel;
-using static AlbeTix.CseOptions.AplCseOptService;
 using System.Windows.Threading;
 using System.Windows.Media.TextFormatting;
-using AlbeTix.APL64WpfSession.MainWinManagedInfo;
-using AlbeTix.WpfDataGridTools.DataGridFind;
-using AlbeTix.WpfDataGridTools.DataGridReplace;
-using AlbeTix.WpfDataGridTools.DataGridSort;
-using Xceed.Wpf.DataGrid.FilterBehaviors;
-using Xceed.Wpf.DataGrid.Converters;
-using static AlbeTix.CseOptions.AplCseOptService.UserPreferenceDefaults;
 using AlbeTix.Core.Interfaces;
-using PLUSIO;
 using Microsoft.Win32;
 
 namespace AlbeTix.APL64WpfSession

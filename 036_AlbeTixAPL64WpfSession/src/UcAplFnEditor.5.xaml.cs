@@ -1,20 +1,12 @@
 using ICSharpCode.AvalonEdit;
-using ICSharpCode.AvalonEdit.CodeCompletion;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Editing;
 using ICSharpCode.AvalonEdit.Folding;
-using ICSharpCode.AvalonEdit.Folding.AplRegions;
-using ICSharpCode.AvalonEdit.Search;
-using SyntaxHighlighting.APL;
-using SyntaxHighlighting.LineColors;
 using AlbeTix.WpfDataGridTools;
 using AlbeTix.WpfDialogs;
 using AlbeTix.WpfVisualTreeTools;
 using BrideTo.Core;
-using MaintenanceWindowState;
 using Microsoft.Win32;
-using AlbeTix.ObservableDictionary;
-using AlbeTix.ObservableList;
 using System.Runtime.CompilerServices;
 
 using System;
@@ -443,12 +435,12 @@ namespace AlbeTix.APL64WpfSession
                 {
                     // The name of the function may have changed also, in which case we need to check for a name class conflict.
                     SessionNameClass snc = OnApl.GetNameClass(aplFnInfo.FnName);
-                    if ((snc == SessionNameClass.FunctionExists) || (snc == SessionNameClass.VariableExists))
+                    if ((snc == SessionNameClass.AS_FUNCTION) || (snc == SessionNameClass.AS_VARIABLE))
                     {
                         // Ask the caller what they want to do.
                         var sb = new StringBuilder();
                         sb.AppendLine($"This function's name was changed\nfrom {aplFnInfo.PriorFnName}\nto {aplFnInfo.FnName}.");
-                        string strWhatExisted = snc == SessionNameClass.FunctionExists ? "function" : "variable";
+                        string strWhatExisted = snc == SessionNameClass.AS_FUNCTION ? "function" : "variable";
                         sb.AppendLine($"{aplFnInfo.FnName} already exists as a {strWhatExisted}.");
                         sb.AppendLine();
                         sb.AppendLine($"Overwrite {aplFnInfo.FnName} with this function definition now?");
@@ -456,7 +448,7 @@ namespace AlbeTix.APL64WpfSession
                         // when a variable does. Overwriting a variable with a function needs an
                         // explicit choice.
                         if (MessageBoxResult.No == System.Windows.MessageBox.Show(sb.ToString(), strCaption, MessageBoxButton.YesNo, MessageBoxImage.Warning,
-                                   snc == SessionNameClass.FunctionExists ? MessageBoxResult.Yes : MessageBoxResult.No))
+                                   snc == SessionNameClass.AS_FUNCTION ? MessageBoxResult.Yes : MessageBoxResult.No))
                         {
                             // A declined overwrite returns before PutFn is called, so nothing is
                             // defined and PriorFnName keeps the old name.
@@ -471,7 +463,7 @@ namespace AlbeTix.APL64WpfSession
                 // Are there statements in the editor which may be saved?
                 GetStmtsAndFlags(out string stmts);
 
-                var defectInfo = FnDefError.kOk;
+                var defectInfo = FnDefError.OK;
                 // Retry loop: each pass calls PutFn with the defect flags the user has accepted so
                 // far. A rejected outer syntax error or pending SI damage adds its flag and loops
                 // back, so the next call is told to go ahead past that defect. Any other result
@@ -482,9 +474,9 @@ namespace AlbeTix.APL64WpfSession
                     // APLTextEditorDocumentChanges, which this loop does not alter.
                     var dceasInfo = CreateDceasInfo();
 
-                    switch (OnApl.PutFn(stmts, aplFnInfo.FnLinesInfo, defectInfo, ref errorLine, ref errorPos, ref errorMessage, ref errorToken, dceasInfo))
+                    switch (OnApl.PutFn(stmts, aplFnInfo.FnLinesInfo, defectInfo, out errorLine, out errorPos, out errorMessage, out errorToken, dceasInfo))
                     {
-                        case FnDefError.kOk:
+                        case FnDefError.OK:
                             // This is the only success path, so UnsavedChangesExist is cleared
                             // only after PutFn accepts the definition.
                             UnsavedChangesExist = false;
@@ -501,7 +493,7 @@ namespace AlbeTix.APL64WpfSession
                             return true;
 
                         // flag OuterSyntaxError rejection and continue
-                        case FnDefError.kOuterSyntaxError:
+                        case FnDefError.OUTER_SYNTAX:
                             {
                                 // errorPos of zero means only the line is known, so "[3]" is
                                 // shown. Otherwise it is shown as line.position, for example
@@ -513,16 +505,16 @@ namespace AlbeTix.APL64WpfSession
                             // The flag accumulates with OR, so after both prompts a later call
                             // carries kOuterSyntaxError and kSiDamagePending together. PutFn is
                             // asked again about every defect that has not yet been accepted.
-                            defectInfo |= FnDefError.kOuterSyntaxError;
+                            defectInfo |= FnDefError.OUTER_SYNTAX;
                             continue;
 
                         // flag kSiDamagePending and continue
-                        case FnDefError.kSiDamagePending:
+                        case FnDefError.SIDAM:
                             {
                                 if (!QueryProceed($"SI DAMAGE PENDING"))
                                     return false;
                             }
-                            defectInfo |= FnDefError.kSiDamagePending;
+                            defectInfo |= FnDefError.SIDAM;
                             continue;
                     }
 

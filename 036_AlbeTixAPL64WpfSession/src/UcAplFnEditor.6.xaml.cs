@@ -6,20 +6,16 @@ using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Controls;
 using BrideTo.Core;
-using BrideTo.Core.Executive;
 using AlbeTix.SpecialFolderTools;
 using AlbeTix.CodeCompareUtils;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Document;
 using BrideTo.Data;
-using ICSharpCode.AvalonEdit.Indentation;
 using System.Windows.Threading;
 using System.ComponentModel;
 using AlbeTix.XMLTools;
 using AlbeTix.WpfVisualTreeTools;
-using ICSharpCode.AvalonEdit.Search;
 using System.Text.Json;
-using ICSharpCode.AvalonEdit.CodeCompletion;
 using ICSharpCode.AvalonEdit.Editing;
 using AlbeTix.APL64WpfSession;
 using System.Linq;
@@ -32,7 +28,6 @@ using System.Drawing.Printing;
 using Xceed.Wpf.AvalonDock.Layout;
 using ICSharpCode.AvalonEdit.Folding;
 using static AlbeTix.APL64WpfSession.PreviewKeyDownSharedCommands;
-using SpreadsheetGear.Windows.Wpf;
 
 namespace AlbeTix.APL64WpfSession
 {

@@ -1,4 +1,5 @@
 #pragma warning disable CS8618, CS8602, CS8603, CS0419, CS0419, CS0419, CS0419, CS0419, CS0419
+using AplEditorStyle = AlbeTix.APL64WpfSession.UcAplFnEditor.FnStyle;
 
 namespace AlbeTix.APL64WpfSession
 {
@@ -145,11 +146,11 @@ namespace AlbeTix.APL64WpfSession
 
             if (fnStyle == AplEditorStyle.OriginalMultiEditor)
             {
-                SetCaretOffetControlStructureKeyword(functionEditor, Core.NavKeywordOp.NavTop);
+                SetCaretOffetControlStructureKeyword(functionEditor, Core.NavKeywordOp.TopCurr);
             }
             else
             {
-                SetCaretOffetControlStructureKeyword(avEditCurr, Core.NavKeywordOp.NavTop);
+                SetCaretOffetControlStructureKeyword(avEditCurr, Core.NavKeywordOp.TopCurr);
             }
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
@@ -190,11 +191,11 @@ namespace AlbeTix.APL64WpfSession
 
             if (fnStyle == AplEditorStyle.OriginalMultiEditor)
             {
-                SetCaretOffetControlStructureKeyword(functionEditor, Core.NavKeywordOp.NavBottom);
+                SetCaretOffetControlStructureKeyword(functionEditor, Core.NavKeywordOp.BottomCurr);
             }
             else
             {
-                SetCaretOffetControlStructureKeyword(avEditCurr, Core.NavKeywordOp.NavBottom);
+                SetCaretOffetControlStructureKeyword(avEditCurr, Core.NavKeywordOp.BottomCurr);
             }
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
@@ -211,7 +212,7 @@ namespace AlbeTix.APL64WpfSession
         {
             var PrevFocused = System.Windows.Input.Keyboard.FocusedElement;
 
-            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.NavNext);
+            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.NextCurr);
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
         }
@@ -227,7 +228,7 @@ namespace AlbeTix.APL64WpfSession
         {
             var PrevFocused = System.Windows.Input.Keyboard.FocusedElement;
 
-            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.NavPrevious);
+            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.PrevCurr);
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
         }
@@ -243,7 +244,7 @@ namespace AlbeTix.APL64WpfSession
         {
             var PrevFocused = System.Windows.Input.Keyboard.FocusedElement;
 
-            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.NavUpToPrevious);
+            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.UpNext);
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
         }
@@ -259,7 +260,7 @@ namespace AlbeTix.APL64WpfSession
         {
             var PrevFocused = System.Windows.Input.Keyboard.FocusedElement;
 
-            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.NavToNext);
+            SetCaretOffetControlStructureKeyword(fnStyle == AplEditorStyle.OriginalMultiEditor ? functionEditor : avEditCurr, Core.NavKeywordOp.DownNext);
 
             mainWindow?.FocusOnIntendedFocusTarget(PrevFocused as UIElement);
         }

@@ -17,15 +17,9 @@ using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Editing;
 using ICSharpCode.AvalonEdit.Rendering;
 using ICSharpCode.AvalonEdit.Folding;
-using ICSharpCode.AvalonEdit.Search;
 using AlbeTix.DiffMatchPatchText;
 using AlbeTix.CodeCompareUtils;
 using static ICSharpCode.AvalonEdit.AplCodeCompare;
-using AlbeTix.Common.IfStatementConversion;
-using static AlbeTix.Common.CSharp.AplObjTypes;
-using static AlbeTix.Common.CSharp.AplDataTypes;
-using static AlbeTix.Common.CSharp.AtomicScalar;
-using static BrideTo.Core.Display.NStructuredDisplay;
 
 namespace AlbeTix.APL64WpfSession
 {

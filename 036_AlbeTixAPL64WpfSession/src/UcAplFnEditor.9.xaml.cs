@@ -15,11 +15,9 @@ using System.Windows.Media;
 using AlbeTix.WpfVisualTreeTools;
 using ICSharpCode.AvalonEdit.Folding;
 using ICSharpCode.AvalonEdit.Highlighting;
-using ICSharpCode.AvalonEdit.Utils;
 using Microsoft.Win32;
 using AlbeTix.Autosave;
 using System.Runtime.CompilerServices;
-using AlbeTix.DiffMatchPatch;
 
 namespace AlbeTix.APL64WpfSession
 {

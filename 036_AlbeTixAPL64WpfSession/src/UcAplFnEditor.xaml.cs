@@ -1,41 +1,29 @@
 using AlbeTix.Autosave;
 using AlbeTix.CodeCompareUtils.Controls.AvalonEditExtensions;
 using AlbeTix.CodeCompareUtils.Controls.ImaginaryLine;
-using AlbeTix.CodeCompareUtils.Controls.OverviewRuler;
 using AlbeTix.CpcTools;
-using AlbeTix.CpcTools.Overlay;
-using AlbeTix.CpcTools.Segmentorator;
-using AlbeTix.CpcTools.Wre;
-using AlbeTix.CpcTools.WreBoot;
-using AlbeTix.CpcTools.WreSettings;
-using AlbeTix.CpcTools.WreSettings.Data;
 using AlbeTix.DiffMatchPatchText;
-using AlbeTix.ExceptionLogging;
-using AlbeTix.IdiomsManager;
 using AlbeTix.LibraryInfo;
 using AlbeTix.MaintWinState;
 using AlbeTix.SessionConfigOpts;
 using AlbeTix.SyntaxHighlighting;
-using AlbeTix.TokenTools;
 using AlbeTix.XMLTools;
 using BrideTo.Core;
-using BrideTo.Core.Documents;
 using BrideTo.Data;
 using DiffMatchPatch;
 using ICSharpCode.AvalonEdit;
-using ICSharpCode.AvalonEdit.AddIn;
 using ICSharpCode.AvalonEdit.Document;
 using ICSharpCode.AvalonEdit.Editing;
 using ICSharpCode.AvalonEdit.Folding;
 using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Rendering;
 using SpreadsheetGear;
-using SpreadsheetGear.Windows.Wpf;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -52,7 +40,6 @@ namespace AlbeTix.APL64WpfSession
   {
     #region Apl64_Vars
 
-    public AplColorSet APLColorSet { get; set; }
 
     private AplDocumentColorizerTransformer AplDocColorizerTransformer { get; set; }
     public SynNodes FnSynNodesPrior { get; set; }
@@ -258,7 +245,6 @@ namespace AlbeTix.APL64WpfSession
     int avalonEditLineNumberBias = 1;
 
     private bool _ToolbarButtonsEnabled;
-    private static bool _appLevelCommandsRegistered;
     private WeakReference<TextArea> _lastFocusedTextArea;
     public int caretColForExistingFn;
     private ScrollViewer svPrior;
@@ -271,185 +257,11 @@ namespace AlbeTix.APL64WpfSession
     private bool CurrLineIsNewLine;
     private string _OrigFnText;
 
-    public static readonly DependencyProperty aplEditorOptionsProperty;
-    public static readonly DependencyProperty APLColorSetProperty;
-    public static readonly DependencyProperty CopyCutUnselectedCurrentTextProperty;
 
     #endregion
 
     #region Apl64_Commands
 
-    private static RoutedCommand _loadWSCommand;
-    private static RoutedCommand _copyWSCommand;
-    private static RoutedCommand _saveWSCommand;
-    private static RoutedCommand _runResumeCommand;
-    private static RoutedCommand _runWithEventStopsSuppressedCommand;
-    private static RoutedCommand _setNextLineCommand;
-    private static RoutedCommand _stepToNextStatementCommand;
-    private static RoutedCommand _stepToNextLineCommand;
-    private static RoutedCommand _stepOverByPrimitiveCommand;
-    private static RoutedCommand _stepIntoFunctionCommand;
-    private static RoutedCommand _stepOutOfFunctionCommand;
-    private static RoutedCommand _stepIntoByPrimitiveCommand;
-    private static RoutedCommand _copyPendingCodeToAPLCommand;
-    private static RoutedCommand _editPendingFunctionCommand;
-    private static RoutedCommand _topSILevelCommand;
-    private static RoutedCommand _upOneSILevelCommand;
-    private static RoutedCommand _downOneSILevelCommand;
-    private static RoutedCommand _bottomSILevelCommand;
-    private static RoutedCommand _ucPrintCommand;
-    private static RoutedCommand _ucNewFunctionCommand;
-    private static RoutedCommand _ucNewVariableCommand;
-    private static RoutedCommand _ucOpenObjectCommand;
-    public static RoutedCommand _OpenObjectNamedAtCaretCommand;
-    private static RoutedCommand _IdiomsManagerCommand;
-    private static RoutedCommand _InsertIdiomCommand;
-    private static RoutedCommand _ucUndoCommand;
-    private static RoutedCommand _ucRedoCommand;
-    private static RoutedCommand _ucCopyCommand;
-    private static RoutedCommand _ucCutCommand;
-    private static RoutedCommand _ucPasteCommand;
-    private static RoutedCommand _ucDeleteCommand;
-    private static RoutedCommand _ucSelectAllCommand;
-    private static RoutedCommand _ucFindCommand;
-    private static RoutedCommand _ucReplaceCommand;
-    private static RoutedCommand _ucFindTokenUnderCursorCommand;
-    private static RoutedCommand _ucFindPriorTokenUnderCursorCommand;
-    private static RoutedCommand _ucFindNextCommand;
-    private static RoutedCommand _ucFindPreviousCommand;
-    private static RoutedCommand _ucCloseCommand;
-    private static RoutedCommand _ucSaveCommand;
-    private static RoutedCommand _ucCommitCommand;
-    private static RoutedCommand _ucCommitAndCloseCommand;
-    private static RoutedCommand _saveWSCommitAllFunctionEditChangesCommand;
-    private static RoutedCommand _ucClearWSCommand;
-    private static RoutedCommand _ucSaveAndEndCommand;
-    private static RoutedCommand _fetchCommand;
-    private static RoutedCommand _GatherCommand;
-    private static InputGestureCollection MatchGlyphsCommandIGC;
-    private static RoutedCommand _MatchGlyphsCommand;
-    private static RoutedCommand _AddCommentLampGlyphCommand;
-    private static RoutedCommand _DelCommentLampGlyphCommand;
-    private static RoutedCommand _AddStartInlineCommentGlyphCommand;
-    private static RoutedCommand _DeleteStartInlineCommentGlyphCommand;
-    private static RoutedCommand _AddEndInlineCommentGlyphCommand;
-    private static RoutedCommand _DeleteEndInlineCommentGlyphCommand;
-    private static InputGestureCollection MatchAndTagGlyphsCommandIGC;
-    private static RoutedCommand _MatchAndTagGlyphsCommand;
-    private static RoutedCommand _jumpToCommand;
-    private static InputGestureCollection OutliningToggleAllRegionCommandIGC;
-    private static RoutedCommand _OutliningToggleAllRegionCommand;
-    private static InputGestureCollection OutliningToggleCurrentRegionCommandIGC;
-    private static RoutedCommand _OutliningToggleCurrentRegionCommand;
-    private static InputGestureCollection OutliningCollapseAllRegionCommandIGC;
-    private static RoutedCommand _OutliningCollapseAllRegionCommand;
-    private static InputGestureCollection OutliningCollapseCurrentRegionCommandIGC;
-    private static RoutedCommand _OutliningCollapseCurrentRegionCommand;
-    private static InputGestureCollection OutliningExpandAllRegionCommandIGC;
-    private static RoutedCommand _OutliningExpandAllRegionCommand;
-    private static InputGestureCollection OutliningExpandCurrentRegionCommandIGC;
-    private static RoutedCommand _OutliningExpandCurrentRegionCommand;
-    private static InputGestureCollection ControlStructureTopKeywordCurrentCommandIGC;
-    private static RoutedCommand _ControlStructureTopKeywordCurrentCommand;
-    private static InputGestureCollection GoToSessionCommandLineCommandIGC;
-    private static RoutedCommand _GoToSessionCommandLineCommand;
-    private static InputGestureCollection ControlStructureBottomKeywordCurrentCommandIGC;
-    private static RoutedCommand _ControlStructureBottomKeywordCurrentCommand;
-    private static InputGestureCollection ControlStructureNextKeywordCurrentCommandIGC;
-    private static RoutedCommand _ControlStructureNextKeywordCurrentCommand;
-    private static InputGestureCollection ControlStructurePreviousKeywordCurrentCommandIGC;
-    private static RoutedCommand _ControlStructurePreviousKeywordCurrentCommand;
-    private static InputGestureCollection ControlStructureUpToPreviousCommandIGC;
-    private static RoutedCommand _ControlStructureUpToPreviousCommand;
-    private static InputGestureCollection ControlStructureDownToNextCommandIGC;
-    private static RoutedCommand _ControlStructureDownToNextCommand;
-    private static RoutedCommand _SortLocalsCommand;
-    private static RoutedCommand _ToggleLocalCommand;
-    private static RoutedCommand _InsertCpcIntellisenseScaffoldCommand;
-
-    #endregion
-
-    #region Apl64_Layout_Elements
-
-    internal UcAplFnEditor UcFnEditor;
-    internal Grid gridFnStyle;
-    internal ToolBarTray toolBarTrayEditor;
-    internal ToolBar LoadCopySaveWS;
-    internal Button bnLoadWS;
-    internal Button bnCopyWS;
-    internal Button bnSaveWS;
-    internal ToolBar fnEdIsReadOnly;
-    internal ToolBar toolBarEditor;
-    internal Button bnSave;
-    internal Button bnSaveAndEnd;
-    internal Button bnClose;
-    internal Button bnPrint;
-    internal Button bnCodeCompare;
-    internal Button bnNewFunction;
-    internal Button bnUndo;
-    internal Button bnRedo;
-    internal Button bnCut;
-    internal Button bnCopy;
-    internal Button bnPaste;
-    internal Button bnDelete;
-    internal Button bnSelectAll;
-    internal Button bnFind;
-    internal Button bnFindNext;
-    internal Button bnFindPrev;
-    internal Button bnAddComment;
-    internal Button bnDelComment;
-    internal Button bnAddStartInlineComment;
-    internal Button bnDelStartInlineComment;
-    internal Button bnAddEndInlineComment;
-    internal Button bnDelEndInlineComment;
-    internal Button bnInsertCpcIntellisenseScaffold;
-    internal Button bnToggleLocalName;
-    internal Button bnSortLocalsName;
-    internal ToolBar toolBarOutlining;
-    internal Button bnOutliningToggleAllRegions;
-    internal Button bnOutliningToggleCurrentRegion;
-    internal Button bnOutliningCollapseAllRegion;
-    internal Button bnOutliningCollapseCurrentRegion;
-    internal Button bnOutliningExpandAllRegion;
-    internal Button bnOutliningExpandCurrentRegion;
-    internal ToolBar toolBarKeywordNavigation;
-    internal Button bnControlStructureTopKeywordCurrent;
-    internal Button bnControlStructureBottomKeywordCurrent;
-    internal Button bnControlStructureNextKeywordCurrent;
-    internal Button bnControlStructurePreviousKeywordCurrent;
-    internal Button bnControlStructureDownToNext;
-    internal Button bnControlStructureUpToPrevious;
-    internal Grid gridCompare;
-    internal ColumnDefinition gridCompareCol0;
-    internal ColumnDefinition gridCompareCol1;
-    internal ColumnDefinition gridCompareCol2;
-    internal RowDefinition gridCompareRow0;
-    internal RowDefinition gridCompareRow1;
-    internal RowDefinition gridCompareRow2;
-    internal RowDefinition gridCompareRow3;
-    internal Grid gridComparePrior;
-    internal TextEditor avEditPrior;
-    internal UcMiniFindRepl ucMiniFindRepl_FnEdComparePrior;
-    internal TextBlock textBlockStatusBarAvEditPrior;
-    internal GridSplitter gridSplitterForHorizontalFormat;
-    internal GridSplitter gridSplitterForVerticalFormat;
-    internal Grid gridCompareCurr;
-    internal TextEditor avEditCurr;
-    internal UcMiniFindRepl ucMiniFindRepl_FnEdCompareCurr;
-    internal TextBlock textBlockStatusBarAvEditCurr;
-    internal StackPanel spCommit;
-    internal Button bnCommitChanges;
-    internal Button bnCommitAndClose;
-    internal Button bnHorizontalOrVertical;
-    internal Grid gridFunctionEditor;
-    internal TextEditor functionEditor;
-    internal UcMiniFindRepl ucMiniFindRepl_FnEd;
-    internal TextBlock textBlockStatusBarFnEd;
-    internal Button bnCommitChangesFnEd;
-    internal Button bnCommitAndCloseFnEd;
-    internal Popup popupValueTip;
-    internal Run runValueTipLine0;
-    internal Run runValueTipLine1;
 
     #endregion
 

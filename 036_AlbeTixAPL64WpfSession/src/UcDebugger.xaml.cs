@@ -23,7 +23,6 @@ using System.Globalization;
 using AlbeTix.APL64WpfSession;
 
 using ICSharpCode.AvalonEdit;
-using ICSharpCode.AvalonEdit.CodeCompletion;
 using ICSharpCode.AvalonEdit.Highlighting;
 using ICSharpCode.AvalonEdit.Highlighting.Xshd;
 using ICSharpCode.AvalonEdit.Document;
@@ -1291,7 +1290,7 @@ namespace AlbeTix.APL64WpfSession
         {
             // Step flags are refreshed only on entering Debug mode. In any other mode they keep
             // their last values.
-            if (mode == SessionMode.Debug)
+            if (mode == SessionMode.Debugging)
             {
                 FnStepFlags = OnApl.DebugCanStep();
             }

@@ -30,7 +30,6 @@ using AlbeTix.ObsvCollExtns;
 using AlbeTix.WpfDataGridTools;
 using BrideTo.Core;
 using BrideTo.Data;
-using BrideTo.Core.Interfaces;
 using AlbeTix.WpfDialogs;
 using AlbeTix.SyntaxHighlighting;
 
@@ -255,7 +254,7 @@ namespace AlbeTix.APL64WpfSession
             {
                 if (this.TextEditorKVP.Key != null)
                 {
-                    if (this.aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SelectedTextOnly)
+                    if (this.aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchSelectedText)
                     {
                         if (this.TextEditorKVP.Key.SelectionLength == 0)
                         {
@@ -264,7 +263,7 @@ namespace AlbeTix.APL64WpfSession
                     }
 
                     this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
-                    if (this.aplFindOptions.FindSearchScope != AplFindOptions.FindSearchScopes.SelectedTextOnly)
+                    if (this.aplFindOptions.FindSearchScope != AplFindOptions.FindSearchScopes.SearchSelectedText)
                     {
                         findInSelectionSegList?.Clear();
                         this.RemoveAplColorizerTransformerSearchInSelection(this.TextEditorKVP.Key.TextArea);
@@ -296,15 +295,15 @@ namespace AlbeTix.APL64WpfSession
         {
             switch (this.aplFindOptions.FindSearchType)
             {
-                case AplFindOptions.FindSearchTypes.Normal:
+                case AplFindOptions.FindSearchTypes.MatchAplTokens:
                     this.toggleBnMatch.IsChecked = true;
                     break;
 
-                case AplFindOptions.FindSearchTypes.IgnoreCase:
+                case AplFindOptions.FindSearchTypes.MatchSubstrings:
                     this.toggleBnMatch.IsChecked = null;
                     break;
 
-                case AplFindOptions.FindSearchTypes.WholeWord:
+                case AplFindOptions.FindSearchTypes.MatchWholeWord:
                     this.toggleBnMatch.IsChecked = false;
                     break;
 
@@ -319,15 +318,15 @@ namespace AlbeTix.APL64WpfSession
         {
             if (this.toggleBnMatch.IsChecked == true)
             {
-                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.Normal;
+                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.MatchAplTokens;
             }
             else if (this.toggleBnMatch.IsChecked == null)
             {
-                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.IgnoreCase;
+                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.MatchSubstrings;
             }
             else
             {
-                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.WholeWord;
+                this.aplFindOptions.FindSearchType = AplFindOptions.FindSearchTypes.MatchWholeWord;
             }
             SetBnMatchState();
             FindCriteraModified?.Invoke(this, new EventArgs());
@@ -340,7 +339,7 @@ namespace AlbeTix.APL64WpfSession
         {
             switch (this.aplFindOptions.FindTextType)
             {
-                case AplFindOptions.FindTextTypes.Normal:
+                case AplFindOptions.FindTextTypes.PlainText:
                     this.toggleBnTextToFindType.IsChecked = null;
                     if (this.Visibility == Visibility.Visible)
                         this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
@@ -350,7 +349,7 @@ namespace AlbeTix.APL64WpfSession
                     this.textBlockRegexStorm.IsEnabled = false;
                     break;
 
-                case AplFindOptions.FindTextTypes.Regex:
+                case AplFindOptions.FindTextTypes.RegexExpression:
                     this.toggleBnTextToFindType.IsChecked = true;
                     if (this.Visibility == Visibility.Visible)
                         this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
@@ -360,7 +359,7 @@ namespace AlbeTix.APL64WpfSession
                     this.textBlockRegexStorm.IsEnabled = true;
                     break;
 
-                case AplFindOptions.FindTextTypes.Wildcards:
+                case AplFindOptions.FindTextTypes.ContainsWildcard:
                     this.toggleBnTextToFindType.IsChecked = false;
                     if (this.Visibility == Visibility.Visible)
                         this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
@@ -376,15 +375,15 @@ namespace AlbeTix.APL64WpfSession
         {
             if (this.toggleBnTextToFindType.IsChecked == true)
             {
-                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.Regex;
+                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.RegexExpression;
             }
             else if (this.toggleBnTextToFindType.IsChecked == null)
             {
-                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.Normal;
+                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.PlainText;
             }
             else
             {
-                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.Wildcards;
+                this.aplFindOptions.FindTextType = AplFindOptions.FindTextTypes.ContainsWildcard;
             }
             this.SetBnFindTextType();
             this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
@@ -599,7 +598,7 @@ namespace AlbeTix.APL64WpfSession
                     this.Visibility = Visibility.Visible;
                     this.PrepareTextToFind(ta, isReplaceCmd);
 
-                    this.aplFindOptions.FindSearchScope = ta.Selection.Length > 0 ? AplFindOptions.FindSearchScopes.SelectedTextOnly : AplFindOptions.FindSearchScopes.SearchAll;
+                    this.aplFindOptions.FindSearchScope = ta.Selection.Length > 0 ? AplFindOptions.FindSearchScopes.SearchSelectedText : AplFindOptions.FindSearchScopes.SearchAll;
 
                     this.UpdateColorizerTransformerMatchOnKeyDown(this.userControlSource, ProductName, this.aplFindOptions, APLColorSet, this.aplComboBoxFindTexts);
                     this.FindCmd(ta, isReplaceCmd);
@@ -1221,7 +1220,7 @@ namespace AlbeTix.APL64WpfSession
             }
             UpdateCurrentFindText(aplFindOptions.CurrentFindText);
 
-            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SelectedTextOnly)
+            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchSelectedText)
                 return FindNextInDocSelection(aplFindOptions, regex, stopIfReplace, addColorizer);
 
             // handle backwards ... move the CareOffset back (but not before zero)
@@ -1374,7 +1373,7 @@ namespace AlbeTix.APL64WpfSession
                 }
             }
 
-            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SelectedTextOnly)
+            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchSelectedText)
             {
                 // The list of selection segments is built only once per search in the selection.
                 // It is kept until Key_GotKeyboardFocus clears the flag, because the selection
@@ -1583,9 +1582,9 @@ namespace AlbeTix.APL64WpfSession
             // reverse loop below and the caret shift after it both rely on that order.
             mList = mList.Cast<Match>().OrderBy(m => m.Index).ToList<Match>();
             if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchAll &&
-                aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.IgnoreCase &&
+                aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchSubstrings &&
                 !aplFindOptions.OmitCollapsedRegion &&
-                aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.Normal)
+                aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.PlainText)
             {
                 // In this combination of options, one string replacement over the whole text is
                 // used instead of the match list. MatchCase selects either an invariant-culture
@@ -1694,14 +1693,14 @@ namespace AlbeTix.APL64WpfSession
 
             // now handle the new Find implementation within AE, which
             //  may impose requirements no in force for "standard" Find
-            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.Normal)
+            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchAplTokens)
             {
                 // In Normal mode, the raw match list is replaced by the APL token filter, which
                 // runs the regex over the text again. WholeWord mode uses the whole-word filter
                 // instead. IgnoreCase mode keeps all the regex matches.
                 mList = this.GetAplTokenMatches(aplFindOptions, regex, this.TextEditorKVP.Key.Text);
             }
-            else if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.WholeWord)
+            else if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchWholeWord)
             {
                 mList = this.GetAplWholeWordMatches(aplFindOptions, regex, this.TextEditorKVP.Key.Text);
             }
@@ -1709,7 +1708,7 @@ namespace AlbeTix.APL64WpfSession
             // With SelectedTextOnly, matches are kept only when they lie wholly inside a selection
             // segment. Start and end are ordered first, because a segment can be selected
             // backwards. A match is added once for each segment that holds it.
-            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SelectedTextOnly)
+            if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchSelectedText)
             {
                 if (this.TextEditorKVP.Key.SelectionLength > 0)
                 {
@@ -1801,11 +1800,11 @@ namespace AlbeTix.APL64WpfSession
 
             // now handle the new Find implementation within AE, which
             //  may impose requirements no in force for "standard" Find
-            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.Normal)
+            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchAplTokens)
             {
                 mList = this.GetAplTokenMatches(aplFindOptions, regex, srcText);
             }
-            else if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.WholeWord)
+            else if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchWholeWord)
             {
                 mList = this.GetAplWholeWordMatches(aplFindOptions, regex, srcText);
             }
@@ -1816,7 +1815,7 @@ namespace AlbeTix.APL64WpfSession
         public List<Match> GetAplWholeWordMatches(AplFindOptions aplFindOptions, Regex regex, string context)
         {
             List<Match> mList = new List<Match>(); ;
-            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.WholeWord)
+            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchWholeWord)
             {
                 return this.GetAplWholeWordMatchList(aplFindOptions, context, regex);
             }
@@ -1833,7 +1832,7 @@ namespace AlbeTix.APL64WpfSession
             {
                 // In Regex mode the real match length is tested. In the other modes the length of
                 // the find text is tested.
-                if (this.IsAplWholeWord(context, m.Index, (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.Regex) ? m.Length : tLen))
+                if (this.IsAplWholeWord(context, m.Index, (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.RegexExpression) ? m.Length : tLen))
                     mList.Add(m);
             }
             return mList;
@@ -2158,7 +2157,7 @@ namespace AlbeTix.APL64WpfSession
         {
 
             List<Match> mList = new List<Match>();
-            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.Normal)
+            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchAplTokens)
             {
 
                 return this.GetAplTokenMatchList(aplFindOptions, context, regex);
@@ -2275,7 +2274,7 @@ namespace AlbeTix.APL64WpfSession
             }
 
             // remember when using the regex options, you supply the regex - no option bits involved (as in the 'normal' find type
-            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.Normal)
+            if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchAplTokens)
             {
                 options = options | RegexOptions.IgnoreCase;
             }
@@ -2288,7 +2287,7 @@ namespace AlbeTix.APL64WpfSession
             // A null find text gives a null regex. GetMatchList then returns an empty list.
             if (textToFind != null)
             {
-                if (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.Regex)
+                if (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.RegexExpression)
                 {
                     // just use the supplied text
                     try
@@ -2308,7 +2307,7 @@ namespace AlbeTix.APL64WpfSession
                     // In wildcard mode, the escaped * and ? are then turned back into .* and .
                     // respectively. For example, "a*b?" becomes the regex "a.*b.".
                     string str = Regex.Escape(textToFind);
-                    if (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.Wildcards)
+                    if (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.ContainsWildcard)
                     {
                         str = str.Replace(@"\*", ".*").Replace(@"\?", ".");
                     }

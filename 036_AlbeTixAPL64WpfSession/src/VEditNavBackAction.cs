@@ -1,5 +1,6 @@
 using System.Linq;
 using BrideTo.Data;
+using BrideTo;
 
 
 namespace AlbeTix.APL64WpfSession

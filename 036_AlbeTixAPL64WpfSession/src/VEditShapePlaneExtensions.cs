@@ -2,13 +2,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Controls;
 using BrideTo.Core;
-using BrideTo.Core.Expressions;
-using BrideTo.Core.Expressions.Dop;
-using BrideTo.Core.Expressions.Op;
-using BrideTo.Core.Parser;
-using BrideTo.Core.Primitives.Commutatives;
-using BrideTo.Core.Primitives.Iotas;
-using BrideTo.Core.Primitives.Numerics;
 using ICSharpCode.AvalonEdit;
 using BrideTo.Data;
 

@@ -1,4 +1,5 @@
 using System;
+using VkModifiers = AlbeTix.AplKeyboardTools.KbdDefn.KeySelections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -159,7 +159,7 @@ namespace AlbeTix.APL64WpfSession
       // which gets focus with the caret at the start.
       int lastIndex = dgAddnlAppFiles.Items.Count - 1;
       dgAddnlAppFiles.ScrollIntoView(dgAddnlAppFiles.Items[lastIndex], dgAddnlAppFiles.Columns[1]);
-      DgTools.FocusCellByIndex(dgAddnlAppFiles, lastIndex, 1, DgTools.CellCursorPositions.AtStart, true);
+      DgTools.FocusCellByIndex(dgAddnlAppFiles, lastIndex, 1, DgTools.CellCursorPositions.Begin, true);
     }
 
     private void BnAddMultAddnAppFiles_OnClick(object sender, RoutedEventArgs e)

@@ -23,7 +23,6 @@ using AlbeTix.WpfVisualTreeTools;
 using AlbeTix.WreTools;
 using AlbeTix.SessionConfigOpts;
 using AlbeTix.APL64WpfSession;
-using AlbeTix.KeyboardSupport;
 using DataGrid = System.Windows.Controls.DataGrid;
 using Button = System.Windows.Controls.Button;
 using MessageBox = System.Windows.MessageBox;

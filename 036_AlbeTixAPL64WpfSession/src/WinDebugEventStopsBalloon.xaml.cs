@@ -113,7 +113,7 @@ namespace AlbeTix.APL64WpfSession
                 // balloon just closes.
                 if (e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Shift))
                 {
-                    if (((MainWindow)this.Owner).DebuggerFn.APLDebugEventStopsOptions.DebugEventStopsFlag.HasFlag
+                    if (((EsFlags)((MainWindow)this.Owner).DebuggerFn.APLDebugEventStopsOptions.DebugEventStopsFlag).HasFlag
                     (EsFlags.DebugEventStops_LineChanged))
                     {
                         ((MainWindow)this.Owner).DebuggerFn.Runfinal();

@@ -86,7 +86,7 @@ namespace AlbeTix.APL64WpfSession
             ToolTipBehavior.ResetToolTipBehavior(this);
 
             // Manage window state: restore last left, top, width, height and maximized state.
-            winStates = WinStates.Init_WinStates(winStates, this, this.Name, loadState: false);
+            winStates = WinStates.Init_WinStates(winStates, this, this.Name, caseSensitive: false);
             Title = $"{ProductName}: Keyboard Definition";
 
             // This snapshot is what OK compares against, so it must be taken before the combo box

@@ -13,7 +13,6 @@ using BrideTo.Data;
 using AlbeTix.SessionConfigOpts;
 using AlbeTix.MaintWinState;
 using SpreadsheetGear;
-using SpreadsheetGear.Data;
 using SpreadsheetGear.Windows.Controls;
 using AlbeTix.ObsvCollExtns;
 using AlbeTix.WpfDataGridTools;

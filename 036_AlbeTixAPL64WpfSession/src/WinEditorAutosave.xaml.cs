@@ -30,7 +30,7 @@ namespace AlbeTix.APL64WpfSession {
 			// own properties.
 			DataContext = this;
 
-			winStates = WinStates.Init_WinStates(winStates, this, Name, logActContinueRunning: false);
+			winStates = WinStates.Init_WinStates(winStates, this, Name, caseSensitive: false);
 
 			Title = $"{ProductName}: Editor Autosave Options";
 		}
@@ -39,7 +39,7 @@ namespace AlbeTix.APL64WpfSession {
 		{
 			// Saves the current size and position under this window's Name so they can be restored
 			// on the next open.
-			winStates.GetSet_WinState(Name, false, new WinState(this, Name), Closing: true);
+			winStates.GetSet_WinState(Name, false, new WinState(this, Name), setWinState: true);
 		}
 
 		public WinStates winStates { get; set; }

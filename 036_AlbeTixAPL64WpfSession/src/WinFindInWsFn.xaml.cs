@@ -241,7 +241,7 @@ namespace AlbeTix.APL64WpfSession
             {
                 // Names of this class are skipped; they are neither searched nor listed.
                 var fnNameClass = mainWindow.GetFnNameClass(fnName);
-                if (fnNameClass == SessionNameClass.CSSP_CSNC)
+                if (fnNameClass == SessionNameClass.AS_LOCKED)
                 {
                     continue;
                 }

@@ -185,7 +185,7 @@ namespace AlbeTix.APL64WpfSession
                 ToolTipBehavior.ResetToolTipBehavior(this);
                 Title = ProductName + ": Documentation File Download";
 
-                winStates = winStates.Init_WinStates(this, Name, false);
+                winStates = WinStates.Init_WinStates(winStates, this, Name, false);
 
                 // The same one-second floor applies here. A failed or timed-out list request
                 // throws out of this handler, because the result is awaited synchronously.
@@ -408,7 +408,7 @@ namespace AlbeTix.APL64WpfSession
             ToolTipBehavior.ResetToolTipBehavior(this);
             Title = ProductName + ": Documentation Options";
 
-            winStates = winStates.Init_WinStates(this, Name, false);
+            winStates = WinStates.Init_WinStates(winStates, this, Name, false);
 
             // The XML round trip gives a separate copy, so edits made through bindings to
             // aplSessionOptions leave this snapshot unchanged.

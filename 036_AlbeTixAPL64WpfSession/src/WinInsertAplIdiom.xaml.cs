@@ -9,7 +9,6 @@ using System.Windows.Markup;
 using System.Runtime.CompilerServices;
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Editing;
-using ICSharpCode.AvalonEdit.Indentation;
 using AlbeTix.EnumLib;
 using AlbeTix.MaintWinState;
 using AlbeTix.SessionConfigOpts;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using AlbeTix.MaintWinState;
 using AlbeTix.SessionConfigOpts;
 using Xceed.Wpf.Toolkit;
-using static AlbeTix.Common.Constants;
 
 namespace AlbeTix.APL64WpfSession
 {

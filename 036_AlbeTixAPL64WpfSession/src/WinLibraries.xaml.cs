@@ -12,7 +12,6 @@ using CheckBox = System.Windows.Controls.CheckBox;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using MessageBox = System.Windows.MessageBox;
 using ModifierKeys = System.Windows.Input.ModifierKeys;
-using static AlbeTix.Common.Constants;
 using Button =System.Windows.Controls.Button;
 
 namespace AlbeTix.APL64WpfSession

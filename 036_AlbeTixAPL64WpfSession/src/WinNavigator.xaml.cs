@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using AlbeTix.SessionConfigOpts;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
-using static AlbeTix.Common.Constants;
 using ListBox = System.Windows.Controls.ListBox;
 
 namespace AlbeTix.APL64WpfSession

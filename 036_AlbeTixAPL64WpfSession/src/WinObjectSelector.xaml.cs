@@ -244,7 +244,7 @@ namespace AlbeTix.APL64WpfSession
             // type back and refreshes the list.
             switch (objectSelectorMatchType)
             {
-                case AlbeTix.SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.Begins:
+                case AlbeTix.SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.BeginsWith:
                     rbBeginsMatch.IsChecked = true;
                     break;
 
@@ -282,9 +282,9 @@ namespace AlbeTix.APL64WpfSession
 
         private void winObjectSelector_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // The remove flag drops this window's entry from winStates when it closes. Closed
-            // listeners are then told the dialog has gone.
-            winStates.GetSet_WinState(this.winStateDesc, false, new WinState(this, this.winStateDesc), remove: true);
+            // The window's placement is stored in winStates when it closes. Closed listeners are
+            // then told the dialog has gone.
+            winStates.GetSet_WinState(this.winStateDesc, false, new WinState(this, this.winStateDesc), setWinState: true);
             OnObjectSelectedDialogueClosedEvent?.Invoke(this, null);
         }
 
@@ -329,7 +329,7 @@ namespace AlbeTix.APL64WpfSession
 
                     switch (objectSelectorMatchType)
                     {
-                        case SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.Begins:
+                        case SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.BeginsWith:
                             if (objectSelectorMatchCase == false)
                             {
                                 items = items.Where(elt => elt.ToUpper().StartsWith(textToMatch)).ToList();
@@ -381,8 +381,8 @@ namespace AlbeTix.APL64WpfSession
             {
                 BrideTo.Core.SessionNameClass sessionNameClass = OnApl.GetNameClass(itm);
 
-                if (sessionNameClass == SessionNameClass.FUNCTIONS
-                    || sessionNameClass == SessionNameClass.VARIABLES)
+                if (sessionNameClass == SessionNameClass.AS_FUNCTION
+                    || sessionNameClass == SessionNameClass.AS_VARIABLE)
                 {
                     // The value tip comes back as CRLF-separated lines. Its second line is shown
                     // as the summary next to the name. Names that are neither functions nor
@@ -491,7 +491,7 @@ namespace AlbeTix.APL64WpfSession
                             break;
 
                         case "BeginsMatch":
-                            objectSelectorMatchType = AlbeTix.SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.Begins;
+                            objectSelectorMatchType = AlbeTix.SessionConfigOpts.AplSessionOptions.ObjectSelectorMatchTypes.BeginsWith;
                             break;
                     }
                 }

@@ -584,7 +584,7 @@ namespace AlbeTix.APL64WpfSession
                         ToggleErrorFlag, APLTextEditor.TextArea);
                     APLTextEditor.TextArea.TextView.LineTransformers.Add(AplDocColorizerTransformer);
 
-                    if (this.aplSessionOptions != null && this.aplSessionOptions.SessHistFmt == AplSessionOptions.SessHistFmts.EachStmtToNewLine)
+                    if (this.aplSessionOptions != null && this.aplSessionOptions.SessHistFmt == AplSessionOptions.SessHistFmts.Sequential)
                         AplStmtESHChange = AplStmtESHChangeType.AddESH;
                     else
                         AplStmtESHChange = AplStmtESHChangeType.None;

@@ -111,15 +111,15 @@ namespace AlbeTix.APL64WpfSession
             switch (toggleBnStmtsType.IsChecked)
                 {
                 case null:
-                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.Executed;
+                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts;
                     break;
 
                 case true:
-                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.Result;
+                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.ResultStmts;
                     break;
 
                 case false:
-                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.All;
+                    aplSessionOptions.AplStmtsHistoryStmtTypeToList = AplSessionOptions.AplStmtsHistoryTypesToList.AllStmts;
                     break;
                 }
 
@@ -173,7 +173,7 @@ namespace AlbeTix.APL64WpfSession
                     UpdateSessionCmdLineWithSelectedExecutedAPLStatements ("CommandLine");
                     break;
 
-                case AplSessionOptions.APlStmtsHistoryCopyTargets.UTF8:
+                case AplSessionOptions.APlStmtsHistoryCopyTargets.UTF8File:
                     CopySelectedAplStatementsToUtf8File ();
                     break;
 
@@ -352,7 +352,7 @@ namespace AlbeTix.APL64WpfSession
                     bnTarget.Content = Resources["spCmdLineTarget"] as StackPanel;
                     break;
 
-                case AplSessionOptions.APlStmtsHistoryCopyTargets.UTF8:
+                case AplSessionOptions.APlStmtsHistoryCopyTargets.UTF8File:
                     bnTarget.Content = Resources["spFileTarget"] as StackPanel;
                     break;
 
@@ -450,15 +450,15 @@ namespace AlbeTix.APL64WpfSession
             // leave the toggle unchanged.
             switch ( aplSessionOptions.AplStmtsHistoryStmtTypeToList )
                 {
-                case AplSessionOptions.AplStmtsHistoryTypesToList.Executed:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts:
                     toggleBnStmtsType.IsChecked = null;
                     break;
 
-                case AplSessionOptions.AplStmtsHistoryTypesToList.Result:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.ResultStmts:
                     toggleBnStmtsType.IsChecked = true;
                     break;
 
-                case AplSessionOptions.AplStmtsHistoryTypesToList.All:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.AllStmts:
                     toggleBnStmtsType.IsChecked = false;
                     break;
 
@@ -473,15 +473,15 @@ namespace AlbeTix.APL64WpfSession
 
             switch ( aplSessionOptions.AplStmtsHistoryStmtTypeToList )
                 {
-                case AplSessionOptions.AplStmtsHistoryTypesToList.Executed:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts:
                     title = "Executed";
                     break;
 
-                case AplSessionOptions.AplStmtsHistoryTypesToList.Result:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.ResultStmts:
                     title = "Result";
                     break;
 
-                case AplSessionOptions.AplStmtsHistoryTypesToList.All:
+                case AplSessionOptions.AplStmtsHistoryTypesToList.AllStmts:
                     title = "All";
                     break;
 

@@ -34,7 +34,7 @@ public class WinStates
     /// entry and returns null, a value replaces it; when getting, newWinState is returned if the
     /// name is missing.
     /// </summary>
-    public WinState GetSet_WinState(string winStateDesc, bool caseSensitive, WinState newWinState, bool setWinState)
+    public WinState GetSet_WinState(string winStateDesc, bool caseSensitive, WinState newWinState, bool setWinState = true)
     {
         winStateDesc = winStateDesc.Trim();
         if (!caseSensitive)
@@ -81,7 +81,7 @@ public class WinStates
         }
         return wSOut;
     }
-    public static WinStates Init_WinStates(WinStates localWinStates, Window win, string winStateDesc, bool caseSensitive)
+    public static WinStates Init_WinStates(WinStates localWinStates, Window win, string winStateDesc, bool caseSensitive = false)
     {
         if (localWinStates == null) localWinStates = new WinStates();
         // Null means no saved state; a newly opened window then has its current bounds recorded,

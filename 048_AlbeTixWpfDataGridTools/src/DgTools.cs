@@ -83,7 +83,7 @@ namespace AlbeTix.WpfDataGridTools
         /// With clearPreviousSelections false, the item is added to the selection. The row's first
         /// cell is focused.
         /// </summary>
-        public static void SelectRowByIndex(DataGrid dataGrid, int rowIndex, bool clearPreviousSelections = true)
+        public static void SelectRowByIndex(this DataGrid dataGrid, int rowIndex, bool clearPreviousSelections = true)
         {
             if (!dataGrid.SelectionUnit.Equals(DataGridSelectionUnit.FullRow))
                 return;

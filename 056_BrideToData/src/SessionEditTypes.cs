@@ -15,6 +15,10 @@ namespace BrideTo.Data {
         Variable,
         /// <summary>A function was edited.</summary>
         Function,
+        /// <summary>A new function or variable is to be written; the function lines of an existing function are to be shown.</summary>
+        NewFunction,
+        NewVariable,
+        FunctionLines,
         /// <summary>Other names for the two kinds, as the session options offer them.</summary>
         EditableVariable = Variable,
         EditableFunction = Function

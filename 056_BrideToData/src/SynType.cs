@@ -37,6 +37,24 @@ namespace BrideTo.Data {
       DiffDiffsCurr,
       DiffDiffsOrig,
       DiffRemoveOrig,
+      // Kinds the session's editors (036) test for: statement prefixes, pending and end marks, and
+      // the token and name classes of their own colouring.
+      PendingOK,
+      End,
+      Immediate,
+      Statement,
+      Delimiter,
+      DynaVar,
+      StrandedFn,
+      DA,
+      Axis,
+      Guards,
+      Conditions,
+      ClgVar,
+      LeftAssign,
+      InlineCommentStart,
+      InlineCommentResultIndicator,
+      TknColonAssignArrow,
       // Other names the parts use for the same kinds (aliases; they add no stored value).
       NUMx = Num, STRING = String, STR_Q = String, CHARS = Char, Chars = Char, CHINT2 = Char, WHITE = White, Keyword = Key,
       Paren = Prim, PunctuationHighlight = Prim, OPR = Prim, QUAD = QFn, CONST = QVar, ARRAY = QVar, FunctionID = Fn, NameFunction = Fn, Locked = Fn,
@@ -48,5 +66,8 @@ namespace BrideTo.Data {
       CE_DIC_CUR_ADD = DiffAddedCurr, CE_DIC_CUR_DIF = DiffDiffsCurr, CE_DIC_ORI_DIF = DiffDiffsOrig, CE_DIC_ORI_REM = DiffRemoveOrig,
       CE_DEBUGC = Executing, DFRAME = Fn, CE_QARG = QVar, CE_CUST = Var, CE_LABC = Label, CE_CONT = Cont, CE_LUF = LocFn, CE_LQARG = LocQVar,
       CE_LVAR = LocVar, CE_HOTC = Selected, CONSTN = Num, FNNAME = Prim, FNSYS = QFn, CE_OUTC = Output, CONSTST = String, CE_ERRORC = Cmd, CE_ERRORV = Undef,
+      // The session editors' names (036).
+      EOL = NewLine, SyntaxError = Error, TknError = Error, VarName = Var, SysVar = QVar, Quad = QFn, TknLamp = Comment,
+      SynUnResolved = Undef, SynSpaces = White, SynNothing = NoType, Unrecognized = NoType,
     }
 }

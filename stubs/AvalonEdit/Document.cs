@@ -53,6 +53,10 @@ namespace ICSharpCode.AvalonEdit.Document
         /// </summary>
         public int LastIndexOf(string searchText, int startIndex, int count) => text.LastIndexOf(searchText, startIndex + count - 1, count, StringComparison.Ordinal);
 
+        public int IndexOf(char c, int startIndex, int count) => text.IndexOf(c, startIndex, count);
+
+        public int LastIndexOf(char c, int startIndex, int count) => text.LastIndexOf(c, startIndex + count - 1, count);
+
         public void Insert(int offset, string insertedText) => Replace(offset, 0, insertedText);
 
         public void Remove(int offset, int length) => Replace(offset, length, "");

@@ -37,6 +37,19 @@ namespace ICSharpCode.AvalonEdit
         }
 
         public TextArea TextArea { get; }
+
+        /// <summary>
+        /// The document position under a point given relative to the editor, or null outside the text view.
+        /// </summary>
+        public TextViewPosition? GetPositionFromPoint(Point point)
+        {
+            Rendering.TextView textView = TextArea.TextView;
+            Point p = TranslatePoint(point, textView);
+            if (p.X < 0 || p.Y < 0 || p.X > textView.ActualWidth || p.Y > textView.ActualHeight)
+                return null;
+            p += textView.ScrollOffset;
+            return textView.GetVisualLineFromVisualTop(p.Y)?.GetTextViewPosition(p, false);
+        }
         public int LineCount => TextArea.Document.LineCount;
 
         public TextDocument Document

@@ -263,6 +263,9 @@ namespace BrideTo.Core
         Debug_Pend = 0x40,
         Debug_Exit = 0x80,
         NonDebugFlags = Stop | Trace | NoStop | RegClosed,
+        // The session editors' flags (036), kept only while editing.
+        Bookmark = 0x100, Break = 0x200, Error = 0x400, Exec = 0x800, Mod = 0x1000, RegionOpen = 0x2000,
+        Folded = 0x4000, Hidden = 0x8000, LineCollapsed = 0x10000, HasLocalVariableSyntax = 0x20000, SynRegionCloseBefore = 0x40000,
     }
 
     /// <summary>

@@ -188,6 +188,7 @@ namespace BrideTo.Core
     public enum SynFlags
     {
         Error = 0x1,
+        InlineCommentResultIndicator = 0x2,
     }
 
     /// <summary>

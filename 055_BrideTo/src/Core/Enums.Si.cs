@@ -21,9 +21,9 @@ namespace BrideTo.Core
         FNCWSUSP,
         FNQCONTINUE,
         FNQQCONTINUE,
+        ExecFn,
         NEWSI,
-        ExecFn = FNDEF,
-        Eot = FNEOS,
+        Eot,
     }
 
     /// <summary>
@@ -105,6 +105,17 @@ namespace BrideTo.Core
         Debug_Pend = 0x04,
         Debug_Exit = 0x08,
         Debug_SIDamage = 0x10,
+        // The session's (036) names, and the flags of its editors' margins.
+        None = Debug_None, Null = Debug_None, Ht2 = Debug_Susp, Ht3 = Debug_Run, Ht4 = Debug_Pend, Ht5 = Debug_Exit, SiDamage = Debug_SIDamage,
+        Ht6 = 0x20, Ht7 = 0x40, Ht8 = 0x80, Ht9 = 0x100,
+        Bookmark = 0x200, BookMark = Bookmark, Break = 0x400, Breakpoint = Break, BreakPoint = Break,
+        Stop = 0x800, StopPoint = Stop, Trace = 0x1000, TracePoint = Trace,
+        Edited = 0x2000, Exec = 0x4000, Mod = 0x8000,
+        RegionOpen = 0x10000, RegionBody = 0x20000, RegionEnd = 0x40000, RegionOpenClosed = 0x80000,
+        HalfParen = 0x100000, AplStmtDebugMark = 0x200000, AplStmtErrorMark = 0x400000,
+        AplContinuingStmtLine = 0x800000, AplLastStmtLine = 0x1000000, SingleLogicalStatement = 0x2000000,
+        OtherSegmentLogicalStatement = 0x4000000, MainWindowHadError = 0x8000000, SyntaxError = 0x10000000,
+        Error = 0x40000000,
     }
 
     /// <summary>

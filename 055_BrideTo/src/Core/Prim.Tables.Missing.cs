@@ -69,7 +69,7 @@ public partial class Prim
     private static readonly MSMethod[,] msMethods = new MSMethod[nMS, nDT];
     private static readonly MNMethod[,] mnMethods = new MNMethod[(int)MNF._count, nDT];
 
-    private static readonly IsMatchbbD IsMatchbb = BindMethod<IsMatchbbD>(nameof(IsMatchbb));
+    internal static readonly IsMatchbbD IsMatchbb = BindMethod<IsMatchbbD>(nameof(IsMatchbb));
     private static readonly IsMatchccD IsMatchcc = BindMethod<IsMatchccD>(nameof(IsMatchcc));
     private static readonly IsMatchiiD IsMatchii = BindMethod<IsMatchiiD>(nameof(IsMatchii));
     private static readonly IsMatchuuD IsMatchuu = BindMethod<IsMatchuuD>(nameof(IsMatchuu));
