@@ -17,7 +17,8 @@ namespace BrideTo.Data
         /// Built lazily on first use. The table is 10 by 10, but only columns 0 to 7 are ever
         /// filled, so any other DT byte gives a null entry.
         /// </summary>
-        static CopyFn[,] _Fns;
+        static CopyFn[,] _Fns, _Building;
+        static readonly object FnsLock = new();
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
         internal static CopyFn For(DT from, DT to)
@@ -31,11 +32,13 @@ namespace BrideTo.Data
         {
             get
             {
-                // There is no locking here. Two threads racing can each build a table, but they
-                // build identical ones, so either result works.
+                // The table is published only once it is filled: a thread that finds it set never
+                // sees a half-built table.
+                if (_Fns == null)
+                lock (FnsLock)
                 if (_Fns == null)
                 {
-                    _Fns = new CopyFn[10, 10];
+                    var fns = _Building = new CopyFn[10, 10];
 
                     // Rows give the source type and columns give the destination, in the order z,
                     // c, u, s, b, i, d, a. Copy00 marks a conversion that is not allowed, such as
@@ -50,6 +53,7 @@ namespace BrideTo.Data
                     Def(DT.Int, Copy00, Copy00, Copy00, Copy00, Copy00, Copyii, Copyid, Copyia);
                     Def(DT.Double, Copy00, Copy00, Copy00, Copy00, Copyfb, Copyfi, Copydd, Copyda);
                     Def(DT.Aval, Copy00, Copy00, Copy00, Copy00, Copy00, Copy00, Copy00, Copyaa);
+                    _Fns = fns;
                 }
                 return _Fns;
             }
@@ -61,14 +65,14 @@ namespace BrideTo.Data
         /// </summary>
         static void Def(DT dt, CopyFn z, CopyFn c, CopyFn u, CopyFn s, CopyFn b, CopyFn i, CopyFn d, CopyFn a)
         {
-            _Fns[(byte)dt, 0] = z;
-            _Fns[(byte)dt, 1] = c;
-            _Fns[(byte)dt, 2] = u;
-            _Fns[(byte)dt, 3] = s;
-            _Fns[(byte)dt, 4] = b;
-            _Fns[(byte)dt, 5] = i;
-            _Fns[(byte)dt, 6] = d;
-            _Fns[(byte)dt, 7] = a;
+            _Building[(byte)dt, 0] = z;
+            _Building[(byte)dt, 1] = c;
+            _Building[(byte)dt, 2] = u;
+            _Building[(byte)dt, 3] = s;
+            _Building[(byte)dt, 4] = b;
+            _Building[(byte)dt, 5] = i;
+            _Building[(byte)dt, 6] = d;
+            _Building[(byte)dt, 7] = a;
         }
 
         /// <summary>

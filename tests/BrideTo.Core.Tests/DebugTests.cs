@@ -12,10 +12,12 @@ public class DebugTests
     /// on line 2; a line naming a step takes it through DebugStep. Gives what the lines showed
     /// (each case ends in a line that runs once the resumed function has ended).
     /// </summary>
-    private static string Run(params string[] lines)
+    private static string Run(params string[] lines) => Run(out _, lines);
+
+    private static string Run(out SessToApl session, params string[] lines)
     {
         ServiceLocator.SetInstance(new NoServices());
-        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
+        session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
         session.OnSuspend += () => ResumeReason.None;
@@ -36,5 +38,19 @@ public class DebugTests
     public void StoppedFunction_IsSuspendedAndGoesOnByBranchOrStep(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));
+    }
+
+    /// <summary>
+    /// The debugger's view of the function the stop suspended (SI level 0): its name, the line
+    /// and statement it is at, that line's syntax nodes counted from the line's start, and its stop.
+    /// </summary>
+    [Fact]
+    public void StoppedFunction_SiLevelShowsItsCode()
+    {
+        Run(out SessToApl session, "F 3");
+        SiCode code = session.DebugGetSiLevel(0, 0).Code;
+        Assert.Equal(("F", 0, 2, "R←G←X+4"), (code.Name, code.StartIndex, code.ExecIndex, code.CurrStmt));
+        Assert.Equal(("R←G←X+4", 0), (string.Concat(code.Nodes[2].Select(node => node.Text)), code.Nodes[2][0].Position));
+        Assert.True(code.Info[2].IsBreak);
     }
 }

@@ -150,6 +150,19 @@ public partial class Apl
         out string errMsg, out string name, DceasInfo dceasInfo = null)
         => ConStruct.FnDef(src, info, accept, out errLine, out errStmt, out errMsg, out name, dceasInfo);
 
+    /// <summary>
+    /// The editing history of the function fnName not yet committed (info) and the name the
+    /// function has (efn); both stay as they are when it has none.
+    /// </summary>
+    internal void GetDceasInfo(string fnName, ref string efn, ref DceasInfo info)
+    {
+        if (SymTab.Table.TryGetValue(fnName, out Sym sym) && sym.HasCode && sym.GetCodeBlock() is { DceasInfo: not null } block)
+        {
+            efn = block.Name;
+            info = block.DceasInfo;
+        }
+    }
+
     /// <summary>The editing histories of the functions not yet committed.</summary>
     internal List<DceasInfo> GetDceasInfoList()
         => SymTab.Table.Values.Where(sym => sym.HasCode).Select(sym => sym.GetCodeBlock()?.DceasInfo)

@@ -21,9 +21,9 @@ namespace BrideTo.Core
         FNCWSUSP,
         FNQCONTINUE,
         FNQQCONTINUE,
-        ExecFn,
         NEWSI,
-        Eot,
+        ExecFn = FNDEF,
+        Eot = FNEOS,
     }
 
     /// <summary>

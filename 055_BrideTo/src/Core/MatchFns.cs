@@ -17,7 +17,8 @@ public partial class Prim
         /// </summary>
         internal delegate bool MatchFn(CopyCs left, CopyCs right, double ct);
 
-        static MatchFn[,] _Fns = null!;
+        static MatchFn[,] _Fns = null!, _Building;
+        static readonly object FnsLock = new();
 
         /// <summary>
         /// A null table entry is a domain error; Matchxx always returns false, so choosing it is
@@ -37,9 +38,13 @@ public partial class Prim
             {
                 // The table is filled once on first use; rows are the left type and columns the
                 // right type, in the order z c u s b i d a.
+                // The table is published only once it is filled: a thread that finds it set never
+                // sees a half-built table.
+                if (_Fns == null)
+                lock (FnsLock)
                 if (_Fns == null)
                 {
-                    _Fns = new MatchFn[nDT, nDT];
+                    var fns = _Building = new MatchFn[nDT, nDT];
                     Def(Zc, Matchzz, Matchzc, Matchzu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Char, Matchxx, Matchcc, Matchcu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Ucs, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
@@ -48,6 +53,7 @@ public partial class Prim
                     Def(Int, Matchxx, Matchxx, Matchxx, Matchxx, Matchib, Matchii, Matchid, Matchxx);
                     Def(Dbl, Matchxx, Matchxx, Matchxx, Matchxx, Matchdb, Matchdi, Matchdd, Matchxx);
                     Def(DT.Aval, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchaa);
+                    _Fns = fns;
                 }
                 return _Fns;
             }
@@ -55,14 +61,14 @@ public partial class Prim
 
         static void Def(DT dt, MatchFn z, MatchFn c, MatchFn u, MatchFn s, MatchFn b, MatchFn i, MatchFn d, MatchFn a)
         {
-            _Fns[(int)dt, (int)Zc] = z;
-            _Fns[(int)dt, (int)Char] = c;
-            _Fns[(int)dt, (int)Ucs] = u;
-            _Fns[(int)dt, (int)Str] = s;
-            _Fns[(int)dt, (int)Bool] = b;
-            _Fns[(int)dt, (int)Int] = i;
-            _Fns[(int)dt, (int)Dbl] = d;
-            _Fns[(int)dt, (int)DT.Aval] = a;
+            _Building[(int)dt, (int)Zc] = z;
+            _Building[(int)dt, (int)Char] = c;
+            _Building[(int)dt, (int)Ucs] = u;
+            _Building[(int)dt, (int)Str] = s;
+            _Building[(int)dt, (int)Bool] = b;
+            _Building[(int)dt, (int)Int] = i;
+            _Building[(int)dt, (int)Dbl] = d;
+            _Building[(int)dt, (int)DT.Aval] = a;
         }
         [MethodImpl(AggressiveInlining)]
         static bool Matchzz(CopyCs left, CopyCs right, double ct)

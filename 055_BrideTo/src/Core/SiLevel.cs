@@ -13,6 +13,7 @@ public class SiLevel
         DebugFlags = debugFlags;
         StmtIndex = stmtIndex;
         Indent = indent;
+        Code = new SiCode(si, stmtIndex);
     }
 
     internal Si Si { get; }
@@ -26,6 +27,16 @@ public class SiLevel
     public int Indent { get; }
 
     internal CodeBlock? Block => Si.Block;
+
+    /// <summary>The line the debugger lists for the entry.</summary>
+    public string Display => Text;
+
+    public bool IsLocked => Si.IsLocked;
+
+    /// <summary>The number of the line the entry is at.</summary>
+    public int Stmt => Code.ExecIndex;
+
+    public SiCode Code { get; }
 
     public override string ToString()
     {
