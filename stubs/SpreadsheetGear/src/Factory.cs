@@ -107,19 +107,19 @@ public partial interface IHyperlinks
 /// <summary>key is the column offset within the sorted range.</summary>
 public sealed partial class SortKey(int key, SortOrder sortOrder, SortDataOption sortDataOption)
 {
-	public int Key { get; } = key;
+	public int Key { get; set; } = key;
 	public SortOrder SortOrder { get; } = sortOrder;
 	public SortDataOption SortDataOption { get; } = sortDataOption;
 }
 
 public enum FileFormat { Excel8, OpenXMLWorkbook, OpenXMLWorkbookMacroEnabled, CSV, UnicodeText }
 public enum ValueType { Empty, Number, Text, Logical, Error }
-public enum NumberFormatType { General, Number, Text, Date, Time, DateTime }
+public enum NumberFormatType { General, Number, Text, Date, Time, DateTime, Percent }
 public enum ReferenceStyle { A1, R1C1 }
-public enum FindLookIn { Formulas }
-public enum LookAt { Part }
+public enum FindLookIn { Formulas, Values }
+public enum LookAt { Part, Whole }
 public enum SearchOrder { ByRows, ByColumns }
-public enum SearchDirection { Previous }
-public enum SortOrientation { Rows }
+public enum SearchDirection { Previous, Next }
+public enum SortOrientation { Rows, Columns }
 public enum SortOrder { Ascending, Descending }
-public enum SortDataOption { TextAsNumbers }
+public enum SortDataOption { TextAsNumbers, Normal }
