@@ -4,7 +4,7 @@ using System.Drawing;
 /// <summary>
 /// Color picker gallery whose state is kept in its 籰 item collection, which is created by 泋.
 /// </summary>
-internal class 箾 :鷐<糉>
+internal partial class 箾 :鷐<糉>
 {
     private 籰 colorItems;
 

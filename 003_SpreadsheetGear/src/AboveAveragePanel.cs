@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-internal class AboveAveragePanel : PanelBase
+internal partial class AboveAveragePanel : PanelBase
 {
 	private ConditionHost conditionHost;
 
@@ -88,7 +88,7 @@ internal class AboveAveragePanel : PanelBase
 	[SpecialName]
 	private SpreadsheetGear.IFormatCondition FormatCondition()
 	{
-		return conditionHost.Condition();
+		return conditionHost.Condition;
 	}
 
 	private void UpdateLayout()

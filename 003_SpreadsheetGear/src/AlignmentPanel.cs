@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 #nullable disable
 
 using System.ComponentModel;

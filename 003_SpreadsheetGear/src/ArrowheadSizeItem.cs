@@ -4,7 +4,7 @@ using System.Drawing;
 /// One selectable arrowhead size in the picker; it reads line colour and head style from its owning
 /// list at draw time, so a change there shows on the next repaint.
 /// </summary>
-internal class ArrowheadSizeItem : PickerItem
+internal partial class ArrowheadSizeItem : PickerItem
 {
     private ArrowheadSizeItemList itemList;
     private ArrowheadSizeKind size;

@@ -1,3 +1,5 @@
+using SpreadsheetGear.Advanced.Ink;
+using SpreadsheetGear.Windows.Controls;
 using System;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -10,7 +12,7 @@ using SpreadsheetGear.Shapes;
 /// Drop-down button for an AutoFilter cell. It serves as the host of an AutoFilterMenuModel, which
 /// builds the menu content through this button's drop-down.
 /// </summary>
-internal class AutoFilterButton :
+internal partial class AutoFilterButton :
 	DropDownButton,
 	AutoFilterMenuModel.IHost
 {
@@ -198,7 +200,7 @@ internal class AutoFilterButton :
 	/// The menu shown by AutoFilterButton. It paints the header, color and icon items itself and
 	/// sends their actions to the model.
 	/// </summary>
-	internal class FilterDropDown :
+	internal partial class FilterDropDown :
 		DropDownButton.CheckTreeMenu,
 		ItemPainter.IPaintItem
 	{

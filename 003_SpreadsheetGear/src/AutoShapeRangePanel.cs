@@ -1,10 +1,11 @@
+using SpreadsheetGear;
 using System.Windows.Forms;
 
 /// <summary>
 /// Option panel with three auto shape pickers (basic shapes, arrows, flowchart), each wired to its
 /// own AutoShapeTypeBinder.
 /// </summary>
-internal class AutoShapeRangePanel : PanelBase
+internal partial class AutoShapeRangePanel : PanelBase
 {
     AutoShapeTypeBinder groupPickerBasicShapes;
     AutoShapeTypeBinder groupPickerArrows;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-internal class BordersView : PanelBase
+internal partial class BordersView : PanelBase
 {
 	private BorderBinding borderBinding;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGearImpl.Shared.Editing;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 #nullable disable
 
 using System;
@@ -5,7 +6,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-internal class CellValuePanel : PanelBase
+internal partial class CellValuePanel : PanelBase
 {
 	private ConditionHost conditionHost;
 
@@ -107,7 +108,7 @@ internal class CellValuePanel : PanelBase
 	[SpecialName]
 	private SpreadsheetGear.IFormatCondition FormatCondition()
 	{
-		return conditionHost.Condition();
+		return conditionHost.Condition;
 	}
 
 	[SpecialName]

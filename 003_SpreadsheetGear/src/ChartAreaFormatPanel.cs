@@ -7,7 +7,7 @@ using SpreadsheetGear.Advanced.Cells;
 /// <summary>
 /// Fill and line format panel with no controls yet; refresh and apply do nothing.
 /// </summary>
-internal class ChartAreaFormatPanel : PanelBase
+internal partial class ChartAreaFormatPanel : PanelBase
 {
 	private IContainer components;
 	private TableLayoutPanel tableLayoutPanelMain;

@@ -7,7 +7,7 @@ using SpreadsheetGear.Advanced.Cells;
 /// <summary>
 /// Chart area panel with no controls of its own; refresh and apply do nothing.
 /// </summary>
-internal class ChartAreaPanel : PanelBase
+internal partial class ChartAreaPanel : PanelBase
 {
 	private IContainer components;
 	private TableLayoutPanel tableLayoutPanelMain;

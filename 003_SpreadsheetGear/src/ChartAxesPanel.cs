@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal class ChartAxesPanel : PanelBase
+internal partial class ChartAxesPanel : PanelBase
 {
   private IContainer components;
   private TableLayoutPanel tableLayoutPanelMain;

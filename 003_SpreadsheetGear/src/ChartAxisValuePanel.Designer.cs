@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System.Drawing;
 using System.Windows.Forms;
 

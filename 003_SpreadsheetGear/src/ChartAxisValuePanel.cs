@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Charts;
 using SpreadsheetGear.Commands;
 using System;

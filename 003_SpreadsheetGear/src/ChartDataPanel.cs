@@ -1,10 +1,11 @@
+using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Charts;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal class ChartDataPanel : PanelBase
+internal partial class ChartDataPanel : PanelBase
 {
 	private ControlBinding formulaBinding;
 

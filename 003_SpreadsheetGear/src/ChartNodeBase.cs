@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 internal abstract partial class ChartNodeBase : ExplorerNode {
 	internal ChartNodeBase(RENNOTIA.Windows.Forms.ExplorerBase explorer) : base(explorer) { }
 

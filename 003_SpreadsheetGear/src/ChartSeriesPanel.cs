@@ -1,7 +1,8 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;
 
-class ChartSeriesPanel : PanelBase
+partial class ChartSeriesPanel : PanelBase
 {
 	SpreadsheetGear.Charts.ISeries series = null;
 

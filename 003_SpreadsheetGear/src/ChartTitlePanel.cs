@@ -1,7 +1,7 @@
 using System;
 using SpreadsheetGear.Charts;
 
-internal class ChartTitlePanel : PanelBase
+internal partial class ChartTitlePanel : PanelBase
 {
 	private System.ComponentModel.IContainer components;
 

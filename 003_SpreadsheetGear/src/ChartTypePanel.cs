@@ -1,8 +1,10 @@
+using SpreadsheetGear.Windows.Controls;
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-internal class ChartTypePanel : PanelBase
+internal partial class ChartTypePanel : PanelBase
 {
 	private ChartTypeListBinder _chartTypeListBinder;
 	private System.ComponentModel.IContainer components = null;

@@ -2,7 +2,7 @@
 
 using System.Windows.Forms;
 
-internal class ChartTypePicker : ItemListVirtualComboBox<ChartTypeItem>
+internal partial class ChartTypePicker : ItemListVirtualComboBox<ChartTypeItem>
 {
   private ChartTypePickerMode mode;
 

@@ -34,12 +34,12 @@ internal partial class ColorItem : 黛
 
 	internal 勅 ItemKey()
 	{
-		return panel.Selection();
+		return panel.Selection;
 	}
 
 	private bool PanelHasSelection()
 	{
-		return panel.HasSelection();
+		return panel.HasSelection;
 	}
 
 	/// <summary>
@@ -133,7 +133,7 @@ internal partial class ColorItem : 黛
 
 	internal 㤋 Palette()
 	{
-		return panel.SelectedColor();
+		return panel.SelectedColor;
 	}
 
 	/// <summary>

@@ -8,7 +8,7 @@ using Colors = System.Drawing.Color;
 /// A color palette grid holding theme colors, their tints, standard colors
 /// and the automatic, none and more colors choices.
 /// </summary>
-internal class ColorPalettePanel : GeneralGrid<ColorItem>
+internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
 {
     /// <summary>
     /// Item index layout: 0-59 are theme colors (0-9 the base row, 10-59 five tint rows), 60-69 are

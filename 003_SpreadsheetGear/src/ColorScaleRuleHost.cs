@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-internal class ColorScaleRuleHost : PanelBase
+internal partial class ColorScaleRuleHost : PanelBase
 {
 	private ConditionHost conditionHost;
 
@@ -84,7 +84,7 @@ internal class ColorScaleRuleHost : PanelBase
 	[SpecialName]
 	internal SpreadsheetGear.IFormatCondition FormatCondition()
 	{
-		return conditionHost.Condition();
+		return conditionHost.Condition;
 	}
 
 	[SpecialName]

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Drop-down color picker that keeps its palette panel, created when the panel factory runs.
 /// </summary>
-internal class ColorSelector : 鷐<ColorItem>
+internal partial class ColorSelector : 鷐<ColorItem>
 {
 	private ColorPalettePanel palettePanel;
 
@@ -14,19 +14,19 @@ internal class ColorSelector : 鷐<ColorItem>
 
 	internal 勅 SelectedColor()
 	{
-		return palettePanel.Selection();
+		return palettePanel.Selection;
 	}
 
 	internal bool IsAutomatic()
 	{
-		return palettePanel.HasSelection();
+		return palettePanel.HasSelection;
 	}
 
 	internal void SetSelectedColor(勅 color, bool automatic)
 	{
 		// Reference comparison; it only invalidates when the color object or the automatic flag
 		// actually changes.
-		if ((object)SelectedColor() != (object)color || palettePanel.HasSelection() != automatic)
+		if ((object)SelectedColor() != (object)color || palettePanel.HasSelection != automatic)
 		{
 			palettePanel.djp(color, automatic);
 			Invalidate();
@@ -143,7 +143,7 @@ internal class ColorSelector : 鷐<ColorItem>
 
 	internal bool ShowAutomatic()
 	{
-		return palettePanel.ShowThemeColors();
+		return palettePanel.ShowThemeColors;
 	}
 
 	internal void SetShowNone(bool value)
@@ -153,7 +153,7 @@ internal class ColorSelector : 鷐<ColorItem>
 
 	internal bool ShowNone()
 	{
-		return palettePanel.ShowStandardColors();
+		return palettePanel.ShowStandardColors;
 	}
 
 	internal void SetShowMore(bool value)
@@ -163,7 +163,7 @@ internal class ColorSelector : 鷐<ColorItem>
 
 	internal bool ShowMore()
 	{
-		return palettePanel.ShowMoreColors();
+		return palettePanel.ShowMoreColors;
 	}
 
 	internal void SetSelectedFlag(bool value)

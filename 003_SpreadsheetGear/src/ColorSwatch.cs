@@ -3,7 +3,7 @@ using System.Drawing;
 /// <summary>
 /// One gallery cell drawing a pattern fill with a hover and selection border.
 /// </summary>
-internal class ColorSwatch : GalleryItem
+internal partial class ColorSwatch : GalleryItem
 {
 	private ColorSwatchModel model;
 	private PatternFillInfo color;

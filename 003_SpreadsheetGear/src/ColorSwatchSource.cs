@@ -1,7 +1,7 @@
 /// <summary>
 /// A selection host containing a <see cref="ColorSelector">ColorSelector</see>.
 /// </summary>
-internal class ColorSwatchSource : SelectionHost<ColorItem>
+internal partial class ColorSwatchSource : SelectionHost<ColorItem>
 {
     ColorSelector selector;
 

@@ -1,3 +1,5 @@
+using SpreadsheetGear.Windows.Controls;
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -9,7 +11,7 @@ using SpreadsheetGear.Commands;
 /// Edits one format condition. The options panel for the selected type occupies row 1 of
 /// tableLayoutPanelMain and is swapped in by UpdateOptionsPanel.
 /// </summary>
-internal class ConditionHost : PanelBase
+internal partial class ConditionHost : PanelBase
 {
 	private IFormatCondition _formatCondition;
 

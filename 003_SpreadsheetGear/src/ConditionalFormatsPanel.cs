@@ -1,9 +1,10 @@
+using SpreadsheetGear.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
 #nullable disable
-internal class ConditionalFormatsPanel : PanelBase
+internal partial class ConditionalFormatsPanel : PanelBase
 {
     private IContainer components;
     private TableLayoutPanel tableLayoutPanelMain;

@@ -1,3 +1,5 @@
+using SpreadsheetGear.Windows.Forms;
+using SpreadsheetGear;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

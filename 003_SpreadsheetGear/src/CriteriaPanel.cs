@@ -5,7 +5,7 @@ using 坙;
 /// Criteria half of the validation dialog. Every edit is forwarded to the owning ValidationPanel,
 /// which asks for the refresh.
 /// </summary>
-internal class CriteriaPanel : PanelBase
+internal partial class CriteriaPanel : PanelBase
 {
 	private readonly ValidationPanel validationPanel;
 	private System.ComponentModel.IContainer components;

@@ -1,10 +1,11 @@
+using SpreadsheetGear.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SpreadsheetGear;
 
 #nullable disable
-internal class CustomPropertiesPanel : PanelBase
+internal partial class CustomPropertiesPanel : PanelBase
 {
     private IDocumentProperties caDocumentProperties;
     private IContainer components;

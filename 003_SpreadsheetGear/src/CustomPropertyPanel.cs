@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -7,7 +8,7 @@ using SpreadsheetGear;
 using SpreadsheetGear.Commands;
 
 #nullable disable
-internal class CustomPropertyPanel : PanelBase
+internal partial class CustomPropertyPanel : PanelBase
 {
     private DocumentProperty caDocumentProperty;
 

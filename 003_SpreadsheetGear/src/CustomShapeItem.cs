@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using SG = SpreadsheetGear;
 using System.Drawing;
 
-internal class CustomShapeItem : ItemListBoxItem
+internal partial class CustomShapeItem : ItemListBoxItem
 {
   private CustomShapePickerMode mode;
 

@@ -2,7 +2,7 @@
 
 using System.Windows.Forms;
 
-internal class CustomShapePicker : ItemListVirtualComboBox<CustomShapeItem>
+internal partial class CustomShapePicker : ItemListVirtualComboBox<CustomShapeItem>
 {
   private CustomShapePickerMode mode;
 

@@ -8,7 +8,7 @@ using SG = SpreadsheetGear;
 /// Maps 12 fixed slots to shapes in the current style group; changing the style changes what every
 /// slot shows without rebuilding the items.
 /// </summary>
-internal class CustomShapePickerMode : ItemListController<CustomShapeItem>
+internal partial class CustomShapePickerMode : ItemListController<CustomShapeItem>
 {
   private CustomShapeType mode = CustomShapeType.Basic;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -10,7 +11,7 @@ using SpreadsheetGear.Commands;
 /// Settings panel for a data-bar conditional format. Every edit is sent to the selected rule as a
 /// command, and the controls are loaded back from the rule after a command fails.
 /// </summary>
-internal class DataBarPanel : PanelBase
+internal partial class DataBarPanel : PanelBase
 {
     private ConditionHost panelCommon;
 
@@ -201,19 +202,19 @@ internal class DataBarPanel : PanelBase
             DataBarColorCommand colorCommand = new DataBarColorCommand(GetActiveValidator().GetCommandTarget(), DatabarFormatCondition);
             if (sender == colorPickerFillColor)
             {
-                colorCommand.SetBarColor(colorPickerFillColor.Outline());
+                colorCommand.SetBarColor(colorPickerFillColor.Outline);
             }
             else if (sender == colorPickerBorderColor)
             {
-                colorCommand.SetBorderColor(colorPickerBorderColor.Outline());
+                colorCommand.SetBorderColor(colorPickerBorderColor.Outline);
             }
             else if (sender == colorPickerNegativeFillColor)
             {
-                colorCommand.SetNegativeColor(colorPickerNegativeFillColor.Outline());
+                colorCommand.SetNegativeColor(colorPickerNegativeFillColor.Outline);
             }
             else if (sender == colorPickerNegativeBorderColor)
             {
-                colorCommand.SetNegativeBorderColor(colorPickerNegativeBorderColor.Outline());
+                colorCommand.SetNegativeBorderColor(colorPickerNegativeBorderColor.Outline);
             }
             command = colorCommand;
         }

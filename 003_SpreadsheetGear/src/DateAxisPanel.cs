@@ -6,7 +6,7 @@ using SpreadsheetGear;
 using SpreadsheetGear.Charts;
 using SpreadsheetGear.Windows.Forms;
 
-internal class DateAxisPanel : PanelBase
+internal partial class DateAxisPanel : PanelBase
 {
     #region Instance Fields
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -6,7 +7,7 @@ using SpreadsheetGear;
 
 // :class:`DefinedNameFormulaPanel`_
 // implements a panel that edits the formula of a defined name.
-internal class DefinedNameFormulaPanel : PanelBase
+internal partial class DefinedNameFormulaPanel : PanelBase
 {
 // The defined name being edited.
 private IName _name;

@@ -6,7 +6,7 @@ using SpreadsheetGear;
 
 // :class:`DefinedNamesHelpPanel`_
 // implements a panel that shows the "Defined Names" dialog.
-internal class DefinedNamesHelpPanel : PanelBase
+internal partial class DefinedNamesHelpPanel : PanelBase
 {
 // The defined names shown.
 private INames _names;

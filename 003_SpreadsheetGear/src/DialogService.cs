@@ -7,7 +7,7 @@ using SpreadsheetGear;
 /// Shows dialogs and the designer for a UI manager that must be set through SetUiManager before any
 /// instance member is used.
 /// </summary>
-internal class DialogService
+internal partial class DialogService
 {
   private 爂 uiManager;
 

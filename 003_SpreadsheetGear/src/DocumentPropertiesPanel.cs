@@ -1,3 +1,5 @@
+using SpreadsheetGear.Windows.Forms;
+using RENNOTIA.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,7 +11,7 @@ using SpreadsheetGear.Commands;
 	/// Edits six string properties of the workbook's builtin document properties, one text box
 	/// each. Every change goes through a SetPropertyCommand so it can be undone.
 	/// </summary>
-	internal class DocumentPropertiesPanel : PanelBase
+	internal partial class DocumentPropertiesPanel : PanelBase
     {
         #region Instance Members
         

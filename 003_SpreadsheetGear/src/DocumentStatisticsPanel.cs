@@ -1,3 +1,5 @@
+using SpreadsheetGear.Windows.Forms;
+using RENNOTIA.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -8,7 +10,7 @@ using SpreadsheetGear;
 	/// Shows the last author and the creation, last save and last print times as read-only labels.
 	/// Only the revision number can be edited, through an undoable SetPropertyCommand.
 	/// </summary>
-	internal class DocumentStatisticsPanel : PanelBase
+	internal partial class DocumentStatisticsPanel : PanelBase
     {
         #region Instance Members
 

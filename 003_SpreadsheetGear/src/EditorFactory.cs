@@ -1,3 +1,4 @@
+using SpreadsheetGearImpl.Shared.Editing;
 using SpreadsheetGear.Windows.Forms;
 
 /// <summary>

@@ -5,7 +5,7 @@ using 坙;
 /// Error-alert half of the validation dialog. Each change is reported to the owning
 /// ValidationPanel.
 /// </summary>
-internal class ErrorAlertPanel : PanelBase
+internal partial class ErrorAlertPanel : PanelBase
 {
 	private readonly ValidationPanel validationPanel;
 	private System.ComponentModel.IContainer components;

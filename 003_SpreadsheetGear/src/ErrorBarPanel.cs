@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -9,7 +10,7 @@ using SpreadsheetGear.Commands;
 /// <summary>
 /// Page that edits one direction of error bars on a single series and applies changes as commands.
 /// </summary>
-class ErrorBarPanel : PanelBase
+partial class ErrorBarPanel : PanelBase
 {
 	private System.ComponentModel.IContainer components;
 	private ISeries _series;

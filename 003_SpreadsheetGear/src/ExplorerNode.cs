@@ -8,7 +8,7 @@ using System.Windows.Forms;
 /// Base tree node for the workbook explorer; every capability defaults to off, and subclasses opt
 /// in by overriding.
 /// </summary>
-internal abstract class ExplorerNode : TreeNode
+internal abstract partial class ExplorerNode : TreeNode
 {
     private ExplorerBase explorer;
 

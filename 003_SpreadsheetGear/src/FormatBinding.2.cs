@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
-internal abstract class FormatBinding
+internal abstract partial class FormatBinding
 {
-	internal class EnumFilterGroup : FormatBinding
+	internal partial class EnumFilterGroup : FormatBinding
 	{
 		/// <summary>
 		/// Collects the values whose number format kind matches this entry's kind.

@@ -904,7 +904,7 @@ internal abstract partial class FormatBinding
                 else if (source == this.underlineBox)
                     commandCreator.__nd3d5aef8d9089b9a45e08a37(艙.ParseUnderlineStyle(this.underlineBox.Text));
                 else if (source == this.fontColorPicker)
-                    commandCreator.__nd3d5aef8d9089b9a45e08a37(this.fontColorPicker.Outline());
+                    commandCreator.__nd3d5aef8d9089b9a45e08a37(this.fontColorPicker.Outline);
                 else if (source == this.strikethroughCheck)
                     commandCreator.__nbc987b8a2ef6c371173c3c4c(this.strikethroughCheck.Checked);
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal class InputMessagePanel : PanelBase
+internal partial class InputMessagePanel : PanelBase
 {
 	/// <summary>
 	/// Keeps the owning validation panel so edits on this page can be forwarded to it; the context

@@ -3,7 +3,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 
-internal class LineDashStyleItem : ItemListBoxItem
+internal partial class LineDashStyleItem : ItemListBoxItem
 {
   private LineDashStyleMode mode;
   private BorderLineStyle borderStyle;

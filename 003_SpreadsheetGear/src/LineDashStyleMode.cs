@@ -7,7 +7,7 @@ using System.Drawing;
 /// Only the first six border styles are shown, two per row in three rows; the rest exist but stay
 /// hidden.
 /// </summary>
-internal class LineDashStyleMode : ItemListController<LineDashStyleItem>
+internal partial class LineDashStyleMode : ItemListController<LineDashStyleItem>
 {
   private const int _borderStyleItems = 7;
   private const int _borderStyleItemsPerRow = 2;

@@ -2,7 +2,7 @@
 
 using System.Windows.Forms;
 
-internal class LineDashStylePicker : ItemListVirtualComboBox<LineDashStyleItem>
+internal partial class LineDashStylePicker : ItemListVirtualComboBox<LineDashStyleItem>
 {
   private LineDashStyleMode mode;
 

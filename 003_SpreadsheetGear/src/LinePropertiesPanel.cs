@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 
 internal partial class LinePropertiesPanel : PanelBase

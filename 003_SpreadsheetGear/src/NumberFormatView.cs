@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 // :class:`NumberFormatView`_
 // implements the number format panel.
-internal class NumberFormatView : PanelBase
+internal partial class NumberFormatView : PanelBase
 {
 // Handles the category and format lists.
 private EnumFilterGroup _cathelper;

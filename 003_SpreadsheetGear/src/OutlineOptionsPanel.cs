@@ -8,7 +8,7 @@ using SummaryRow = SpreadsheetGear.SummaryRow;
 
 // :class:`OutlineOptionsPanel`_
 // implements the "Outline" dialog.
-internal class OutlineOptionsPanel : PanelBase
+internal partial class OutlineOptionsPanel : PanelBase
 {
 // The worksheet whose outline is edited.
 private IWorksheet _worksheet;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;
 using System.Drawing;
@@ -5,7 +6,7 @@ using System.ComponentModel;
 using SpreadsheetGear;
 using SpreadsheetGear.Printing;
 
-internal class PageSetupHeaderPanel : PanelBase
+internal partial class PageSetupHeaderPanel : PanelBase
 {
 	IPrintable ipr;
 	ControlBinding tmpl;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -8,7 +9,7 @@ using SpreadsheetGear.Commands;
 /// Shared base for settings pages: wires bindings to validation and refresh, guards against
 /// re-entry between the two, and brackets host updates.
 /// </summary>
-internal class PanelBase : System.Windows.Forms.UserControl, IScaleProvider
+internal partial class PanelBase : System.Windows.Forms.UserControl, IScaleProvider
 {
 	private IPanelHost context;
 	private ErrorProvider errorProvider;

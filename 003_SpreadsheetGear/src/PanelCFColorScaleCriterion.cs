@@ -92,7 +92,7 @@ using static 䊩.䭃;
 
 #nullable enable
 #pragma warning disable 105, 162, 219, 414
-internal class PanelCFColorScaleCriterion : PanelBase {
+internal partial class PanelCFColorScaleCriterion : PanelBase {
     private ColorScaleRuleHost host;
     private int criterionIndex;
     private ControlBinding valueBinding;
@@ -136,7 +136,7 @@ internal class PanelCFColorScaleCriterion : PanelBase {
             int i = GetCriterionIndex();
             CriterionCommand usc = new(set, cf, i);
             if (A_0 == colorPickerFormatColor)
-                usc.__nd3d5aef8d9089b9a45e08a37(colorPickerFormatColor.Outline());
+                usc.__nd3d5aef8d9089b9a45e08a37(colorPickerFormatColor.Outline);
             else if (A_0 == textBoxValue)
                 usc.__nd3d5aef8d9089b9a45e08a37(艙.aac(GetDocumentOptions(), textBoxValue, GetSelectedValueType()));
             else if (A_0 == comboBoxValueType)

@@ -1,10 +1,11 @@
+using SpreadsheetGear.Windows.Forms;
 using System.Windows.Forms;
 
 /// <summary>
 /// Panel that only tells the user how to add a series; it has no inputs, so initializing and change
 /// handling do nothing.
 /// </summary>
-class PanelChartSeriesCollection : PanelBase
+partial class PanelChartSeriesCollection : PanelBase
 {
 	public PanelChartSeriesCollection() : this(null) {}
 	internal PanelChartSeriesCollection(AGoIPanelDialog panelHost) : base(panelHost)

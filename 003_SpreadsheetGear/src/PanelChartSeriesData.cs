@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -8,7 +9,7 @@ using SpreadsheetGear.Commands;
 /// Edits one series' name, X or category values, Y values and bubble sizes as formulas; layout and
 /// labels follow the chart type.
 /// </summary>
-class PanelChartSeriesData : PanelBase
+partial class PanelChartSeriesData : PanelBase
 {
 
 	public PanelChartSeriesData() : this(null) {}

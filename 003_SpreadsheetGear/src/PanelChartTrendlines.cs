@@ -1,3 +1,5 @@
+using SpreadsheetGear.Windows.Controls;
+using SpreadsheetGear.Windows.Forms;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -5,7 +7,7 @@ using System.Windows.Forms;
 /// Instruction-only panel. It has no editable state, so UpdateControls and OnControlChanged do
 /// nothing and the user acts through the Trendlines context menu.
 /// </summary>
-internal class PanelChartTrendlines : PanelBase
+internal partial class PanelChartTrendlines : PanelBase
 {
 	private System.ComponentModel.IContainer components = null;
 	private System.Windows.Forms.TableLayoutPanel tableLayoutPanelMain;

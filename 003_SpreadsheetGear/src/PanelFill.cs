@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -386,7 +387,7 @@ internal partial class PanelFill : PanelBase
                     break;
                 case FillKind.Solid:
                     FillProperty solidChanges = 0;
-                    ColorFormat fillColor = this.colorPickerSolid.Fill();
+                    ColorFormat fillColor = this.colorPickerSolid.Fill;
                     // The track bar runs from 0 to 100 and the model uses 0 to 1, so a slider
                     // value of 40 is sent as 0.4.
                     double fillTransparency = this.trackBarSolidTransparency.Value / 100.0d;
@@ -479,7 +480,7 @@ internal partial class PanelFill : PanelBase
                         FillProperty stopChanges = 0;
 
                         int num1 = this.comboBoxGradientStops.SelectedIndex;
-                        ColorFormat gradientStopColorItem = this.colorPickerGradientStop.Fill();
+                        ColorFormat gradientStopColorItem = this.colorPickerGradientStop.Fill;
                         double num2 = this.gradientStopOffsetLimiter.GetValue() / 100.0d;
                         double num3 = this.trackBarGradientStopTransparency.Value / 100.0d;
                         if (sender == this.buttonGradientStopAdd)

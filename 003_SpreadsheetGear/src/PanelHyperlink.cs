@@ -1,3 +1,5 @@
+using RENNOTIA.Windows.Forms;
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

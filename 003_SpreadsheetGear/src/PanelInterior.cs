@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -464,7 +465,7 @@ partial class PanelInterior : PanelBase
     }
     private SwatchColor StopColor
     {
-        get { return this.colorPickerGradientStop.Outline(); }
+        get { return this.colorPickerGradientStop.Outline; }
     }
     private int SelectedStopIndex
     {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Windows.Forms;
 
-internal class PanelPageSetupSheet : PanelBase
+internal partial class PanelPageSetupSheet : PanelBase
 {
 	private IPrintable printable;
 

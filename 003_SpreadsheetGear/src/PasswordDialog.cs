@@ -3,7 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-internal class PasswordDialog : Form
+internal partial class PasswordDialog : Form
 {
   /// <summary>
   /// The workbook set is stored before the controls are built, so OnLoad can always hand it to the

@@ -4,7 +4,7 @@ using SpreadsheetGear;
 /// Drop-down wrapper that forwards colour, pattern and worksheet to the grid created by the base
 /// class.
 /// </summary>
-internal class PatternDropDown : 鸩<PatternItem>
+internal partial class PatternDropDown : 鸩<PatternItem>
 {
   private PatternGrid grid;
   private bool selected;

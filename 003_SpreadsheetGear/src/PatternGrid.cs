@@ -1,7 +1,7 @@
 using System;
 using SpreadsheetGear;
 
-internal class PatternGrid : 鷐<PatternItem>
+internal partial class PatternGrid : 鷐<PatternItem>
 {
   private PatternLayout layout;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -318,7 +319,7 @@ abstract partial class PopupButton : Control
             {
                 // Assumes the renderer set by CreateContent is a ColorMenuRenderer; replacing
                 // Renderer with another type would throw here.
-                Rectangle bounds = ((ColorMenuRenderer)Renderer).ItemBounds();
+                Rectangle bounds = ((ColorMenuRenderer)Renderer).ItemBounds;
                 bounds.Y = top;
                 RendererHelpers.PaintDivider(graphics, GetLayout(), bounds);
             }

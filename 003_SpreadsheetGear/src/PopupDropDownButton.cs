@@ -7,7 +7,7 @@ using System.Windows.Forms;
 /// <summary>
 /// Picker grid for arrowhead sizes; its setters only invalidate when the value really changes.
 /// </summary>
-internal class ArrowheadSizePicker : ItemPicker<ArrowheadSizeItem>
+internal partial class ArrowheadSizePicker : ItemPicker<ArrowheadSizeItem>
 {
     private ArrowheadSizeItemList itemList;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Shapes;
 using System.Threading.Tasks;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Windows.Forms;

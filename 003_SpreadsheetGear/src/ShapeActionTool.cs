@@ -4,7 +4,7 @@ using SpreadsheetGear.Shapes;
 /// Shape tool whose two mouse overrides both pass the view's current state and its tool object to
 /// the shared shape-action helper.
 /// </summary>
-internal class ShapeActionTool : 毀
+internal partial class ShapeActionTool : 毀
 {
   internal ShapeActionTool(牛 workbookView) : base(workbookView) { }
   internal override 額 黛(骼.ShapeGeometryFactory mouse, IShape shape)

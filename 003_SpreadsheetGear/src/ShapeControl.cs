@@ -11,7 +11,7 @@ using SpreadsheetGear.Windows.Forms;
 /// transparent host panel on the workbook view, and the panel clips the control to the shape's
 /// visible area.
 /// </summary>
-internal abstract class ShapeControl : ShapeView {
+internal abstract partial class ShapeControl : ShapeView {
 	internal ShapeControl(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 		// The panel is created here, but the inner control only joins it in SetMainShape, once a
 		// shape is set.

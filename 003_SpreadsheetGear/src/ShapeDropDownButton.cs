@@ -6,7 +6,7 @@ using SpreadsheetGear.Shapes;
 /// <summary>
 /// Drop-down button for a shape that shows a list, such as a drop-down form control.
 /// </summary>
-internal class ShapeDropDownButton :
+internal partial class ShapeDropDownButton :
 	DropDownButton
 {
 	private IShape shape;
@@ -45,7 +45,7 @@ internal class ShapeDropDownButton :
 		GetDropDown().Show(this, new Point(x, y), ToolStripDropDownDirection.BelowRight);
 	}
 
-	internal class ShapeDropDown :
+	internal partial class ShapeDropDown :
 		DropDownButton.ListDropDown
 	{
 		internal ShapeDropDown(DropDownButton owner) :

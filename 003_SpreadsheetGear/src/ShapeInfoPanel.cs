@@ -5,7 +5,7 @@ using sgs=SpreadsheetGear.Shapes;
 /// <summary>
 /// Read-only panel that shows the selected shape's ToString() text in a docked multiline box.
 /// </summary>
-internal class ShapeInfoPanel : PanelBase
+internal partial class ShapeInfoPanel : PanelBase
 {
     private sgs.IShape shape;
     private TextBox textBox;

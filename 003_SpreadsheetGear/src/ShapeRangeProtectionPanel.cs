@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal class ShapeRangeProtectionPanel : PanelBase
+internal partial class ShapeRangeProtectionPanel : PanelBase
 {
 	private ShapeLockBinder shapeLockBinder;
 

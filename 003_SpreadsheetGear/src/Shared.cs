@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -15,7 +16,7 @@ using SpreadsheetGear.Shapes;
 /// Shared class for any constants or mbrs that are shared by multiple controls
 /// or classes.
 /// </summary>
-internal class Shared : _Shared
+internal partial class Shared : _Shared
 {
 	internal static readonly List<string> FontNames;
 	internal static readonly List<string> FontStyles;

@@ -1,6 +1,6 @@
 using RENNOTIA.Windows.Forms;
 
-internal abstract class SortExplorerNode : ExplorerNode
+internal abstract partial class SortExplorerNode : ExplorerNode
 {
 	internal SortExplorerNode(ExplorerBase explorer)
 		: base(explorer)

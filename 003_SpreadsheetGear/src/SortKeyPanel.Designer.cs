@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 internal partial class SortKeyPanel {
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.TableLayoutPanel tableLayoutPanelMain;

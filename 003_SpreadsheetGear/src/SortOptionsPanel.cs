@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using SpreadsheetGear;
 
-internal class SortOptionsPanel : PanelBase
+internal partial class SortOptionsPanel : PanelBase
 {
 	private 濬 sortOptions;
 

@@ -193,7 +193,7 @@ internal abstract partial class ChartExplorerNode : ExplorerNode {
 				return "DropLines";
 			}
 		}
-		internal abstract class GridlinesNode : LineNode {
+		internal abstract partial class GridlinesNode : LineNode {
 			internal GridlinesNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 			}
 			[SpecialName]

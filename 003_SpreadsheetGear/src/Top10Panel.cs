@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -7,7 +8,7 @@ using SpreadsheetGear.Commands;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Advanced.Cells;
 
-internal class Top10Panel : PanelBase
+internal partial class Top10Panel : PanelBase
 {
 	private ConditionHost conditionHost;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -10,7 +11,7 @@ using SpreadsheetGear.Drawing;
 /// Property page for one trendline. Each control change becomes a TrendlineCommand, and the enabled
 /// fields follow the trendline's current type.
 /// </summary>
-class TrendlinePanel : PanelBase
+partial class TrendlinePanel : PanelBase
 {
 	#region Private - Instance Fields
 

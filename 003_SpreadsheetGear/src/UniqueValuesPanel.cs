@@ -7,7 +7,7 @@ using SpreadsheetGear.Commands;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Advanced.Cells;
 
-internal class UniqueValuesPanel : PanelBase
+internal partial class UniqueValuesPanel : PanelBase
 {
 	private ConditionHost conditionHost;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced.Ink;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -8,7 +9,7 @@ using SpreadsheetGear.Windows.Forms;
 /// Paints the workbook into an off-screen bitmap and then draws the grid, cells, shapes, selection
 /// and overlay layers on top of it.
 /// </summary>
-internal class WorkbookPainter : 澓
+internal partial class WorkbookPainter : 澓
 {
 	private Bitmap bitmap;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -6,7 +7,7 @@ using System.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Commands;
 
-internal class WorkbookPanel : PanelBase
+internal partial class WorkbookPanel : PanelBase
 {
     IWorkbook workbook;       // The workbook being mananged.
     IContainer components;

@@ -10,7 +10,7 @@ using SpreadsheetGear.Printing;
 /// false and each action defaults to a no-op, so a subclass opts in only to the commands it
 /// overrides.
 /// </summary>
-internal abstract class WorkbookTreeNode : ExplorerNode {
+internal abstract partial class WorkbookTreeNode : ExplorerNode {
 	internal WorkbookTreeNode(ExplorerBase explorer) : base(explorer) { }
 
 	#region properties

@@ -1,7 +1,7 @@
 /// <summary>
 /// Combo-style control that hosts the arrowhead style picker and forwards its properties.
 /// </summary>
-internal class 瘮 : 鸩<盠>
+internal partial class 瘮 : 鸩<盠>
 {
   private 痕 picker;
 

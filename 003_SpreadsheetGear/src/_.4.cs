@@ -1,3 +1,4 @@
+using SpreadsheetGear;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -155,7 +156,7 @@ internal class LineDashStyleList : 鷐<LineDashStyleItem> {
   private LineDashStyleItem SelectedStyleItem() {return GetSelectedItem();}
 }
 
-internal class LineDashStyleItem : 黛 {
+internal partial class LineDashStyleItem : 黛 {
   private LineDashStyleItems items;
   private LineDashStyle dashStyle;
 
@@ -223,7 +224,7 @@ internal class LineDashStyleItem : 黛 {
   }
 }
 
-internal class LineDashStylePicker : 鸩<LineDashStyleItem> {
+internal partial class LineDashStylePicker : 鸩<LineDashStyleItem> {
   private LineDashStyleList list;
 
   public LineDashStylePicker(){}

@@ -2,7 +2,7 @@
 /// Drop-down content for the arrowhead style grid; color and worksheet changes are passed on to the
 /// grid and repaint.
 /// </summary>
-internal class 痕 : 鷐<盠>
+internal partial class 痕 : 鷐<盠>
 {
   private 皇 grid;
 

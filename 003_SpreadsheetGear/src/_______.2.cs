@@ -1,7 +1,7 @@
 /// <summary>
 /// Base for one cell in a picker grid, holding its index, state flags and bounds.
 /// </summary>
-internal abstract class 黛
+internal abstract partial class 黛
 {
   private int index;
   private bool selected;

@@ -1,3 +1,4 @@
+using UIManager = SpreadsheetGear.Windows.Controls.UIManager;
 using System.Windows;
 using System.Windows.Controls;
 using SpreadsheetGear.Drawing;

@@ -3,7 +3,7 @@
 /// the host draws directly, it paints them onto a DrawingContext; otherwise it positions and styles
 /// their WPF visuals.
 /// </summary>
-internal class 쥅 {
+internal partial class 쥅 {
     private 쑧 host;
 
     private 뚌 textCache;

@@ -12,7 +12,7 @@ internal class 슪 : 삔 {
         return 쉑.sw(this.볁());
     }
 }
-internal class 쌃 : 衏 {
+internal partial class 쌃 : 衏 {
     private 셆 metrics;
     internal readonly int tb;
     internal 쌃(쎵 owner, 我 font) {

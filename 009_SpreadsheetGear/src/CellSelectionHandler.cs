@@ -1,3 +1,4 @@
+using SpreadsheetGear.Shapes.Advanced;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using SpreadsheetGear;
@@ -7,7 +8,7 @@ using SpreadsheetGear.Shapes.Internal;
 /// Base mouse handler for cells: tracks the hovered hyperlink and comment, turns click, drag and
 /// auto-scroll ticks into selection calls, and starts editing on double-click.
 /// </summary>
-internal abstract class CellSelectionHandler : CellHandler
+internal abstract partial class CellSelectionHandler : CellHandler
 {
   protected CellPosition anchorCell;
   protected CellBlock block;
@@ -407,7 +408,7 @@ internal abstract class CellSelectionHandler : CellHandler
     return Task.CompletedTask;
   }
 
-  internal abstract class HeaderSelectionHandler : CellSelectionHandler
+  internal abstract partial class HeaderSelectionHandler : CellSelectionHandler
   {
     private SelectMode dragMode;
 

@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 /// <summary>
 /// Formula record that can be copied, compared by cell and cleared.
 /// </summary>
-internal class FormulaEntry : 딨
+internal partial class FormulaEntry : 딨
 {
 	private 分 formula;
 

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using SpreadsheetGear;
 using SpreadsheetGear.Charts;
 using SpreadsheetGear.Commands;
-using SpreadsheetGear.Commands.CommandRange;
+using static SpreadsheetGear.Commands.CommandRange;
 using SpreadsheetGear.Shapes;
 
 /// <summary>

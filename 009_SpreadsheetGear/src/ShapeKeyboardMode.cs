@@ -6,7 +6,7 @@ using SpreadsheetGear.Shapes;
 /// Keyboard mode used while drawing shapes are selected; keys the shape logic does not claim are
 /// passed back as unhandled.
 /// </summary>
-internal abstract class ShapeKeyboardMode : 忮
+internal abstract partial class ShapeKeyboardMode : 忮
 {
   private 溈 shapeState;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 
-internal abstract class ShapeResizeTracker : ShapeTracker
+internal abstract partial class ShapeResizeTracker : ShapeTracker
 {
     private HandleHit handle;
 

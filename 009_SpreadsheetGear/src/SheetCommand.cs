@@ -9,7 +9,7 @@ using SpreadsheetGear.Windows.Controls;
 /// Base for commands that act on one sheet. ChartSheet is null whenever the sheet is not a chart
 /// sheet.
 /// </summary>
-internal abstract class SheetCommand : Command
+internal abstract partial class SheetCommand : Command
 {
     private ISheet sheet;
 

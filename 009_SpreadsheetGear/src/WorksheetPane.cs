@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using SpreadsheetGear;
 using SpreadsheetGear.Shapes;
 
-internal abstract class WorksheetPane : UIElement.Container, IWorksheetPane
+internal abstract partial class WorksheetPane : UIElement.Container, IWorksheetPane
 {
     private readonly SheetView view;
     private readonly PaneGrid grid;
@@ -1321,7 +1321,7 @@ internal abstract class WorksheetPane : UIElement.Container, IWorksheetPane
         internal IntSize Size;
     }
 
-    internal class PaneList : UIElement.UIList<WorksheetPane>.SurfaceList
+    internal partial class PaneList : UIElement.UIList<WorksheetPane>.SurfaceList
     {
         private readonly SheetView view;
 

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-internal class 冭
+internal partial class 冭
 {
     /// <summary>
     /// Shared by every registry instance and keyed by the short type name, so two types with the

@@ -1,3 +1,4 @@
+using 曢 = SpreadsheetGear.Windows.Shapes.曢;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

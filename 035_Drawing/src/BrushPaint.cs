@@ -22,28 +22,28 @@ internal class BrushPaint : ShapeFiller {
     internal SolidBrush GetSolidBrush() {
         return (SolidBrush)brush;
     }
-    internal override void 핽(GdiRenderer2 renderer, Rectangle bounds) {
+    internal override void FillEllipse(GdiRenderer2 renderer, Rectangle bounds) {
         renderer.Canvas().FillEllipse(brush, bounds);
     }
-    internal override void 헖(GdiRenderer2 renderer, GraphicsPath path) {
+    internal override void FillPath(GdiRenderer2 renderer, GraphicsPath path) {
         renderer.Canvas().FillPath(brush, path);
     }
-    internal override void 혯(GdiRenderer2 renderer, int x, int y, int width, int height, double startAngle, double sweepAngle) {
+    internal override void FillPie(GdiRenderer2 renderer, int x, int y, int width, int height, double startAngle, double sweepAngle) {
         renderer.Canvas().FillPie(brush, x, y, width, height, (float)startAngle, (float)sweepAngle);
     }
-    internal override void 횈(GdiRenderer2 renderer, System.Drawing.Point[] points) {
+    internal override void FillPolygon(GdiRenderer2 renderer, System.Drawing.Point[] points) {
         renderer.Canvas().FillPolygon(brush, points);
     }
-    internal override void 훡(GdiRenderer2 renderer, PointF[] points) {
+    internal override void FillPolygon(GdiRenderer2 renderer, PointF[] points) {
         renderer.Canvas().FillPolygon(brush, points);
     }
-    internal override void 휺(GdiRenderer2 renderer, Rectangle bounds) {
+    internal override void FillRectangle(GdiRenderer2 renderer, Rectangle bounds) {
         renderer.Canvas().FillRectangle(brush, bounds);
     }
-    internal override void 힓(GdiRenderer2 renderer, RectangleF bounds) {
+    internal override void FillRectangle(GdiRenderer2 renderer, RectangleF bounds) {
         renderer.Canvas().FillRectangle(brush, bounds);
     }
-    internal override void ퟬ(GdiRenderer2 renderer, int x, int y, int width, int height) {
+    internal override void FillRectangle(GdiRenderer2 renderer, int x, int y, int width, int height) {
         renderer.Canvas().FillRectangle(brush, x, y, width, height);
     }
     internal override void Dispose() {

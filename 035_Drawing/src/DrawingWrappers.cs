@@ -58,7 +58,7 @@ internal class GdiImageServices : 豻 {
   }
 }
 
-internal class LinearGradientFill : GradientBrushBase {
+internal partial class LinearGradientFill : GradientBrushBase {
   private readonly System.Drawing.Drawing2D.LinearGradientBrush gradientBrush;
 
   private LinearGradientFill(
@@ -73,7 +73,7 @@ internal class LinearGradientFill : GradientBrushBase {
     return this.gradientBrush.Transform;
   }
 
-  protected override void __n0e98ba545f06a3ec2e6dadca(System.Drawing.Drawing2D.Matrix matrix) {
+  protected override void SetMatrix(System.Drawing.Drawing2D.Matrix matrix) {
     this.gradientBrush.Transform = matrix;
   }
 
@@ -89,15 +89,15 @@ internal class LinearGradientFill : GradientBrushBase {
     this.gradientBrush.Dispose();
   }
 
-  internal override void 핽(GdiRenderer2 renderer, System.Drawing.Rectangle bounds) {
+  internal override void FillEllipse(GdiRenderer2 renderer, System.Drawing.Rectangle bounds) {
     base.PaintWithRect(bounds, () => renderer.Canvas().FillEllipse(this.gradientBrush, bounds));
   }
 
-  internal override void 헖(GdiRenderer2 renderer, System.Drawing.Drawing2D.GraphicsPath path) {
+  internal override void FillPath(GdiRenderer2 renderer, System.Drawing.Drawing2D.GraphicsPath path) {
     base.PaintWithRect(path.GetBounds(), () => renderer.Canvas().FillPath(this.gradientBrush, path));
   }
 
-  internal override void 혯(
+  internal override void FillPie(
     GdiRenderer2 renderer,
     int x,
     int y,
@@ -111,23 +111,23 @@ internal class LinearGradientFill : GradientBrushBase {
     base.PaintWithTransform(new 酙((float) x, (float) y, (float) width, (float) height), () => renderer.Canvas().FillPie(this.gradientBrush, (float) x, (float) y, (float) width, (float) height, 蛫.__nd4fe012e34da90638e4e5613(startAngle), 蛫.__nd4fe012e34da90638e4e5613(sweepAngle)));
   }
 
-  internal override void 횈(GdiRenderer2 renderer, System.Drawing.Point[] points) {
+  internal override void FillPolygon(GdiRenderer2 renderer, System.Drawing.Point[] points) {
     base.PaintWithRect(GeometryHelper.GetBoundingRect(points), () => renderer.Canvas().FillPolygon(this.gradientBrush, points));
   }
 
-  internal override void 훡(GdiRenderer2 renderer, System.Drawing.PointF[] points) {
+  internal override void FillPolygon(GdiRenderer2 renderer, System.Drawing.PointF[] points) {
     base.PaintWithRect(GeometryHelper.GetBoundingRectF(points), () => renderer.Canvas().FillPolygon(this.gradientBrush, points));
   }
 
-  internal override void 휺(GdiRenderer2 renderer, System.Drawing.Rectangle rectangle) {
+  internal override void FillRectangle(GdiRenderer2 renderer, System.Drawing.Rectangle rectangle) {
     base.PaintWithRect(rectangle, () => renderer.Canvas().FillRectangle(this.gradientBrush, rectangle));
   }
 
-  internal override void 힓(GdiRenderer2 renderer, System.Drawing.RectangleF rectangle) {
+  internal override void FillRectangle(GdiRenderer2 renderer, System.Drawing.RectangleF rectangle) {
     base.PaintWithRect(rectangle, () => renderer.Canvas().FillRectangle(this.gradientBrush, rectangle));
   }
 
-  internal override void ퟬ(
+  internal override void FillRectangle(
     GdiRenderer2 renderer,
     int x,
     int y,
@@ -426,7 +426,7 @@ internal class PenStroke : 轃
   }
 }
 
-internal class PathGradientFill : GradientBrushFiller {
+internal partial class PathGradientFill : GradientBrushFiller {
 
   private PathGradientFill(
     System.Drawing.Drawing2D.PathGradientBrush brush,
@@ -436,7 +436,7 @@ internal class PathGradientFill : GradientBrushFiller {
   }
 }
 
-internal class PathGradientAlternateFill : GradientBrushFiller {
+internal partial class PathGradientAlternateFill : GradientBrushFiller {
 
   private PathGradientAlternateFill(
     System.Drawing.Drawing2D.PathGradientBrush brush,

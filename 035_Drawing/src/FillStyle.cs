@@ -4,21 +4,21 @@ using SpreadsheetGear.Shapes;
 
 #region class ShapeGradientFillStyle 
 
-partial class ShapeGradientFillStyle : GradientBrushBase
+partial class LinearGradientFill : GradientBrushBase
 {
 	internal class LinearGradientFactory : GradientBrushBase.GradientStopsFill
 	{
-		internal LinearGradientFactory(IFillFormat fill, bool interior, ShapeRendering.IPaintContext paintContext)
-			: base(fill, interior ? FillForColorOption.Interior : FillForColorOption.Outline, paintContext)
+		internal LinearGradientFactory(IFillFormat fill, bool interior, 軪.__nd3d5aef8d9089b9a45e08a37 paintContext)
+			: base(fill, interior ? 艦.絃 : 艦.魧, paintContext)
 		{
 		}
 
-		internal LinearGradientFactory(GradientStop[] gradientStops, FillContext fillContext, ShapeRendering.IPaintContext paintContext)
+		internal LinearGradientFactory(SpreadsheetGear.Shapes.訌[] gradientStops, FillContext fillContext, 軪.__nd3d5aef8d9089b9a45e08a37 paintContext)
 			: base(gradientStops, fillContext, paintContext)
 		{
 		}
 
-		protected override ShapeFiller CreateInterpolatedBrush(ColorBlend colorBlend, WrapMode wrapMode)
+		protected override ShapeFiller CreatePathBrush(ColorBlend colorBlend, WrapMode wrapMode)
 		{
 			var interpolationColors = colorBlend.Colors;
 			var start = interpolationColors[0];
@@ -26,20 +26,20 @@ partial class ShapeGradientFillStyle : GradientBrushBase
 			// Built over a unit square centred on the origin at 0 degrees. The first and last
 			// blend colours only seed the brush, since InterpolationColors then replaces them with
 			// the full blend. colorBlend must hold at least one colour.
-			var brush = new LinearGradientBrush(new RectangleF(-.5f, -.5f, 1, 1), start, end, 0);
+			var brush = new LinearGradientBrush(new RectangleF(-.5f, -.5f, 1, 1), start, end, 0f);
 			brush.InterpolationColors = colorBlend;
 			brush.WrapMode = wrapMode;
-			return new ShapeGradientFillStyle(brush, GetFillContext());
+			return new LinearGradientFill(brush, GetFillContext());
 		}
 
-		protected override ShapeFiller CreateBlendBrush(Color color1, Color color2, Blend blend, WrapMode wrapMode)
+		protected override ShapeFiller CreateRadialBrush(Color color1, Color color2, Blend blend, WrapMode wrapMode)
 		{
 			// Same unit square and angle; the Blend factors shape the falloff between the two
 			// colours.
-			var brush = new LinearGradientBrush(new RectangleF(-.5f, -.5f, 1, 1), color1, color2, 0);
+			var brush = new LinearGradientBrush(new RectangleF(-.5f, -.5f, 1, 1), color1, color2, 0f);
 			brush.Blend = blend;
 			brush.WrapMode = wrapMode;
-			return new ShapeGradientFillStyle(brush, GetFillContext());
+			return new LinearGradientFill(brush, GetFillContext());
 		}
 	}
 }
@@ -62,12 +62,12 @@ partial class PathGradientFill : GradientBrushFiller
 			PathGraphicsStatic.AddRectangle(new RectangleF(-.5f, -.5f, 1f, 1f));
 		}
 
-		internal PathGradientFactory(IFillFormat fill, bool interior, ShapeRendering.IPaintContext paintContext)
+		internal PathGradientFactory(IFillFormat fill, bool interior, 軪.__nd3d5aef8d9089b9a45e08a37 paintContext)
 			: base(fill, interior, paintContext)
 		{
 		}
 
-		internal PathGradientFactory(GradientStop[] gradientStops, FillContext fillContext, ShapeRendering.IPaintContext paintContext)
+		internal PathGradientFactory(SpreadsheetGear.Shapes.訌[] gradientStops, FillContext fillContext, 軪.__nd3d5aef8d9089b9a45e08a37 paintContext)
 			: base(gradientStops, fillContext, paintContext)
 		{
 		}
@@ -92,15 +92,15 @@ partial class PathGradientAlternateFill : GradientBrushFiller
 {
 	internal partial class ShapePathGradientFactory : GradientBrushFiller.PathGradientFillBase
 	{
-		internal ShapePathGradientFactory(IGraphicsCore graphicsCore, IFillFormat fill, bool interior, ShapeRendering.IPaintContext paintContext)
+		internal ShapePathGradientFactory(IGraphicsCore graphicsCore, IFillFormat fill, bool interior, 軪.__nd3d5aef8d9089b9a45e08a37 paintContext)
 			: base(fill, interior, paintContext)
 		{
 			// The gradient follows the shape's own outline instead of the shared unit square.
-			ShapePath path = paintContext.CreatePath(graphicsCore);
+			SpreadsheetGear.Drawing.ShapePath path = paintContext.CreatePath(graphicsCore);
 			PathGraphics = GeometryHelper.GetPath(path);
 		}
 
-		internal override bool IsCustomGradient { get { return false; } }
+		internal override bool IsCustomGradient() { return false; }
 
 		protected override GraphicsPath PathForFillStyle { get { return PathGraphics; } }
 		/// <summary>

@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 
-internal class GeometryHelper : 蛫 {
+internal partial class GeometryHelper : 蛫 {
     static GeometryHelper() {
         DefaultStringFormat = new StringFormat();
         DefaultStringFormat.FormatFlags = StringFormatFlags.MeasureTrailingSpaces;

@@ -4,7 +4,7 @@ using SpreadsheetGear.Shapes;
 
 internal abstract partial class GradientBrushBase : ShapeFiller
 {
-	internal abstract class GradientStopsFill : 襚
+	internal abstract partial class GradientStopsFill : 襚
 	{
 		private static readonly float[] OpaqueFactors;
 		private static readonly float[] LinearPositions;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-internal abstract class GradientBrushBase : ShapeFiller {
+internal abstract partial class GradientBrushBase : ShapeFiller {
     protected GradientBrushBase(観 fillState) {
         state = fillState;
         transformMatrix = new Matrix();

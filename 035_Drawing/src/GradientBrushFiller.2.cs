@@ -2,9 +2,9 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using SpreadsheetGear.Shapes;
 
-internal abstract class GradientBrushFiller : GradientBrushBase
+internal abstract partial class GradientBrushFiller : GradientBrushBase
 {
-	internal abstract class PathGradientFillBase : GradientBrushBase.GradientStopsFill
+	internal abstract partial class PathGradientFillBase : GradientBrushBase.GradientStopsFill
 	{
 		internal PathGradientFillBase(IFillFormat fillFormat, bool convertProportion, 軪.__nd3d5aef8d9089b9a45e08a37 forceNonIndexedColorSchemeForAutomaticFill)
 			: base(fillFormat, convertProportion ? 艦.絃 : 艦.魧, forceNonIndexedColorSchemeForAutomaticFill) {}
@@ -12,9 +12,9 @@ internal abstract class GradientBrushFiller : GradientBrushBase
 		internal PathGradientFillBase(訌[] stops, 観 rect, 軪.__nd3d5aef8d9089b9a45e08a37 forceNonIndexedColorSchemeForAutomaticFill)
 			: base(stops, rect, forceNonIndexedColorSchemeForAutomaticFill) {}
 
-		protected abstract System.Drawing.Drawing2D.GraphicsPath 푲();
+		protected abstract System.Drawing.Drawing2D.GraphicsPath PathForFillStyle { get; }
 
-		protected abstract ShapeFiller 퓋(System.Drawing.Drawing2D.PathGradientBrush brush);
+		protected abstract ShapeFiller CreateGradientBrushWrapper(System.Drawing.Drawing2D.PathGradientBrush brush);
 
 		protected override ShapeFiller CreatePathBrush(System.Drawing.Drawing2D.ColorBlend colorBlend, WrapMode wrapMode)
 		{
@@ -31,7 +31,7 @@ internal abstract class GradientBrushFiller : GradientBrushBase
 				brush.CenterPoint = GeometryHelper.ToPointF(base.__nd4fe012e34da90638e4e5613().__nd4fe012e34da90638e4e5613());
 				brush.FocusScales = GeometryHelper.ToPointF(base.__nd4fe012e34da90638e4e5613().__nd3d5aef8d9089b9a45e08a37());
 			}
-			return 퓋(brush);
+			return CreateGradientBrushWrapper(brush);
 		}
 
 		protected override ShapeFiller CreateRadialBrush(System.Drawing.Color surround, System.Drawing.Color center, System.Drawing.Drawing2D.Blend blend, WrapMode wrapMode)
@@ -47,12 +47,12 @@ internal abstract class GradientBrushFiller : GradientBrushBase
 				pathBrush.WrapMode = wrapMode;
 				brush = pathBrush;
 			}
-			return 퓋(brush);
+			return CreateGradientBrushWrapper(brush);
 		}
 
 		private System.Drawing.Drawing2D.GraphicsPath CreateGradientPath()
 		{
-			System.Drawing.Drawing2D.GraphicsPath path = 푲();
+			System.Drawing.Drawing2D.GraphicsPath path = PathForFillStyle;
 			System.Drawing.RectangleF bounds = path.GetBounds();
 			// A path with zero width or height would make a degenerate brush; a unit square is
 			// added first.

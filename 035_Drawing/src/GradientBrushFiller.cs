@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 /// Fills shapes with a path gradient brush. Every fill moves the brush transform to fit the shape's
 /// bounds, draws, and resets it afterwards, so one brush can serve shapes of any size and place.
 /// </summary>
-abstract class GradientBrushFiller : GradientBrushBase
+abstract partial class GradientBrushFiller : GradientBrushBase
 {
   /// <summary>
   /// Owned by this filler and released in Dispose2.

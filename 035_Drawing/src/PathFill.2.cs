@@ -22,12 +22,12 @@ internal partial class PathFill : GradientBrushFiller
 		}
 
 		// Ideal circle of radius 0.5 and center (0,0).
-		protected override System.Drawing.Drawing2D.GraphicsPath 푲()
+		protected override System.Drawing.Drawing2D.GraphicsPath PathForFillStyle
 		{
-			return unitCircle;
+			get { return unitCircle; }
 		}
 
-		protected override ShapeFiller 퓋(System.Drawing.Drawing2D.PathGradientBrush brush)
+		protected override ShapeFiller CreateGradientBrushWrapper(System.Drawing.Drawing2D.PathGradientBrush brush)
 		{
 			// The brush is paired with the fill's state so related brushes can share it.
 			return new PathFill(brush, base.__nd4fe012e34da90638e4e5613());

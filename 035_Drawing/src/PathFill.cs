@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 /// A path gradient whose ellipse is grown to enclose the whole shape, so corners do not fall
 /// outside the gradient.
 /// </summary>
-class PathFill : GradientBrushFiller
+partial class PathFill : GradientBrushFiller
 {
   PathFill(PathGradientBrush brush, GradientDefinition gradient) : base(brush, gradient)
   {

@@ -6,7 +6,7 @@ using System.Drawing.Imaging;
 /// Abstract base class for paint objects which fill shapes on the
 /// System.Drawing.Graphics instance of a renderer.
 /// </summary>
-abstract class ShapeFiller : Paint
+abstract partial class ShapeFiller : 翷
 {
   internal override void Dispose()
   {

@@ -349,7 +349,7 @@ internal class GdiRenderer2 : 議
 		switch (A_0)
 		{
 		case __nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf.Linear:
-			return Cache().GetBrush(new ヿ.LinearGradientFactory(A_1, A_2, A_3));
+			return Cache().GetBrush(new LinearGradientFill.LinearGradientFactory(A_1, A_2, A_3));
 		case __nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf.Rectangular:
 			return Cache().GetBrush(new PathGradientFill.PathGradientFactory(A_1, A_2, A_3));
 		default:
@@ -462,7 +462,7 @@ internal class GdiRenderer2 : 議
 		if (A_0 != (翷)null)
 		{
 			Rectangle rectangle = GeometryHelper.ToRectangle(A_1);
-			GeometryHelper.AsPaint(A_0).핽(this, rectangle);
+			GeometryHelper.AsPaint(A_0).FillEllipse(this, rectangle);
 		}
 	}
 
@@ -496,7 +496,7 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 議(轃 A_0, int A_1, int A_2, int A_3, int A_4)
+	internal virtual void 議(轃 A_0, int A_1, int A_2, int A_3, int A_4)
 	{
 		if (A_0 != (轃)null)
 		{
@@ -536,7 +536,7 @@ internal class GdiRenderer2 : 議
 		if (A_0 != (翷)null)
 		{
 			GraphicsPath path = GeometryHelper.GetPath(A_1);
-			GeometryHelper.AsPaint(A_0).헖(this, path);
+			GeometryHelper.AsPaint(A_0).FillPath(this, path);
 		}
 	}
 
@@ -560,7 +560,7 @@ internal class GdiRenderer2 : 議
 		if (A_0 != (翷)null)
 		{
 			Point[] points = GeometryHelper.ToPoints(A_1, A_2, A_3);
-			GeometryHelper.AsPaint(A_0).횈(this, points);
+			GeometryHelper.AsPaint(A_0).FillPolygon(this, points);
 		}
 	}
 
@@ -573,7 +573,7 @@ internal class GdiRenderer2 : 議
 			Point[] points = GeometryHelper.ToPoints(A_2, A_3, A_4);
 			if (A_0 != (翷)null)
 			{
-				GeometryHelper.AsPaint(A_0).횈(this, points);
+				GeometryHelper.AsPaint(A_0).FillPolygon(this, points);
 			}
 			if (A_1 != (轃)null)
 			{
@@ -598,7 +598,7 @@ internal class GdiRenderer2 : 議
 		if (A_0 != (翷)null)
 		{
 			Rectangle rectangle = GeometryHelper.ToRectangle(A_1);
-			GeometryHelper.AsPaint(A_0).휺(this, rectangle);
+			GeometryHelper.AsPaint(A_0).FillRectangle(this, rectangle);
 		}
 	}
 
@@ -606,7 +606,7 @@ internal class GdiRenderer2 : 議
 	{
 		if (A_0 != (翷)null)
 		{
-			GeometryHelper.AsPaint(A_0).ퟬ(this, A_1, A_2, A_3, A_4);
+			GeometryHelper.AsPaint(A_0).FillRectangle(this, A_1, A_2, A_3, A_4);
 		}
 	}
 
@@ -1080,7 +1080,7 @@ internal class GdiRenderer2 : 議
 				switch (((__nf775e23a631e9b5ed3bb5475)(object)A_0).샺())
 				{
 				case __nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf.Linear:
-					return Cache().GetBrush(new ヿ.LinearGradientFactory(A_0, A_1, A_2));
+					return Cache().GetBrush(new LinearGradientFill.LinearGradientFactory(A_0, A_1, A_2));
 				case __nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf.Rectangular:
 					return Cache().GetBrush(new PathGradientFill.PathGradientFactory(A_0, A_1, A_2));
 				case __nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf.Radial:
@@ -1097,7 +1097,7 @@ internal class GdiRenderer2 : 議
 						}
 						finally
 						{
-							A_2.__nd3d5aef8d9089b9a45e08a37();
+							((dynamic)A_2).__nd3d5aef8d9089b9a45e08a37();
 						}
 					}
 					return Cache().GetBrush(new PathFill.EllipsePathFill(A_0, A_1, A_2));

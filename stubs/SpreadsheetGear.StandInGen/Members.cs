@@ -14,21 +14,22 @@ static partial class Gen
 		var m = p.Comp.GetSemanticModel(tree);
 		bool ok = d.Id switch
 		{
-			"CS1061" or "CS0117" or "CS1501" or "CS1929" => MissingMember(p, node, m, d.Id),
+			"CS1061" or "CS0117" or "CS1501" or "CS1929" or "CS0411" or "CS1973" => MissingMember(p, node, m, d.Id),
 			"CS0103" => !Consumed.Contains(d.Location) && MissingName(p, node, m),
 			"CS0115" or "CS0539" => BaseMember(p, node, m, d.Id),
-			"CS0538" => FlipToInterface(node, m),
+			"CS0538" or "CS1721" or "CS1722" => FlipToInterface(node, m),
 			"CS1729" => Ctor(p, node, m),
 			"CS1579" => Special(node, m, "GetEnumerator()", "{0}global::System.Collections.Generic.IEnumerator<dynamic> GetEnumerator() { yield break; }", null),
 			"CS1674" => Special(node, m, "Dispose()", "{0}void Dispose() { }", "global::System.IDisposable"),
 			"CS0021" => Special(node, m, "this[]", "{0}dynamic this[params object[] index] { get => default; set { } }", null),
-			"CS0150" => ToEnum(node, m),
+			"CS0150" or "CS1736" or "CS0182" => ToEnum(node, m),
 			"CS1503" or "CS0029" or "CS0266" or "CS0030" => Conversion(p, node, m, d.Id),
 			"CS0039" or "CS8121" => Relate(p, node, m),
 			"CS0535" or "CS0738" => Implement(p, node, m),
-			"CS1977" or "CS1975" => Retype(p, node, m),
+			"CS1977" or "CS1975" or "CS1976" => Retype(p, node, m),
+			"CS8133" => Tuple(node, m),
 			"CS0540" => AddIface(p, node, m),
-			"CS0120" => ColorColor(p, node, m),
+			"CS0120" => ColorColor(p, node, m) || MakeStatic(node, m),
 			"CS0019" => Operator(p, node, m),
 			"CS0104" => Relocate(p, node, m),
 			_ => false
@@ -69,25 +70,31 @@ static partial class Gen
 	static bool MissingMember(Proj p, SyntaxNode node, SemanticModel m, string id)
 	{
 		var name = node as SimpleNameSyntax ?? node.DescendantNodesAndSelf().OfType<SimpleNameSyntax>().LastOrDefault();
-		if (id is "CS1501" or "CS1929" && node is not SimpleNameSyntax)
+		if (id is "CS1501" or "CS1929" or "CS0411" or "CS1973" && !(node is SimpleNameSyntax sn0 && !(sn0.Parent is MemberAccessExpressionSyntax pa && pa.Expression == sn0)))
 		{
 			var inv = node.AncestorsAndSelf().OfType<InvocationExpressionSyntax>().FirstOrDefault();
+			if (node.Parent is MemberAccessExpressionSyntax { Parent: InvocationExpressionSyntax outer } rm && rm.Expression == node) inv = outer;   // the diagnostic marks the receiver
 			name = inv?.Expression switch { MemberAccessExpressionSyntax ma => ma.Name, SimpleNameSyntax s => s, MemberBindingExpressionSyntax b => b.Name, _ => null };
+			if (node.Parent is MemberAccessExpressionSyntax vm && vm.Expression == node && vm.Parent is not InvocationExpressionSyntax) name = vm.Name;   // x.Left: a value
 		}
 		if (name == null) return false;
 		if (name.Parent is not (MemberAccessExpressionSyntax or MemberBindingExpressionSyntax or AssignmentExpressionSyntax))
 			return MissingName(p, name, m);
 		var recv = Receiver(name, m, out var isStatic);
 		if (recv == null) return false;
+		// an extension (Union, Last, Count) that cannot infer its type on a stand-in: the stand-in gets the member
+		if (id == "CS0411" && GOf(recv) == null && DeclaringProj(recv) == null) return false;
 		return AddUse(p, recv, name, m, isStatic, id);
 	}
 
 	static bool AddUse(Proj p, ITypeSymbol recv, SimpleNameSyntax name, SemanticModel m, bool isStatic, string id)
 	{
 		var g = recv.TypeKind == TypeKind.Error || IsGenerated(recv) ? Lookup(recv) : null;
-		if (isStatic && recv is INamedTypeSymbol ont && LooksTypeName(name.Identifier.ValueText) && name.Parent is MemberAccessExpressionSyntax pm
+		var colorColor = name.Parent is MemberAccessExpressionSyntax { Expression: IdentifierNameSyntax cc } && cc.Identifier.ValueText == recv.Name;   // UIJob.Usage.X where UIJob is also a property
+		if ((isStatic || colorColor) && recv is INamedTypeSymbol ont && LooksTypeName(name.Identifier.ValueText) && name.Parent is MemberAccessExpressionSyntax pm
 			&& pm.Parent is MemberAccessExpressionSyntax pm2 && pm2.Expression == pm
-			&& pm.Ancestors().Any(a => a is CaseSwitchLabelSyntax || a is ConstantPatternSyntax || a is AttributeArgumentSyntax))
+			&& (pm.Ancestors().Any(a => a is CaseSwitchLabelSyntax || a is ConstantPatternSyntax || a is AttributeArgumentSyntax)
+				|| pm2.Parent is ArgumentSyntax && LooksTypeName(pm2.Name.Identifier.ValueText)))   // O.T.A handed on as an argument
 		{
 			NestedVote(p, ont, name, pm, pm2.Name);
 			return true;
@@ -295,6 +302,21 @@ static partial class Gen
 		return AddTo(g.Members, key, text.Replace("{0}", g.Kind == "interface" ? "" : "public virtual "), 1);
 	}
 
+	/// <summary>A nested class that only ever shows named static values (O.T.A, O.T.B) is an enum: a dynamic value would make each call dynamic.</summary>
+	static void FlipEnums()
+	{
+		foreach (var g in Types.Values)
+		{
+			if (g.Outer == null || g.Kind != "class" || g.Base != null || g.Ifaces.Count > 0 || g.Members.Count == 0 || Flips.ContainsKey(g.Key)) continue;
+			if (Types.Values.Any(n => n.Outer == g.Full) || g.Members.Values.Any(v => !v.text.StartsWith("public static dynamic ") || v.text.Contains('('))) continue;
+			g.Kind = "enum";
+			Flips[g.Key] = "enum";
+			g.EnumVals.AddRange(g.Members.Keys.Select(k => k.Replace("static ", "")).Distinct());
+			g.Members.Clear();
+			changes++;
+		}
+	}
+
 	static bool ToEnum(SyntaxNode node, SemanticModel m)
 	{
 		var ma = node as MemberAccessExpressionSyntax ?? node.DescendantNodesAndSelf().OfType<MemberAccessExpressionSyntax>().FirstOrDefault();
@@ -319,7 +341,8 @@ static partial class Gen
 		if (id == "CS1503")
 		{
 			var arg = node.AncestorsAndSelf().OfType<ArgumentSyntax>().FirstOrDefault();
-			if (arg?.Parent?.Parent is not ExpressionSyntax call) return false;
+			if (arg?.Parent?.Parent is not (ExpressionSyntax or ConstructorInitializerSyntax)) return false;
+			var call = arg.Parent.Parent;
 			src = m.GetTypeInfo(arg.Expression).Type;
 			var si = m.GetSymbolInfo(call);
 			var index = ((ArgumentListSyntax)arg.Parent).Arguments.IndexOf(arg);
@@ -342,13 +365,17 @@ static partial class Gen
 			if (e is CastExpressionSyntax ce0 && RelateTypes(m.GetTypeInfo(ce0.Expression).Type, m.GetTypeInfo(ce0.Type).Type)) return true;
 			if (e is CastExpressionSyntax ce) { src = m.GetTypeInfo(ce.Expression).Type; dst = m.GetTypeInfo(ce.Type).Type; }
 			else if (e != null) { var ti = m.GetTypeInfo(e); src = ti.Type; dst = ti.ConvertedType; }
+			// a branch of c ? x : y takes the type the whole expression goes to
+			if (e?.Parent is ConditionalExpressionSyntax ce2 && ce2.Condition != e && SymbolEqualityComparer.Default.Equals(src, dst))
+				dst = m.GetTypeInfo(ce2).ConvertedType is { TypeKind: not TypeKind.Error } ct && !SymbolEqualityComparer.Default.Equals(ct, src) ? ct
+					: m.GetTypeInfo(ce2.WhenTrue == e ? ce2.WhenFalse : ce2.WhenTrue).Type;
 		}
 		if (src == null || dst == null || SymbolEqualityComparer.Default.Equals(src, dst)) return false;
 		if (src.SpecialType == SpecialType.System_Object || dst.SpecialType == SpecialType.System_Object || src is IDynamicTypeSymbol || dst is IDynamicTypeSymbol) return false;
 		var gs = GOf(src); var gd = GOf(dst);
 		if (gs?.Kind == "enum" && !Flips.ContainsKey(gs.Key) && dst.SpecialType == SpecialType.None && dst.TypeKind != TypeKind.Enum && gd == null) { EnumToClass(gs); return true; }
 		if (Render(src, new(), new()) is "dynamic" || Render(dst, new(), new()) is "dynamic" || Render(src, new(), new()) == Render(dst, new(), new())) return false;
-		if (src.DeclaredAccessibility != Accessibility.Public && GOf(src) == null || dst.DeclaredAccessibility != Accessibility.Public && GOf(dst) == null) return false;
+		if (src.DeclaredAccessibility != Accessibility.Public && GOf(src) == null || dst.DeclaredAccessibility != Accessibility.Public && GOf(dst) == null) return CrossOp(src, dst, id);
 		for (var b = dst.BaseType; b != null; b = b.BaseType) if (SymbolEqualityComparer.Default.Equals(b, src)) return false;
 		for (var b = src.BaseType; b != null; b = b.BaseType) if (SymbolEqualityComparer.Default.Equals(b, dst)) return false;
 		if (gs != null && gd != null && (Derives(gd, gs) || Derives(gs, gd))) return false;
@@ -356,7 +383,7 @@ static partial class Gen
 		{
 			var nt = new HashSet<string>();
 			Render(dst, nt, new());
-			if (!CanHost(gs, nt)) return false;
+			if (!CanHost(gs, nt)) return CrossOp(src, dst, id);
 			if (dst.TypeKind == TypeKind.Interface || gd?.Kind == "interface")
 			{
 				var r = Render(dst, gs.Tags, gs.Refs);
@@ -377,8 +404,28 @@ static partial class Gen
 		if (gd != null && gd.Kind == "class" && dst is INamedTypeSymbol && src.TypeKind != TypeKind.Interface && src is not ITypeParameterSymbol)
 		{
 			if (gd.Base != null && src.TypeKind == TypeKind.Class && Render(src, new(), new()) == gd.Base) return false;
+			var st = new HashSet<string>();
+			Render(src, st, new());
+			if (!CanHost(gd, st)) return CrossOp(src, dst, id);
 			var rs = Render(src, gd.Tags, gd.Refs);
 			return AddTo(gd.Members, "op<" + rs, "public static " + (id == "CS0030" ? "explicit" : "implicit") + " operator " + gd.Full + "(" + rs + " value) => default;", 1);
+		}
+		return CrossOp(src, dst, id);
+	}
+
+	/// <summary>A conversion the stand-in cannot hold (it cannot name the later project's type): the fragment's own class holds it.</summary>
+	static bool CrossOp(ITypeSymbol src, ITypeSymbol dst, string id)
+	{
+		if (src.TypeKind == TypeKind.Interface || dst.TypeKind == TypeKind.Interface || src is not INamedTypeSymbol || dst is not INamedTypeSymbol) return false;
+		for (var b = dst.BaseType; b != null; b = b.BaseType) if (SymbolEqualityComparer.Default.Equals(b, src) || b.TypeKind == TypeKind.Error) return false;
+		for (var b = src.BaseType; b != null; b = b.BaseType) if (SymbolEqualityComparer.Default.Equals(b, dst) || b.TypeKind == TypeKind.Error) return false;
+		foreach (var (own, other) in new[] { (dst, src), (src, dst) })
+		{
+			if (own is not INamedTypeSymbol { TypeKind: TypeKind.Class or TypeKind.Struct, IsStatic: false } on || GOf(own) != null || DeclaringProj(own) is not { } dp) continue;
+			var pt = PartialOf(dp, on);
+			var so = Render(src, pt.Tags, pt.Refs); var d = Render(dst, pt.Tags, pt.Refs);
+			if (so == "dynamic" || d == "dynamic") return false;
+			return AddTo(pt.Members, "op:" + so + ">" + d, "public static " + (id == "CS0030" ? "explicit" : "implicit") + " operator " + d + "(" + so + " value) => default;", 1);
 		}
 		return false;
 	}
@@ -415,6 +462,7 @@ static partial class Gen
 			cands = target?.InstanceConstructors.Where(x => x.Parameters.Length == args.Arguments.Count).ToList() ?? new();
 		}
 		cands = cands.Where(x => x.Parameters.Length == args.Arguments.Count || x.Parameters.Any(q => q.IsParams)).ToList();
+		if (call is ConstructorInitializerSyntax ci2 && m.GetDeclaredSymbol(ci2.Parent) is IMethodSymbol self) cands.RemoveAll(x => SymbolEqualityComparer.Default.Equals(x, self));
 		if (cands.Count == 0) return false;
 		var any = false;
 		for (var i = 0; i < args.Arguments.Count; i++)
@@ -425,6 +473,11 @@ static partial class Gen
 			var sym = m.GetSymbolInfo(e).Symbol ?? m.GetSymbolInfo(e).CandidateSymbols.FirstOrDefault();
 			if (sym == null || !IsGenerated(sym)) continue;
 			var pts = cands.Select(c => c.Parameters[Math.Min(i, c.Parameters.Length - 1)].Type).Distinct(SymbolEqualityComparer.Default).ToList();
+			// several overloads: the one whose parameter is named like the member (x.Workbook -> IWorkbook workbook)
+			if (pts.Count > 1)
+				pts = cands.Select(c => c.Parameters[Math.Min(i, c.Parameters.Length - 1)])
+					.Where(q => string.Equals(q.Name, sym.Name, StringComparison.OrdinalIgnoreCase) || q.Type.Name == sym.Name || q.Type.Name == "I" + sym.Name)
+					.Select(q => q.Type).Distinct(SymbolEqualityComparer.Default).ToList();
 			if (pts.Count != 1) continue;
 			var pt = (ITypeSymbol)pts[0];
 			var owner = sym.ContainingType;
@@ -437,10 +490,61 @@ static partial class Gen
 			{
 				var (text, prio) = members[k];
 				var at = text.IndexOf("dynamic " + sym.Name + (sym is IMethodSymbol ? "(" : " "), StringComparison.Ordinal);
-				if (at < 0 || k.Split('(')[0].Split('<')[0] != sym.Name) continue;
+				if (at < 0 || k.Replace("static ", "").Split('(')[0].Split('<')[0] != sym.Name) continue;
 				members[k] = (text[..at] + r + text[(at + "dynamic".Length)..], prio);
 				changes++; any = true;
 			}
+		}
+		return any;
+	}
+
+	/// <summary>T.X (X a stand-in member made from an instance use) in a static context: X is static.</summary>
+	static bool MakeStatic(SyntaxNode node, SemanticModel m)
+	{
+		var n = node as SimpleNameSyntax ?? node.DescendantNodesAndSelf().OfType<SimpleNameSyntax>().LastOrDefault();
+		if (n == null) return false;
+		var si = m.GetSymbolInfo(n);
+		var sym = si.Symbol ?? si.CandidateSymbols.FirstOrDefault();
+		if (sym == null || sym.IsStatic || !IsGenerated(sym) || sym is IMethodSymbol) return false;
+		// only through the type's name, where no value of that name is in scope (Bounds.Width of a property Bounds stays)
+		if (n.Parent is MemberAccessExpressionSyntax pm && pm.Name == n && (pm.Expression is not IdentifierNameSyntax tn || m.GetSymbolInfo(tn).Symbol is not INamedTypeSymbol
+			|| m.LookupSymbols(tn.SpanStart, name: tn.Identifier.ValueText).Any(x => x is IPropertySymbol or IFieldSymbol or ILocalSymbol or IParameterSymbol))) return false;
+		var at = m.GetEnclosingSymbol(n.SpanStart);
+		while (at is IMethodSymbol { MethodKind: MethodKind.AnonymousFunction or MethodKind.LocalFunction }) at = at.ContainingSymbol;
+		if (at == null || !at.IsStatic) return false;   // an instance context means a missing value of that name, not a static member
+		var owner = sym.ContainingType;
+		var members = GOf(owner)?.Members ?? (DeclaringProj(owner) is { } dp ? PartialOf(dp, owner).Members : null);
+		if (members == null || !members.TryGetValue(sym.Name, out var v) || !v.text.StartsWith("public ")) return false;
+		members.Remove(sym.Name);
+		members["static " + sym.Name] = ("public static " + v.text["public ".Length..].Replace("virtual ", ""), v.prio);
+		changes++;
+		return true;
+	}
+
+	/// <summary>var (a, b) = [await] x.M(...): the stand-in M returns a tuple of as many (dynamic) parts.</summary>
+	static bool Tuple(SyntaxNode node, SemanticModel m)
+	{
+		var asg = node.AncestorsAndSelf().OfType<AssignmentExpressionSyntax>().FirstOrDefault();
+		if (asg == null) return false;
+		var n = asg.Left.DescendantNodes().Count(x => x is SingleVariableDesignationSyntax || x is DiscardDesignationSyntax || x is ArgumentSyntax && x.Parent?.Parent == asg.Left);
+		n = asg.Left is DeclarationExpressionSyntax { Designation: ParenthesizedVariableDesignationSyntax pv } ? pv.Variables.Count : asg.Left is TupleExpressionSyntax te ? te.Arguments.Count : n;
+		var right = asg.Right is AwaitExpressionSyntax aw ? aw.Expression : asg.Right;
+		if (right is not InvocationExpressionSyntax inv || n < 2) return false;
+		var sym = m.GetSymbolInfo(inv).Symbol ?? m.GetSymbolInfo(inv).CandidateSymbols.FirstOrDefault();
+		if (sym is not IMethodSymbol ms || !IsGenerated(ms)) return false;
+		var owner = ms.ContainingType;
+		var members = GOf(owner)?.Members ?? (DeclaringProj(owner) is { } dp ? PartialOf(dp, owner).Members : null);
+		if (members == null) return false;
+		var tuple = "(" + string.Join(", ", Enumerable.Repeat("dynamic", n)) + ")";
+		var r = asg.Right is AwaitExpressionSyntax ? "global::System.Threading.Tasks.Task<" + tuple + ">" : tuple;
+		var any = false;
+		foreach (var k in members.Keys.ToList())
+		{
+			var (text, prio) = members[k];
+			var at = text.IndexOf("dynamic " + ms.Name + "(", StringComparison.Ordinal);
+			if (at < 0 || k.Replace("static ", "").Split('(')[0].Split('<')[0] != ms.Name) continue;
+			members[k] = (text[..at] + r + text[(at + "dynamic".Length)..], prio);
+			changes++; any = true;
 		}
 		return any;
 	}
@@ -468,6 +572,22 @@ static partial class Gen
 		if (n == null) return false;
 		var si = m.GetSymbolInfo(n);
 		var g = si.CandidateSymbols.OfType<ITypeSymbol>().Select(GOf).FirstOrDefault(x => x != null);
+		// a stand-in against a UI framework type in a UI project: the file means the framework's, named by an alias
+		var ui = si.CandidateSymbols.OfType<INamedTypeSymbol>().FirstOrDefault(t => GOf(t) == null && AsmTag.TryGetValue(t.ContainingAssembly?.Name ?? "", out var tg) && tg is "wpf" or "wf" or "dc");
+		if (g != null && ui != null && (p.Caps.Contains("wpf") || p.Caps.Contains("wf")) && n.Arity == 0 && !n.SyntaxTree.FilePath.Contains("/StandIn/"))
+		{
+			if (!UsingEdits.TryGetValue(n.SyntaxTree.FilePath, out var set)) UsingEdits[n.SyntaxTree.FilePath] = set = new();
+			if (set.Add(n.Identifier.ValueText + " = " + ui.ToDisplayString())) changes++;
+			return true;
+		}
+		// two stand-ins, one of them nested in a type the file imports with using static: the file means that one
+		var nested = si.CandidateSymbols.OfType<INamedTypeSymbol>().FirstOrDefault(t => GOf(t) != null && t.ContainingType != null);
+		if (nested != null && si.CandidateSymbols.Length == 2 && si.CandidateSymbols.All(c => c is ITypeSymbol ct && GOf(ct) != null) && n.Arity == 0 && !n.SyntaxTree.FilePath.Contains("/StandIn/"))
+		{
+			if (!UsingEdits.TryGetValue(n.SyntaxTree.FilePath, out var set)) UsingEdits[n.SyntaxTree.FilePath] = set = new();
+			if (set.Add(n.Identifier.ValueText + " = " + OuterName(nested.ContainingType).Replace("global::", "") + "." + nested.Name)) changes++;
+			return true;
+		}
 		if (g == null || g.Cands == null || g.NsFixed || g.Outer != null) return false;
 		var (seen, _) = Candidates(n);
 		var next = g.Cands.Where(c => c != "" && !seen.Contains(c)).OrderByDescending(c => c.Length).FirstOrDefault();
@@ -560,7 +680,17 @@ static partial class Gen
 			if (g.Base != null && (n == g.Base.Split('<')[0] || !Types.Values.Any(o => o.Full == g.Base.Split('<')[0]) && !Types.Values.Any(o => o.Full == n))) return true;
 			var other = Types.Values.FirstOrDefault(o => o.Full == n);
 			if (other != null && (Derives(other, g) || Derives(g, other))) return true;
+			// or derives through a type the fragments declare
+			if (DerivesIn(n, g.Full) || DerivesIn(g.Full, n)) return true;
 		}
+		return false;
+	}
+
+	static bool DerivesIn(string a, string b)
+	{
+		foreach (var p in Projs)
+			for (var t = p.Comp?.GetTypeByMetadataName(a.Replace("global::", ""))?.BaseType; t != null; t = t.BaseType)
+				if (t.ToDisplayString(Fq) == b) return true;
 		return false;
 	}
 
@@ -695,8 +825,9 @@ static partial class Gen
 					}
 				}
 				var home = Projs.FirstOrDefault(p => req.IsSubsetOf(CapsOf(p)) && g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
-				g.Homes = home != null ? new HashSet<string> { home.Name } : g.Users.Where(u => req.IsSubsetOf(CapsOf(ProjOf(u)))).ToHashSet();
-				if (home == null) g.Homes = new HashSet<string>(g.Users);
+				// no project has all it needs: the last one every user sees holds it, without the members it cannot name
+				home ??= Projs.LastOrDefault(p => g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
+				g.Homes = home != null ? new HashSet<string> { home.Name } : new HashSet<string>(g.Users);
 			}
 	}
 
@@ -750,6 +881,9 @@ static partial class Gen
 				if (dot < 0) break;
 				n = n[..dot];
 			}
+			// a generated type of another project that this one cannot see
+			var o = Types.Values.FirstOrDefault(t => t.Outer == null && t.Full == mm.Value);
+			if (o != null && o.Homes.Count > 0 && !o.Homes.Any(h => h == p.Name || caps.Contains("p:" + h))) return false;
 		}
 		return true;
 	}
@@ -791,7 +925,7 @@ static partial class Gen
 			var sb = new StringBuilder(Header);
 			var later = Projs.Skip(Projs.IndexOf(p) + 1).Where(q => q.Deps.Contains(p.Name)).ToList();
 			foreach (var q in later) sb.Append("[assembly: global::System.Runtime.CompilerServices.InternalsVisibleTo(\"" + q.Asm + "\")]\n");
-			var types = Types.Values.Where(g => g.Outer == null && g.Homes.Contains(p.Name)).Select(g => (ns: g.Ns, text: TypeText(g, g.Homes.Count > 1 ? p : null)));
+			var types = Types.Values.Where(g => g.Outer == null && g.Homes.Contains(p.Name)).Select(g => (ns: g.Ns, text: TypeText(g, p)));
 			var parts = Partials.Where(kv => kv.Value.Proj == p.Name && (kv.Value.Members.Count > 0 || Types.Values.Any(n => n.OuterP == kv.Key)))
 				.Select(kv => (ns: kv.Value.Ns, text: kv.Value.Chain.Replace("{IFACES}", kv.Value.Ifaces.Count > 0 ? " : " + string.Join(", ", kv.Value.Ifaces) : "") + "\n" + string.Concat(Dedupe(kv.Value.Members, null, kv.Value.Existing).OrderBy(x => x, StringComparer.Ordinal).Select(x => "\t" + x + "\n"))
 					+ string.Concat(Types.Values.Where(n => n.OuterP == kv.Key).OrderBy(n => n.Key, StringComparer.Ordinal).Select(n => TypeText(n))) + kv.Value.Close + "\n"));

@@ -16,6 +16,7 @@ static partial class Gen
 	static readonly HashSet<string> DeclaredNs = new();
 	static readonly HashSet<Location> Consumed = new();
 	static readonly HashSet<string> AliasNames = new();
+	static readonly Dictionary<string, string> AliasTargets = new();   // alias -> the namespace or type it names
 	static readonly HashSet<string> BareNames = new();   // unknown names used as values somewhere (not only as X.Y)
 	static readonly Dictionary<string, SortedSet<string>> NameIndex = new();      // type name -> namespaces declaring it (own code)
 	static readonly Dictionary<string, HashSet<string>> UsingEdits = new();      // file -> namespaces to import
@@ -32,7 +33,8 @@ static partial class Gen
 			void Walk(INamespaceSymbol ns)
 			{
 				foreach (var t in ns.GetTypeMembers())
-					if (t.DeclaredAccessibility == Accessibility.Public && AsmTag.TryGetValue(t.ContainingAssembly.Name, out var tag) && tag != "bcl")
+					if (t.DeclaredAccessibility == Accessibility.Public && AsmTag.TryGetValue(t.ContainingAssembly.Name, out var tag) && tag != "bcl"
+						&& ns.ToDisplayString() is var nsn && (nsn.StartsWith("System.Windows") || nsn.StartsWith("System.Drawing") || nsn.StartsWith("System.Printing")))   // the UI namespaces proper
 					{
 						if (!all.TryGetValue(t.Name, out var set)) all[t.Name] = set = new(StringComparer.Ordinal);
 						set.Add(ns.ToDisplayString());
@@ -71,14 +73,15 @@ static partial class Gen
 	/// <summary>A simple name that an imported-nowhere namespace of the own code declares: the file gets that using line.</summary>
 	static bool ImportInstead(Proj p, string name, SyntaxNode ctx, SemanticModel model)
 	{
-		if (!NameIndex.TryGetValue(p.Name + "|" + name, out var nss) && !FrameworkIndex.TryGetValue(p.Name + "|" + name, out nss)) return false;
+		if (ctx is GenericNameSyntax || !NameIndex.TryGetValue(p.Name + "|" + name, out var nss) && !FrameworkIndex.TryGetValue(p.Name + "|" + name, out nss)) return false;
 		var (cands, _) = Candidates(ctx);
 		var ns = nss.FirstOrDefault(n => !cands.Contains(n));
 		if (ns == null || nss.Any(cands.Contains)) return false;
 		var file = ctx.SyntaxTree.FilePath;
 		if (file.Contains("/StandIn/") || file.Contains("/obj/")) return false;
 		if (!UsingEdits.TryGetValue(file, out var set)) UsingEdits[file] = set = new();
-		if (set.Count == 0) set.Add(ns);
+		// the one name, not its whole namespace: a namespace would bring names that clash with the file's own usings
+		if (!name.Contains('`')) set.Add(name + " = " + ns + "." + name);
 		return true;
 	}
 
@@ -128,7 +131,7 @@ static partial class Gen
 		}
 		if (top.Parent is UsingDirectiveSyntax u && top == u.NamespaceOrType)
 		{
-			if (u.Alias == null) { NeededNs.Add(Clean(top.ToString())); return; }
+			if (u.Alias == null && u.StaticKeyword == default) { NeededNs.Add(Clean(top.ToString())); return; }   // using static names a type
 		}
 		if (top is not NameSyntax name) return;
 		var text = Clean(name.ToString());
@@ -214,6 +217,7 @@ static partial class Gen
 
 	static void Vote(Proj p, string name, int arity, string ns, SyntaxNode ctx, SimpleNameSyntax member, string outer = null, string outerP = null)
 	{
+		if (ns != null && AliasTargets.TryGetValue(ns, out var target) && !target.Contains('<')) ns = target;
 		var votes = new HashSet<string>();
 		var parent = ctx.Parent;
 		if (parent is SimpleBaseTypeSyntax sb && sb.Parent is BaseListSyntax bl && bl.Parent is BaseTypeDeclarationSyntax td)

@@ -3,12 +3,12 @@
 // each fragment against it), reads the compiler's errors (unknown types, names and members, overrides and explicit
 // interface members without a base, conversions, ...) with the shape of each use, and writes one StandIn/Generated.cs
 // per project; it adds `partial` to declarations that get members and, where a name exists in a namespace a file does
-// not import, that one using line. It repeats until no error it knows how to answer is left, then prints what remains.
+// not import (or a stand-in clashes with a UI framework type), a using alias for that one name. It repeats until no error it knows how to answer is left, then prints what remains.
 // Members get plain bodies: properties store what is set, methods return default; unknown types are dynamic.
-// Usage (from the repository root): dotnet run --project stubs/SpreadsheetGear.StandInGen -- . [iterations] [--write-stub]
+// Usage (from the repository root): dotnet run --project stubs/SpreadsheetGear.StandInGen -- . [iterations] [--write-stub] [--only=009,006]
 // Without --write-stub the stand-in's own Generated.cs goes to the temp folder, so that stubs/SpreadsheetGear (and ⎕XL)
 // is left as it is until the fragments compile. SSGGEN_OBJ=<artifacts>/obj adds the XAML code-behind (*.g.cs) a real
-// build of 006 wrote there.
+// build of 006 wrote there. --only=009,006 works on those fragments (and the stand-in) alone and leaves the others as they are.
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
@@ -28,6 +28,7 @@ static partial class Gen
 	static readonly Dictionary<string, string> Flips = new();      // forced kinds
 	static int changes;
 	static bool WriteStub;
+	static string[] Only;
 	static readonly Dictionary<string, int> Unhandled = new();
 
 	static void Main(string[] args)
@@ -36,6 +37,7 @@ static partial class Gen
 		Root = Path.GetFullPath(plain.Length > 0 ? plain[0] : ".");
 		var iterations = plain.Length > 1 ? int.Parse(plain[1]) : 12;
 		WriteStub = args.Contains("--write-stub");
+		Only = args.FirstOrDefault(a => a.StartsWith("--only="))?.Substring(7).Split(',');
 		SetUpProjects();
 		foreach (var p in Projs) if (File.Exists(p.GenFile)) File.Delete(p.GenFile);
 		for (var it = 1; it <= iterations; it++)
@@ -54,6 +56,7 @@ static partial class Gen
 			PlaceTypes();
 			diags = diags.Where(x => !IsTypeCode(x.d.Id)).ToList();
 			foreach (var (p, d) in diags) MemberPass(p, d);
+			FlipEnums();
 			PlaceTypes();
 			WriteAll();
 			Console.WriteLine($"iteration {it}: {diags.Count} errors, {changes} changes, {Types.Count} types; unhandled " + string.Join(" ", Unhandled.OrderByDescending(x => x.Value).Take(12).Select(x => x.Key + ":" + x.Value)));
@@ -104,6 +107,7 @@ static partial class Gen
 		string[] uwf = u1.Concat(new[] { "System.Drawing", "System.Windows.Forms" }).ToArray();
 		void Add(string name, string dir, string asm, string genDir, string[] deps, string[] caps, string[] usings, IEnumerable<string> refs)
 		{
+			if (Only != null && name != "stub" && !Only.Contains(name)) return;
 			var p = new Proj { Name = name, Dir = Path.Combine(Root, dir), Asm = asm, Deps = deps, Caps = caps, Usings = usings, Refs = coreRefs.Concat(refs).ToArray() };
 			p.GenFile = Path.Combine(Root, dir, genDir, "Generated.cs");
 			if (name == "stub" && !WriteStub) p.GenFile = Path.Combine(Path.GetTempPath(), "ssg-standin", "StandIn", "Generated.cs");
@@ -144,6 +148,9 @@ static partial class Gen
 				foreach (var f in Directory.EnumerateFiles(extra + "/" + p.Asm, "*.g.cs", SearchOption.AllDirectories))
 					if (!f.Contains("GlobalUsings") && !f.Contains("AssemblyInfo"))
 						trees.Add(CSharpSyntaxTree.ParseText(File.ReadAllText(f), opts, f, Encoding.UTF8));
+			if (extra == null && p.Caps.Contains("wpf"))
+				foreach (var f in Directory.EnumerateFiles(p.Dir, "*.xaml", SearchOption.AllDirectories))
+					if (XamlBehind(f) is { } xb) trees.Add(CSharpSyntaxTree.ParseText(xb, opts, p.Dir + "/obj/xaml/" + Path.GetFileNameWithoutExtension(f) + ".g.cs", Encoding.UTF8));
 			trees.Add(CSharpSyntaxTree.ParseText(string.Join("\n", p.Usings.Select(u => "global using " + u + ";")), opts, p.Dir + "/GlobalUsings.g.cs"));
 			var refs = p.Refs.Select(r => (MetadataReference)MetadataReference.CreateFromFile(r)).ToList();
 			refs.AddRange(p.Deps.Select(d => ProjOf(d).Comp.ToMetadataReference()));
@@ -159,11 +166,33 @@ static partial class Gen
 				foreach (var n in t.GetRoot().DescendantNodes())
 				{
 					if (n is UsingDirectiveSyntax u && u.Alias == null && u.StaticKeyword == default) AddKnownNs(u.NamespaceOrType.ToString());
-					else if (n is UsingDirectiveSyntax ua && ua.Alias != null) AliasNames.Add(ua.Alias.Name.Identifier.ValueText);
+					else if (n is UsingDirectiveSyntax ua && ua.Alias != null) { AliasNames.Add(ua.Alias.Name.Identifier.ValueText); AliasTargets[ua.Alias.Name.Identifier.ValueText] = ua.NamespaceOrType.ToString().Replace("global::", ""); }
 					else if (n is BaseNamespaceDeclarationSyntax nd) { AddKnownNs(nd.Name.ToString()); if (!t.FilePath.Contains("/StandIn/")) DeclaredNs.Add(Clean(nd.Name.ToString())); }
 				}
 		}
 		return result;
+	}
+
+	/// <summary>What the XAML compiler will add to a class with markup (its base, InitializeComponent, the named
+	/// elements), for a run without SSGGEN_OBJ: the tool then writes none of it.</summary>
+	static string XamlBehind(string file)
+	{
+		XElement root;
+		try { root = XDocument.Load(file).Root; } catch { return null; }
+		XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+		var cls = (string)root.Attribute(x + "Class");
+		if (cls == null || !cls.Contains('.')) return null;
+		string TypeOf(XElement e)
+		{
+			var ns = e.Name.NamespaceName;
+			if (ns.StartsWith("clr-namespace:")) return "global::" + ns["clr-namespace:".Length..].Split(';')[0] + "." + e.Name.LocalName;
+			return e.Name.LocalName is "Window" or "Application" ? "global::System.Windows." + e.Name.LocalName : "global::System.Windows.Controls." + e.Name.LocalName;
+		}
+		var sb = new StringBuilder("namespace " + cls[..cls.LastIndexOf('.')] + " { partial class " + cls[(cls.LastIndexOf('.') + 1)..] + " : " + TypeOf(root) + " {\n");
+		sb.Append("public void InitializeComponent() { }\n");
+		foreach (var e in root.Descendants())
+			if ((string)e.Attribute(x + "Name") is { } n) sb.Append("internal " + TypeOf(e) + " " + n + ";\n");
+		return sb.Append("} }\n").ToString();
 	}
 
 	static void AddKnownNs(string ns)

@@ -1,3 +1,5 @@
+using SpreadsheetGear;
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;
 
@@ -8,7 +10,7 @@ namespace RENNOTIA
         /// Dialog that builds a top or bottom AutoFilter for one column, counted either as items or
         /// as a percentage.
         /// </summary>
-        class AutoFilterTop10Dialog : Dialog
+        partial class AutoFilterTop10Dialog : Dialog
         {
             #region Member Variables
 

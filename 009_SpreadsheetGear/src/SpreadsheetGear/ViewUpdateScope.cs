@@ -7,7 +7,7 @@ namespace SpreadsheetGear
 /// Counts nested entries into an update scope for a host or an owner; only the first Auto entry, or
 /// any Force entry, starts the owner's update.
 /// </summary>
-internal sealed class ViewUpdateScope : ᡐ
+internal sealed partial class ViewUpdateScope : ᡐ
 {
     internal static ViewUpdateScope From(ᡐ scope) { return (ViewUpdateScope) scope; }
 

@@ -3,6 +3,7 @@
 using System.Globalization;
 using System.Text;
 using NPOI.SS.UserModel;
+using NCell = NPOI.SS.UserModel.ICell;
 
 namespace SpreadsheetGear;
 
@@ -50,7 +51,7 @@ internal static class Csv
 		}
 	}
 
-	private static void Put(Workbook workbook, ICell cell, string text)
+	private static void Put(Workbook workbook, NCell cell, string text)
 	{
 		if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && double.IsFinite(number))
 			cell.SetCellValue(number);

@@ -5,6 +5,8 @@ using System.Text.RegularExpressions;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
+using NCell = NPOI.SS.UserModel.ICell;
+using NSheet = NPOI.SS.UserModel.ISheet;
 
 namespace SpreadsheetGear;
 
@@ -22,7 +24,7 @@ internal sealed class Range : IRange, IHyperlinks
 		(this.ws, this.r1, this.c1, this.r2, this.c2, this.rows) = (ws, r1, c1, r2, c2, rows);
 	}
 
-	private ISheet Sheet => ws.Sheet;
+	private NSheet Sheet => ws.Sheet;
 
 	/// <summary>"B3", "$A$1:$C$5", or whole columns "A:C" and rows "2:4", relative to this range.</summary>
 	public IRange this[string address]
@@ -167,7 +169,7 @@ internal sealed class Range : IRange, IHyperlinks
 			matchCase ? RegexOptions.None : RegexOptions.IgnoreCase);
 		(int, int) Key(int r, int c) => searchOrder == SearchOrder.ByRows ? (r, c) : (c, r);
 		var start = Key(after.Row, after.Column);
-		ICell before = null, last = null;
+		NCell before = null, last = null;
 		foreach (var cell in Each(false))
 		{
 			var text = cell.CellType == CellType.Formula ? "=" + cell.CellFormula : Plain(Get(cell));
@@ -243,7 +245,7 @@ internal sealed class Range : IRange, IHyperlinks
 			Put(cell, !string.IsNullOrEmpty(textToDisplay) ? textToDisplay : string.IsNullOrEmpty(address) ? subAddress : address);
 	}
 
-	internal static void Link(ICell cell, HyperlinkType type, string address, string subAddress, string screenTip, string label)
+	internal static void Link(NCell cell, HyperlinkType type, string address, string subAddress, string screenTip, string label)
 	{
 		var link = cell.Sheet.Workbook.GetCreationHelper().CreateHyperlink(type);
 		link.Address = type == HyperlinkType.Document && !string.IsNullOrEmpty(subAddress) ? subAddress : address;
@@ -256,7 +258,7 @@ internal sealed class Range : IRange, IHyperlinks
 	}
 
 	/// <summary>The cells present in this range, or with create every cell of it (whole rows/columns only up to the used part).</summary>
-	private IEnumerable<ICell> Each(bool create)
+	private IEnumerable<NCell> Each(bool create)
 	{
 		if (!create)
 			return Sheet.Where(row => row.RowNum >= r1 && row.RowNum <= r2)
@@ -267,16 +269,16 @@ internal sealed class Range : IRange, IHyperlinks
 		return Enumerable.Range(r1, lastRow - r1 + 1).SelectMany(r => Enumerable.Range(c1, lastColumn - c1 + 1).Select(c => Cell(r, c, true)));
 	}
 
-	private ICell Cell(int r, int c, bool create = false)
+	private NCell Cell(int r, int c, bool create = false)
 	{
 		var row = Sheet.GetRow(r) ?? (create ? Sheet.CreateRow(r) : null);
 		return row?.GetCell(c) ?? (create ? row.CreateCell(c) : null);
 	}
 
-	private static CellType Kind(ICell cell) => cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
+	private static CellType Kind(NCell cell) => cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
 
 	/// <summary>double, string, bool, an error's text ("#N/A"), or null.</summary>
-	internal static object Get(ICell cell) => cell == null ? null : Kind(cell) switch
+	internal static object Get(NCell cell) => cell == null ? null : Kind(cell) switch
 	{
 		CellType.Numeric => cell.NumericCellValue,
 		CellType.String => cell.StringCellValue,
@@ -286,7 +288,7 @@ internal sealed class Range : IRange, IHyperlinks
 	};
 
 	/// <summary>Stores the value itself, replacing any formula.</summary>
-	internal static void Put(ICell cell, object value)
+	internal static void Put(NCell cell, object value)
 	{
 		if (cell.CellType == CellType.Formula) cell.RemoveFormula();
 		switch (value)

@@ -5,6 +5,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using NBook = NPOI.SS.UserModel.IWorkbook;
+using NSheet = NPOI.SS.UserModel.ISheet;
 
 namespace SpreadsheetGear;
 
@@ -40,7 +41,7 @@ internal sealed partial class WorkbookSet : IWorkbookSet, IWorkbooks
 /// <summary>
 /// Also serves as the named style "Normal" (IRange.Style): setting WrapText on it sets it on every cell format.
 /// </summary>
-internal sealed partial class Workbook(NBook book) : IWorkbook, IWorksheets, IStyle
+internal partial class Workbook(NBook book) : IWorkbook, IWorksheets, IStyle
 {
 	internal readonly NBook Book = book;
 	internal readonly DataFormatter Formatter = new(CultureInfo.GetCultureInfo("en-US"));
@@ -121,7 +122,7 @@ internal sealed partial class Workbook(NBook book) : IWorkbook, IWorksheets, ISt
 		new Workbook(target).WrapText = WrapText;
 		for (var i = 0; i < Count; i++)
 		{
-			ISheet from = Book.GetSheetAt(i), to = target.CreateSheet(from.SheetName);
+			NSheet from = Book.GetSheetAt(i), to = target.CreateSheet(from.SheetName);
 			var lastColumn = -1;
 			foreach (IRow row in from)
 			{
@@ -153,10 +154,10 @@ internal sealed partial class Workbook(NBook book) : IWorkbook, IWorksheets, ISt
 	}
 }
 
-internal sealed partial class Worksheet(Workbook workbook, ISheet sheet) : IWorksheet
+internal sealed partial class Worksheet(Workbook workbook, NSheet sheet) : IWorksheet
 {
 	internal readonly Workbook Workbook = workbook;
-	internal readonly ISheet Sheet = sheet;
+	internal readonly NSheet Sheet = sheet;
 
 	public string Name
 	{

@@ -1,3 +1,4 @@
+using TextBoxEditor = SpreadsheetGear.Windows.Controls.Shapes.TextBoxEditor;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -9,7 +9,7 @@ namespace SpreadsheetGear.Commands
 	/// Base for undoable UI commands; Execute and Undo run inside the workbook set's synchronize
 	/// call, and any exception is recorded and optionally shown instead of propagating.
 	/// </summary>
-	public abstract class Command : IDisposable
+	public abstract partial class Command : IDisposable
 	{
 		#region Private Fields
 

@@ -21,6 +21,10 @@ namespace SpreadsheetGear.Commands
 		/// This command is ignored by undo and does not cause
 		/// the undo stack to be cleared.
 		/// </summary>
-		Ignore
+		Ignore,
+		/// <summary>
+		/// This command cannot be undone: the undo stack is cleared.
+		/// </summary>
+		Incomplete
 	}
 }

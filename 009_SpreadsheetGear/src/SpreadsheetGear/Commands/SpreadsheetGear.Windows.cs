@@ -5,7 +5,7 @@ using SpreadsheetGear;
 
 namespace SpreadsheetGear.Commands
 {
-	public abstract class CommandRange : Command
+	public abstract partial class CommandRange : Command
 	{
 		public class Clear : CommandRange
 		{
@@ -225,7 +225,7 @@ namespace SpreadsheetGear.Commands
 			}
 		}
 
-		public class Delete : CommandRange
+		public partial class Delete : CommandRange
 		{
 			private DeleteShiftDirection _shiftDirection;
 
@@ -303,7 +303,7 @@ namespace SpreadsheetGear.Commands
 			}
 		}
 
-		public class Insert : CommandRange
+		public partial class Insert : CommandRange
 		{
 			private InsertShiftDirection _shiftDirection;
 
@@ -391,7 +391,7 @@ namespace SpreadsheetGear.Commands
 			}
 		}
 
-		public class PasteSpecial : CommandRange
+		public partial class PasteSpecial : CommandRange
 		{
 			private IRange _clipboardRange;
 

@@ -6,7 +6,7 @@ using SpreadsheetGear.Commands;
 namespace SpreadsheetGear.Windows
 {
     #region class Edit
-    internal abstract class Edit : 梟 
+    internal abstract partial class Edit : 梟 
     {
         #region Constructor
         internal Edit(

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced.Ranges;
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -516,7 +517,7 @@ namespace SpreadsheetGear.Drawing
 			return null;
 		}
 
-		internal static System.Drawing.Image GetImage(Printing.IGraphic graphic)
+		internal static System.Drawing.Image GetImage(SpreadsheetGear.Printing.IGraphic graphic)
 		{
 			var pf = graphic as Shapes2.ShapeImpl.GraphicShape;
 			pf.CheckPictureData();

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using SpreadsheetGear.Commands;
@@ -11,7 +12,7 @@ namespace RENNOTIA.Windows.Forms;
 /// Custom AutoFilter dialog with two comparison conditions joined by And or Or. The conditions are
 /// turned into wildcard criteria strings and applied to the active range as an AutoFilterCommand.
 /// </summary>
-internal class AutoFilterCustomDialog : Dialog
+internal partial class AutoFilterCustomDialog : Dialog
 {
   private System.ComponentModel.IContainer components = null;
   internal AutoFilterCustomDialog(SpreadsheetGear.IWorkbookSet workbookSet)

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using RENNOTIA.Windows.Forms;
 using SpreadsheetGear;
 using System;
@@ -176,7 +177,7 @@ namespace RENNOTIA.Windows.Forms
             else if (sender == m_TabColorDropDown && m_TabColorDropDown.HasSelection())
             {
                 var command = new SheetCommands.SheetTabColorCommand(
-                    (ISheet)m_ChartSheet, m_TabColorDropDown.Outline());
+                    (ISheet)m_ChartSheet, m_TabColorDropDown.Outline);
                 ExecuteCommand(command);
             }
         }

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;
 using SpreadsheetGear;
@@ -5,7 +6,7 @@ using SpreadsheetGear.Windows.Forms.Properties;
 
 namespace RENNOTIA.Windows.Forms
 {
-	internal class DataSeriesDialog : Dialog
+	internal partial class DataSeriesDialog : Dialog
 	{
 		internal DataSeriesDialog(IWorkbookSet workbookSet)
 			: base(workbookSet)

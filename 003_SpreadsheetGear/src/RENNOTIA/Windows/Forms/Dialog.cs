@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,7 +10,7 @@ using SpreadsheetGear.Commands;
 namespace RENNOTIA.Windows.Forms
 {
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public class Dialog : Form, 奓, 莽
+    public partial class Dialog : Form, 奓, 莽
     {
         ErrorProvider errorProvider;
         舀 dpiScaling;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -10,7 +11,7 @@ namespace RENNOTIA.Windows.Forms
     /// depend on those overrides and on a call to InitializeEvents.
     /// </summary>
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-    public class ExplorerBase :
+    public partial class ExplorerBase :
         System.Windows.Forms.Form,
         IExplorer,
         IDialog

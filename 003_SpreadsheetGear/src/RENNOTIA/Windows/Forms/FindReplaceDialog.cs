@@ -1,3 +1,6 @@
+using SpreadsheetGear.Shapes;
+using SpreadsheetGear;
+using SpreadsheetGear.Windows;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -7,7 +10,7 @@ using SpreadsheetGear.Windows.Forms.Properties;
 
 namespace RENNOTIA.Windows.Forms
 {
-	internal class FindReplaceDialog : Dialog, IFindReplaceDialog
+	internal partial class FindReplaceDialog : Dialog, IFindReplaceDialog
 	{
 		#region Private
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -7,7 +8,7 @@ using SC=SpreadsheetGear.Commands;
 
 namespace RENNOTIA.Windows.Forms
 {
-	internal class UngroupDialog : Dialog
+	internal partial class UngroupDialog : Dialog
 	{
 		internal UngroupDialog(SpreadsheetGear.IWorkbookSet workbookSet) : base(workbookSet)
 		{

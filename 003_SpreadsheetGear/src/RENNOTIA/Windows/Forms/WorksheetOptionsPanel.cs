@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -7,7 +8,7 @@ using SpreadsheetGear;
 
 namespace RENNOTIA.Windows.Forms
 {
-	internal class WorksheetOptionsPanel : PanelBase
+	internal partial class WorksheetOptionsPanel : PanelBase
     {
 		#region Constructor
 
@@ -225,7 +226,7 @@ namespace RENNOTIA.Windows.Forms
 				// which keeps empty changes off the undo stack.
 				if (this.colorPickerDropDownTabs.HasSelection())
 				{
-					SheetTabColorCommand command = new SheetTabColorCommand(this.worksheet, this.colorPickerDropDownTabs.Outline());
+					SheetTabColorCommand command = new SheetTabColorCommand(this.worksheet, this.colorPickerDropDownTabs.Outline);
 					this.ExecuteCommand(command);
 				}
 			}

@@ -10,7 +10,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// <summary>
 	/// Represents a Chart Explorer user interface that displays information about a <see cref="Charting.Chart"/>.
 	/// </summary>
-	public class ChartExplorer : RENNOTIA.Windows.Forms.ExplorerBase
+	public partial class ChartExplorer : RENNOTIA.Windows.Forms.ExplorerBase
 	{
 		/// <summary>
 		/// Which tree categories this explorer shows; fixed at construction and read by nodes

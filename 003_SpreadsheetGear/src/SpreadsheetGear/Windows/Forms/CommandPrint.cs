@@ -1,3 +1,4 @@
+using SpreadsheetGear.Drawing.Printing;
 namespace SpreadsheetGear.Windows.Forms 
 {
 	using BaseCommandPrint = SpreadsheetGear.Commands.CommandPrint;

@@ -12,7 +12,7 @@ namespace SpreadsheetGear.Windows.Forms;
 /// Settings page for a category axis. Options the chart type does not support are hidden, and every
 /// edit is applied as one command through ExecuteCommand.
 /// </summary>
-internal class PanelChartAxisCategory : PanelBase
+internal partial class PanelChartAxisCategory : PanelBase
 {
 	// Fields
 	private IAxis axis;

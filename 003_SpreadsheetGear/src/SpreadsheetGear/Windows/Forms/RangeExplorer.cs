@@ -7,7 +7,7 @@ using SGWF = SpreadsheetGear.Windows.Forms;
 
 namespace SpreadsheetGear.Windows.Forms
 {
-	public partial class RangeExplorer : SG.Windows.Forms.ExplorerBase
+	public partial class RangeExplorer : RENNOTIA.Windows.Forms.ExplorerBase
 	{
 	#region Instance Fields
 

@@ -9,7 +9,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// Wraps one TextBox or NumericUpDown: validates it on Validating, Enter or change, then either
 	/// marks the error icon control or shows a message and refocuses.
 	/// </summary>
-	internal abstract class CloseRequest
+	internal abstract partial class CloseRequest
 	{
 		private SGWF.SpreadsheetGear m_swf;
 		private ErrorProvider m_ep;
@@ -194,7 +194,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// Validation is delegated to onValidate, which rejects by setting Cancel. The value is applied
 	/// either on every valid text change or, with commitOnEnter, only on Enter.
 	/// </summary>
-	internal class ControlBinding : CloseRequest
+	internal partial class ControlBinding : CloseRequest
 	{
 		private CancelRequestHandler m_onValidate;
 		private GenericEventHandler m_onEnter;
@@ -261,7 +261,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// Adds applying the value via onEnter when Enter is pressed in a TextBox or a spin value
 	/// changes.
 	/// </summary>
-	internal class NumericValidator : NumericValidator2
+	internal partial class NumericValidator : NumericValidator2
 	{
 		private GenericEventHandler m_onEnter;
 
@@ -311,7 +311,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// Parses the control's number by NumberType and checks it against bounds that onValidate may
 	/// change.
 	/// </summary>
-	internal class NumericValidator2 : CloseRequest
+	internal partial class NumericValidator2 : CloseRequest
 	{
 		private SenderArgsHandler m_onValidate;
 		private NumberType m_numberType;
@@ -441,7 +441,7 @@ namespace SpreadsheetGear.Windows.Forms
 	/// <summary>
 	/// Carries kind and bounds to onValidate so the handler can change them before parsing.
 	/// </summary>
-	internal class EditorEventArgs : System.EventArgs
+	internal partial class EditorEventArgs : System.EventArgs
 	{
 		private double m_min;
 		private double m_max;

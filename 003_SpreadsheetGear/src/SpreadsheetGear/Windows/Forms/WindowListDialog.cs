@@ -6,7 +6,7 @@ using SGWF=SpreadsheetGear.Windows.Forms;
 
 namespace SpreadsheetGear.Windows.Forms
 {
-	internal class WindowListDialog : Form
+	internal partial class WindowListDialog : Form
 	{
 		private readonly SGWF.SpreadsheetGear swf=null;
 		private readonly Form[] forms=null;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced;
 #nullable disable
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace RENNOTIA.Windows.Xaml
 {
-	internal class ContextMenu : System.Windows.Controls.ContextMenu, 됐
+	internal partial class ContextMenu : System.Windows.Controls.ContextMenu, 됐
 	{
 		bool 됐.IsOpen { get { return base.IsOpen; } set { base.IsOpen = value; } }
 		string 됐.Name { get { return base.Name; } set { base.Name = value; } }

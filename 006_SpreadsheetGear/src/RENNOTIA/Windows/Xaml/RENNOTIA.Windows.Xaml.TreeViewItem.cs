@@ -6,11 +6,11 @@ namespace RENNOTIA.Windows.Xaml {
   /// Tree item for dialog trees; the base item has no check state and shows its header string as
   /// text.
   /// </summary>
-  internal class TreeViewItem : System.Windows.Controls.TreeViewItem, 巘 {
+  internal partial class TreeViewItem : System.Windows.Controls.TreeViewItem, 巘 {
     /// <summary>
     /// Checkable item whose header is a CheckBox, so check state and text live on that CheckBox.
     /// </summary>
-    internal class fb : TreeViewItem {
+    internal partial class fb : TreeViewItem {
       CheckBox checkBox;
       internal fb() {
         apu(new CheckBox());

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 
 namespace RENNOTIA.Windows.Xaml
 {
-	internal class TreeView : System.Windows.Controls.TreeView, 둩
+	internal partial class TreeView : System.Windows.Controls.TreeView, 둩
 	{
 		double 둩.Height { get { return base.Height; } set { base.Height = value; } }
 		double 둩.Width { get { return base.Width; } set { base.Width = value; } }

@@ -1,3 +1,5 @@
+using Control = System.Windows.Controls.Control;
+using UIElement = System.Windows.UIElement;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +17,7 @@ namespace SpreadsheetGear.Internal.Desktop
 {
 	#region AbstractFormControlHelper
 
-	abstract class AbstractFormControlHelper : AbstractShapeHelper
+	abstract partial class AbstractFormControlHelper : AbstractShapeHelper
 	{
 		internal AbstractFormControlHelper(WorkbookView workbookView, FormControlShapesManager manager, int zIndex)
 			: base(workbookView, manager, zIndex)
@@ -236,7 +238,7 @@ namespace SpreadsheetGear.Internal.Desktop
 
 	#region FormControlDropDownButtonHelper
 
-	class FormControlDropDownButtonHelper : AbstractFormControlHelper
+	partial class FormControlDropDownButtonHelper : AbstractFormControlHelper
 	{
 		internal FormControlDropDownButtonHelper(WorkbookView workbookView, FormControlShapesManager manager, int zIndex)
 			: base(workbookView, manager, zIndex)
@@ -705,7 +707,7 @@ namespace SpreadsheetGear.Internal.Desktop
 		int buttonSize;
 	}
 
-	abstract class FormControlListBoxHelper : AbstractFormControlHelper
+	abstract partial class FormControlListBoxHelper : AbstractFormControlHelper
 	{
 		internal FormControlListBoxHelper(WorkbookView workbookView, FormControlShapesManager manager, int zIndex)
 			: base(workbookView, manager, zIndex)

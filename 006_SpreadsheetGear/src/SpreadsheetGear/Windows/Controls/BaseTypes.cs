@@ -33,7 +33,7 @@ namespace SpreadsheetGear.Windows.Controls
         }
     }
 
-    internal class ControlsFactory : 㛨
+    internal partial class ControlsFactory : 㛨
     {
         internal ControlsFactory(澓 A_0) : base(A_0)
         {

@@ -7,7 +7,7 @@ namespace SpreadsheetGear.Windows.Controls
 {
 	partial class ControlCursor : CursorImp
 	{
-		sealed class CellTypeTimer : CellTypeTimerImp
+		sealed partial class CellTypeTimer : CellTypeTimerImp
 		{
 			public CellTypeTimer(WorkbookView workbookView) : base(workbookView)
 			{
@@ -91,7 +91,7 @@ namespace SpreadsheetGear.Windows.Controls
 		}
 	}
 
-	class CoreEditor : CoreImp
+	partial class CoreEditor : CoreImp
 	{
 		internal CoreEditor(EditorImp editor) : base(editor)
 		{

@@ -12,7 +12,7 @@ namespace SpreadsheetGear.Windows.Controls
     /// <summary>
     /// A base class for drop downs that show a tree of check boxes with OK and Cancel buttons.
     /// </summary>
-    internal abstract class BoxManager : 녈
+    internal abstract partial class BoxManager : 녈
     {
         private NamedButton cancelButton;
         private NamedButton okButton;

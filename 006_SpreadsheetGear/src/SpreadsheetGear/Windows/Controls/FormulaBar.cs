@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced;
 using System.Runtime.CompilerServices;
 using SpreadsheetGear;
 using SpreadsheetGear.Windows.Controls;

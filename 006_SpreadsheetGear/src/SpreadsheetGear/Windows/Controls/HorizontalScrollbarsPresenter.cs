@@ -1,3 +1,4 @@
+using Rect = System.Windows.Rect;
 using System;
 using System.Linq;
 using System.Windows;

@@ -7,7 +7,7 @@ namespace SpreadsheetGear.Windows.Controls
     /// <summary>
     /// A class that hosts the WPF PrintPreview used to show a print preview in SpreadsheetGear for .NET.
     /// </summary>
-    internal class PrintPreview : DocumentViewer
+    internal partial class PrintPreview : DocumentViewer
     {
         private event EventHandler printFinal;
         public event EventHandler PrintFinal { add { printFinal += value; } remove { printFinal -= value; } }

@@ -16,7 +16,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// <summary>
 	/// Factory that hands out WPF-backed renderers, matrices, pictures and shape paths.
 	/// </summary>
-	internal class RendererFactory : SpreadsheetGear.Drawing.RendererFactory
+	internal partial class RendererFactory : SpreadsheetGear.Drawing.RendererFactory
 	{
 		internal RendererFactory() : base(SpreadsheetGear.Drawing.RendererType.Wpf) { }
 

@@ -8,7 +8,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// Layered canvases for shapes; child order in Children sets paint order, so later layers draw
 	/// above earlier ones.
 	/// </summary>
-	class Shapes : Canvas
+	partial class Shapes : Canvas
 	{
 		Canvas canvas1;
 		Canvas canvas2;

@@ -1,3 +1,6 @@
+using Canvas = System.Windows.Controls.Canvas;
+using Rect = System.Windows.Rect;
+using Size = System.Windows.Size;
 using System;
 using System.Linq;
 using System.Windows;

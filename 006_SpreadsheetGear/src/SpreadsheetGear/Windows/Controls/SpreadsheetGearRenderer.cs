@@ -1,3 +1,4 @@
+using Graphics = System.Drawing.Graphics;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;

@@ -1,3 +1,8 @@
+using FontWeights = System.Windows.FontWeights;
+using Thickness = System.Windows.Thickness;
+using RoutedEventArgs = System.Windows.RoutedEventArgs;
+using Size = System.Windows.Size;
+using UIElement = System.Windows.UIElement;
 namespace SpreadsheetGear.Windows.Controls;
 
 #nullable enable
@@ -8,7 +13,7 @@ using System.Collections.Generic;
 /// ToolTipManager manages the tool tips shown by WorkbookView.  Each kind of tool tip
 /// has its own tool tip which closes itself once its duration has elapsed.
 /// </summary>
-internal class ToolTipManager : INotifier 
+internal partial class ToolTipManager : INotifier 
 {
     #region Public Methods
 

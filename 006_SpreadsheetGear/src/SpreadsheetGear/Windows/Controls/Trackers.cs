@@ -1,3 +1,4 @@
+using HitTestInfo = SpreadsheetGear.Windows.Internal.HitTestInfo;
 using System.Threading.Tasks;
 using SpreadsheetGear.Shapes;
 

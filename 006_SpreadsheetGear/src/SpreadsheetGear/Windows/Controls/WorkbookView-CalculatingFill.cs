@@ -41,7 +41,7 @@ namespace SpreadsheetGear.Windows.Controls
 	}
 	internal abstract partial class CalculatingFillSlide : CalculatingFill
 	{
-		internal abstract class CalculatingFillSingleColor : CalculatingFillBuilder
+		internal abstract partial class CalculatingFillSingleColor : CalculatingFillBuilder
 		{
 			internal CalculatingFillSingleColor(SpreadsheetGear.Shapes.IFillFormat fillFormat, GradientVariant variant, CalculatingFillCache.Context context) : base(fillFormat, variant, context, true) { }
 			internal CalculatingFillSingleColor(FillColor[] fillColors, GradientInfo gradientInfo, CalculatingFillCache.Context context) : base(fillColors, gradientInfo, context, true) { }

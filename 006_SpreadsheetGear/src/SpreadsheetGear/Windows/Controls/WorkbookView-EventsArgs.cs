@@ -1,3 +1,4 @@
+using UIElement = System.Windows.UIElement;
 #nullable disable
 
 namespace SpreadsheetGear.Windows.Controls

@@ -1,3 +1,4 @@
+using Control = System.Windows.Controls.Control;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
@@ -10,7 +11,6 @@ using SpreadsheetGear.Shapes;
 #region SpreadsheetGear.WPF.WorkbookView
 namespace SpreadsheetGear.Windows.Controls;
 
-[DefaultEvent("RangeSelectionChanged")]
 [TemplatePart(Name = "HorizontalScrollbarsPresenter", Type = typeof(HorizontalScrollbarsPresenter))]
 [TemplatePart(Name = "VerticalScrollbarsPresenter", Type = typeof(VerticalScrollbarsPresenter))]
 [TemplatePart(Name = "SheetPresenter", Type = typeof(SheetPresenter))]

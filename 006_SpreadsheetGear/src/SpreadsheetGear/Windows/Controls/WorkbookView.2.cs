@@ -1,3 +1,5 @@
+using Control = System.Windows.Controls.Control;
+using Utility = SpreadsheetGear.Windows.Wpf.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -33,7 +35,6 @@ namespace SpreadsheetGear.Windows.Controls
 	[StyleTypedProperty(Property="RowHeaderStyle", StyleTargetType=typeof(RowHeader))]
 	[StyleTypedProperty(Property="SheetTabScrollButtonStyle", StyleTargetType=typeof(SheetTabScrollButton))]
 	[StyleTypedProperty(Property="SheetTabStyle", StyleTargetType=typeof(SheetTab))]
-	[DefaultEvent("RangeSelectionChanged")]
 	[TemplatePart(Name="HorizontalScrollbarsPresenter", Type=typeof(HorizontalScrollbarsPresenter) )]
 	[TemplatePart(Name="SheetPresenter", Type=typeof(SheetPresenter) )]
 	[TemplatePart(Name="VerticalScrollbarsPresenter", Type=typeof(VerticalScrollbarsPresenter) )]

@@ -1,3 +1,5 @@
+using Control = System.Windows.Controls.Control;
+using SpreadsheetGear.Advanced;
 using System;
 using System.Collections.Specialized; // NotifyCollectionChangedEventArgs
 using System.Windows;
@@ -21,7 +23,6 @@ namespace SpreadsheetGear.Windows.Controls
 	[StyleTypedProperty(Property = "RowHeaderStyle", StyleTargetType = typeof(RowHeader))]
 	[StyleTypedProperty(Property = "SheetTabStyle", StyleTargetType = typeof(SheetTab))]
 	[StyleTypedProperty(Property = "SheetTabScrollButtonStyle", StyleTargetType = typeof(SheetTabScrollButton))]
-	[DefaultEvent("RangeSelectionChanged")]
 	[TemplatePart(Name = "SheetPresenter", Type = typeof(SheetPresenter))]
 	[TemplatePart(Name = "HorizontalScrollbarsPresenter", Type = typeof(HorizontalScrollbarsPresenter))]
 	[TemplatePart(Name = "VerticalScrollbarsPresenter", Type = typeof(VerticalScrollbarsPresenter))]

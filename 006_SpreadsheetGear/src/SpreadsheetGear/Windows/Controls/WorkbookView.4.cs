@@ -1,3 +1,6 @@
+using UIElement = System.Windows.UIElement;
+using Control = System.Windows.Controls.Control;
+using SpreadsheetGear.Advanced;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;

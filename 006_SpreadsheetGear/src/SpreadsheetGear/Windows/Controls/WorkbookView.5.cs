@@ -19,7 +19,6 @@ namespace SpreadsheetGear.Windows.Controls
 	/// The WorkbookView object is a convenient integration of all of the Object Model, Editor* and Calculation Engine library code you would need to create Excel 2007 workbooks in a WPF application.
 	/// </para>
 	/// </summary>
-	[DefaultEvent("RangeSelectionChanged")]
 	[TemplatePart(Name="SheetPresenter", Type=typeof(SheetPresenter))]
 	[TemplatePart(Name="HorizontalScrollbarsPresenter", Type=typeof(HorizontalScrollbarsPresenter))]
 	[TemplatePart(Name="VerticalScrollbarsPresenter", Type=typeof(VerticalScrollbarsPresenter))]

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Printing;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;
@@ -23,7 +24,6 @@ namespace SpreadsheetGear.Windows.Controls
 	[StyleTypedProperty(Property = "RowHeaderStyle", StyleTargetType = typeof(RowHeader))]
 	[StyleTypedProperty(Property = "SheetTabStyle", StyleTargetType = typeof(SheetTab))]
 	[StyleTypedProperty(Property = "SheetTabScrollButtonStyle", StyleTargetType = typeof(SheetTabScrollButton))]
-	[DefaultEvent("RangeSelectionChanged")]
 	public partial class WorkbookView : System.Windows.Controls.Control, IComputeDetailEventSink, IEditDetailEventSink, IZoomDetailSink, IPrintDetailSink, IDisposable
 	{
 		#region Implementation
@@ -87,30 +87,6 @@ namespace SpreadsheetGear.Windows.Controls
 		{
 			await CheckLayoutActiveWithLockAsync(uiJob);
 			return MouseHandler;
-		}
-
-		/// <summary>
-		/// Takes the layout lock only when NeedsLockForCheckLayoutActive is set; otherwise the
-		/// layout check runs unlocked.
-		/// </summary>
-		async Task CheckLayoutActiveWithLockAsync(IUIJob uiJob)
-		{
-			if (NeedsLockForCheckLayoutActive)
-			{
-				await uiJob.LockAsync(IUIJob.LockKind.Layout);
-				try
-				{
-					await CheckLayoutActiveAsync(uiJob);
-				}
-				finally
-				{
-					// The unlock is awaited in the finally block, so it runs even when the layout
-					// check throws, and the lock is never left held.
-					await Synchronization.ContinueOnUI(uiJob, uiJob.UnlockAsync());
-				}
-			}
-			else
-				await CheckLayoutActiveAsync(uiJob);
 		}
 
 		#endregion

@@ -271,7 +271,6 @@ namespace SpreadsheetGear.Windows.Controls
 
     [System.Windows.StyleTypedProperty(Property = "RowHeaderStyle", StyleTargetType = typeof(RowHeader))]
     [System.Windows.TemplatePart(Name = "VerticalScrollbarsPresenter", Type = typeof(VerticalScrollbarsPresenter))]
-    [System.ComponentModel.DefaultEvent("RangeSelectionChanged")]
     [System.Windows.StyleTypedProperty(Property = "SheetTabStyle", StyleTargetType = typeof(SheetTab))]
     [System.Windows.StyleTypedProperty(Property = "SheetTabScrollButtonStyle", StyleTargetType = typeof(SheetTabScrollButton))]
     [System.Windows.TemplateVisualState(Name = "Disabled", GroupName = "CommonStates")]
@@ -281,26 +280,5 @@ namespace SpreadsheetGear.Windows.Controls
     [System.Windows.TemplatePart(Name = "HorizontalScrollbarsPresenter", Type = typeof(HorizontalScrollbarsPresenter))]
     public partial class WorkbookView : System.Windows.Controls.Control, WorkbookViewImpl.IParent, WorkbookViewImpl.IParent2, IWorkbookViewInternal, IWorkbookViewCommands, System.IDisposable
     {
-        /// <summary>
-        /// Depth-first, pre-order walk of the visual tree; a null root yields nothing.
-        /// </summary>
-        static IEnumerable<T> FindVisualChildren<T>(System.Windows.DependencyObject depObj) where T : System.Windows.DependencyObject
-        {
-            if (depObj != null)
-            {
-                // The child count is read again on each pass, so the loop bound follows the tree
-                // if it changes during enumeration.
-                for (int index = 0; index < System.Windows.Media.VisualTreeHelper.GetChildrenCount(depObj); ++index)
-                {
-                    System.Windows.DependencyObject child = System.Windows.Media.VisualTreeHelper.GetChild(depObj, index);
-                    if ((child != null) && (child is T))
-                        yield return (T)child;
-                    // Recursion goes into every child, whether or not it matched, so matches
-                    // nested under a match are also returned.
-                    foreach (T childOfChild in FindVisualChildren<T>(child))
-                        yield return childOfChild;
-                }
-            }
-        }
     }
 }

@@ -1,3 +1,4 @@
+using Control = System.Windows.Controls.Control;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -25,7 +26,6 @@ namespace SpreadsheetGear.Windows.Controls
   [StyleTypedProperty(Property = "RowHeaderStyle", StyleTargetType = typeof(RowHeader))]
   [StyleTypedProperty(Property = "SheetTabStyle", StyleTargetType = typeof(SheetTab))]
   [StyleTypedProperty(Property = "SheetTabScrollButtonStyle", StyleTargetType = typeof(SheetTabScrollButton))]
-  [DefaultEvent("RangeSelectionChanged")]
   public partial class WorkbookView : Control, IContainerParent, IParentController, IWorkbookParent, IViewParent, IDisposable
   #endregion
   {
@@ -84,46 +84,6 @@ namespace SpreadsheetGear.Windows.Controls
       await CheckLayoutAsync(uiJob);
       ActiveSheetPainterVerified.PointToSheetPoint(x, y, ref resultX, ref resultY, flags);
       return new Tuple<double, double>(resultX, resultY);
-    }
-    #endregion
-    #region PasteAsync
-    private async Task PasteAsync(UIJob uiJob)
-    {
-      await CheckLayoutActiveAsync(uiJob);
-      // While editing, the paste goes into the edit text rather than into cells or shapes.
-      if (IsEditingInternal)
-        EditManager.Paste();
-      else
-      {
-        // A shape selection takes precedence over the cell selection.
-        IShapeRange shapeSelection = ShapeSelectionVerified;
-        if (shapeSelection != null)
-          ShapeClipboard.Paste(shapeSelection);
-        else
-        {
-          CommandManager commandManager = ActiveCommandManagerVerified;
-          Command command = commandManager.CreateCommandPaste(RangeSelectionVerified);
-          await commandManager.ExecuteAsync(uiJob, command);
-        }
-      }
-    }
-    #endregion
-    #region PasteSpecialAsync
-    private async Task PasteSpecialAsync(UIJob uiJob, PasteType pasteType, PasteOperation pasteOperation, bool skipBlanks, bool transpose)
-    {
-      await CheckLayoutActiveAsync(uiJob);
-      // Paste special has no meaning for the text of the cell being edited.
-      if (IsEditingInternal)
-        throw new InvalidOperationException("Unable to paste.");
-      IShapeRange shapeSelection = ShapeSelectionVerified;
-      if (shapeSelection != null)
-        ShapeClipboard.Paste(shapeSelection);
-      else
-      {
-        CommandManager commandManager = ActiveCommandManagerVerified;
-        Command command = commandManager.CreateCommandPasteSpecial(RangeSelectionVerified, pasteType, pasteOperation, skipBlanks, transpose);
-        await commandManager.ExecuteAsync(uiJob, command);
-      }
     }
     #endregion
     #region RowColumnToPointAsync

@@ -11,7 +11,6 @@ namespace SpreadsheetGear.Windows.Controls
 [StyleTypedProperty(Property = "RowHeaderStyle", StyleTargetType = typeof(RowHeader))]
 [StyleTypedProperty(Property = "SheetTabStyle", StyleTargetType = typeof(SheetTab))]
 [StyleTypedProperty(Property = "SheetTabScrollButtonStyle", StyleTargetType = typeof(SheetTabScrollButton))]
-[DefaultEvent("RangeSelectionChanged")]
 [TemplatePart(Name = "HorizontalScrollbarsPresenter", Type = typeof(HorizontalScrollbarsPresenter))]
 [TemplatePart(Name = "VerticalScrollbarsPresenter", Type = typeof(VerticalScrollbarsPresenter))]
 [TemplatePart(Name = "SheetPresenter", Type = typeof(SheetPresenter))]

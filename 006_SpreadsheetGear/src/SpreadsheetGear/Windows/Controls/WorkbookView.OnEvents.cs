@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced;
 using System.Windows;
 using System.Windows.Controls;
 using SpreadsheetGear.Commands;

@@ -5,7 +5,6 @@ namespace SpreadsheetGear.Windows.Controls
 {
 	[StyleTypedProperty(Property="RowHeaderStyle", StyleTargetType=typeof(RowHeader))]
 	[TemplatePart(Name="VerticalScrollbarsPresenter", Type=typeof(VerticalScrollbarsPresenter))]
-	[DefaultEvent("RangeSelectionChanged")]
 
 	[StyleTypedProperty(Property="SheetTabStyle", StyleTargetType=typeof(SheetTab))]
 	[StyleTypedProperty(Property="SheetTabScrollButtonStyle", StyleTargetType=typeof(SheetTabScrollButton))]

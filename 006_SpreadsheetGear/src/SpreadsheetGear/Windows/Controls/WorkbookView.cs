@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Advanced;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;

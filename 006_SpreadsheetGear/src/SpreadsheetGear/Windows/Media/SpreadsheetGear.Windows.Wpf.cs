@@ -85,9 +85,9 @@ namespace SpreadsheetGear.Windows.Media
       this.WorkbookSet.CheckNotLocked();
     }
     
-    private void CheckSize(SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle destRect)
+    private void CheckSize(global::System.Drawing.Rectangle destRect)
     {
-      SpreadsheetGear.Wpf.System.Drawing.Size size = this.GetSizeImpl();
+      global::System.Drawing.Size size = this.GetSizeImpl();
       // The painted rectangle must match the computed size exactly. Otherwise GetBitmap would
       // paint a different area from the one it sizes the bitmap to.
       if (size.Width != destRect.Width || size.Height != destRect.Height)
@@ -142,7 +142,7 @@ namespace SpreadsheetGear.Windows.Media
       return result;
     }
     
-    private SpreadsheetGear.Wpf.System.Drawing.Size GetSizeImpl()
+    private global::System.Drawing.Size GetSizeImpl()
     {
       int num;
       int num2;
@@ -166,7 +166,7 @@ namespace SpreadsheetGear.Windows.Media
         num = this.Worksheet.GetMinimumColumnWidthPixels(this.GraphicsCore, this.Range.Column, this.Range.Column + this.Range.ColumnCount - 1) + 1;
         num2 = this.Worksheet.GetMinimumRowHeightPixels(this.GraphicsCore, this.Range.Row, this.Range.Row + this.Range.RowCount - 1) + 1;
       }
-      return new SpreadsheetGear.Wpf.System.Drawing.Size(num, num2);
+      return new global::System.Drawing.Size(num, num2);
     }
     
     private void Init()
@@ -178,7 +178,7 @@ namespace SpreadsheetGear.Windows.Media
       SpreadsheetGear.WorkbookSet.Initialize(typeof (SpreadsheetGear.Windows.Media.Image), SpreadsheetGear.ComponentKind.Image);
     }
     
-    private void Paint(SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle destRect)
+    private void Paint(global::System.Drawing.Rectangle destRect)
     {
       System.Action d = null;
       try
@@ -198,7 +198,7 @@ namespace SpreadsheetGear.Windows.Media
     /// Both branches assign disposeAction right after creating the painter and before any painting,
     /// so the caller's finally block can release the painter even if a later step throws.
     /// </summary>
-    private void Paint(SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle destRect, out System.Action disposeAction)
+    private void Paint(global::System.Drawing.Rectangle destRect, out System.Action disposeAction)
     {
       if (this.Shape != null)
       {
@@ -210,8 +210,8 @@ namespace SpreadsheetGear.Windows.Media
         // rectangle is the full target at origin 0,0. rectangle2 is the area the shape body is
         // painted into, adjusted so the outline stroke, which straddles the edge, stays inside the
         // bitmap.
-        SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle rectangle = new SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle(0, 0, destRect.Width, destRect.Height);
-        SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle rectangle2 = rectangle;
+        global::System.Drawing.Rectangle rectangle = new global::System.Drawing.Rectangle(0, 0, destRect.Width, destRect.Height);
+        global::System.Drawing.Rectangle rectangle2 = rectangle;
         int lineWidth = this.GetLineWidth(this.Shape);
         // For an odd line width, the body shrinks by one pixel and shifts up and left by half the
         // width. For example, width 3 gives a shrink of 1 and an offset of -1; width 2 gives a
@@ -307,7 +307,7 @@ namespace SpreadsheetGear.Windows.Media
       }
     }
     
-    private SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle GetExportRect(SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle rect, SpreadsheetGear.Shapes.Advanced.ShapeImpl.ExportRectType clipType)
+    private global::System.Drawing.Rectangle GetExportRect(global::System.Drawing.Rectangle rect, SpreadsheetGear.Shapes.Advanced.ShapeImpl.ExportRectType clipType)
     {
       return rect;
     }
@@ -456,13 +456,13 @@ namespace SpreadsheetGear.Windows.Media
       this.Start();
       try
       {
-        SpreadsheetGear.Wpf.System.Drawing.Size sizeImpl = this.GetSizeImpl();
+        global::System.Drawing.Size sizeImpl = this.GetSizeImpl();
         // Clamps negative sizes to zero before they are used for the canvas and bitmap dimensions.
         int width = System.Math.Max(0, sizeImpl.Width);
         int height = System.Math.Max(0, sizeImpl.Height);
         System.Windows.Size availableSize = new System.Windows.Size((double) width, (double) height);
         System.Windows.Rect rect = SpreadsheetGear.Wpf.WpfHelpers.ToRect(0.0, 0.0, (double) width, (double) height);
-        SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle rectangle = SpreadsheetGear.Wpf.WpfHelpers.ToGdi(rect);
+        global::System.Drawing.Rectangle rectangle = SpreadsheetGear.Wpf.WpfHelpers.ToGdi(rect);
         this.CheckSize(rectangle);
         global::SpreadsheetGear.Wpf.WpfHelpers.SetBounds((System.Windows.FrameworkElement) this.Canvas, 0.0, 0.0, (double) width, (double) height);
         global::SpreadsheetGear.Wpf.WpfHelpers.SetBounds((System.Windows.UIElement) this.Canvas, rectangle);
@@ -582,7 +582,7 @@ namespace RENNOTIA.Windows.Xaml
             SpreadsheetGear.Icon icon = tagEx.GetIcon();
             SpreadsheetGear.Wpf.IconPainter iconPainter = new SpreadsheetGear.Wpf.IconPainter((SpreadsheetGear.Wpf.IconPainter.IOwner) this);
             int iconSize = height;
-            this.IconBounds = new SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle(left, top, width, height);
+            this.IconBounds = new global::System.Drawing.Rectangle(left, top, width, height);
             SpreadsheetGear.Wpf.WpfHelpers.SetBounds((System.Windows.FrameworkElement) this.IconCanvas, this.IconBounds);
             graphics.SetContent(this.IconCanvas);
             // The paint state is saved and begun before the painter is reset and draws. It is
@@ -599,7 +599,7 @@ namespace RENNOTIA.Windows.Xaml
         }
       }
       
-      private global::SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle IconBounds
+      private global::System.Drawing.Rectangle IconBounds
       {
         get;
         set;
@@ -607,7 +607,7 @@ namespace RENNOTIA.Windows.Xaml
       
       private SpreadsheetGear.Wpf.IconPainter.IconMode Mode => SpreadsheetGear.Wpf.IconPainter.IconMode.Normal;
       
-      private global::SpreadsheetGear.Windows.Wpf.System.Drawing.Rectangle PaintBounds => this.IconBounds;
+      private global::System.Drawing.Rectangle PaintBounds => this.IconBounds;
       
       private SpreadsheetGear.HAlign IconHorizontalAlignment => SpreadsheetGear.HAlign.Center;
       

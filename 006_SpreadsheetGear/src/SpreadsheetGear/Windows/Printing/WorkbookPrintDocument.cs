@@ -1,3 +1,5 @@
+using Size = System.Windows.Size;
+using Graphics = System.Drawing.Graphics;
 using System;
 using System.Runtime.CompilerServices;
 using System.IO.Packaging;

@@ -1,3 +1,11 @@
+using SpreadsheetGear.Shapes.Advanced;
+using SpreadsheetGear.Drawing;
+using PageOrientation = System.Printing.PageOrientation;
+using PaperSize = System.Drawing.Printing.PaperSize;
+using Size = System.Windows.Size;
+using Geometry = System.Windows.Media.Geometry;
+using Rectangle = System.Windows.Shapes.Rectangle;
+using Point = System.Windows.Point;
 using System;
 using System.IO;
 
@@ -13,7 +21,7 @@ namespace SpreadsheetGear.Windows.Wpf
 	/// <summary>
 	/// Utility methods for converting between Drawing and WPF types.
 	/// </summary>
-	internal class Utility : MathUtil
+	internal partial class Utility : MathUtil
 	{
 		internal static ICellFont CreateCellFont(IWorkbookSet wbs, CellFormat cellFormat, bool cloneForStyle, int dpi)
 		{

@@ -8,7 +8,7 @@ namespace SpreadsheetGear.Commands.Charts
 	/// <summary>
 	/// A command that changes a chart.
 	/// </summary>
-	internal abstract class SetChartCommand : Command
+	internal abstract partial class SetChartCommand : Command
 	{
 		/// <summary>
 		/// Every nested command below changes this chart. None of them supports undo; each reports

@@ -38,7 +38,7 @@ partial class Command
       if (this.precisionAsDisplayed && !Workbook.PrecisionAsDisplayed) // Were turning it on
       {
         const string description = "Precision as displayed will cause data to permanently lose accuracy.";
-        if (await ShowConfirmationWithEventAsync(uiJob, description, ConfirmationResult.OK) != ConfirmationResult.OK)
+        if (await ShowConfirmationWithEventAsync(uiJob, description, ConfirmationButtons.OK) != ConfirmationResult.OK)
           return false;
       }
 

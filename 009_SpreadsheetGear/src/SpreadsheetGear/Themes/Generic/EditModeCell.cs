@@ -1,3 +1,4 @@
+using CommandManager = SpreadsheetGear.Commands.CommandManager;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;
@@ -10,7 +11,7 @@ namespace SpreadsheetGear.Themes.Generic
 	/// In-cell editor for one worksheet cell. It moves between Ready, Edit, Enter and Point states;
 	/// every state change goes through SetStateAsync.
 	/// </summary>
-	internal abstract class EditModeCell 
+	internal abstract partial class EditModeCell 
 		: DefaultCell
 		, SpreadsheetGearTextBoxImpl.ISpreadsheetGearEditModeCellImpl
 	{
@@ -555,7 +556,7 @@ namespace SpreadsheetGear.Themes.Generic
 			TextBox.Select(selectionStart, selectionLength);
 		}
 		
-		internal class EditRectangle : DefaultCell.CellRectangle
+		internal partial class EditRectangle : DefaultCell.CellRectangle
 		{
 			internal EditRectangle(DefaultCell cell
 				, WorksheetView view

@@ -6,7 +6,7 @@ using SpreadsheetGear.Commands;
 
 namespace SpreadsheetGear.Windows.Commands
 {
-	abstract class WorkbookSetCommand : Command
+	abstract partial class WorkbookSetCommand : Command
 	{
 		internal WorkbookSetCommand(IWorkbookSet workbookSet) : base(workbookSet) { }
 		internal UIManager CommandUIManager { get { return UIManager; } }
@@ -169,7 +169,7 @@ namespace SpreadsheetGear.Windows.Commands
 		}
 	}
 
-	abstract class WorksheetCommand : Command
+	abstract partial class WorksheetCommand : Command
 	{
 		IWorksheet _worksheet;
 		internal WorksheetCommand(IWorksheet worksheet) : base(worksheet.Workbook) { _worksheet = worksheet; }

@@ -6,7 +6,7 @@ namespace SpreadsheetGear.Windows.Controls
     /// Base for interaction states that route input through a workbook view adapter and its command
     /// handler.
     /// </summary>
-    abstract class BaseState : State
+    abstract partial class BaseState : State
     {
         #region Fields
 

@@ -7,7 +7,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// Layout with no panes: a single scroll bar per axis that shows fixed values and never
 	/// scrolls.
 	/// </summary>
-	internal abstract class SimpleSheetLayout : SheetLayout
+	internal abstract partial class SimpleSheetLayout : SheetLayout
 	{
 		#region Constructor
 		internal SimpleSheetLayout(SheetLayoutHost host)

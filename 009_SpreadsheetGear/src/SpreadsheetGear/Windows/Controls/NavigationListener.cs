@@ -9,7 +9,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// <summary>
 	/// Represents a handler for keystrokes in a workbook view.
 	/// </summary>
-	abstract class NavigationListener : IKeyListener
+	abstract partial class NavigationListener : IKeyListener
 	{
 		private readonly Workbookview _control;
 

@@ -1,3 +1,4 @@
+using SpreadsheetGear.Shapes.Advanced;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

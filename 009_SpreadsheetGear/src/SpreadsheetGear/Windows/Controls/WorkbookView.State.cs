@@ -8,7 +8,7 @@ namespace SpreadsheetGear.Windows.Controls
     /// Cell state that always allows interaction, shows the arrow cursor and lets embedded charts
     /// and shapes take clicks.
     /// </summary>
-    abstract class BaseStateCell : BaseState
+    abstract partial class BaseStateCell : BaseState
     {
 		#region Constructor
 

@@ -9,7 +9,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// Worksheet layout that places the first and second scroll bar of each axis over split or
 	/// frozen panes, and scrolls panes as a group or one at a time.
 	/// </summary>
-	internal abstract class WorksheetLayout : SheetLayout
+	internal abstract partial class WorksheetLayout : SheetLayout
 	{
 		#region Constructor
 		internal WorksheetLayout(SheetLayoutHost host)

@@ -124,7 +124,7 @@ abstract class Column : Track
       // unhandled.
       if (gesture == InputContext.Gesture.LeftPress || gesture == InputContext.Gesture.LeftDoublePress)
         return base.OnMouseDownAsync(context, e);
-      return MouseResult.Unhandled;
+      return Task.FromResult(MouseResult.Unhandled);
     }
 
     internal override Task<MouseResult> OnMouseUpAsync(InputContext context, InputEventArgs e)
@@ -133,7 +133,7 @@ abstract class Column : Track
       // Mouse up is forwarded only for left press or left release gestures.
       if (gesture == InputContext.Gesture.LeftPress || gesture == InputContext.Gesture.LeftRelease)
         return base.OnMouseUpAsync(context, e);
-      return MouseResult.Unhandled;
+      return Task.FromResult(MouseResult.Unhandled);
     }
   }
 }

@@ -119,7 +119,7 @@ internal abstract class Row : Track
       // Only left press and left double press start a drag or auto fit from a row header.
       if (gesture == InputContext.Gesture.LeftPress || gesture == InputContext.Gesture.LeftDoublePress)
         return base.OnMouseDownAsync(context, e);
-      return MouseResult.Unhandled;
+      return Task.FromResult(MouseResult.Unhandled);
     }
 
     internal override Task<MouseResult> OnMouseUpAsync(InputContext context, InputEventArgs e)
@@ -127,7 +127,7 @@ internal abstract class Row : Track
       var gesture = e.Gesture;
       if (gesture == InputContext.Gesture.LeftPress || gesture == InputContext.Gesture.LeftRelease)
         return base.OnMouseUpAsync(context, e);
-      return MouseResult.Unhandled;
+      return Task.FromResult(MouseResult.Unhandled);
     }
   }
 }

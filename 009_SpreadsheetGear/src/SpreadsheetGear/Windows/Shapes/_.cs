@@ -5,7 +5,7 @@ using SpreadsheetGear.Shapes;
 
 namespace SpreadsheetGear.Windows.Shapes
 {
-	internal abstract class 曢 : 暉
+	internal abstract partial class 曢 : 暉
 	{
 		private const ShapeType ActivatableShapeType = (ShapeType)4;
 

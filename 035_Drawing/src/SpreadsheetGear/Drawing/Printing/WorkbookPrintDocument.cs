@@ -196,7 +196,7 @@ namespace SpreadsheetGear.Drawing.Printing
 				graphics.PageUnit = savePageUnit;
 				// Clears any partly drawn content so the message is readable.
 				graphics.FillRectangle(Brushes.White, e.PageBounds);
-				RectangleF rect = new RectangleF(e.MarginBounds.X, e.MarginBounds.Y, e.MarginBounds.Width, e.MarginBounds.Height);
+				System.Drawing.RectangleF rect = new System.Drawing.RectangleF(e.MarginBounds.X, e.MarginBounds.Y, e.MarginBounds.Width, e.MarginBounds.Height);
 				e.Graphics.DrawString(
 					"An error occured while printing:\n\n    " + ex.Message, 
 					new Font("Arial", 10), 

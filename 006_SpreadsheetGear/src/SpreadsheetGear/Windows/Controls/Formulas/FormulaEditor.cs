@@ -1,3 +1,5 @@
+using TextSpan = System.Windows.Media.TextFormatting.TextSpan;
+using TextSelection = System.Windows.Documents.TextSelection;
 using System;
 using System.Threading.Tasks;
 

@@ -10,7 +10,7 @@ namespace SpreadsheetGear.Windows.Wpf.Drawing
 	/// <summary>
 	/// Wraps a WPF solid brush together with the color it was built from.
 	/// </summary>
-	class SolidColorBrushInternalWindowsWpf : SolidColorBrushInternal
+	partial class SolidColorBrushInternalWindowsWpf : SolidColorBrushInternal
 	{
 		readonly SpreadsheetGear.Color _color;
 		readonly System.Windows.Media.SolidColorBrush _brush;

@@ -1,3 +1,4 @@
+using Matrix = System.Windows.Media.Matrix;
 using System;
 using System.Text;
 using System.Windows.Media;

@@ -1,8 +1,9 @@
+using CommandManager = SpreadsheetGear.Commands.CommandManager;
 using System.Threading.Tasks;
 using SpreadsheetGear.Shapes;
 
 namespace SpreadsheetGear.Windows.Controls.Shapes;
-internal abstract class TextBoxEditor : ShapeEditor
+internal abstract partial class TextBoxEditor : ShapeEditor
 {
     internal TextBoxEditor(AutoShape autoShape)
         : base(autoShape)

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using SpreadsheetGear.Shapes;
 
 namespace SpreadsheetGear.Windows.Controls.Shapes;
-internal class TextBoxState : ShapeState
+internal partial class TextBoxState : ShapeState
 {
     private ShapeSelection selection;
 

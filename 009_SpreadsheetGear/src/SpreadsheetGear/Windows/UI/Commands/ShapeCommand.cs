@@ -1,8 +1,9 @@
+using PictureFormatImpl = SpreadsheetGear.Shapes.Advanced.ShapeImpl.PictureFormatImpl;
 using System;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Commands;
 using System.Threading.Tasks;
-using SpreadsheetGear.ShapeImpl;
+using static SpreadsheetGear.Shapes.Advanced.ShapeImpl;
 
 namespace SpreadsheetGear.Windows.UI.Commands 
 {	
@@ -11,7 +12,7 @@ namespace SpreadsheetGear.Windows.UI.Commands
 	/// built. Formatter subclasses expose write-only setters that mark a flag, and Execute applies
 	/// only the flagged values.
 	/// </summary>
-	abstract class ShapeCommand : Command
+	abstract partial class ShapeCommand : Command
 	{
 		IShapeRange _shapes;
 		/// <summary>

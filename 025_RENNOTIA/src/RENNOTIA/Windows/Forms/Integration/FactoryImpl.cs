@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Controls;
 using System;
 using System.Windows;
 using System.Windows.Media;
