@@ -99,7 +99,7 @@ namespace AlbeTix.APL64WpfSession
             OnApl.OnOutput += OnApl_OnOutput;
             OnApl.OnBell += OnApl_OnBell;
             OnApl.OnEdit += OnApl_OnEdit;
-            OnApl.OnEdSs += OnApl_OnEdSs;
+            SubscribeEdSs();
             OnApl.OnAsk += OnApl_OnAsk;
             OnApl.OnAskL += OnApl_OnAskL;
             OnApl.OnAskN += OnApl_OnAskN;
@@ -276,25 +276,10 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
-        /// <summary>
-        /// The spreadsheet editor edits the value in a modal window and gives back the value as it
-        /// stands when the window closes.
-        /// </summary>
-        private Aval OnApl_OnEdSs(string avalName, Aval aval, string errPrefix)
-        {
-            return Dispatcher.Invoke(() =>
-            {
-                WinEdSs w = new WinEdSs
-                {
-                    Owner = this, apl = apl, ProductName = ProductName, objName = avalName, obj = aval,
-                    aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions
-                };
-                w.ShowDialog();
-                return w.obj;
-            });
-        }
-
         #endregion
+
+        /// <summary>Subscribes the spreadsheet editor (MainWindow.EdSs.cs), which builds only with 006.</summary>
+        partial void SubscribeEdSs();
 
         #region Opening objects
 

@@ -24,6 +24,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Timers;
 using Timer = System.Timers.Timer;
+using Selection = ICSharpCode.AvalonEdit.Editing.Selection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;

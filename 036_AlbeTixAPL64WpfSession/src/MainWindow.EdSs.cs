@@ -1,0 +1,28 @@
+using BrideTo.Data;
+
+namespace AlbeTix.APL64WpfSession
+{
+    // The spreadsheet editor's part of the main window: it builds with 006's WorkbookView (see the project file).
+    public partial class MainWindow
+    {
+        partial void SubscribeEdSs() => OnApl.OnEdSs += OnApl_OnEdSs;
+
+        /// <summary>
+        /// The spreadsheet editor edits the value in a modal window and gives back the value as it
+        /// stands when the window closes.
+        /// </summary>
+        private Aval OnApl_OnEdSs(string avalName, Aval aval, string errPrefix)
+        {
+            return Dispatcher.Invoke(() =>
+            {
+                WinEdSs w = new WinEdSs
+                {
+                    Owner = this, apl = apl, ProductName = ProductName, objName = avalName, obj = aval,
+                    aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions
+                };
+                w.ShowDialog();
+                return w.obj;
+            });
+        }
+    }
+}
