@@ -85,7 +85,6 @@ partial class FormulaEntry {
 } 
 partial class IntegrationFactory { 
 	public dynamic 늬(object p0, object p1, object p2, out global::廣 p3, out object p4) { p3 = default; p4 = default; return default; }
-	public static dynamic __n79b4c289d0be937d5d0bc948 { get; set; }
 } 
 partial class MouseDragHandler { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }

@@ -423,8 +423,8 @@ internal class ShapeExecutorHelper
 		}
 	}
 
-	internal Task<ValidatorState> GetValidatorAsync(CommandContext context)
-		=> this.CommandManager.GetActiveValidatorAsync(context);
+	internal async Task<ValidatorState> GetValidatorAsync(CommandContext context)
+		=> await this.CommandManager.GetActiveValidatorAsync(context);
 
 	internal async Task InsertAsync(CommandContext context, object owner)
 	{

@@ -1358,7 +1358,7 @@ internal sealed partial class WorkbookSetUI : WorkbookSetUIBase
 			await TaskHelper.WithContext(ctx, window.AttachAsync(ctx, null, false, false));
 		}
 		this.ReleaseIfUnused();
-		this.GetCommandManager().ClearCommands(view);
+		this.GetCommandManager().ClearCommands((_WorkbookView)view);
     }
 
 	/// <summary>

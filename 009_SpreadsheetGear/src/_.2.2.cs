@@ -44,8 +44,8 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 		// consistent.
 		if (!A_0.__nd3d5aef8d9089b9a45e08a37() || !A_1.__nd3d5aef8d9089b9a45e08a37())
 		{
-			A_0.__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
-			A_1.__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
+			((dynamic)A_0).__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
+			((dynamic)A_1).__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
 		}
 		// Stores the pair and returns true only when the static comparison reports a change;
 		// otherwise the state is left as it was.
@@ -94,7 +94,7 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 		if (A_0.exm() == (䬒)5)
 		{
 			議 surface = A_0.exl();
-			base.__nd3d5aef8d9089b9a45e08a37(surface, true);
+			((dynamic)this).__nd3d5aef8d9089b9a45e08a37(surface, true);
 			// Clears both element lists before drawing so no lines from the previous paint are
 			// left.
 			茘();

@@ -168,12 +168,12 @@ internal abstract partial class 溈 : 墡
         int c = topLeft.__nb1fc52e581a17bb45e0b942f();
         getPanel().__n3acd49dc108b274cd968b1cf(item, offset, ref r, ref c);
         topLeft.__na51d692a2a39900fb89d01f7(r);
-        topLeft.__n3acd49dc108b274cd968b1cf(c);
+        ((dynamic)topLeft).__n3acd49dc108b274cd968b1cf(c);
         r = bottomRight.__nc7445d8d9791d5c6b618d16d();
         c = bottomRight.__nb1fc52e581a17bb45e0b942f();
         getPanel().__n3acd49dc108b274cd968b1cf(item, offset, ref r, ref c);
         bottomRight.__na51d692a2a39900fb89d01f7(r);
-        bottomRight.__n3acd49dc108b274cd968b1cf(c);
+        ((dynamic)bottomRight).__n3acd49dc108b274cd968b1cf(c);
     }
 
     internal 詥 getViewport() {

@@ -14,7 +14,8 @@ static partial class Gen
 		var m = p.Comp.GetSemanticModel(tree);
 		bool ok = d.Id switch
 		{
-			"CS1061" or "CS0117" or "CS1501" or "CS1929" or "CS0411" or "CS1973" => MissingMember(p, node, m, d.Id),
+			"CS1061" or "CS0117" or "CS1501" or "CS1929" or "CS0411" or "CS1973" or "CS7036" => MissingMember(p, node, m, d.Id),
+			"CS0507" or "CS0508" => BaseAccess(node, m),
 			"CS0103" => !Consumed.Contains(d.Location) && MissingName(p, node, m),
 			"CS0115" or "CS0539" => BaseMember(p, node, m, d.Id),
 			"CS0538" or "CS1721" or "CS1722" => FlipToInterface(node, m),
@@ -22,7 +23,7 @@ static partial class Gen
 			"CS1579" => Special(node, m, "GetEnumerator()", "{0}global::System.Collections.Generic.IEnumerator<dynamic> GetEnumerator() { yield break; }", null),
 			"CS1674" => Special(node, m, "Dispose()", "{0}void Dispose() { }", "global::System.IDisposable"),
 			"CS0021" => Special(node, m, "this[]", "{0}dynamic this[params object[] index] { get => default; set { } }", null),
-			"CS0150" or "CS1736" or "CS0182" => ToEnum(node, m),
+			"CS0150" or "CS1736" or "CS0182" or "CS9135" => ToEnum(node, m),
 			"CS1503" or "CS0029" or "CS0266" or "CS0030" => Conversion(p, node, m, d.Id),
 			"CS0039" or "CS8121" => Relate(p, node, m),
 			"CS0535" or "CS0738" => Implement(p, node, m),
@@ -70,7 +71,7 @@ static partial class Gen
 	static bool MissingMember(Proj p, SyntaxNode node, SemanticModel m, string id)
 	{
 		var name = node as SimpleNameSyntax ?? node.DescendantNodesAndSelf().OfType<SimpleNameSyntax>().LastOrDefault();
-		if (id is "CS1501" or "CS1929" or "CS0411" or "CS1973" && !(node is SimpleNameSyntax sn0 && !(sn0.Parent is MemberAccessExpressionSyntax pa && pa.Expression == sn0)))
+		if (id is "CS1501" or "CS1929" or "CS0411" or "CS1973" or "CS7036" && !(node is SimpleNameSyntax sn0 && !(sn0.Parent is MemberAccessExpressionSyntax pa && pa.Expression == sn0)))
 		{
 			var inv = node.AncestorsAndSelf().OfType<InvocationExpressionSyntax>().FirstOrDefault();
 			if (node.Parent is MemberAccessExpressionSyntax { Parent: InvocationExpressionSyntax outer } rm && rm.Expression == node) inv = outer;   // the diagnostic marks the receiver
@@ -91,10 +92,10 @@ static partial class Gen
 	{
 		var g = recv.TypeKind == TypeKind.Error || IsGenerated(recv) ? Lookup(recv) : null;
 		var colorColor = name.Parent is MemberAccessExpressionSyntax { Expression: IdentifierNameSyntax cc } && cc.Identifier.ValueText == recv.Name;   // UIJob.Usage.X where UIJob is also a property
-		if ((isStatic || colorColor) && recv is INamedTypeSymbol ont && LooksTypeName(name.Identifier.ValueText) && name.Parent is MemberAccessExpressionSyntax pm
+		if ((isStatic || colorColor) && recv is INamedTypeSymbol ont && name.Parent is MemberAccessExpressionSyntax pm
 			&& pm.Parent is MemberAccessExpressionSyntax pm2 && pm2.Expression == pm
 			&& (pm.Ancestors().Any(a => a is CaseSwitchLabelSyntax || a is ConstantPatternSyntax || a is AttributeArgumentSyntax)
-				|| pm2.Parent is ArgumentSyntax && LooksTypeName(pm2.Name.Identifier.ValueText)))   // O.T.A handed on as an argument
+				|| pm2.Parent is ArgumentSyntax && LooksTypeName(name.Identifier.ValueText) && LooksTypeName(pm2.Name.Identifier.ValueText)))   // O.T.A handed on as an argument
 		{
 			NestedVote(p, ont, name, pm, pm2.Name);
 			return true;
@@ -206,6 +207,24 @@ static partial class Gen
 		finally { weak = false; }
 	}
 
+	/// <summary>An override with other access or return type than the stand-in's base member: the base member takes the override's.</summary>
+	static bool BaseAccess(SyntaxNode node, SemanticModel m)
+	{
+		var decl = node.AncestorsAndSelf().OfType<MemberDeclarationSyntax>().FirstOrDefault();
+		var sym = decl == null ? null : m.GetDeclaredSymbol(decl);
+		var over = sym switch { IMethodSymbol ms => (ISymbol)ms.OverriddenMethod, IPropertySymbol ps => ps.OverriddenProperty, _ => null };
+		if (over == null || GOf(over.ContainingType) is not { } g) return false;
+		foreach (var (k, v) in g.Members.ToList())
+			if (!v.text.Contains(" static ") && System.Text.RegularExpressions.Regex.IsMatch(v.text, @"[\s.]" + System.Text.RegularExpressions.Regex.Escape(over.Name) + @"[\s(<]")
+				&& MemberFromDecl(sym, g.Kind, g.Tags, g.Refs, Access(sym)).text is { } text && text != v.text)
+			{
+				g.Members[k] = (text, v.prio);
+				changes++;
+				return true;
+			}
+		return false;
+	}
+
 	static bool BaseMember(Proj p, SyntaxNode node, SemanticModel m, string id)
 	{
 		var decl = node.AncestorsAndSelf().FirstOrDefault(n => n is MemberDeclarationSyntax || n is VariableDeclaratorSyntax || n is AccessorDeclarationSyntax);
@@ -240,6 +259,17 @@ static partial class Gen
 			if (g.Kind == "enum" || g.Kind == "delegate") return false;
 			if (id == "CS0539" && g.Kind != "interface") { g.Kind = "interface"; Flips[g.Key] = "interface"; changes++; }
 			var (key, text) = MemberFromDecl(sym, g.Kind, g.Tags, g.Refs, Access(sym));
+			// a generated generic base: the deriving class's type arguments are the base's own type parameters
+			if (owner is INamedTypeSymbol { IsGenericType: true } gt && key != null)
+				for (var i = 0; i < gt.TypeArguments.Length; i++)
+				{
+					if (gt.TypeArguments[i] is ITypeParameterSymbol) continue;
+					var r = Render(gt.TypeArguments[i], new(), new());
+					if (r == "dynamic" || r == "object") continue;
+					var re = System.Text.RegularExpressions.Regex.Escape(r) + @"(?![\w.])";
+					key = System.Text.RegularExpressions.Regex.Replace(key, re, "T" + i);
+					text = System.Text.RegularExpressions.Regex.Replace(text, re, "T" + i);
+				}
 			return AddTo(g.Members, key, text, 2);
 		}
 		var dp = DeclaringProj(owner);
@@ -670,6 +700,13 @@ static partial class Gen
 	}
 
 	/// <summary>A conversion operator to or from a type this one derives from, or that derives from it, is not allowed.</summary>
+	/// <summary>A conversion in a declared type's part between it and a generated type that derives from it (not allowed).</summary>
+	static bool PartialOpClash(string text)
+	{
+		var names = GlobalName.Matches(text).Select(x => x.Value).ToList();
+		return names.Any(n => Types.Values.FirstOrDefault(o => o.Outer == null && o.Full == n) is { Base: { } b } && names.Contains(b.Split('<')[0]));
+	}
+
 	static bool OperatorClash(GType g, string text)
 	{
 		foreach (System.Text.RegularExpressions.Match mm in GlobalName.Matches(text))
@@ -778,6 +815,7 @@ static partial class Gen
 
 		foreach (var f in PartialEdits.GroupBy(e => e.file))
 		{
+			if (!WriteStub && Only != null && f.Key.StartsWith(ProjOf("stub").Dir + "/")) continue;   // the stand-in's own files stay as they are
 			var text = File.ReadAllText(f.Key);
 			foreach (var pos in f.Select(e => e.pos).Distinct().OrderByDescending(x => x))
 				text = text.Insert(pos, "partial ");
@@ -824,9 +862,11 @@ static partial class Gen
 						if (h.Name != "stub") req.Add("p:" + h.Name);
 					}
 				}
-				var home = Projs.FirstOrDefault(p => req.IsSubsetOf(CapsOf(p)) && g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
+				// --only without --write-stub leaves the stand-in as it is: the fragments named hold what they need themselves
+				var homes = Projs.Where(p => WriteStub || Only == null || p.Name != "stub").ToList();
+				var home = homes.FirstOrDefault(p => req.IsSubsetOf(CapsOf(p)) && g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
 				// no project has all it needs: the last one every user sees holds it, without the members it cannot name
-				home ??= Projs.LastOrDefault(p => g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
+				home ??= homes.LastOrDefault(p => g.Users.All(u => u == p.Name || ProjOf(u).Deps.Contains(p.Name)));
 				g.Homes = home != null ? new HashSet<string> { home.Name } : new HashSet<string>(g.Users);
 			}
 	}
@@ -848,7 +888,7 @@ static partial class Gen
 			if (!k.Contains('(') && !k.StartsWith("op") && !k.StartsWith("x:") && !k.StartsWith("this[") && (methods.Contains(k.Replace("static ", "")) && (exact.Contains(k.Replace("static ", "")) || !ValuesWin(members, k.Replace("static ", ""))) || owner != null && nested.Contains(owner + "." + k.Replace("static ", "")))) continue;
 			if (v.prio == 1 && k.Contains('(') && !k.StartsWith("ctor(") && !k.StartsWith("x:") && !k.StartsWith("op") && props.Contains(Bare(k)) && !exact.Contains(Bare(k)) && ValuesWin(members, Bare(k))) continue;
 			if (v.prio == 1 && !k.Contains('(') && WeakTexts.Contains((members, k)) && Types.TryGetValue(k, out var en) && en.Kind == "enum") continue;
-			var sig = k.Replace("out ", "ref ").Replace("Out", "Ref").Replace("static ", "");
+			var sig = k.Replace("out ", "ref ").Replace("Out", "Ref").Replace("static ", "").Replace("(None", "(").Replace(",None", ",");
 			if (sig.Contains('(')) sig = sig[..sig.IndexOf('(')] + System.Text.RegularExpressions.Regex.Replace(sig[sig.IndexOf('(')..], "dynamic|object", "object");
 			if (!seen.Add(sig)) continue;
 			if (existing != null && v.prio == 1 && k.Contains('(') && !k.StartsWith("ctor(") && !k.StartsWith("op") && !k.StartsWith("x:"))
@@ -888,6 +928,13 @@ static partial class Gen
 		return true;
 	}
 
+	/// <summary>Whether a generated base type is written where the project can see it (in its own or a referenced project).</summary>
+	static bool Visible(string full, Proj p)
+	{
+		var b = Types.Values.FirstOrDefault(t => t.Outer == null && t.Full == full.Split('<')[0]);
+		return p == null || b == null || b.Homes.Count == 0 || b.Homes.Any(h => h == p.Name || p.Deps.Contains(h));
+	}
+
 	static string TypeText(GType g, Proj p = null)
 	{
 		var tps = g.Arity > 0 ? "<" + string.Join(", ", Enumerable.Range(0, g.Arity).Select(i => "T" + i)) + ">" : "";
@@ -901,7 +948,8 @@ static partial class Gen
 				return acc + " delegate " + string.Format(g.DelegateSig, g.Name + tps) + ";\n";
 		}
 		var bases = new List<string>();
-		if (g.Kind == "class" && g.Base != null && Fits(g.Base, p)) bases.Add(g.Base);
+		var hp = p ?? (g.Outer == null && g.Homes.Count > 0 ? ProjOf(g.Homes.First()) : null);
+		if (g.Kind == "class" && g.Base != null && Fits(g.Base, p) && Visible(g.Base, hp)) bases.Add(g.Base);
 		bases.AddRange(g.Ifaces.Where(i => Fits(i, p)));
 		sb.Append(acc + " " + (g.Kind == "interface" ? "interface" : "class") + " " + g.Name + tps + (bases.Count > 0 ? " : " + string.Join(", ", bases) : "") + "\n{\n");
 		if (g.Kind == "class" && !g.Members.ContainsKey("ctor()")) sb.Append("\tpublic " + g.Name + "() { }\n");
@@ -927,7 +975,7 @@ static partial class Gen
 			foreach (var q in later) sb.Append("[assembly: global::System.Runtime.CompilerServices.InternalsVisibleTo(\"" + q.Asm + "\")]\n");
 			var types = Types.Values.Where(g => g.Outer == null && g.Homes.Contains(p.Name)).Select(g => (ns: g.Ns, text: TypeText(g, p)));
 			var parts = Partials.Where(kv => kv.Value.Proj == p.Name && (kv.Value.Members.Count > 0 || Types.Values.Any(n => n.OuterP == kv.Key)))
-				.Select(kv => (ns: kv.Value.Ns, text: kv.Value.Chain.Replace("{IFACES}", kv.Value.Ifaces.Count > 0 ? " : " + string.Join(", ", kv.Value.Ifaces) : "") + "\n" + string.Concat(Dedupe(kv.Value.Members, null, kv.Value.Existing).OrderBy(x => x, StringComparer.Ordinal).Select(x => "\t" + x + "\n"))
+				.Select(kv => (ns: kv.Value.Ns, text: kv.Value.Chain.Replace("{IFACES}", kv.Value.Ifaces.Count > 0 ? " : " + string.Join(", ", kv.Value.Ifaces) : "") + "\n" + string.Concat(Dedupe(kv.Value.Members, null, kv.Value.Existing).Where(x => !(x.Contains(" operator ") && PartialOpClash(x))).OrderBy(x => x, StringComparer.Ordinal).Select(x => "\t" + x + "\n"))
 					+ string.Concat(Types.Values.Where(n => n.OuterP == kv.Key).OrderBy(n => n.Key, StringComparer.Ordinal).Select(n => TypeText(n))) + kv.Value.Close + "\n"));
 			var all = types.Concat(parts).ToList();
 			if (Extensions.TryGetValue(p.Name, out var ex) && ex.Count > 0)

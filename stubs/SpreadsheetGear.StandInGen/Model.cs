@@ -55,7 +55,47 @@ static partial class Gen
 		var n = t as INamedTypeSymbol;
 		var key = t.Name + (n != null && n.Arity > 0 ? "`" + n.Arity : "");
 		if (t.ContainingType != null) key = OuterName(t.ContainingType) + "+" + key;
-		return Types.TryGetValue(key, out var g) ? g : null;
+		return Types.TryGetValue(key, out var g) ? g : Copy(n);
+	}
+
+	/// <summary>--only without --write-stub: a type the stand-in's Generated.cs wrote for other fragments is copied, as it
+	/// stands, into the fragment's own Generated.cs (the copy hides the stand-in's, warning CS0436), where it can grow.</summary>
+	static GType Copy(INamedTypeSymbol t)
+	{
+		if (WriteStub || Only == null || t == null || t.TypeKind is not (TypeKind.Class or TypeKind.Interface or TypeKind.Enum)
+			|| t.DeclaringSyntaxReferences.Length != 1 || t.DeclaringSyntaxReferences[0].SyntaxTree.FilePath != Path.Combine(ProjOf("stub").Dir, "StandIn", "Generated.cs")) return null;
+		t = t.OriginalDefinition;
+		var outer = t.ContainingType != null ? Lookup(t.ContainingType) : null;
+		if (t.ContainingType != null && outer == null) return null;
+		var g = new GType { Name = t.Name, Arity = t.Arity, Kind = t.TypeKind.ToString().ToLowerInvariant(), Outer = outer?.Full, NsFixed = true,
+			Ns = t.ContainingNamespace.IsGlobalNamespace ? "" : t.ContainingNamespace.ToDisplayString(), Internal = t.DeclaredAccessibility != Accessibility.Public };
+		Types[g.Key] = g;
+		changes++;
+		g.Users.UnionWith(Only.Where(o => o != "stub"));
+		var syn = (BaseTypeDeclarationSyntax)t.DeclaringSyntaxReferences[0].GetSyntax();
+		if (syn.BaseList != null)
+			foreach (var b in syn.BaseList.Types.Select(x => x.Type.ToString()))
+				if (g.Kind == "class" && g.Base == null && t.BaseType?.SpecialType != SpecialType.System_Object && b == syn.BaseList.Types[0].Type.ToString()) g.Base = b; else g.Ifaces.Add(b);
+		if (t.TypeKind == TypeKind.Enum) { g.EnumVals.AddRange(t.GetMembers().OfType<IFieldSymbol>().Select(x => x.Name)); return g; }
+		foreach (var m in t.GetMembers())
+		{
+			if (m.IsImplicitlyDeclared || m is IMethodSymbol { AssociatedSymbol: not null } || m.DeclaringSyntaxReferences.Length == 0) continue;
+			var node = m.DeclaringSyntaxReferences[0].GetSyntax();
+			while (node is not MemberDeclarationSyntax && node.Parent != null) node = node.Parent;
+			var text = node.ToString().Trim();
+			var st = m.IsStatic ? "static " : "";
+			var key = m switch
+			{
+				IMethodSymbol { MethodKind: MethodKind.Constructor } c => "ctor(" + string.Join(",", c.Parameters.Select(p => p.Type.Name)) + ")",
+				IMethodSymbol { MethodKind: MethodKind.UserDefinedOperator or MethodKind.Conversion } => "op:" + text,
+				IMethodSymbol { MethodKind: MethodKind.ExplicitInterfaceImplementation } or IPropertySymbol { ExplicitInterfaceImplementations.Length: > 0 } => "x:" + text,
+				IMethodSymbol or IPropertySymbol => st + MemberFromDecl(m, g.Kind, new(), new(), "public").key,
+				_ => st + m.Name
+			};
+			if (key != null && key != st && key != "ctor()") g.Members[key] = (text, 2);
+		}
+		foreach (var n in t.GetTypeMembers()) Lookup(n);
+		return g;
 	}
 
 	static string OuterName(INamedTypeSymbol o)

@@ -60,6 +60,8 @@ static partial class Gen
 				{
 					if (ns.IsGlobalNamespace || !asms.Contains(t.ContainingAssembly.Name) || gen.Contains(ns.ToDisplayString() + "." + t.Name)) continue;
 					if (t.DeclaredAccessibility != Accessibility.Public && t.ContainingAssembly.Name != p.Asm && t.ContainingAssembly.Name == "SpreadsheetGear") continue;
+					// what an earlier run wrote into the stand-in for other fragments is not theirs to take: without --write-stub they write their own
+					if (!WriteStub && Only != null && t.ContainingAssembly.Name != p.Asm && t.DeclaringSyntaxReferences.Any(r => r.SyntaxTree.FilePath.StartsWith(ProjOf("stub").Dir + "/StandIn/"))) continue;
 					var key = p.Name + "|" + t.Name;
 					if (!NameIndex.TryGetValue(key, out var set)) NameIndex[key] = set = new(StringComparer.Ordinal);
 					set.Add(ns.ToDisplayString());
@@ -100,8 +102,8 @@ static partial class Gen
 		{
 			if (node is not SimpleNameSyntax sn || sn.Parent is not MemberAccessExpressionSyntax ma || ma.Expression != sn) return;
 			var id = sn.Identifier.ValueText;
-			if (!LooksTypeName(id)) return;
 			var constCtx = sn.Ancestors().Any(a => a is CaseSwitchLabelSyntax || a is ConstantPatternSyntax || a is AttributeArgumentSyntax);
+			if (!LooksTypeName(id) && !constCtx) return;
 			if (!constCtx && !Types.ContainsKey(id) && !Pend.ContainsKey(id) && !KnownNs.Contains(id) && BareNames.Contains(id) && InheritsGenerated(model, sn)) return;
 			Consumed.Add(d.Location);
 			if (ImportInstead(p, id, sn, model)) return;
@@ -238,7 +240,7 @@ static partial class Gen
 			var chained = e.Parent is MemberAccessExpressionSyntax m2 && m2.Expression == e && !EnumOk.Contains(m2.Name.Identifier.ValueText);
 			var assigned = e.Parent is AssignmentExpressionSyntax asg && asg.Left == e;
 			var isConstCtx = e.Ancestors().Any(a => a is CaseSwitchLabelSyntax || a is ConstantPatternSyntax || a is AttributeArgumentSyntax || a is EqualsValueClauseSyntax { Parent: ParameterSyntax });
-			if (isConstCtx || !(invoked || chained || assigned) && member is not GenericNameSyntax) votes.Add("enumish");
+			if (isConstCtx && !chained || !(invoked || chained || assigned) && member is not GenericNameSyntax) votes.Add("enumish");
 			else votes.Add("static");
 		}
 		else if (LooksIface(name) && votes.Count == 0) votes.Add("iface");

@@ -8,7 +8,9 @@
 // Usage (from the repository root): dotnet run --project stubs/SpreadsheetGear.StandInGen -- . [iterations] [--write-stub] [--only=009,006]
 // Without --write-stub the stand-in's own Generated.cs goes to the temp folder, so that stubs/SpreadsheetGear (and ⎕XL)
 // is left as it is until the fragments compile. SSGGEN_OBJ=<artifacts>/obj adds the XAML code-behind (*.g.cs) a real
-// build of 006 wrote there. --only=009,006 works on those fragments (and the stand-in) alone and leaves the others as they are.
+// build of 006 wrote there. --only=009,006 works on those fragments (and the stand-in) alone and leaves the others as they are;
+// without --write-stub, the types they lack are then written into their own StandIn/Generated.cs, not the stand-in's, and
+// a type of the stand-in's Generated.cs that needs more is copied there as it stands and grows (the copy hides the stand-in's).
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;

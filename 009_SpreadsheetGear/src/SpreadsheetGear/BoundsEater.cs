@@ -79,7 +79,7 @@ namespace SpreadsheetGear
 
 		internal bool Eat(CellRect range)
 		{
-			return Eat(range.FirstRow, range.FirstColumn, range.LastRow, range.LastColumn);
+			return Eat(range.FirstRow, range.FirstColumn, range.LastRow(), range.LastColumn());
 		}
 
 		/// <summary>

@@ -387,7 +387,7 @@ internal partial class SelectionGripperLayout
                                 y + radius;
                         this.StartGripper = 鄀.__nd3d5aef8d9089b9a45e08a37(x1, y1, x2, y2);
                     }
-                    x = (this.EntireRows ? centerX : this.AreaBounds.__n3acd49dc108b274cd968b1cf());
+                    x = (this.EntireRows ? centerX : ((dynamic)this.AreaBounds).__n3acd49dc108b274cd968b1cf());
                     y = (this.EntireColumns ? centerY : this.AreaBounds.__nbc987b8a2ef6c371173c3c4c());
                     if (grid.__n21c46a61a5a1bff62d72788a(x + originX, y + originY))
                     {

@@ -38,7 +38,7 @@ internal sealed partial class ViewUpdateScope : ᡐ
         {
             base.__n31bf2dd0fe11c38dfb1669b9().__nbc987b8a2ef6c371173c3c4c();
         }
-        base.__nd3d5aef8d9089b9a45e08a37++;
+        this.__nd3d5aef8d9089b9a45e08a37++;
         if (mode == ᡐ.__nd4fe012e34da90638e4e5613.Force ||
                 (this.__nd3d5aef8d9089b9a45e08a37 == 1 && mode == ᡐ.__nd4fe012e34da90638e4e5613.Auto))
         {
@@ -59,7 +59,7 @@ internal sealed partial class ViewUpdateScope : ᡐ
         }
         finally
         {
-            base.__nd3d5aef8d9089b9a45e08a37(true);
+            this.__nd3d5aef8d9089b9a45e08a37(true);
         }
     }
     internal Task RunAsync(Action action)
@@ -71,7 +71,7 @@ internal sealed partial class ViewUpdateScope : ᡐ
         }
         finally
         {
-            base.__nd3d5aef8d9089b9a45e08a37(true);
+            this.__nd3d5aef8d9089b9a45e08a37(true);
         }
         return __n6e5d7e7008e69f84254b6691.__nd3d5aef8d9089b9a45e08a37;
     }
@@ -90,7 +90,7 @@ internal sealed partial class ViewUpdateScope : ᡐ
         }
         finally
         {
-            base.__nd3d5aef8d9089b9a45e08a37(true);
+            this.__nd3d5aef8d9089b9a45e08a37(true);
         }
         return task;
     }
@@ -109,6 +109,6 @@ internal sealed partial class ViewUpdateScope : ᡐ
         {
             await this.__n31bf2dd0fe11c38dfb1669b9().摳(this, true, true);
         }
-        base.__nd3d5aef8d9089b9a45e08a37(false);
+        this.__nd3d5aef8d9089b9a45e08a37(false);
     }
 }}

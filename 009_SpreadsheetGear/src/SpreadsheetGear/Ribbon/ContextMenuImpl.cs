@@ -326,9 +326,9 @@ namespace SpreadsheetGear.Ribbon
         /// <summary>
         /// Gets the validator for the active selection.
         /// </summary>
-        internal Task<Validator> GetActiveValidatorAsync(AppHostContext context)
+        internal async Task<Validator> GetActiveValidatorAsync(AppHostContext context)
         {
-            return CommandManager.GetActiveValidatorAsync(context);
+            return await CommandManager.GetActiveValidatorAsync(context);
         }
     }
 }

@@ -39,7 +39,7 @@ partial class Command
       // With a range the name refers to its absolute R1C1 address; without one it refers to a
       // string constant placeholder.
       if( this.assignToRange != null )
-        refersTo = "=" + this.assignToRange.Address( ReferenceStyle.R1C1, true );
+        refersTo = "=" + this.assignToRange.GetAddress( true, true, ReferenceStyle.R1C1, true, null );
       else
         refersTo = "=\"name\"";
         

@@ -344,7 +344,7 @@ namespace SpreadsheetGear.Themes.Generic
 			var view = GridView;
 			if (view != null)
 			{
-				TaskHelper.Forget(false, view.Post(UIContext.Priority.Input, async (context) =>
+				TaskHelper.Forget(false, view.Post(UIContext.Priority.Input, (Func<UIContext, Task>)(async (context) =>
 				{
 					await TaskHelper.Wrap(context, ((IGridHost)view).ActivateAsync(context));
 					// Activating the grid can change which view the cell belongs to. If it did,
@@ -369,7 +369,7 @@ namespace SpreadsheetGear.Themes.Generic
 							await TaskHelper.Wrap(context, keyboard.OnKeyDownAsync(context, args));
 							break;
 					}
-				}));
+				})));
 			}
 		}
 		

@@ -398,10 +398,10 @@ namespace SpreadsheetGear.Windows.Shapes
 					bool flag;
 					switch (A_1.bye())
 					{
-					case ᡐ.__nd3d5aef8d9089b9a45e08a37.Press:
+					case var k when k == ᡐ.__nd3d5aef8d9089b9a45e08a37.Press:
 						flag = true;
 						break;
-					case ᡐ.__nd3d5aef8d9089b9a45e08a37.Activate:
+					case var k when k == ᡐ.__nd3d5aef8d9089b9a45e08a37.Activate:
 						flag = ((阷)shape).__nbc987b8a2ef6c371173c3c4c();
 						unselectedOnPress = !((阷)shape).__nbc987b8a2ef6c371173c3c4c();
 						break;

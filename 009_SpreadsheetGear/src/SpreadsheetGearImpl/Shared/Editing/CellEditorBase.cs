@@ -25,10 +25,10 @@ namespace SpreadsheetGearImpl.Shared.Editing
             // commands allowed; a null active item or any other selection kind leaves the key
             // unhandled.
             if (!handled &&
-                !keyState.IsCtrlPressed && 
-                GetWorkbookView().AllowEditCommands && 
-                keyState.Key == Key.Delete && 
-                GetActiveItem(context) is var item && item != null && 
+                !(bool)keyState.IsCtrlPressed && 
+                (bool)GetWorkbookView().AllowEditCommands && 
+                (bool)(keyState.Key == Key.Delete) && 
+                GetActiveItem(context) is var item && (bool)(item != null) && 
                 item.GetSelection().GetSheet().GetSelectionKind() is var kind && 
                 kind == SelectionKind.Range) 
             {
