@@ -3,10 +3,8 @@
 #pragma warning disable
 internal static class StandInExtensions_006
 {
-	extension(global::System.Drawing.Graphics self) { public dynamic Dpi { get => default; set { } } }
-	extension(global::System.Drawing.Graphics self) { public dynamic DrawingContext { get => default; set { } } }
-	public static dynamic Reset(this global::System.Drawing.Graphics self, object p0, object p1, object p2) => default;
-	public static dynamic SolidColorBrush(this global::System.Drawing.Graphics self, object p0) => default;
+	public static dynamic RunSynchronouslyInCurrentContext(this global::SpreadsheetGear.UIJobBase self, object p0) => default;
+	public static dynamic UpdateUIJobDependency(this global::SpreadsheetGear.UIJobBase self, object p0) => default;
 	public static dynamic SetBounds(this global::System.Windows.Controls.Canvas self, object p0) => default;
 	public static dynamic SetScrollBarInfo(this global::System.Windows.Controls.Primitives.ScrollBar self, object p0, object p1) => default;
 	public static dynamic SetVisible(this global::System.Windows.Controls.Primitives.ScrollBar self, object p0) => default;
@@ -69,7 +67,7 @@ public class 뼰 : global::System.Windows.FrameworkElement
 	public virtual dynamic qg() => default;
 	public virtual dynamic qi() => default;
 }
-public class 삔
+public class 삔 : global::翷
 {
 	public 삔() { }
 	internal virtual global::SpreadsheetGear.Color 픤() => default;
@@ -171,11 +169,9 @@ public interface IWorkbookView
 }
 namespace SpreadsheetGear.Drawing
 {
-public class FormControlButton : global::System.Windows.FrameworkElement
+public class FormControlButton : global::System.Windows.Controls.Button
 {
 	public FormControlButton() { }
-	public virtual dynamic Content { get; set; }
-	public virtual event global::System.Windows.RoutedEventHandler Click;
 }
 public class FormControlComboBox : global::System.Windows.FrameworkElement
 {
@@ -194,6 +190,7 @@ public class 놡
 	public virtual dynamic Init(object p0, object p1) => default;
 	public virtual dynamic OwnerWindow { get; set; }
 	public virtual dynamic UIManager { get; set; }
+	public virtual dynamic Worksheet { get; set; }
 	public virtual dynamic __n3acd49dc108b274cd968b1cf() => default;
 	public virtual dynamic gs { get; set; }
 	public virtual dynamic ha() => default;
@@ -207,6 +204,9 @@ public class 놡
 namespace SpreadsheetGear.Internal.Desktop
 {
 partial class AbstractFormControlHelper { 
+	internal virtual dynamic OnMouseMove() => default;
+	internal virtual dynamic Page() => default;
+	internal virtual dynamic Value() => default;
 	internal virtual bool SupportsDetachedDrawing { get; set; }
 	internal virtual global::System.Windows.FrameworkElement FormControl { get; set; }
 } 
@@ -248,7 +248,6 @@ partial class BoxManager {
 } 
 partial class CalculatingFillSlide { 
 	public dynamic AppliedGradientInfo { get; set; }
-	public static explicit operator global::SpreadsheetGear.Windows.Controls.CalculatingFillSlide(global::SpreadsheetGear.Windows.Controls.CachedFill value) => default;
 } 
 partial class CalculatingFillSlide { partial class CalculatingFillSingleColor { 
 	protected virtual global::SpreadsheetGear.Windows.Controls.CachedFill CreateBrush(global::System.Windows.Media.GradientStopCollection stops) => default;
@@ -311,10 +310,6 @@ partial class FormulaBar {
 } 
 partial class HorizontalScrollbarsPresenter { 
 	public global::SpreadsheetGear.Windows.Controls.WorkbookView WorkbookView { get; set; }
-} 
-partial class PrintPreview { 
-	public dynamic ShowDialog() => default;
-	public event global::System.Action<dynamic, dynamic> OnPrintClick;
 } 
 partial class RangeChangedEventArgs { 
 	public dynamic _range { get; set; }
@@ -382,10 +377,10 @@ partial class ShowErrorEventArgs {
 	public dynamic _message { get; set; }
 } 
 partial class ToolTipManager { 
-	public static dynamic EndEdit() => default;
-	public static dynamic Hide(object p0) => default;
-	public static dynamic Show(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7) => default;
-	public static dynamic __nd4fe012e34da90638e4e5613(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object isStickyWhileMouseOver) => default;
+	public dynamic EndEdit() => default;
+	public dynamic Hide(object p0) => default;
+	public dynamic Show(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7) => default;
+	public dynamic __nd4fe012e34da90638e4e5613(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object isStickyWhileMouseOver) => default;
 } 
 partial class UIManager { 
 	public dynamic Active { get; set; }
@@ -585,9 +580,8 @@ partial class WorkbookView {
 	public dynamic _workbook { get; set; }
 	public dynamic _workbookSet { get; set; }
 	public dynamic _workbookViewDesign { get; set; }
-	public global::SpreadsheetGear.Windows.Controls.WorkbookView WorkbookView { get; set; }
 	public static dynamic ActiveWorkbookSetProperty { get; set; }
-	public static dynamic CheckLayoutActiveAsync(object p0) => default;
+	public static global::System.Threading.Tasks.Task CheckLayoutActiveAsync(object p0) => global::System.Threading.Tasks.Task.CompletedTask;
 	public static dynamic ColumnHeaderStyleProperty { get; set; }
 	public static dynamic GetIsDeviceDpiChangeRecursion(object p0) => default;
 	public static dynamic GridlineBrushProperty { get; set; }
@@ -643,7 +637,7 @@ public class FormulaEditorBase
 	internal virtual global::SpreadsheetGear.Windows.Controls.Formulas.TextPosition GetAnchorPosition(global::SpreadsheetGear.TextLayout layout, global::SpreadsheetGear.Windows.Controls.Formulas.LayoutPoint point) => default;
 	internal virtual global::System.Threading.Tasks.Task ActivateAsync(global::SpreadsheetGear.UIContext context) => default;
 	internal virtual global::System.Threading.Tasks.Task<global::System.Windows.Documents.TextSelection> ProcessQueuedMouseClickAsync(global::SpreadsheetGear.UIContext context, global::SpreadsheetGear.Windows.Controls.Formulas.TextPosition anchor) => default;
-	internal virtual global::System.Windows.Media.TextFormatting.TextSpan<T> GetTextSpan(global::SpreadsheetGear.TextLayout layout, int start, int end) => default;
+	internal virtual global::System.Windows.Media.TextFormatting.TextSpan<global::System.Windows.Media.TextFormatting.TextRun> GetTextSpan(global::SpreadsheetGear.TextLayout layout, int start, int end) => default;
 	internal virtual void GetVisibleRange(global::SpreadsheetGear.Windows.Controls.Formulas.TextViewport viewport, bool useBounds, int left, int right, out int firstColumn, out int firstLine, out int lastColumn, out int lastLine) { firstColumn = default; firstLine = default; lastColumn = default; lastLine = default; }
 	internal virtual void OnSelectionChanged(object source, global::System.Windows.Documents.TextSelection selection) { }
 	internal virtual void OnWorkbookViewFormulaEditorOptionsChanged(bool recalc) { }
@@ -676,7 +670,7 @@ partial class Image {
 } 
 public class UIManagerInternal : global::SpreadsheetGear.Windows.Controls.UIManager
 {
-	public UIManagerInternal() { }
+	public UIManagerInternal(global::SpreadsheetGear.IWorkbookSet workbookSet) : base(workbookSet) { }
 	public virtual dynamic UIController { get; set; }
 }
 public interface EditorWindow

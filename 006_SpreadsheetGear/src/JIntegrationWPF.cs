@@ -65,7 +65,7 @@ partial class 뀽 : 婞 {
   });
   }
   床 __nd3d5aef8d9089b9a45e08a37(ᡐ A_0, object A_1, object A_2) {
-  ((熩)A_0).__nd3d5aef8d9089b9a45e08a37(ᡐ.__nd4fe012e34da90638e4e5613.Wait);
+  ((dynamic)((熩)A_0)).__nd3d5aef8d9089b9a45e08a37(ᡐ.__nd4fe012e34da90638e4e5613.Wait);
   try {
   return GetIntegration().ShowWorkbookDesigner(A_0, GetWorkbookView(), A_1, A_2, false, true, false);
   } catch (System.Exception A_3) {
@@ -73,7 +73,7 @@ partial class 뀽 : 婞 {
   if (System.Diagnostics.Debugger.IsAttached) __nd3d5aef8d9089b9a45e08a37(__n6e5d7e7008e69f84254b6691.__nd3d5aef8d9089b9a45e08a37(A_3));
   return null;
   } finally {
-  A_0.__nd3d5aef8d9089b9a45e08a37(true);
+  ((dynamic)A_0).__nd3d5aef8d9089b9a45e08a37(true);
   }
   }
 }

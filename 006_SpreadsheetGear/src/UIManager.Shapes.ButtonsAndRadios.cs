@@ -17,14 +17,14 @@ partial class 낖 : 놡, 㗝.__nd3d5aef8d9089b9a45e08a37 {
   Init(A_0, A_1.Sheet);
   // The helper needs this instance as its callback before the shape is handed to it.
   gt(new 㗝((㗝.__nd3d5aef8d9089b9a45e08a37)this));
-  gt().__nd3d5aef8d9089b9a45e08a37(A_1);
+  ((dynamic)gt()).__nd3d5aef8d9089b9a45e08a37(A_1);
   }
   internal override void 둩() {
   // Helper cleanup runs before base teardown, while base state is still there.
   gt().__nb1fc52e581a17bb45e0b942f();
   base.둩();
   }
-  internal override System.Threading.Tasks.Task 듂(ᡐ A_0, object A_1) { return gt().__nd3d5aef8d9089b9a45e08a37(A_0, A_1); }
+  internal override System.Threading.Tasks.Task 듂(ᡐ A_0, object A_1) { return ((dynamic)gt()).__nd3d5aef8d9089b9a45e08a37(A_0, A_1); }
   protected override void 딛(object A_0, RoutedEventArgs A_1) {
   base.딛(A_0, A_1);
   // Helper reacts after the base handler has run.

@@ -54,7 +54,7 @@ internal partial class 쥅 {
         System.Windows.Size desired;
         if (GetElementKind((閅)element) == 蚒.SheetTab) {
             Host.褁((阷)element);
-            tab = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.SheetTab;
+            tab = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.SheetTab;
             text = tab.TextBlockContent;
             // Measures with unlimited width and zero height, so the tab's natural width comes from
             // its content alone.
@@ -75,7 +75,7 @@ internal partial class 쥅 {
         詥 workbook = ((議)Host).__n31bf2dd0fe11c38dfb1669b9();
         // When the workbook flag is set, the element formats itself through the shared text cache.
         // Otherwise the workbook's formatter is used.
-        if (workbook.__nd3d5aef8d9089b9a45e08a37) {
+        if (((dynamic)workbook).__nd3d5aef8d9089b9a45e08a37) {
             element.__nd3d5aef8d9089b9a45e08a37(workbook, TextCache);
             return;
         }
@@ -111,7 +111,7 @@ internal partial class 쥅 {
             System.Windows.HorizontalAlignment horizontal = 쉑.sw(hAlign);
             System.Windows.VerticalAlignment vertical = 쉑.sw(vAlign);
             System.Windows.TextAlignment alignment = GetTextAlignment(horizontal, vertical, hAlign, rotation, rotated, forceCenter, forceLeft, stacked);
-            샭 textElement = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as 샭;
+            샭 textElement = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as 샭;
             踸 margin = ((閅)element).__n40a026786c1a62c84ba842b8();
             ExpandForJustify(ref margin, alignment, width, ref textWidth, ref rotatedWidth);
             double x;
@@ -184,7 +184,7 @@ internal partial class 쥅 {
         int height;
         GetBounds((閅)element, 芿.Element, kind, out left, out top, out width, out height);
         bool sized = ((閅)element).__n7f1d77d5e38baf25638efc9d();
-        뼰 container = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as 뼰;
+        뼰 container = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as 뼰;
         System.Windows.Shapes.Rectangle background = container.qe();
         System.Windows.Controls.TextBlock text = container.qg();
         쉑.sw((System.Windows.FrameworkElement)container, left, top, width, height);
@@ -225,7 +225,7 @@ internal partial class 쥅 {
             System.Windows.TextAlignment alignment = GetTextAlignment(horizontal, vertical, hAlign, rotation, rotated, forceCenter, forceLeft, stacked);
             // Rotated text gets its margin offset later inside the transform, so no margin is
             // applied here. Otherwise the margin would be counted twice.
-            踸 margin = rotated ? 踸.__n3acd49dc108b274cd968b1cf : ((閅)element).__n40a026786c1a62c84ba842b8();
+            踸 margin = rotated ? new 踸() : ((閅)element).__n40a026786c1a62c84ba842b8();
             ExpandForJustify(ref margin, alignment, width, ref textWidth, ref rotatedWidth);
             double x;
             double y;
@@ -322,7 +322,7 @@ internal partial class 쥅 {
         System.Windows.HorizontalAlignment horizontal = 쉑.sw(hAlign);
         System.Windows.VerticalAlignment vertical = 쉑.sw(vAlign);
         System.Windows.TextAlignment alignment = GetTextAlignment(horizontal, vertical, hAlign, rotation, rotated, forceCenter, forceLeft, stacked);
-        늬 view = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as 늬;
+        늬 view = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as 늬;
         System.Windows.Controls.Canvas outerCanvas = view.ig();
         System.Windows.Controls.Canvas innerCanvas = view.ii();
         System.Windows.Shapes.Rectangle background = view.ik();
@@ -458,7 +458,7 @@ internal partial class 쥅 {
         윯 style = null;
         switch (kind) {
             case 蚒.ColumnHeader: {
-                SpreadsheetGear.Windows.Controls.ColumnHeader columnHeader = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.ColumnHeader;
+                SpreadsheetGear.Windows.Controls.ColumnHeader columnHeader = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.ColumnHeader;
                 __n5025587e3e1976e895d409cb columnElement = element as __n5025587e3e1976e895d409cb;
                 style = Styles.ye(columnHeader);
                 text = columnHeader.TextBlockContent;
@@ -474,7 +474,7 @@ internal partial class 쥅 {
             }
 
             case 蚒.RowHeader: {
-                SpreadsheetGear.Windows.Controls.RowHeader rowHeader = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.RowHeader;
+                SpreadsheetGear.Windows.Controls.RowHeader rowHeader = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.RowHeader;
                 __n5025587e3e1976e895d409cb rowElement = element as __n5025587e3e1976e895d409cb;
                 style = Styles.ye(rowHeader);
                 text = rowHeader.TextBlockContent;
@@ -487,7 +487,7 @@ internal partial class 쥅 {
             }
 
             case 蚒.SelectAllButton: {
-                SpreadsheetGear.Windows.Controls.ColumnHeader cornerHeader = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.ColumnHeader;
+                SpreadsheetGear.Windows.Controls.ColumnHeader cornerHeader = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.ColumnHeader;
                 header = cornerHeader;
                 // Column index -1 marks the corner button as not tied to any column.
                 cornerHeader.SetColumnIndex(-1);
@@ -498,7 +498,7 @@ internal partial class 쥅 {
             }
 
             case 蚒.SheetTab: {
-                SpreadsheetGear.Windows.Controls.SheetTab tab = ((阷)element).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.SheetTab;
+                SpreadsheetGear.Windows.Controls.SheetTab tab = ((dynamic)((阷)element)).__nd3d5aef8d9089b9a45e08a37() as SpreadsheetGear.Windows.Controls.SheetTab;
                 윯.av tabStyle = Styles.ye(tab);
                 bool hasLeft = tab.HasLeftSectionElement;
                 bool hasRight = tab.HasRightSectionElement;

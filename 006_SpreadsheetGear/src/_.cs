@@ -229,10 +229,10 @@ internal partial class 쎵 : 詥 {
         if (((阷)wpaMeas).__n3acd49dc108b274cd968b1cf() == (蚒)6) {
             if (((阷)wpaMeas).㣾() == (蚒)23 && runs.__nb1fc52e581a17bb45e0b942f()) {
                 if (!((阷)wpaMeas).__nbc0b6466571a030ee443aeda()) {
-                    ((阷)wpaMeas).__nd3d5aef8d9089b9a45e08a37((object)new 샭());
+                    ((dynamic)((阷)wpaMeas)).__nd3d5aef8d9089b9a45e08a37((object)new 샭());
                 }
             } else {
-                ((阷)wpaMeas).__nd3d5aef8d9089b9a45e08a37((object)null);
+                ((dynamic)((阷)wpaMeas)).__nd3d5aef8d9089b9a45e08a37((object)null);
             }
         }
         셆.am fonts = tq(runs);
@@ -321,7 +321,7 @@ internal partial class 쎵 : 詥 {
             totalWidth = textWidth + horzPadding;
             totalHeight = textHeight + vertPadding;
         } else {
-            샭 cache = ((阷)measurer).__nd3d5aef8d9089b9a45e08a37() as 샭;
+            샭 cache = ((dynamic)((阷)measurer)).__nd3d5aef8d9089b9a45e08a37() as 샭;
             if (cache != null) {
                 // If the size does not fit, any cache from an earlier measure is reset so its
                 // stale layout is not drawn.
@@ -395,7 +395,7 @@ internal partial class 쎵 : 詥 {
             // A new measurer starts with a cache attached, so MeasureText takes the cache path for
             // it.
             tk = new __n5025587e3e1976e895d409cb();
-            ((阷)tk).__nd3d5aef8d9089b9a45e08a37((object)new 샭());
+            ((dynamic)((阷)tk)).__nd3d5aef8d9089b9a45e08a37((object)new 샭());
         }
         ((阷)tk).萣();
         return tk;
@@ -408,7 +408,7 @@ internal partial class 쎵 : 詥 {
         bool verticalText = measurer.㒆();
         bool hasMaxWidth = maxWidth > 0d;
         bool hasMaxHeight = maxHeight > 0d;
-        샭 cache = ((阷)measurer).__nd3d5aef8d9089b9a45e08a37() as 샭;
+        샭 cache = ((dynamic)((阷)measurer)).__nd3d5aef8d9089b9a45e08a37() as 샭;
         if (cache != null) {
             bool measured = false;
             // The cache's fast path applies only to plain, horizontal text without the condition
@@ -441,7 +441,7 @@ internal partial class 쎵 : 詥 {
             bool haveMax = measurer.__n796d19cfee394d00c0e2d24e();
             System.Windows.Controls.TextBlock block = null;
             if (!measurer.__n26105a95c99d4febb64daa02()) {
-                뼰 owner = ((阷)measurer).__nd3d5aef8d9089b9a45e08a37() as 뼰;
+                뼰 owner = ((dynamic)((阷)measurer)).__nd3d5aef8d9089b9a45e08a37() as 뼰;
                 if (owner != null) {
                     block = owner.qg();
                     쉑.sw((System.Windows.FrameworkElement)block);

@@ -11,6 +11,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using SpreadsheetGear.Windows.Controls;
+using WorkbookView = SpreadsheetGear.Windows.Controls.WorkbookView;
 using System.Text;
 
 namespace AlbeTix.APL64WpfSession

@@ -17,7 +17,6 @@ namespace SpreadsheetGear
 			[TemplatePart(Name = "VerticalScrollbarsPresenter", Type = typeof(VerticalScrollbarsPresenter))]
 			[TemplatePart(Name = "SheetPresenter", Type = typeof(SheetPresenter))]
 			[TemplatePart(Name = "HorizontalScrollbarsPresenter", Type = typeof(HorizontalScrollbarsPresenter))]
-			[DefaultEvent("RangeSelectionChanged")]
 			[TemplateVisualState(Name = "Disabled", GroupName = "CommonStates")]
 			[TemplateVisualState(Name = "Normal", GroupName = "CommonStates")]
 			[StyleTypedProperty(Property = "ColumnHeaderStyle", StyleTargetType = typeof(ColumnHeader))]
@@ -567,8 +566,9 @@ namespace SpreadsheetGear
 				/// <summary>
 				/// The type argument is not used; the same UIJob instance is always returned.
 				/// </summary>
-				internal UIJob GetUIJob(UIJobBase.UIJobType type, UIJobBase.FireStateChangedMode checkFireStateChangedMode = UIJobBase.FireStateChangedMode.FireStateChanged)
+				internal UIJob GetUIJob(UIJobBase.UIJobType type, UIJobBase.FireStateChangedMode checkFireStateChangedMode = null)
 				{
+					checkFireStateChangedMode ??= UIJobBase.FireStateChangedMode.FireStateChanged;
 					UIJob uiJob = _uiJob;
 					UIManager uiManager = _uiManager;
 					if (uiManager != null && checkFireStateChangedMode == UIJobBase.FireStateChangedMode.FireStateChanged)
@@ -576,8 +576,9 @@ namespace SpreadsheetGear
 					return uiJob;
 				}
 
-				internal Task<UIJob> GetUIJobAsync(UIJobBase.UIJobType type, bool getLock, bool throwOnDisposedView, UIJobBase.FireStateChangedMode checkFireStateChangedMode = UIJobBase.FireStateChangedMode.FireStateChanged)
+				internal Task<UIJob> GetUIJobAsync(UIJobBase.UIJobType type, bool getLock, bool throwOnDisposedView, UIJobBase.FireStateChangedMode checkFireStateChangedMode = null)
 				{
+					checkFireStateChangedMode ??= UIJobBase.FireStateChangedMode.FireStateChanged;
 					if (!IsDisposedView)
 					{
 						// When a lock is requested, firing is suppressed here and deferred to

@@ -258,7 +258,7 @@ namespace SpreadsheetGear.Internal.Desktop
 		internal override void OnCreateUIElement(IShape newShape)
 		{
 			dropDownButton = new DropDownButton();
-			dropDownButton.Init(this, newShape);
+			dropDownButton.Init(this, newShape.Sheet);
 			// Replaces any earlier click handler so a click only returns focus to the view.
 			Events.ReplaceClickHandler(null, new RoutedEventHandler(OnButtonClick));
 			base.OnCreateUIElement(newShape);

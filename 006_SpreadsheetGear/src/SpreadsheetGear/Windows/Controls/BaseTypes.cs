@@ -101,9 +101,9 @@ namespace SpreadsheetGear.Windows.Controls
         internal const string SelectedName = "Selected";
         internal const string UnselectedName = "Unselected";
 
-        internal static 됐 NewContextMenu() { return new Xaml.ContextMenu(); }
+        internal static 됐 NewContextMenu() { return new RENNOTIA.Windows.Xaml.ContextMenu(); }
 
-        internal static 둩 NewTreeView() { return new Xaml.TreeView(); }
+        internal static 둩 NewTreeView() { return new RENNOTIA.Windows.Xaml.TreeView(); }
 
         internal static void UpdateItemsControlItems(string[] a, ItemCollection b)
         {
@@ -134,7 +134,7 @@ namespace SpreadsheetGear.Windows.Controls
             {
                 for (int d = VisualTreeHelper.GetChildrenCount(A_0), e = 0; e < d; e++)
                 {
-                    孩 f = VisualTreeHelper.GetChild(A_0, e) as 孩;
+                    孩 f = (object)VisualTreeHelper.GetChild(A_0, e) as 孩;
                     if (f != null)
                         return f;
                 }

@@ -70,10 +70,10 @@ namespace SpreadsheetGear.Windows.Controls
             var doc = Printables == null
                 ? new Printing.WorkbookPrintDocument(Sheet, PrintWhat, printDialog.PrintTicket)
                 : new Printing.WorkbookPrintDocument(Printables, printDialog.PrintTicket);
-            var printPreview = new PrintPreview(doc);
+            var printPreview = new PrintPreviewDialog(doc);
             // Printing from the preview always asks for a dialog, whatever IsShowPrintDialog was
             // set to.
-            printPreview.OnPrintClick += (s, e) => ExecutePrint(true);
+            printPreview.PrintButtonClicked += (s, e) => ExecutePrint(true);
             printPreview.ShowDialog();
         }
 
@@ -92,7 +92,7 @@ namespace SpreadsheetGear.Windows.Controls
                 int unwindCount = this.WorkbookSet.UnwindLock();
                 try
                 {
-                    var ownerElementHost = (this.WorkbookView as WorkbookView)?.OwnerElementHost;
+                    var ownerElementHost = ((object)this.WorkbookView as WorkbookView)?.OwnerElementHost;
                     // In a hosted or integration setting the factory supplies the dialog; a null
                     // result cancels the print, and no ShowDialog is called on what it returns.
                     if ((ownerElementHost != null || UseIntegration) && PrintDialogFactoryMethodHandler != null)

@@ -1,3 +1,4 @@
+using CommandManager = SpreadsheetGear.Commands.CommandManager;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

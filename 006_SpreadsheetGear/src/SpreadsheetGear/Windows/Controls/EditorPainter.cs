@@ -46,7 +46,7 @@ namespace SpreadsheetGear.Windows.Controls
                 if (invalidateBounds)
                     PainterState.DirtyRect = ViewRect.All;
                 if (invalidateView)
-                    WorkbookView.InvalidateGUI(ViewRect.All, InvalidateKind.Editor, InvalidateOptions.None);
+                    WorkbookView.InvalidateGUI(ViewRect.All, (SpreadsheetGear.InvalidateGUIType)InvalidateKind.Editor, InvalidateOptions.None);
             }
         }
 

@@ -16,7 +16,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public PrintPreviewDialog()
 		{
 			InitializeComponent();
-			this.dv1.AddClickHandler(printButton_Click);
+			this.dv1.PrintFinal += printButton_Click;
 		}
 
 	    public PrintPreviewDialog(SpreadsheetGear.Windows.Printing.WorkbookPrintDocument doc)
@@ -24,7 +24,7 @@ namespace SpreadsheetGear.Windows.Controls
 		{
 			try
 			{
-				this.dv1.addDocument(doc);
+				this.dv1.PrintDocument = doc;
 				var factory = new  Xps.WorkbookXpsDocument(doc);
 				// The print ticket is copied so the viewer's own print path uses the workbook's
 				// page settings.

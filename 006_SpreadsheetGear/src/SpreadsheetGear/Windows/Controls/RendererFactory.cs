@@ -23,7 +23,7 @@ namespace SpreadsheetGear.Windows.Controls
 		/// <summary>
 		/// The printing flag is ignored, so screen and print use the same renderer type.
 		/// </summary>
-		internal override SpreadsheetGear.Drawing.Renderer NewRenderer(SpreadsheetGear.Drawing.Rectangle clipRect, SpreadsheetGear.Drawing.Size size, bool printing)
+		internal override dynamic NewRenderer(SpreadsheetGear.Drawing.Rectangle clipRect, SpreadsheetGear.Drawing.Size size, bool printing)
 		{
 			return new SpreadsheetGearRenderer(this, clipRect, size);
 		}

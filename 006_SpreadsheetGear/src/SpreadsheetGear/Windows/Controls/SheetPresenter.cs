@@ -20,6 +20,7 @@ using SpreadsheetGear.Drawing;
 
 namespace SpreadsheetGear.Windows.Controls
 {
+	using Brush = System.Windows.Media.Brush;
     public sealed partial class SheetPresenter : Panel
     {
         /// <summary>
@@ -201,7 +202,7 @@ namespace SpreadsheetGear.Windows.Controls
 
         private void WithUIJobAndLock(Action<UIJob> action)
         {
-            WorkbookView?.WithUIJobAndLock(UIJob.Layout, action);
+            WorkbookView?.WithUIJobAndLock(UIJob.Layout, (UIJobBase uiJob) => action((UIJob)uiJob));
         }
     }
 }

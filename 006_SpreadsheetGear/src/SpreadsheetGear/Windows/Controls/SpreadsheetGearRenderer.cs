@@ -1,4 +1,3 @@
-using Graphics = System.Drawing.Graphics;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
@@ -14,6 +13,7 @@ using SpreadsheetGear.Windows.Drawing.Charts;
 
 namespace SpreadsheetGear.Windows.Controls
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// Renderer that draws cell text as WPF glyph runs using a glyph typeface resolved from the
 	/// font settings.

@@ -1,3 +1,4 @@
+using CommandManager = SpreadsheetGear.Commands.CommandManager;
 using Control = System.Windows.Controls.Control;
 using Utility = SpreadsheetGear.Windows.Wpf.Utility;
 using System;
@@ -452,7 +453,7 @@ namespace SpreadsheetGear.Windows.Controls
 
 		void IWorkbookViewInternal.InvalidateGUI(IRect rect, ActionType type, InvalidateFlags flags)
 		{
-			InvalidateGUI(rect, type, flags);
+			InvalidateGUI((SpreadsheetGear.IntRect)rect, type, flags);
 		}
 
 		#endregion
@@ -469,7 +470,7 @@ namespace SpreadsheetGear.Windows.Controls
 
 		async Task IWorkbookViewInternal2.ReleaseUIJobAndLock(UIJob uiJob)
 		{
-			InvalidateUpdateFlags(UpdateFlags.Layout_CheckLayout);
+			InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)UpdateFlags.Layout_CheckLayout);
 			// The layout check is flagged first and then awaited, so layout state is settled
 			// before the UI job and lock are given up.
 			await uiJob.WaitAsync(CheckLayoutActiveAsync(uiJob));
@@ -601,13 +602,13 @@ namespace SpreadsheetGear.Windows.Controls
 					// have repainted everything the user may have changed, since
 					// we got a call before these Excel API: (BeforeAllCellValuesChangedAfterEvaluate, etc.)
 					// we need to invalidate and hide the locking message...
-					CheckInvalidateGUIOnReleaseLock(InvalidateFlags.Grid);
+					CheckInvalidateGUIOnReleaseLock((SpreadsheetGear.Advanced.ReentrantFlags)InvalidateFlags.Grid);
 					break;
 				case SourceType.WorkbookSetProperty:
 					switch (e.WorkbookSetChangedType)
 					{
 						case WorkbookSetChangedType.None:
-							InvalidateUpdateFlags(UpdateFlags.Layout_WorkbookSetChanged);
+							InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)UpdateFlags.Layout_WorkbookSetChanged);
 							break;
 						case WorkbookSetChangedType.AutoFilterChanged:
 							if (InvalidateLayoutStandardTabs(e.WorkbookSetChanged.Workbook))
@@ -646,7 +647,7 @@ namespace SpreadsheetGear.Windows.Controls
 					switch (workbookChangedType)
 					{
 						case WorkbookChangedType.None:
-							InvalidateUpdateFlags(UpdateFlags.Layout_WorkbookChanged);
+							InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)UpdateFlags.Layout_WorkbookChanged);
 							InvalidateSheetPainter();
 							InvalidateLayout(e.Workbook, true, true, true, true);
 							break;
@@ -715,10 +716,10 @@ namespace SpreadsheetGear.Windows.Controls
 								// against different active infos.
 								if (windowInfo.Worksheet.TypeInternal == SheetType.ChartSheet)
 								{
-									if (IsActiveChartSheetWindowInfo(windowInfo))
+									if (IsActiveChartSheetWindowInfo((SpreadsheetGear.IWorksheetWindowInfo)windowInfo))
 										InvalidateLayout(false, false, false, true);
 								}
-								else if (IsActiveWorksheetWindowInfo(windowInfo))
+								else if (IsActiveWorksheetWindowInfo((SpreadsheetGear.IWorksheetWindowInfo)windowInfo))
 								{
 									// With more than one pane, everything is laid out again. With
 									// a single pane, only the last layout part is invalidated.
@@ -1040,7 +1041,7 @@ namespace SpreadsheetGear.Windows.Controls
 				IChartSheetInternal chartSheetInternal = Utility.ExceptionIfNullOrNotOfDocumentType<IChartSheetInternal>(value, "ActiveChartSheet");
 				// Avoids the need to read/write locks...
 				SetActiveWorkbookSetPlusInternalAsync(((IChartSheetInternal)chartSheetInternal).WorkbookSet,
-										  null, (IChartSheetInternal)chartSheetInternal, null, null).RunSynchronouslyInCurrentContext();
+										  null, (SpreadsheetGear.ISheet)(IChartSheetInternal)chartSheetInternal, null, null).RunSynchronouslyInCurrentContext();
 			}
 		}
 
@@ -1118,7 +1119,7 @@ namespace SpreadsheetGear.Windows.Controls
 				// SetCheckActiveTabIndexAsync.
 				WithUIJobAndLock(UIJob.Execute, uiJob =>
 				{
-					uiJob.RunSynchronouslyInCurrentContext(SetActiveTabIndexAsync(uiJob, value));
+					uiJob.RunSynchronouslyInCurrentContext(SetActiveTabIndexAsync((SpreadsheetGear.UIJob)uiJob, value));
 				});
 			}
 		}

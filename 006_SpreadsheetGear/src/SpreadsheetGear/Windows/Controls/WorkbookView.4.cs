@@ -15,6 +15,7 @@ using SpreadsheetGear.Shapes;
 
 namespace SpreadsheetGear.Windows.Controls
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// The <see cref="SpreadsheetGear.Windows.Controls.WorkbookView"/> control is used to display
 	/// spreadsheet data within an application. This control provides scrolling, header,
@@ -58,8 +59,8 @@ namespace SpreadsheetGear.Windows.Controls
 			if (!IsDisposedView)
 			{
 				InvalidateUpdateFlags(
-					UpdateFlags.Layout | 
-					UpdateFlags.Painter
+					(SpreadsheetGear.Advanced.WVUpdateFlags)(UpdateFlags.Layout | 
+					UpdateFlags.Painter)
 					);
 				InvalidateLayoutAll();
 

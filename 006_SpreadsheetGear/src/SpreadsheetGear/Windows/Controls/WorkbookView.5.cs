@@ -403,12 +403,12 @@ namespace SpreadsheetGear.Windows.Controls
 
 		private void _BeginEditAsyncX(IJob uiJob)
 		{
-			TaskSync.Wait(uiJob, BeginEditAsync(uiJob));
+			TaskSync.Wait(uiJob, BeginEditAsync((SpreadsheetGear.UIJob)uiJob));
 		}
 
 		private void _CancelEditAsyncX(IJob uiJob)
 		{
-			TaskSync.Wait(uiJob, CancelEditAsync(uiJob));
+			TaskSync.Wait(uiJob, CancelEditAsync((SpreadsheetGear.UIJob)uiJob));
 		}
 
 		private void _GetIsInCellEditAsyncX(IJob uiJob)
@@ -418,17 +418,17 @@ namespace SpreadsheetGear.Windows.Controls
 
 		private void _CutAsyncX(IJob uiJob)
 		{
-			TaskSync.Wait(uiJob, CutAsync(uiJob));
+			TaskSync.Wait(uiJob, CutAsync((SpreadsheetGear.IUIJob)uiJob));
 		}
 
 		private void _CopyAsyncX(IJob uiJob)
 		{
-			TaskSync.Wait(uiJob, CopyAsync(uiJob));
+			TaskSync.Wait(uiJob, CopyAsync((SpreadsheetGear.IUIJob)uiJob));
 		}
 
 		private void _PasteAsyncX(IJob uiJob)
 		{
-			TaskSync.Wait(uiJob, PasteAsync(uiJob));
+			TaskSync.Wait(uiJob, PasteAsync((SpreadsheetGear.UIJob)uiJob));
 		}
 
 		[DebuggerHidden]

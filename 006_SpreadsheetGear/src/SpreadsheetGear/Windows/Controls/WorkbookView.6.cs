@@ -197,7 +197,7 @@ namespace SpreadsheetGear.Windows.Controls
 
 				// The workbook is initialized before full activation and tab initialization, so
 				// both act on the bound workbook.
-				InitWorkbook(bindWorkbook);
+				InitWorkbook((SpreadsheetGear.Workbook)bindWorkbook);
 				LayoutDetail.Activate(LayoutActivation.Full);
 				await TabsInternal.InitializeWorkbook(uiJob);
 				int tabCount = TabsInternal.Count;

@@ -7,7 +7,7 @@ using SpreadsheetGear.Advanced.Windows;
 using SpreadsheetGear.Calculation;
 using SpreadsheetGear.Commands;
 using SpreadsheetGear.Drawing;
-using SpreadsheetGear.Drawing.Renderer;
+using static SpreadsheetGear.Drawing.Renderer;
 using SpreadsheetGear.Drawing.Text;
 using SpreadsheetGear.Formatting;
 using SpreadsheetGear.Shapes;
@@ -20,7 +20,7 @@ namespace SpreadsheetGear.Windows.Controls
         {
             // Only cut validates the job here; copy and command execution go straight to the
             // layout check.
-            CheckUIJob(uiJob);
+            CheckUIJob((SpreadsheetGear.UIJobBase)uiJob);
             await UIJobTasks.Wrap(uiJob, CheckLayoutActiveAsync(uiJob));
             // Priority order: text in the cell editor, then selected shapes, then the cell range.
             // Moving the range case earlier would cut cells while the user is editing text.
@@ -34,7 +34,7 @@ namespace SpreadsheetGear.Windows.Controls
                 // The range cut goes through the command manager, unlike the editor and shape
                 // cuts, which call their clipboard helpers directly.
                 Command command = commandManager.CreateCommandCut(RangeSelectionVerified);
-                await UIJobTasks.Wrap(uiJob, commandManager.ExecuteAsync(uiJob, command));
+                await UIJobTasks.Wrap(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
             }
         }
 
@@ -133,7 +133,7 @@ namespace SpreadsheetGear.Windows.Controls
             // control is not subclassed, or when the sheet is already disposed.
             if (!IsEditingInternal && (IsSubClassed || ActiveTabChanged != null) && !sheet.IsDisposed)
             {
-                using(ActiveTabChangedEventArgs args = new ActiveTabChangedEventArgs(uiJob, this, sheet, activeTabIndex))
+                using(ActiveTabChangedEventArgs args = new ActiveTabChangedEventArgs((SpreadsheetGear.Windows.Controls.Threading.UIJob)uiJob, this, sheet, activeTabIndex))
                 {
 #pragma warning disable CS0168 // Variable is declared but never used
                     try
@@ -158,7 +158,7 @@ namespace SpreadsheetGear.Windows.Controls
         {
             if (IsSubClassed || Calculate != null)
             {
-                using(CalculateEventArgs args = new CalculateEventArgs(uiJob, this))
+                using(CalculateEventArgs args = new CalculateEventArgs((SpreadsheetGear.UIJob)uiJob, this))
                 {
 #pragma warning disable CS0168 // Variable is declared but never used
                     try
@@ -189,7 +189,7 @@ namespace SpreadsheetGear.Windows.Controls
                 {
                     // Creating the args inside the try means a failure in their constructor is
                     // swallowed as well.
-                    using(RangeChangedEventArgs args = new RangeChangedEventArgs(uiJob, this, range))
+                    using(RangeChangedEventArgs args = new RangeChangedEventArgs((SpreadsheetGear.UIJob)uiJob, this, range))
                     {
                         Exception event_exception = null;
                         try { OnRangeChanged(args); }
@@ -210,7 +210,7 @@ namespace SpreadsheetGear.Windows.Controls
             // a disposed range is skipped.
             if (!IsEditingInternal && (IsSubClassed || RangeSelectionChanged != null) && (range == null || !range.IsDisposed))
             {
-                using(RangeSelectionChangedEventArgs args = new RangeSelectionChangedEventArgs(uiJob, this, range))
+                using(RangeSelectionChangedEventArgs args = new RangeSelectionChangedEventArgs((SpreadsheetGear.UIJob)uiJob, this, range))
                 {
 #pragma warning disable CS0168 // Variable is declared but never used
                     try
@@ -234,7 +234,7 @@ namespace SpreadsheetGear.Windows.Controls
             // a disposed one is skipped.
             if (!IsEditingInternal && (IsSubClassed || ShapeSelectionChanged != null) && (shapeRange == null || !shapeRange.IsDisposed))
             {
-                using(ShapeSelectionChangedEventArgs args = new ShapeSelectionChangedEventArgs(uiJob, this, shapeRange))
+                using(ShapeSelectionChangedEventArgs args = new ShapeSelectionChangedEventArgs((SpreadsheetGear.UIJob)uiJob, this, shapeRange))
                 {
 #pragma warning disable CS0168 // Variable is declared but never used
                     try
@@ -264,7 +264,7 @@ namespace SpreadsheetGear.Windows.Controls
             {
                 CommandManager commandManager = ActiveCommandManagerVerified;
                 Command command = commandManager.CreateCommandCopy(RangeSelectionVerified);
-                await UIJobTasks.Wrap(uiJob, commandManager.ExecuteAsync(uiJob, command));
+                await UIJobTasks.Wrap(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
             }
         }
     }

@@ -137,7 +137,7 @@ namespace SpreadsheetGear.Windows.Controls
     {
       // Flags graphics for recalculation before layout is checked, so the following layout pass
       // includes it.
-      InvalidateUpdateFlags(UpdateFlags.CalculateGraphics);
+      InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)UpdateFlags.CalculateGraphics);
       await CheckLayoutActiveAsync(uiJob);
       TabsInternal.Update();
       await ActiveSheetPainterVerified.CalculateVisibleAsync(uiJob);

@@ -55,14 +55,14 @@ public partial class WorkbookView : Control
 				// Flags are validated before the lock-release check, because that check decides
 				// whether the layout must be repainted.
 				await UIJobTasks.Track(uiJob, this.ValidateFlagsAsync(uiJob));
-				this.CheckInvalidateGUIOnReleaseLock(SheetViewFlags.Layout);
+				this.CheckInvalidateGUIOnReleaseLock((SpreadsheetGear.Advanced.ReentrantFlags)SheetViewFlags.Layout);
 				break;
 
 			case WorkbookSetEventKind.WorkbookSetUpdate:
 				switch (e.UpdateKind)
 				{
 					case WorkbookSetUpdateKind.Application:
-						this.InvalidateUpdateFlags(Flags.SheetInfo);
+						this.InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)Flags.SheetInfo);
 						break;
 
 					case WorkbookSetUpdateKind.ActiveTab:
@@ -107,7 +107,7 @@ public partial class WorkbookView : Control
 				switch (e.WorkbookAction)
 				{
 					case WorkbookAction.Changed:
-						this.InvalidateUpdateFlags(Flags.DocInfo);
+						this.InvalidateUpdateFlags((SpreadsheetGear.Advanced.WVUpdateFlags)Flags.DocInfo);
 						this.InvalidateSheetPainter();
 						this.InvalidateLayout(e.ChangedWorkbook, true, true, true, true);
 						break;
@@ -301,7 +301,7 @@ public partial class WorkbookView : Control
   {
     bool proceed = true;
     if (view.IsSubClassed || view.CellBeginEdit != null)
-      using (CellBeginEditEventArgs args = new CellBeginEditEventArgs(uiJob, view, GetCellBeginEditReason(editReason)))
+      using (CellBeginEditEventArgs args = new CellBeginEditEventArgs((SpreadsheetGear.UIJob)uiJob, view, GetCellBeginEditReason(editReason)))
       {
         args.Entry = entry;
         try
@@ -337,7 +337,7 @@ public partial class WorkbookView : Control
     // Skipped when the selection range is disposed, so handlers never receive a dead range; in
     // that case the cancel simply proceeds.
     if ((view.IsSubClassed || view.CellCancelEdit != null) && !rangeSelection.IsDisposed)
-      using (CellCancelEditEventArgs args = new CellCancelEditEventArgs(uiJob, view, rangeSelection, activeCell))
+      using (CellCancelEditEventArgs args = new CellCancelEditEventArgs((SpreadsheetGear.UIJob)uiJob, view, rangeSelection, (SpreadsheetGear.IRange)activeCell))
       {
         args.Entry = entry;
         try
@@ -368,7 +368,7 @@ public partial class WorkbookView : Control
     bool proceed = true;
     // A disposed selection skips the event, so the edit is committed with the entry as passed in.
     if ((view.IsSubClassed || view.CellEndEdit != null) && !rangeSelection.IsDisposed)
-      using (CellEndEditEventArgs args = new CellEndEditEventArgs(uiJob, view, rangeSelection, activeCell))
+      using (CellEndEditEventArgs args = new CellEndEditEventArgs((SpreadsheetGear.UIJob)uiJob, view, rangeSelection, (SpreadsheetGear.IRange)activeCell))
       {
         args.Entry = entry;
         try
@@ -401,7 +401,7 @@ public partial class WorkbookView : Control
   {
     bool proceed = true;
     if (!view.IsEditingInternal && (view.IsSubClassed || view.RangeSelectionChanging != null) && !range.IsDisposed)
-      using (RangeSelectionChangingEventArgs args = new RangeSelectionChangingEventArgs(uiJob, view, range))
+      using (RangeSelectionChangingEventArgs args = new RangeSelectionChangingEventArgs((SpreadsheetGear.UIJob)uiJob, view, range))
       {
         try
         {

@@ -93,7 +93,7 @@ namespace SpreadsheetGear.Windows.Controls
 		IRange Loki.ICore.LocationToRange(int x, int y)
 		{
 			CheckDisposedAndUIThread();
-			return WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync(uiJob, x, y)));
+			return WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync((SpreadsheetGear.UIJob)uiJob, x, y)));
 		}
 
 		Task<Tuple<double, double>> Loki.ICore.LocationToRangeAsync(UIJob uiJob, double x, double y)

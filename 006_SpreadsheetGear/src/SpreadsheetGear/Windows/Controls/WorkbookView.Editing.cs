@@ -21,7 +21,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void BeginEdit()
 		{
 			CheckDisposedAndUIThread();
-			WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => { AsyncHelper.RunSync(uiJob, BeginEditAsync(uiJob)); });
+			WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => { AsyncHelper.RunSync(uiJob, BeginEditAsync((SpreadsheetGear.UIJob)uiJob)); });
 		}
 		private async Task BeginEditAsync(UIJob uiJob)
 		{
@@ -36,7 +36,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void CancelEdit()
 		{
 			CheckDisposedAndUIThread();
-			WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => { AsyncHelper.RunSync(uiJob, CancelEditAsync(uiJob)); });
+			WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => { AsyncHelper.RunSync(uiJob, CancelEditAsync((SpreadsheetGear.UIJob)uiJob)); });
 		}
 		private Task CancelEditAsync(UIJob uiJob)
 		{

@@ -17,7 +17,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void LocationToRange(double x, double y, out double row, out double column)
 		{
 			CheckDisposedAndUIThread();
-			Tuple<double, double> rowCol = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync(uiJob, x, y)));
+			Tuple<double, double> rowCol = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync((SpreadsheetGear.UIJob)uiJob, x, y)));
 			row = rowCol.Item1;
 			column = rowCol.Item2;
 		}
@@ -39,7 +39,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void LocationToRange(double x, double y, out double row, out double column, RangeLocationFlags flags)
 		{
 			CheckDisposedAndUIThread();
-			Tuple<double, double> rowCol = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync(uiJob, x, y, flags)));
+			Tuple<double, double> rowCol = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(LocationToRangeAsync((SpreadsheetGear.UIJob)uiJob, x, y, flags)));
 			row = rowCol.Item1;
 			column = rowCol.Item2;
 		}
@@ -59,7 +59,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void RangeToLocation(double row, double column, out double x, out double y)
 		{
 			CheckDisposedAndUIThread();
-			Tuple<double, double> xy = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(RangeToLocationAsync(uiJob, row, column)));
+			Tuple<double, double> xy = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(RangeToLocationAsync((SpreadsheetGear.UIJob)uiJob, row, column)));
 			x = xy.Item1;
 			y = xy.Item2;
 		}
@@ -71,7 +71,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void RangeToLocation(double row, double column, out double x, out double y, RangeLocationFlags flags)
 		{
 			CheckDisposedAndUIThread();
-			Tuple<double, double> xy = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(RangeToLocationAsync(uiJob, row, column, flags)));
+			Tuple<double, double> xy = WithUIJobAndLock(UIJob.USAGE.DEFAULT_LOCK, (uiJob) => AsyncHelper.RunSync(RangeToLocationAsync((SpreadsheetGear.UIJob)uiJob, row, column, flags)));
 			x = xy.Item1;
 			y = xy.Item2;
 		}

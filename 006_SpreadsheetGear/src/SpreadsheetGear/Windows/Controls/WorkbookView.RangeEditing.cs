@@ -1,3 +1,4 @@
+using CommandManager = SpreadsheetGear.Commands.CommandManager;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
@@ -45,7 +46,7 @@ namespace SpreadsheetGear.Windows.Controls
 				{
 					CommandManager commandManager = ActiveCommandManagerVerified;
 					Command command = commandManager.CreateCommandCut(RangeSelectionVerified);
-					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync(uiJob, command));
+					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
 				}
 			}
 		}
@@ -74,7 +75,7 @@ namespace SpreadsheetGear.Windows.Controls
 				{
 					CommandManager commandManager = ActiveCommandManagerVerified;
 					Command command = commandManager.CreateCommandCopy(RangeSelectionVerified);
-					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync(uiJob, command));
+					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
 				}
 			}
 		}
@@ -82,7 +83,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void Paste()
 		{
 			CheckDisposedAndUIThread();
-			WithUIJobAndLock(UIJob.USAGE.UI_COMMAND, (uiJob) => { AsyncHelper.RunSync(uiJob, PasteAsync(uiJob)); });
+			WithUIJobAndLock(UIJob.USAGE.UI_COMMAND, (uiJob) => { AsyncHelper.RunSync(uiJob, PasteAsync((SpreadsheetGear.UIJob)uiJob)); });
 		}
 
 		Task Loki.ICore.Paste(UIJob uiJob)
@@ -103,7 +104,7 @@ namespace SpreadsheetGear.Windows.Controls
 				{
 					CommandManager commandManager = ActiveCommandManagerVerified;
 					Command command = commandManager.CreateCommandPaste(RangeSelectionVerified);
-					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync(uiJob, command));
+					await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
 				}
 			}
 		}
@@ -111,7 +112,7 @@ namespace SpreadsheetGear.Windows.Controls
 		public void PasteSpecial(PasteType pasteType, PasteOperation pasteOperation, bool skipBlanks, bool transpose)
 		{
 			CheckDisposedAndUIThread();
-			WithUIJobAndLock(UIJob.USAGE.UI_COMMAND, (uiJob) => { AsyncHelper.RunSync(uiJob, PasteSpecialAsync(uiJob, pasteType, pasteOperation, skipBlanks, transpose)); });
+			WithUIJobAndLock(UIJob.USAGE.UI_COMMAND, (uiJob) => { AsyncHelper.RunSync(uiJob, PasteSpecialAsync((SpreadsheetGear.UIJob)uiJob, pasteType, pasteOperation, skipBlanks, transpose)); });
 		}
 		Task Loki.ICore.PasteSpecial(UIJob uiJob, PasteType pasteType, PasteOperation pasteOperation, bool skipBlanks, bool transpose)
 		{
@@ -134,7 +135,7 @@ namespace SpreadsheetGear.Windows.Controls
 			{
 				CommandManager commandManager = ActiveCommandManagerVerified;
 				Command command = commandManager.CreateCommandPasteSpecial(RangeSelectionVerified, pasteType, pasteOperation, skipBlanks, transpose);
-				await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync(uiJob, command));
+				await UIJobAwaiter.Await(uiJob, commandManager.ExecuteAsync((dynamic)uiJob, command));
 			}
 		}
 	}

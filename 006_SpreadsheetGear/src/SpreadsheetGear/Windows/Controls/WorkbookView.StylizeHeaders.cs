@@ -6,6 +6,7 @@ using System.Windows.Automation.Peers;
 
 namespace SpreadsheetGear.Windows.Controls
 {
+	using Brush = System.Windows.Media.Brush;
 	public partial class WorkbookView
 	{
 		/// <summary>

@@ -202,7 +202,7 @@ namespace SpreadsheetGear.Windows.Controls
 		}
 		private Task SetActiveWorksheetAsync(UIJob uiJob, IWorksheet worksheet)
 		{
-			return SetActiveSheetInternalAsync(uiJob, worksheet);
+			return SetActiveSheetInternalAsync(uiJob, (SpreadsheetGear.ISheet)worksheet);
 		}
 
 		[Browsable(false)]

@@ -97,7 +97,7 @@ namespace SpreadsheetGear.Windows.Controls
 
             // The layout check has to finish first; otherwise the selection would go to a painter
             // that still belongs to the previous sheet.
-            await UIJobTask.Await(uiJob, CheckLayoutAsync(uiJob));
+            await UIJobTask.Await(uiJob, CheckLayoutAsync((SpreadsheetGear.UIJob)uiJob));
             await UIJobTask.Await(uiJob, ActiveWorksheetPainterVerified.SelectRangeAsync(uiJob, range, state, wasShiftKeyDown));
         }
 
@@ -108,7 +108,7 @@ namespace SpreadsheetGear.Windows.Controls
         /// </summary>
         internal async Task SelectShapeAsync(IUIJob uiJob, SpreadsheetGear.Shapes.IShapeRange shapeRange, ShapeSelectionState state)
         {
-            await UIJobTask.Await(uiJob, CheckLayoutAsync(uiJob));
+            await UIJobTask.Await(uiJob, CheckLayoutAsync((SpreadsheetGear.UIJob)uiJob));
             await UIJobTask.Await(uiJob, ActiveWorksheetPainterVerified.ShapesPainter.SelectShapeAsync(uiJob, shapeRange, state));
         }
 
@@ -215,9 +215,9 @@ namespace SpreadsheetGear.Windows.Controls
             if (LayoutDetail.IsInvalidateTabBarWhenDone)
                 ((ITabBar)TabBar).Invalidate(flags);
             if (LayoutDetail.IsInvalidateSheetPanelCustomWhenDone)
-                InvalidateGUI(GUIComponent.SheetPanel, ApplyToWhom.Custom, ReentrantFlags.None);
+                InvalidateGUI(GUIComponent.SheetPanel, (SpreadsheetGear.InvalidateGUIType)ApplyToWhom.Custom, ReentrantFlags.None);
             if (LayoutDetail.IsInvalidateSheetPanelWhenDone)
-                InvalidateGUI(GUIComponent.SheetPanel, ApplyToWhom.All, ReentrantFlags.None);
+                InvalidateGUI(GUIComponent.SheetPanel, (SpreadsheetGear.InvalidateGUIType)ApplyToWhom.All, ReentrantFlags.None);
         }
         /// <summary>
         /// Cached state changes are fired only while a UI manager has initiators and the caller is
@@ -569,7 +569,7 @@ namespace SpreadsheetGear.Windows.Controls
                 var editManager = _uiManager.GetEditManagerDetail();
                 if (((IEditManager)editManager).IsAnyEditVerifiedAsync)
                 {
-                    WithUIJobAndLock(IUIJob.LockImportance.EndEdit, (IUIJob uiJob) =>
+                    WithUIJobAndLock(IUIJob.LockImportance.EndEdit, (UIJobBase uiJob) =>
                     {
                         UIJobSync.Wait(uiJob, editManager.CancelEditAsync(uiJob));
                     });

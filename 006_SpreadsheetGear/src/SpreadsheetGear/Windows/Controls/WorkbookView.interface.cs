@@ -114,7 +114,7 @@ public partial class WorkbookView
 
 	/// <summary>Returns the <see cref="!:SpreadsheetGear.Windows.Controls.WorkbookViewDialogManager"/> for the WorkbookView.</summary>
 	/// <value>The <see cref="!:SpreadsheetGear.Windows.Controls.WorkbookViewDialogManager"/> for the WorkbookView.</value>
-	Forms.Dialogs.WorkbookViewDialogManager IWorkbookViewInternal.DialogManagerDelegate { get { return DialogManagerDelegate; } }
+	dynamic IWorkbookViewInternal.DialogManagerDelegate { get { return DialogManagerDelegate; } }
 
 	/// <summary>Returns whether or not horizontal scroll bars are displayed for this object.</summary>
 	/// <value>Returns whether or not horizontal scroll bars are displayed for this object.</value>

@@ -5,7 +5,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// <summary>
 	/// Matrix that can convert its six affine components into a WPF MatrixTransform.
 	/// </summary>
-	internal class WpfMatrix : SpreadsheetGear.Drawing.Matrix
+	internal class WpfMatrix : SpreadsheetGear.Drawing.Matrix, SpreadsheetGear.Drawing.IMatrix
 	{
 		internal MatrixTransform ToMatrixTransform()
 		{

@@ -251,7 +251,7 @@ namespace SpreadsheetGear.Windows.Media
       }
       if (this.IsShowTrialWatermark && this.WorkbookSet.IsTrial)
       {
-        SpreadsheetGear.Wpf.Utility.FormattedText formattedText = new SpreadsheetGear.Wpf.Utility.FormattedText();
+        SpreadsheetGear.Windows.Wpf.Utility.FormattedText formattedText = new SpreadsheetGear.Windows.Wpf.Utility.FormattedText();
         SpreadsheetGear.Advanced.Viewing.TextMeasureState measureState = new SpreadsheetGear.Advanced.Viewing.TextMeasureState();
         formattedText.SetForeColor(SpreadsheetGear.Color.FromArgb(2139062143));
         formattedText.SetTypeface("Arial");
@@ -389,12 +389,12 @@ namespace SpreadsheetGear.Windows.Media
     {
     }
     
-    private SpreadsheetGear.HyperlinkImpl ShapeCanBeHyperlinked(SpreadsheetGear.Shapes.Picture.ShapesPainter shapesPainter, SpreadsheetGear.Shapes.IShape shape)
+    private SpreadsheetGear.HyperlinkImpl ShapeCanBeHyperlinked(SpreadsheetGear.Advanced.Shapes.ShapesPainter shapesPainter, SpreadsheetGear.Shapes.IShape shape)
     {
       return null;
     }
     
-    private SpreadsheetGear.HyperlinkImpl ShapeCanHaveHyperlink(SpreadsheetGear.Shapes.Picture.ShapesPainter shapesPainter, SpreadsheetGear.Shapes.IShape shape)
+    private SpreadsheetGear.HyperlinkImpl ShapeCanHaveHyperlink(SpreadsheetGear.Advanced.Shapes.ShapesPainter shapesPainter, SpreadsheetGear.Shapes.IShape shape)
     {
       return null;
     }

@@ -1,5 +1,4 @@
 using Size = System.Windows.Size;
-using Graphics = System.Drawing.Graphics;
 using System;
 using System.Runtime.CompilerServices;
 using System.IO.Packaging;

@@ -4,7 +4,7 @@ using PageOrientation = System.Printing.PageOrientation;
 using PaperSize = System.Drawing.Printing.PaperSize;
 using Size = System.Windows.Size;
 using Geometry = System.Windows.Media.Geometry;
-using Rectangle = System.Windows.Shapes.Rectangle;
+using Rectangle = System.Drawing.Rectangle;
 using Point = System.Windows.Point;
 using System;
 using System.IO;
@@ -817,8 +817,8 @@ namespace SpreadsheetGear.Windows.Wpf
 
 		internal static System.Windows.Size ToWpfSize(Size s)
 		{
-			int width = Math.Max(0, s.Width);
-			int height = Math.Max(0, s.Height);
+			int width = Math.Max(0, (int)s.Width);
+			int height = Math.Max(0, (int)s.Height);
 			return new System.Windows.Size(width, height);
 		}
 

@@ -1,4 +1,4 @@
-using TextSpan = System.Windows.Media.TextFormatting.TextSpan;
+using TextSpan = System.Windows.Media.TextFormatting.TextSpan<System.Windows.Media.TextFormatting.TextRun>;
 using TextSelection = System.Windows.Documents.TextSelection;
 using System;
 using System.Threading.Tasks;

@@ -4,6 +4,7 @@ using SpreadsheetGear.Drawing;
 
 namespace SpreadsheetGear.Windows.Wpf.Drawing
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// Holds a WPF linear gradient brush for a shared gradient brush.
 	/// </summary>

@@ -8,6 +8,7 @@ using SpreadsheetGear.Drawing;
 
 namespace SpreadsheetGear.Windows.Wpf.Drawing
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// Wraps a WPF pen that is either built from any brush or from a solid color; the kind picks
 	/// how All compares strokes.

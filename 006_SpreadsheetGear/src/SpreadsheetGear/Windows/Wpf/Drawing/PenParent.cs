@@ -3,6 +3,7 @@ using SpreadsheetGear.Drawing;
 
 namespace SpreadsheetGear.Windows.Wpf.Drawing
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// Holds the settings of a pen. The defaults are flat caps, a miter join with limit 10, and a
 	/// solid line.

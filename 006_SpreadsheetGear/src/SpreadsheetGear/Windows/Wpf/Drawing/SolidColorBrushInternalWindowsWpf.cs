@@ -7,6 +7,7 @@ using SpreadsheetGear.Drawing;
 
 namespace SpreadsheetGear.Windows.Wpf.Drawing
 {
+	using Brush = System.Windows.Media.Brush;
 	/// <summary>
 	/// Wraps a WPF solid brush together with the color it was built from.
 	/// </summary>

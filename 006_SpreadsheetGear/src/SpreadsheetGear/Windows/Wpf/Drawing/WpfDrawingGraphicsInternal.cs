@@ -12,7 +12,7 @@ namespace SpreadsheetGear.Windows.Wpf.Drawing
 		/// </summary>
 		internal override void GetImageSizeRotationClip(IPictureFormat format, out double actualWidthInPoints, out double actualHeightInPoints, out double rotationInDegrees, out double clipPcnt)
 		{
-			SetImageData(((SpreadsheetGear.Shapes.ShapeImpl.PictureFormatImpl)format).GetShape().GetImageData());
+			SetImageData(((dynamic)(SpreadsheetGear.Shapes.Advanced.ShapeImpl.PictureFormatImpl)format).GetShape().GetImageData());
 			WpfUtilsInternal.GetImageSizeRotationClip(format, out actualWidthInPoints, out actualHeightInPoints, out rotationInDegrees, out clipPcnt);
 		}
 
