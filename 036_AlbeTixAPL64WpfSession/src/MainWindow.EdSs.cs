@@ -2,7 +2,7 @@ using BrideTo.Data;
 
 namespace AlbeTix.APL64WpfSession
 {
-    // The spreadsheet editor's part of the main window: it builds with 006's WorkbookView (see the project file).
+    // The spreadsheet editor's part of the main window (WinEdSs, over 006's WorkbookView).
     public partial class MainWindow
     {
         partial void SubscribeEdSs() => OnApl.OnEdSs += OnApl_OnEdSs;

@@ -278,7 +278,7 @@ namespace AlbeTix.APL64WpfSession
 
         #endregion
 
-        /// <summary>Subscribes the spreadsheet editor (MainWindow.EdSs.cs), which builds only with 006.</summary>
+        /// <summary>Subscribes the spreadsheet editor (MainWindow.EdSs.cs).</summary>
         partial void SubscribeEdSs();
 
         #region Opening objects

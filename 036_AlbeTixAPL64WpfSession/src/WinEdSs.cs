@@ -567,7 +567,7 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
            */
 
           if (aplEditorOptions.EdssSaveValueOrFormula
-              == AplEditorOptions.EdssSaveValueOrFormulaOpts.Formula
+              == AplEditorOptions.EdssSaveValueOrFormulaOpts.SaveFormula
               && cellContent.StartsWith("=")) {
             aval.AvalValues[n] = Aval.MakeChars(cellContent); // It has a formula
             continue;
@@ -894,9 +894,9 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
     }
     srcWb.WorkbookSet.GetLock();
     if (r1 == MessageBoxResult.Yes) {
-      ssgWbv.Print(SpreadsheetGear.Printing.PrintWhat.Selection, showDialog: true);
+      ssgWbv.Print(SpreadsheetGear.Printing.PrintWhat.Selection, showPrintDialog: true);
     } else {
-      ssgWbv.Print(SpreadsheetGear.Printing.PrintWhat.Worksheet, showDialog: true);
+      ssgWbv.Print(SpreadsheetGear.Printing.PrintWhat.Worksheet, showPrintDialog: true);
     }
     srcWb.WorkbookSet.ReleaseLock();
     return true;

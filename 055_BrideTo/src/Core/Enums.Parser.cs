@@ -278,6 +278,7 @@ namespace BrideTo.Core
         Normal = 0,
         Throw = 0x1,
         AllowQuad = 0x2,
+        AssignOp = 0x4,     // the name is the target of an assignment (036's spreadsheet editor)
     }
 
     /// <summary>

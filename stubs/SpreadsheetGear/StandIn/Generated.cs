@@ -3958,7 +3958,7 @@ public enum CellFormatResult { Empty }
 public enum CellIconKind { NoIcon, Icon }
 public enum ChartSheetProtectionFlags { Contents, DrawingObjects, UserInterfaceOnly }
 public enum ClipboardStopReason { Focus }
-public enum Colors { Empty }
+public enum Colors { Empty, LightBlue, LightGray }
 public enum CommandKind { Activated, Closing }
 public enum CommentDisplayMode { Editing }
 public enum CommitMode { ArrayFormula, AllSelectedCells }
@@ -4463,7 +4463,7 @@ public interface IWorkbookViewJobs
 	dynamic IsActive() => default;
 	dynamic LockAsync(object p0) => default;
 }
-public interface IWorkbookWindowInfo
+public partial interface IWorkbookWindowInfo
 {
 	dynamic ActiveSheet { get => default; set { } }
 	dynamic Workbook { get => default; set { } }
@@ -6856,7 +6856,7 @@ public class ActionType
 }
 namespace SpreadsheetGear.Printing
 {
-public enum PrintWhat { ActiveSheet }
+public enum PrintWhat { ActiveSheet, Selection, Worksheet }
 public interface IGraphic
 {
 }

@@ -10,7 +10,7 @@ using NSheet = NPOI.SS.UserModel.ISheet;
 
 namespace SpreadsheetGear;
 
-internal sealed class Range : IRange, IHyperlinks
+internal sealed partial class Range : IRange, IHyperlinks
 {
 	private readonly Worksheet ws;
 	private readonly int r1, c1, r2, c2;

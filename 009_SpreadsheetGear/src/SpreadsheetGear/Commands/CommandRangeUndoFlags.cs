@@ -66,6 +66,9 @@ namespace SpreadsheetGear.Commands
 		/// <summary>
 		/// AutoFilter
 		/// </summary>
-		AutoFilters = 2048
+		AutoFilters = 2048,
+		// The session's (036) names for the size part of the row and column information.
+		RowHeights = RowInfo,
+		ColumnWidths = ColumnInfo
 	}
 }
