@@ -262,15 +262,6 @@ public class fw
 	public virtual dynamic btw() => default;
 }
 }
-public class 翷
-{
-	public 翷() { }
-public class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-	public virtual dynamic __nd4fe012e34da90638e4e5613() => default;
-}
-}
 public class 詥
 {
 	public 詥() { }
@@ -278,7 +269,7 @@ public class 詥
 	internal virtual global::SpreadsheetGear.谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
 	internal virtual global::SpreadsheetGear.谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
 	internal virtual global::SpreadsheetGear.豻 __n6a5abaa672b663831646373f() => default;
-	internal virtual global::SpreadsheetGear.躑 鰠() => default;
+	internal virtual global::躑 鰠() => default;
 	internal virtual global::謗 麏() => default;
 	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
 	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) => default;
@@ -305,58 +296,6 @@ public class 詥
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
 	public virtual dynamic tk { get; set; }
 	public 詥(object p0) { }
-}
-public class 閅 : global::匑
-{
-	public 閅() { }
-	public virtual dynamic __n03bc9369f9184ab0da6a86e4() => default;
-	public virtual dynamic __n21c46a61a5a1bff62d72788a(object p0) => default;
-	public virtual dynamic __n26105a95c99d4febb64daa02() => default;
-	public virtual dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
-	public virtual dynamic __n40a026786c1a62c84ba842b8() => default;
-	public virtual dynamic __n796d19cfee394d00c0e2d24e() => default;
-	public virtual dynamic __n7f1d77d5e38baf25638efc9d() => default;
-	public virtual dynamic __na51d692a2a39900fb89d01f7(object p0) => default;
-	public virtual dynamic __nb1fc52e581a17bb45e0b942f(object p0) => default;
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
-	public virtual dynamic __nc4a40ea8fe35627476f7f8cb() => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(ref global::SpreadsheetGear.硑 p0, object p1, object p2) => default;
-	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
-	public virtual dynamic __nd7c2d6609dfc1f24263e80b6() => default;
-	public virtual dynamic __nd8d2aadf63aa358978a23c34() => default;
-	public virtual dynamic __nf948e5fa7573f70eb0bf311f(object p0) => default;
-	public virtual dynamic ⲇ() => default;
-	public virtual dynamic ⴹ() => default;
-	public virtual dynamic ず() => default;
-	public virtual dynamic ㄌ() => default;
-	public virtual dynamic 㐭() => default;
-	public virtual dynamic 㒆() => default;
-	public virtual dynamic 㓟() => default;
-	public virtual dynamic 㔸() => default;
-	public virtual dynamic 㗪() => default;
-	public virtual dynamic 㚜() => default;
-	public virtual dynamic 㞧() => default;
-	public virtual dynamic 㥤() => default;
-	public virtual dynamic 㨖() => default;
-	public virtual dynamic 㩯() => default;
-	public virtual dynamic 㫈() => default;
-	public virtual dynamic 㬡() => default;
-	public virtual dynamic 㭺() => default;
-	public virtual dynamic 菊(object p0, out int p1, out int p2, out int p3, out int p4) { p1 = default; p2 = default; p3 = default; p4 = default; return default; }
-}
-public class 딨 : global::閅
-{
-	public 딨() { }
-	internal virtual global::蚒 __n3acd49dc108b274cd968b1cf() => default;
-	internal virtual global::蚒 㣾() => default;
-	internal virtual void 楞() { }
-	public virtual dynamic __nb1fc52e581a17bb45e0b942f(object p0) => default;
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c(object p0, object p1) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
-	public virtual dynamic 㞧() => default;
-	public virtual dynamic 椅(object p0) => default;
 }
 public interface 墡
 {
