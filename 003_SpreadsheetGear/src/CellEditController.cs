@@ -1,3 +1,4 @@
+using ITextEditor = SpreadsheetGear.ITextEditor;
 using SpreadsheetGearImpl.Shared.Editing;
 using System;
 using System.Drawing;

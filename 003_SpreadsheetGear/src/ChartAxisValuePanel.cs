@@ -1,3 +1,4 @@
+using ControlHelper = SpreadsheetGear.ControlHelper;
 using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Charts;
 using SpreadsheetGear.Commands;

@@ -1,3 +1,5 @@
+using 勅 = SpreadsheetGear.勅;
+using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
 using System.Drawing;
 using System.Windows.Forms;
 

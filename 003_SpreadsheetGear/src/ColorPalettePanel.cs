@@ -1,3 +1,5 @@
+using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
+using RenderContext = SpreadsheetGear.RenderContext;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using RenderContext = SpreadsheetGear.RenderContext;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -54,7 +55,7 @@ internal class ColorMenuRenderer : ToolStripProfessionalRenderer
 
 // A classed TreeNode that implements the ITreeNode interface abstracting
 // away the underlying type, TreeNode.
-internal class CheckableTreeNode : TreeNode, ITreeNode
+internal partial class CheckableTreeNode : TreeNode, ITreeNode
 {
     Boolean ITreeNode.Checked
     {

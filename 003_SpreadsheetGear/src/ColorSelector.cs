@@ -1,3 +1,6 @@
+using 䚚 = SpreadsheetGear.䚚;
+using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
+using 勅 = SpreadsheetGear.勅;
 using System;
 
 /// <summary>

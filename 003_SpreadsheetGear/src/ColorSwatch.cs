@@ -1,3 +1,4 @@
+using RenderContext = SpreadsheetGear.RenderContext;
 using System.Drawing;
 
 /// <summary>

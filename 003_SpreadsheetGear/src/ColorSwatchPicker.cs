@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Gallery of fill swatches. The model is created by CreateModel, so the members that use
 /// swatchModel need that to have run first.
 /// </summary>
-internal class ColorSwatchPicker : GalleryControl<ColorSwatch>, IColorSwatchPicker
+internal partial class ColorSwatchPicker : GalleryControl<ColorSwatch>, IColorSwatchPicker
 {
 	private ColorSwatchModel swatchModel;
 

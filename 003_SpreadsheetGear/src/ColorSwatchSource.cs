@@ -1,3 +1,4 @@
+using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
 /// <summary>
 /// A selection host containing a <see cref="ColorSelector">ColorSelector</see>.
 /// </summary>

@@ -1,3 +1,4 @@
+using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
 using System;
 using System.ComponentModel;
 using System.Drawing;

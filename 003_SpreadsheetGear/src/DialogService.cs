@@ -1,3 +1,4 @@
+using 床 = SpreadsheetGear.Shapes.床;
 using System.Windows.Forms;
 using SpreadsheetGear;
 

@@ -1,3 +1,4 @@
+using ControlUtils = SpreadsheetGear.Windows.Controls.ControlUtils;
 using SpreadsheetGear.Windows.Forms;
 using RENNOTIA.Windows.Forms;
 using System;

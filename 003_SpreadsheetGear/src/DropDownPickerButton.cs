@@ -1,3 +1,5 @@
+using ControlHelper = SpreadsheetGear.ControlHelper;
+using RenderContext = SpreadsheetGear.RenderContext;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using SpreadsheetGearImpl.Shared.Editing;
 using SpreadsheetGear.Windows.Forms;
 

@@ -1,3 +1,4 @@
+using ChartSeries = SpreadsheetGear.Advanced.Cells.ChartSeries;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;

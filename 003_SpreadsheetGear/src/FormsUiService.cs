@@ -1,3 +1,8 @@
+using TaskHelper = SpreadsheetGear.TaskHelper;
+using UiContext = SpreadsheetGear.UiContext;
+using MessageButtons = SpreadsheetGear.MessageButtons;
+using SaveAsRequest = SpreadsheetGear.SaveAsRequest;
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using SpreadsheetGear.Windows.Controls;
 using System;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using 勅 = SpreadsheetGear.勅;
 using System.Collections.Generic;
 
 internal partial class GradientVariantLayout : 麂<GradientVariantThumbnail>

@@ -1,3 +1,4 @@
+using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
 using SpreadsheetGear.Windows.Forms;
 using System;
 

@@ -1,3 +1,4 @@
+using IOutline = SpreadsheetGear.Commands.IOutline;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,3 +1,5 @@
+using ControlHelper = SpreadsheetGear.ControlHelper;
+using IValidator = SpreadsheetGear.Advanced.Cells.IValidator;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;

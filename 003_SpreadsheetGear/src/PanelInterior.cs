@@ -1,3 +1,4 @@
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using UIHelper = SpreadsheetGear.Drawing.UIHelper;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;

@@ -1,3 +1,4 @@
+using 罅 = RENNOTIA.Windows.Xaml.罅;
 using System.Drawing;
 
 internal class PatternItem : 黛

@@ -1,3 +1,4 @@
+using MenuItemKind = SpreadsheetGear.Windows.Controls.MenuItemKind;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using 勅 = SpreadsheetGear.勅;
 using System.Collections.Generic;
 using SpreadsheetGear.Shapes;
 

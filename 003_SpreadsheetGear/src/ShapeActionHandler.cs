@@ -1,3 +1,4 @@
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using SpreadsheetGear.Windows.Shapes;
 using System.Threading.Tasks;
 using SpreadsheetGear.Shapes;

@@ -1,3 +1,4 @@
+using 額 = SpreadsheetGear.Windows.Controls.額;
 using SpreadsheetGear.Shapes;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using ShapeInfo = SpreadsheetGear.Commands.ShapeInfo;
+using ICharacters = SpreadsheetGear.Drawing.ICharacters;
+using WorkbookViewHost = SpreadsheetGear.Windows.WorkbookViewHost;
 using System;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -287,7 +290,7 @@ internal abstract partial class ShapeControl : ShapeView {
 	/// Cell drop-down arrow. Its square size comes from GetCellBounds and is used for both
 	/// fencepost dimensions.
 	/// </summary>
-	internal class DropDownButtonShape : ShapeControl {
+	internal partial class DropDownButtonShape : ShapeControl {
 		internal DropDownButtonShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) { }
 		internal DropDownButtonControl DropDown => dropDownButton;
 		internal DropDownModel DropDownState => DropDown.GetModel();
@@ -331,7 +334,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		DropDownButtonControl dropDownButton;
 		int buttonSize;
 	}
-	internal class ButtonShape : ShapeControl {
+	internal partial class ButtonShape : ShapeControl {
 		internal ButtonShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			button = new Button();
 			button.AutoSize = false;
@@ -362,7 +365,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		}
 		Button button;
 	}
-	internal class CheckBoxShape : ShapeControl {
+	internal partial class CheckBoxShape : ShapeControl {
 		internal CheckBoxShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			checkBox = new CheckBox();
 			checkBox.AutoSize = false;
@@ -438,7 +441,7 @@ internal abstract partial class ShapeControl : ShapeView {
 	/// <summary>
 	/// In-cell validation list. Its button sits just outside the cell's right edge.
 	/// </summary>
-	internal class DropDownListShape : ShapeControl {
+	internal partial class DropDownListShape : ShapeControl {
 		internal DropDownListShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			// _updating is false only while the list is synced from the shape. While it is false,
 			// selection events are not written back to the cell.
@@ -517,7 +520,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		int lastSelectedIndex;
 		bool _updating;
 	}
-	internal class ComboBoxShape : ShapeControl {
+	internal partial class ComboBoxShape : ShapeControl {
 		internal ComboBoxShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			comboBox = new ComboBox();
 			comboBox.AutoSize = false;
@@ -601,7 +604,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		int lastSelectedIndex;
 		bool _firstDropDown, _updating;
 	}
-	internal class GroupBoxShape : ShapeControl {
+	internal partial class GroupBoxShape : ShapeControl {
 		internal GroupBoxShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			groupBox = new GroupBoxControl();
 			groupBox.AutoSize = false;
@@ -636,7 +639,7 @@ internal abstract partial class ShapeControl : ShapeView {
 			protected override void OnPaint(PaintEventArgs e) => GroupBoxRenderer.DrawGroupBox(e.Graphics, ClientRectangle, Text, Font, System.Windows.Forms.VisualStyles.GroupBoxState.Normal);
 		}
 	}
-	internal class LabelShape : ShapeControl {
+	internal partial class LabelShape : ShapeControl {
 		internal LabelShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			label = new Label();
 			label.AutoSize = false;
@@ -654,7 +657,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		}
 		Label label;
 	}
-	internal class ListBoxShape : ShapeControl {
+	internal partial class ListBoxShape : ShapeControl {
 		internal ListBoxShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			listBox = new ListBox();
 			listBox.AutoSize = false;
@@ -710,7 +713,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		int lastSelectedIndex;
 		bool _updating;
 	}
-	internal class RadioButtonShape : ShapeControl {
+	internal partial class RadioButtonShape : ShapeControl {
 		internal RadioButtonShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			radioButton = new RadioButton();
 			radioButton.AutoSize = false;
@@ -748,7 +751,7 @@ internal abstract partial class ShapeControl : ShapeView {
 		RadioButton radioButton;
 		int lastCheckState;
 	}
-	internal class ScrollBarShape : ShapeControl {
+	internal partial class ScrollBarShape : ShapeControl {
 		internal ScrollBarShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			scrollBar = new ScrollBarControl();
 			_updating = true;
@@ -843,7 +846,7 @@ internal abstract partial class ShapeControl : ShapeView {
 			}
 		}
 	}
-	internal class SpinnerShape : ShapeControl {
+	internal partial class SpinnerShape : ShapeControl {
 		internal SpinnerShape(WorkbookViewHost workbookViewHost, ShapeNode.ShapeGeometryFactory geometryFactory, int zOrder) : base(workbookViewHost, geometryFactory, zOrder) {
 			spinner = new NumericUpDown();
 			spinner.AutoSize = false;

@@ -1,3 +1,4 @@
+using UiContext = SpreadsheetGear.UiContext;
 using System.Drawing;
 using System.Windows.Forms;
 

@@ -1,3 +1,4 @@
+using ITextEditor = SpreadsheetGear.ITextEditor;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

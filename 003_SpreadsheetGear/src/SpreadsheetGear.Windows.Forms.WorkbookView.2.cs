@@ -1,3 +1,4 @@
+using RenderRequest = SpreadsheetGear.RenderRequest;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Runtime.CompilerServices;

@@ -1,3 +1,4 @@
+using 枔 = SpreadsheetGear.Commands.枔;
 /// <summary>
 /// Adds nothing; passes both arguments to the base.
 /// </summary>

@@ -1,3 +1,5 @@
+using 䨇 = SpreadsheetGear.Commands.䨇;
+using 屴 = SpreadsheetGear.Commands.屴;
 /// <summary>
 /// Builds the primary, secondary and style-specific contexts, each bound to this factory.
 /// </summary>

@@ -1,3 +1,4 @@
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using SpreadsheetGear.Advanced.Ink;
 using System;
 using System.Drawing;

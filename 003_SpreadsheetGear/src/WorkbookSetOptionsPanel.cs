@@ -1,3 +1,4 @@
+using ExplorerForm = SpreadsheetGear.ExplorerForm;
 using System;
 using System.Windows.Forms;
 

@@ -1,3 +1,4 @@
+using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
 using System.Diagnostics;
 using System.Windows.Forms;
 using RENNOTIA.Windows.Forms;

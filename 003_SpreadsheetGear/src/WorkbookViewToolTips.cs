@@ -1,3 +1,4 @@
+using ToolTipKind = SpreadsheetGear.Windows.Controls.ToolTipKind;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;

@@ -9,7 +9,7 @@ using SpreadsheetGear;
 /// Child MDI window hosting one workbook view; it sizes the view to its client area, keeps its
 /// restore bounds and asks about unsaved changes before the last window of a workbook closes.
 /// </summary>
-internal class WorkbookWindow : Form, 徕
+internal partial class WorkbookWindow : Form, 徕
 {
   private SpreadsheetGear.Windows.Forms.WorkbookDesigner designer;
   private 廣 view;

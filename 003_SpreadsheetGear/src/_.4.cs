@@ -1,3 +1,4 @@
+using 偉 = SpreadsheetGear.Windows.Controls.偉;
 using SpreadsheetGear;
 using System;
 using System.Collections.Generic;

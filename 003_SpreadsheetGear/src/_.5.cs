@@ -1,3 +1,4 @@
+using 寂 = SpreadsheetGear.Drawing.寂;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

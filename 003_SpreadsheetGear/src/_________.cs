@@ -2,7 +2,7 @@
 /// Base for a picker grid that owns its items, lays them out and paints them. Items exist from
 /// construction until 胵 clears them.
 /// </summary>
-internal abstract class 麂<T0> where T0 : 黛
+internal abstract partial class 麂<T0> where T0 : 黛
 {
   private 麂<T0>.IRenderContextProvider provider;
   private System.Collections.Generic.List<T0> items;

@@ -2,7 +2,7 @@
 // these types and members only let the fragments compile and run: properties store what is set, methods return default.
 #pragma warning disable
 [assembly: global::System.Runtime.CompilerServices.InternalsVisibleTo("SpreadsheetGear.Windows.WPF")]
-internal class 㚏
+internal partial class 㚏
 {
 	public 㚏() { }
 	internal virtual global::忮 牛() => default;
@@ -170,7 +170,7 @@ public class __n5025587e3e1976e895d409cb : global::딨
 	public virtual dynamic __n9139585261fde91a8abefa0e() => default;
 	public virtual dynamic ㆾ() => default;
 }
-public class 㟳
+public partial class 㟳
 {
 	public 㟳() { }
 public class be
@@ -188,7 +188,7 @@ public class bf
 	public virtual dynamic atz() => default;
 }
 }
-public class 㢥
+public partial class 㢥
 {
 	public 㢥() { }
 public class ck
@@ -627,7 +627,7 @@ public class SheetView : global::SpreadsheetGear.WorksheetView
 	public virtual dynamic WindowInfo { get; set; }
 	public virtual dynamic Worksheet { get; set; }
 }
-public class WorkbookCommands
+public partial class WorkbookCommands
 {
 	public WorkbookCommands() { }
 public class Close
@@ -643,7 +643,7 @@ public class Save
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.WorkbookCommands.Save value) => default;
 }
 }
-public class WorkbookViewBase : global::SpreadsheetGear.SheetView
+public partial class WorkbookViewBase : global::SpreadsheetGear.SheetView
 {
 	public WorkbookViewBase() { }
 	public virtual dynamic AllowWorkbookDesigner { get; set; }
@@ -705,7 +705,7 @@ partial class CommandRange { partial class Insert {
 partial class CommandRange { partial class PasteSpecial { 
 	public dynamic _rangeState { get; set; }
 } } 
-public class ChartCommands
+public partial class ChartCommands
 {
 	public ChartCommands() { }
 public class FormatAlignmentCommand

@@ -457,7 +457,7 @@ internal abstract partial class 哎 {
     }
 }
 
-internal abstract class 唧 {
+internal abstract partial class 唧 {
     protected 唧()
     {
     }
@@ -1166,7 +1166,7 @@ internal abstract class 喀 {
     }
 }
 
-internal abstract class 嗙 {
+internal abstract partial class 嗙 {
     protected 嗙()
     {
     }

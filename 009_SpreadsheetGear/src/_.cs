@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 /// Holds a target object, a display name, four independent flags and a free state slot, passed as
 /// options when a component is created or reused.
 /// </summary>
-internal class 僻
+internal partial class 僻
 {
     private bool firstOption;
     private bool secondOption;

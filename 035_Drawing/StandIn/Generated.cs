@@ -93,11 +93,11 @@ public class 硑
 	public static dynamic __nd4fe012e34da90638e4e5613 { get; set; }
 	public virtual dynamic __n3dbd8a0ced0f8fcadc81d608(object p0) => default;
 }
-public class 緡
+public partial class 緡
 {
 	public 緡() { }
 }
-public class 蛫
+public partial class 蛫
 {
 	public 蛫() { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
@@ -156,7 +156,7 @@ public interface IShapesPainter
 {
 }
 }
-public class WorkbookImpl
+public partial class WorkbookImpl
 {
 	public WorkbookImpl() { }
 }

@@ -798,7 +798,7 @@ static partial class Gen
 			close.Append("} ");
 			foreach (var r in c.DeclaringSyntaxReferences)
 			{
-				if (r.SyntaxTree.FilePath.Contains("/StandIn/")) continue;
+				if (r.SyntaxTree.FilePath.Contains("/StandIn/") && (GenName == "Generated.cs" || r.SyntaxTree.FilePath.EndsWith("/" + GenName))) continue;
 				if (r.GetSyntax() is TypeDeclarationSyntax td && !td.Modifiers.Any(SyntaxKind.PartialKeyword))
 					PartialEdits.Add((r.SyntaxTree.FilePath, td.Keyword.SpanStart));
 			}

@@ -41,7 +41,7 @@ static partial class Gen
 	static readonly SymbolDisplayFormat Fq = SymbolDisplayFormat.FullyQualifiedFormat
 		.WithMiscellaneousOptions(SymbolDisplayMiscellaneousOptions.EscapeKeywordIdentifiers | SymbolDisplayMiscellaneousOptions.UseSpecialTypes);
 
-	static bool IsGenerated(ISymbol s) => s.Locations.Length > 0 && s.Locations.All(l => l.SourceTree?.FilePath.EndsWith("/StandIn/Generated.cs") == true);
+	static bool IsGenerated(ISymbol s) => s.Locations.Length > 0 && s.Locations.All(l => l.SourceTree?.FilePath.EndsWith("/StandIn/" + GenName) == true);
 
 	static Proj DeclaringProj(ISymbol s)
 	{

@@ -5,7 +5,9 @@
 // per project; it adds `partial` to declarations that get members and, where a name exists in a namespace a file does
 // not import (or a stand-in clashes with a UI framework type), a using alias for that one name. It repeats until no error it knows how to answer is left, then prints what remains.
 // Members get plain bodies: properties store what is set, methods return default; unknown types are dynamic.
-// Usage (from the repository root): dotnet run --project stubs/SpreadsheetGear.StandInGen -- . [iterations] [--write-stub] [--only=009,006]
+// Usage (from the repository root): dotnet run --project stubs/SpreadsheetGear.StandInGen -- . [iterations] [--write-stub] [--only=009,006] [--add=Forms]
+// --add=Forms writes StandIn/Generated.Forms.cs and leaves the Generated.cs files as they are: the tool then takes their
+// types as declared ones and adds what a part still lacks in partial parts beside them.
 // Without --write-stub the stand-in's own Generated.cs goes to the temp folder, so that stubs/SpreadsheetGear (and ⎕XL)
 // is left as it is until the fragments compile. SSGGEN_OBJ=<artifacts>/obj adds the XAML code-behind (*.g.cs) a real
 // build of 006 wrote there. --only=009,006 works on those fragments (and the stand-in) alone and leaves the others as they are;
@@ -31,6 +33,7 @@ static partial class Gen
 	static int changes;
 	static bool WriteStub;
 	static string[] Only;
+	static string GenName = "Generated.cs";
 	static readonly Dictionary<string, int> Unhandled = new();
 
 	static void Main(string[] args)
@@ -40,6 +43,7 @@ static partial class Gen
 		var iterations = plain.Length > 1 ? int.Parse(plain[1]) : 12;
 		WriteStub = args.Contains("--write-stub");
 		Only = args.FirstOrDefault(a => a.StartsWith("--only="))?.Substring(7).Split(',');
+		if (args.FirstOrDefault(a => a.StartsWith("--add=")) is { } add) GenName = "Generated." + add.Substring(6) + ".cs";
 		SetUpProjects();
 		foreach (var p in Projs) if (File.Exists(p.GenFile)) File.Delete(p.GenFile);
 		for (var it = 1; it <= iterations; it++)
@@ -111,8 +115,8 @@ static partial class Gen
 		{
 			if (Only != null && name != "stub" && !Only.Contains(name)) return;
 			var p = new Proj { Name = name, Dir = Path.Combine(Root, dir), Asm = asm, Deps = deps, Caps = caps, Usings = usings, Refs = coreRefs.Concat(refs).ToArray() };
-			p.GenFile = Path.Combine(Root, dir, genDir, "Generated.cs");
-			if (name == "stub" && !WriteStub) p.GenFile = Path.Combine(Path.GetTempPath(), "ssg-standin", "StandIn", "Generated.cs");
+			p.GenFile = Path.Combine(Root, dir, genDir, GenName);
+			if (name == "stub" && !WriteStub) p.GenFile = Path.Combine(Path.GetTempPath(), "ssg-standin", "StandIn", GenName);
 			var csproj = Directory.GetFiles(p.Dir, "*.csproj").FirstOrDefault();
 			if (csproj != null)
 				foreach (var m in Regex.Matches(File.ReadAllText(csproj), "<Compile Remove=\"([^\"]+)\"").Cast<Match>())

@@ -292,7 +292,7 @@ public class __n03bc9369f9184ab0da6a86e4
 	public __n03bc9369f9184ab0da6a86e4() { }
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
 }
-public class __n26105a95c99d4febb64daa02
+public partial class __n26105a95c99d4febb64daa02
 {
 	public __n26105a95c99d4febb64daa02() { }
 }
@@ -373,7 +373,7 @@ public class Ⱞ
 	public Ⱞ() { }
 	public static dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
 }
-public class ㅥ
+public partial class ㅥ
 {
 	public ㅥ() { }
 }
@@ -381,7 +381,7 @@ public class ㆾ
 {
 	public ㆾ() { }
 }
-public class 㑹
+public partial class 㑹
 {
 	public 㑹() { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
@@ -389,15 +389,15 @@ public class 㑹
 	public static dynamic __nd3d5aef8d9089b9a45e08a37<T0>(object p0) => default;
 	public static dynamic sl(object p0) => default;
 }
-public class 㒆
+public partial class 㒆
 {
 	public 㒆() { }
 }
-public class 㓟
+public partial class 㓟
 {
 	public 㓟() { }
 }
-public class 㙃 : global::爂
+public partial class 㙃 : global::爂
 {
 	public 㙃() { }
 	public virtual dynamic __nb1fc52e581a17bb45e0b942f() => default;
@@ -419,7 +419,7 @@ public class 㛵
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
 	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 }
-public class 㞚
+public partial class 㞚
 {
 	public 㞚() { }
 	public virtual dynamic aks() => default;
@@ -479,11 +479,11 @@ public class 㰟
 	public virtual dynamic Ⳡ() => default;
 	public 㰟(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7) { }
 }
-public class 㴪
+public partial class 㴪
 {
 	public 㴪() { }
 }
-public class 㶃
+public partial class 㶃
 {
 	public 㶃() { }
 }
@@ -491,12 +491,12 @@ public class 䘴
 {
 	public 䘴() { }
 }
-public class 䬒
+public partial class 䬒
 {
 	public 䬒() { }
 	public static explicit operator global::䬒(int value) => default;
 }
-public class 伾
+public partial class 伾
 {
 	public 伾() { }
 	public static dynamic __n21c46a61a5a1bff62d72788a(object p0) => default;
@@ -508,7 +508,7 @@ public class 伾
 	public static dynamic 㰬 { get; set; }
 	public static dynamic 㲅 { get; set; }
 }
-public class 剟
+public partial class 剟
 {
 	public 剟() { }
 }
@@ -528,7 +528,7 @@ public class 劸
 	public virtual dynamic ず() => default;
 	public virtual dynamic 㡌() => default;
 }
-public class 匑 : global::阷
+public partial class 匑 : global::阷
 {
 	public 匑() { }
 	public virtual dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
@@ -566,7 +566,7 @@ public class 媷
 	public 媷() { }
 	public virtual dynamic hv { get; set; }
 }
-public class 峚
+public partial class 峚
 {
 	public 峚() { }
 }
@@ -633,12 +633,12 @@ public class 攥 : global::SpreadsheetGear.Commands.枔
 	public virtual dynamic 嗙(object p0, object p1) => default;
 	public virtual dynamic 嘲(object p0, object p1) => default;
 }
-public class 枡
+public partial class 枡
 {
 	public 枡() { }
 	public virtual dynamic __n21c46a61a5a1bff62d72788a(object p0) => default;
 }
-public class 椅
+public partial class 椅
 {
 	public 椅() { }
 }
@@ -648,7 +648,7 @@ public class 歧
 	public virtual dynamic exl() => default;
 	public virtual dynamic exm() => default;
 }
-public class 毀
+public partial class 毀
 {
 	public 毀() { }
 	public virtual dynamic exz() => default;
@@ -666,7 +666,7 @@ public class 毀
 	public virtual dynamic 㰬() => default;
 	public virtual dynamic 㲅() => default;
 }
-public class 汲
+public partial class 汲
 {
 	public 汲() { }
 }
@@ -675,7 +675,7 @@ public class 浽
 	public 浽() { }
 	public virtual dynamic fdq(object p0, object p1, object p2, object p3, object p4) => default;
 }
-public class 澓
+public partial class 澓
 {
 	public 澓() { }
 	public virtual dynamic fsc() => default;
@@ -691,7 +691,7 @@ public class 炞
 {
 	public 炞() { }
 }
-public class 爂
+public partial class 爂
 {
 	public 爂() { }
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
@@ -702,7 +702,7 @@ public class 爂
 	public virtual dynamic 㙃() => default;
 	public virtual dynamic 棸(object p0) => default;
 }
-public class 牛
+public partial class 牛
 {
 	public 牛() { }
 	public virtual dynamic aez() => default;
@@ -710,7 +710,7 @@ public class 牛
 	public virtual dynamic ㄌ() => default;
 	public virtual dynamic 㯓() => default;
 }
-public class 皔
+public partial class 皔
 {
 	public 皔() { }
 	public virtual dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
@@ -745,7 +745,7 @@ public class __nd3d5aef8d9089b9a45e08a37
 	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
 }
 }
-public class 謗
+public partial class 謗
 {
 	public 謗() { }
 	internal virtual bool ḹ(int A_0, int A_1) => default;
@@ -777,7 +777,7 @@ public class 謗
 	internal virtual void Rotate(double angle, double centerX, double centerY) { }
 	internal virtual void Translate(double offsetX, double offsetY) { }
 }
-public class 議 : global::쑧, global::System.IDisposable
+public partial class 議 : global::쑧, global::System.IDisposable
 {
 	public 議() { }
 	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
@@ -920,7 +920,7 @@ public class 鄀 : global::SpreadsheetGear.IntRect
 	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0, object p1) => default;
 	public 鄀(object p0, object p1, object p2, object p3) { }
 }
-public class 阷 : global::SpreadsheetGear.Commands.雩
+public partial class 阷 : global::SpreadsheetGear.Commands.雩
 {
 	public 阷() { }
 	public virtual dynamic __n3acd49dc108b274cd968b1cf() => default;
@@ -970,7 +970,7 @@ public class 韴
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 }
-public class 骼 : global::SpreadsheetGear.Commands.雩
+public partial class 骼 : global::SpreadsheetGear.Commands.雩
 {
 	public 骼() { }
 	public static explicit operator global::阷(global::骼 value) => default;
@@ -1026,7 +1026,7 @@ public class 꼲
 	public static dynamic gb(object p0, object p1, object p2) => default;
 	public static dynamic gb(object p0, object p1, object p2, object p3) => default;
 }
-public class 냼
+public partial class 냼
 {
 	public 냼() { }
 	public virtual dynamic ColumnScrollFor(object p0, object p1) => default;
@@ -1042,7 +1042,7 @@ public class 냼
 	public virtual dynamic ㆾ() => default;
 	public virtual dynamic 㞧() => default;
 	public virtual dynamic 㠀() => default;
-public class __nd3d5aef8d9089b9a45e08a37
+public partial class __nd3d5aef8d9089b9a45e08a37
 {
 	public __nd3d5aef8d9089b9a45e08a37() { }
 }
@@ -1158,11 +1158,11 @@ public class 죬
 	public 죬() { }
 	public virtual dynamic ye(object p0) => default;
 }
-public class 쿭
+public partial class 쿭
 {
 	public 쿭() { }
 }
-public class 힓
+public partial class 힓
 {
 	public 힓() { }
 	public static global::힓 __nd4fe012e34da90638e4e5613(object p0) => default;
@@ -1179,7 +1179,7 @@ public enum 㝁 { __nd3d5aef8d9089b9a45e08a37, __nd4fe012e34da90638e4e5613 }
 public enum 㷜 { Left, Touch }
 public enum 䐞 { Reference, Area, ListBox, GroupBox }
 public enum 䛦 { Back, Delete, D, F6, C, V, X, Y, Z, Tab, Enter, Escape, PageUp, PageDown, Left, Up, Right, Down, ProcessKey, F2, F3, F5, F9, F12, None }
-public enum 䜿 { Click }
+public enum 䜿 { Click, Clickable }
 public enum 䞘 { fresh, cf_colors, cf_fcolors }
 public enum 䟱 { Button1 }
 public enum 楞 { None, Color, Angle, Direction, Position, Style, Transparency }
@@ -1200,7 +1200,7 @@ public interface IClickTarget
 {
 	dynamic Activate() => default;
 }
-public interface コ
+public partial interface コ
 {
 	dynamic 㠀(object p0) => default;
 	dynamic 㠀(object p0, object p1) => default;
@@ -1211,7 +1211,7 @@ public interface コ
 	dynamic 㾦() => default;
 	dynamic 䈕() => default;
 }
-public interface 尛
+public partial interface 尛
 {
 	bool Checked { get => default; set { } }
 	bool IsEnabled { get => default; set { } }
@@ -1226,7 +1226,7 @@ public interface 巘
 {
 	dynamic __nb1fc52e581a17bb45e0b942f(object p0) => default;
 }
-public interface 廣
+public partial interface 廣
 {
 	dynamic get_IsMouseCaptured() => default;
 	dynamic 㠀(object p0, object p1) => default;
@@ -1452,7 +1452,7 @@ public class ActiveUIManagerInternal
 {
 	public ActiveUIManagerInternal() { }
 }
-public class ActiveValidator
+public partial class ActiveValidator
 {
 	public ActiveValidator() { }
 	public virtual dynamic GetWorksheet() => default;
@@ -1484,7 +1484,7 @@ public class AppHostContext
 	public static implicit operator global::SpreadsheetGear._UIJob(global::SpreadsheetGear.AppHostContext value) => default;
 public enum Origin { ContextMenu }
 }
-public class Application
+public partial class Application
 {
 	public Application() { }
 	public virtual dynamic AllowChartExplorer { get; set; }
@@ -1569,7 +1569,7 @@ public class CanvasPen
 {
 	public CanvasPen() { }
 }
-public class CellBounds
+public partial class CellBounds
 {
 	public CellBounds() { }
 	public virtual dynamic Extend(object p0, object p1, object p2, object p3) => default;
@@ -1767,7 +1767,7 @@ public class ClipboardHelper
 	public ClipboardHelper() { }
 	public ClipboardHelper(object p0) { }
 }
-public class Color
+public partial class Color
 {
 	public Color() { }
 	public static dynamic FromArgb(object p0) => default;
@@ -1880,7 +1880,7 @@ public class ContextTask
 	public ContextTask() { }
 	public static dynamic Track(object p0, object p1) => default;
 }
-public class ControlHelper
+public partial class ControlHelper
 {
 	public ControlHelper() { }
 	public static dynamic CreateArgs(object p0) => default;
@@ -2169,7 +2169,7 @@ public class EventQueue<T0>
 	public virtual dynamic PeekLast() => default;
 	public virtual dynamic RemoveFirst() => default;
 }
-public class ExplorerForm
+public partial class ExplorerForm
 {
 	public ExplorerForm() { }
 }
@@ -2350,7 +2350,7 @@ public class IKeyListener
 	public virtual dynamic ProcessFunctionKeyAsync(object p0, object p1) => default;
 	public virtual dynamic ProcessPageKeyAsync(object p0, object p1) => default;
 }
-public class Icon
+public partial class Icon
 {
 	public Icon() { }
 	public static explicit operator int(global::SpreadsheetGear.Icon value) => default;
@@ -2702,7 +2702,7 @@ public class RangeConverter
 	public static dynamic ToAddress(object p0) => default;
 	public static dynamic ToRange(object p0, object p1) => default;
 }
-public class RangeHelper
+public partial class RangeHelper
 {
 	public RangeHelper() { }
 	public static dynamic AddAreas(object p0, object p1) => default;
@@ -2737,7 +2737,7 @@ public class RectF
 {
 	public RectF() { }
 }
-public class RenderContext
+public partial class RenderContext
 {
 	public RenderContext() { }
 	public virtual dynamic GetBrush(object p0) => default;
@@ -2746,7 +2746,7 @@ public class RenderContext
 	public virtual dynamic SetTransform(object p0) => default;
 	public virtual dynamic Translate(object p0, object p1) => default;
 }
-public class RenderRequest
+public partial class RenderRequest
 {
 	public RenderRequest() { }
 	public virtual dynamic Context { get; set; }
@@ -3089,7 +3089,7 @@ public class TaskCache
 	public TaskCache() { }
 	public static dynamic Completed { get; set; }
 }
-public class TaskHelper
+public partial class TaskHelper
 {
 	public TaskHelper() { }
 	public static dynamic Completed { get; set; }
@@ -3332,7 +3332,7 @@ public class UIThreadOnlyAttribute : global::System.Attribute
 {
 	public UIThreadOnlyAttribute() { }
 }
-public class UiContext
+public partial class UiContext
 {
 	public UiContext() { }
 	public virtual dynamic EnterAsync(object p0) => default;
@@ -3351,7 +3351,7 @@ public class UiQueue
 	public static global::SpreadsheetGear.UiQueue For(object p0) => default;
 	public virtual dynamic Post(global::System.Func<dynamic> p0) => default;
 }
-public class UiTask
+public partial class UiTask
 {
 	public UiTask() { }
 	public static dynamic Completed { get; set; }
@@ -3365,11 +3365,11 @@ public class Validation
 	public Validation() { }
 	public static dynamic RequireNonNull(object p0, object p1) => default;
 }
-public class ValidationOperator
+public partial class ValidationOperator
 {
 	public ValidationOperator() { }
 }
-public class ValidationType
+public partial class ValidationType
 {
 	public ValidationType() { }
 }
@@ -3429,7 +3429,7 @@ public class ValidatorState
 	public virtual dynamic SelectedShapes { get; set; }
 	public virtual dynamic WorksheetWindowInfo { get; set; }
 }
-public class ValueList<T0>
+public partial class ValueList<T0>
 {
 	public ValueList() { }
 	public virtual dynamic Add(object p0) => default;
@@ -3697,7 +3697,7 @@ public class WorkbookUtil
 	public static dynamic IsSheetLocal(object p0) => default;
 	public static dynamic VerifyNonMultiSelect(object p0) => default;
 }
-public class WorkbookView
+public partial class WorkbookView
 {
 	public WorkbookView() { }
 	public static bool operator !=(global::SpreadsheetGear.WorkbookView a, global::SpreadsheetGear._WorkbookView b) => default;
@@ -3777,7 +3777,7 @@ public class Workbookview
 	public virtual dynamic SelectionRange { get; set; }
 	public virtual dynamic ShowCutCopyMarquee(object p0) => default;
 }
-public class WorksheetImpl : global::SpreadsheetGear.IWorksheet
+public partial class WorksheetImpl : global::SpreadsheetGear.IWorksheet
 {
 	public WorksheetImpl() { }
 	public virtual dynamic Cells { get; set; }
@@ -4039,7 +4039,7 @@ public class 㠀
 	public 㠀() { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37() => default;
 }
-public class 㯆
+public partial class 㯆
 {
 	public 㯆() { }
 	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
@@ -4093,7 +4093,7 @@ public class 佋
 	public 佋() { }
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0, object p1, object p2, object p3) => default;
 }
-public class 勅
+public partial class 勅
 {
 	public 勅() { }
 	public virtual dynamic FullName { get; set; }
@@ -4138,7 +4138,7 @@ public class 爏
 {
 	public 爏() { }
 }
-public class 瘻
+public partial class 瘻
 {
 	public 瘻() { }
 	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
@@ -4263,7 +4263,7 @@ public enum CellFormatResult { Empty }
 public enum CellIconKind { NoIcon, Icon }
 public enum ChartSheetProtectionFlags { Contents, DrawingObjects, UserInterfaceOnly }
 public enum ClipboardStopReason { Focus }
-public enum Colors { Empty, LightBlue, LightGray, White }
+public enum Colors { Empty, LightBlue, LightGray, White, Transparent, Red, Green, Blue }
 public enum CommandKind { Activated, Closing }
 public enum CommentDisplayMode { Editing }
 public enum CommitMode { ArrayFormula, AllSelectedCells }
@@ -4280,17 +4280,17 @@ public enum EditKey { Enter, Tab, Escape, None }
 public enum EditMode { ShapeText, Point, None, Ready, Edit, Enter }
 public enum EditOptions { None, InCell }
 public enum EditStart { DoubleClick }
-public enum EditState { Point, Enter, Edit, Ready, Editing, None }
+public enum EditState { Point, Enter, Edit, Ready, Editing, None, EditByValue }
 public enum EditTarget { Shape, Cell }
-public enum EditorKind { None, InCell, FormulaBar }
+public enum EditorKind { None, InCell, FormulaBar, Cell }
 public enum EditorMode { Default }
-public enum EnableSelection { AllCells, UnlockedCells, NoSelection }
+public enum EnableSelection { AllCells, UnlockedCells, NoSelection, NoRestrictions }
 public enum EndEditOptions { None, RespectProtection, Quiet, CheckPending }
 public enum EndEditResult { Cancelled, StillEditing, NotEditing, Pending }
 public enum EndEditTrigger { None }
 public enum EnvironmentInfo { FrameworkVersion }
 public enum FinishEditMode { Commit }
-public enum Flags { SheetInfo, DocInfo }
+public enum Flags { SheetInfo, DocInfo, RangeListClear, RangeListText }
 public enum FormControlKind { Button, ComboBox }
 public enum FormulaBarFlags { AddressBoxEnabled, None }
 public enum GeometryEndCap { Round, Square }
@@ -4323,8 +4323,8 @@ public enum PageOrientation { Landscape, Portrait }
 public enum PaneMode { Normal, PageLayout }
 public enum PaneRole { Hot, Current, Active }
 public enum PaperSize { Letter, Tabloid, Legal, Statement, Executive, A3, A4, A5, B4, Folio, Quarto, Note, Envelope9, Envelope10, Envelope11, Envelope12, Envelope14, CSheet, DSheet, ESheet, EnvelopeDL, EnvelopeC5, EnvelopeC3, EnvelopeC4, EnvelopeC6, EnvelopeC65, EnvelopeB4, EnvelopeB5, EnvelopeItaly, EnvelopeMonarch, EnvelopePersonal, FanfoldStdGerman, FanfoldLegalGerman, LetterSmall, Ledger, A4Small, B5, Standard10x14, Standard11x17, Number9Envelope, Number10Envelope, Number11Envelope, Number12Envelope, Number14Envelope, DLEnvelope, C5Envelope, C3Envelope, C4Envelope, C6Envelope, C65Envelope, B4Envelope, B5Envelope, B6Envelope, ItalyEnvelope, MonarchEnvelope, PersonalEnvelope, USStandardFanfold, GermanStandardFanfold, GermanLegalFanfold }
-public enum PasteOperation { None }
-public enum PasteType { Formats, All, ColumnWidths, Comments, Validation, FormulasAndNumberFormats, ValuesAndNumberFormats, Formulas, Values }
+public enum PasteOperation { None, Add, Subtract, Multiply, Divide }
+public enum PasteType { Formats, All, ColumnWidths, Comments, Validation, FormulasAndNumberFormats, ValuesAndNumberFormats, Formulas, Values, AllExceptBorders }
 public enum Pattern { None, Automatic, Solid, LinearGradient, RectangularGradient }
 public enum PenKind { FillHandleBorder }
 public enum PendingFlags { ClearRecentRanges, None }
@@ -4333,9 +4333,8 @@ public enum RangeChange { Values }
 public enum RangeSelectionChangedReason { RangeEditor }
 public enum RemoveMode { Unmarked, Unrendered }
 public enum RenderLayer { Cells, Overlay, Shapes, Annotations, Selection }
-public enum RowCol { Columns, Rows }
 public enum ScrollAction { None, ScrollTo, LineBack, LineForward }
-public enum ScrollDirection { Down, Up, Forward, Backward }
+public enum ScrollDirection { Down, Up, Forward, Backward, EndScroll, First, Last, LargeDecrement, LargeIncrement, SmallDecrement, SmallIncrement, ThumbPosition, ThumbTrack }
 public enum ScrollNotification { Changing, Changed, Completed }
 public enum SelectFlags { None, Toggle, RevealOnChange, RevealAlways, RevealFromStart, ShowSize, Secondary, ScrollIntoView, Protected, Extend }
 public enum SelectMode { Extend, Block, Single, None, AnchorAtEnd, Anchor, AnchorAtStart, Add, Replace, ExtendLast, MoveActiveCell, ExtendSelection, MoveWithinSelection, ExtendSelectionToCell }
@@ -4344,7 +4343,7 @@ public enum ShapeChange { Added, Restored, Duplicated }
 public enum SheetChange { Deleted }
 public enum SheetType { Chart, ChartSheet }
 public enum SheetViewFlags { Layout }
-public enum SheetVisibility { Hidden, VeryHidden }
+public enum SheetVisibility { Hidden, VeryHidden, Visible }
 public enum SystemBrush { AppWorkspace }
 public enum SystemColors { Window, WindowText }
 public enum TipAnchor { Below }
@@ -4356,7 +4355,7 @@ public enum UIManagerEventType { UpdateFinished, EditModeChanged }
 public enum UIResult { OK }
 public enum UIState { All, Refresh }
 public enum UIStateChange { EditControlSizeChanged, Brush, SheetStyle, SheetTabStyle }
-public enum UnderlineStyle { Single, None }
+public enum UnderlineStyle { Single, None, Double, DoubleAccounting, SingleAccounting }
 public enum UpdateFlags { Layout, Painter, Layout_CheckLayout, Layout_WorkbookSetChanged, Layout_WorkbookChanged, CalculateGraphics }
 public enum UpdateMode { Deferred }
 public enum VAlign { Center, Distributed, Bottom, Top, Justify }
@@ -4365,7 +4364,7 @@ public enum ViewCursor { Arrow }
 public enum ViewRect { All }
 public enum ViewUpdate { Content, Selection, Background, Overlay, Rulers, ScrollBars, ScrollPosition, ActiveCell }
 public enum VirtualKeys { B, I, U, D, R, F, H, Delete, S, F2, F5, F6, Back, Tab, Enter, Escape, Space, A, PageUp, PageDown, End, Home, Left, Up, Right, Down, C, J, V, X, Y, Z, L, ProcessKey, F3, F7, F9, F12, ShiftKey }
-public enum WorkbookAction { Changed, Reloaded }
+public enum WorkbookAction { Changed, Reloaded, DocumentPropertiesChanged, StylesChanged, DefinedNamesChanged, Reset, NameChanged, Saved, ProtectionChanged, FullNameChanged }
 public enum WorkbookChange { Activated, NamesChanged, SheetsChanged }
 public enum WorkbookSetEventKind { ScreenUpdating, LayoutChanged, RangeChanged, LockingUIChanged, WorkbookSetUpdate, UpAndRunning, DisplayReferenceChanged, Workbook, WorkbookRemoved, WorkbookSetChanged, WorkbookWindow, WorksheetWindow, ShapeTypeMorph, ActiveCell, RangeSelection, ShapesDeleted, ShapeSelection, SheetPainterChanged, ChartSheetRefresh, ThemeChanged, Refresh, ActiveSheetRenamed }
 public enum WorkbookSetUpdateKind { Application, ActiveTab, ActiveSheet, Workbook }
@@ -4378,7 +4377,7 @@ public enum _UndoableChangeType { CalculationSettingsChanged, CultureInfo }
 public enum _WorkbookChangeType { CellCut, CellValueChanged, DataSeriesChanged, ExternalChange, FormatChanged, PreValidateUndoableChange, RangeChanged, UndoableChange, Saved, SheetCopied, WorkbookRenamed, WorkbookPropertiesChanged, SheetSelectionChanged, SheetActivated, SheetInserted, CalculationProgressComplete, CalculationProgressStarted, AutomaticUndoExpansion, WorkbookProtection, WorkbookProtectionOfWindows }
 public enum ⳓ { __n3dbd8a0ced0f8fcadc81d608 }
 public enum 䈈 { Undo, ハ, フ, ア, ス, Default, Arrow, Hand, IBeam, SizeAll, SizeNESW, SizeNS, SizeNWSE, SizeWE, AutoFill, Cell, ColumnHeader, ResizeColumn, ResizeRow, RowHeader, SheetTab, SheetTabScrollButton, TopLeftCorner, UnhideColumn, UnhideRow }
-public enum 䌓 { 饐, 禨 }
+public enum 䌓 { 饐, 禨, RichText }
 public enum 䍬 { Shape }
 public enum 䢣 { LeftButton, RightButton, MiddleButton, XButton1, XButton2 }
 public enum 䥕 { None, StartGripper, EndGripper }
@@ -4411,7 +4410,7 @@ public interface ICellPosition
 	dynamic InitCellStyle(object p0, object p1, ref global::SpreadsheetGear.AxAlign p2, ref global::SpreadsheetGear.UnderlineStyle p3, ref global::SpreadsheetGear.Color p4, ref bool p5, ref bool p6) => default;
 	dynamic InitCellStyle(object p0, object p1, ref global::SpreadsheetGear.Pattern p2, ref global::SpreadsheetGear.Color p3, ref global::SpreadsheetGear.Color p4, ref global::SpreadsheetGear.UColors p5, ref bool p6) => default;
 }
-public interface IChartSheetWindowInfo
+public partial interface IChartSheetWindowInfo
 {
 	dynamic ChartSheet { get => default; set { } }
 	dynamic ShapeSelection { get => default; set { } }
@@ -4518,7 +4517,7 @@ public interface IExecutorAppInfo
 	dynamic ShowWorksheetDialog(object p0, object p1) => default;
 	dynamic ShowWorksheetDialog(object p0, object p1, object p2, object p3, object p4) => default;
 }
-public interface IFindReplaceDialog
+public partial interface IFindReplaceDialog
 {
 	dynamic SelectFindTab() => default;
 	dynamic SelectReplaceTab() => default;
@@ -4552,7 +4551,7 @@ public interface IFont
 	int ColorIndex { get => default; set { } }
 	string Name { get => default; set { } }
 }
-public interface IFormatCondition
+public partial interface IFormatCondition
 {
 	dynamic Borders { get => default; set { } }
 	dynamic Font { get => default; set { } }
@@ -4589,7 +4588,7 @@ public interface IHyperlink
 	dynamic SubAddress { get => default; set { } }
 	dynamic TextToDisplay { get => default; set { } }
 }
-public interface IInterior
+public partial interface IInterior
 {
 	dynamic Pattern { get => default; set { } }
 }
@@ -4617,20 +4616,20 @@ public interface ILicenseState
 public interface IMouseHandler
 {
 }
-public interface IName
+public partial interface IName
 {
 	dynamic Delete() => default;
 	dynamic Name { get => default; set { } }
 	dynamic RefersToRange { get => default; set { } }
 	dynamic Visible { get => default; set { } }
 }
-public interface INames
+public partial interface INames
 {
 	dynamic Add(object p0, object p1) => default;
 	dynamic Count { get => default; set { } }
 	dynamic this[params object[] index] { get => default; set { } }
 }
-public interface IPageSetup
+public partial interface IPageSetup
 {
 	dynamic BlackAndWhite { get => default; set { } }
 	dynamic PrintArea { get => default; set { } }
@@ -4681,7 +4680,7 @@ public interface ISheetViewLayout
 	dynamic Theme { get => default; set { } }
 	dynamic Top { get => default; set { } }
 }
-public interface ITextEditor
+public partial interface ITextEditor
 {
 	bool IsEditing { get => default; }
 	global::SpreadsheetGear.IFont Font { get => default; }
@@ -4905,7 +4904,7 @@ public interface ITabBar
 	dynamic Invalidate(object p0) => default;
 	dynamic LayoutDisplayed { get => default; set { } }
 }
-public interface IUIManager
+public partial interface IUIManager
 {
 	dynamic IsAnyInitiators { get => default; set { } }
 	dynamic IsInTrialMode { get => default; set { } }
@@ -4966,7 +4965,7 @@ public class ChartGroup : global::SpreadsheetGear.Charts.IChartGroup
 {
 	public ChartGroup() { }
 }
-public class ChartSeries
+public partial class ChartSeries
 {
 	public ChartSeries() { }
 	public virtual dynamic ChartGroup { get; set; }
@@ -5082,7 +5081,7 @@ public class LayoutBase
 	public virtual dynamic Invalidate() => default;
 	public virtual dynamic SetBounds(object p0, object p1, object p2, object p3) => default;
 }
-public class Messages
+public partial class Messages
 {
 	public Messages() { }
 	public static dynamic CanPrompt(object p0) => default;
@@ -5154,7 +5153,7 @@ public class ValueError
 	public static bool operator <(global::SpreadsheetGear.Advanced.Cells.ValueError a, global::SpreadsheetGear.Advanced.Cells.ValueError b) => default;
 	public static bool operator >(global::SpreadsheetGear.Advanced.Cells.ValueError a, global::SpreadsheetGear.Advanced.Cells.ValueError b) => default;
 }
-public class Window : global::SpreadsheetGear.IWorksheetWindowInfo
+public partial class Window : global::SpreadsheetGear.IWorksheetWindowInfo
 {
 	public Window() { }
 	public static dynamic WindowInfo { get; set; }
@@ -5193,7 +5192,7 @@ public interface IGridHost
 public interface IMeasurable
 {
 }
-public interface IValidator
+public partial interface IValidator
 {
 	dynamic CanEditChart() => default;
 	dynamic CanEditShapes() => default;
@@ -5252,7 +5251,7 @@ public class GraphicsUI
 	public virtual dynamic SetContent(object p0) => default;
 	public virtual dynamic SetViewportOrgEx(object p0, object p1) => default;
 }
-public class PaintState
+public partial class PaintState
 {
 	public PaintState() { }
 }
@@ -5370,7 +5369,7 @@ public class AsyncUtil
 	public static dynamic FromResult(object p0) => default;
 	public static dynamic Track(object p0, object p1) => default;
 }
-public class AxisGroup
+public partial class AxisGroup
 {
 	public AxisGroup() { }
 }
@@ -5383,7 +5382,7 @@ public class AxisTitleImpl
 	public virtual dynamic SetText(object p0) => default;
 }
 }
-public class AxisType
+public partial class AxisType
 {
 	public AxisType() { }
 }
@@ -5400,7 +5399,7 @@ public interface IClip
 	dynamic End(object p0, object p1) => default;
 }
 }
-public class CategoryType
+public partial class CategoryType
 {
 	public CategoryType() { }
 }
@@ -5412,7 +5411,7 @@ public class ChartAction
 {
 	public ChartAction() { }
 }
-public class ChartElement
+public partial class ChartElement
 {
 	public ChartElement() { }
 }
@@ -5457,7 +5456,7 @@ public class PointFormat
 	public virtual dynamic SetAutomaticLine(object p0) => default;
 }
 }
-public class ChartImpl
+public partial class ChartImpl
 {
 	public ChartImpl() { }
 	public virtual dynamic GetPageSize() => default;
@@ -5505,7 +5504,7 @@ public class ChartView
 	public ChartView() { }
 	public virtual dynamic GetSelection() => default;
 }
-public class CommandValidator
+public partial class CommandValidator
 {
 	public CommandValidator() { }
 	public virtual dynamic ActiveChart { get; set; }
@@ -5550,7 +5549,7 @@ public class DataLabelsImpl
 	public virtual dynamic Apply(object p0, object p1) => default;
 	public virtual dynamic Apply(object p0, object p1, object p2) => default;
 }
-public class DisplayBlanksAs
+public partial class DisplayBlanksAs
 {
 	public DisplayBlanksAs() { }
 }
@@ -5580,15 +5579,15 @@ public class DrawingObjectRange
 {
 	public DrawingObjectRange() { }
 }
-public class EndStyleCap
+public partial class EndStyleCap
 {
 	public EndStyleCap() { }
 }
-public class ErrorBarDirection
+public partial class ErrorBarDirection
 {
 	public ErrorBarDirection() { }
 }
-public class ErrorBarInclude
+public partial class ErrorBarInclude
 {
 	public ErrorBarInclude() { }
 }
@@ -5686,19 +5685,19 @@ public class ShapeRangeHelper
 	public ShapeRangeHelper() { }
 	public static dynamic ToShapeRange(object p0) => default;
 }
-public class SizeRepresents
+public partial class SizeRepresents
 {
 	public SizeRepresents() { }
 }
-public class TickLabelPosition
+public partial class TickLabelPosition
 {
 	public TickLabelPosition() { }
 }
-public class TickMark
+public partial class TickMark
 {
 	public TickMark() { }
 }
-public class TimeUnit
+public partial class TimeUnit
 {
 	public TimeUnit() { }
 }
@@ -5756,21 +5755,21 @@ public class WorksheetWindowInfoImpl : global::SpreadsheetGear.IWorksheetWindowI
 	public virtual dynamic Zoom { get; set; }
 }
 public enum ActivationRequest { Deactivate, Activate }
-public enum AxisCrosses { Custom }
+public enum AxisCrosses { Custom, Automatic, Maximum, Minimum }
 public enum CanvasColor { Workspace }
-public enum ChartType { Combination }
+public enum ChartType { Combination, BarClustered, BarStacked, BarStacked100, ColumnClustered, ColumnStacked, ColumnStacked100, Line, LineMarkers, LineMarkersStacked, LineMarkersStacked100, LineStacked, LineStacked100, Pie, PieExploded, Area, AreaStacked, AreaStacked100, XYScatter, XYScatterLines, XYScatterLinesNoMarkers, XYScatterSmooth, XYScatterSmoothNoMarkers, StockHLC, StockOHLC, StockVHLC, StockVOHLC, Bubble, Radar, RadarFilled, RadarMarkers, XYScatterLinesMarkers, XYScatterSmoothLinesMarkers, XYScatterSmoothLines, Bubble3DEffect, Column3D }
 public enum DrawingAspect { Display, Screen, Print }
 public enum EditorAction { Layout, All, Selection, None, Scale }
 public enum EditorElements { None, All, Handles, Outline, Text, Fill, Line, Font, Selection, Size }
-public enum ErrorBarType { Custom }
+public enum ErrorBarType { Custom, Fixed, Percentage, StandardDeviation, StandardError }
 public enum Modifiers { None }
 public enum ObjectType { LineDrawing }
 public enum PageAlignment { Near, Justify, Far }
 public enum PageScroll { Auto, Decrease, Increase }
-public enum ScaleType { Logarithmic }
+public enum ScaleType { Logarithmic, Linear }
 public enum ShapeSelectMode { Clear }
 public enum StatusUpdate { PrintScale }
-public enum TrendlineType { Undefined }
+public enum TrendlineType { Undefined, Polynomial, Linear, Exponential, Logarithmic, Power, MovingAverage, MovingAvg }
 public enum ViewInvalidation { Layout }
 public interface IAxis
 {
@@ -5859,7 +5858,7 @@ public interface IErrorBars
 {
 	dynamic EndStyle { get => default; set { } }
 }
-public interface ISeries
+public partial interface ISeries
 {
 	dynamic AxisGroup { get => default; set { } }
 	dynamic ChartType { get => default; set { } }
@@ -5873,7 +5872,7 @@ public interface ISeries
 public interface IShapeChangeHelper
 {
 }
-public interface ITrendline
+public partial interface ITrendline
 {
 	dynamic Backward { get => default; set { } }
 	dynamic Delete() => default;
@@ -6026,7 +6025,7 @@ public class ShapeEnumMapping
 	public ShapeEnumMapping() { }
 	public static dynamic GetInternal(object p0) => default;
 }
-public class ShapeInfo
+public partial class ShapeInfo
 {
 	public ShapeInfo() { }
 	public virtual dynamic Parts { get; set; }
@@ -6203,7 +6202,7 @@ public class __nd4fe012e34da90638e4e5613
 }
 }
 }
-public class 屴
+public partial class 屴
 {
 	public 屴() { }
 	public virtual dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
@@ -6296,10 +6295,10 @@ public enum WindowInfoChangedType { None, TabColor, TabVisible }
 public enum WorkbookChangedType { None, DisplayReference }
 public enum WorkbookSetChangedType { None, AutoFilterChanged, CustomPropertyChanged, FunctionRegistered }
 public enum WorksheetWindowInfoChangedType { AddedRemovedRows, Scroll, Selection, Pane, DisplayReference }
-public enum 㔸 { SelectionChanged, SelectionRejected }
+public enum 㔸 { SelectionChanged, SelectionRejected, File, New, Open, CloseWindow, AppActivated, DialogActivated, SheetActivated, Undo, SelectRange, EnsureVisible, Refresh }
 public enum 㖑 { Suspended, Normal }
 public enum 䚍 { Moved }
-public enum 䨇 { Base, Chart, Leading, Shape, Trailing }
+public enum 䨇 { Base, Chart, Leading, Shape, Trailing, Standard, Compact, Expanded, Reserved, Custom }
 public enum 膴 { First }
 public enum 錖 { __n21c46a61a5a1bff62d72788a }
 public interface IActiveUIManager
@@ -6326,7 +6325,7 @@ public interface IControlFormat
 public interface ILayoutDetail
 {
 }
-public interface IOutline
+public partial interface IOutline
 {
 	dynamic ShowLevels(object p0, object p1) => default;
 }
@@ -7018,7 +7017,7 @@ public class UIElementHelper
 	public static dynamic SetOrientationChecked(object p0, object p1) => default;
 	public static dynamic SetToggleButtonSettings(object p0, object p1, object p2, object p3) => default;
 }
-public class UIHelper
+public partial class UIHelper
 {
 	public UIHelper() { }
 	public static dynamic GetExcelDrawingMLType(object p0) => default;
@@ -7178,8 +7177,8 @@ public class ActionType
 }
 namespace SpreadsheetGear.Printing
 {
-public enum PrintWhat { ActiveSheet, Selection, Worksheet }
-public interface IGraphic
+public enum PrintWhat { ActiveSheet, Selection, Worksheet, Sheet, Workbook, CurrentSelection, EntireWorkbook }
+public partial interface IGraphic
 {
 }
 }
@@ -7251,7 +7250,7 @@ public class ArgumentHelper
 	public ArgumentHelper() { }
 	public static dynamic SetArgument(object p0, object p1) => default;
 }
-public class ArrowheadStyle
+public partial class ArrowheadStyle
 {
 	public ArrowheadStyle() { }
 }
@@ -7272,7 +7271,7 @@ public class CellRefEventArgs
 	public virtual dynamic Handled { get; set; }
 	public virtual dynamic Key { get; set; }
 }
-public class ColorFormat
+public partial class ColorFormat
 {
 	public ColorFormat() { }
 	public virtual dynamic SetColor(object p0) => default;
@@ -7338,7 +7337,7 @@ public class OwnerTasks
 	public static dynamic Completed { get; set; }
 	public static dynamic Track(object p0, object p1) => default;
 }
-public class PixelRect
+public partial class PixelRect
 {
 	public PixelRect() { }
 	public PixelRect(object p0, object p1, object p2, object p3) { }
@@ -7348,7 +7347,7 @@ public class PixelRect
 	public virtual dynamic Right { get; set; }
 	public virtual dynamic Top { get; set; }
 }
-public class PresetGradientType
+public partial class PresetGradientType
 {
 	public PresetGradientType() { }
 }
@@ -7450,7 +7449,7 @@ public class ShapeState
 	public ShapeState(object p0, object p1) { }
 	public virtual dynamic EditedText { get; set; }
 }
-public class ShapeView
+public partial class ShapeView
 {
 	public ShapeView() { }
 	public virtual dynamic GetScale() => default;
@@ -7577,7 +7576,7 @@ public class 婞
 	public virtual dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public virtual dynamic gj { get; set; }
 }
-public class 床
+public partial class 床
 {
 	public 床() { }
 }
@@ -7615,15 +7614,15 @@ public class 馱
 public enum ArrowheadLength { Short, Medium, Long }
 public enum ArrowheadSize { NarrowShort, NarrowMedium, NarrowLong, MediumShort, MediumLong, WideShort, WideMedium, WideLong }
 public enum ArrowheadWidth { Narrow, Medium, Wide }
-public enum AutoShapeType { Arc, Oval, FlowchartConnector }
+public enum AutoShapeType { Arc, Oval, FlowchartConnector, Parallelogram, Trapezoid, Diamond, IsoscelesTriangle, RightTriangle, Octagon, Hexagon, RegularPentagon, Cross, Rectangle, FlowchartOffpageConnector, FlowchartPreparation, FlowchartProcess, FlowchartDecision, FlowchartData, FlowchartManualOperation, FlowchartExtract, FlowchartMerge, FlowchartCollate, FlowchartSort, FlowchartManualInput, LeftArrow, UpArrow, DownArrow, LeftRightArrow, UpDownArrow, RightArrowCallout, LeftArrowCallout, UpArrowCallout, DownArrowCallout, LeftRightArrowCallout, UpDownArrowCallout, RightArrow, Mixed }
 public enum CommitOptions { Quiet }
 public enum EditorCreationFlags { StartTextEdit, Normal }
 public enum FormControlType { Button, CheckBox, DropDown, GroupBox, Label, ListBox, OptionButton, ScrollBar, Spinner }
 public enum Keys { Tab, Escape }
-public enum LineDashStyle { Solid }
+public enum LineDashStyle { Solid, SystemDot, SystemDash, SystemDashDot, DashDotDot, Dash, DashDot, LongDash, LongDashDot, LongDashDotDot }
 public enum LineOuterMode { Unchanged, Automatic, Invisible, Modified }
 public enum ShapeCommandLineOptions { None, ForeColor, DashStyle, Transparency, Weight, BeginArrowheadStyle, BeginArrowheadLength, EndArrowheadStyle, EndArrowheadLength }
-public enum ShapeType { AutoShape, Comment, TextBox, FreeForm, Chart, Line }
+public enum ShapeType { AutoShape, Comment, TextBox, FreeForm, Chart, Line, Picture, FormControl }
 public enum ShapeZOrder { AboveChart, FloatingOnly, CellAnchoredFloatingBelowCellContents, CellAnchoredFloatingAboveCellContents }
 public enum UI_STATE { ACTIVE_WORKBOOK_CHANGED }
 public enum UndoableActionContext { UserInteraction }
@@ -7634,7 +7633,7 @@ public interface ICustomControlFactory
 {
 	dynamic _uiManager { get => default; set { } }
 }
-public interface IFillFormat
+public partial interface IFillFormat
 {
 	dynamic ForeColor { get => default; set { } }
 	dynamic GradientStops { get => default; set { } }
@@ -7655,12 +7654,12 @@ public interface IGradientStop
 	dynamic Position { get => default; set { } }
 	dynamic Transparency { get => default; set { } }
 }
-public interface IGradientStops
+public partial interface IGradientStops
 {
 	dynamic InsertAt(object p0, object p1, object p2) => default;
 	dynamic this[params object[] index] { get => default; set { } }
 }
-public interface ILineFormat
+public partial interface ILineFormat
 {
 	dynamic BeginArrowheadLength { get => default; set { } }
 	dynamic BeginArrowheadStyle { get => default; set { } }
@@ -7767,7 +7766,7 @@ public class ControlPresenter
 }
 namespace SpreadsheetGear.Themes
 {
-public enum ColorSchemeIndex { None }
+public enum ColorSchemeIndex { None, Light1, Dark1, Light2, Dark2, Accent1, Accent2, Accent3, Accent4, Accent5, Accent6 }
 }
 namespace SpreadsheetGear.Windows
 {
@@ -7829,7 +7828,7 @@ public class WorkbookImpl : global::SpreadsheetGear.IWorkbook
 	public virtual dynamic _workbookSet { get; set; }
 	void global::SpreadsheetGear.IWorkbook.SaveAs(string filename, global::SpreadsheetGear.FileFormat fileFormat) { }
 }
-public class WorkbookViewHost
+public partial class WorkbookViewHost
 {
 	public WorkbookViewHost() { }
 	public virtual dynamic InputState { get; set; }
@@ -7849,7 +7848,7 @@ public interface IMenuElement
 	void Dispose() { }
 	void SetItems(global::SpreadsheetGear.Windows.IMenuElement[] items) { }
 }
-public interface IPane
+public partial interface IPane
 {
 	dynamic ScrollColumn { get => default; set { } }
 	dynamic ScrollRow { get => default; set { } }
@@ -7979,7 +7978,7 @@ public class CellTypeTimerImp
 	internal virtual void StopTimer() { }
 	public CellTypeTimerImp(object p0) { }
 }
-public class ControlUtils
+public partial class ControlUtils
 {
 	public ControlUtils() { }
 	public static dynamic GoToState(object p0, object p1, object p2) => default;
@@ -8063,7 +8062,7 @@ public class MediaConvert
 	public MediaConvert() { }
 	public static dynamic ToMedia(object p0) => default;
 }
-public class MenuItemKind
+public partial class MenuItemKind
 {
 	public MenuItemKind() { }
 }
@@ -8160,7 +8159,7 @@ public class SlideTransform
 	public virtual dynamic SetTranslate(object p0, object p1) => default;
 	public virtual dynamic ToTransform() => default;
 }
-public class SpreadsheetControl
+public partial class SpreadsheetControl
 {
 	public SpreadsheetControl() { }
 	public static dynamic AllowWorkbookExplorer { get; set; }
@@ -8310,7 +8309,7 @@ public class 䂤
 {
 	public 䂤() { }
 }
-public class 偉
+public partial class 偉
 {
 	public 偉() { }
 	protected virtual global::尛 盠(global::䞘 A_0, global::䜿 A_1, string A_2, string A_3) => default;
@@ -8747,7 +8746,7 @@ public class CellRef
 {
 	public CellRef() { }
 }
-public class FillType
+public partial class FillType
 {
 	public FillType() { }
 	public static dynamic Patterned { get; set; }

@@ -1,3 +1,5 @@
+using IUIManager = SpreadsheetGear.Advanced.IUIManager;
+using ActiveValidator = SpreadsheetGear.ActiveValidator;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;

@@ -1,3 +1,4 @@
+using WorksheetImpl = SpreadsheetGear.WorksheetImpl;
 using System;
 using System.ComponentModel;
 using System.Drawing;

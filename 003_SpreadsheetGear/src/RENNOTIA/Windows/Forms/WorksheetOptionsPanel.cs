@@ -1,3 +1,4 @@
+using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using ChartElement = SpreadsheetGear.Charts.ChartElement;
 namespace SpreadsheetGear.Windows.Forms
 {
 	using System;

@@ -1,3 +1,4 @@
+using Messages = SpreadsheetGear.Advanced.Cells.Messages;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,3 +1,4 @@
+using Window = SpreadsheetGear.Advanced.Cells.Window;
 using SpreadsheetGear.Advanced;
 #nullable disable
 using System;

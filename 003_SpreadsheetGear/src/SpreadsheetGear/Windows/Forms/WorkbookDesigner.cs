@@ -1,3 +1,4 @@
+using IUIManager = SpreadsheetGear.Advanced.IUIManager;
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;

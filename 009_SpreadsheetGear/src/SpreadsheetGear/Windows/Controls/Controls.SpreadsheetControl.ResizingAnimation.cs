@@ -7,7 +7,7 @@ namespace SpreadsheetGear.Windows.Controls
 	/// Converts device values to display values using the source's twips, where 1440 twips make one
 	/// inch.
 	/// </summary>
-	internal class DisplayScale
+	internal partial class DisplayScale
 	{
 		#region Constructor
 		internal DisplayScale(WorkbookWindow window)

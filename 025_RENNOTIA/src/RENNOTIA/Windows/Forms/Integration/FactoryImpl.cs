@@ -1,3 +1,4 @@
+using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Windows.Controls;
 using System;
 using System.Windows;

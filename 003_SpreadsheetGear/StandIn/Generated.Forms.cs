@@ -36,8 +36,8 @@ internal class GalleryControl<T0>
 internal class GalleryModel<T0>
 {
 	public GalleryModel() { }
-	internal virtual global::RenderContext CreateRenderContext(global::System.Drawing.Graphics graphics, global::GalleryMetrics metrics) => default;
 	internal virtual global::SpreadsheetGear.ItemRenderer CreateRenderer(global::System.Drawing.Graphics A_0, global::GalleryMetrics A_1) => default;
+	internal virtual global::SpreadsheetGear.RenderContext CreateRenderContext(global::System.Drawing.Graphics graphics, global::GalleryMetrics metrics) => default;
 	internal virtual global::System.Collections.Generic.List<T0> CreateItems() => default;
 	internal virtual global::System.Drawing.Size ArrangeItems(global::GalleryMetrics metrics) => default;
 	internal virtual global::System.Drawing.Size LayoutItems(global::GalleryMetrics A_0) => default;
@@ -69,10 +69,6 @@ internal class ItemListVirtualComboBox<T0>
 {
 	public ItemListVirtualComboBox() { }
 	internal virtual global::ItemListController<T0> CreateItemListController() => default;
-}
-internal class 汲
-{
-	public 汲() { }
 }
 internal class 鷐<T0>
 {
@@ -154,6 +150,7 @@ partial class AutoFilterButton { partial class FilterDropDown {
 	public dynamic CreateSeparator() => default;
 	public dynamic GetTree() => default;
 	public dynamic Items { get; set; }
+	public static implicit operator global::System.Windows.Forms.ToolStripDropDown(global::AutoFilterButton.FilterDropDown value) => default;
 } } 
 partial class AutoShapeRangePanel { 
 	public dynamic AdjustLayout() => default;
@@ -303,9 +300,14 @@ partial class ChartTypePicker {
 	public dynamic Size { get; set; }
 	public dynamic TabIndex { get; set; }
 	public dynamic Text { get; set; }
+	public static implicit operator global::System.Windows.Forms.Control(global::ChartTypePicker value) => default;
+} 
+partial class CheckableTreeNode { 
+	public static implicit operator global::SpreadsheetGear.MenuTreeNode(global::CheckableTreeNode value) => default;
 } 
 partial class ColorItem { 
 	public dynamic dhx { get; set; }
+	public static implicit operator global::System.Windows.Forms.GridItem(global::ColorItem value) => default;
 } 
 partial class ColorPalettePanel { 
 	public dynamic GetSelectedItem() => default;
@@ -329,9 +331,15 @@ partial class ColorSelector {
 	public dynamic Size { get; set; }
 	public dynamic TabIndex { get; set; }
 	public dynamic Text { get; set; }
+	public static implicit operator global::SelectionControl<global::ColorItem>(global::ColorSelector value) => default;
+	public static implicit operator global::SpreadsheetGear.Themes.GeneralGrid.IRenderContextProvider(global::ColorSelector value) => default;
+	public static implicit operator global::System.Windows.Forms.Control(global::ColorSelector value) => default;
 } 
 partial class ColorSwatch { 
 	public dynamic Setup(object p0, ref global::PixelRectangle p1) => default;
+} 
+partial class ColorSwatchPicker { 
+	public static implicit operator global::GalleryModel.IRenderContextProvider(global::ColorSwatchPicker value) => default;
 } 
 partial class ColorSwatchSource { 
 	public dynamic AddChanged(global::System.EventHandler p0) => default;
@@ -390,6 +398,7 @@ partial class CustomShapePicker {
 	public dynamic GetSelectedItem() => default;
 	public dynamic Invalidate() => default;
 	public dynamic SetHoveredWhere(global::System.Delegate p0) => default;
+	public static implicit operator global::ItemListController.IRenderContextProvider(global::CustomShapePicker value) => default;
 } 
 partial class CustomShapePickerMode { 
 	public dynamic GetItems() => default;
@@ -412,7 +421,7 @@ partial class DefinedNamesHelpPanel {
 	public dynamic InvokeShow() => default;
 } 
 partial class DialogService { 
-	public dynamic __n26105a95c99d4febb64daa02 { get; set; }
+	public static implicit operator global::DialogService(global::SpreadsheetGear.DialogService value) => default;
 } 
 partial class DocumentPropertiesPanel { 
 	public dynamic LocalizeForms() => default;
@@ -652,6 +661,16 @@ partial class PanelBase {
 	public dynamic RestoreState(object p0) => default;
 	public dynamic UpdateManual() => default;
 	public dynamic _RefreshPanel() => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.FillLinePanel value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.IconSetPanel value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.PanelCFExpression value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.ProtectionPanel value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.TextStringPanel value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.TimePeriodPanel value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.Windows.Forms.gq value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.Windows.Forms.z value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.Windows.Forms.鬈 value) => default;
+	public static implicit operator global::PanelBase(global::SpreadsheetGear.Windows.Forms.魡 value) => default;
 } 
 partial class PanelCFColorScaleCriterion { 
 	public dynamic 鬈() => default;
@@ -683,6 +702,9 @@ partial class PanelInterior {
 partial class PanelPageSetupSheet { 
 	public dynamic Init() => default;
 } 
+partial class PasswordDialog { 
+	public global::爂 爂 { get; set; }
+} 
 partial class PatternDropDown { 
 	public dynamic Invalidate() => default;
 } 
@@ -699,10 +721,7 @@ partial class RichCellEditor {
 	public dynamic __nbcf23ff3fc4f10c0ccc7715e() => default;
 } 
 partial class RichCellEditor { partial class RichCellEditorPanel { 
-	public dynamic Visible { get; set; }
 	public dynamic aee { get; set; }
-	public global::SpreadsheetGear.Bounds Bounds { get; set; }
-	public global::System.Drawing.Size Size { get; set; }
 } } 
 partial class SelectionHost<T0> { 
 	internal virtual global::SelectionControl<global::ColorItem> CreateSelectionControl() => default;
@@ -716,9 +735,86 @@ partial class ShapeControl {
 	internal virtual bool ShowDropDown() => default;
 	internal virtual global::System.Threading.Tasks.Task PostExceptionAsync(global::UiJob job, global::System.Exception exception) => default;
 	internal virtual global::System.Windows.Forms.Control Control { get; set; }
+	public dynamic CommitUpdatesAsync(object p0) => default;
+	public dynamic GetCore() => default;
+	public dynamic GetShapeImpl() => default;
+	public dynamic GetXOffset() => default;
+	public dynamic GetYOffset() => default;
+	public dynamic GetZoomContext() => default;
+	public dynamic IsInEditMode() => default;
+	public dynamic IsLocked() => default;
+	public dynamic IsSelected() => default;
+	public dynamic IsShapeSet { get; set; }
+	public dynamic OwnerView { get; set; }
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<dynamic> p1) => default;
+	public dynamic Shape { get; set; }
+	public dynamic ShapeHeight() => default;
+	public dynamic ShapeWidth() => default;
 } 
+partial class ShapeControl { partial class ButtonShape { 
+	public dynamic GetShapeImpl() => default;
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+} } 
+partial class ShapeControl { partial class CheckBoxShape { 
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<dynamic> p1) => default;
+	public dynamic ShapeValue() => default;
+	public dynamic UserInterfaceUpdateValue(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class ComboBoxShape { 
+	public dynamic GetCore() => default;
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+	public dynamic ShapeListIndex() => default;
+	public dynamic UserInterfaceUpdateSelectedIndex(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class DropDownButtonShape { 
+	public dynamic GetCellBounds(object p0, ref int p1) => default;
+} } 
+partial class ShapeControl { partial class DropDownListShape { 
+	public dynamic GetCellBounds(object p0, ref int p1) => default;
+	public dynamic GetCore() => default;
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+	public dynamic ShapeListIndex() => default;
+	public dynamic UserInterfaceUpdateSelectedIndex(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class GroupBoxShape { 
+	public dynamic GetCore() => default;
+} } 
+partial class ShapeControl { partial class LabelShape { 
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+} } 
+partial class ShapeControl { partial class ListBoxShape { 
+	public dynamic GetCore() => default;
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+	public dynamic ShapeListIndex() => default;
+	public dynamic UserInterfaceUpdateSelectedIndex(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class RadioButtonShape { 
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<dynamic> p1) => default;
+	public dynamic ShapeValue() => default;
+	public dynamic UserInterfaceUpdateValue(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class ScrollBarShape { 
+	public dynamic CommitUpdatesAsync(object p0) => default;
+	public dynamic HandleExceptionAsync(object p0, object p1) => default;
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+	public dynamic ShapeMax() => default;
+	public dynamic ShapeMin() => default;
+	public dynamic ShapePageIncrement() => default;
+	public dynamic ShapeSmallIncrement() => default;
+	public dynamic ShapeValue() => default;
+	public dynamic UserInterfaceUpdateValue(object p0, object p1) => default;
+} } 
+partial class ShapeControl { partial class SpinnerShape { 
+	public dynamic QueueShapeUpdate(object p0, global::System.Action<global::UiJob> p1) => default;
+	public dynamic ShapeMax() => default;
+	public dynamic ShapeMin() => default;
+	public dynamic ShapeSmallIncrement() => default;
+	public dynamic ShapeValue() => default;
+	public dynamic UserInterfaceUpdateValue(object p0, object p1) => default;
+} } 
 partial class ShapeDropDownButton { partial class ShapeDropDown { 
 	public dynamic GetListBox() => default;
+	public static implicit operator global::System.Windows.Forms.ToolStripDropDown(global::ShapeDropDownButton.ShapeDropDown value) => default;
 } } 
 partial class ShapeEditController { 
 	public dynamic BeginChange() => default;
@@ -859,6 +955,9 @@ partial class WorkbookViewToolTips {
 	public dynamic toolTips { get; set; }
 	public dynamic view { get; set; }
 } 
+partial class WorkbookWindow { 
+	public static implicit operator global::SpreadsheetGear.WorkbookWindowBase(global::WorkbookWindow value) => default;
+} 
 partial class 痕 { 
 	public dynamic GetSelectedItem() => default;
 	public dynamic Invalidate() => default;
@@ -872,210 +971,12 @@ partial class 箾 {
 	public dynamic Invalidate() => default;
 	public dynamic SetHoveredWhere(object p0) => default;
 } 
+partial class 麂<T0> { 
+	public static explicit operator global::麂<global::糉>(global::籰 value) => default;
+} 
 partial class 黛 { 
 	internal virtual string Text { get; set; }
 } 
-public class 㙃 : global::爂
-{
-	public 㙃() { }
-	public virtual dynamic __n3acd49dc108b274cd968b1cf() => default;
-	public virtual dynamic __na51d692a2a39900fb89d01f7() => default;
-	public virtual dynamic __nb1fc52e581a17bb45e0b942f() => default;
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;
-	public virtual dynamic __nc2d5df78c1455fd4954029ed() => default;
-	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
-	public virtual dynamic __nd4fe012e34da90638e4e5613() => default;
-	public virtual dynamic __nf948e5fa7573f70eb0bf311f() => default;
-	public virtual dynamic 敾() => default;
-}
-public class 床
-{
-	public 床() { }
-	public static explicit operator global::床(global::SpreadsheetGear.Windows.Forms.WorkbookDesigner value) => default;
-}
-public class 爂 : global::SpreadsheetGear.ApplicationOptions, global::SpreadsheetGear.Windows.Forms.IPanelHost
-{
-	public 爂() { }
-	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public static implicit operator global::ExplorerForm(global::爂 value) => default;
-	public static implicit operator global::PanelContext(global::爂 value) => default;
-	public static implicit operator global::PanelHost(global::爂 value) => default;
-	public static implicit operator global::PanelOwner(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.ContainerPanel(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.PanelPageSetup(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.ParentPanel(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Controls.SpreadsheetControl(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Forms.ControlHost(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Forms.PageSetupForm(global::爂 value) => default;
-	public static implicit operator global::System.ComponentModel.Container(global::爂 value) => default;
-	public static implicit operator global::爂(global::SpreadsheetGear.Windows.Forms.UIManager value) => default;
-	public virtual dynamic ActivateView(object p0, object p1, object p2) => default;
-	public virtual dynamic ActiveView { get; set; }
-	public virtual dynamic CloseWorkbook(object p0) => default;
-	public virtual dynamic CreateWorkbook(object p0, out bool p1) { p1 = default; return default; }
-	public virtual dynamic MainManager { get; set; }
-	public virtual dynamic PostTask(object p0, global::System.Action<dynamic> p1) => default;
-	public virtual dynamic SaveWorkbook(object p0, object p1, object p2) => default;
-	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
-	public virtual dynamic __n796d19cfee394d00c0e2d24e() => default;
-	public virtual dynamic __n8ef59e451053c3625cb5d1c4() => default;
-	public virtual dynamic __nc4a40ea8fe35627476f7f8cb() => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
-	public virtual dynamic fzf() => default;
-	public virtual dynamic fzk() => default;
-	public virtual dynamic fzn() => default;
-	public virtual dynamic ⴹ() => default;
-	public virtual dynamic 㙃() => default;
-	public virtual dynamic 棸(object p0) => default;
-}
-public class 翷
-{
-	public 翷() { }
-	internal virtual void Dispose() { }
-	public virtual dynamic ᝅ() => default;
-public class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-	public virtual dynamic __nd4fe012e34da90638e4e5613() => default;
-}
-}
-public class 議 : global::쑧, global::System.IDisposable
-{
-	public 議() { }
-	internal virtual bool 鉤(global::鄀 A_0) => default;
-	internal virtual double 趆(global::딨 A_0) => default;
-	internal virtual global::SpreadsheetGear.Color ὄ(global::SpreadsheetGear.Color A_0, bool A_1) => default;
-	internal virtual global::翷 ῶ(global::薇 A_0) => default;
-	internal virtual global::翷 诉(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::謗 A_1, bool A_2) => default;
-	internal virtual global::翷 谢(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::SpreadsheetGear.Shapes.軪 A_1, bool A_2) => default;
-	internal virtual global::翷 豻(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::辜[] A_1, bool A_2, bool A_3) => default;
-	internal virtual global::翷 賔(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::鄀 A_1, bool A_2, bool A_3, bool A_4, bool A_5) => default;
-	internal virtual global::翷 购(global::__nfc41353bf854edaa82a9c178.__n3acd49dc108b274cd968b1cf A_0, global::SpreadsheetGear.Shapes.訌[] A_1, global::観 A_2, global::SpreadsheetGear.Shapes.軪.__nd3d5aef8d9089b9a45e08a37 A_3) => default;
-	internal virtual global::翷 踸(global::HatchKind A_0, global::SpreadsheetGear.Color A_1, global::SpreadsheetGear.Color A_2) => default;
-	internal virtual global::翷 邧(global::SpreadsheetGear.Color A_0, bool A_1) => default;
-	internal virtual global::芿 跟(global::阷 A_0) => default;
-	internal virtual global::謗 躑() => default;
-	internal virtual global::轃 CreateStrokeForKind(global::蔮 A_0) => default;
-	internal virtual global::轃 軪(global::SpreadsheetGear.Color A_0) => default;
-	internal virtual global::轃 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
-	internal virtual global::轃 辜(global::SpreadsheetGear.Color A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3, global::SpreadsheetGear.Shapes.LineDashStyle A_4) => default;
-	internal virtual global::轃 迵(global::SpreadsheetGear.Shapes.ILineFormat A_0) => default;
-	internal virtual global::轃 過(global::SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3) => default;
-	internal virtual int 鄀() => default;
-	internal virtual void DrawCurve2(global::轃 A_0, global::辜[] A_1, int A_2, int A_3, float A_4, global::鄀 A_5) { }
-	internal virtual void 褁(global::阷 A_0) { }
-	internal virtual void 襚(global::阷 A_0, global::翷 A_1, global::轃 A_2) { }
-	internal virtual void 観(global::翷 A_0, global::鄀 A_1) { }
-	internal virtual void 訌(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 詥(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 誾(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 謗(global::轃 A_0, global::鄀 A_1) { }
-	internal virtual void 酙(int A_0, global::阷 A_1) { }
-	internal virtual void 醲(global::鄀 A_0) { }
-	internal virtual void 鈋(global::System.Collections.Generic.List<global::鄀> A_0) { }
-	internal virtual void 銽(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 錖(global::轃 A_0, global::鉤 A_1) { }
-	internal virtual void 鍯(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
-	internal virtual void 鏈(global::딨 A_0) { }
-	internal virtual void 鐡(global::翷 A_0, global::謗 A_1) { }
-	internal virtual void 鑺(global::翷 A_0, global::轃 A_1, global::謗 A_2) { }
-	internal virtual void 铓(global::轃 A_0, global::謗 A_1) { }
-	internal virtual void 锬(global::翷 A_0, global::辜[] A_1, int A_2, int A_3) { }
-	internal virtual void 閅(global::翷 A_0, global::轃 A_1, global::辜[] A_2, int A_3, int A_4) { }
-	internal virtual void 闞(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
-	internal virtual void 阷(global::翷 A_0, global::鄀 A_1) { }
-	internal virtual void 隐(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 雩(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 靂(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 鞛(global::轃 A_0, global::鄀 A_1) { }
-	internal virtual void 韴(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 額(global::阷 A_0) { }
-	internal virtual void 颦() { }
-	internal virtual void 飿() { }
-	internal virtual void 饘() { }
-	internal virtual void 馱() { }
-	internal virtual void 騊(global::阷 A_0) { }
-	internal virtual void 驣(global::鄀 A_0) { }
-	internal virtual void 骼(global::阷 A_0) { }
-	internal virtual void 鬕(object A_0) { }
-	internal virtual void 魮(global::躑 A_0) { }
-	internal virtual void 鯇(double A_0, double A_1) { }
-	protected virtual void ᾝ(global::葼 A_0) { }
-	public virtual dynamic CreateStrokeForKind(object p0) => default;
-	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
-	public virtual dynamic __nb1fc52e581a17bb45e0b942f() => default;
-	public virtual dynamic __nc2d5df78c1455fd4954029ed() => default;
-	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
-	public virtual dynamic __nc9f6b6a204f9322f702088b6(object p0) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2) => default;
-	public virtual dynamic __nf948e5fa7573f70eb0bf311f() => default;
-	public virtual dynamic ὄ(object p0, object p1) => default;
-	public virtual dynamic ῶ(object p0) => default;
-	public virtual dynamic 詥(object p0, object p1, object p2) => default;
-	public virtual dynamic 轃(object p0, object p1) => default;
-	public virtual dynamic 邧(object p0, object p1) => default;
-	public virtual dynamic 鉤(object p0) => default;
-	public virtual dynamic 銽(object p0, object p1, object p2, object p3, object p4) => default;
-	public virtual dynamic 뷌(object p0, object p1, object p2) => default;
-	public virtual void Dispose() { }
-}
-public class 阷 : global::SpreadsheetGear.Commands.雩
-{
-	public 阷() { }
-	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
-	public virtual dynamic __n3acd49dc108b274cd968b1cf() => default;
-	public virtual dynamic __na51d692a2a39900fb89d01f7(object p0) => default;
-	public virtual dynamic __nbc0b6466571a030ee443aeda() => default;
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;
-	public virtual dynamic 㣾() => default;
-	public virtual dynamic 萣() => default;
-public class UIList<T0>
-{
-	public UIList() { }
-	public virtual dynamic Count { get; set; }
-	public virtual dynamic RemoveUIElements(object p0, object p1) => default;
-	public virtual dynamic Reset(object p0) => default;
-	public virtual dynamic this[params object[] index] { get => default; set { } }
-}
-public class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-	internal virtual void 渼(global::議 A_0, global::蘹 A_1) { }
-	internal virtual void 茘() { }
-	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0, object p1) => default;
-	public virtual dynamic aek { get; set; }
-	public virtual dynamic ael { get; set; }
-	public virtual dynamic aem { get; set; }
-	public virtual dynamic aen { get; set; }
-	public virtual dynamic cnr { get; set; }
-	public virtual dynamic cns { get; set; }
-	public virtual dynamic cnt { get; set; }
-	public virtual dynamic cnu { get; set; }
-	public virtual dynamic cnv { get; set; }
-	public virtual dynamic cnw { get; set; }
-	public virtual dynamic cnx { get; set; }
-	public virtual dynamic 琘() => default;
-}
-}
-public interface IFocusTarget
-{
-	bool ContainsFocus { get => default; }
-	bool Focusable { get => default; }
-	bool Focused { get => default; }
-	bool IsTabStop { get => default; }
-	bool 㠀() => default;
-	bool 㡙() => default;
-	dynamic HasFocus() => default;
-	dynamic RestoreFocus() => default;
-	global::FocusMode FocusMode { get => default; set { } }
-	global::SpreadsheetGear.FloatSize Size { get => default; set { } }
-	global::SpreadsheetGear.鑺 㢲() => default;
-	void Focus() { }
-	void SetFocus() { }
-	void 㠀(global::SpreadsheetGear.鑺 mode) { }
-	void 㤋() { }
-}
 namespace RENNOTIA.Windows.Forms
 {
 partial class AutoFilterCustomDialog { 
@@ -1097,6 +998,9 @@ partial class Dialog {
 	internal virtual bool CheckStateChange(global::SpreadsheetGear.CommandState state) => default;
 	internal virtual bool CheckStateChange(global::SpreadsheetGear.Commands.StateEventArgs e) => default;
 	internal virtual bool CheckStateChange(global::SpreadsheetGear.StateChangeInfo e) => default;
+	public global::爂 爂 { get; set; }
+	public static implicit operator global::RENNOTIA.Windows.Forms.Dialog(global::爂 value) => default;
+	public static implicit operator global::SpreadsheetGear.Windows.Forms.IPanelHost(global::RENNOTIA.Windows.Forms.Dialog value) => default;
 public class StateChangeEventArgs : global::㓟
 {
 	public StateChangeEventArgs() { }
@@ -1185,12 +1089,13 @@ internal class OutlinePanel : global::PanelBase
 	public OutlinePanel(object p0) { }
 	public virtual dynamic SetWorksheet(object p0) => default;
 }
-public class DesignerUIManager : global::爂, global::IUIManager
+public class DesignerUIManager : global::SpreadsheetGear.Shapes.UIManagerBase, global::SpreadsheetGear.Advanced.IUIManager
 {
 	public DesignerUIManager() { }
+	public static dynamic Create(object p0) => default;
 	public static dynamic EnsureInitialized() => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.UIManagerBase(global::SpreadsheetGear.DesignerUIManager value) => default;
 	public static implicit operator global::SpreadsheetGear.Windows.Forms.UIManager(global::SpreadsheetGear.DesignerUIManager value) => default;
+	public static implicit operator global::爂(global::SpreadsheetGear.DesignerUIManager value) => default;
 	public virtual dynamic ActivateView(object p0, object p1, object p2) => default;
 	public virtual dynamic CanPerformCommandHelpBuyNow() => default;
 	public virtual dynamic GetCommandManager() => default;
@@ -1215,40 +1120,17 @@ public class DesignerUIManager : global::爂, global::IUIManager
 	public virtual dynamic ShowShapeExplorer(object p0, object p1, object p2, object p3, object p4) => default;
 	public virtual dynamic ShowWorkbookExplorer(object p0, object p1, object p2, object p3, object p4) => default;
 }
-public class DropDownButtonControl : global::System.Windows.Forms.Control
-{
-	public DropDownButtonControl() { }
-	public DropDownButtonControl(object p0, object p1) { }
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::SpreadsheetGear.DropDownButtonControl value) => default;
-	public virtual dynamic GetDropDown() => default;
-	public virtual dynamic GetModel() => default;
-	public virtual dynamic Invalidate() => default;
-}
-public class DropDownListControl : global::System.Windows.Forms.Control
-{
-	public DropDownListControl() { }
-	public DropDownListControl(object p0, object p1) { }
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::SpreadsheetGear.DropDownListControl value) => default;
-	public virtual dynamic GetDropDown() => default;
-	public virtual dynamic GetLayout2() => default;
-	public virtual dynamic SetDropDownVisible(object p0) => default;
-}
-public class 孩
-{
-	public 孩() { }
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;
-}
 public interface IWorkbookDesignerHost
 {
-	global::ActiveValidator ActiveValidator { get => default; }
-	global::SpreadsheetGear.Advanced.IWorkbookView ActiveWorkbookView { get => default; }
+	global::SpreadsheetGear.ActiveValidator ActiveValidator { get => default; }
+	global::SpreadsheetGear.Advanced.Cells.Window ActiveWindow { get => default; }
+	global::SpreadsheetGear.Advanced.DialogManagerDelegate DialogManagerDelegate { get => default; }
 	global::SpreadsheetGear.ControlKind ControlType { get => default; set { } }
-	global::SpreadsheetGear.DialogManagerDelegate DialogManagerDelegate { get => default; }
-	global::SpreadsheetGear.Window ActiveWindow { get => default; }
+	global::SpreadsheetGear.IWorkbookView ActiveWorkbookView { get => default; }
 	global::SpreadsheetGear.Windows.Forms.UIManager UIManager { get => default; }
-	global::System.Collections.Generic.List<global::SpreadsheetGear.Window> GetWindows() => default;
+	global::System.Collections.Generic.List<global::SpreadsheetGear.Advanced.Cells.Window> GetWindows() => default;
 	global::System.Windows.Forms.FormWindowState WindowState { get => default; set { } }
-	void Activate(global::SpreadsheetGear.Advanced.IWorkbookView workbookView) { }
+	void Activate(global::SpreadsheetGear.IWorkbookView workbookView) { }
 	void AddFileToMRU(string filename) { }
 	void LayoutMdi(global::System.Windows.Forms.MdiLayout state) { }
 	void NewWindow() { }
@@ -1257,166 +1139,15 @@ public interface IWorkbookDesignerHost
 	void StatusInfoChange(string status) { }
 }
 }
-namespace SpreadsheetGear.Advanced
-{
-public interface IWorkbookView
-{
-	dynamic GetSelectionInfo() => default;
-	dynamic GetWorkbookState() => default;
-	dynamic SupportsPrintPreview() => default;
-	global::SpreadsheetGear.Advanced.Tab ActiveTab { get => default; }
-	global::SpreadsheetGear.IChartSheet ActiveChartSheet { get => default; }
-	global::SpreadsheetGear.IChartSheetWindowInfo ActiveChartSheetWindowInfo { get => default; }
-	global::SpreadsheetGear.IRange ActiveCell { get => default; }
-	global::SpreadsheetGear.IRange RangeSelection { get => default; }
-	global::SpreadsheetGear.ISheet ActiveSheet { get => default; }
-	global::SpreadsheetGear.IWorkbook ActiveWorkbook { get => default; }
-	global::SpreadsheetGear.IWorksheet ActiveWorksheet { get => default; }
-	global::SpreadsheetGear.IWorksheetWindowInfo ActiveWorksheetWindowInfo { get => default; }
-	global::SpreadsheetGear.Shapes.IShapeRange ShapeSelection { get => default; }
-	global::SpreadsheetGear.UIJob UIJobInternal { get => default; set { } }
-	global::SpreadsheetGear.WorkbookSetImpl WorkbookSetInternal { get => default; set { } }
-	void WithUIJob(global::SpreadsheetGear.UIJobBase.UIJobType type, global::System.Action<global::SpreadsheetGear.UIJobBase> action) { }
-	void WithUIJobAndLock(global::SpreadsheetGear.UIJobBase.UIJobType type, global::System.Action action) { }
-	void WithUIJobAndLock(global::SpreadsheetGear.UIJobBase.UIJobType type, global::System.Action<global::SpreadsheetGear.UIJobBase> action) { }
-}
-}
-namespace SpreadsheetGear.Shapes
-{
-public class Control
-{
-	public Control() { }
-	protected virtual void Dispose(bool disposing) { }
-	protected virtual void OnGotFocus(global::System.EventArgs e) { }
-	protected virtual void OnMouseDown(global::System.Windows.Forms.MouseEventArgs e) { }
-	protected virtual void OnMouseWheel(global::System.Windows.Forms.MouseEventArgs e) { }
-	public static dynamic IsKeyLocked(object p0) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.Button value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.CheckBox value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.ComboBox value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.GroupBox value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.Label value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.ListBox value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.NumericUpDown value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.RadioButton value) => default;
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::System.Windows.Forms.VScrollBar value) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Controls.Shapes.Control(global::System.Windows.Forms.Form value) => default;
-	public virtual dynamic BackColor { get; set; }
-	public virtual dynamic Background { get; set; }
-	public virtual dynamic BackgroundProperty { get; set; }
-	public virtual dynamic BorderBrush { get; set; }
-	public virtual dynamic BorderBrushProperty { get; set; }
-	public virtual dynamic CaptureMouse() => default;
-	public virtual dynamic Controls { get; set; }
-	public virtual dynamic Cursor { get; set; }
-	public virtual dynamic DefaultStyleKey { get; set; }
-	public virtual dynamic Dispatcher { get; set; }
-	public virtual dynamic Dispose() => default;
-	public virtual dynamic Dispose(object p0) => default;
-	public virtual dynamic DoubleBuffered { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Focus() => default;
-	public virtual dynamic Font { get; set; }
-	public virtual dynamic GetTemplateChild(object p0) => default;
-	public virtual dynamic GetValue(object p0) => default;
-	public virtual dynamic Height { get; set; }
-	public virtual dynamic HeightProperty { get; set; }
-	public virtual dynamic InvalidateArrange() => default;
-	public virtual dynamic InvalidateMeasure() => default;
-	public virtual dynamic IsEnabled { get; set; }
-	public virtual dynamic Left { get; set; }
-	public virtual dynamic Margin { get; set; }
-	public virtual dynamic OnGotFocus(object p0) => default;
-	public virtual dynamic OnMouseDown(object p0) => default;
-	public virtual dynamic Padding { get; set; }
-	public virtual dynamic Parent { get; set; }
-	public virtual dynamic PointToScreen(object p0) => default;
-	public virtual dynamic PreferredSize { get; set; }
-	public virtual dynamic ResumeLayout(object p0) => default;
-	public virtual dynamic Right { get; set; }
-	public virtual dynamic SetBounds(object p0, object p1, object p2, object p3) => default;
-	public virtual dynamic SetStyle(object p0, object p1) => default;
-	public virtual dynamic SetValue(object p0, object p1) => default;
-	public virtual dynamic SuspendLayout() => default;
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic Top { get; set; }
-	public virtual dynamic Visible { get; set; }
-	public virtual dynamic Width { get; set; }
-	public virtual dynamic WidthProperty { get; set; }
-	public virtual event global::System.EventHandler<global::System.Windows.Forms.MouseEventArgs> MouseDown;
-	public virtual event global::System.EventHandler<global::System.Windows.Forms.MouseEventArgs> MouseMove;
-	public virtual event global::System.EventHandler<global::System.Windows.Forms.MouseEventArgs> MouseUp;
-	public virtual event global::System.EventHandler<global::System.Windows.Forms.MouseEventArgs> MouseWheel;
-public class ControlCollection
-{
-	public ControlCollection() { }
-	public virtual dynamic Count { get; set; }
-	public virtual dynamic this[params object[] index] { get => default; set { } }
-}
-}
-public class DropDownButton
-{
-	public DropDownButton() { }
-	protected virtual bool IsDropDownEnabled() => default;
-	protected virtual bool TryBeginUpdate() => default;
-	protected virtual global::System.Windows.Forms.ToolStripDropDown CreateDropDown() => default;
-	protected virtual void OnDropDownShow() { }
-	protected virtual void PaintContent(global::System.Drawing.Graphics g, global::System.Drawing.Rectangle bounds) { }
-	public DropDownButton(object p0, object p1) { }
-	public virtual dynamic Events { get; set; }
-	public virtual dynamic Filter { get; set; }
-	public virtual dynamic GetDropDown() => default;
-	public virtual dynamic GetWorkbookContext() => default;
-	public virtual dynamic GetWorksheet() => default;
-	public virtual dynamic Height { get; set; }
-	public virtual dynamic IsDropDownVisible() => default;
-	public virtual dynamic IsFiltered { get; set; }
-	public virtual dynamic PaintContent(object p0, object p1) => default;
-	public virtual dynamic RefreshWorkbook() => default;
-	public virtual dynamic Width { get; set; }
-public class CheckTreeMenu
-{
-	public CheckTreeMenu() { }
-	protected virtual global::System.Threading.Tasks.Task ExecuteItemAsync(global::UiJob job, object item) => default;
-	protected virtual void OnBeforeShow() { }
-	protected virtual void OnClosed(global::System.Windows.Forms.ToolStripDropDownClosedEventArgs e) { }
-	protected virtual void PaintMenuItem(global::System.Drawing.Graphics g, global::System.Windows.Forms.ToolStripMenuItem item) { }
-	public CheckTreeMenu(object p0) { }
-	public virtual dynamic CloseEditor() => default;
-	public virtual dynamic ExecuteItemAction(object p0) => default;
-	public virtual dynamic GetEditor() => default;
-	public virtual dynamic GetLayout() => default;
-	public virtual dynamic IsRebuilding() => default;
-	public virtual dynamic OnClosed(object p0) => default;
-	public virtual dynamic PaintMenuItem(object p0, object p1) => default;
-	public virtual dynamic SetDividerVisible(object p0) => default;
-}
-public class ListDropDown
-{
-	public ListDropDown() { }
-	public ListDropDown(object p0) { }
-public class DropDownListBox
-{
-	public DropDownListBox() { }
-	public virtual dynamic GetMinWidth() => default;
-}
-}
-}
-public class FormButton : global::System.Windows.Forms.Control
-{
-	public FormButton() { }
-	public static implicit operator global::SpreadsheetGear.Shapes.Control(global::SpreadsheetGear.Shapes.FormButton value) => default;
-}
-}
 namespace SpreadsheetGear.Themes
 {
 internal class GeneralGrid<T0>
 {
 	public GeneralGrid() { }
 	internal virtual global::System.Collections.Generic.List<T0> GenerateSwatches() => default;
-	internal virtual global::System.Drawing.Size GetSwatchLayouts(global::RenderContext context) => default;
+	internal virtual global::System.Drawing.Size GetSwatchLayouts(global::SpreadsheetGear.RenderContext context) => default;
 	internal virtual int AdjustSelectedSwatchIndex(int index, bool reverse, bool wrap) => default;
-	internal virtual void Draw(global::System.Drawing.Graphics g, global::RenderContext context, bool ffc) { }
+	internal virtual void Draw(global::System.Drawing.Graphics g, global::SpreadsheetGear.RenderContext context, bool ffc) { }
 	public GeneralGrid(object p0) { }
 	public virtual dynamic Draw(object p0, object p1, object p2) => default;
 	public virtual dynamic GetItems() => default;
@@ -1501,6 +1232,7 @@ partial class ControlBinding {
 	public dynamic SetMandatory(object p0) => default;
 	public dynamic SetOriginalText() => default;
 	public dynamic SetRefText(object p0) => default;
+	public dynamic SetText() => default;
 	public dynamic Update() => default;
 	public dynamic Validate() => default;
 	public dynamic Validate(object p0) => default;
@@ -1626,6 +1358,7 @@ partial class UIManager {
 	public dynamic StopListeningActiveCellChange() => default;
 	public dynamic WorkbookDesigner { get; set; }
 	public dynamic _uiManager { get; set; }
+	public global::爂 爂 { get; set; }
 } 
 partial class WindowListDialog { 
 	public dynamic SelectedForm() => default;
@@ -1651,6 +1384,10 @@ partial class WorkbookDesigner {
 	public dynamic _windowsInvalid { get; set; }
 	public dynamic components { get; set; }
 	public global::System.Windows.Forms.MdiClient MdiClient { get; set; }
+public class WorkbookDesignerForm
+{
+	public WorkbookDesignerForm() { }
+}
 } 
 partial class WorkbookExplorer { 
 	public dynamic CheckLayoutSelectedObject() => default;
@@ -1663,4 +1400,360 @@ partial class WorkbookExplorer {
 	public dynamic ShowInDesigner(object p0) => default;
 	public dynamic SuspendExplorerLayout() => default;
 } 
+}
+
+namespace SpreadsheetGear.CustomFunctions
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Deployment
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Diagrams.Charts
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Dialogs
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+public class ShowMessageAsync
+{
+	public ShowMessageAsync() { }
+}
+}
+namespace SpreadsheetGear.Drawing.Display
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.EMF
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Functions
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Geometry
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.HtmlRendering
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Interfaces
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Odf
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Rendering
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Shapes.Geometry
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Shapes.VML
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Xaml
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Xaml.NumberFormatControl
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace SpreadsheetGear.Xps
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 㒂
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 㔅
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 㗁
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 㩁
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 䊩
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 䤋
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 䥞
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 厌
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 厹
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 扃
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 掯
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 昆
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 秊
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 罀
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 聀
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 苐
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 蕣.襭
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 觰.蓄
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 谠.覸.__n69a56b7e
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 賴
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 钭
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 閔
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace 陱
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+namespace ꌛ
+{
+internal class NamespaceMarker
+{
+	public NamespaceMarker() { }
+}
+}
+public class DropDownButton
+{
+	public DropDownButton() { }
+	protected virtual bool IsDropDownEnabled() => default;
+	protected virtual bool TryBeginUpdate() => default;
+	protected virtual void OnDropDownShow() { }
+	public DropDownButton(object p0, object p1) { }
+	public virtual dynamic Events { get; set; }
+	public virtual dynamic Filter { get; set; }
+	public virtual dynamic GetDropDown() => default;
+	public virtual dynamic GetWorkbookContext() => default;
+	public virtual dynamic GetWorksheet() => default;
+	public virtual dynamic Height { get; set; }
+	public virtual dynamic IsDropDownVisible() => default;
+	public virtual dynamic IsFiltered { get; set; }
+	public virtual dynamic PaintContent(object p0, object p1) => default;
+	public virtual dynamic RefreshWorkbook() => default;
+	public virtual dynamic Width { get; set; }
+public class CheckTreeMenu
+{
+	public CheckTreeMenu() { }
+	protected virtual global::System.Threading.Tasks.Task ExecuteItemAsync(global::UiJob job, object item) => default;
+	protected virtual void OnBeforeShow() { }
+	public CheckTreeMenu(object p0) { }
+	public virtual dynamic CloseEditor() => default;
+	public virtual dynamic ColorSwatch { get; set; }
+	public virtual dynamic ExecuteItemAction(object p0) => default;
+	public virtual dynamic GetEditor() => default;
+	public virtual dynamic GetLayout() => default;
+	public virtual dynamic IsRebuilding() => default;
+	public virtual dynamic OnClosed(object p0) => default;
+	public virtual dynamic PaintMenuItem(object p0, object p1) => default;
+	public virtual dynamic SetDividerVisible(object p0) => default;
+}
+public class ListDropDown
+{
+	public ListDropDown() { }
+	public ListDropDown(object p0) { }
+public class DropDownListBox
+{
+	public DropDownListBox() { }
+	public virtual dynamic GetMinWidth() => default;
+}
+}
+}
+namespace SpreadsheetGear
+{
+public interface IWorkbookView
+{
+	dynamic GetSelectionInfo() => default;
+	dynamic GetWorkbookState() => default;
+	dynamic SupportsPrintPreview() => default;
+	global::SpreadsheetGear.Advanced.Tab ActiveTab { get => default; }
+	global::SpreadsheetGear.IChartSheet ActiveChartSheet { get => default; }
+	global::SpreadsheetGear.IChartSheetWindowInfo ActiveChartSheetWindowInfo { get => default; }
+	global::SpreadsheetGear.IRange ActiveCell { get => default; }
+	global::SpreadsheetGear.IRange RangeSelection { get => default; }
+	global::SpreadsheetGear.ISheet ActiveSheet { get => default; }
+	global::SpreadsheetGear.IWorkbook ActiveWorkbook { get => default; }
+	global::SpreadsheetGear.IWorksheet ActiveWorksheet { get => default; }
+	global::SpreadsheetGear.IWorksheetWindowInfo ActiveWorksheetWindowInfo { get => default; }
+	global::SpreadsheetGear.Shapes.IShapeRange ShapeSelection { get => default; }
+}
 }
