@@ -23,15 +23,12 @@ internal class FontOptionsPanel : global::PanelBase
 	public FontOptionsPanel(object p0) { }
 	public virtual dynamic ApplyOptions(object p0) => default;
 }
-internal class GalleryControl<T0>
+internal class GalleryControl<T0> : global::System.Windows.Forms.Control, global::GalleryModel<T0>.IRenderContextProvider
 {
 	public GalleryControl() { }
 	internal virtual global::GalleryModel<T0> CreateModel() => default;
-	public virtual dynamic DefaultSize { get; set; }
-	public virtual dynamic GetSelectedItem() => default;
-	public virtual dynamic Invalidate() => default;
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic SetHoveredWhere(object p0) => default;
+	internal T0 GetSelectedItem() => default;
+	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
 }
 internal class GalleryModel<T0>
 {
@@ -46,9 +43,10 @@ internal class GalleryModel<T0>
 	public GalleryModel(object p0) { }
 	public virtual dynamic CreateRenderContext(object p0, object p1) => default;
 	public virtual dynamic CreateRenderer(object p0, object p1) => default;
-	public virtual dynamic GetItems() => default;
-	public virtual dynamic ItemCount() => default;
-	public virtual dynamic Rebuild() => default;
+	private global::System.Collections.Generic.List<T0> items;
+	internal global::System.Collections.Generic.List<T0> GetItems() => items ??= CreateItems();
+	internal int ItemCount() => GetItems()?.Count ?? 0;
+	internal void Rebuild() => items = null;
 	public virtual dynamic worksheet { get; set; }
 public interface IRenderContextProvider
 {
@@ -61,52 +59,43 @@ internal class ItemListController<T0>
 	internal virtual global::System.Drawing.Size Layout(global::ItemMapper itemMapper) => default;
 	internal virtual int GetNeighborIndex(int index, bool vertical, bool forward) => default;
 	public ItemListController(object p0) { }
+	private global::System.Collections.Generic.List<T0> items;
+	internal global::System.Collections.Generic.List<T0> GetItems() => items ??= CreateItems();
+	internal int ItemCount() => GetItems()?.Count ?? 0;
 public interface IRenderContextProvider
 {
 }
 }
-internal class ItemListVirtualComboBox<T0>
+internal class ItemListVirtualComboBox<T0> : global::System.Windows.Forms.Control, global::ItemListController<T0>.IRenderContextProvider
 {
 	public ItemListVirtualComboBox() { }
 	internal virtual global::ItemListController<T0> CreateItemListController() => default;
+	internal T0 GetSelectedItem() => default;
+	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
 }
-internal class 鷐<T0>
+internal class 鷐<T0> : global::System.Windows.Forms.Control, global::麂<T0>.IRenderContextProvider where T0 : global::黛
 {
 	public 鷐() { }
 	internal virtual global::麂<T0> 泋() => default;
-	public virtual dynamic DefaultSize { get; set; }
-	public virtual dynamic GetSelectedItem() => default;
-	public virtual dynamic Invalidate() => default;
-	public virtual dynamic InvalidateAll() => default;
-	public virtual dynamic InvalidateDropDown() => default;
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic SetHoveredWhere(global::System.Delegate p0) => default;
-	public virtual dynamic SetHoveredWhere(global::System.Func<dynamic, dynamic> p0) => default;
-	public virtual dynamic SetHoveredWhere(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic layout { get; set; }
+	internal T0 GetSelectedItem() => default;
+	internal void InvalidateAll() { }
+	internal void InvalidateDropDown() { }
+	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
+	global::舀 global::麂<T0>.IRenderContextProvider.CreateContext() => default;
 }
-internal class 鸩<T0>
+internal class 鸩<T0> : global::System.Windows.Forms.Control where T0 : global::黛
 {
 	public 鸩() { }
 	internal virtual T0 肜() => default;
 	internal virtual bool 腎() => default;
 	internal virtual global::鷐<T0> 洤() => default;
 	internal virtual void 膧(global::System.Drawing.Graphics graphics, global::舀 style, global::System.Drawing.Rectangle rect, bool highlighted) { }
-	public virtual dynamic GetPreferredSize(object p0) => default;
-	public virtual dynamic Invalidate() => default;
-	public virtual dynamic iconList { get; set; }
-	public virtual dynamic iconSetList { get; set; }
-	public virtual dynamic 膧(object p0, object p1, object p2, object p3) => default;
-	public virtual global::System.Drawing.Size GetPreferredSize(global::System.Drawing.Size proposedSize) => default;
 }
 internal static class StandInExtensions_003
 {
-	public static dynamic Execute(this dynamic? self, object p0, object p1, object p2) => default;
 	public static dynamic Execute(this global::SpreadsheetGear.SheetCommands.SheetProtectionCommand? self, object p0, object p1, object p2) => default;
 	public static dynamic BeginInit(this global::System.Windows.Forms.ErrorProvider self) => default;
 	public static dynamic EndInit(this global::System.Windows.Forms.ErrorProvider self) => default;
-	extension(global::System.Windows.Forms.GridItem self) { public dynamic Index { get => default; set { } } }
 }
 partial class AboveAveragePanel { 
 	public dynamic InitializeScaling() => default;
@@ -149,8 +138,6 @@ partial class AutoFilterButton { partial class FilterDropDown {
 	public dynamic CreateNode(object p0, object p1, object p2) => default;
 	public dynamic CreateSeparator() => default;
 	public dynamic GetTree() => default;
-	public dynamic Items { get; set; }
-	public static implicit operator global::System.Windows.Forms.ToolStripDropDown(global::AutoFilterButton.FilterDropDown value) => default;
 } } 
 partial class AutoShapeRangePanel { 
 	public dynamic AdjustLayout() => default;
@@ -191,36 +178,10 @@ partial class ChartAxesPanel {
 } 
 partial class ChartAxisValuePanel { 
 	public dynamic _InitializePanel() => default;
-	public dynamic enumAllowNegativeValuesFlag { get; set; }
 } 
 partial class ChartDataPanel { 
 	public dynamic ScaleControls() => default;
 } 
-partial class ChartExplorerNode { 
-	internal virtual global::PanelBase GetPanel(global::PanelCollection A_0) => default;
-	public dynamic AddSeries() => default;
-	public dynamic AddTrendline() => default;
-	public dynamic CanAddSeries() => default;
-	public dynamic CanAddTrendline() => default;
-	public dynamic HasExpandedChildren() => default;
-	public dynamic IsAddSeries() => default;
-	public dynamic IsAddTrendline() => default;
-	public dynamic IsDelete() => default;
-} 
-partial class ChartExplorerNode { partial class ChartElementNode { 
-	internal virtual string GetElementText() => default;
-	internal virtual string GetPropertyName() => default;
-	public dynamic BindPanel(object p0) => default;
-	public dynamic fill { get; set; }
-	public dynamic line { get; set; }
-} } 
-partial class ChartExplorerNode { partial class LineNode { 
-	internal virtual string GetLineText() => default;
-	internal virtual string GetPropertyName() => default;
-} } 
-partial class ChartExplorerNode { partial class LineNode { partial class GridlinesNode { 
-	internal virtual string GetLineText() => default;
-} } } 
 partial class ChartNodeBase { 
 	internal virtual bool 蜷() => default;
 	internal virtual bool 螐() => default;
@@ -246,34 +207,6 @@ partial class ChartNodeBase { partial class FontNode {
 } } 
 partial class ChartNodeBase { partial class LineNode { 
 	public dynamic axo { get; set; }
-public class DropLinesNode
-{
-	public DropLinesNode() { }
-	public DropLinesNode(object p0, object p1) { }
-	public static implicit operator string(global::ChartNodeBase.LineNode.DropLinesNode value) => default;
-}
-public class GridlinesNode
-{
-	public GridlinesNode() { }
-public class MajorGridlinesNode
-{
-	public MajorGridlinesNode() { }
-	public MajorGridlinesNode(object p0, object p1) { }
-	public static implicit operator string(global::ChartNodeBase.LineNode.GridlinesNode.MajorGridlinesNode value) => default;
-}
-public class MarkerBorderNode
-{
-	public MarkerBorderNode() { }
-	public MarkerBorderNode(object p0, object p1) { }
-	public static implicit operator string(global::ChartNodeBase.LineNode.GridlinesNode.MarkerBorderNode value) => default;
-}
-}
-public class HighLowLinesNode
-{
-	public HighLowLinesNode() { }
-	public HighLowLinesNode(object p0, object p1) { }
-	public static implicit operator string(global::ChartNodeBase.LineNode.HighLowLinesNode value) => default;
-}
 } } 
 partial class ChartNodeBase { partial class NumberFormatNode { 
 	public dynamic axq { get; set; }
@@ -290,31 +223,11 @@ partial class ChartTitlePanel {
 partial class ChartTypePanel { 
 	public dynamic InitializePanel() => default;
 } 
-partial class ChartTypePicker { 
-	public dynamic DefaultSize { get; set; }
-	public dynamic GetSelectedItem() => default;
-	public dynamic Invalidate() => default;
-	public dynamic Location { get; set; }
-	public dynamic Name { get; set; }
-	public dynamic SetHoveredWhere(global::System.Func<global::ChartTypeItem, dynamic> p0) => default;
-	public dynamic Size { get; set; }
-	public dynamic TabIndex { get; set; }
-	public dynamic Text { get; set; }
-	public static implicit operator global::System.Windows.Forms.Control(global::ChartTypePicker value) => default;
-} 
 partial class CheckableTreeNode { 
 	public static implicit operator global::SpreadsheetGear.MenuTreeNode(global::CheckableTreeNode value) => default;
 } 
 partial class ColorItem { 
 	public dynamic dhx { get; set; }
-	public static implicit operator global::System.Windows.Forms.GridItem(global::ColorItem value) => default;
-} 
-partial class ColorPalettePanel { 
-	public dynamic GetSelectedItem() => default;
-	public static dynamic djp(object p0) => default;
-	public static dynamic djp(object p0, object p1) => default;
-	public static dynamic dju(object p0) => default;
-	public static dynamic djw(object p0) => default;
 } 
 partial class ColorScaleRuleHost { 
 	public dynamic InitializeScaling() => default;
@@ -325,21 +238,7 @@ partial class ColorScaleRuleHost {
 partial class ColorSelector { 
 	public dynamic AddChanged(object p0) => default;
 	public dynamic ClearSelection() => default;
-	public dynamic Enabled { get; set; }
-	public dynamic Location { get; set; }
-	public dynamic Name { get; set; }
-	public dynamic Size { get; set; }
-	public dynamic TabIndex { get; set; }
-	public dynamic Text { get; set; }
 	public static implicit operator global::SelectionControl<global::ColorItem>(global::ColorSelector value) => default;
-	public static implicit operator global::SpreadsheetGear.Themes.GeneralGrid.IRenderContextProvider(global::ColorSelector value) => default;
-	public static implicit operator global::System.Windows.Forms.Control(global::ColorSelector value) => default;
-} 
-partial class ColorSwatch { 
-	public dynamic Setup(object p0, ref global::PixelRectangle p1) => default;
-} 
-partial class ColorSwatchPicker { 
-	public static implicit operator global::GalleryModel.IRenderContextProvider(global::ColorSwatchPicker value) => default;
 } 
 partial class ColorSwatchSource { 
 	public dynamic AddChanged(global::System.EventHandler p0) => default;
@@ -390,23 +289,8 @@ partial class CustomPropertyPanel {
 	public dynamic Localize() => default;
 	public dynamic UpdateUIInternal() => default;
 } 
-partial class CustomShapeItem { 
-	public dynamic DrawBorder(object p0, object p1, object p2, object p3) => default;
-	public dynamic Index() => default;
-} 
-partial class CustomShapePicker { 
-	public dynamic GetSelectedItem() => default;
-	public dynamic Invalidate() => default;
-	public dynamic SetHoveredWhere(global::System.Delegate p0) => default;
-	public static implicit operator global::ItemListController.IRenderContextProvider(global::CustomShapePicker value) => default;
-} 
-partial class CustomShapePickerMode { 
-	public dynamic GetItems() => default;
-	public dynamic ItemCount() => default;
-} 
 partial class DataBarPanel { 
 	public dynamic InitializePanel() => default;
-	public dynamic RestoreValues() => default;
 } 
 partial class DateAxisPanel { 
 	public dynamic LocalizeComponent() => default;
@@ -477,56 +361,12 @@ partial class FormatOptionsPanel {
 	public dynamic cuj { get; set; }
 	public dynamic 鬈() => default;
 } 
-partial class FormulaBarTextBox { 
-	public dynamic owner { get; set; }
-} 
 partial class GradientVariantLayout { 
 	public dynamic ark { get; set; }
 	public dynamic arl { get; set; }
 } 
-partial class IconItem { 
-	public dynamic icon { get; set; }
-	public dynamic owner { get; set; }
-} 
-partial class IconList { partial class IconMatch { 
-	public dynamic TargetIcon { get; set; }
-} } 
-partial class IconListLayout { 
-	public dynamic worksheet { get; set; }
-} 
-partial class IconPalette { partial class IconListMatch { 
-	public dynamic TargetIcon { get; set; }
-} } 
-partial class IconPaletteItem { 
-	public dynamic icon { get; set; }
-	public dynamic owner { get; set; }
-} 
-partial class IconPaletteLayout { 
-	public dynamic icons { get; set; }
-	public dynamic worksheet { get; set; }
-} 
-partial class IconSetItem { 
-	public dynamic iconSet { get; set; }
-	public dynamic owner { get; set; }
-} 
-partial class IconSetList { partial class IconSetMatch { 
-	public dynamic TargetIconSet { get; set; }
-} } 
 partial class InputMessagePanel { 
 	public dynamic InitializePanel() => default;
-} 
-partial class LineDashStyleItem { 
-	public dynamic Bounds(object p0) => default;
-	public dynamic Visible(object p0) => default;
-} 
-partial class LineDashStyleMode { 
-	public dynamic GetItems() => default;
-	public dynamic ItemCount() => default;
-} 
-partial class LineDashStylePicker { 
-	public dynamic GetSelectedItem() => default;
-	public dynamic Invalidate() => default;
-	public dynamic SetHoveredWhere(global::System.Delegate p0) => default;
 } 
 partial class LinePropertiesPanel { 
 	public dynamic UpdatePanel() => default;
@@ -563,8 +403,9 @@ partial class PanelBase {
 	internal virtual bool ValidateControl(object control) => default;
 	internal virtual bool ValidateDialog(object sender) => default;
 	internal virtual bool 鱬(object A_0) => default;
-	internal virtual dynamic CreateStateData() => default;
-	internal virtual global::PanelState PanelType { get; set; }
+	internal virtual global::SpreadsheetGear.ControlPanelState CreateStateData() => default;
+	internal virtual void RestoreStateData(global::SpreadsheetGear.ControlPanelState data) { }
+	internal virtual global::SpreadsheetGear.Windows.Forms.LayoutPanelType PanelType { get; set; }
 	internal virtual global::SpreadsheetGear.ControlPanelState SaveState() => default;
 	internal virtual global::SpreadsheetGear.PanelId Id { get; set; }
 	internal virtual global::System.Windows.Forms.IButtonControl DefaultButton { get; set; }
@@ -654,7 +495,7 @@ partial class PanelBase {
 	protected virtual void InitializeMembers() { }
 	protected virtual void InitializeUI() { }
 	protected virtual void 鬈() { }
-	public dynamic GetWindowContentType() => default;
+	internal global::SpreadsheetGear.Windows.Forms.LayoutPanelType GetWindowContentType() => PanelType;
 	public dynamic RefreshUserInterface() => default;
 	public dynamic RefreshView() => default;
 	public dynamic ResetPanel() => default;
@@ -738,8 +579,8 @@ partial class ShapeControl {
 	public dynamic CommitUpdatesAsync(object p0) => default;
 	public dynamic GetCore() => default;
 	public dynamic GetShapeImpl() => default;
-	public dynamic GetXOffset() => default;
-	public dynamic GetYOffset() => default;
+	public int GetXOffset() => default;
+	public int GetYOffset() => default;
 	public dynamic GetZoomContext() => default;
 	public dynamic IsInEditMode() => default;
 	public dynamic IsLocked() => default;
@@ -814,7 +655,6 @@ partial class ShapeControl { partial class SpinnerShape {
 } } 
 partial class ShapeDropDownButton { partial class ShapeDropDown { 
 	public dynamic GetListBox() => default;
-	public static implicit operator global::System.Windows.Forms.ToolStripDropDown(global::ShapeDropDownButton.ShapeDropDown value) => default;
 } } 
 partial class ShapeEditController { 
 	public dynamic BeginChange() => default;
@@ -958,22 +798,6 @@ partial class WorkbookViewToolTips {
 partial class WorkbookWindow { 
 	public static implicit operator global::SpreadsheetGear.WorkbookWindowBase(global::WorkbookWindow value) => default;
 } 
-partial class 痕 { 
-	public dynamic GetSelectedItem() => default;
-	public dynamic Invalidate() => default;
-	public dynamic SetHoveredWhere(object p0) => default;
-} 
-partial class 瘮 { 
-	public dynamic Invalidate() => default;
-} 
-partial class 箾 { 
-	public dynamic GetSelectedItem() => default;
-	public dynamic Invalidate() => default;
-	public dynamic SetHoveredWhere(object p0) => default;
-} 
-partial class 麂<T0> { 
-	public static explicit operator global::麂<global::糉>(global::籰 value) => default;
-} 
 partial class 黛 { 
 	internal virtual string Text { get; set; }
 } 
@@ -1000,7 +824,6 @@ partial class Dialog {
 	internal virtual bool CheckStateChange(global::SpreadsheetGear.StateChangeInfo e) => default;
 	public global::爂 爂 { get; set; }
 	public static implicit operator global::RENNOTIA.Windows.Forms.Dialog(global::爂 value) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Forms.IPanelHost(global::RENNOTIA.Windows.Forms.Dialog value) => default;
 public class StateChangeEventArgs : global::㓟
 {
 	public StateChangeEventArgs() { }
@@ -1123,14 +946,14 @@ public class DesignerUIManager : global::SpreadsheetGear.Shapes.UIManagerBase, g
 public interface IWorkbookDesignerHost
 {
 	global::SpreadsheetGear.ActiveValidator ActiveValidator { get => default; }
-	global::SpreadsheetGear.Advanced.Cells.Window ActiveWindow { get => default; }
-	global::SpreadsheetGear.Advanced.DialogManagerDelegate DialogManagerDelegate { get => default; }
+	global::SpreadsheetGear.WorkbookWindowBase ActiveWindow { get => default; }
+	global::SpreadsheetGear.IDialogManagerDelegate DialogManagerDelegate { get => default; }
 	global::SpreadsheetGear.ControlKind ControlType { get => default; set { } }
-	global::SpreadsheetGear.IWorkbookView ActiveWorkbookView { get => default; }
+	global::SpreadsheetGear.WorkbookViewBase ActiveWorkbookView { get => default; }
 	global::SpreadsheetGear.Windows.Forms.UIManager UIManager { get => default; }
-	global::System.Collections.Generic.List<global::SpreadsheetGear.Advanced.Cells.Window> GetWindows() => default;
+	global::System.Collections.Generic.List<global::SpreadsheetGear.WorkbookWindowBase> GetWindows() => default;
 	global::System.Windows.Forms.FormWindowState WindowState { get => default; set { } }
-	void Activate(global::SpreadsheetGear.IWorkbookView workbookView) { }
+	void Activate(global::SpreadsheetGear.WorkbookViewBase workbookView) { }
 	void AddFileToMRU(string filename) { }
 	void LayoutMdi(global::System.Windows.Forms.MdiLayout state) { }
 	void NewWindow() { }
@@ -1141,19 +964,18 @@ public interface IWorkbookDesignerHost
 }
 namespace SpreadsheetGear.Themes
 {
-internal class GeneralGrid<T0>
+// The picker grid 麂 under the names the colour palette uses: each of its steps hands on to the grid's own.
+internal class GeneralGrid<T0> : global::麂<T0> where T0 : global::黛
 {
-	public GeneralGrid() { }
+	public GeneralGrid(global::麂<T0>.IRenderContextProvider provider) : base(provider) { }
 	internal virtual global::System.Collections.Generic.List<T0> GenerateSwatches() => default;
 	internal virtual global::System.Drawing.Size GetSwatchLayouts(global::SpreadsheetGear.RenderContext context) => default;
 	internal virtual int AdjustSelectedSwatchIndex(int index, bool reverse, bool wrap) => default;
-	internal virtual void Draw(global::System.Drawing.Graphics g, global::SpreadsheetGear.RenderContext context, bool ffc) { }
-	public GeneralGrid(object p0) { }
-	public virtual dynamic Draw(object p0, object p1, object p2) => default;
-	public virtual dynamic GetItems() => default;
-public interface IRenderContextProvider
-{
-}
+	internal virtual void Draw(global::System.Drawing.Graphics g, global::SpreadsheetGear.RenderContext context, bool ffc) => base.畼(g, context as global::舀, ffc);
+	internal override global::System.Collections.Generic.List<T0> 淖() => GenerateSwatches();
+	internal override global::System.Drawing.Size 港(global::舀 metrics) => GetSwatchLayouts(metrics);
+	internal override int 溈(int index, bool horizontal, bool forward) => AdjustSelectedSwatchIndex(index, horizontal, forward);
+	internal override void 畼(global::System.Drawing.Graphics graphics, global::舀 metrics, bool showFocus) => Draw(graphics, metrics, showFocus);
 }
 }
 namespace SpreadsheetGear.Windows.Forms
@@ -1242,10 +1064,7 @@ partial class ControlBinding {
 	public dynamic dmf(object p0) => default;
 } 
 partial class EditorEventArgs { 
-	public dynamic AllowNegativeValuesFlag { get; set; }
 	public dynamic GetKind() => default;
-	public dynamic MaxValue { get; set; }
-	public dynamic MinValue { get; set; }
 	public dynamic SetKind(object p0) => default;
 	public dynamic SetValue(object p0) => default;
 } 
@@ -1693,9 +1512,11 @@ internal class NamespaceMarker
 	public NamespaceMarker() { }
 }
 }
-public class DropDownButton
+public class DropDownButton : global::System.Windows.Forms.Control
 {
 	public DropDownButton() { }
+	protected virtual global::System.Windows.Forms.ToolStripDropDown CreateDropDown() => default;
+	protected virtual void PaintContent(global::System.Drawing.Graphics g, global::System.Drawing.Rectangle bounds) { }
 	protected virtual bool IsDropDownEnabled() => default;
 	protected virtual bool TryBeginUpdate() => default;
 	protected virtual void OnDropDownShow() { }
@@ -1705,29 +1526,30 @@ public class DropDownButton
 	public virtual dynamic GetDropDown() => default;
 	public virtual dynamic GetWorkbookContext() => default;
 	public virtual dynamic GetWorksheet() => default;
-	public virtual dynamic Height { get; set; }
 	public virtual dynamic IsDropDownVisible() => default;
 	public virtual dynamic IsFiltered { get; set; }
-	public virtual dynamic PaintContent(object p0, object p1) => default;
 	public virtual dynamic RefreshWorkbook() => default;
-	public virtual dynamic Width { get; set; }
-public class CheckTreeMenu
+public class CheckTreeMenu : global::System.Windows.Forms.ToolStripDropDown
 {
 	public CheckTreeMenu() { }
+	protected virtual void PaintMenuItem(global::System.Drawing.Graphics g, global::System.Windows.Forms.ToolStripMenuItem item) { }
 	protected virtual global::System.Threading.Tasks.Task ExecuteItemAsync(global::UiJob job, object item) => default;
 	protected virtual void OnBeforeShow() { }
 	public CheckTreeMenu(object p0) { }
 	public virtual dynamic CloseEditor() => default;
-	public virtual dynamic ColorSwatch { get; set; }
+	public virtual dynamic GetWorksheet() => default;
+	// The color swatch a menu item paints: set up with the item's color and bounds, rendered into the paint state.
+	public class ColorSwatch : global::IRenderable
+	{
+		public virtual void Setup(object color, ref global::PixelRectangle bounds) { }
+	}
 	public virtual dynamic ExecuteItemAction(object p0) => default;
 	public virtual dynamic GetEditor() => default;
 	public virtual dynamic GetLayout() => default;
 	public virtual dynamic IsRebuilding() => default;
-	public virtual dynamic OnClosed(object p0) => default;
-	public virtual dynamic PaintMenuItem(object p0, object p1) => default;
 	public virtual dynamic SetDividerVisible(object p0) => default;
 }
-public class ListDropDown
+public class ListDropDown : global::System.Windows.Forms.ToolStripDropDown
 {
 	public ListDropDown() { }
 	public ListDropDown(object p0) { }
@@ -1736,24 +1558,5 @@ public class DropDownListBox
 	public DropDownListBox() { }
 	public virtual dynamic GetMinWidth() => default;
 }
-}
-}
-namespace SpreadsheetGear
-{
-public interface IWorkbookView
-{
-	dynamic GetSelectionInfo() => default;
-	dynamic GetWorkbookState() => default;
-	dynamic SupportsPrintPreview() => default;
-	global::SpreadsheetGear.Advanced.Tab ActiveTab { get => default; }
-	global::SpreadsheetGear.IChartSheet ActiveChartSheet { get => default; }
-	global::SpreadsheetGear.IChartSheetWindowInfo ActiveChartSheetWindowInfo { get => default; }
-	global::SpreadsheetGear.IRange ActiveCell { get => default; }
-	global::SpreadsheetGear.IRange RangeSelection { get => default; }
-	global::SpreadsheetGear.ISheet ActiveSheet { get => default; }
-	global::SpreadsheetGear.IWorkbook ActiveWorkbook { get => default; }
-	global::SpreadsheetGear.IWorksheet ActiveWorksheet { get => default; }
-	global::SpreadsheetGear.IWorksheetWindowInfo ActiveWorksheetWindowInfo { get => default; }
-	global::SpreadsheetGear.Shapes.IShapeRange ShapeSelection { get => default; }
 }
 }

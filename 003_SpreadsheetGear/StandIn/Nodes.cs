@@ -9,5 +9,3 @@ partial class SortExplorerNode { internal override string GetNodeName() => 蓈()
 partial class ChartNodeBase { internal override string GetNodeName() => 蓈(); }
 
 partial class ShapeExplorerNode { internal override string GetNodeName() => 蓈(); }
-
-partial class ChartExplorerNode { internal override string GetNodeName() => GetPropertyName(); }

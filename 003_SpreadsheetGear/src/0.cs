@@ -24,7 +24,7 @@ internal class 筥 : 黛
     /// The subtype comes from the owning gallery's current family and this cell's index, so it
     /// changes when the family changes.
     /// </summary>
-    internal ChartType ChartKind => this.owner.ChartTypeAt(this.Index);
+    internal ChartType ChartKind => this.owner.ChartTypeAt(this.Index());
 
     internal override string 满() => 艙.aah(this.ChartKind);
 

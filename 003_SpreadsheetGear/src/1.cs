@@ -118,12 +118,12 @@ internal class 笌 : 麂<筥>
         int top = margin;
         int column = 0;
         int columns = this.ColumnsPerRow;
-        for (int index = 0; index < this.ItemCount; ++index)
+        for (int index = 0; index < this.ItemCount(); ++index)
         {
           // The cached preview is dropped because the cell size, and therefore the rendered bitmap
           // size, may change in this layout pass.
           this.GetItems()[index].DisposeImage();
-          this.GetItems()[index].Bounds = new Rectangle(left, top, cellSize, cellSize);
+          this.GetItems()[index].Bounds(new Rectangle(left, top, cellSize, cellSize));
           left += cellSize;
           ++column;
           if (column >= columns)

@@ -23,7 +23,7 @@ internal partial class AutoShapeRangePanel : PanelBase
     {
     }
 
-    internal AutoShapeRangePanel(IWorkbookSet workbookSet) : base(workbookSet)
+    internal AutoShapeRangePanel(IWorkbookSet workbookSet) : base((SpreadsheetGear.Windows.Forms.IPanelHost)workbookSet)
     {
         InitializeComponent();
         // Runs after InitializeComponent, because it works on the controls that method creates.

@@ -1,3 +1,4 @@
+using DialogUtils = Shared;
 using SpreadsheetGear.Windows.Forms;
 #nullable disable
 

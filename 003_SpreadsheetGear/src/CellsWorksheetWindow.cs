@@ -1,3 +1,4 @@
+using ViewFactoryBase = 溈;
 #pragma warning disable CS1591
 
 using SpreadsheetGear;

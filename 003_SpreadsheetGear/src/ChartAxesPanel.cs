@@ -1,3 +1,5 @@
+using ToggleAxisCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.AxisOptionsCommand;
+using SetCategoryTypeCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.AxisTypeCommand;
 using SpreadsheetGear.Charts;
 using SpreadsheetGear.Commands;
 using System;

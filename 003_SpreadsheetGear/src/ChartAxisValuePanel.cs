@@ -1,3 +1,7 @@
+using enumAllowNegativeValuesFlag = SpreadsheetGear.Windows.Forms.NumberType;
+using AxisOptionCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.AxisOptions2Command;
+using AxisScaleCommand2 = SpreadsheetGear.Commands.Charts.SetChartCommand.AxisOptions3Command;
+using AxisCrossesCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.AxisCrossesCommand;
 using ControlHelper = SpreadsheetGear.ControlHelper;
 using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Charts;

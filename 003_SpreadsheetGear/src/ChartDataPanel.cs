@@ -1,3 +1,5 @@
+using SetDataRangeCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.ChartSourceCommand;
+using SetDisplayOptionsCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.ChartDataOptionsCommand;
 using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Charts;

@@ -1,3 +1,6 @@
+using AxisGroupCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesAxisGroupCommand;
+using ChartGroupCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.GroupOptionsCommand;
+using SeriesSettingCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesOptionsCommand;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Windows.Forms;
@@ -83,7 +86,7 @@ partial class ChartSeriesPanel : PanelBase
 		this.InitializeTrackBar(this.trackBarBubbleScale, 0, 300);
 	}
 
-	internal override void Update()
+	internal new void Update()
 	{
 		// The whole panel is enabled only while the active validator reports open. UpdateView
 		// passes the same flag to every group it shows.

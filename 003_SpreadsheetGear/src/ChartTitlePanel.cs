@@ -1,3 +1,4 @@
+using TitleTextCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleCommand;
 using System;
 using SpreadsheetGear.Charts;
 

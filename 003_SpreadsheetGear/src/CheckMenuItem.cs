@@ -58,7 +58,7 @@ internal class CheckMenuItem : ToolStripMenuItem, 尛
 		SetChecked(P_0);
 	}
 
-	bool 尛.IsEnabled => base.Enabled;
+	bool 尛.IsEnabled { get => base.Enabled; set => ((尛)this).Ⱞ(value); }
 
 	[System.Runtime.CompilerServices.SpecialName]
 	void 尛.Ⱞ(bool P_0)

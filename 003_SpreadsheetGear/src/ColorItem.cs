@@ -116,7 +116,7 @@ internal partial class ColorItem : 黛
 		{
 			return new ColorFormat(SpreadsheetGear.Colors.Transparent);
 		}
-		return value.__nd4fe012e34da90638e4e5613(ItemKey(), PanelHasSelection());
+		return ((dynamic)value).__nd4fe012e34da90638e4e5613(ItemKey(), PanelHasSelection());
 	}
 
 	internal override string 满()

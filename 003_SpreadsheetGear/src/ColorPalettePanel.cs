@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using SpreadsheetGear.Themes;
 using Colors = System.Drawing.Color;
+using GridItem = 黛;
 
 /// <summary>
 /// A color palette grid holding theme colors, their tints, standard colors
@@ -96,7 +97,7 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
             }
             for (int col = 0; col < ColumnCount; col++)
             {
-                GetItems()[cellIndex++].Bounds = new Rectangle(x, yOffset, h, h);
+                GetItems()[cellIndex++].Bounds(new Rectangle(x, yOffset, h, h));
                 x += w;
             }
             yOffset += w;
@@ -107,7 +108,7 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
         x = gap;    // Standard colors are under theme colors
         for (int col = 0; col < StandardColorsCount; col++)
         {
-            GetItems()[cellIndex++].Bounds = new Rectangle(x, yOffset, h, h);
+            GetItems()[cellIndex++].Bounds(new Rectangle(x, yOffset, h, h));
             x += w;
         }
 
@@ -116,9 +117,9 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
         // All three extra cells share the header row and the same rectangle; UpdateExtras then
         // spreads them along the row.
         yOffset = gap;
-        GetItems()[cellIndex++].Bounds = new Rectangle(x, yOffset, h, h);
-        GetItems()[cellIndex++].Bounds = new Rectangle(x, yOffset, h, h);
-        GetItems()[cellIndex++].Bounds = new Rectangle(x, yOffset, h, h);
+        GetItems()[cellIndex++].Bounds(new Rectangle(x, yOffset, h, h));
+        GetItems()[cellIndex++].Bounds(new Rectangle(x, yOffset, h, h));
+        GetItems()[cellIndex++].Bounds(new Rectangle(x, yOffset, h, h));
 
         UpdateExtras();
 
@@ -198,9 +199,9 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
     /// </summary>
     internal override Int32 AdjustSelectedSwatchIndex(Int32 index, Boolean reverse, Boolean wrap)
     {
-        bool hasAutomatic = AutomaticItem.Visible;
-        bool hasNone = NoneItem.Visible;
-        bool hasMoreColors = MoreColorsItem.Visible;
+        bool hasAutomatic = AutomaticItem.Visible();
+        bool hasNone = NoneItem.Visible();
+        bool hasMoreColors = MoreColorsItem.Visible();
         if (hasAutomatic | hasNone | hasMoreColors)
         {
             var tempList = new List<GridItem>();
@@ -221,7 +222,7 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
             index += 10;
             for (int i = 0; i < tempList.Count; i++)
             {
-                if (index == tempList[i].Index + 10)
+                if (index == tempList[i].Index() + 10)
                     index = offset + i;
             }
             index = UiHelper.AdjustWrappedIndex(index, 8, WrapWidth, reverse, wrap);
@@ -232,7 +233,7 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
                 // A result below 10 lands on the extras row, and columns before offset hold no
                 // cell.
                 if (index >= offset)
-                    return tempList[index - offset].Index;
+                    return tempList[index - offset].Index();
                 else if (reverse)
                 {
                     if (wrap)
@@ -241,7 +242,7 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
                 else if (wrap)
                 {
                     if (index < offset)
-                        return tempList[0].Index;
+                        return tempList[0].Index();
                 }
                 else
                     index = 0;
@@ -261,11 +262,11 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
         if (ShowThemeColors)
         {
             // Stops the header rule short of the extra cells that share its row.
-            borderAndNoFillCellsRightBound = Math.Min(borderAndNoFillCellsRightBound, AutomaticItem.Left - labelRightBound - 1);
+            borderAndNoFillCellsRightBound = Math.Min(borderAndNoFillCellsRightBound, AutomaticItem.Left() - labelRightBound - 1);
         }
         if (ShowStandardColors)
         {
-            borderAndNoFillCellsRightBound = Math.Min(borderAndNoFillCellsRightBound, NoneItem.Left - labelRightBound - 1);
+            borderAndNoFillCellsRightBound = Math.Min(borderAndNoFillCellsRightBound, NoneItem.Left() - labelRightBound - 1);
         }
 
         DrawText(g, context, themeRowHeaderRect, "Theme colors", borderAndNoFillCellsRightBound, ffc);
@@ -302,9 +303,9 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
         this.hasSelection = hasSelection;
         BuildMenu();
     }
-    internal Boolean ShowThemeColors { get { return AutomaticItem.Visible; } set { AutomaticItem.Visible = value; UpdateExtras(); } }
-    internal Boolean ShowStandardColors { get { return NoneItem.Visible; } set { NoneItem.Visible = value; UpdateExtras(); } }
-    internal Boolean ShowMoreColors { get { return MoreColorsItem.Visible; } set { MoreColorsItem.Visible = value; UpdateExtras(); } }
+    internal Boolean ShowThemeColors { get { return AutomaticItem.Visible(); } set { AutomaticItem.Visible(value); UpdateExtras(); } }
+    internal Boolean ShowStandardColors { get { return NoneItem.Visible(); } set { NoneItem.Visible(value); UpdateExtras(); } }
+    internal Boolean ShowMoreColors { get { return MoreColorsItem.Visible(); } set { MoreColorsItem.Visible(value); UpdateExtras(); } }
     /// <summary>
     /// Right-aligns the visible extras. More colors stays in column 9, none moves one cell left of
     /// it only when more colors is visible, and automatic moves one cell left of none only when
@@ -312,17 +313,17 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
     /// </summary>
     private void UpdateExtras()
     {
-        int gap = MoreColorsItem.Width + 1;
-        MoreColorsItem.Left = themeRowHeaderRect.X + gap * 9;
-        NoneItem.Left = MoreColorsItem.Left - (ShowMoreColors ? gap : 0);
-        AutomaticItem.Left = NoneItem.Left - (ShowStandardColors ? gap : 0);
+        int gap = MoreColorsItem.Width() + 1;
+        MoreColorsItem.Left(themeRowHeaderRect.X + gap * 9);
+        NoneItem.Left(MoreColorsItem.Left() - (ShowMoreColors ? gap : 0));
+        AutomaticItem.Left(NoneItem.Left() - (ShowStandardColors ? gap : 0));
     }
     private ColorItem AutomaticItem { get { return GetItems()[AutomaticIndex]; } }
     private ColorItem NoneItem { get { return GetItems()[NoneIndex]; } }
     private ColorItem MoreColorsItem { get { return GetItems()[MoreColorsIndex]; } }
-    public static Boolean IsAutomatic(ColorItem item) { return item.Index == AutomaticIndex; }
-    public static Boolean IsNone(ColorItem item) { return item.Index == NoneIndex; }
-    public static Boolean IsMoreColors(ColorItem item) { return item.Index == MoreColorsIndex; }
+    public static Boolean IsAutomatic(ColorItem item) { return item.Index() == AutomaticIndex; }
+    public static Boolean IsNone(ColorItem item) { return item.Index() == NoneIndex; }
+    public static Boolean IsMoreColors(ColorItem item) { return item.Index() == MoreColorsIndex; }
     static internal int CalculateColorDistance(System.Drawing.Color a, System.Drawing.Color b)
     {
         // This is a weighted RGB distance that leans on the mean red r; the >> 8 divides by 256.
@@ -390,13 +391,13 @@ internal partial class ColorPalettePanel : GeneralGrid<ColorItem>
             return "More Colors...";
         else
         {
-            ColorFormat color = swatch.ColorValue;
-            if (swatch.Index < ThemeColorsCount)
+            ColorFormat color = swatch.ColorValue();
+            if (swatch.Index() < ThemeColorsCount)
             {
                 string text = AddSpaceBeforeUpperCase(TryGetKnownColor(SpreadsheetGear.Drawing.Color.GetDrawingColor(scheme.GetColor(color.GetSchemeIndex()).RGB)).ToString());
                 // The theme name comes from the column, which is index % 10.
-                text += ", " + UiHelper.ThemeColorNames[swatch.Index % 10];
-                if (swatch.Index >= 10)
+                text += ", " + UiHelper.ThemeColorNames[swatch.Index() % 10];
+                if (swatch.Index() >= 10)
                 {
                     double tint = GetTint(color);
                     // Rounds half away from zero, so 0.25 gives 25 and -0.5 gives -50.

@@ -1,3 +1,4 @@
+using DialogUtils = Shared;
 #nullable disable
 
 using System.Collections.Generic;

@@ -105,7 +105,7 @@ internal class ColorSwatchModel : GalleryModel<ColorSwatch>
 		int y = padding;
 		int column = 0;
 		int columns = GetColumnCount();
-		for (int i = 0; i < ItemCount; i++)
+		for (int i = 0; i < ItemCount(); i++)
 		{
 			GetItems()[i].Bounds = new Rectangle(x, y, itemWidth, itemHeight);
 			x += itemWidth;

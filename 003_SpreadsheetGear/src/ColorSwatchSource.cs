@@ -17,10 +17,10 @@ internal partial class ColorSwatchSource : SelectionHost<ColorItem>
         return selector = new ColorSelector();
     }
 
-    internal ColorFormat Fill { get { return selector.SelectedSpreadsheetColor; } set { selector.SetSelectedSpreadsheetColor(value); } }
-    internal ColorChoice Outline { get { return selector.SelectedColorValue; } set { selector.SetSelectedValue(value); } }
-    internal bool IsBold { get { return selector.ShowAutomatic; } set { selector.SetShowNone(value); } }
-    internal bool IsItalic { get { return selector.ShowNone; } set { selector.SetShowMore(value); } }
+    internal ColorFormat Fill { get { return selector.SelectedSpreadsheetColor(); } set { selector.SetSelectedSpreadsheetColor(value); } }
+    internal ColorChoice Outline { get { return selector.SelectedColorValue(); } set { selector.SetSelectedValue(value); } }
+    internal bool IsBold { get { return selector.ShowAutomatic(); } set { selector.SetShowNone(value); } }
+    internal bool IsItalic { get { return selector.ShowNone(); } set { selector.SetShowMore(value); } }
     internal ColorSelector Selector { get { return selector; } }
 
     internal void SetSelectedColor(ThemeSource source, bool flag) { selector.SetSelectedColor(source, flag); }

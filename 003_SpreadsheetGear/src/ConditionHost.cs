@@ -1,3 +1,4 @@
+using Tool = Shared;
 using SpreadsheetGear.Windows.Controls;
 using SpreadsheetGear.Windows.Forms;
 using System;

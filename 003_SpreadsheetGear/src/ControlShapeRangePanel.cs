@@ -40,7 +40,7 @@ internal class ControlShapeRangePanel : PanelBase
     {
     }
 
-    internal ControlShapeRangePanel(IWorkbookSet workbookSet) : base(workbookSet)
+    internal ControlShapeRangePanel(IWorkbookSet workbookSet) : base((IPanelHost)workbookSet)
     {
         InitializeComponent();
         AdjustLayout();

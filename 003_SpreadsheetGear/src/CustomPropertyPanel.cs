@@ -1,3 +1,4 @@
+using SetDocumentPropertyCommand = SpreadsheetGear.Commands.Implementation.Command.CustomPropertyValueChange;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.ComponentModel;

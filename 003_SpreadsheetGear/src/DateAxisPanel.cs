@@ -1,4 +1,5 @@
 using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
+using IntRange = SpreadsheetGear.Windows.Forms.NumberType;
 using System;
 using System.ComponentModel;
 using System.Drawing;

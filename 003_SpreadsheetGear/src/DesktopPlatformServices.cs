@@ -1,3 +1,4 @@
+using CommandPrint = SpreadsheetGear.Windows.Forms.CommandPrint;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;

@@ -139,7 +139,7 @@ internal partial class DialogService
     // The password is read only after the dialog closes and then cleared from the dialog.
     // returnValue is null when nothing was typed.
     艙.aac(this.UIManager, dialogParent, (Form) passwordDialog);
-    ㅥ dialogResult = passwordDialog.GetDialogResult();
+    ㅥ dialogResult = (ㅥ)passwordDialog.GetDialogResult();
     returnValue = passwordDialog.HasPasswordText() ? passwordDialog.GetPassword() : (string) null;
     passwordDialog.ClearPasswords();
     return dialogResult;
@@ -192,7 +192,7 @@ internal partial class DialogService
       }
       if (flag)
       {
-        System.Collections.Generic.List<徕> windows = workbookDesigner.GetWindows(sheet.Workbook);
+        System.Collections.Generic.List<徕> windows = [.. workbookDesigner.GetWindows(sheet.Workbook)];
         // The first window whose workbook contains the sheet gets the sheet selected and becomes
         // the window activated below.
         for (int index = 0; index < windows.Count; ++index)

@@ -1,3 +1,5 @@
+using LineLabel = RENNOTIA.Windows.Forms.LineLabel;
+using SetPropertyCommand = SpreadsheetGear.Commands.Implementation.Command.DocumentPropertyValueChange;
 using ControlUtils = SpreadsheetGear.Windows.Controls.ControlUtils;
 using SpreadsheetGear.Windows.Forms;
 using RENNOTIA.Windows.Forms;

@@ -1,3 +1,5 @@
+using NumericInputKind = SpreadsheetGear.Windows.Forms.NumberType;
+using ErrorBarCommand = SpreadsheetGear.Commands.Charts.SetChartCommand.sErrorBarsFormatCommand;
 using ChartSeries = SpreadsheetGear.Advanced.Cells.ChartSeries;
 using SpreadsheetGear.Windows.Forms;
 using System;

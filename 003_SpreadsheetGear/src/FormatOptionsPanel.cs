@@ -1,3 +1,5 @@
+using 參 = SpreadsheetGear.參;
+using 嚋 = SpreadsheetGear.嚋;
 internal partial class FormatOptionsPanel : PanelBase {
     private 袛.AlignmentBinding alignmentBinding;
 
@@ -84,7 +86,7 @@ internal partial class FormatOptionsPanel : PanelBase {
         // every section and leaves all four bindings null.
         if (categories == SpreadsheetGear.Windows.Forms.RangeExplorerCategoryFlags.All)
         {
-            this.cug = new 參.AlignmentOptions.AlignmentOptions(this.GetContext());
+            this.cug = new 參.AlignmentOptions.__nbc987b8a2ef6c371173c3c4c(this.GetContext());
             this.cuh = new 唧.FontPanelOptions.FontOptions(this.GetContext());
             this.cui = new 嗙.IFillSource.InteriorOptions(this.GetContext());
             this.cuj = new 嚋.NumberFormatSource.NumberFormatOptions(this.GetContext());

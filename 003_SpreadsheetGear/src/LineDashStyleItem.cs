@@ -2,6 +2,7 @@
 
 using System.Windows.Forms;
 using System.Drawing;
+namespace BorderLines;
 
 internal partial class LineDashStyleItem : ItemListBoxItem
 {

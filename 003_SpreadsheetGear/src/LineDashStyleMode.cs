@@ -2,6 +2,7 @@
 
 using System.Collections.Generic;
 using System.Drawing;
+namespace BorderLines;
 
 /// <summary>
 /// Only the first six border styles are shown, two per row in three rows; the rest exist but stay

@@ -1,6 +1,7 @@
 #pragma warning disable CS1591
 
 using System.Windows.Forms;
+namespace BorderLines;
 
 internal partial class LineDashStylePicker : ItemListVirtualComboBox<LineDashStyleItem>
 {

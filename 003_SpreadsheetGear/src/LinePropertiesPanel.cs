@@ -1,3 +1,5 @@
+using ArrowheadSizeIndex = ArrowheadSizeKind;
+using ValueKind = SpreadsheetGear.Windows.Forms.NumericKind;
 using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
 using SpreadsheetGear.Windows.Forms;
 using System;

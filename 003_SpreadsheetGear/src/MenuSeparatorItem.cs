@@ -28,7 +28,7 @@ internal class MenuSeparatorItem : ToolStripSeparator, 尛
 	{
 	}
 
-	bool 尛.IsEnabled => base.Enabled;
+	bool 尛.IsEnabled { get => base.Enabled; set => ((尛)this).Ⱞ(value); }
 
 	/// <summary>
 	/// Empty: setting enabled through the interface has no effect.

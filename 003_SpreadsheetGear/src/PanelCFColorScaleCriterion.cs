@@ -1,6 +1,6 @@
 using ꌛ;
 using 匍;
-using 匞;
+using static 匞;
 using 冻;
 using 击;
 using 厌;
@@ -183,7 +183,7 @@ internal partial class PanelCFColorScaleCriterion : PanelBase {
     }
     private IFormatCondition GetFormatCondition() => host.bia();
     private IColorScale GetColorScale() => host.bib();
-    private ConditionalFormatTagType.__nbc987b8a2ef6c371173c3c4c.__nbc987b8a2ef6c371173c3c4c GetColorScaleTag() => host.bic();
+    private dynamic GetColorScaleTag() => host.bic();
     private IColorScaleCriterion GetCriterion() => GetColorScale().ColorScaleCriteria[GetCriterionIndex()];
     private 统 GetColorScaleKind() => (统)GetColorScaleTag().__n21c46a61a5a1bff62d72788a();
     /// <summary>

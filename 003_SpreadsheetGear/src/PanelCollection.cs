@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-internal class PanelCollection
+internal class PanelCollection : 鮺
 {
     private readonly DialogueContext context;
     private readonly List<PanelBase> panels;

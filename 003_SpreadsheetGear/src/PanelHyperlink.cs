@@ -4,6 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SpreadsheetGear;
+using Data = SpreadsheetGear.ControlPanelState;
 
 internal partial class PanelHyperlink : PanelBase
 {

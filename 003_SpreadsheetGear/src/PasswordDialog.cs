@@ -108,7 +108,7 @@ internal partial class PasswordDialog : Form
       {
         㶃 args = new 㶃();
         args.__nd3d5aef8d9089b9a45e08a37(this.GetPassword());
-        this.passwordValidator(this.passwordValidatorJob, this, args);
+        ((dynamic)this.passwordValidator)(this.passwordValidatorJob, this, args);
         if (args.Cancel)
         {
           艙.aac (this, "You have entered an invalid password.");

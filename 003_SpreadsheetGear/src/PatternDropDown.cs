@@ -1,4 +1,5 @@
 using SpreadsheetGear;
+using Color = SpreadsheetGear.Color;
 
 /// <summary>
 /// Drop-down wrapper that forwards colour, pattern and worksheet to the grid created by the base

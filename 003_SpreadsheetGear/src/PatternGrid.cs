@@ -1,5 +1,6 @@
 using System;
 using SpreadsheetGear;
+using Color = SpreadsheetGear.Color;
 
 internal partial class PatternGrid : 鷐<PatternItem>
 {

@@ -1,9 +1,11 @@
 using MenuItemKind = SpreadsheetGear.Windows.Controls.MenuItemKind;
 using SpreadsheetGear.Windows.Forms;
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using Color = System.Drawing.Color;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 

@@ -14,7 +14,7 @@ internal class ShapeActionHandler : 曢
 	{
 	}
 
-	internal override Task 舀(UiJob P_0, IShape P_1, bool P_2)
+	internal override Task 舀(ᡐ P_0, IShape P_1, bool P_2)
 	{
 		// The bool picks the action type: true gives 1, false gives 2.
 		GetWorkbookView().FireShapeAction(P_1, (ShapeActionType)(P_2 ? 1 : 2), null);

@@ -1,6 +1,5 @@
 using ShapeInfo = SpreadsheetGear.Commands.ShapeInfo;
 using ICharacters = SpreadsheetGear.Drawing.ICharacters;
-using WorkbookViewHost = SpreadsheetGear.Windows.WorkbookViewHost;
 using System;
 using System.Drawing;
 using System.Threading.Tasks;
@@ -8,6 +7,8 @@ using System.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Windows.Forms;
+using DropDownControlBase = PopupButton;
+using WorkbookView = SpreadsheetGear.WorkbookView;
 
 /// <summary>
 /// Base for shapes shown as live Windows Forms controls. Each control sits inside its own

@@ -1,4 +1,5 @@
 using RENNOTIA.Windows.Forms;
+using SpreadsheetGear;
 
 internal abstract partial class ShapeExplorerNode : ExplorerNode
 {

@@ -1,4 +1,5 @@
 using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
+using Brush = System.Drawing.Brush;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Collections.Generic;

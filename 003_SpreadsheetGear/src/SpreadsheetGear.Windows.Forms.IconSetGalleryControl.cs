@@ -115,8 +115,8 @@ internal partial class IconSetGallery : GalleryModel<IconSetGalleryItem> {
 		return FormsHelper.GetNextGridIndex(A_0, 10, 2, A_1, A_2);
 	}
 }
-internal abstract partial class ChartExplorerNode : ExplorerNode {
-	private abstract partial class ChartElementNode : ChartExplorerNode {
+internal abstract partial class ChartNodeBase : ExplorerNode {
+	private abstract partial class ChartElementNode : ChartNodeBase {
 		internal ChartElementNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, IFillModel A_1, ShapeLineSource A_2) : base(A_0) {
 			fill = A_1;
 			line = A_2;
@@ -180,16 +180,16 @@ internal abstract partial class ChartExplorerNode : ExplorerNode {
 			}
 		}
 	}
-	private partial class LineNode : ChartExplorerNode {
+	private partial class LineNode : ChartNodeBase {
 		internal class DropLinesNode : LineNode {
 			internal DropLinesNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 			}
 			[SpecialName]
-			internal override string GetLineText() {
+			internal override string LineText() {
 				return "Drop Lines";
 			}
 			[SpecialName]
-			internal override string GetPropertyName() {
+			internal override string 蓈() {
 				return "DropLines";
 			}
 		}
@@ -197,14 +197,14 @@ internal abstract partial class ChartExplorerNode : ExplorerNode {
 			internal GridlinesNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 			}
 			[SpecialName]
-			internal override string GetPropertyName() {
+			internal override string 蓈() {
 				return "Gridlines";
 			}
 			internal class MajorGridlinesNode : LineNode.GridlinesNode {
 				internal MajorGridlinesNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 				}
 				[SpecialName]
-				internal override string GetLineText() {
+				internal override string LineText() {
 					return "Major Gridlines";
 				}
 			}
@@ -212,7 +212,7 @@ internal abstract partial class ChartExplorerNode : ExplorerNode {
 				internal MarkerBorderNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 				}
 				[SpecialName]
-				internal override string GetLineText() {
+				internal override string LineText() {
 					return "Minor Gridlines";
 				}
 			}
@@ -221,11 +221,11 @@ internal abstract partial class ChartExplorerNode : ExplorerNode {
 			internal HighLowLinesNode(RENNOTIA.Windows.Forms.ExplorerBase A_0, ShapeLineSource A_1) : base(A_0, A_1) {
 			}
 			[SpecialName]
-			internal override string GetLineText() {
+			internal override string LineText() {
 				return "High-Low Lines";
 			}
 			[SpecialName]
-			internal override string GetPropertyName() {
+			internal override string 蓈() {
 				return "HighLowLines";
 			}
 		}

@@ -232,8 +232,8 @@ internal partial class ValidationPanel : PanelBase
       get { return buttonApply; }
     }
 
-    internal override PanelState PanelType
+    internal override SpreadsheetGear.Windows.Forms.LayoutPanelType PanelType
     {
-      get { return PanelState.Validation; }
+      get { return SpreadsheetGear.Windows.Forms.LayoutPanelType.Validation; }
     }
 }

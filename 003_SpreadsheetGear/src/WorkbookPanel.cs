@@ -1,4 +1,7 @@
 using SpreadsheetGear.Windows.Forms;
+using WorkbookView = SpreadsheetGear.WorkbookView;
+using PrecisionCommand = SpreadsheetGear.Commands.Implementation.Command.PrecisionAsDisplayed;
+using ProtectCommand = SpreadsheetGear.Commands.Implementation.Command.ProtectWorkbook;
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,4 +1,17 @@
 using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
+using AddWorksheetCommand = SpreadsheetGear.Commands.Implementation.Command.AddSheet;
+using MoveSheetCommand = SheetCommand.MoveSheetCommand;
+using CopySheetCommand = SheetCommand.CopySheetCommand;
+using DeleteSheetCommand = SheetCommand.DeleteSheetCommand;
+using RenameSheetCommand = SheetCommand.RenameSheetCommand;
+using SheetVisibilityCommand = SheetCommand.SheetVisibilityCommand;
+using AddNameCommand = SpreadsheetGear.Commands.Implementation.Command.AddName;
+using DeleteNameCommand = SpreadsheetGear.Commands.Implementation.Command.DeleteName;
+using RenameNameCommand = SpreadsheetGear.Commands.Implementation.Command.RenameName;
+using AddCustomPropertyCommand = SpreadsheetGear.Commands.Implementation.Command.AddCustomDocumentProperty;
+using DeleteCustomPropertyCommand = SpreadsheetGear.Commands.Implementation.Command.DeleteCustomDocumentProperty;
+using RenameCustomPropertyCommand = SpreadsheetGear.Commands.Implementation.Command.RenameCustomDocumentProperty;
+using WorkbookCommand = SpreadsheetGear.Commands.Command;
 using System.Diagnostics;
 using System.Windows.Forms;
 using RENNOTIA.Windows.Forms;
@@ -1295,7 +1308,7 @@ internal abstract partial class WorkbookTreeNode : ExplorerNode {
 
 		internal CustomPropertyImpl CurrentProperty => property;
 
-		internal IWorkbook Workbook => ParentProperties.Document;
+		internal IWorkbook Workbook => (IWorkbook)ParentProperties.Document;
 
 		private CustomDocumentPropertiesNode ParentProperties => (CustomDocumentPropertiesNode)base.Parent;
 	}

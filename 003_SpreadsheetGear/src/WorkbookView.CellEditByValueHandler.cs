@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using SpreadsheetGear;
 using SpreadsheetGear.Windows.Forms;
+using WorkbookView = SpreadsheetGear.WorkbookView;
 
 internal partial class CellEditByValueHandler : CellEditHandler
 {

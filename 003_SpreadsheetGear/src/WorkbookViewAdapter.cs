@@ -1,6 +1,7 @@
 using SpreadsheetGear;
 using SpreadsheetGear.Commands;
 using SpreadsheetGear.Windows.Forms;
+using WorkbookView = SpreadsheetGear.WorkbookView;
 using System;
 using System.Windows.Forms;
 

@@ -124,7 +124,7 @@ internal partial class WorkbookWindow : Form, 徕
     if (!e.Cancel && e.CloseReason != CloseReason.MdiFormClosing)
     {
       IWorkbook workbook = this.Workbook;
-      System.Collections.Generic.List<徕> windows = this.designer.GetWindows(workbook);
+      var windows = this.designer.GetWindows(workbook);
       if (windows.Count == 1)
         e.Cancel = !㑹.__nd3d5aef8d9089b9a45e08a37<bool>(this.UIManager.__nd3d5aef8d9089b9a45e08a37(workbook));
       else if (windows.Count > 1)

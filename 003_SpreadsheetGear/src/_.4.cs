@@ -1,5 +1,6 @@
 using 偉 = SpreadsheetGear.Windows.Controls.偉;
 using SpreadsheetGear;
+using Color = System.Drawing.Color;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -334,7 +335,7 @@ internal class LineDashStyleItems : 麂<LineDashStyleItem> {
   }
 }
 
-internal partial class RichCellEditor : 剟 {
+internal partial class RichCellEditor : 分 {
   private RichCellEditorPanel panel;
   internal RichCellEditor(劸 A_0) : base(A_0) {
     panel = new RichCellEditorPanel(this);
@@ -368,7 +369,7 @@ internal partial class RichCellEditor : 剟 {
   /// <summary>
   /// The panel is added after base setup and removed before base teardown.
   /// </summary>
-  internal override void 磶(分.__nd3d5aef8d9089b9a45e08a37 A_0) {
+  internal override void 磶(分.gp A_0) {
     base.磶(A_0);
     ParentWorkbookView().Controls.Add(panel);
   }

@@ -1,4 +1,3 @@
-using 寂 = SpreadsheetGear.Drawing.寂;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

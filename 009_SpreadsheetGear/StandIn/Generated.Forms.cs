@@ -13,30 +13,26 @@ partial class 㚏 {
 	public static implicit operator global::㚏(global::稁 value) => default;
 } 
 partial class 㟳 { 
-public class __nbc0b6466571a030ee443aeda
+// The chart explorer's chart commands: this part's chart commands (SetChartCommand's) under the engine's names.
+internal class __nbc0b6466571a030ee443aeda : global::SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleLayoutCommand
 {
-	public __nbc0b6466571a030ee443aeda() { }
-	public __nbc0b6466571a030ee443aeda(object p0, object p1) { }
+	internal __nbc0b6466571a030ee443aeda(global::SpreadsheetGear.Charts.IChart chart, bool includeInLayout) : base(chart, includeInLayout) { }
 }
-public class __nd3d5aef8d9089b9a45e08a37
+internal class __nd3d5aef8d9089b9a45e08a37 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddSeriesCommand
 {
-	public __nd3d5aef8d9089b9a45e08a37() { }
-	public __nd3d5aef8d9089b9a45e08a37(object p0) { }
+	internal __nd3d5aef8d9089b9a45e08a37(global::SpreadsheetGear.Charts.IChart chart) : base(chart) { }
 }
-public class __nd4fe012e34da90638e4e5613
+internal class __nd4fe012e34da90638e4e5613 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddTrendlineCommand
 {
-	public __nd4fe012e34da90638e4e5613() { }
-	public __nd4fe012e34da90638e4e5613(object p0, object p1) { }
+	internal __nd4fe012e34da90638e4e5613(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-public class ⴹ
+internal class ⴹ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesDeleteCommand
 {
-	public ⴹ() { }
-	public ⴹ(object p0, object p1) { }
+	internal ⴹ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-public class ⶒ
+internal class ⶒ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.TrendlineDeleteCommand
 {
-	public ⶒ() { }
-	public ⶒ(object p0, object p1) { }
+	internal ⶒ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ITrendline trendline) : base(chart, trendline) { }
 }
 } 
 partial class 㢥 { 
@@ -44,6 +40,7 @@ public class 㢲
 {
 	public 㢲() { }
 	public 㢲(object p0, object p1) { }
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::㢥.㢲 value) => default;
 }
 } 
 partial class 僻 { 
@@ -54,12 +51,6 @@ partial class 僻 {
 partial class 冭 { 
 	public dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
-} 
-partial class 分 { 
-public class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-}
 } 
 partial class 哎 { 
 public interface IFillModel
@@ -193,6 +184,7 @@ public class SetSeriesData
 {
 	public SetSeriesData() { }
 	public SetSeriesData(object p0, object p1) { }
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Commands.ChartCommands.SetSeriesData value) => default;
 	public virtual dynamic DisplayException { get; set; }
 	public virtual dynamic NewBubbleSizes { get; set; }
 	public virtual dynamic NewName { get; set; }
@@ -202,6 +194,17 @@ public class SetSeriesData
 } 
 partial class Command { 
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.SheetCommands.SheetProtectionCommand? value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.AddHyperlinkCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.SetHyperlinkCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Advanced.Cells.SetTop10Command value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Advanced.Cells.SetUniqueValuesCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::CreateConditionCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Charts.Renderers.CriterionCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Charts.TrendlineCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.ClearValidationCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.RangeValidationCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.ConditionCommand value) => default;
+	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.AddConditionCommand value) => default;
 } 
 }
 namespace SpreadsheetGear.Drawing
@@ -245,7 +248,6 @@ internal interface IEditorFactory
 namespace SpreadsheetGear.Windows.Shapes
 {
 partial class 曢 { 
-	internal virtual global::System.Threading.Tasks.Task 舀(global::UiJob P_0, global::SpreadsheetGear.Shapes.IShape P_1, bool P_2) => default;
 	public dynamic __nd3d5aef8d9089b9a45e08a37() => default;
 } 
 }

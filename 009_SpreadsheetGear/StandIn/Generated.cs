@@ -126,7 +126,7 @@ partial class 冭 {
 partial class 分 { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic cpj { get; set; }
-	public dynamic 矫() => default;
+	internal virtual global::SpreadsheetGear.崦 矫() => default;
 } 
 partial class 分 { partial class gp { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
@@ -162,7 +162,8 @@ partial class 溈 {
 partial class 满 { 
 	public dynamic __n0f2e93d0abc8becb5d4f6357(object p0) => default;
 	public dynamic __na6bc8b73adba120563242f72(object p0, object p1) => default;
-	public static explicit operator global::满(global::牛 value) => default;
+	public static implicit operator global::满(global::牛 value) => default;
+	public static implicit operator global::满(global::漺 value) => default;
 } 
 public class __n5025587e3e1976e895d409cb : global::딨
 {
@@ -261,41 +262,6 @@ public class fw
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::㪻.fw value) => default;
 	public virtual dynamic btw() => default;
 }
-}
-public class 詥
-{
-	public 詥() { }
-	internal virtual bool ꊻ() => default;
-	internal virtual global::SpreadsheetGear.谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
-	internal virtual global::SpreadsheetGear.谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
-	internal virtual global::SpreadsheetGear.豻 __n6a5abaa672b663831646373f() => default;
-	internal virtual global::躑 鰠() => default;
-	internal virtual global::謗 麏() => default;
-	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
-	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) => default;
-	internal virtual global::謗 龚(global::SpreadsheetGear.Shapes.ShapeType type) => default;
-	internal virtual int __ne43308f9eb04022f2d19cbb3(global::SpreadsheetGear.Color.KnownColor kc) => default;
-	internal virtual int 鶄(global::蚒 mode, global::我 font) => default;
-	internal virtual void 鱹() { }
-	internal virtual void 鿳(global::SpreadsheetGear.IPageSetup pageSetup) { }
-	internal virtual void ꁌ(global::SpreadsheetGear.緡 isr, global::我 font, bool autoFit, int colSpan) { }
-	internal virtual void ꂥ(global::SpreadsheetGear.Charts.IChart chart) { }
-	internal virtual void ꃾ(global::蚒 mode, string str, global::我 font, out double width, out double height) { width = default; height = default; }
-	internal virtual void ꅗ(global::蚒 mode, string str, global::我 font, double maxWidth, out double width, out double height) { width = default; height = default; }
-	internal virtual void ꆰ(global::蚒 mode, global::SpreadsheetGear.硑.__nd3d5aef8d9089b9a45e08a37[] genAlign, ref global::SpreadsheetGear.硑 ct, global::我 font, int merges, double indentSize, out double width, out double height) { width = default; height = default; }
-	internal virtual void ꈉ(global::딨 wpaMeas) { }
-	internal virtual void ꉢ(global::蚒 mode, string str, global::我 font, out double width, out double height) { width = default; height = default; }
-	internal virtual void ꌔ(global::謗 graphic, global::鄀 layout, double zoom, bool horzFlip, bool vertFlip) { }
-	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public virtual dynamic __n3acd49dc108b274cd968b1cf { get; set; }
-	public virtual dynamic __na51d692a2a39900fb89d01f7() => default;
-	public virtual dynamic __na51d692a2a39900fb89d01f7(object p0) => default;
-	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;
-	public virtual dynamic __nc2d5df78c1455fd4954029ed(object p0) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
-	public virtual dynamic tk { get; set; }
-	public 詥(object p0) { }
 }
 public interface 墡
 {
@@ -666,7 +632,7 @@ public class WpfBrush : global::SpreadsheetGear.Brush
 	public virtual dynamic Brush { get; set; }
 	public virtual dynamic Matches(object p0) => default;
 }
-public class 孩
+public partial class 孩
 {
 	public 孩() { }
 	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;

@@ -57,6 +57,7 @@ public class GalleryItem
 	internal virtual string ToolTip { get; set; }
 	internal virtual void DrawItem(global::SpreadsheetGear.RenderContext context, global::System.Drawing.Graphics graphics, global::GalleryMetrics metrics, global::System.Drawing.Rectangle bounds, bool hovered, bool selected) { }
 	public GalleryItem(object p0) { }
+	internal global::System.Drawing.Rectangle Bounds { get; set; }
 	public virtual dynamic DrawBorder(object p0, object p1, object p2, object p3) => default;
 }
 public class HorizontalLine : global::System.Windows.Forms.Control
@@ -75,7 +76,12 @@ public class ItemListBoxItem
 	public ItemListBoxItem() { }
 	internal virtual string Text { get; set; }
 	internal virtual void DrawItem(global::ItemListRenderer renderer, global::System.Drawing.Graphics g, global::ItemMapper itemMapper, global::System.Drawing.Rectangle r, bool comboBoxItemsHaveFocusRectangle, bool drawItemsWithDisabledForeColor) { }
-	public ItemListBoxItem(object p0) { }
+	private readonly int index;
+	public ItemListBoxItem(int index) { this.index = index; }
+	internal int Index() => index;
+	internal void Visible(bool value) { }
+	internal void Bounds(global::System.Drawing.Rectangle value) { }
+	internal void DrawBorder(global::System.Drawing.Graphics g, global::System.Drawing.Rectangle r, bool focusRectangle, bool disabled) { }
 }
 public class Line : global::System.Windows.Forms.Control
 {
@@ -93,23 +99,18 @@ public class PickerItem
 	public PickerItem() { }
 	internal virtual string ToolTipText { get; set; }
 	internal virtual void Render(global::SpreadsheetGear.RenderContext context, global::System.Drawing.Graphics graphics, global::PickerLayout layout, global::System.Drawing.Rectangle bounds, bool inButton, bool enabled) { }
-	public PickerItem(object p0) { }
+	public PickerItem(int index) { Index = index; }
+	// The item's place in its list, the cell the layout gave it, and its focus and selection marks.
+	internal int Index { get; }
+	internal global::System.Drawing.Rectangle Bounds { get; set; }
+	internal bool Focused { get; set; }
+	internal bool Selected { get; set; }
+	internal virtual bool IsSelectable => true;
+	internal bool HitTest(int x, int y) => Bounds.Contains(x, y);
 }
-public class 茋 : global::System.Windows.Forms.Control
+public class 茋 : global::System.Windows.Forms.CheckBox
 {
 	public 茋() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckStateChanged;
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class 荤 : global::System.Windows.Forms.Control
 {
@@ -173,11 +174,6 @@ public class CheckBox : global::System.Windows.Forms.Control
 public class DesignerMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 {
 	public DesignerMenuItem() { }
-	public static implicit operator string(global::RENNOTIA.Windows.Forms.DesignerMenuItem value) => default;
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Tag { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual event global::System.EventHandler Click;
 }
 public class RadioButton : global::System.Windows.Forms.Control
 {
@@ -234,20 +230,9 @@ public class AutosizingRadioButton : global::System.Windows.Forms.Control
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class CheckBoxWithThreeStates : global::System.Windows.Forms.Control
+public class CheckBoxWithThreeStates : global::System.Windows.Forms.CheckBox
 {
 	public CheckBoxWithThreeStates() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Margin { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckStateChanged;
 }
 public class ColorPicker : global::System.Windows.Forms.Control, global::SpreadsheetGear.IColorPicker
 {
@@ -260,7 +245,7 @@ public class DropDownButtonControl : global::System.Windows.Forms.Control
 {
 	public DropDownButtonControl() { }
 	public DropDownButtonControl(object p0, object p1) { }
-	public virtual dynamic GetDropDown() => default;
+	public virtual global::System.Windows.Forms.ToolStripDropDown GetDropDown() => default;
 	public virtual dynamic GetModel() => default;
 	public virtual dynamic Invalidate() => default;
 }
@@ -480,6 +465,7 @@ public class WorkbookWindowBase : global::System.Windows.Forms.Form, global::Spr
 	public virtual dynamic GetActiveCell() => default;
 	public virtual dynamic GetActiveSheet() => default;
 	public virtual dynamic GetActiveWorkbook() => default;
+	public virtual global::SpreadsheetGear.IWorkbook MyWorkbook => GetActiveWorkbook();
 	public virtual dynamic GetActiveWorksheet() => default;
 	public virtual dynamic GetRangeSelection() => default;
 	public virtual dynamic GetShapeSelection() => default;
@@ -676,21 +662,9 @@ public class ArrowheadStylePicker : global::System.Windows.Forms.Control
 	public virtual dynamic Text { get; set; }
 	public virtual dynamic Worksheet { get; set; }
 }
-public class CheckBoxEx : global::System.Windows.Forms.Control
+public class CheckBoxEx : global::System.Windows.Forms.CheckBox
 {
 	public CheckBoxEx() { }
-	public virtual dynamic Anchor { get; set; }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Margin { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckStateChanged;
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class DashStylePicker : global::System.Windows.Forms.Control
 {
@@ -795,33 +769,13 @@ public class OptionButton : global::System.Windows.Forms.Control
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class OptionCheckBox : global::System.Windows.Forms.Control
+public class OptionCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public OptionCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Margin { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class OptionRadioButton : global::System.Windows.Forms.Control
+public class OptionRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public OptionRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class PanelCheckBox : global::System.Windows.Forms.Control
 {

@@ -9,9 +9,6 @@
 partial class __n26105a95c99d4febb64daa02 { 
 	public static dynamic OKCancel { get; set; }
 } 
-partial class ㅥ { 
-	public static dynamic OK { get; set; }
-} 
 partial class 㑹 { 
 } 
 partial class 㒆 { 
@@ -57,40 +54,8 @@ partial class 㶃 {
 	public dynamic Cancel { get; set; }
 	public dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
 } 
-partial class 䬒 { 
-	public static dynamic Cells { get; set; }
-	public static dynamic Grid { get; set; }
-	public static dynamic Overlay { get; set; }
-	public static dynamic Selection { get; set; }
-	public static dynamic Shapes { get; set; }
-	public static dynamic Sheet { get; set; }
-} 
 partial class 伾 { 
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-} 
-partial class 剟 { 
-	internal virtual global::SpreadsheetGear.䌓 硄() => default;
-	internal virtual global::SpreadsheetGear.崦 矫() => default;
-	internal virtual global::System.Threading.Tasks.Task ProcessKeyAsync(global::UiJob A_0, object A_1, global::SpreadsheetGear.㯆 A_2) => default;
-	internal virtual global::System.Threading.Tasks.Task RefreshAsync(global::UiJob A_0) => default;
-	internal virtual global::System.Threading.Tasks.Task 穚(global::UiJob A_0) => default;
-	internal virtual void 碝(bool A_0) { }
-	internal virtual void 祏() { }
-	internal virtual void 禨() { }
-	internal virtual void 稁(object A_0, global::匑 A_1) { }
-	public dynamic ProcessKeyAsync(object p0, object p1, object p2) => default;
-	public dynamic RefreshAsync(object p0) => default;
-	public dynamic __nc2d5df78c1455fd4954029ed() => default;
-	public dynamic __nc4a40ea8fe35627476f7f8cb() => default;
-	public dynamic __nc7445d8d9791d5c6b618d16d() => default;
-	public dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public dynamic __nf948e5fa7573f70eb0bf311f() => default;
-	public dynamic Ⱞ() => default;
-	public dynamic Ⳡ() => default;
-	public dynamic ⶒ() => default;
-	public dynamic ㅥ() => default;
-	public dynamic 磶(object p0) => default;
-	public dynamic 穚(object p0) => default;
 } 
 partial class 匑 { 
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
@@ -191,9 +156,6 @@ partial class 냼 {
 	public dynamic 㗪() => default;
 	public dynamic 㙃() => default;
 } 
-partial class 냼 { partial class __nd3d5aef8d9089b9a45e08a37 { 
-	public static dynamic Clipped { get; set; }
-} } 
 partial class 쿭 { 
 	public static dynamic Axis { get; set; }
 	public static dynamic AxisTitle { get; set; }
@@ -230,7 +192,7 @@ partial interface 尛 {
 partial interface 廣 { 
 	dynamic AllowWorkbookDesigner { get => default; set { } }
 	dynamic 㠀(object p0) => default;
-	dynamic 㢲(object p0, object p1) => default;
+	void 㢲(global::UiJob.__nd3d5aef8d9089b9a45e08a37 p0, global::System.Action<global::UiJob> p1) { }
 	dynamic 䫆() => default;
 	dynamic 䯑() => default;
 	dynamic 䲃() => default;
@@ -240,13 +202,6 @@ partial interface 廣 {
 	dynamic 妹() => default;
 	dynamic 帾() => default;
 } 
-public class AboveAverageCommand
-{
-	public AboveAverageCommand() { }
-	public AboveAverageCommand(object p0, object p1) { }
-	public virtual dynamic SetAboveBelow(object p0) => default;
-	public virtual dynamic SetNumStdDev(object p0) => default;
-}
 public class ArrowLine
 {
 	public ArrowLine() { }
@@ -283,7 +238,7 @@ public class RangeBorders : global::BorderSource
 	public RangeBorders(object p0) { }
 }
 }
-public class CachingRendererBase
+public class CachingRendererBase : global::汲
 {
 	public CachingRendererBase() { }
 	internal virtual global::System.Threading.Tasks.Task EndRender(global::UiJob A_0, global::SpreadsheetGear.RenderRequest A_1) => default;
@@ -302,20 +257,6 @@ public class ChartTypeItem
 {
 	public ChartTypeItem() { }
 	public virtual dynamic ChartKind() => default;
-}
-public class ColorChoice : global::SpreadsheetGear.Shapes.ColorFormat
-{
-	public ColorChoice() { }
-	public static dynamic Automatic { get; set; }
-	public static dynamic None { get; set; }
-	public static implicit operator global::SpreadsheetGear.Drawing.SwatchColor(global::ColorChoice value) => default;
-	public virtual dynamic GetColor(object p0, object p1) => default;
-}
-public class ColorScaleCommand
-{
-	public ColorScaleCommand() { }
-	public ColorScaleCommand(object p0, object p1) { }
-	public virtual dynamic SetScaleType(object p0) => default;
 }
 public class ColorScaleSpecific
 {
@@ -363,24 +304,6 @@ public class DialogHelper
 	public static dynamic SetCheckBoxState(object p0, object p1, object p2, object p3) => default;
 	public static dynamic SetRadioChecked(object p0, object p1, object p2) => default;
 	public static dynamic SetVisibleEnabled(object p0, object p1, object p2) => default;
-}
-public class DialogUtils
-{
-	public DialogUtils() { }
-	public static dynamic AboveAverageToText(object p0, object p1) => default;
-	public static dynamic ColorScaleTypeToText(object p0) => default;
-	public static dynamic FillItems(object p0, object p1) => default;
-	public static dynamic FormatConditionOperatorToText(object p0) => default;
-	public static dynamic FormatConditionOperatorsToText(object p0) => default;
-	public static dynamic ParseAboveAverage(object p0, out global::SpreadsheetGear.AboveBelow p1, out int p2) { p1 = default; p2 = default; return default; }
-	public static dynamic ParseColorScaleType(object p0) => default;
-	public static dynamic ParseFormatConditionOperator(object p0) => default;
-	public static dynamic SelectItem(object p0, object p1, object p2) => default;
-	public static dynamic SetBindingText(object p0, object p1) => default;
-	public static dynamic ToTextList(object p0) => default;
-public enum AboveAverageList { Length }
-public enum ColorScaleTypeList { Length }
-public enum FormatConditionOperatorList { Length }
 }
 public class DialogueContext : global::SpreadsheetGear.Windows.Forms.IPanelHost
 {
@@ -656,13 +579,13 @@ public class UiHelper
 	public static dynamic ToKeyShortcut(object p0) => default;
 	public static dynamic ToMouseInfo(object p0) => default;
 	public static dynamic TopBottomToText(object p0) => default;
-public enum DupeUniqueList { Length }
-public enum TopBottomList { Length }
+	public static readonly global::SpreadsheetGear.DupeUnique[] DupeUniqueList = { global::SpreadsheetGear.DupeUnique.Dupe, global::SpreadsheetGear.DupeUnique.Unique };
+	public static readonly global::SpreadsheetGear.TopBottom[] TopBottomList = { global::SpreadsheetGear.TopBottom.Top, global::SpreadsheetGear.TopBottom.Bottom };
 }
-public class UiJob
+public partial class UiJob
 {
 	public UiJob() { }
-	public static dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
+public enum __nd3d5aef8d9089b9a45e08a37 { Immediate, Normal, ContextMenuOpening }
 	public virtual dynamic ObservedWorkbookView { get; set; }
 	public virtual dynamic Resume(object p0) => default;
 	public virtual dynamic SetResult(object p0) => default;
@@ -777,7 +700,7 @@ public class 檵
 	public 檵() { }
 	public 檵(object p0, object p1) { }
 }
-public class 泋
+public class 泋 : global::汲
 {
 	public 泋() { }
 	public 泋(object p0) { }
@@ -808,45 +731,12 @@ public class 灅
 	public 灅() { }
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
 }
-public class 烷
-{
-	public 烷() { }
-	internal virtual bool IsHidden() => default;
-	internal virtual double DefaultHeight() => default;
-	internal virtual global::攥 CreateNextCell(bool last) => default;
-	public virtual dynamic Ⱞ() => default;
-	public 烷(object p0) { }
-}
-public class 畼
-{
-	public 畼() { }
-	public virtual dynamic Bounds(object p0) => default;
-	public 畼(object p0, object p1, object p2) { }
-}
 public class 稁
 {
 	public 稁() { }
 	public 稁(object p0, object p1) { }
 }
-public class 籰
-{
-	public 籰() { }
-	public static dynamic vj(object p0) => default;
-	public static dynamic vl(object p0) => default;
-	public static dynamic vm(object p0) => default;
-	public static dynamic vn(object p0) => default;
-	public virtual dynamic vh(object p0) => default;
-	public virtual dynamic vi() => default;
-	public virtual dynamic vk() => default;
-	public virtual dynamic vl() => default;
-	public virtual dynamic vm() => default;
-	public 籰(object p0) { }
-}
-public class 羑
-{
-	public 羑() { }
-	public static explicit operator global::羑(int value) => default;
-}
+public enum 羑 { Angle, Orientation }
 public class 羞
 {
 	public 羞() { }
@@ -854,7 +744,7 @@ public class 羞
 	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0, object p1) => default;
 	public 羞(object p0, object p1, object p2, object p3, object p4) { }
 }
-public class 舀
+public class 舀 : global::SpreadsheetGear.RenderContext
 {
 	public 舀() { }
 	public static dynamic aab(object p0, ref global::舀 p1) => default;
@@ -912,10 +802,10 @@ public class 艙
 	public static dynamic aac(object p0, out global::SpreadsheetGear.Windows.Forms.쓍 p1, out global::SpreadsheetGear.Windows.Forms.옱 p2, out dynamic p3) { p1 = default; p2 = default; p3 = default; return default; }
 	public static dynamic aah(object p0) => default;
 	public static dynamic aah(object p0, object p1) => default;
-public enum FontStyles { Count, Bold }
-public enum ValidationAlertStyleList { Length }
-public enum ValidationOperatorList { Length }
-public enum ValidationTypeList { Length }
+	public static global::System.Collections.Generic.List<string> FontStyles { get; set; }
+	public static global::SpreadsheetGear.ValidationAlertStyle[] ValidationAlertStyleList { get; set; }
+	public static global::SpreadsheetGear.ValidationOperator[] ValidationOperatorList { get; set; }
+	public static global::SpreadsheetGear.ValidationType[] ValidationTypeList { get; set; }
 }
 public class 袛
 {
@@ -1051,8 +941,8 @@ public enum EditorFocusKind { ShapeText, CellText }
 public enum FocusMode { Default }
 public enum GradientColor { FromCenter, FromCornerUpperRight, FromCornerUpperLeft, FromCornerLowerRight, FromCornerLowerLeft }
 public enum GradientKind { Linear, Rectangular, Radial, Path }
-public enum NumericFormat { Integer, Double }
-public enum PanelState { Validation }
+public static class NumericFormat { public const global::SpreadsheetGear.Windows.Forms.NumberType Integer = global::SpreadsheetGear.Windows.Forms.NumberType.Int32, Double = global::SpreadsheetGear.Windows.Forms.NumberType.Double; }
+public class PanelState { }
 public enum 㸵 { NarrowShort, NarrowMedium, NarrowLong, MediumShort, MediumMedium, MediumLong, WideShort, WideMedium, WideLong }
 public enum 以 { NewWindow, ArrangeWindows, HideWindow, UnhideWindow, SwitchWindow }
 public interface IColorSwatchPicker
@@ -1170,7 +1060,10 @@ public class DpiAndBoundsInfo
 public class EnumDetail<T0>
 {
 	public EnumDetail() { }
-	public EnumDetail(object p0, object p1) { }
+	public EnumDetail(string text, T0 value) { Text = text; Value = value; }
+	// The text shown for the enum value and the value itself.
+	public string Text { get; }
+	public T0 Value { get; }
 }
 public class GotoDialog
 {
@@ -1229,7 +1122,7 @@ public class RowUnhideCommand
 public class SheetProtectionDialog
 {
 	public SheetProtectionDialog() { }
-	public virtual dynamic GetChartSheetInfo(out string p0, out global::SpreadsheetGear.Permission p1) { p0 = default; p1 = default; return default; }
+	public virtual bool GetChartSheetInfo(out string p0, out global::SpreadsheetGear.Permission p1) { p0 = default; p1 = default; return default; }
 	public virtual dynamic GetWorksheetInfo(out string p0, out global::SpreadsheetGear.SheetProtection p1, out global::SpreadsheetGear.EnableSelection p2) { p0 = default; p1 = default; p2 = default; return default; }
 }
 public class SortExplorer
@@ -1278,7 +1171,6 @@ public class 靂
 	public static explicit operator global::RENNOTIA.Windows.Forms.靂(int value) => default;
 	public static explicit operator uint(global::RENNOTIA.Windows.Forms.靂 value) => default;
 }
-public enum RelativeStartLocation { IsEmpty }
 public interface IWorkbookDesigner
 {
 }
@@ -1390,9 +1282,6 @@ partial class Factory {
 	public static dynamic CheckFramework() => default;
 	public static dynamic GetWorkbookSet(object p0) => default;
 } 
-partial class Icon { 
-	public static explicit operator global::SpreadsheetGear.Icon(int value) => default;
-} 
 partial class RangeHelper { 
 	public static dynamic Contains(object p0, object p1) => default;
 	public static dynamic EmptyRange(object p0) => default;
@@ -1422,31 +1311,6 @@ partial class UiContext {
 partial class UiTask { 
 	public static dynamic Wait(object p0, object p1) => default;
 	public static dynamic Wait<T0>(object p0, object p1) => default;
-} 
-partial class ValidationOperator { 
-	public static dynamic Between { get; set; }
-	public static dynamic Equal { get; set; }
-	public static dynamic Greater { get; set; }
-	public static dynamic GreaterEqual { get; set; }
-	public static dynamic GreaterThan { get; set; }
-	public static dynamic GreaterThanOrEqual { get; set; }
-	public static dynamic Less { get; set; }
-	public static dynamic LessEqual { get; set; }
-	public static dynamic LessThan { get; set; }
-	public static dynamic LessThanOrEqual { get; set; }
-	public static dynamic NotBetween { get; set; }
-	public static dynamic NotEqual { get; set; }
-} 
-partial class ValidationType { 
-	public static dynamic AnyValue { get; set; }
-	public static dynamic Custom { get; set; }
-	public static dynamic Date { get; set; }
-	public static dynamic Decimal { get; set; }
-	public static dynamic Integer { get; set; }
-	public static dynamic List { get; set; }
-	public static dynamic TextLength { get; set; }
-	public static dynamic Time { get; set; }
-	public static dynamic WholeNumber { get; set; }
 } 
 partial class ValueList<T0> { 
 	public dynamic Initialize(object p0) => default;
@@ -1499,13 +1363,13 @@ partial interface IFindReplaceDialog {
 } 
 partial interface IFormatCondition { 
 	dynamic AboveAverage { get => default; set { } }
-	dynamic AppliesTo { get => default; set { } }
+	global::SpreadsheetGear.IRange AppliesTo { get => default; set { } }
 	dynamic ColorScale { get => default; set { } }
 	dynamic Databar { get => default; set { } }
-	dynamic Formula1 { get => default; set { } }
-	dynamic Formula2 { get => default; set { } }
-	dynamic Operator { get => default; set { } }
-	dynamic StopIfTrue { get => default; set { } }
+	string Formula1 { get => default; set { } }
+	string Formula2 { get => default; set { } }
+	global::SpreadsheetGear.FormatConditionOperator Operator { get => default; set { } }
+	bool StopIfTrue { get => default; set { } }
 	dynamic Top10 { get => default; set { } }
 	dynamic Type { get => default; set { } }
 	dynamic UniqueValues { get => default; set { } }
@@ -1851,45 +1715,10 @@ public class CommandTarget : global::SpreadsheetGear.Windows.Forms.IPanelHost
 	public CommandTarget() { }
 	public static implicit operator global::SpreadsheetGear.CommandTarget(global::爂 value) => default;
 }
-public class CommonCellsWorksheetControl
-{
-	public CommonCellsWorksheetControl() { }
-	internal virtual global::SpreadsheetGear.CommonCellsWorksheetWindow CreateWorksheetWindow() => default;
-	internal virtual global::SpreadsheetGear.DrawingMode CreateDrawingMode(global::SpreadsheetGear.ShapeRendering.ShapeGeometryFactory geometryFactory, global::SpreadsheetGear.Shapes.IShape initialShape) => default;
-	internal virtual global::SpreadsheetGear.DrawingMode CreateShapeEditMode(global::SpreadsheetGear.ShapeRendering.ShapeGeometryFactory geometryFactory, global::SpreadsheetGear.Shapes.IShape initialShape) => default;
-	internal virtual global::SpreadsheetGear.EditorView CreateEditor() => default;
-	internal virtual global::SpreadsheetGear.SelectionView CreateSelectionView() => default;
-	internal virtual void OnWorksheetChanged(global::SpreadsheetGear.WorksheetChange change) { }
-	public CommonCellsWorksheetControl(object p0) { }
-	public virtual dynamic GetEditorContext() => default;
-	public virtual dynamic GetEditorState() => default;
-	public virtual dynamic GetHost() => default;
-	public virtual dynamic GetSelectionContext() => default;
-	public virtual dynamic GetWorksheetWindow() => default;
-	public virtual dynamic IsActive() => default;
-	public virtual dynamic OnWorksheetChanged(object p0) => default;
-}
-public class CommonCellsWorksheetWindow
-{
-	public CommonCellsWorksheetWindow() { }
-	internal virtual global::SpreadsheetGear.EditorView CreateCellEditor(global::SpreadsheetGear.EditorKind kind) => default;
-	internal virtual global::SpreadsheetGear.RowColumnView CreateRowColumn() => default;
-	internal virtual global::SpreadsheetGear.ViewFactoryBase CreateViewFactory() => default;
-	public CommonCellsWorksheetWindow(object p0, object p1) { }
-	public virtual dynamic GetCellEditorContext() => default;
-	public virtual dynamic GetRowColumnContext() => default;
-	public virtual dynamic GetViewFactoryContext() => default;
-}
 public class ConditionCommand
 {
 	public ConditionCommand() { }
 	public ConditionCommand(object p0, object p1) { }
-}
-public class ConditionEditCommand
-{
-	public ConditionEditCommand() { }
-	public ConditionEditCommand(object p0, object p1) { }
-	public virtual dynamic SetValue(object p0) => default;
 }
 public class ConditionalFormatTagType
 {
@@ -1910,10 +1739,9 @@ public class ControlFormatBinder
 	public ControlFormatBinder(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8, object p9, object p10, object p11) { }
 	public virtual dynamic Refresh() => default;
 }
-public class ControlPanelState
+public partial class ControlPanelState : global::PanelState
 {
 	public ControlPanelState() { }
-	public static implicit operator global::PanelState(global::SpreadsheetGear.ControlPanelState value) => default;
 	public virtual dynamic SelectedIndex() => default;
 	public virtual dynamic SetSelectedIndex(object p0) => default;
 	public virtual dynamic SetValidationProperties(object p0) => default;
@@ -2206,11 +2034,11 @@ public class FormHelper
 	public static dynamic SetListItems(object p0, object p1) => default;
 	public static dynamic SetSwatchColor(object p0, object p1, object p2) => default;
 	public static dynamic ToTextList(object p0) => default;
-public enum ConditionValueDataBarMaxTypesList { Length }
-public enum ConditionValueDataBarMinTypesList { Length }
-public enum DataBarBorderTypeList { Length }
-public enum DataBarFillTypeList { Length }
-public enum DataBarNegativeColorTypeList { Length }
+	public static global::SpreadsheetGear.ConditionValueTypes[] ConditionValueDataBarMaxTypesList { get; set; }
+	public static global::SpreadsheetGear.ConditionValueTypes[] ConditionValueDataBarMinTypesList { get; set; }
+	public static global::SpreadsheetGear.DataBarBorderType[] DataBarBorderTypeList { get; set; }
+	public static global::SpreadsheetGear.DataBarFillType[] DataBarFillTypeList { get; set; }
+	public static global::SpreadsheetGear.DataBarNegativeColorType[] DataBarNegativeColorTypeList { get; set; }
 }
 public class FormOptions
 {
@@ -2264,6 +2092,8 @@ public class IconSetGalleryItem
 {
 	public IconSetGalleryItem() { }
 	public IconSetGalleryItem(object p0, object p1, object p2) { }
+	private global::System.Drawing.Rectangle bounds;
+	public void Bounds(global::System.Drawing.Rectangle value) => bounds = value;
 }
 public class IconSetPanel
 {
@@ -2585,31 +2415,11 @@ public class SeriesValues
 {
 	public SeriesValues() { }
 }
-public class SetDataRangeCommand
-{
-	public SetDataRangeCommand() { }
-	public SetDataRangeCommand(object p0, object p1, object p2) { }
-}
-public class SetDisplayOptionsCommand
-{
-	public SetDisplayOptionsCommand() { }
-	public SetDisplayOptionsCommand(object p0, object p1, object p2) { }
-}
-public class SetDocumentPropertyCommand
-{
-	public SetDocumentPropertyCommand() { }
-	public SetDocumentPropertyCommand(object p0, object p1, object p2) { }
-}
 public class SetHyperlinkCommand
 {
 	public SetHyperlinkCommand() { }
 	public SetHyperlinkCommand(object p0) { }
 	public virtual dynamic GetHyperlink() => default;
-}
-public class SetPropertyCommand
-{
-	public SetPropertyCommand() { }
-	public SetPropertyCommand(object p0, object p1, object p2) { }
 }
 public class Shape
 {
@@ -2644,14 +2454,14 @@ public class ShapeUpdateContext
 {
 	public ShapeUpdateContext() { }
 }
-public class ShapeViewDef
+public struct ShapeViewDef
 {
-	public ShapeViewDef() { }
-	public ShapeViewDef(object p0, object p1, object p2, object p3) { }
-	public virtual dynamic Bottom { get; set; }
-	public virtual dynamic Right { get; set; }
-	public virtual dynamic X { get; set; }
-	public virtual dynamic Y { get; set; }
+	private int width, height;
+	public ShapeViewDef(int x, int y, int width, int height) { X = x; Y = y; this.width = width; this.height = height; }
+	public int X { get; set; }
+	public int Y { get; set; }
+	public int Right => X + width;
+	public int Bottom => Y + height;
 }
 public class ShapesCore
 {
@@ -2814,18 +2624,6 @@ public class TimePeriodPanel
 	public virtual dynamic CreateCommand() => default;
 	public virtual dynamic RefreshPanel() => default;
 }
-public class Tool
-{
-	public Tool() { }
-	public static dynamic FormatConditionTypeToText(object p0) => default;
-	public static dynamic FormatConditionTypesToText(object p0) => default;
-	public static dynamic ParseFormatConditionType(object p0) => default;
-	public static dynamic SelectListItem(object p0, object p1, object p2) => default;
-	public static dynamic SetBindingText(object p0, object p1) => default;
-	public static dynamic SetCheckBoxState(object p0, object p1, object p2, object p3) => default;
-	public static dynamic SetListItems(object p0, object p1) => default;
-public enum FormatConditionTypeList { Length }
-}
 public class UIHelpers
 {
 	public UIHelpers() { }
@@ -2875,10 +2673,6 @@ public class ValidatingHandler : global::㴪
 {
 	public ValidatingHandler() { }
 	public ValidatingHandler(global::System.Func<global::UiJob, object, global::SpreadsheetGear.ValidatingEventArgs, global::System.Threading.Tasks.Task> p0) { }
-}
-public class ViewFactoryBase
-{
-	public ViewFactoryBase() { }
 }
 public class WorkbookCommand
 {
@@ -2960,23 +2754,7 @@ public class 㚜
 	public 㚜() { }
 	public virtual dynamic IsLinked { get; set; }
 }
-public class 㩢
-{
-	public 㩢() { }
-public class __n8ef59e451053c3625cb5d1c4
-{
-	public __n8ef59e451053c3625cb5d1c4() { }
-	public __n8ef59e451053c3625cb5d1c4(object p0, object p1, object p2, object p3) { }
-}
-}
-public class 䁋
-{
-	public 䁋() { }
-	public static bool operator !=(global::SpreadsheetGear.䁋 a, int b) => default;
-	public static bool operator ==(global::SpreadsheetGear.䁋 a, int b) => default;
-	public static explicit operator int(global::SpreadsheetGear.䁋 value) => default;
-	public static implicit operator global::SpreadsheetGear.䁋(int value) => default;
-}
+[global::System.Flags] public enum 䁋 { }
 public class 俰
 {
 	public 俰() { }
@@ -2989,6 +2767,10 @@ public class 參
 public class AlignmentOptions
 {
 	public AlignmentOptions() { }
+public class __nbc987b8a2ef6c371173c3c4c : global::SpreadsheetGear.參.AlignmentOptions
+{
+	public __nbc987b8a2ef6c371173c3c4c(object p0) { }
+}
 }
 public class __nd4fe012e34da90638e4e5613
 {
@@ -3010,19 +2792,17 @@ public class __nd4fe012e34da90638e4e5613
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
 }
 }
-public class 嘿
-{
-	public 嘿() { }
-	public static bool operator !=(global::SpreadsheetGear.嘿 a, int b) => default;
-	public static bool operator ==(global::SpreadsheetGear.嘿 a, int b) => default;
-	public static explicit operator global::SpreadsheetGear.嘿(int value) => default;
-}
+public enum 嘿 { }
 public class 嚋
 {
 	public 嚋() { }
 public class NumberFormatSource
 {
 	public NumberFormatSource() { }
+	public class NumberFormatOptions : global::SpreadsheetGear.嚋.NumberFormatSource
+	{
+		public NumberFormatOptions(object context) { }
+	}
 }
 public class __nd4fe012e34da90638e4e5613
 {
@@ -3086,11 +2866,6 @@ public class 碝
 	public virtual dynamic SetBorderStyle(object p0) => default;
 	public virtual dynamic SetColor(object p0) => default;
 }
-public class 郳
-{
-	public 郳() { }
-	public 郳(object p0) { }
-}
 public class 鍢 : global::尛
 {
 	public 鍢() { }
@@ -3129,7 +2904,7 @@ public enum ChartDataOptions { DisplayBlanksAs, PlotVisibleOnly }
 public enum ChartExplorerLayoutFlags { None, AxesNodes, SeriesNodes, All, CurrentPanel, TrendlineNodes }
 public enum ChartTypeCategory { Column, Line, Pie, Bar, Area, Scatter, Stock, Bubble, Radar, None, Doughnut, Surface }
 public enum ChartTypeGroup { Area, Area3D, Bar, Bar3D, Column, Column3D, Doughnut, Line, Line3D, Pie, Pie3D, Radar, Scatter, Surface }
-public enum ClipboardFormats { WorkbookData, SourceInfo }
+public static class ClipboardFormats { public const string WorkbookData = "WorkbookData"; public const string SourceInfo = "SourceInfo"; }
 public enum ConditionValueTypes { LowestValue, HighestValue, AutomaticMin, AutomaticMax, AutomaticMinimum, AutomaticMaximum, Number, Percent, Formula, Percentile }
 public enum ContainsOperator { Contains, DoesNotContain, BeginsWith, EndsWith }
 public enum ControlKind { Custom, Standard }
@@ -3149,10 +2924,9 @@ public enum FormatConditionOperator { Between, NotBetween, Equal, NotEqual, Grea
 public enum FormatConditionType { CellValue, Top10, AboveAverage, Expression, UniqueValues, TextString, BlanksCondition, TimePeriod, AboveAverageCondition, NoBlanksCondition, ErrorsCondition, NoErrorsCondition, ColorScale, IconSets, DataBar, IconSet, Blanks, NoBlanks, Errors, NoErrors }
 public enum FormatWorksheetTabColorChangeState { TabColor, Rename }
 public enum IconSet { ThreeTrafficLights1, ThreeTrafficLights2, ThreeSymbols2, FourCRV, FiveCRV, ThreeArrows, ThreeArrowsGray, ThreeSigns, ThreeTriangles, ThreeSymbols, ThreeFlags, ThreeStars, FourArrows, FourArrowsGray, FourTrafficLights, FourRedToBlack, FourRating, FiveRating, FiveArrows, FiveArrowsGray, FiveQuarters, FiveBoxes }
-public enum IntRange { PositiveIntegers }
 public enum LayoutFlags { WorkbookNodes, SheetNodes, DefinedNameNodes, DocumentPropertyNodes, CurrentPanel, PageSetupImageNodes, None, ConditionalFormatNodes, Panel, HyperlinkButtons, ValidationButtons }
 public enum MenuItemFlags { Clickable }
-public enum NumericStyle { Percent }
+public static class NumericStyle { public const global::SpreadsheetGear.Windows.Forms.NumberType Percent = global::SpreadsheetGear.Windows.Forms.NumberType.Int32; }
 public enum NumericValidatorKind { Double }
 public enum ObjectAction { ShapeAdded, ShapeRemoved, ShapeChanged, ChartChanged, NameChanged }
 public enum Order { DownThenOver, OverThenDown }
@@ -3174,19 +2948,18 @@ public enum StateChangeAction { ViewStateChange, ChartElementChange, FillFormatI
 public enum TControlPanel { Text, LinkedCell, ListFillRange, DropDownLines, Scroll, LargeChange, CheckedValue, IndeterminateValue }
 public enum TimePeriods { Yesterday, Today, Tomorrow, Last7days, LastWeek, ThisWeek, NextWeek, LastMonth, ThisMonth, NextMonth }
 public enum TopBottom { Top, Bottom }
-public enum ValueValidator { RealPoint }
+public static class ValueValidator { public const global::SpreadsheetGear.Windows.Forms.NumberType RealPoint = global::SpreadsheetGear.Windows.Forms.NumberType.DoubleNonNegative; }
 public enum WorkbookCloseState { Close }
 public enum WorkbookCreateNewState { Create, Load, Insert }
 public enum WorkbookStateChange { Saving, SaveComplete }
 public enum WorkbooksCollectionAction { Add, Remove, Replace }
-public enum XlBorderFlags { XlTop, XlBottom, XlLeft, XlRight, XlInsideVertical, XlInsideHorizontal, XlAny }
+[global::System.Flags] public enum XlBorderFlags { XlTop = 1, XlBottom = 2, XlLeft = 4, XlRight = 8, XlInsideVertical = 16, XlInsideHorizontal = 32, XlAny = 63 }
 public enum 㺎 { Editing }
-public enum 腎 { Integer }
 public enum 鑺 { __nbc987b8a2ef6c371173c3c4c }
 public interface IAboveAverage
 {
-	dynamic AboveBelow { get => default; set { } }
-	dynamic NumStdDev { get => default; set { } }
+	global::SpreadsheetGear.AboveBelow AboveBelow { get => default; set { } }
+	int NumStdDev { get => default; set { } }
 }
 public interface IBorder
 {
@@ -3302,6 +3075,7 @@ public interface IIconSet
 }
 public interface IIconSets
 {
+	global::SpreadsheetGear.IIconSet this[global::SpreadsheetGear.IconSet iconSet] { get => default; }
 }
 public interface ILayoutSource
 {
@@ -3392,7 +3166,7 @@ public interface IWorkbookWindow
 public interface IWorksheetControl
 {
 }
-public interface 崦
+public partial interface 崦
 {
 	bool 䋇() => default;
 	dynamic 㠀(object p0) => default;
@@ -3438,10 +3212,6 @@ partial interface IUIManager {
 	dynamic IsEvaluationVersion() => default;
 	dynamic WorkbookSet { get => default; set { } }
 } 
-public class DialogManagerDelegate
-{
-	public DialogManagerDelegate() { }
-}
 }
 namespace SpreadsheetGear.Advanced.Cells
 {
@@ -3538,63 +3308,8 @@ public class 穚
 }
 public enum RenderFlags { SheetDirty, GridDirty, OverlayDirty, CellsDirty, ShapesDirty, SelectionDirty }
 }
-namespace SpreadsheetGear.Calculation
-{
-public class Automatic
-{
-	public Automatic() { }
-}
-public class Manual
-{
-	public Manual() { }
-}
-public class SemiAutomatic
-{
-	public SemiAutomatic() { }
-}
-}
 namespace SpreadsheetGear.Charts
 {
-partial class AxisGroup { 
-	public dynamic GetAxis(object p0) => default;
-	public dynamic GetAxisTypes() => default;
-	public static dynamic Primary { get; set; }
-	public static dynamic Secondary { get; set; }
-public class Collection
-{
-	public Collection() { }
-	public virtual dynamic GetCount() => default;
-	public virtual dynamic GetItem(object p0) => default;
-}
-} 
-partial class AxisType { 
-	public static dynamic Category { get; set; }
-	public static dynamic Series { get; set; }
-	public static dynamic Value { get; set; }
-} 
-partial class CategoryType { 
-	public static dynamic AutomaticScale { get; set; }
-	public static dynamic CategoryScale { get; set; }
-	public static dynamic TimeScale { get; set; }
-} 
-partial class ChartElement { 
-	public static dynamic Axes { get; set; }
-	public static dynamic AxisTitle { get; set; }
-	public static dynamic Chart { get; set; }
-	public static dynamic ChartGroups { get; set; }
-	public static dynamic Culture { get; set; }
-	public static dynamic FillFormat { get; set; }
-	public static dynamic Label { get; set; }
-	public static dynamic Layout { get; set; }
-	public static dynamic Legend { get; set; }
-	public static dynamic LineFormat { get; set; }
-	public static dynamic ManualLayout { get; set; }
-	public static dynamic PlotArea { get; set; }
-	public static dynamic PlotAreaMargin { get; set; }
-	public static dynamic Series { get; set; }
-	public static dynamic SeriesCollection { get; set; }
-	public static dynamic Trendlines { get; set; }
-} 
 partial class ChartImpl { 
 	public dynamic GetDataOptions() => default;
 	public dynamic Workbook { get; set; }
@@ -3619,28 +3334,9 @@ partial class CommandValidator {
 	public dynamic WorkbookView() => default;
 	public dynamic WorksheetWindowInfo() => default;
 } 
-partial class DisplayBlanksAs { 
-	public static dynamic Interpolated { get; set; }
-	public static dynamic NotPlotted { get; set; }
-	public static dynamic Zero { get; set; }
-} 
 partial class EndStyleCap { 
 	public static dynamic Cap { get; set; }
 	public static dynamic NoCap { get; set; }
-} 
-partial class ErrorBarDirection { 
-	public static dynamic X { get; set; }
-	public static dynamic Y { get; set; }
-} 
-partial class ErrorBarInclude { 
-	public static dynamic Both { get; set; }
-	public static dynamic Minus { get; set; }
-	public static dynamic None { get; set; }
-	public static dynamic Plus { get; set; }
-} 
-partial class SizeRepresents { 
-	public static dynamic Area { get; set; }
-	public static dynamic Width { get; set; }
 } 
 partial class TickLabelPosition { 
 	public static dynamic None { get; set; }
@@ -3703,25 +3399,10 @@ public class AxisOptionCommand
 	public virtual dynamic SetReversePlotOrder(object p0) => default;
 	public virtual dynamic SetTickLabelPosition(object p0) => default;
 }
-public class AxisScaleCommand2
-{
-	public AxisScaleCommand2() { }
-	public AxisScaleCommand2(object p0, object p1) { }
-	public virtual dynamic SetMajorUnit(object p0, object p1) => default;
-	public virtual dynamic SetMaximumScale(object p0, object p1) => default;
-	public virtual dynamic SetMinimumScale(object p0, object p1) => default;
-	public virtual dynamic SetMinorUnit(object p0, object p1) => default;
-	public virtual dynamic SetScaleType(object p0, object p1) => default;
-}
 public class ChartTitleProxy
 {
 	public ChartTitleProxy() { }
 	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
-}
-public class ErrorBarCommand
-{
-	public ErrorBarCommand() { }
-	public ErrorBarCommand(object p0, object p1, object p2, object p3, object p4, object p5, object p6, object p7, object p8) { }
 }
 public class PanelChart : global::SpreadsheetGear.Windows.Forms.IPanelHost
 {
@@ -3741,25 +3422,10 @@ public class SeriesDesign
 	public virtual dynamic Values { get; set; }
 	public virtual dynamic XValues { get; set; }
 }
-public class SetCategoryTypeCommand
-{
-	public SetCategoryTypeCommand() { }
-	public SetCategoryTypeCommand(object p0, object p1, object p2, object p3) { }
-}
 public class SpreadsheetGearBaseForm : global::SpreadsheetGear.Windows.Forms.IPanelHost
 {
 	public SpreadsheetGearBaseForm() { }
 	public static implicit operator global::SpreadsheetGear.Charts.SpreadsheetGearBaseForm(global::爂 value) => default;
-}
-public class TitleTextCommand
-{
-	public TitleTextCommand() { }
-	public TitleTextCommand(object p0, object p1) { }
-}
-public class ToggleAxisCommand
-{
-	public ToggleAxisCommand() { }
-	public ToggleAxisCommand(object p0, object p1, object p2, object p3, object p4, object p5) { }
 }
 public class TrendlineCommand
 {
@@ -3784,8 +3450,7 @@ public class TrendlineData
 public enum AxisFeature { ReversePlotOrder, TickLabelPosition, MinimumMaximumScale, MajorMinorUnit, LogScale }
 public enum IpInfo { Smooth, Explosion }
 public enum IsInfo { SizeRepresents, HasDropLines, HasHiLoLines, HasUpDownBars, HasRadarAxisLabels, VaryByCategories, Overlap, GapWidth, GapDepth, FirstSliceAngle, DoughnutHoleSize }
-public enum NumericInputKind { Double }
-public enum PnlTextMaskType { Int, PositiveDouble, DoubleRange, Double }
+public static class PnlTextMaskType { public const global::SpreadsheetGear.Windows.Forms.NumberType Int = global::SpreadsheetGear.Windows.Forms.NumberType.Int32, PositiveDouble = global::SpreadsheetGear.Windows.Forms.NumberType.DoubleGreaterThanZero, DoubleRange = global::SpreadsheetGear.Windows.Forms.NumberType.DoubleGreaterThan, Double = global::SpreadsheetGear.Windows.Forms.NumberType.Double; }
 public enum RowCol { Columns, Rows }
 public enum 纆 { Column, Bar, Area, Radar, Line, Pie, XYScatter, Stock, Bubble }
 public interface IChartComponentBehavior
@@ -3818,7 +3483,7 @@ public interface ITrendlines
 	dynamic Count { get => default; set { } }
 	dynamic this[params object[] index] { get => default; set { } }
 }
-public interface IWinFormsServiceProvider
+public interface IWinFormsServiceProvider : global::SpreadsheetGear.Windows.Forms.IPanelHost
 {
 }
 }
@@ -4029,6 +3694,7 @@ partial class ArrowheadStyle {
 	public static dynamic Triangle { get; set; }
 } 
 partial class ColorFormat { 
+	public ColorFormat(object p0) { }
 	public dynamic GetKind() => default;
 	public dynamic GetSchemeIndex() => default;
 	public dynamic GetTransformCount() => default;
@@ -4037,7 +3703,7 @@ partial class ColorFormat {
 	public dynamic HasTransforms() => default;
 	public dynamic ToColor(object p0) => default;
 	public dynamic __n21c46a61a5a1bff62d72788a(object p0) => default;
-	public dynamic ⲇ() => default;
+	public global::System.Collections.Generic.IList<global::SpreadsheetGear.Shapes.ColorFormat.__nbc987b8a2ef6c371173c3c4c> ⲇ() => default;
 	public static dynamic ColorKind { get; set; }
 public class Builder
 {
@@ -4050,14 +3716,14 @@ public class Transform
 {
 	public Transform() { }
 	public Transform(object p0, object p1) { }
+public enum TransformType { LuminanceModulation, LuminanceOffset }
 }
 public class __nbc987b8a2ef6c371173c3c4c
 {
 	public __nbc987b8a2ef6c371173c3c4c() { }
+	public virtual dynamic __nd4fe012e34da90638e4e5613() => default;
+	public virtual dynamic __nd3d5aef8d9089b9a45e08a37() => default;
 }
-} 
-partial class FillType { 
-	public static dynamic Gradient { get; set; }
 } 
 partial class PixelRect { 
 	public dynamic Contains(object p0) => default;
@@ -4066,16 +3732,6 @@ partial class PixelRect {
 	public dynamic Width { get; set; }
 	public dynamic X { get; set; }
 	public dynamic Y { get; set; }
-} 
-partial class PresetGradientType { 
-	public static dynamic CalmWater { get; set; }
-	public static dynamic ChromeII { get; set; }
-	public static dynamic EarlySunset { get; set; }
-	public static dynamic GoldII { get; set; }
-	public static dynamic LateSunset { get; set; }
-	public static dynamic Mixed { get; set; }
-	public static dynamic RainbowII { get; set; }
-	public static explicit operator global::SpreadsheetGear.Shapes.PresetGradientType(int value) => default;
 } 
 partial class ShapeView { 
 	internal virtual global::SpreadsheetGear.CursorKind ShapeCursor { get; set; }
@@ -4088,9 +3744,6 @@ partial class ShapeView {
 	public dynamic OnAppearanceChanged(object p0, object p1) => default;
 	public dynamic OnBoundsChanged(object p0) => default;
 	public dynamic SetMainShape(object p0) => default;
-} 
-partial class 床 { 
-	public static explicit operator global::SpreadsheetGear.Shapes.床(global::SpreadsheetGear.Windows.Forms.WorkbookDesigner value) => default;
 } 
 partial interface IFillFormat { 
 	dynamic PresetGradientType { get => default; set { } }
@@ -4107,9 +3760,8 @@ public class AlertRequest
 {
 	public AlertRequest() { }
 }
-public class DesignerResult
+public interface DesignerResult
 {
-	public DesignerResult() { }
 }
 public class DialogKind : global::㴪
 {
@@ -4170,7 +3822,7 @@ public class 觿
 public enum FillKind { Mixed, None, Pattern, Gradient, Indeterminate, Automatic, Solid, NoFill }
 public enum FillProperty { Color, Transparency, GradientType, Angle, Direction, Position }
 public enum GradientChangeType { Restore, Default, Preset, Options, AddStop, RemoveStop, UpdateStop }
-public enum InputKind { Number }
+public static class InputKind { public const global::SpreadsheetGear.Windows.Forms.NumberType Number = global::SpreadsheetGear.Windows.Forms.NumberType.Int32; }
 public enum MsoGradientStyle { Linear, Radial }
 public interface IColorFormat
 {
@@ -4232,17 +3884,12 @@ namespace SpreadsheetGear.Windows.Controls
 partial class ControlUtils { 
 	public static dynamic SetTextIfChanged(object p0, object p1) => default;
 } 
-partial class MenuItemKind { 
-	public static dynamic Caption { get; set; }
-	public static dynamic Check { get; set; }
-	public static dynamic Option { get; set; }
-} 
 partial class SpreadsheetControl { 
 	public static implicit operator global::SpreadsheetGear.Windows.Controls.SpreadsheetControl(global::爂 value) => default;
 } 
 partial class 偉 { 
 	internal virtual void 瘮() { }
-	public dynamic __nd4fe012e34da90638e4e5613() => default;
+	public global::廣 __nd4fe012e34da90638e4e5613() => default;
 } 
 public class ChartTypeChoice
 {
@@ -4343,20 +3990,10 @@ public class ApplicationState : global::SpreadsheetGear.Windows.Forms.IPanelHost
 	public ApplicationState() { }
 	public static implicit operator global::SpreadsheetGear.Windows.Forms.ApplicationState(global::爂 value) => default;
 }
-public class ArrowheadSizeIndex
-{
-	public ArrowheadSizeIndex() { }
-	public static explicit operator global::SpreadsheetGear.Windows.Forms.ArrowheadSizeIndex(int value) => default;
-}
 public class AutoFilterCommand
 {
 	public AutoFilterCommand() { }
 	public AutoFilterCommand(object p0, object p1, object p2, object p3, object p4) { }
-}
-public class AxisGroupCommand
-{
-	public AxisGroupCommand() { }
-	public AxisGroupCommand(object p0, object p1, object p2) { }
 }
 public class ChartElementNode
 {
@@ -4378,24 +4015,6 @@ public class PlotAreaFillNode
 	public PlotAreaFillNode() { }
 	public PlotAreaFillNode(object p0, object p1, object p2) { }
 }
-}
-public class ChartGroupCommand
-{
-	public ChartGroupCommand() { }
-	public ChartGroupCommand(object p0) { }
-	public virtual dynamic SetBubbleScale(object p0) => default;
-	public virtual dynamic SetDoughnutHoleSize(object p0) => default;
-	public virtual dynamic SetFirstSliceAngle(object p0) => default;
-	public virtual dynamic SetGapDepth(object p0) => default;
-	public virtual dynamic SetGapWidth(object p0) => default;
-	public virtual dynamic SetHasDropLines(object p0) => default;
-	public virtual dynamic SetHasHiLoLines(object p0) => default;
-	public virtual dynamic SetHasRadarAxisLabels(object p0) => default;
-	public virtual dynamic SetHasUpDownBars(object p0) => default;
-	public virtual dynamic SetOverlap(object p0) => default;
-	public virtual dynamic SetShowNegativeBubbles(object p0) => default;
-	public virtual dynamic SetSizeRepresents(object p0) => default;
-	public virtual dynamic SetVaryByCategories(object p0) => default;
 }
 public class ChartGroupImpl
 {
@@ -4421,7 +4040,7 @@ public class DialogManager
 	public DialogManager() { }
 	public virtual dynamic Register(object p0) => default;
 }
-public class EditManagerCore
+public class EditManagerCore : global::EditorHost
 {
 	public EditManagerCore() { }
 }
@@ -4469,12 +4088,10 @@ public class SGWF
 {
 	public SGWF() { }
 	public static dynamic Services { get; set; }
-public class SpreadsheetGear
+public interface SpreadsheetGear
 {
-	public SpreadsheetGear() { }
 	public static dynamic FromWorkbookSet(object p0) => default;
-	public static implicit operator global::SpreadsheetGear.Windows.Forms.SGWF.SpreadsheetGear(global::爂 value) => default;
-	public virtual dynamic ShowHelpfulMessage(object p0) => default;
+	dynamic ShowHelpfulMessage(object p0) => default;
 }
 }
 public class SP
@@ -4494,13 +4111,6 @@ public class Series
 	public virtual dynamic ChartGroup { get; set; }
 	public virtual dynamic GetArrays() => default;
 	public virtual dynamic GetSeriesValues(object p0, object p1) => default;
-}
-public class SeriesSettingCommand
-{
-	public SeriesSettingCommand() { }
-	public SeriesSettingCommand(object p0, object p1) { }
-	public virtual dynamic SetExplosion(object p0) => default;
-	public virtual dynamic SetSmooth(object p0) => default;
 }
 public class Services
 {
@@ -4633,7 +4243,7 @@ public class z
 	public z() { }
 	public z(object p0) { }
 }
-public class 帱
+public class 帱 : global::爂
 {
 	public 帱() { }
 }
@@ -4654,17 +4264,14 @@ public class ퟬ
 	public virtual dynamic ⴹ() => default;
 }
 public enum ContextChanges { None, SetTransparency, SetWeight, SetColor, SetLineDash, SetBeginArrowheadStyle, SetBeginArrowheadSize, SetEndArrowheadStyle, SetEndArrowheadSize }
-public enum LayoutPanelType { Workbook, Hyperlink, Validation }
+public enum LayoutPanelType { Unknown, Workbook, Hyperlink, Validation }
 public enum LineChoice { Unknown, Automatic, Solid, NoLine }
-public enum NumberKind { Integer, Positive, Any, Number }
-public enum NumberType { Double, DoubleGreaterThan, DoubleGreaterThanZero, DoubleNonNegative, UInt32, Int32 }
-public enum NumericKind { Decimal, Percent }
+public enum NumberType { Double, DoubleGreaterThan, DoubleGreaterThanZero, DoubleNonNegative, UInt32, Int32, Integer = Int32, Positive = DoubleGreaterThanZero, Any = Double, Number = Double, PositiveIntegers = UInt32, LeaveValuesAsIs = Double, SuppressNegatives = DoubleNonNegative, BounceNegativesToValue = DoubleGreaterThan, ClampToRange = 6 }
+public static class NumericKind { public const global::SpreadsheetGear.Windows.Forms.NumberType Decimal = global::SpreadsheetGear.Windows.Forms.NumberType.Double; public const global::SpreadsheetGear.Windows.Forms.NumberType Percent = global::SpreadsheetGear.Windows.Forms.NumberType.Int32; }
 public enum RangeFormatChangeType { All }
 public enum SelectionTooltipIcon { None }
 public enum StateChangeCode { CategoryChange, NodeInsertInto, NodeRemoveFrom, RangeInsertInto, RangeRemoveFrom, LabelChange, AreaChange, ConditionalFormatFormulaChange, ConditionalFormatSummaryChange, ConditionalFormatModify, CategoryFlagsChange, WorkbookModify, WorkbookViewChange, WorkbookInsert, WorkbookRemove, RangeFormatChange, SheetInsert, RangeCopy, RangeValuesChange, RangeFormulaChange, RangeModify, ValidationChange, RangeHorizontalAlignmentChange }
 public enum StatusLevel { Default }
-public enum ValueKind { Decimal }
-public enum WindowContentType { Unknown }
 public enum WorkbookInsertType { First }
 public enum WorkbookModifyType { ActiveCellChange, HorizontalSplitChange, VerticalSplitChange, None, ActiveSheetChange, ModifyWorkbookName, ModifyOpen, ModifyClose, CalcSettingsChange, ModifyFileFormat, ModifyNames }
 public enum WorkbookRemoveType { Last }
@@ -4710,7 +4317,7 @@ public class ConditionFill : global::SpreadsheetGear.Windows.Forms.IFillSource
 	public ConditionFill(object p0, object p1) { }
 }
 }
-public interface IPanelHost
+public interface IPanelHost : global::SpreadsheetGear.Windows.Forms.SGWF.SpreadsheetGear
 {
 	dynamic Command { get => default; set { } }
 	dynamic GetCommandManager() => default;
@@ -4722,68 +4329,6 @@ public interface IPanelHost
 	dynamic ShowDialog(object p0, object p1, object p2) => default;
 	dynamic WorkbookSet { get => default; set { } }
 	dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
-}
-}
-namespace SpreadsheetGear.Windows.Forms.Properties
-{
-public class Settings
-{
-	public Settings() { }
-	public static dynamic UseDesignToolsServer { get; set; }
-public class Default
-{
-	public Default() { }
-	public static dynamic AltStartupPath { get; set; }
-	public static dynamic AutoFilterCustomDialogLocation { get; set; }
-	public static dynamic AutoFilterCustomDialogSize { get; set; }
-	public static dynamic AutoFilterTop10DialogLocation { get; set; }
-	public static dynamic ChartExplorerLocation { get; set; }
-	public static dynamic ChartExplorerSize { get; set; }
-	public static dynamic ChartExplorerSplitterDistance { get; set; }
-	public static dynamic ChartExplorerTreeViewState { get; set; }
-	public static dynamic DataSeriesDialogLocation { get; set; }
-	public static dynamic DefaultFontName { get; set; }
-	public static dynamic DefaultFontSize { get; set; }
-	public static dynamic DisplayFormulaStrip { get; set; }
-	public static dynamic DisplayStatusStrip { get; set; }
-	public static dynamic DisplayToolStripStandard { get; set; }
-	public static dynamic FindCaseSensitive { get; set; }
-	public static dynamic FindList { get; set; }
-	public static dynamic FindLookIn { get; set; }
-	public static dynamic FindReplaceDialogLocation { get; set; }
-	public static dynamic FindReplaceDialogSize { get; set; }
-	public static dynamic FindSearchOrder { get; set; }
-	public static dynamic FindWholeCells { get; set; }
-	public static dynamic FindWithin { get; set; }
-	public static dynamic GoalSeekDialogLocation { get; set; }
-	public static dynamic PasteSpecialDialogLocation { get; set; }
-	public static dynamic PrintPreviewLocation { get; set; }
-	public static dynamic PrintPreviewSize { get; set; }
-	public static dynamic PrintPreviewWindowState { get; set; }
-	public static dynamic RangeExplorerLocation { get; set; }
-	public static dynamic RangeExplorerSize { get; set; }
-	public static dynamic RangeExplorerSplitterDistance { get; set; }
-	public static dynamic RangeExplorerTreeViewState { get; set; }
-	public static dynamic RecentFileList { get; set; }
-	public static dynamic RecentFileListMaxEntries { get; set; }
-	public static dynamic ReplaceList { get; set; }
-	public static dynamic Reset() => default;
-	public static dynamic Save() => default;
-	public static dynamic SheetsInNewWorkbook { get; set; }
-	public static dynamic StandardWidthDialogLocation { get; set; }
-	public static dynamic UndoLimit { get; set; }
-	public static dynamic UngroupDialogLocation { get; set; }
-	public static dynamic WorkbookDesignerControlType { get; set; }
-	public static dynamic WorkbookDesignerForms { get; set; }
-	public static dynamic WorkbookDesignerLocation { get; set; }
-	public static dynamic WorkbookDesignerSize { get; set; }
-	public static dynamic WorkbookDesignerWindowState { get; set; }
-	public static dynamic WorkbookExplorerLocation { get; set; }
-	public static dynamic WorkbookExplorerSize { get; set; }
-	public static dynamic WorkbookExplorerSplitterDistance { get; set; }
-	public static dynamic WorkbookExplorerTreeViewState { get; set; }
-	public static dynamic WorkbookWindowWindowState { get; set; }
-}
 }
 }
 namespace 冻

@@ -373,10 +373,7 @@ public class Ⱞ
 	public Ⱞ() { }
 	public static dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
 }
-public partial class ㅥ
-{
-	public ㅥ() { }
-}
+public enum ㅥ { None, OK, Cancel, Abort, Retry, Ignore, Yes, No }
 public class ㆾ
 {
 	public ㆾ() { }
@@ -491,11 +488,7 @@ public class 䘴
 {
 	public 䘴() { }
 }
-public partial class 䬒
-{
-	public 䬒() { }
-	public static explicit operator global::䬒(int value) => default;
-}
+public enum 䬒 { Sheet, Grid, Cells, Shapes, Selection, Overlay }
 public partial class 伾
 {
 	public 伾() { }
@@ -550,16 +543,6 @@ public class 壺
 	public 壺() { }
 	public virtual dynamic __nc2d5df78c1455fd4954029ed(object p0) => default;
 	public virtual dynamic fe { get; set; }
-}
-public class 奓
-{
-	public 奓() { }
-	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
-	public virtual dynamic __nb1fc52e581a17bb45e0b942f() => default;
-	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
-	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2) => default;
 }
 public class 媷
 {
@@ -715,8 +698,8 @@ public partial class 皔
 	public 皔() { }
 	public virtual dynamic __n3acd49dc108b274cd968b1cf(object p0) => default;
 	public virtual dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
-	public virtual dynamic __n9139585261fde91a8abefa0e() => default;
-	public virtual dynamic __n9585c29cb665133719204cff() => default;
+	public virtual int __n9139585261fde91a8abefa0e() => default;
+	public virtual int __n9585c29cb665133719204cff() => default;
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
 	public virtual dynamic ⶒ() => default;
 }
@@ -888,6 +871,7 @@ public class 轃
 public class 辜
 {
 	public 辜() { }
+	public 辜(int x, int y) { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1) => default;
 	public virtual dynamic __nbc987b8a2ef6c371173c3c4c() => default;
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37() => default;
@@ -1042,10 +1026,7 @@ public partial class 냼
 	public virtual dynamic ㆾ() => default;
 	public virtual dynamic 㞧() => default;
 	public virtual dynamic 㠀() => default;
-public partial class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-}
+public enum __nd3d5aef8d9089b9a45e08a37 { Clipped }
 }
 public class 뇺 : global::剟
 {
@@ -2350,12 +2331,7 @@ public class IKeyListener
 	public virtual dynamic ProcessFunctionKeyAsync(object p0, object p1) => default;
 	public virtual dynamic ProcessPageKeyAsync(object p0, object p1) => default;
 }
-public partial class Icon
-{
-	public Icon() { }
-	public static explicit operator int(global::SpreadsheetGear.Icon value) => default;
-	public virtual dynamic NoCellIcon { get; set; }
-}
+public enum Icon { NoCellIcon = -1 }
 public class ImageData
 {
 	public ImageData() { }
@@ -3365,14 +3341,8 @@ public class Validation
 	public Validation() { }
 	public static dynamic RequireNonNull(object p0, object p1) => default;
 }
-public partial class ValidationOperator
-{
-	public ValidationOperator() { }
-}
-public partial class ValidationType
-{
-	public ValidationType() { }
-}
+public enum ValidationOperator { Between, NotBetween, Equal, NotEqual, Greater, Less, GreaterEqual, LessEqual, GreaterThan = Greater, LessThan = Less, GreaterThanOrEqual = GreaterEqual, LessThanOrEqual = LessEqual }
+public enum ValidationType { AnyValue, WholeNumber, Decimal, List, Date, Time, TextLength, Custom, Integer = WholeNumber }
 public class Validator
 {
 	public Validator() { }
@@ -4072,6 +4042,18 @@ public class 䚚
 {
 	public 䚚() { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
+	// Two lists are equal when they are as long and each pair of items is equal by the given test.
+	public static bool __nd3d5aef8d9089b9a45e08a37<T0>(global::System.Collections.Generic.IList<T0> first, global::System.Collections.Generic.IList<T0> second, global::System.Func<T0, T0, bool> equal)
+	{
+		if (first == null || second == null)
+			return first == second;
+		if (first.Count != second.Count)
+			return false;
+		for (int i = 0; i < first.Count; i++)
+			if (!equal(first[i], second[i]))
+				return false;
+		return true;
+	}
 }
 public class 䦻 : global::System.IO.MemoryStream
 {
@@ -5335,15 +5317,6 @@ public interface IWorkbookViewCommands
 {
 }
 }
-namespace SpreadsheetGear.Calculation
-{
-public class ShapeClipboard
-{
-	public ShapeClipboard() { }
-	public static dynamic Copy(object p0) => default;
-	public static dynamic Cut(object p0) => default;
-}
-}
 namespace SpreadsheetGear.Charts
 {
 partial interface IChart { 
@@ -5369,10 +5342,7 @@ public class AsyncUtil
 	public static dynamic FromResult(object p0) => default;
 	public static dynamic Track(object p0, object p1) => default;
 }
-public partial class AxisGroup
-{
-	public AxisGroup() { }
-}
+public enum AxisGroup { Primary, Secondary }
 public class AxisImpl
 {
 	public AxisImpl() { }
@@ -5382,10 +5352,7 @@ public class AxisTitleImpl
 	public virtual dynamic SetText(object p0) => default;
 }
 }
-public partial class AxisType
-{
-	public AxisType() { }
-}
+public enum AxisType { Category, Series, Value }
 public class CanvasElement : global::SpreadsheetGear.Charts.PageBackground
 {
 	public CanvasElement() { }
@@ -5399,10 +5366,7 @@ public interface IClip
 	dynamic End(object p0, object p1) => default;
 }
 }
-public partial class CategoryType
-{
-	public CategoryType() { }
-}
+public enum CategoryType { AutomaticScale, CategoryScale, TimeScale }
 public class ChangeSource
 {
 	public ChangeSource() { }
@@ -5411,10 +5375,7 @@ public class ChartAction
 {
 	public ChartAction() { }
 }
-public partial class ChartElement
-{
-	public ChartElement() { }
-}
+public enum ChartElement { Chart, PlotArea, PlotAreaMargin, Legend, Layout, ManualLayout, Series, Label, Axes, AxisTitle, FillFormat, LineFormat, Trendlines, ChartGroups, SeriesCollection, Culture }
 public class ChartElementKind
 {
 	public ChartElementKind() { }
@@ -5456,7 +5417,7 @@ public class PointFormat
 	public virtual dynamic SetAutomaticLine(object p0) => default;
 }
 }
-public partial class ChartImpl
+public partial class ChartImpl : global::SpreadsheetGear.Charts.IChart
 {
 	public ChartImpl() { }
 	public virtual dynamic GetPageSize() => default;
@@ -5549,10 +5510,7 @@ public class DataLabelsImpl
 	public virtual dynamic Apply(object p0, object p1) => default;
 	public virtual dynamic Apply(object p0, object p1, object p2) => default;
 }
-public partial class DisplayBlanksAs
-{
-	public DisplayBlanksAs() { }
-}
+public enum DisplayBlanksAs { NotPlotted, Zero, Interpolated }
 public class DisplayInfo
 {
 	public DisplayInfo() { }
@@ -5583,14 +5541,8 @@ public partial class EndStyleCap
 {
 	public EndStyleCap() { }
 }
-public partial class ErrorBarDirection
-{
-	public ErrorBarDirection() { }
-}
-public partial class ErrorBarInclude
-{
-	public ErrorBarInclude() { }
-}
+public enum ErrorBarDirection { X, Y }
+public enum ErrorBarInclude { Both, Plus, Minus, None }
 public class FillFormatPanel
 {
 	public FillFormatPanel() { }
@@ -5685,10 +5637,7 @@ public class ShapeRangeHelper
 	public ShapeRangeHelper() { }
 	public static dynamic ToShapeRange(object p0) => default;
 }
-public partial class SizeRepresents
-{
-	public SizeRepresents() { }
-}
+public enum SizeRepresents { Area, Width }
 public partial class TickLabelPosition
 {
 	public TickLabelPosition() { }
@@ -6219,6 +6168,7 @@ public partial class 屴
 public class 枔
 {
 	public 枔() { }
+	public 枔(object p0, object p1) { }
 	public virtual dynamic ehd() => default;
 	public virtual dynamic ehf(object p0, object p1) => default;
 }
@@ -7037,9 +6987,8 @@ public class 嬐
 {
 	public 嬐() { }
 }
-public class 寂
+public partial interface 寂
 {
-	public 寂() { }
 }
 public enum ExcelDrawingMLType { Dropdown, Combo }
 public enum HOTSPOT { Text, DoubleClick }
@@ -7347,10 +7296,7 @@ public partial class PixelRect
 	public virtual dynamic Right { get; set; }
 	public virtual dynamic Top { get; set; }
 }
-public partial class PresetGradientType
-{
-	public PresetGradientType() { }
-}
+public enum PresetGradientType { Mixed, EarlySunset, LateSunset, CalmWater, GoldII, ChromeII, RainbowII }
 public class RenderingsParent
 {
 	public RenderingsParent() { }
@@ -7576,9 +7522,8 @@ public class 婞
 	public virtual dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public virtual dynamic gj { get; set; }
 }
-public partial class 床
+public partial interface 床 : global::SpreadsheetGear.Shapes.DesignerResult
 {
-	public 床() { }
 }
 public class 熩 : global::ᡐ, global::SpreadsheetGear.IUIJob
 {
@@ -8062,10 +8007,7 @@ public class MediaConvert
 	public MediaConvert() { }
 	public static dynamic ToMedia(object p0) => default;
 }
-public partial class MenuItemKind
-{
-	public MenuItemKind() { }
-}
+public enum MenuItemKind { Check, Option, Caption }
 public class Pane
 {
 	public Pane() { }
@@ -8385,7 +8327,7 @@ public interface IViewState
 {
 	dynamic IsBusy() => default;
 }
-public interface IWorkbookViewHost
+public interface IWorkbookViewHost : global::廣
 {
 }
 public interface 塈
@@ -8746,13 +8688,7 @@ public class CellRef
 {
 	public CellRef() { }
 }
-public partial class FillType
-{
-	public FillType() { }
-	public static dynamic Patterned { get; set; }
-	public static dynamic Picture { get; set; }
-	public static dynamic Solid { get; set; }
-}
+public enum FillType { Solid, Patterned, Gradient, Picture }
 public class __nf775e23a631e9b5ed3bb5475
 {
 	public __nf775e23a631e9b5ed3bb5475() { }

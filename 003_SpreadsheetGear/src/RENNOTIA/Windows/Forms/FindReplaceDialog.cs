@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SpreadsheetGear.Windows.Forms.Properties;
+using View = System.Windows.Forms.View;
 
 namespace RENNOTIA.Windows.Forms
 {

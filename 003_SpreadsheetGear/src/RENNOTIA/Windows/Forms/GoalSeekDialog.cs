@@ -208,7 +208,7 @@ namespace RENNOTIA.Windows.Forms {
 		/// </summary>
 		private SpreadsheetGear.IRange EvaluateRange(string formula) { 
 
-			if(this.ActiveValidator.HasWorksheet)
+			if(this.ActiveValidator.HasWorksheet())
 				return Worksheet.EvaluateRange(formula);
 			else
 				return null;

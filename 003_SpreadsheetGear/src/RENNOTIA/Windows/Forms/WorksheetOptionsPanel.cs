@@ -1,4 +1,5 @@
 using WorkbookImpl = SpreadsheetGear.Advanced.Ranges.WorkbookImpl;
+using Container = SpreadsheetGear.ContainerPanel;
 using SpreadsheetGear.Windows.Forms;
 using System;
 using System.Drawing;

@@ -7,6 +7,7 @@ namespace SpreadsheetGear.Windows.Forms
 	using System.Windows.Forms;
 	using SpreadsheetGear.Windows.Forms.Properties;
 	using SpreadsheetGear;
+	using Padding = System.Windows.Forms.Padding;
 
 	/// <summary>
 	/// Represents a Chart Explorer user interface that displays information about a <see cref="Charting.Chart"/>.

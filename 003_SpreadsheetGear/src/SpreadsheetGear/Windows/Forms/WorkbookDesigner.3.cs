@@ -1,4 +1,6 @@
-using Window = SpreadsheetGear.Advanced.Cells.Window;
+using Window = SpreadsheetGear.WorkbookWindowBase;
+using IWorkbookView = SpreadsheetGear.WorkbookViewBase;
+using DialogManagerDelegate = SpreadsheetGear.IDialogManagerDelegate;
 using SpreadsheetGear.Advanced;
 #nullable disable
 using System;
