@@ -631,18 +631,6 @@ public class RibbonRadioButton : global::System.Windows.Forms.RadioButton
 }
 namespace SpreadsheetGear.Windows
 {
-public class FactoryImpl
-{
-	public FactoryImpl() { }
-	internal virtual bool IsTopLevelControl(object control) => default;
-	internal virtual dynamic GetICellEditHost(object host) => default;
-	internal virtual global::SpreadsheetGear.Windows.Controls.WinExt.Rect GetRect(object host) => default;
-	internal virtual global::System.Windows.Forms.DialogResult LoadImageFile(global::SpreadsheetGear.Windows.Controls.IUIThreadMarshal uiJob, object owner, global::SpreadsheetGear.Windows.Controls.Images.ICanvasImage image, string defaultDirectory, bool relativePath, out string path) { path = default; return default; }
-	internal virtual global::System.Windows.Forms.DialogResult ShowModalDialog(global::SpreadsheetGear.Windows.Controls.IModalDialog dialog) => default;
-	internal virtual object GetControlFromIWin32Window(object handle) => default;
-	internal virtual object GetIWin32Window(object host) => default;
-	internal virtual void ShowFontDialog(global::SpreadsheetGear.Windows.Forms.IApplicationController controller) { }
-}
 }
 namespace SpreadsheetGear.Windows.Forms
 {
@@ -841,13 +829,10 @@ public class RangeSelectionNode
 	public virtual dynamic RefreshConditionalFormats() => default;
 }
 }
-public class WorkbookView : global::SpreadsheetGear.WorkbookView, global::System.Windows.Forms.IWin32Window
+public class WorkbookView : global::System.Windows.Forms.Control, global::廣
 {
 	public WorkbookView() { }
-	nint global::System.Windows.Forms.IWin32Window.Handle { get => default; }
 	public WorkbookView(object p0) { }
-	public virtual dynamic ContainsFocus { get; set; }
-	public virtual dynamic Controls { get; set; }
 	public virtual dynamic HandleMouseWheel(object p0) => default;
 	public virtual dynamic OwnerElementHost { get; set; }
 	public virtual dynamic OwnerWindow { get; set; }

@@ -39,8 +39,15 @@ namespace SpreadsheetGear
 		public override string ToString() => text;
 	}
 
-	partial class WorkbookView : global::WorkbookViewHost, global::IWorkbookViewCore
+	partial class WorkbookView : global::WorkbookViewHost, global::IWorkbookViewCore, global::廣
 	{
 		public bool IsViewDisposed() => default;
 	}
+}
+
+namespace RENNOTIA.Windows.Forms
+{
+	/// <summary>The style flags of a font key, as the integration part's font metrics provider tests them.</summary>
+	[global::System.Flags]
+	public enum FontStyles { Regular = 0, Bold = 1, Italic = 2 }
 }

@@ -1195,7 +1195,7 @@ public class FontUtil
 public interface IFontKey
 {
 	dynamic FontFamilyName { get => default; set { } }
-	dynamic FontStyles { get => default; set { } }
+	global::RENNOTIA.Windows.Forms.FontStyles FontStyles { get => default; set { } }
 }
 }
 namespace SpreadsheetGear
@@ -4228,10 +4228,6 @@ public class Utility
 	public static dynamic FirePrepareWindowContent(object p0, object p1, object p2) => default;
 	public static dynamic InitializeHighDpi(object p0) => default;
 	public static dynamic ShowExplorer(object p0, object p1, object p2, object p3) => default;
-}
-public class WorkbookDesigner
-{
-	public WorkbookDesigner() { }
 }
 public class gq
 {

@@ -1228,6 +1228,9 @@ public partial interface 廣
 }
 namespace RENNOTIA.Windows.Controls
 {
+public interface ICellEditHost
+{
+}
 public class TagEx
 {
 	public TagEx() { }

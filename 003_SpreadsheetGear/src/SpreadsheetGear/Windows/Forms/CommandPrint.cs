@@ -75,7 +75,7 @@ namespace SpreadsheetGear.Windows.Forms
 			{
 				// Assumes the command's view is a Windows Forms WorkbookView; the preview and
 				// dialog branches dereference it, while direct printing never does.
-				WorkbookView workbookView = this.WorkbookView as WorkbookView;
+				WorkbookView workbookView = (object)this.WorkbookView as WorkbookView;
 				// Preview wins over the print dialog when both flags are set; printing from the
 				// preview is left to that dialog.
 				if (this.IsPrintPreview)

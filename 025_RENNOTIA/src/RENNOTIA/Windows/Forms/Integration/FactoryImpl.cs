@@ -1,5 +1,7 @@
 using SpreadsheetGear.Windows.Forms;
 using SpreadsheetGear.Windows.Controls;
+// Both the WPF and the WinForms view are handed out as the engine's workbook view.
+using WorkbookView = global::廣;
 using System;
 using System.Windows;
 using System.Windows.Media;

@@ -1,4 +1,3 @@
-using System.Windows;
 using System.Collections.Generic;
 using System.Windows.Media;
 using WM = System.Windows.Media;
