@@ -118,11 +118,9 @@ public class RichTextBoxEditor : global::System.Windows.Controls.Control
 	public RichTextBoxEditor(object p0) { }
 	public virtual dynamic AcceptsReturn { get; set; }
 	public virtual dynamic EditorListener { get; set; }
-	public virtual dynamic HorizontalAlignment { get; set; }
 	public virtual dynamic KeepFocus() => default;
 	public virtual dynamic SetValue(object p0, object p1) => default;
 	public virtual dynamic StopKeepingFocus() => default;
-	public virtual dynamic VerticalAlignment { get; set; }
 }
 public delegate void CalculateEventHandler(object sender, global::SpreadsheetGear.Windows.Controls.CalculateEventArgs e);
 public delegate void CellBeginEditEventHandler(object sender, global::SpreadsheetGear.Windows.Controls.CellBeginEditEventArgs e);
@@ -343,20 +341,16 @@ partial class ShapeSelectionChangingEventArgs {
 	public dynamic _shapeRange { get; set; }
 } 
 partial class Shapes { 
-	public dynamic Background { get; set; }
-	public dynamic Children { get; set; }
 public class TextBoxEditor : global::System.Windows.Controls.Control
 {
 	public TextBoxEditor() { }
 	public TextBoxEditor(object p0) { }
 	public virtual dynamic AcceptsReturn { get; set; }
 	public virtual dynamic EditorListener { get; set; }
-	public virtual dynamic HorizontalAlignment { get; set; }
 	public virtual dynamic KeepFocus() => default;
 	public virtual dynamic SetValue(object p0, object p1) => default;
 	public virtual dynamic StopKeepingFocus() => default;
 	public virtual dynamic Text { get; set; }
-	public virtual dynamic VerticalAlignment { get; set; }
 }
 } 
 partial class SheetPresenter { 
@@ -433,8 +427,6 @@ partial class WorkbookView {
 	public dynamic ActiveWorksheetVerified { get; set; }
 	public dynamic ActiveWorksheetWindowInfoInternal { get; set; }
 	public dynamic ActiveWorksheetWindowInfoVerified { get; set; }
-	public dynamic ActualHeight { get; set; }
-	public dynamic ActualWidth { get; set; }
 	public dynamic ArrangeOverride_(object p0) => default;
 	public dynamic AutoFillCursor { get; set; }
 	public dynamic CellCursor { get; set; }
@@ -449,10 +441,8 @@ partial class WorkbookView {
 	public dynamic ColumnHeaderCursor { get; set; }
 	public dynamic CommandManagerDelegate { get; set; }
 	public dynamic CreateDefaultWorkbook { get; set; }
-	public dynamic Cursor { get; set; }
 	public dynamic DeviceDpi { get; set; }
 	public dynamic DialogManagerDelegate { get; set; }
-	public dynamic Dispatcher { get; set; }
 	public dynamic DisplayHorizontalScrollBar { get; set; }
 	public dynamic DisplayReferenceSupported { get; set; }
 	public dynamic DisplayVerticalScrollBar { get; set; }
@@ -471,7 +461,6 @@ partial class WorkbookView {
 	public dynamic FireShowErrorAsync(object p0, object p1, object p2) => default;
 	public dynamic FireUIStateChangeAsync(object p0, object p1) => default;
 	public dynamic FireUIStateChangeSync(object p0) => default;
-	public dynamic Focus() => default;
 	public dynamic FocusCount { get; set; }
 	public dynamic GoToState(object p0, object p1) => default;
 	public dynamic GoToState(object p0, object p1, object p2) => default;
@@ -481,7 +470,6 @@ partial class WorkbookView {
 	public dynamic HasDisplayReferenceName { get; set; }
 	public dynamic HasLock { get; set; }
 	public dynamic HasWorkbookSet { get; set; }
-	public dynamic Height { get; set; }
 	public dynamic IgnoreWorkbookSetState { get; set; }
 	public dynamic InflateSelection { get; set; }
 	public dynamic Init() => default;
@@ -524,8 +512,6 @@ partial class WorkbookView {
 	public dynamic UIContext { get; set; }
 	public dynamic UnhideColumnCursor { get; set; }
 	public dynamic UnhideRowCursor { get; set; }
-	public dynamic UpdateLayout() => default;
-	public dynamic Width { get; set; }
 	public dynamic WithUIJobLockAndCheckLayoutActive(global::System.Func<dynamic> p0) => default;
 	public dynamic WorkbookSetImplNoLock { get; set; }
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }

@@ -26,10 +26,6 @@ partial class 蛫 {
 public class BorderStylePicker : global::System.Windows.Forms.Control
 {
 	public BorderStylePicker() { }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
 }
 public class CheckableMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 {
@@ -39,16 +35,8 @@ public class CheckableMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 public class DialogCheckBox : global::System.Windows.Forms.Control
 {
 	public DialogCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual dynamic Visible { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class GalleryItem
@@ -63,13 +51,6 @@ public class GalleryItem
 public class HorizontalLine : global::System.Windows.Forms.Control
 {
 	public HorizontalLine() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class ItemListBoxItem
 {
@@ -86,13 +67,6 @@ public class ItemListBoxItem
 public class Line : global::System.Windows.Forms.Control
 {
 	public Line() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class PickerItem
 {
@@ -115,42 +89,21 @@ public class 茋 : global::System.Windows.Forms.CheckBox
 public class 荤 : global::System.Windows.Forms.Control
 {
 	public 荤() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual dynamic Visible { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class 錉 : global::System.Windows.Forms.Control
 {
 	public 錉() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic Visible { get; set; }
 }
 public class 鳅 : global::System.Windows.Forms.Control
 {
 	public 鳅() { }
 	public virtual dynamic Grid() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic MinimumSize { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetBackColor(object p0) => default;
 	public virtual dynamic SetForeColor(object p0) => default;
 	public virtual dynamic SetSelected(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
 }
 namespace RENNOTIA.Windows.Forms
 {
@@ -162,13 +115,7 @@ public class AboutDialog : global::System.Windows.Forms.Form
 public class CheckBox : global::System.Windows.Forms.Control
 {
 	public CheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class DesignerMenuItem : global::System.Windows.Forms.ToolStripMenuItem
@@ -178,14 +125,7 @@ public class DesignerMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 public class RadioButton : global::System.Windows.Forms.Control
 {
 	public RadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 }
@@ -196,37 +136,19 @@ public class AutoShapePicker : global::System.Windows.Forms.Control
 	public AutoShapePicker() { }
 	public virtual dynamic AddChanged(global::System.EventHandler p0) => default;
 	public virtual dynamic GetShapeType() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetStyle(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class AutosizingCheckBox : global::System.Windows.Forms.Control
 {
 	public AutosizingCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class AutosizingRadioButton : global::System.Windows.Forms.Control
 {
 	public AutosizingRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -247,7 +169,6 @@ public class DropDownButtonControl : global::System.Windows.Forms.Control
 	public DropDownButtonControl(object p0, object p1) { }
 	public virtual global::System.Windows.Forms.ToolStripDropDown GetDropDown() => default;
 	public virtual dynamic GetModel() => default;
-	public virtual dynamic Invalidate() => default;
 }
 public class DropDownListControl : global::System.Windows.Forms.Control
 {
@@ -260,13 +181,7 @@ public class DropDownListControl : global::System.Windows.Forms.Control
 public class ExtendedCheckBox : global::System.Windows.Forms.Control
 {
 	public ExtendedCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -280,13 +195,6 @@ public class IconPicker : global::System.Windows.Forms.Control, global::Spreadsh
 public class MenuButton : global::System.Windows.Forms.Control
 {
 	public MenuButton() { }
-	public virtual dynamic Focused { get; set; }
-	public virtual dynamic Height { get; set; }
-	public virtual dynamic Left { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic Width { get; set; }
-	public virtual event global::System.EventHandler Click;
 }
 public class MenuTreeNode : global::System.Windows.Forms.TreeNode
 {
@@ -295,37 +203,15 @@ public class MenuTreeNode : global::System.Windows.Forms.TreeNode
 public class NoSelectionTextBox : global::System.Windows.Forms.Control
 {
 	public NoSelectionTextBox() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class PanelLineLabel : global::System.Windows.Forms.Control
 {
 	public PanelLineLabel() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class PanelWorksheetCheckbox : global::System.Windows.Forms.Control
 {
 	public PanelWorksheetCheckbox() { }
-	public virtual dynamic Anchor { get; set; }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -335,23 +221,12 @@ public class PanelWorksheetColorPickerDropDown : global::System.Windows.Forms.Co
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ColorIndex { get; set; }
 	public virtual dynamic HasSelection() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetColors(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
 }
 public class PanelWorksheetRadioButton : global::System.Windows.Forms.Control
 {
 	public PanelWorksheetRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -369,90 +244,41 @@ public class PopupMenuItem : global::SpreadsheetGear.PopupMenuEntry
 public class RadioButtonCore : global::System.Windows.Forms.Control
 {
 	public RadioButtonCore() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class RightLine : global::System.Windows.Forms.Control
 {
 	public RightLine() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class ThemeCheckBox : global::System.Windows.Forms.Control
 {
 	public ThemeCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class ThemeLineLabel : global::System.Windows.Forms.Control
 {
 	public ThemeLineLabel() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class ThemeRadioButton : global::System.Windows.Forms.Control
 {
 	public ThemeRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class ToolBoxCheckBox : global::System.Windows.Forms.Control
 {
 	public ToolBoxCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class ToolBoxRadioButton : global::System.Windows.Forms.Control
 {
 	public ToolBoxRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -488,54 +314,24 @@ namespace SpreadsheetGear.Charts
 public class PnlCheckBox : global::System.Windows.Forms.Control
 {
 	public PnlCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class PnlLineLabel : global::System.Windows.Forms.Control
 {
 	public PnlLineLabel() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class PnlRadioButton : global::System.Windows.Forms.Control
 {
 	public PnlRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Margin { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class SectionTitleLabel : global::System.Windows.Forms.Control
 {
 	public SectionTitleLabel() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 }
 namespace SpreadsheetGear.Drawing
@@ -545,17 +341,11 @@ public class GradientDirectionPicker : global::System.Windows.Forms.Control
 	public GradientDirectionPicker() { }
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic GetLayoutMode() => default;
 	public virtual dynamic GetRotation() => default;
 	public virtual dynamic GetZoom() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetRotation(object p0) => default;
 	public virtual dynamic SetZoom(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic Update(object p0, object p1, object p2, object p3) => default;
 }
 public class GradientPresetPicker : global::System.Windows.Forms.Control
@@ -563,26 +353,14 @@ public class GradientPresetPicker : global::System.Windows.Forms.Control
 	public GradientPresetPicker() { }
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic GetGradientType() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetGradientType(object p0) => default;
 	public virtual dynamic SetWorkbook(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class PatternPicker : global::System.Windows.Forms.Control
 {
 	public PatternPicker() { }
-	public virtual dynamic Dock { get; set; }
 	public virtual dynamic Grid() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 }
 namespace SpreadsheetGear.Shapes
@@ -596,17 +374,11 @@ public class GradientDirectionPickerDropDown : global::System.Windows.Forms.Cont
 	public GradientDirectionPickerDropDown() { }
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic GetLayoutMode() => default;
 	public virtual dynamic GetRotation() => default;
 	public virtual dynamic GetZoom() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetRotation(object p0) => default;
 	public virtual dynamic SetZoom(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic Update(object p0, object p1, object p2, object p3) => default;
 }
 public class GradientPresetPickerDropDown : global::System.Windows.Forms.Control
@@ -614,15 +386,9 @@ public class GradientPresetPickerDropDown : global::System.Windows.Forms.Control
 	public GradientPresetPickerDropDown() { }
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic GetGradientType() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SetGradientType(object p0) => default;
 	public virtual dynamic SetWorkbook(object p0) => default;
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class RibbonRadioButton : global::System.Windows.Forms.RadioButton
 {
@@ -640,14 +406,8 @@ public class ArrowheadStylePicker : global::System.Windows.Forms.Control
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
 	public virtual dynamic Color { get; set; }
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic GetSelectedItem() => default;
 	public virtual dynamic HeadStyle { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic Worksheet { get; set; }
 }
 public class CheckBoxEx : global::System.Windows.Forms.CheckBox
@@ -660,51 +420,24 @@ public class DashStylePicker : global::System.Windows.Forms.Control
 	public virtual dynamic AddChanged(object p0) => default;
 	public virtual dynamic ClearSelection() => default;
 	public virtual dynamic HasSelection() => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
 	public virtual dynamic SelectedLineDashStyle { get; set; }
 	public virtual dynamic SelectedPenColor { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 }
 public class DialogRadioButton : global::System.Windows.Forms.Control
 {
 	public DialogRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual dynamic Visible { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class ExplorerCheckBox : global::System.Windows.Forms.Control
 {
 	public ExplorerCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class ExplorerRadioButton : global::System.Windows.Forms.Control
 {
 	public ExplorerRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class FormulaBar : global::System.Windows.Forms.Control
@@ -712,8 +445,6 @@ public class FormulaBar : global::System.Windows.Forms.Control
 	public FormulaBar() { }
 	public virtual dynamic Border { get; set; }
 	public virtual dynamic CheckActivateWorkbookView() => default;
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Enabled { get; set; }
 	public virtual dynamic FixedHeight { get; set; }
 	public virtual dynamic HandleGotFocus() => default;
 	public virtual dynamic HandleKeyDown(object p0, object p1, object p2) => default;
@@ -722,38 +453,15 @@ public class FormulaBar : global::System.Windows.Forms.Control
 	public virtual dynamic HandleLostFocus() => default;
 	public virtual dynamic HandleMouseDown(object p0, object p1) => default;
 	public virtual dynamic HandleTextChanged(object p0) => default;
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Visible { get; set; }
 }
 public class LineLabel : global::System.Windows.Forms.Control
 {
 	public LineLabel() { }
-	public virtual dynamic Dock { get; set; }
-	public virtual dynamic Enabled { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
-	public virtual dynamic Visible { get; set; }
 }
 public class OptionButton : global::System.Windows.Forms.Control
 {
 	public OptionButton() { }
-	public virtual dynamic Anchor { get; set; }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
@@ -768,45 +476,26 @@ public class OptionRadioButton : global::System.Windows.Forms.RadioButton
 public class PanelCheckBox : global::System.Windows.Forms.Control
 {
 	public PanelCheckBox() { }
-	public virtual dynamic AutoSize { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual dynamic Visible { get; set; }
 }
 public class PanelRadioButton : global::System.Windows.Forms.Control
 {
 	public PanelRadioButton() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class RadioButtonMac : global::System.Windows.Forms.Control
 {
 	public RadioButtonMac() { }
-	public virtual dynamic AutoSize { get; set; }
 	public virtual dynamic Checked { get; set; }
-	public virtual dynamic Location { get; set; }
-	public virtual dynamic Name { get; set; }
-	public virtual dynamic Size { get; set; }
-	public virtual dynamic TabIndex { get; set; }
-	public virtual dynamic TabStop { get; set; }
-	public virtual dynamic Text { get; set; }
 	public virtual dynamic UseVisualStyleBackColor { get; set; }
 	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class RangeExplorerNode : global::System.Windows.Forms.TreeNode
 {
+	public new dynamic IsExpanded() => default;
+	public new dynamic IsVisible() => default;
 	public RangeExplorerNode() { }
 	public virtual dynamic CmdCanAddConditionalFormat() => default;
 	public virtual dynamic CmdCanDelete() => default;
@@ -816,9 +505,7 @@ public class RangeExplorerNode : global::System.Windows.Forms.TreeNode
 	public virtual dynamic DoCmdAddConditionalFormat() => default;
 	public virtual dynamic HasChildren() => default;
 	public virtual dynamic IsDirty() => default;
-	public virtual dynamic IsExpanded() => default;
 	public virtual dynamic IsSelectable() => default;
-	public virtual dynamic IsVisible() => default;
 	public virtual dynamic OnActivate() => default;
 	public virtual dynamic OnRefresh() => default;
 public class RangeSelectionNode
