@@ -369,26 +369,13 @@ public class FormButton : global::System.Windows.Forms.Control
 {
 	public FormButton() { }
 }
-public class GradientDirectionPickerDropDown : global::System.Windows.Forms.Control
+// The same picker under the name the shape panels use.
+public class GradientDirectionPickerDropDown : global::SpreadsheetGear.Drawing.GradientDirectionPicker
 {
-	public GradientDirectionPickerDropDown() { }
-	public virtual dynamic AddChanged(object p0) => default;
-	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic GetLayoutMode() => default;
-	public virtual dynamic GetRotation() => default;
-	public virtual dynamic GetZoom() => default;
-	public virtual dynamic SetRotation(object p0) => default;
-	public virtual dynamic SetZoom(object p0) => default;
-	public virtual dynamic Update(object p0, object p1, object p2, object p3) => default;
 }
-public class GradientPresetPickerDropDown : global::System.Windows.Forms.Control
+// The same picker under the name the shape panels use.
+public class GradientPresetPickerDropDown : global::SpreadsheetGear.Drawing.GradientPresetPicker
 {
-	public GradientPresetPickerDropDown() { }
-	public virtual dynamic AddChanged(object p0) => default;
-	public virtual dynamic ClearSelection() => default;
-	public virtual dynamic GetGradientType() => default;
-	public virtual dynamic SetGradientType(object p0) => default;
-	public virtual dynamic SetWorkbook(object p0) => default;
 }
 public class RibbonRadioButton : global::System.Windows.Forms.RadioButton
 {
