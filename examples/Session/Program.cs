@@ -29,11 +29,11 @@ Apl apl = new(registry)
     XLTools = registry.Resolve<AlbeTix.Core.Interfaces.IXLTools>(),
 };
 SessToApl session = new(apl);
-// An output may hold several lines, split by '\r'.
+// An output may hold several lines, split by '\r', "\r\n" or '\n' (as SessToApl.FetchAux reads them).
 session.OnOutput += (task, output) =>
 {
     foreach (AplOutput o in output)
-        Console.WriteLine(o.Text.Replace("\r", Environment.NewLine));
+        Console.WriteLine(o.Text.Replace("\r\n", "\r").Replace('\n', '\r').Replace("\r", Environment.NewLine));
 };
 session.OnShowMessage += (message, fail) => Console.Error.WriteLine(message);
 session.OnSuspend += () => ResumeReason.None;

@@ -35,6 +35,8 @@ public class DebugTests
     [InlineData("F[2]|F[3]|7|14|", "F 3", "StepToNextLine", "G", "→⎕LC", "⎕LC")]
     // a step out of F runs it to its end and stops in K before the line after the call
     [InlineData("F[2]|K[2]|2|15|", "K 3", "StepOutOfFunction", "⎕LC", "→⎕LC", "⎕LC")]
+    // → at the line a watchpoint stopped in goes on after the assignment: G is not assigned again
+    [InlineData("F[2]|F[2]|14|", "⎕WATCHPOINTS←1 2⍴'G' 'G>5'", "F 3", "→⎕LC", "→⎕LC", "⎕LC")]
     public void StoppedFunction_IsSuspendedAndGoesOnByBranchOrStep(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));

@@ -90,6 +90,15 @@ public class SqlTests : IDisposable
         TableRoundTrip("⎕ODBC", "Driver=SQLite3;Database=$", "[SQLite]near \"SELEC\": syntax error");
 
     [Fact]
+    public void Sqlite_HelpTextShowsOneEntryALine()
+    {
+        // Help text built with this system's line ends shows each entry on its own line, not shifted right by the one before.
+        string[] lines = Run("⎕SQLITE '?'")[0].Split('\r');
+        Assert.True(lines.Length > 10);
+        Assert.All(lines, l => Assert.True(l.Length - l.TrimStart().Length < 30, l));
+    }
+
+    [Fact]
     public void Sqlite_ResultSetIsPagedByItsIdUntilItIsUsedUp()
     {
         List<string> output = Run("'#' ⎕SQLITE 'Create' '@'", "'@' ⎕SQLITE 'Open' 'Data Source=$'",

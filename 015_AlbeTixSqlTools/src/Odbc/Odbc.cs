@@ -52,7 +52,7 @@ namespace AlbeTix.SqlTools.Odbc
             sb.AppendLine("                       [instanceName] ⎕ODBC 'RegionalSettings' dateFormat decimalSeparator numberGroup");
             sb.AppendLine("                       [instanceName] ⎕ODBC 'RollbackTran'");
             sb.AppendLine("charVec               ←[instanceName] ⎕ODBC 'Self'");
-            return Aval.MakeChars(sb.ToString(), true);
+            return Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
         }
 
         internal Aval QdOdbc(Apl apl, string instanceName, string odbcAction, bool isOdbcObject, Aval odbcActionArgs)

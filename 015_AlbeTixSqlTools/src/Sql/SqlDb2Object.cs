@@ -66,7 +66,7 @@ namespace AlbeTix.SqlTools.Sql
             fnDoc.AppendLine("                       instanceName ⎕SqlDb2 'RollbackTransaction'");
             fnDoc.AppendLine("charVec               ←instanceName ⎕SqlDb2 'Self'");
 
-            return Aval.MakeChars(fnDoc.ToString(), true);
+            return Aval.MakeChars(fnDoc.ToString().ReplaceLineEndings("\r\n"), true);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ public class SqlMyObject {
 		helpText.AppendLine("                       instanceName ⎕SQLMY 'RegionalSettings' dateFormat decimalSeparator numberGroup");
 		helpText.AppendLine("                       instanceName ⎕SQLMY 'RollbackTransaction'");
 		helpText.AppendLine("charVec               ←instanceName ⎕SQLMY 'Self'");
-		return Aval.MakeChars(helpText.ToString(), true);
+		return Aval.MakeChars(helpText.ToString().ReplaceLineEndings("\r\n"), true);
 	}
 	/// <summary>
 	/// Dispatches one ⎕SQLMY action to the shared instance table. sqlAction arrives in upper case,

@@ -73,7 +73,7 @@ namespace AlbeTix.SqlTools.Sql
       sb.AppendLine("                       [instanceName] ⎕SQL 'RollbackTransaction'");
       sb.AppendLine("charVec               ←[instanceName] ⎕SQL 'Self'");
 
-      return Aval.MakeChars(sb.ToString(), true);
+      return Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
     }
 
     /// <summary>

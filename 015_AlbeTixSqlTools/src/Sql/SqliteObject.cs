@@ -69,7 +69,7 @@ public class SqliteObject
             "                       instanceName ⎕SQLite 'RegionalSettings' dateFormat decimalSeparator numberGroup");
         sb.AppendLine("                       instanceName ⎕SQLite 'RollbackTransaction'");
         sb.AppendLine("charVec               ←instanceName ⎕SQLite 'Self'");
-        return Aval.MakeChars(sb.ToString(), true);
+        return Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
     }
 
     /// <summary>

@@ -34,10 +34,10 @@ public partial class Apl
             if (axResume.nResume != ResumeReason.None || !axResume.nPending)
                 break;
             // → line (a debugger step after an error: its line): the values the failed statement
-            // left are dropped and the function goes on there. A step after a stop goes on where
-            // the stop left it, so a watchpoint's assignment is not run again.
+            // left are dropped and the function goes on there. A step, or → at the stopped line,
+            // after a stop goes on where the stop left it, so a watchpoint's assignment is not run again.
             axResume.nPending = false;
-            if (axResume.nData2 == 0 || !stopped)
+            if (!stopped || axResume.nData2 == 0 && axResume.nData != Si.CurrLine)
             {
                 while (StackIndex > Si.PrevVs)
                     PopFree();

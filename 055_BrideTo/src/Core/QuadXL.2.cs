@@ -444,7 +444,7 @@ namespace BrideTo.Core
             sb.AppendLine(" colNum: APL integer scalar");
             sb.AppendLine(" wbFmt: 'Excel8' or 'OpenWb'");
 
-            return Aval.MakeChars(sb.ToString(), true);
+            return Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
         }
     }
 }

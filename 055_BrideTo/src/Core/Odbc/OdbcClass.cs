@@ -67,7 +67,7 @@ namespace BrideTo.Core.Odbc
             sb.AppendLine("                       [instanceName] ⎕ODBC 'RegionalSettings' dateFormat decimalSeparator numberGroup");
             sb.AppendLine("                       [instanceName] ⎕ODBC 'RollbackTran'");
             sb.AppendLine("charVec               ←[instanceName] ⎕ODBC 'Self'");
-            Aval retAval = Aval.MakeChars(sb.ToString(), true);
+            Aval retAval = Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
             return retAval;
         }
 

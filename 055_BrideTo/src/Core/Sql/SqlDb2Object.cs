@@ -63,7 +63,7 @@ public class SqlDb2Object
         sb.AppendLine("                       instanceName ⎕SqlDb2 'RollbackTransaction'");
         sb.AppendLine("charVec               ←instanceName ⎕SqlDb2 'Self'");
 
-        Aval aVal = Aval.MakeChars(sb.ToString(), true);
+        Aval aVal = Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"), true);
 
         return aVal;
     }

@@ -59,7 +59,7 @@ namespace BrideTo.Core.Sql
             sb.AppendLine("                       instanceName \u2395SQLMY 'RollbackTransaction'");
             sb.AppendLine("charVec               \u2190instanceName \u2395SQLMY 'Self'");
 
-            var ret = Aval.MakeChars(sb.ToString());
+            var ret = Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"));
             return ret;
         }
 

@@ -64,7 +64,7 @@ public class SqlObject {
         formatFunctionHelp.AppendLine("                       [instanceName] ⎕SQL 'RollbackTransaction'");
 		formatFunctionHelp.AppendLine("charVec               ←[instanceName] ⎕SQL 'Self'");
 
-        Aval resultAval = Aval.MakeChars(formatFunctionHelp.ToString(), true);
+        Aval resultAval = Aval.MakeChars(formatFunctionHelp.ToString().ReplaceLineEndings("\r\n"), true);
 
         return resultAval;
     }

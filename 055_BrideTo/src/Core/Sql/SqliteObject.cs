@@ -50,7 +50,7 @@ public class SqliteObject
         sb.AppendLine("                       instanceName ⎕SQLite 'RegionalSettings' dateFormat decimalSeparator numberGroup");
         sb.AppendLine("                       instanceName ⎕SQLite 'RollbackTransaction'");
         sb.AppendLine("charVec               ←instanceName ⎕SQLite 'Self'");
-        Aval a = Aval.MakeChars(sb.ToString());
+        Aval a = Aval.MakeChars(sb.ToString().ReplaceLineEndings("\r\n"));
         return a;
     }
 
