@@ -2096,7 +2096,7 @@ public partial class CseInstance
                 {
                     sb.AppendLine(msg);
                 }
-                return new Aval(sb.ToString().ToCharArray());
+                return new Aval(sb.ToString().ReplaceLineEndings("\r\n").ToCharArray());
         }
     }
     

@@ -348,7 +348,7 @@ namespace BrideTo.Core
                     sb.AppendLine("d:\\test\\pro.xml");
 
 
-                    return Ok(sb.ToString(), ref vars);
+                    return Ok(sb.ToString().ReplaceLineEndings("\r\n"), ref vars);
 
                 default:
                     throw new ArgumentError("⎕PROFILE: Action '" + action + "' not recognized");

@@ -1716,7 +1716,7 @@ namespace BrideTo.Core.Cse
                 sb.AppendLine(s);
             }
 
-            return new BrideTo.Data.Aval(sb.ToString().ToCharArray());
+            return new BrideTo.Data.Aval(sb.ToString().ReplaceLineEndings("\r\n").ToCharArray());
         }
 
         /// <summary>
