@@ -62,6 +62,38 @@ namespace AlbeTix.APL64WpfSession
         public SystemHighlightTopics systemHighlightTopics = new SystemHighlightTopics();
         private UcMiniFindRepl priorUcMiniFindRepl;
 
+        /// <summary>
+        /// Starts the interpreter as the engines of this product do: a service registry that the bootstrapper fills from the
+        /// plug-in assemblies (OS information, logging, ⎕XL, ⎕CSE, ⎕CPC, ⎕WRE), set as the process's service locator.
+        /// </summary>
+        private Apl StartApl()
+        {
+            var serviceRegistry = new AlbeTix.Modularity.ServiceRegistry();
+            var bootstrapper = new AlbeTix.Modularity.Bootstrapper(new AlbeTix.Modularity.AplMemoryBoundLogger(false), serviceRegistry, new AlbeTix.Modularity.WPF.ResourceLoader());
+            AlbeTix.Common.Modularity.ServiceLocator.SetInstance(serviceRegistry);
+            bootstrapper.RegisterPreStartUp(
+                [
+                    typeof(BrideTo.OsInfo.Windows.OsInfo).Assembly,
+                    typeof(BrideTo.Logger.Windows.LoggerServiceWindows).Assembly,
+                    typeof(AlbeTix.XL.XLTools).Assembly,
+                    typeof(AlbeTix.Cse.CseTools).Assembly,
+                    typeof(AlbeTix.CpcTools.CpcObject).Assembly,
+                    typeof(AlbeTix.WreTools.WreObject).Assembly,
+                ]);
+            bootstrapper.RegisterPluginsAndFeatures(null);
+            var sessionVisibility = new AlbeTix.Common.Fakes.FakeSessionVisibility();
+            serviceRegistry.Register<AlbeTix.Common.Session.ISessionVisibility>(sessionVisibility);
+            return new Apl(serviceRegistry)
+            {
+                ProductName = ProductName,
+                OsInfo = serviceRegistry.Resolve<BrideTo.Base.IOsInfo>(),
+                LoggerService = serviceRegistry.Resolve<AlbeTix.Logger.ILoggerService>(),
+                XLTools = serviceRegistry.Resolve<AlbeTix.Core.Interfaces.IXLTools>(),
+                CseTools = serviceRegistry.Resolve<AlbeTix.Core.Interfaces.ICseTools>(),
+                SessionVisibility = sessionVisibility,
+            };
+        }
+
         public MainWindow()
         {
             InitializeComponent();
@@ -77,7 +109,7 @@ namespace AlbeTix.APL64WpfSession
                 Application.Current?.Shutdown();
                 return;
             }
-            apl = new Apl((AlbeTix.Common.IServiceLocator)null);
+            apl = StartApl();
             OnApl = new SessToApl(apl);
             sessionCmdLine.APLISessToApl = OnApl;
             sessionCmdLine.aplSessionOptions = aplSessionOptions;
