@@ -61,20 +61,9 @@ namespace SpreadsheetGear.Commands
 		public static implicit operator Command(global::SpreadsheetGear.FillCommands.Left value) => default;
 		public static implicit operator Command(global::SpreadsheetGear.FillCommands.Right value) => default;
 		public static implicit operator Command(global::SpreadsheetGear.FillCommands.Up value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.PageSetupCommands.SetPageBreaks value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.PageSetupCommands.SetPrintArea value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.PageSetupCommands.SetPrintTitles value) => default;
 		public static implicit operator Command(global::SpreadsheetGear.ProtectSheetCommand value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetCommands.Copy value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetCommands.Delete value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetCommands.SheetTabColorCommand value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetCommands.SheetVisibilityCommand value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetInsertCommands.InsertChartSheet value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetInsertCommands.InsertWorksheet value) => default;
 		public static implicit operator Command(global::SpreadsheetGear.SheetTabColorCommand value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.SheetVisibilityCommand value) => default;
 		public static implicit operator Command(global::SpreadsheetGear.Windows.Forms.AutoFilterCommand value) => default;
-		public static implicit operator Command(global::SpreadsheetGear.Windows.Forms.SetStandardWidthCommand value) => default;
 	}
 }
 

@@ -193,7 +193,6 @@ public class SetSeriesData
 }
 } 
 partial class Command { 
-	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.SheetCommands.SheetProtectionCommand? value) => default;
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.AddHyperlinkCommand value) => default;
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.SetHyperlinkCommand value) => default;
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::SpreadsheetGear.Advanced.Cells.SetTop10Command value) => default;

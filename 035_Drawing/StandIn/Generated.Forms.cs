@@ -32,12 +32,9 @@ public class CheckableMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 	public CheckableMenuItem() { }
 	public virtual dynamic IsChecked() => default;
 }
-public class DialogCheckBox : global::System.Windows.Forms.Control
+public class DialogCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public DialogCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class GalleryItem
 {
@@ -112,21 +109,17 @@ public class AboutDialog : global::System.Windows.Forms.Form
 	public AboutDialog() { }
 	public AboutDialog(object p0) { }
 }
-public class CheckBox : global::System.Windows.Forms.Control
+public class CheckBox : global::System.Windows.Forms.CheckBox
 {
 	public CheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class DesignerMenuItem : global::System.Windows.Forms.ToolStripMenuItem
 {
 	public DesignerMenuItem() { }
 }
-public class RadioButton : global::System.Windows.Forms.Control
+public class RadioButton : global::System.Windows.Forms.RadioButton
 {
 	public RadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 }
 namespace SpreadsheetGear
@@ -138,19 +131,13 @@ public class AutoShapePicker : global::System.Windows.Forms.Control
 	public virtual dynamic GetShapeType() => default;
 	public virtual dynamic SetStyle(object p0) => default;
 }
-public class AutosizingCheckBox : global::System.Windows.Forms.Control
+public class AutosizingCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public AutosizingCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class AutosizingRadioButton : global::System.Windows.Forms.Control
+public class AutosizingRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public AutosizingRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class CheckBoxWithThreeStates : global::System.Windows.Forms.CheckBox
 {
@@ -178,12 +165,9 @@ public class DropDownListControl : global::System.Windows.Forms.Control
 	public virtual dynamic GetLayout2() => default;
 	public virtual dynamic SetDropDownVisible(object p0) => default;
 }
-public class ExtendedCheckBox : global::System.Windows.Forms.Control
+public class ExtendedCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public ExtendedCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class IconPicker : global::System.Windows.Forms.Control, global::SpreadsheetGear.IIconPicker
 {
@@ -208,12 +192,9 @@ public class PanelLineLabel : global::System.Windows.Forms.Control
 {
 	public PanelLineLabel() { }
 }
-public class PanelWorksheetCheckbox : global::System.Windows.Forms.Control
+public class PanelWorksheetCheckbox : global::System.Windows.Forms.CheckBox
 {
 	public PanelWorksheetCheckbox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class PanelWorksheetColorPickerDropDown : global::System.Windows.Forms.Control
 {
@@ -223,12 +204,9 @@ public class PanelWorksheetColorPickerDropDown : global::System.Windows.Forms.Co
 	public virtual dynamic HasSelection() => default;
 	public virtual dynamic SetColors(object p0) => default;
 }
-public class PanelWorksheetRadioButton : global::System.Windows.Forms.Control
+public class PanelWorksheetRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public PanelWorksheetRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class PopupMenuItem : global::SpreadsheetGear.PopupMenuEntry
 {
@@ -250,37 +228,25 @@ public class RightLine : global::System.Windows.Forms.Control
 {
 	public RightLine() { }
 }
-public class ThemeCheckBox : global::System.Windows.Forms.Control
+public class ThemeCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public ThemeCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class ThemeLineLabel : global::System.Windows.Forms.Control
 {
 	public ThemeLineLabel() { }
 }
-public class ThemeRadioButton : global::System.Windows.Forms.Control
+public class ThemeRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public ThemeRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class ToolBoxCheckBox : global::System.Windows.Forms.Control
+public class ToolBoxCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public ToolBoxCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class ToolBoxRadioButton : global::System.Windows.Forms.Control
+public class ToolBoxRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public ToolBoxRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class WorkbookWindowBase : global::System.Windows.Forms.Form, global::SpreadsheetGear.徕
 {
@@ -311,23 +277,17 @@ partial class WorkbookImpl {
 }
 namespace SpreadsheetGear.Charts
 {
-public class PnlCheckBox : global::System.Windows.Forms.Control
+public class PnlCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public PnlCheckBox() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class PnlLineLabel : global::System.Windows.Forms.Control
 {
 	public PnlLineLabel() { }
 }
-public class PnlRadioButton : global::System.Windows.Forms.Control
+public class PnlRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public PnlRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class SectionTitleLabel : global::System.Windows.Forms.Control
 {
@@ -410,22 +370,17 @@ public class DashStylePicker : global::System.Windows.Forms.Control
 	public virtual dynamic SelectedLineDashStyle { get; set; }
 	public virtual dynamic SelectedPenColor { get; set; }
 }
-public class DialogRadioButton : global::System.Windows.Forms.Control
+public class DialogRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public DialogRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class ExplorerCheckBox : global::System.Windows.Forms.Control
+public class ExplorerCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public ExplorerCheckBox() { }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
-public class ExplorerRadioButton : global::System.Windows.Forms.Control
+public class ExplorerRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public ExplorerRadioButton() { }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
 public class FormulaBar : global::System.Windows.Forms.Control
 {
@@ -445,12 +400,9 @@ public class LineLabel : global::System.Windows.Forms.Control
 {
 	public LineLabel() { }
 }
-public class OptionButton : global::System.Windows.Forms.Control
+public class OptionButton : global::System.Windows.Forms.RadioButton
 {
 	public OptionButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class OptionCheckBox : global::System.Windows.Forms.CheckBox
 {
@@ -460,24 +412,17 @@ public class OptionRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public OptionRadioButton() { }
 }
-public class PanelCheckBox : global::System.Windows.Forms.Control
+public class PanelCheckBox : global::System.Windows.Forms.CheckBox
 {
 	public PanelCheckBox() { }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
 }
-public class PanelRadioButton : global::System.Windows.Forms.Control
+public class PanelRadioButton : global::System.Windows.Forms.RadioButton
 {
 	public PanelRadioButton() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
-public class RadioButtonMac : global::System.Windows.Forms.Control
+public class RadioButtonMac : global::System.Windows.Forms.RadioButton
 {
 	public RadioButtonMac() { }
-	public virtual dynamic Checked { get; set; }
-	public virtual dynamic UseVisualStyleBackColor { get; set; }
-	public virtual event global::System.EventHandler CheckedChanged;
 }
 public class RangeExplorerNode : global::System.Windows.Forms.TreeNode
 {

@@ -2209,25 +2209,6 @@ public class ObjectWrapper
 	public virtual dynamic FreezePanes(object p0, object p1, object p2) => default;
 	public virtual dynamic Owner { get; set; }
 }
-public class PageSetupCommands
-{
-	public PageSetupCommands() { }
-public class SetPageBreaks
-{
-	public SetPageBreaks() { }
-	public SetPageBreaks(object p0, object p1, object p2) { }
-}
-public class SetPrintArea
-{
-	public SetPrintArea() { }
-	public SetPrintArea(object p0, object p1) { }
-}
-public class SetPrintTitles
-{
-	public SetPrintTitles() { }
-	public SetPrintTitles(object p0, object p1, object p2) { }
-}
-}
 public class PageSetupHelper
 {
 	public PageSetupHelper() { }
@@ -2482,49 +2463,6 @@ public class SharedParser
 	public virtual dynamic TryGetDouble(ref double p0) => default;
 	public virtual dynamic TryMatch(object p0) => default;
 }
-public class SheetCommands
-{
-	public SheetCommands() { }
-public class Copy
-{
-	public Copy() { }
-	public Copy(object p0, object p1, object p2) { }
-}
-public class Delete
-{
-	public Delete() { }
-	public Delete(object p0) { }
-}
-public class SheetProtectionCommand
-{
-	public SheetProtectionCommand() { }
-	public SheetProtectionCommand(object p0) { }
-}
-public class SheetTabColorCommand
-{
-	public SheetTabColorCommand() { }
-	public SheetTabColorCommand(object p0, object p1) { }
-}
-public class SheetVisibilityCommand
-{
-	public SheetVisibilityCommand() { }
-	public SheetVisibilityCommand(object p0, object p1) { }
-}
-}
-public class SheetInsertCommands
-{
-	public SheetInsertCommands() { }
-public class InsertChartSheet
-{
-	public InsertChartSheet() { }
-	public InsertChartSheet(object p0, object p1, object p2, object p3) { }
-}
-public class InsertWorksheet
-{
-	public InsertWorksheet() { }
-	public InsertWorksheet(object p0, object p1) { }
-}
-}
 public class SheetProtectionDialogProperties
 {
 	public SheetProtectionDialogProperties() { }
@@ -2539,11 +2477,6 @@ public class SheetTabImpl
 {
 	public SheetTabImpl() { }
 	public virtual dynamic GetFont() => default;
-}
-public class SheetVisibilityCommand
-{
-	public SheetVisibilityCommand() { }
-	public SheetVisibilityCommand(object p0, object p1) { }
 }
 public class SizeHelper
 {
@@ -4117,11 +4050,6 @@ public class Services
 	public Services() { }
 	public static dynamic SetDlgIcon(object p0) => default;
 	public static dynamic SetSelectionTooltip(object p0, object p1, object p2) => default;
-}
-public class SetStandardWidthCommand
-{
-	public SetStandardWidthCommand() { }
-	public SetStandardWidthCommand(object p0, object p1) { }
 }
 public class SettingRestorer
 {

@@ -12,6 +12,10 @@ namespace SpreadsheetGear
 	{
 	}
 
+	public partial interface IWorksheet : ISheet
+	{
+	}
+
 	public partial interface IWorkbooks
 	{
 		bool Contains(IWorkbook workbook) => default;
