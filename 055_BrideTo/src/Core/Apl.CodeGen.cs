@@ -51,7 +51,13 @@ public partial class Apl
             if (m < 0)
                 throw new DomainError();
             if (n == 0)
-                throw new NonceError();
+            {
+                // No items in a window: each of the m results is the identity of the function.
+                int[] shape = (int[])x.Shape.Clone();
+                shape[axis] = m;
+                Replace(BrideTo.Core.Scex.Scex.Identity(dsf, shape));
+                return;
+            }
             Aval ax = new Aval(axis + QuadIO), count = new Aval(m);
             Aval Slice(int t) => Prim.TakeAxis(this, count, Prim.TakeAxis(this, new Aval(t), x, ax, false), ax, true);
             Aval z = Slice(n > 0 ? k - 1 : 0);

@@ -355,14 +355,15 @@ internal partial class Parser
         /// f¨: XEACHI makes room for the item and the loop state; the loop code (XMEACHL, XDEACHL)
         /// puts the next item(s) on top and falls into f, whose XEACHE goes back to it; when the
         /// items are done it leaves the result in place of the arguments and jumps past XEACHE.
+        /// The outer product's loop (XOPGL) runs on the same frame.
         /// </summary>
-        private int Each(IA b, Node f)
+        private int Each(IA b, Node f, JumpBase outer = null)
         {
             IA valence = b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS);
             if (valence != IA.MONADIC && valence != IA.DYADIC)
                 throw Nonce(f);
             Emit(new Code.XEACHI());
-            Code.EachBase loop = valence == IA.DYADIC ? new Code.XDEACHL(FF.ITSELF) : new Code.XMEACHL(FF.ITSELF);
+            JumpBase loop = outer ?? (valence == IA.DYADIC ? new Code.XDEACHL(FF.ITSELF) : new Code.XMEACHL(FF.ITSELF));
             Emit(loop);
             Walk(valence, f);
             var end = new Code.XEACHE { JumpTarget = loop };
@@ -374,11 +375,15 @@ internal partial class Parser
             return 0;
         }
 
-        /// <summary>F → T V2MOPR, called monadically: replicate and expand (the array operand is the left argument).</summary>
+        /// <summary>
+        /// F → T V2MOPR, called monadically: replicate and expand (the array operand is the left argument);
+        /// with an axis the left argument goes below the axis, as XAPDA takes them.
+        /// </summary>
         private int waej2700(IA b, Node a)
         {
             char op = a.x2.token.CC;
-            if ((b & (IA.DYADIC | IA.MONADIC | IA.AXIS)) != IA.MONADIC || op is not ('/' or '⌿' or '\\' or '⍀'))
+            if ((b & (IA.DYADIC | IA.MONADIC)) != IA.MONADIC || (b & (IA.LOCAT | IA.AXIS)) == (IA.LOCAT | IA.AXIS)
+                || op is not ('/' or '⌿' or '\\' or '⍀'))
                 throw Nonce(a);
             Walk(IA.NONE, a.x1);
             if (IsIA(b, IA.LOCAT))
@@ -389,29 +394,62 @@ internal partial class Parser
                 EmitXssInvPop(2);
                 return 0;
             }
+            if (IsIA(b, IA.AXIS))
+            {
+                Emit(new Code.XCOMMUTE());
+                Emit(new Code.XAPDA(op));
+                ptw.vvp -= 2;
+                return 0;
+            }
             Emit(new Code.XAPD(op));
             --ptw.vvp;
             return 0;
         }
 
-        /// <summary>F → F V2DOPR G: the inner product of two primitive scalar functions.</summary>
+        /// <summary>
+        /// F → F V2DOPR G: the inner product; of two primitive scalar functions by XPFNDOTPFN, else by
+        /// the generalised loop (XIPGL puts the next row of the left and column of the right on top,
+        /// and f/ x g y of them runs before XIPGE stores it and goes back to the loop).
+        /// </summary>
         private int waej2800(IA b, Node a)
         {
-            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC || a.x2.token.CC != '.'
-                || !ScalarFn(a.x1, out Prim.DSF left) || !ScalarFn(a.x3, out Prim.DSF right))
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC || a.x2.token.CC != '.')
                 throw Nonce(a);
-            Emit(new Code.XPFNDOTPFN(left, right));
-            --ptw.vvp;
+            if (ScalarFn(a.x1, out Prim.DSF left) && ScalarFn(a.x3, out Prim.DSF right))
+            {
+                Emit(new Code.XPFNDOTPFN(left, right));
+                --ptw.vvp;
+                return 0;
+            }
+            int vvp = ptw.vvp;
+            Emit(new Code.XIPGI());
+            var loop = new Code.XIPGL();
+            Emit(loop);
+            Walk(IA.DYADIC, a.x3);
+            if (ScalarFn(a.x1, out left))
+            {
+                var args = new CodeArgs { sfn = left };
+                Emit(GenCode(X.XREDPFN, ref args));
+            }
+            else
+                ReduceScanGeneric('/', false, a);
+            Emit(new Code.XIPGE { JumpTarget = loop });
+            var past = new Code.XJumpTarget();
+            Emit(past);
+            loop.JumpTarget = past;
+            ptw.vvp = vvp - 1;
             return 0;
         }
 
-        /// <summary>F → ∘ . G: the outer product of a primitive scalar function.</summary>
+        /// <summary>F → ∘ . G: the outer product; of a primitive scalar function by XJDPFN, else by the loop XOPGL.</summary>
         private int waej2900(IA b, Node a)
         {
             if (a.x2.token.CC != '.')
                 throw Syntax(a.x2);
-            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC || !ScalarFn(a.x3, out Prim.DSF sfn))
+            if ((b & (IA.DYADIC | IA.MONADIC | IA.LOCAT | IA.AXIS)) != IA.DYADIC)
                 throw Nonce(a);
+            if (!ScalarFn(a.x3, out Prim.DSF sfn))
+                return Each(b, a.x3, new Code.XOPGL(FF.ITSELF));
             Emit(new Code.XJDPFN(sfn));
             --ptw.vvp;
             return 0;

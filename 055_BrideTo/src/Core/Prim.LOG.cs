@@ -274,5 +274,167 @@ namespace BrideTo.Core
                 for (int z = 0; z < Am.Length; z++) Am[z] = LOGdid(Al, Ar[z]);
             }
         }
+        /// <summary>
+        /// The remaining pairs: a double left with a double or nested right, and a nested left.
+        /// </summary>
+        private static void Dyadic_LOG_Double_Double_Double(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Double(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Double(vLeft);
+                var Ar = _Double(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGddd(Al[z], Ar[z]);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Double(vLeft);
+                var Ar = _Double(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGddd(Al[z], Ar);
+            }
+            else
+            {
+                var Al = _Double(vLeft)[0];
+                var Ar = _Double(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGddd(Al, Ar[z]);
+            }
+        }
+        private static void Dyadic_LOG_Double_Aval_Aval(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Aval(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Double(vLeft);
+                var Ar = _Aval(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGdaaA(Al[z], Ar[z], apl);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Double(vLeft);
+                var Ar = _Aval(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGdaaA(Al[z], Ar, apl);
+            }
+            else
+            {
+                var Al = _Double(vLeft)[0];
+                var Ar = _Aval(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGdaaA(Al, Ar[z], apl);
+            }
+        }
+        private static void Dyadic_LOG_Aval_Bool_Aval(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Aval(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = new BoolReader(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGabaA(Al[z], Ar.GetNextBool(), apl);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Bool(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGabaA(Al[z], Ar, apl);
+            }
+            else
+            {
+                var Al = _Aval(vLeft)[0];
+                var Ar = new BoolReader(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGabaA(Al, Ar.GetNextBool(), apl);
+            }
+        }
+        private static void Dyadic_LOG_Aval_Int_Aval(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Aval(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Int(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaiaA(Al[z], Ar[z], apl);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Int(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaiaA(Al[z], Ar, apl);
+            }
+            else
+            {
+                var Al = _Aval(vLeft)[0];
+                var Ar = _Int(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaiaA(Al, Ar[z], apl);
+            }
+        }
+        private static void Dyadic_LOG_Aval_Double_Aval(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Aval(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Double(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGadaA(Al[z], Ar[z], apl);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Double(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGadaA(Al[z], Ar, apl);
+            }
+            else
+            {
+                var Al = _Aval(vLeft)[0];
+                var Ar = _Double(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGadaA(Al, Ar[z], apl);
+            }
+        }
+        private static void Dyadic_LOG_Aval_Aval_Aval(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
+        {
+            var Am = _Aval(vRes);
+            if ((conf & Conf.Extend) == 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Aval(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaaaA(Al[z], Ar[z], apl);
+            }
+            else if ((conf & Conf.SameLeft) != 0)
+            {
+                var Al = _Aval(vLeft);
+                var Ar = _Aval(vRight)[0];
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaaaA(Al[z], Ar, apl);
+            }
+            else
+            {
+                var Al = _Aval(vLeft)[0];
+                var Ar = _Aval(vRight);
+                for (int z = 0; z < Am.Length; z++) Am[z] = LOGaaaA(Al, Ar[z], apl);
+            }
+        }
+        /// <summary>
+        /// Monadic ⍟, the natural log of each item.
+        /// </summary>
+        private static void Monadic_LOG_Bool_Double(Apl apl, object vRight, object vRes)
+        {
+            var Am = _Double(vRes);
+            var Ar = new BoolReader(vRight);
+            for (int z = 0; z < Am.Length; z++) Am[z] = LOGbd(Ar.GetNextBool());
+        }
+        private static void Monadic_LOG_Int_Double(Apl apl, object vRight, object vRes)
+        {
+            var Am = _Double(vRes);
+            var Ar = _Int(vRight);
+            for (int z = 0; z < Am.Length; z++) Am[z] = LOGid(Ar[z]);
+        }
+        private static void Monadic_LOG_Double_Double(Apl apl, object vRight, object vRes)
+        {
+            var Am = _Double(vRes);
+            var Ar = _Double(vRight);
+            for (int z = 0; z < Am.Length; z++) Am[z] = LOGdd(Ar[z]);
+        }
+        private static void Monadic_LOG_Aval_Aval(Apl apl, object vRight, object vRes)
+        {
+            var Am = _Aval(vRes);
+            var Ar = _Aval(vRight);
+            for (int z = 0; z < Am.Length; z++) Am[z] = LOGaaA(Ar[z], apl);
+        }
     }
 }

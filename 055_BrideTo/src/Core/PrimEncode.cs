@@ -81,7 +81,7 @@ namespace BrideTo.Core
                 var rightNelm = right.Nelm;
                 // Radix digits are read from the last row upward: the start is the last element of
                 // the first column, and the stride is minus the column count.
-                var start = radixLength * columns - 1;
+                var start = (radixLength - 1) * columns;
                 leftFcs.Init(left, fetchType, start, -columns, 1, 0);
                 // Output also fills from the last row upward, so the least significant digit lands
                 // in the bottom row of each column.

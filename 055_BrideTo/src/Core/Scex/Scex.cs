@@ -14,7 +14,8 @@ namespace BrideTo.Core.Scex {
 
   /// <summary>
   /// The scalar executor of one interpreter (Apl.Scex): runs reductions, scans, outer and inner
-  /// products of the scalar primitives through the ScexFns kernels.
+  /// products of the scalar primitives as plain loops over Prim.Dyadic. The ScexFns kernels compile
+  /// but are not reached: the map from expressions to kernels is not in the code.
   /// </summary>
   internal partial class Scex {
     readonly Apl apl;
@@ -146,6 +147,11 @@ namespace BrideTo.Core.Scex {
       for (int j = n - 2; j >= 0; j--) z = Prim.Dyadic(apl, pfn, s[j], z);
       return z;
     }
+
+    /// <summary>
+    /// The identity of pfn in every item of shape (a reduction over no items).
+    /// </summary>
+    internal static Aval Identity(Prim.DSF pfn, int[] shape) => Fill(identities[(int)pfn] ?? throw new DomainError(), shape);
 
     static Aval Fill(Aval item, int[] shape) {
       Aval z = new Aval(item.Type, shape);
