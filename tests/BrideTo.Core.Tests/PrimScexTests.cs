@@ -136,4 +136,37 @@ public class PrimScexTests
         Assert.Equal(Enumerable.Range(1, 6), Prim.Deal(apl, new Aval(6), new Aval(6)).IntValues.Order());
         Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
     }
+
+    [Theory]
+    [InlineData("!5", "120")]
+    [InlineData("2!5", "10")]
+    [InlineData("!2.5", "3.32335097")]
+    [InlineData("⍟10", "2.302585093")]
+    [InlineData("~1 0", "0 1")]
+    public void ShriekLogAndNot_RunOverWholeArrays(string line, string result)
+    {
+        Assert.Equal([result], ControlStructureTests.Run([], line));
+    }
+
+    [Theory]
+    [InlineData("2.5⍟6.25", "2")]
+    [InlineData("((2 4)(16)⍟16)≡(4 2)(1)", "1")]
+    public void Log_TakesAFloatOrNestedLeft(string line, string result)
+    {
+        Assert.Equal([result], ControlStructureTests.Run([], line));
+    }
+
+    [Fact]
+    public void Encode_ByAMatrixOfRadixColumns_GivesAColumnForEach()
+    {
+        Assert.Equal(["1"], ControlStructureTests.Run([], "((2 2⍴10)⊤15 27)≡2 2 2⍴1 2 1 2 5 7 5 7"));
+    }
+
+    [Fact]
+    public void LogicalAnd_IsTheCaretAlone()
+    {
+        var apl = NewApl();
+        Assert.Throws<SyntaxError>(() => apl.AplParser.ParseAndEmit(new Chars("1∧1")));
+        Assert.Equal(["1"], ControlStructureTests.Run([], "1^1"));
+    }
 }

@@ -3,7 +3,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Core.Tests;
 
-/// <summary>Reduce, scan, outer and inner product of the scalar primitives (Scex over Prim.Dyadic).</summary>
+/// <summary>Reduce, scan, outer and inner product (of the scalar primitives: Scex over Prim.Dyadic).</summary>
 public class ScalarOperatorTests
 {
     /// <summary>Compiles a line and runs its codes up to the end of the statement; gives the shape and items then on top.</summary>
@@ -72,5 +72,35 @@ public class ScalarOperatorTests
     public void Comparison_AfterEarlierResultsAreFreed_GivesOnlyItsOwnBits()
     {
         Assert.Equal(["1", "0", "0"], ControlStructureTests.Run([], "3>2", "0>2", "0>1"));
+    }
+
+    [Fact]
+    public void OuterProduct_OfANonScalarOrDefinedFunction_CallsItForEachPair()
+    {
+        Assert.Equal(["1", " 4 5\r 5 6"], ControlStructureTests.Run(["R←A F B\rR←A+B"],
+            "(1 2∘.,3 4)≡2 2⍴(1 3)(1 4)(2 3)(2 4)", "1 2∘.F 3 4"));
+    }
+
+    [Fact]
+    public void InnerProduct_OfANonScalarOrDefinedFunction_ReducesEachCell()
+    {
+        Assert.Equal(["1", "11", "10"], ControlStructureTests.Run(["R←A F B\rR←A+B"],
+            "(1 2 3,.,4 5 6)≡⊂⊂1 2 3 4 5 6", "1 2 F.× 3 4", "1 2 +.F 3 4"));
+    }
+
+    [Theory]
+    [InlineData("1 0 1/[1]3 2⍴⍳6", "2 2: 1 2 5 6")]
+    [InlineData("1 0 1\\[2]2 2⍴⍳4", "2 3: 1 0 2 3 0 4")]
+    public void ReplicateAndExpand_TakeAnAxis(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
+    }
+
+    [Theory]
+    [InlineData("0+/1 2 3", "4: 0 0 0 0")]
+    [InlineData("0×/⍳3", "4: 1 1 1 1")]
+    public void NwiseReduce_OfZeroWidth_GivesTheIdentities(string line, string result)
+    {
+        Assert.Equal(result, Run(line));
     }
 }
