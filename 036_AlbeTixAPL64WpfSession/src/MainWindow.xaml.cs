@@ -864,7 +864,7 @@ namespace AlbeTix.APL64WpfSession
                 && t.AplUserToolModifierAlt == Keyboard.Modifiers.HasFlag(ModifierKeys.Alt)
                 && t.AplUserToolModifierControl == Keyboard.Modifiers.HasFlag(ModifierKeys.Control));
             if (tool == null) return false;
-            OnApl.Exec(tool.AplUserToolActionText);
+            RunAplUserTool(tool);
             return true;
         }
 
