@@ -84,6 +84,7 @@ namespace APL64R
             // The runtime window loads the workspace and closes; the program then lives until the
             // interpreter stops.
             var application = new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            new AlbeTix.WinSplash.WSplash().ShowWinSplash(apl, args.aplSysState.SplashImagePath, args.aplSysState.SplashImageTop, args.aplSysState.SplashImageCenter);
             var session = new SessToApl(apl);
             session.OnStop += flags =>
             {

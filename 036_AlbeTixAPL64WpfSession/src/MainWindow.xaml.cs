@@ -46,7 +46,7 @@ namespace AlbeTix.APL64WpfSession
 
         public Apl apl;
         public SessToApl OnApl;
-        public AplCmdLineArgs.AplCmdLineArgs aplCmdLineArgs = new AplCmdLineArgs.AplCmdLineArgs();
+        public AplCmdLineArgs.AplCmdLineArgs aplCmdLineArgs;
         public AplEditorOptions aplEditorOptions => aplCmdLineArgs.aplEditorOptions;
         public AplFindOptions aplFindOptions => aplCmdLineArgs.aplFindOptions;
         public AplSessionOptions aplSessionOptions => aplCmdLineArgs.aplSessionOptions;
@@ -61,12 +61,14 @@ namespace AlbeTix.APL64WpfSession
         public int SelectedSILevel;
         public SystemHighlightTopics systemHighlightTopics = new SystemHighlightTopics();
         private UcMiniFindRepl priorUcMiniFindRepl;
+        private AlbeTix.WinSplash.WSplash winSplash;
 
         /// <summary>
         /// Starts the interpreter as the engines of this product do: a service registry that the bootstrapper fills from the
-        /// plug-in assemblies (OS information, logging, ⎕XL, ⎕CSE, ⎕CPC, ⎕WRE), set as the process's service locator.
+        /// plug-in assemblies (OS information, logging, ⎕XL, ⎕CSE, ⎕CPC, ⎕WRE, ⎕WSE), set as the process's service locator;
+        /// then the settings are read (AplCmdLineArgs resolves its system state from the registry) and handed to it.
         /// </summary>
-        private Apl StartApl()
+        private Apl StartApl(out string configErrMsg)
         {
             var serviceRegistry = new AlbeTix.Modularity.ServiceRegistry();
             var bootstrapper = new AlbeTix.Modularity.Bootstrapper(new AlbeTix.Modularity.AplMemoryBoundLogger(false), serviceRegistry, new AlbeTix.Modularity.WPF.ResourceLoader());
@@ -79,11 +81,12 @@ namespace AlbeTix.APL64WpfSession
                     typeof(AlbeTix.Cse.CseTools).Assembly,
                     typeof(AlbeTix.CpcTools.CpcObject).Assembly,
                     typeof(AlbeTix.WreTools.WreObject).Assembly,
+                    typeof(AlbeTix.WSEngine.WseManager).Assembly,
                 ]);
             bootstrapper.RegisterPluginsAndFeatures(null);
             var sessionVisibility = new AlbeTix.Common.Fakes.FakeSessionVisibility();
             serviceRegistry.Register<AlbeTix.Common.Session.ISessionVisibility>(sessionVisibility);
-            return new Apl(serviceRegistry)
+            var apl = new Apl(serviceRegistry)
             {
                 ProductName = ProductName,
                 OsInfo = serviceRegistry.Resolve<BrideTo.Base.IOsInfo>(),
@@ -92,6 +95,16 @@ namespace AlbeTix.APL64WpfSession
                 CseTools = serviceRegistry.Resolve<AlbeTix.Core.Interfaces.ICseTools>(),
                 SessionVisibility = sessionVisibility,
             };
+            aplCmdLineArgs = new AplCmdLineArgs.AplCmdLineArgs();
+            aplCmdLineArgs.ConfigureAplInstance(Environment.ProcessPath, out configErrMsg);
+            apl.hostErrorMapsForOs = aplCmdLineArgs.hostErrorMappings.GetHostErrorMaps(AlbeTix.Common.Session.HostTypes.Windows);
+            apl.aplOutputBuffering = aplSessionOptions.aplOutputBuffering;
+            apl.aplSysState = aplCmdLineArgs.aplSysState;
+            apl.aplLibraries = aplCmdLineArgs.aplLibraries;
+            apl.Apl64ConfigPath = aplCmdLineArgs.Apl64ConfigPath;
+            apl.AplA32CmdLineArgs = aplCmdLineArgs.BrideTo32CmdLineArgs.ToString();
+            apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
+            return apl;
         }
 
         public MainWindow()
@@ -99,7 +112,7 @@ namespace AlbeTix.APL64WpfSession
             InitializeComponent();
             PreviewKeyDownSharedCommands.mainwindow = this;
             Title = ProductName;
-            aplCmdLineArgs.ConfigureAplInstance(Environment.ProcessPath, out string configErrMsg);
+            apl = StartApl(out string configErrMsg);
             if (configErrMsg.Length > 0)
                 MessageBox.Show(configErrMsg, ProductName);
             // The session starts only with a valid licence.
@@ -109,7 +122,8 @@ namespace AlbeTix.APL64WpfSession
                 Application.Current?.Shutdown();
                 return;
             }
-            apl = StartApl();
+            winSplash = new AlbeTix.WinSplash.WSplash();
+            winSplash.ShowWinSplash(apl, apl.aplSysState.SplashImagePath, apl.aplSysState.SplashImageTop, apl.aplSysState.SplashImageCenter);
             OnApl = new SessToApl(apl);
             sessionCmdLine.APLISessToApl = OnApl;
             sessionCmdLine.aplSessionOptions = aplSessionOptions;
@@ -127,6 +141,7 @@ namespace AlbeTix.APL64WpfSession
             AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.aplColorSet = APLColorSet;
             APLHighlightingDefinition = AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.GetAPL64HighlightingDefinition();
             synContext = OnApl.CreateSynContext(true);
+            sessionCmdLine.APLSynContext = (SynContext)synContext;
             InitEditorAutosaveLocation();
             OnApl.OnOutput += OnApl_OnOutput;
             OnApl.OnBell += OnApl_OnBell;
@@ -149,6 +164,12 @@ namespace AlbeTix.APL64WpfSession
             OnApl.OnProfile += profile => Dispatcher.BeginInvoke(() =>
                 new WinViewProfile { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, profileItemsColl = profile }.Show());
             OnApl.OnArgBrowser += OnApl_OnArgBrowser;
+            apl.InitWpfDialogs().OnShowWpfDialog += (wpfDialogDesc, avRight) => Dispatcher.Invoke(() =>
+            {
+                AlbeTix.WpfDialogs.WpfDialogs wpfDialog = new AlbeTix.WpfDialogs.WpfDialogs { WpfDialogDesc = wpfDialogDesc, avRight = avRight };
+                wpfDialog.ShowDialog();
+                return wpfDialog.wpfDialogsResult;
+            });
         }
 
         private void MainWindow_OnClosing(object sender, CancelEventArgs e)
@@ -157,6 +178,17 @@ namespace AlbeTix.APL64WpfSession
             {
                 winArgumentBrowser.AllowClose = true;
                 winArgumentBrowser.Close();
+            }
+            winSplash?.Close();
+            if (OnApl != null)
+            {
+                string saveErrMsg = aplCmdLineArgs.CreateOrUpdateApl64ConfigFile(aplCmdLineArgs.Apl64ConfigPath, aplCmdLineArgs.winStates,
+                    aplSessionOptions, aplEditorOptions, aplCmdLineArgs.aplSessionLogOptions, aplCmdLineArgs.APLColorSets, aplFindOptions,
+                    aplCmdLineArgs.aplDebugEventStopsOptions, aplCmdLineArgs.cseObjectOptions, aplCmdLineArgs.cseInstanceOptions,
+                    aplCmdLineArgs.aplLibraries, aplCmdLineArgs.aplPrintOptions, aplCmdLineArgs.aplSysState, aplCmdLineArgs.aplUserTools,
+                    aplCmdLineArgs.hostErrorMappings, aplCmdLineArgs.editorAutosaveOptions, aplCmdLineArgs.toolBarTraysInfoForAPL64);
+                if (saveErrMsg.Length > 0)
+                    MessageBox.Show(this, saveErrMsg, ProductName);
             }
             OnApl?.Interrupt(true);
         }
@@ -172,6 +204,7 @@ namespace AlbeTix.APL64WpfSession
             e.Handled = true;
             string line = sessionCmdLine.APLText;
             aplStmts.AplStmtColl.Add(new AplStmt { AplText = "      " + line.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
+            sessionHistory.APLTextEditor.AppendText("      " + line.TrimStart() + Environment.NewLine);
             sessionCmdLine.APLText = "";
             OnApl.ExecAsync(line, Who.User, null);
         }
@@ -183,7 +216,10 @@ namespace AlbeTix.APL64WpfSession
             Dispatcher.BeginInvoke(() =>
             {
                 foreach (AplOutput line in output)
+                {
                     aplStmts.AplStmtColl.Add(new AplStmt(false) { AplText = line.Text, AplStmtType = AplStmt.AplStmtTypes.Result });
+                    sessionHistory.APLTextEditor.AppendText(line.Text + Environment.NewLine);
+                }
             });
         }
 
@@ -397,7 +433,10 @@ namespace AlbeTix.APL64WpfSession
         public void LoadExecuteAplStmt(string stmt, string catchMsgPartial = "", string loadCopySaveAction = null, bool echo = false)
         {
             if (echo)
+            {
                 aplStmts.AplStmtColl.Add(new AplStmt { AplText = "      " + stmt, AplStmtType = AplStmt.AplStmtTypes.Exec });
+                sessionHistory.APLTextEditor.AppendText("      " + stmt + Environment.NewLine);
+            }
             try
             {
                 OnApl.Exec(stmt);
