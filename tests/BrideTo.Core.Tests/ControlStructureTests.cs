@@ -66,6 +66,14 @@ public class ControlStructureTests
         Assert.Equal(expected, Run(fns, line).Select(o => o.Split('\r')[0]));
     }
 
+    [Theory]
+    [InlineData("DOMAIN*", "99")]                                          // the pattern matches the error's first line
+    [InlineData("LENGTH ERROR", "DOMAIN ERROR\rf[2] z←1÷a\r        ∧")]   // unmatched, the error shows its line and caret
+    public void CatchPattern_MatchesTheErrorsFirstLine(string pattern, string expected)
+    {
+        Assert.Equal(expected, Run([$"z←f a\r:Try\rz←1÷a\r:Catch '{pattern}'\rz←99\r:EndTry"], "x←f 0", "x")[0]);
+    }
+
     [Fact]
     public void MonitoredFunction_CountsTheRunsOfItsLines()
     {

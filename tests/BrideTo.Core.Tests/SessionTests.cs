@@ -148,6 +148,26 @@ public class SessionTests
         Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending(")SI"));
     }
 
+    /// <summary>
+    /// An error in a function runs ⎕ELX: a branch there goes on in the function, without one the
+    /// function is suspended, ⎕ELX shown instead of the error. A local ⎕SA←'EXIT' leaves the
+    /// functions instead of suspending them. Gives the first line of each output.
+    /// </summary>
+    [Theory]
+    [InlineData(new[] { "6", "end" }, "⎕ELX←'z←5 ⋄ →2'", "f 0")]
+    [InlineData(new[] { "caught", "f[1]   z←1÷x|[Imm]  f 0", "end" }, "⎕ELX←'''caught'''", "f 0")]
+    [InlineData(new[] { "DOMAIN ERROR", "end" }, "g")]
+    public void ErrorInAFunction_RunsQuadELXOrAppliesQuadSA(string[] expected, params string[] lines)
+    {
+        List<string> output = Run(s =>
+        {
+            s.OnSuspend += () => ResumeReason.None;
+            s.Apl.DefineFuncEx("z←f x\rz←1÷x\rz←z+1\r→0", out _, out _, out _);
+            s.Apl.DefineFuncEx("g;⎕SA\r⎕SA←'EXIT'\rf 0\r→0", out _, out _, out _);
+        }, [.. lines, ")SI", "'end'"]);
+        Assert.Equal(expected, output.Select(o => o.Split('\r')[0].Replace(Environment.NewLine, "|")));
+    }
+
     [Fact]
     public void CallRes_And_ExecRes_GiveTheValueInsteadOfShowingIt()
     {

@@ -1,4 +1,6 @@
 using AlbeTix.Common;
+using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
 using BrideTo.Data;
 
 namespace BrideTo.Core.Tests;
@@ -7,6 +9,18 @@ namespace BrideTo.Core.Tests;
 public class WorkspaceTests
 {
     private static Apl NewApl() => new((IServiceLocator)null);
+
+    /// <summary>Runs the lines as the session does and gives what it shows.</summary>
+    private static List<string> Session(params string[] lines)
+    {
+        ServiceLocator.SetInstance(new NoServices());
+        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        foreach (string line in lines)
+            session.Exec(line);
+        return output;
+    }
 
     private static byte[] SavedWorkspace()
     {
@@ -67,6 +81,30 @@ public class WorkspaceTests
         Assert.Equal(9, apl.SymTab["V"].GetAval(apl).GetInt());
         Assert.Equal("text", apl.SymTab["T"].GetAval(apl).GetString());
         Assert.Same(apl.SymTab["X"], apl.SymTab["F"].GetCodeBlock().Locals[1]);
+    }
+
+    /// <summary>)COPY without names takes no function's locals; ⎕COPY gives the ⎕STPTR numbers of the names it copied.</summary>
+    [Fact]
+    public void CopyCommandWithoutNames_SkipsNamesWithoutValue_AndQuadCopyGivesTheCopiedNames()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}.ws64");
+        File.WriteAllBytes(path, SavedWorkspace());
+        try
+        {
+            List<string> output = Session($")COPY {path}", ")CLEAR", $"(⎕COPY '{path} V F')≡⎕STPTR 'V F'");
+            Assert.Equal([false, true], [output[0].Contains('\r'), output[1] == "1"]);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
+    [Fact]
+    public void SaveIntoAMissingFolder_GivesAFileErrorAndKeepsTheWsid()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}", "w");
+        Assert.Equal(["WS FILE ERROR", "IS CLEAR WS"], Session($")SAVE {path}", ")WSID").Select(o => o.Split(':')[0]));
     }
 
     [Fact]

@@ -151,53 +151,59 @@ namespace BrideTo.Core
         /// </summary>
         internal void Interpret(Who who)
         {
-            Abend = E.NOERROR;
-            AbendException = null;
-            // The flag may still be up from queueing the task that runs this.
-            ExPending = false;
-            ExRunning = true;
-            try
+            do
             {
-                while (true)
+                Abend = E.NOERROR;
+                AbendException = null;
+                elxShown = false;
+                // The flag may still be up from queueing the task that runs this.
+                ExPending = false;
+                ExRunning = true;
+                try
                 {
-                    while (ExRunning)
+                    while (true)
                     {
-                        CurrCode = CurrCode.NextCode;
-                        try { if (NoProfile) CurrCode.Exec(this); else Profiled(CurrCode); }
-                        // The code redirected execution itself (ExRunning tells whether to go on).
-                        catch (StackManipulationException) when (Abend == E.NOERROR) { }
-                        catch (Exception exc) when (exc is not AplStopException && CatchStmt() > 0) { GoToCatch(exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc); }
-                        // An error a code signalled through Abend (⎕ERROR) stopped the loop without an exception.
-                        if (!ExRunning && AbendException == null && Abend is not (E.NOERROR or E.STOP_SI))
+                        while (ExRunning)
                         {
-                            AbendException = new GenericError(Abend, AbendMessage);
-                            if (CatchStmt() > 0) GoToCatch(AbendException);
+                            CurrCode = CurrCode.NextCode;
+                            try { if (NoProfile) CurrCode.Exec(this); else Profiled(CurrCode); }
+                            // The code redirected execution itself (ExRunning tells whether to go on).
+                            catch (StackManipulationException) when (Abend == E.NOERROR) { }
+                            catch (Exception exc) when (exc is not AplStopException && CatchStmt() > 0) { GoToCatch(exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc); }
+                            // An error a code signalled through Abend (⎕ERROR) stopped the loop without an exception.
+                            if (!ExRunning && AbendException == null && Abend is not (E.NOERROR or E.STOP_SI))
+                            {
+                                AbendException = new GenericError(Abend, AbendMessage);
+                                if (CatchStmt() > 0) GoToCatch(AbendException);
+                            }
+                            // A debugger step under way may end before the code that comes next (Apl.Debug.cs).
+                            if (ExRunning && ExState.check.HasFlag(ExCheckFlags.Step)) CheckStep();
                         }
-                        // A debugger step under way may end before the code that comes next (Apl.Debug.cs).
-                        if (ExRunning && ExState.check.HasFlag(ExCheckFlags.Step)) CheckStep();
+                        if (Abend != E.NOERROR || !(ExPending || ExChanged)) break;
+                        if (ExPending)
+                        {
+                            ExPending = false;
+                            Executor.ExecPending();
+                        }
+                        if (Interlocked.Exchange(ref AttnCount, 0) > 0) throw new InterruptError();
+                        ExChanged = false;
+                        ExRunning = true;
                     }
-                    if (Abend != E.NOERROR || !(ExPending || ExChanged)) break;
-                    if (ExPending)
-                    {
-                        ExPending = false;
-                        Executor.ExecPending();
-                    }
-                    if (Interlocked.Exchange(ref AttnCount, 0) > 0) throw new InterruptError();
-                    ExChanged = false;
-                    ExRunning = true;
+                }
+                catch (Exception exc) when (exc is not AplStopException)
+                {
+                    // A code that left the error it signals in Abend (⎕ERROR) has thrown StackManipulationException.
+                    AbendException = exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc;
+                    Abend = AbendException is AplError aplError ? aplError.ErrNo : E.SYSTEM_ERROR;
+                    AbendMessage = ErrorMessage(AbendException);
+                }
+                finally
+                {
+                    ExRunning = false;
                 }
             }
-            catch (Exception exc) when (exc is not AplStopException)
-            {
-                // A code that left the error it signals in Abend (⎕ERROR) has thrown StackManipulationException.
-                AbendException = exc is StackManipulationException ? new GenericError(Abend, AbendMessage) : exc;
-                Abend = AbendException is AplError aplError ? aplError.ErrNo : E.SYSTEM_ERROR;
-                AbendMessage = ErrorMessage(AbendException);
-            }
-            finally
-            {
-                ExRunning = false;
-            }
+            // An error in a defined function runs ⎕ELX; a branch there goes on in the function (Apl.Resume.cs).
+            while (AbendException != null && RunElx(who));
         }
 
         /// <summary>Runs a code under ⎕PROFILE: its time goes to its profile item, as an error's when it fails.</summary>
@@ -256,12 +262,12 @@ namespace BrideTo.Core
 
         private static string ErrorMessage(Exception exc) => exc is AplError ? exc.Message : $"SYSTEM ERROR: {exc.Message}";
 
-        private void ReportError(AplExecTask task, string dm)
+        private void ReportError(AplExecTask task, string dm, bool shown = false)
         {
             QuadDm = Aval.MakeChars(dm);
             task.ValueIsError = true;
             Aval.Replace(ref task.Value, QuadDm);
-            if (!task.WantResultValue) OnOutput(dm);
+            if (!task.WantResultValue && !shown) OnOutput(dm);
         }
 
         /// <summary>The parser that compiles the statements this interpreter runs.</summary>

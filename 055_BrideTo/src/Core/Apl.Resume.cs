@@ -21,6 +21,7 @@ public partial class Apl
     internal void SuspendAfterError(AplExecTask task, Si baseSi)
     {
         bool suspended = false;
+        ApplyStopAction(baseSi);
         while ((AbendException != null || Abend == E.STOP_SI) && Si != baseSi && Si.Type == SiType.FNDEF
                && !task.WantResultValue && SessToApl?.HasOnSuspend == true)
         {
@@ -47,9 +48,65 @@ public partial class Apl
             Interpret(task.Who);
             ExState.CheckOff(ExCheckFlags.Step);
             ReportAbend(task);
+            ApplyStopAction(baseSi);
         }
         if (suspended)
             EndResume();
+    }
+
+    /// <summary>The error of the running line ran ⎕ELX, which took the place of its display.</summary>
+    private bool elxShown;
+
+    /// <summary>
+    /// The error loop: an error in a defined function runs ⎕ELX, when it is set, in a frame of its
+    /// own (FNELX, ⍎⎕ELX in )SI) over the function. A branch there leaves it and goes on in the
+    /// function at that line (BranchToLine): true, Interpret runs on. Without one the error stands
+    /// and the function is suspended, ⎕ELX having taken the place of its display; an error in
+    /// ⎕ELX is the line's error.
+    /// </summary>
+    private bool RunElx(Who who)
+    {
+        if (Si.Type != SiType.FNDEF || QuadElx.Nelm == 0)
+            return false;
+        Si fn = Si;
+        (Exception error, E abend, string message) = (AbendException, Abend, AbendMessage);
+        if (Abend != E.UNCAUGHT)
+            QuadDm = Aval.MakeChars(FormDM(true, AbendMessage));
+        PushSi(SiType.FNELX, ConStruct.DefineExpr(new Chars(QuadElx.GetString())), SiFlags.SFNORM);
+        Interpret(who);
+        if (Si == fn && AbendException == null)
+            return true;
+        if (Si.Type == SiType.FNELX && Si.PrevSi == fn && AbendException == null && Abend != E.STOP_SI)
+        {
+            StripSi();
+            (AbendException, Abend, AbendMessage) = (error, abend, message);
+            elxShown = true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// ⎕SA, the stop action of an error that would suspend a defined function: EXIT leaves the
+    /// functions up to the one that localised it, CLEAR clears the workspace and OFF ends the
+    /// session, each after the line's frames are cut back; '' (or none) suspends.
+    /// </summary>
+    private void ApplyStopAction(Si baseSi)
+    {
+        if (AbendException == null || Si == baseSi || Si.Type != SiType.FNDEF)
+            return;
+        if (QuadSa == QuadSa.Exit)
+            while (QuadSa == QuadSa.Exit && Si != baseSi && Si.Type == SiType.FNDEF)
+                StripSi();
+        else if (QuadSa is QuadSa.Clear or QuadSa.Off)
+        {
+            bool off = QuadSa == QuadSa.Off;
+            while (Si != baseSi)
+                StripSi();
+            if (off)
+                SessToApl?.FireOnStop(SessionStopFlags.eDoStop);
+            else
+                Cmds.OnClear();
+        }
     }
 
     /// <summary>
@@ -58,8 +115,10 @@ public partial class Apl
     /// </summary>
     private void ReportAbend(AplExecTask task)
     {
+        // An error no :Catch matched keeps the ⎕DM of the failing statement, caret and all; one
+        // that ran ⎕ELX is not shown again.
         if (AbendException != null)
-            ReportError(task, FormDM(true, AbendMessage));
+            ReportError(task, Abend == E.UNCAUGHT ? QuadDm.GetString() : FormDM(true, AbendMessage), elxShown);
         else if (Abend == E.STOP_SI && Si.Type == SiType.FNDEF && !task.WantResultValue)
             OnOutput(FormatFnLn(false));
     }

@@ -236,14 +236,24 @@ public partial class Apl
             si.PopFrame();
     }
 
-    /// <summary>→ in a defined function: an empty target goes on with the next statement, else its first item is the line; typed in the session it goes to a suspended function (ResumeFromSession).</summary>
+    /// <summary>→ in a defined function: an empty target goes on with the next statement, else its first item is the line; in ⎕ELX it goes to the function the error halted; typed in the session it goes to a suspended function (ResumeFromSession).</summary>
     internal void BranchToLine(Aval target)
     {
         if (target == null)
             throw new ValueError();
         if (!target.IsNum() && target.Nelm > 0)
             throw new DomainError();
-        if (Si.Type != SiType.FNDEF)
+        if (Si.Type == SiType.FNELX && target.Nelm > 0)
+        {
+            // → in ⎕ELX: the function the error halted goes on at the line, without the failed
+            // statement's values; the error loop runs it on (RunElx).
+            StripSi();
+            while (StackIndex > Si.PrevVs)
+                PopFree();
+            BranchTo(EsAllow.denyPushES, true, target.Pick(0).GetInt(), null);
+            xhalt();
+        }
+        else if (Si.Type != SiType.FNDEF)
             ResumeFromSession(target);
         else if (target.Nelm > 0)
             BranchTo(EsAllow.denyPushES, true, target.Pick(0).GetInt(), null);

@@ -23,14 +23,14 @@ namespace BrideTo.Core
 
                     bool match;
                     // A numeric argument is treated as a truth condition; any other value is
-                    // pattern-matched against ⎕DM.
+                    // pattern-matched against the error's first line (⎕EM).
                     if (_a.IsNum())
                     {
                         match = _a.IsConditionTrue();
                     }
                     else
                     {
-                        match = Util.MatchPattern(apl.QuadDm, _a);
+                        match = Util.MatchPattern(Quad.EM(apl), _a);
                     }
 
                     if (match)

@@ -85,6 +85,8 @@ internal partial class Parser
             bool quiet = a.x1.pn is PN.PJ1000 or PN.PJ1100 or PN.PJ1200;
             if (is_last_statement_ && sie_type_ == SiType.FNEX)
                 Emit(quiet ? new Code.XEOSEN() : new Code.XEOSED());
+            else if (sie_type_ == SiType.FNELX)
+                Emit(quiet ? new Code.XEOSXN() : new Code.XEOSXD());
             else
                 Emit(quiet ? new Code.XEOSN() : new Code.XEOSD());
             ptw.vvp -= 1;

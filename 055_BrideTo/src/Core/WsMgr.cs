@@ -62,10 +62,20 @@ internal class WsMgr
             throw new WsFileError($"NOT SAVED, THIS WS IS {_apl.GetWsid(_apl.WsName, true)}");
         if (reset)
             _apl.CmdReset(-1);
+        FileStream stream;
+        try
+        {
+            stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
+        }
+        catch (Exception ex)
+        {
+            // A file that cannot be made (a missing folder) leaves ⎕WSID as it was.
+            throw new WsFileError("Could not save workspace " + path + "\n" + ex.Message);
+        }
         _apl.WsTs = DateTime.UtcNow;
         _apl.SetWsname(_apl.GetWsid(path, false));
         _apl.WsName = path;
-        using (var stream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite))
+        using (stream)
             Write(_apl, stream);
         if (opts.HasFlag(SaveOpts.Protected))
             Protect(path, null);
@@ -140,7 +150,8 @@ internal class WsMgr
     /// <summary>
     /// Copies the named objects (all when none are named) of the workspace that namesAndPath
     /// starts with ("ws name name ...; options"); with doCopy a name that has a value here is
-    /// left alone, without it (the w forms) it is replaced. Returns the message to show.
+    /// left alone, without it (the w forms) it is replaced. The ⎕STPTR numbers of the names copied
+    /// go to copiedIds. Returns the message to show.
     /// </summary>
     internal string Copy(string namesAndPath, CopyOpts opts, Q ops, List<int> copiedIds, bool doCopy)
     {
@@ -157,7 +168,9 @@ internal class WsMgr
         {
             if (!ws.SymTab.Table.TryGetValue(name, out var from) || !from.HasValue)
             {
-                notFound.Add(name);
+                // Without names, the names that have no value there (a function's locals) are skipped.
+                if (words.Length > 1)
+                    notFound.Add(name);
                 continue;
             }
             var to = _apl.SymTab[name];
@@ -166,6 +179,7 @@ internal class WsMgr
             else
             {
                 Take(to, _apl, from, ws);
+                copiedIds?.Add(to.Stptr == 0 ? to.Stptr = ++_apl.StptrSeq : to.Stptr);
                 // The protected forms copy functions locked.
                 if (opts is CopyOpts.Protected or CopyOpts.Pcopy && to.HasCode)
                     to.GetCodeBlock()?.Lock(true);
