@@ -67,7 +67,7 @@ public class ControlStructureTests
     }
 
     [Theory]
-    [InlineData("DOMAIN*", "99")]                                          // the pattern matches the error's first line
+    [InlineData("DOMAIN ERROR", "99")]                                     // the pattern matches the error's first line
     [InlineData("LENGTH ERROR", "DOMAIN ERROR\rf[2] z←1÷a\r        ∧")]   // unmatched, the error shows its line and caret
     public void CatchPattern_MatchesTheErrorsFirstLine(string pattern, string expected)
     {
