@@ -147,7 +147,8 @@ namespace BrideTo.Core
         /// The interpreter's loop: runs the code after CurrCode until a code halts it (ExRunning
         /// false). A task queued meanwhile (ExPending) runs in between, and a changed state
         /// (ExChanged) goes on; an interrupt then is an INTERRUPT error. An error stops it with
-        /// Abend and AbendException set; CurrCode stays on the failing code.
+        /// Abend and AbendException set; CurrCode stays on the failing code. An error in a defined
+        /// function runs ⎕ELX first (RunElx).
         /// </summary>
         internal void Interpret(Who who)
         {

@@ -16,7 +16,7 @@ public partial class Apl
     /// suspended; when the session resumes it at a line, it runs on from there (an error or a
     /// stop there is reported and suspends it again); a debugger step (DebugStep) goes on where a
     /// stop left it, after an error at the line. A reset or a naked branch leaves the frames to
-    /// be cut back.
+    /// be cut back. ⎕SA may act on an error instead (ApplyStopAction).
     /// </summary>
     internal void SuspendAfterError(AplExecTask task, Si baseSi)
     {
