@@ -43,6 +43,23 @@ public class DebugTests
     }
 
     /// <summary>
+    /// A pre-error event stop the session sets (its dialog's flags: enabled, local runs, before the
+    /// exit that signals an error) suspends the function at its ⎕ERROR line before the error is
+    /// signalled; going on from there signals it.
+    /// </summary>
+    [Fact]
+    public void PreErrorEventStop_SuspendsFunctionBeforeItsError()
+    {
+        Run(out SessToApl session);
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        session.DebugSetEventStops(0x1 | 0x40 | 0x100);
+        foreach (string line in new[] { "⎕FX 'E X' 'X←X+1' '⎕ERROR ''BAD'''", "E 1", "⎕LC", "X", "→⎕LC", "⎕LC" })
+            session.Exec(line);
+        Assert.Equal("E|E[2]|2|2|BAD\r      E 1\r      ∧|", string.Join("|", output));
+    }
+
+    /// <summary>
     /// The debugger's view of the function the stop suspended (SI level 0): its name, the line
     /// and statement it is at, that line's syntax nodes counted from the line's start, and its stop.
     /// </summary>

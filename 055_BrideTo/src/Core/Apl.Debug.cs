@@ -61,6 +61,33 @@ namespace BrideTo.Core
             return true;
         }
 
+        /// <summary>
+        /// The debug event stops the session sets (SessToApl.DebugSetEventStops), the flag word of
+        /// its Event Stops dialog: 0x1 enables them; each context has a bit (0x4 a line run while a
+        /// function is suspended, 0x40 a local run, 0x400 a remote client's, 0x4000 a callback) and
+        /// the three after it stop before handling an error, before the exit that signals it and
+        /// before the branch from an error handler.
+        /// </summary>
+        internal int EventStops;
+
+        /// <summary>Whether EventStops ask for a stop of this type in the context of the frame si.</summary>
+        internal bool IsEventStopSet(Si si, EsType type)
+        {
+            Si below = si;
+            while (below.Type != SiType.FNEOS && !below.IsSuspended && !below.Flags.HasFlag(SiFlags.SFCALLBK))
+                below = below.PrevSi;
+            int context = below.Flags.HasFlag(SiFlags.SFCALLBK) ? 0x4000 : below.IsSuspended ? 0x4
+                : (Executor.ActiveTask?.Who & (Who.WSEngine | Who.Htls)) > 0 ? 0x400 : 0x40;
+            int stop = type switch
+            {
+                EsType.esPreCatch or EsType.esPreTryAll or EsType.esPreELX => context << 1,
+                EsType.esPreError => context << 2,
+                EsType.esPreBranch => context << 3,
+                _ => 0,
+            };
+            return stop != 0 && (EventStops & (1 | context | stop)) == (1 | context | stop);
+        }
+
         internal int[] GetLatentStops(string name) => LatentStops.TryGetValue(name, out int[] stops) ? stops : [];
 
         internal void SetLatentStops(string name, int[] stops)
@@ -72,8 +99,8 @@ namespace BrideTo.Core
         /// <summary>
         /// The steps the debugger can take in the current state: a suspended function can run on,
         /// step to its next statement or line, into the functions it calls, out of itself, run to
-        /// a line, or be given its next line. The interpreter does not stop between primitives and
-        /// sets no event stops (so running with them suppressed is running).
+        /// a line, or be given its next line. The interpreter does not stop between primitives, and
+        /// running with event stops suppressed runs as Run does (the event stops are not suppressed).
         /// </summary>
         internal ExStepFlags DebugCanStep() => Si.IsSuspended && Si.Type == SiType.FNDEF
             ? ExStepFlags.Run | ExStepFlags.RunEventStopsSuppressed | ExStepFlags.StepToNextLine | ExStepFlags.StepToNextStatement

@@ -327,9 +327,44 @@ namespace BrideTo.Core
         }
 
         /// <summary>Pushes an event-stop frame when the debug event stops ask for one, and then gives true.</summary>
-        /// Nothing in this interpreter sets an event stop (the debugger that would is not part of it),
-        /// so none is asked for and the caller goes on as without one.
-        internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume) => false;
+        /// The stop is kept on the defined function's frame (si.EventStop) and halts it as ⎕STOP
+        /// halts a line (STOP_SI), so the session suspends it; going on from there (→ at its line or
+        /// a debugger step) signals the error it stopped before (esrThrow), the argument still on the stack.
+        internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume)
+        {
+            if (CurrCode is EsStop || si.Type != SiType.FNDEF || !IsEventStopSet(si, type))
+                return false;
+            si.EventStop = type;
+            CurrCode = new EsStop(CurrCode);
+            return true;
+        }
+
+        /// <summary>The event-stop frame's code: it halts once, and when the function goes on it signals the error.</summary>
+        private sealed class EsStop : Code
+        {
+            private bool stopped;
+
+            internal EsStop(Code at)
+            {
+                NextCode = this;
+                StmtIndex = at.StmtIndex;
+            }
+
+            internal override void Exec(Apl apl)
+            {
+                if (!stopped)
+                {
+                    stopped = true;
+                    apl.Abend = E.STOP_SI;
+                    apl.ExRunning = false;
+                    return;
+                }
+                apl.Si.EventStop = 0;
+                Quad.ErrorOrThrow(apl, apl.Peek(), true, false);
+            }
+
+            internal override X X => X.XHALT;
+        }
 
         /// <summary>Pauses the ⎕HTLS listener: the PAUSE a client asks for, the same as the server's own action.</summary>
         internal Task HTL_Pause() => Task.Run(() => Quad.HTLS(this, null, Aval.MakeChars("Pause")));

@@ -77,6 +77,7 @@ namespace BrideTo.Core
         DebugCanStep,
         DebugGetSiDepth,
         DebugGetSiLevel,
+        DebugSetEventStops,
         DebugStep,
         Edit,
         EnableOutput,

@@ -973,6 +973,10 @@ namespace BrideTo.Core
             }, Who.Session);
         }
 
+        /// <summary>The debug event stops of the session's dialog: its flag word (Apl.EventStops).</summary>
+        [DevStatus(S2A.DebugSetEventStops, "CodeBy: Sam", "Done")]
+        public void DebugSetEventStops(int flags) => Apl.EventStops = flags;
+
         [DevStatus(S2A.Fetch, "CodeBy: Sam", "Done")]
         public string Fetch(string name, ref bool convert, out string error)
         {
