@@ -128,6 +128,7 @@ namespace AlbeTix.APL64WpfSession
             APLHighlightingDefinition = AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.GetAPL64HighlightingDefinition();
             synContext = OnApl.CreateSynContext(true);
             InitEditorAutosaveLocation();
+            Loaded += (sender, e) => OfferAutosavedRecords();
             OnApl.OnOutput += OnApl_OnOutput;
             OnApl.OnBell += OnApl_OnBell;
             OnApl.OnEdit += OnApl_OnEdit;
@@ -139,7 +140,8 @@ namespace AlbeTix.APL64WpfSession
             OnApl.OnTaskStart += task => ShowInterpState("Running");
             OnApl.OnTaskResume += task => ShowInterpState("Running");
             OnApl.OnTaskEnd += task => ShowInterpState("Ready");
-            OnApl.OnSuspend += () => { ShowInterpState("Suspended"); return ResumeReason.None; };
+            OnApl.OnSuspend += OnApl_OnSuspend;
+            InitDebugger();
             OnApl.OnResume += reason => ShowInterpState("Running");
             OnApl.OnDevCapChanged += devcap => Dispatcher.BeginInvoke(() => aplStatusBar.APLStatusBarInfo.TransientInfo = devcap);
             OnApl.OnWsidChanged += wsid => Dispatcher.BeginInvoke(() => Title = ProductName + " " + wsid);
@@ -332,18 +334,35 @@ namespace AlbeTix.APL64WpfSession
         private UserControl CreateEditor(string name, SessionEditTypes type, string stuffing, bool withText, string text)
         {
             if (type == SessionEditTypes.Variable || type == SessionEditTypes.NewVariable)
-                return new UCVEdit { ObjectName = name };
-            UcAplFnEditor fnEditor = new UcAplFnEditor { OnApl = OnApl };
-            if (withText)
-                fnEditor.APLTextEditor.Text = text;
-            else if (stuffing != null)
-                fnEditor.APLTextEditor.Text = stuffing;
-            return fnEditor;
+                return new UCVEdit
+                {
+                    ObjectName = name, apl = apl, SessToApl = OnApl, ProductName = ProductName, aplSessionOptions = aplSessionOptions,
+                    aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions, aplSysState = aplCmdLineArgs.aplSysState,
+                    editorAutosaveOptions = editorAutosaveOptions
+                };
+            // The editor loads the stored definition (a new function: its name as the header) and
+            // then shows the given text, or the stuffing, in its place.
+            string fnText = OnApl.GetFn(name, out FnLineInfo[] linesInfo);
+            return new UcAplFnEditor
+            {
+                OnApl = OnApl, apl = apl, ProductName = ProductName,
+                aplFnInfo = new AplFnInfo { FnName = name, FnStmts = fnText ?? name, FnLinesInfo = linesInfo ?? [FnLineInfo.Default], FnIndex = fnText == null ? -1 : 0 },
+                aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions,
+                aplSysState = aplCmdLineArgs.aplSysState, APLColorSet = APLColorSet, aplStatusBarInfo = aplStatusBar.APLStatusBarInfo,
+                editorAutosaveOptions = editorAutosaveOptions, toolBarTraysInfoForAPL64 = aplCmdLineArgs.toolBarTraysInfoForAPL64,
+                fnTextOverride = withText ? text : stuffing
+            };
         }
 
         public void OpenCommandExecd()
         {
-            new WinObjectSelector { Owner = this, OnApl = OnApl, aplSessionOptions = aplSessionOptions }.Show();
+            WinObjectSelector w = new WinObjectSelector
+            {
+                Owner = this, apl = apl, OnApl = OnApl, aplSessionOptions = aplSessionOptions, windowTitle = ProductName,
+                winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
+            };
+            w.OnObjectSelectedEvent += (name, e) => OnApl.Edit((string)name, 0, false, false);
+            w.Show();
         }
 
         public bool OpenObjectNamedAtCaretProcess(TextArea ta)
@@ -554,6 +573,20 @@ namespace AlbeTix.APL64WpfSession
                 editorAutosaveOptions.editorAutosavedRecords.Add(EditorAutosavedRecord.DeSerializeFromXML(File.ReadAllText(file)));
         }
 
+        /// <summary>
+        /// At start-up, the records found in the autosave folder (editors that were not closed)
+        /// are offered in the autosave window, to be opened, looked at or deleted.
+        /// </summary>
+        private void OfferAutosavedRecords()
+        {
+            if (editorAutosaveOptions.editorAutosavedRecords.Count > 0)
+                new WinEditorAutosave
+                {
+                    Owner = this, ProductName = ProductName, winStates = new AlbeTix.MaintWinState.WinStates(), aplSessionOptions = aplSessionOptions,
+                    editorAutosaveOptions = editorAutosaveOptions, editorAutosavedRecords = editorAutosaveOptions.editorAutosavedRecords
+                }.Show();
+        }
+
         private void Autosave(EditorAutosavedRecord record)
         {
             if (!editorAutosaveOptions.IsActive || string.IsNullOrEmpty(editorAutosaveOptions.Location)) return;
@@ -597,8 +630,7 @@ namespace AlbeTix.APL64WpfSession
             if (record == null) return;
             if (record.RecordType == EditorAutosavedRecord.AutosavedRecordTypes.Fn)
             {
-                if (OpenObject(record.ObjectName, SessionEditTypes.Function) is UcAplFnEditor fnEditor)
-                    fnEditor.APLTextEditor.Text = record.FnText;
+                OpenObject(record.ObjectName, SessionEditTypes.Function, withText: true, text: record.FnText);
             }
             else if (OpenObject(record.ObjectName, SessionEditTypes.Variable) is UCVEdit varEditor)
             {
@@ -635,10 +667,48 @@ namespace AlbeTix.APL64WpfSession
 
         #region Debugger
 
+        /// <summary>
+        /// Hands the debugger panes the interpreter and what they read, and the interpreter the
+        /// event stops of the options.
+        /// </summary>
+        private void InitDebugger()
+        {
+            DebuggerFn.OnApl = OnApl;
+            DebuggerFn.APLColorSet = APLColorSet;
+            DebuggerFn.aplSessionOptions = aplSessionOptions;
+            DebuggerFn.aplEditorOptions = aplEditorOptions;
+            DebuggerSi.OnApl = OnApl;
+            DebuggerSi.APLColorSet = APLColorSet;
+            DebuggerSi.aplSessionOptions = aplSessionOptions;
+            DebuggerSi.aplEditorOptions = aplEditorOptions;
+            DebuggerSi.SiColl = new ObservableCollection<SiLevel>();
+            OnApl.DebugSetEventStops(aplCmdLineArgs.aplDebugEventStopsOptions.DebugEventStopsFlag);
+        }
+
+        /// <summary>
+        /// A suspended function shows in the debugger: the SI levels in its SI pane and level 0 in
+        /// its function pane. They are asked for once the interpreter waits suspended.
+        /// </summary>
+        private ResumeReason OnApl_OnSuspend()
+        {
+            ShowInterpState("Suspended");
+            Dispatcher.BeginInvoke(() =>
+            {
+                DebuggerSi.SiColl = new ObservableCollection<SiLevel>(
+                    Enumerable.Range(0, OnApl.DebugGetSiDepth()).Select(level => OnApl.DebugGetSiLevel(level, 0)));
+                ShowSILevel(0);
+            });
+            return ResumeReason.None;
+        }
+
+        /// <summary>Shows the SI level in the debugger's function pane, with the text of its code.</summary>
         public void ShowSILevel(int level)
         {
             SelectedSILevel = level;
             DebuggerFn.SIL = OnApl.DebugGetSiLevel(level, 0);
+            DebuggerFn.APLTextEditor.Text = string.Join("\r\n",
+                DebuggerFn.SIL?.Code.Nodes?.Select(line => string.Concat(line.Select(node => node.Text))) ?? []);
+            DebuggerFn.LoadFlags();
             xcadLaDebuggedFn.IsSelected = true;
         }
 
@@ -669,11 +739,21 @@ namespace AlbeTix.APL64WpfSession
         public void StepOutOfFunctionCommand_CanExecute(object sender, CanExecuteRoutedEventArgs e) =>
             e.CanExecute = OnApl.DebugCanStep().HasFlag(ExStepFlags.StepOutOfFunction);
         public void ExecutePauseCommand() => OnApl.Pause();
-        public void ExecuteSetWatchPointsCommand() =>
-            new WinDebugWatchpoints { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, aplWatchpointColl = OnApl.LoadWatchpoints() }.Show();
+        public void ExecuteSetWatchPointsCommand()
+        {
+            WinDebugWatchpoints w = new WinDebugWatchpoints
+                { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, OnApl = OnApl, aplWatchpointColl = OnApl.LoadWatchpoints() };
+            w.ShowDialog();
+            if (w.UserClickedOK)
+                OnApl.SaveWatchpoints(w.aplWatchpointColl);
+        }
         public void ExecuteDebugStopResetCommand() => LoadExecuteAplStmt(")RESET");
-        public void ExecuteEventStopsCommand() =>
+        /// <summary>The flags the dialog keeps when it closes with OK go to the interpreter (unchanged otherwise).</summary>
+        public void ExecuteEventStopsCommand()
+        {
             new WinDebugEventStops { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, APLDebugEventStops = aplCmdLineArgs.aplDebugEventStopsOptions }.ShowDialog();
+            OnApl.DebugSetEventStops(aplCmdLineArgs.aplDebugEventStopsOptions.DebugEventStopsFlag);
+        }
         public void ExecuteTopSILevelCommand() => ShowSILevel(0);
         public void ExecuteUpOneSILevelCommand() => ShowSILevel(Math.Max(0, SelectedSILevel - 1));
         public void ExecuteDownOneSILevelCommand() => ShowSILevel(Math.Min(OnApl.DebugGetSiDepth() - 1, SelectedSILevel + 1));
@@ -947,12 +1027,19 @@ namespace AlbeTix.APL64WpfSession
             return msg;
         }
 
+        /// <summary>
+        /// The topics are kept one to a file (SystemHighlightTopic's XML) in the local documentation
+        /// folder, beside the documents they name, and are listed by number.
+        /// </summary>
         public void ShowSystemHighlightTopics(bool atStartup)
         {
+            string path = aplSessionOptions.LocalDocumentationPath;
+            systemHighlightTopics.SystemHighlightTopicColl = new(!Directory.Exists(path) ? [] : Directory.GetFiles(path, "*.xml")
+                .Select(file => AplSessionOptions.SystemHighlightTopic.DeSerializeFromXML(File.ReadAllText(file))).OrderBy(topic => topic.SystemHighlightNumber));
             new WinSystemHighlights
             {
                 Owner = this, ProductName = ProductName, PresentNewSystemHighlightAtStartup = atStartup,
-                systemHighlightTopics = systemHighlightTopics
+                systemHighlightTopics = systemHighlightTopics, SystemHighlightPath = path, aplSessionOptions = aplSessionOptions
             }.Show();
         }
 

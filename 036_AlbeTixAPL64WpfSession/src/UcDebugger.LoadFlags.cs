@@ -5,7 +5,7 @@ namespace AlbeTix.APL64WpfSession
         /// <summary>
         /// Gives the flag margin one entry per line of the shown function, each with no flag set.
         /// </summary>
-        private void LoadFlags()
+        internal void LoadFlags()
         {
             MarginFlags.Clear();
             for (int line = 0; line < DebuggerFnTe.Document.LineCount; line++)
