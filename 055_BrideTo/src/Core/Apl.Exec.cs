@@ -326,10 +326,11 @@ namespace BrideTo.Core
             }
         }
 
-        /// <summary>Pushes an event-stop frame when the debug event stops ask for one, and then gives true.</summary>
-        /// The stop is kept on the defined function's frame (si.EventStop) and halts it as ⎕STOP
-        /// halts a line (STOP_SI), so the session suspends it; going on from there (→ at its line or
-        /// a debugger step) signals the error it stopped before (esrThrow), the argument still on the stack.
+        /// <summary>Stops before the event when the debug event stops ask for it (IsEventStopSet), and then gives true.</summary>
+        /// The stop is kept on the defined function's frame (si.EventStop), and its code (EsStop) halts
+        /// the function as ⎕STOP halts a line (STOP_SI), so the session suspends it; going on from there
+        /// (→ at its line or a debugger step) signals the error it stopped before (esrThrow), the
+        /// argument still on the stack.
         internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume)
         {
             if (CurrCode is EsStop || si.Type != SiType.FNDEF || !IsEventStopSet(si, type))
@@ -339,7 +340,7 @@ namespace BrideTo.Core
             return true;
         }
 
-        /// <summary>The event-stop frame's code: it halts once, and when the function goes on it signals the error.</summary>
+        /// <summary>The event stop's code: it halts once, and when the function goes on it signals the error.</summary>
         private sealed class EsStop : Code
         {
             private bool stopped;
