@@ -47,6 +47,16 @@ namespace AlbeTix.CpcTools
             "pythonnet",
             "Jint"
         };
+        /// <summary>
+        /// The stand-ins of the packages that no registry serves, by package id: 011's Directory.Packages.props drops
+        /// those references, and the stand-ins come into the output beside the assemblies that use them.
+        /// </summary>
+        private static readonly Dictionary<string, string> StandInFiles = new()
+        {
+            ["zlib.net-mutliplatform"] = "zlib.net.dll",
+            ["R.NET"] = "RDotNet.dll",
+            ["SpreadsheetGear"] = "SpreadsheetGear.dll",
+        };
         private readonly PackageCatalog _packages = PackageCatalog.Default;
         public string apl64ExePath;
 
@@ -600,9 +610,12 @@ namespace AlbeTix.CpcTools
             projXElt.Add(new XElement("PropertyGroup", new XElement("TargetsForTfmSpecificBuildOutput",
                                                       "$(TargetsForTfmSpecificBuildOutput);CopyProjectReferencesToPackage")));
             // The pack list is built from the same nameFileNames, so any assembly referenced above
-            // is also placed in lib/net10.0 of the package.
-            var tfmFiles = new List<XElement>(nameFileNames.Count);
-            foreach (var (_, fileName) in nameFileNames)
+            // is also placed in lib/net10.0 of the package, with the stand-ins of the referenced packages.
+            var packedFiles = nameFileNames.Select(n => n.Item2).ToList();
+            packedFiles.AddRange(CpcBasePackages.Concat(IncludedOptionalComponents().SelectMany(d => d.PackageIds))
+                .Where(StandInFiles.ContainsKey).Select(id => StandInFiles[id]));
+            var tfmFiles = new List<XElement>(packedFiles.Count);
+            foreach (var fileName in packedFiles)
             {
                 tfmFiles.Add(new XElement("TfmSpecificPackageFile",
                     new XAttribute("Include", "$(OutputPath)\\" + fileName),

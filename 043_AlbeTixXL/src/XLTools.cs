@@ -396,15 +396,14 @@ namespace AlbeTix.XL
 						// The copy keeps the source used range's row and column offsets, so the
 						// CSV reproduces the sheet layout, including leading blank rows and
 						// columns.
-						wsTarget.Cells[wsSourceUsed.Row, wsSourceUsed.Column, wsSourceUsed.RowCount-1, wsSourceUsed.ColumnCount-1].Value = wsSourceUsed.Value;
+						wsTarget.Cells[wsSourceUsed.Row, wsSourceUsed.Column, wsSourceUsed.Row+wsSourceUsed.RowCount-1, wsSourceUsed.Column+wsSourceUsed.ColumnCount-1].Value = wsSourceUsed.Value;
 
 						var crs = wsSource.Cells;
 						string dt;
-						// The date loop indexes from 0,0, not from the used range origin. This
-						// matches the copied cells only when the used range starts at A1.
-						for (var r = 0; r < wsSourceUsed.RowCount; r++)
+						// The date loop runs over the used range where it sits, as the copy does.
+						for (var r = wsSourceUsed.Row; r < wsSourceUsed.Row + wsSourceUsed.RowCount; r++)
 						{
-							for (var c = 0; c < wsSourceUsed.ColumnCount; c++)
+							for (var c = wsSourceUsed.Column; c < wsSourceUsed.Column + wsSourceUsed.ColumnCount; c++)
 							{
 								var cr = crs[r, c];
 								if(cr.ValueType == SpreadsheetGear.ValueType.Number)

@@ -19,12 +19,14 @@ registry.Register<IPfDefns>(new PfDefns());
 registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
 registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());
+registry.Register<AlbeTix.Logger.ILoggerService>(new APL64.ClassLibraryServices.Fakes.LoggerService());
 // 050's XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
 registry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
 
 Apl apl = new(registry)
 {
     ProductName = "APL64",
+    LoggerService = registry.Resolve<AlbeTix.Logger.ILoggerService>(),
     SessionVisibility = registry.Resolve<ISessionVisibility>(),
     XLTools = registry.Resolve<AlbeTix.Core.Interfaces.IXLTools>(),
 };

@@ -101,7 +101,7 @@ namespace BrideTo.Core
                             case ProfileFormat.Json:
                                 return Ok(JsonConvert.SerializeObject(getProfile), ref vars);
                             case ProfileFormat.Text:
-                                string getText = getProfile.ToString();
+                                string getText = getProfile.ToString().ReplaceLineEndings("\r\n");
                                 return Ok(getText, ref vars);
                             default:
                                 throw new SystemError("⎕PROFILE Unrecognized GET option");

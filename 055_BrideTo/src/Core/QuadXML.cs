@@ -14,7 +14,7 @@ namespace BrideTo.Core
 {
 	internal partial class Quad
 	{
-		[DevStatus(Q.DLB, "CodeBy: Dana", "Done")]
+		[DevStatus(Q.XML, "CodeBy: Dana", "Done")]
 		internal static Aval? XML(Apl apl, Aval? avLeft, Aval avRight)
 		{
 		string axis = "";

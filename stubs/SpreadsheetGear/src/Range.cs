@@ -104,9 +104,10 @@ internal sealed partial class Range : IRange, IHyperlinks
 		get
 		{
 			var cell = Cell(r1, c1);
-			return Get(cell) is double d
-				? ws.Workbook.Formatter.FormatRawCellContents(d, cell.CellStyle.DataFormat, cell.CellStyle.GetDataFormatString(), ws.Workbook.Book.IsDate1904())
-				: Plain(Get(cell));
+			if (Get(cell) is not double d) return Plain(Get(cell));
+			var text = ws.Workbook.Formatter.FormatRawCellContents(d, cell.CellStyle.DataFormat, cell.CellStyle.GetDataFormatString(), ws.Workbook.Book.IsDate1904());
+			// NPOI's General form drops the zero before the decimal point (.05); the sheet shows 0.05.
+			return NumberFormatType == NumberFormatType.General ? Regex.Replace(text, @"^(-?)\.", "${1}0.") : text;
 		}
 	}
 

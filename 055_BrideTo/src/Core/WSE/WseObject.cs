@@ -384,6 +384,8 @@ internal class WseObject
                 case "INSTANCES":
                     List<string> names = _wseManager.GetInstances().ToList();
                     int count = names.Count;
+                    // With no instances the empty result still holds its prototype, an empty name.
+                    if (count == 0) { result = Aval.MakeEmpty([0], Aval.MakeChars("")); break; }
                     result = new Aval(DT.Nested, [count]);
                     for (int n = 0; n < count; n++)
                     {

@@ -71,7 +71,7 @@ namespace BrideTo.Core.Xml
             {
                 // Save writes an XML declaration first.
                 xDoc.Save(writer); // Note that you will lose any non-standard indenting you have done.
-                return output.ToString();
+                return output.ToString().ReplaceLineEndings("\r\n");
             }
         }
 
@@ -81,7 +81,7 @@ namespace BrideTo.Core.Xml
             using (TextWriter writer = new StringWriter(output))
             {
                 xElt.Save(writer); // Note that you will lose any non-standard indenting you have done.
-                return output.ToString();
+                return output.ToString().ReplaceLineEndings("\r\n");
             }
         }
 
