@@ -1,11 +1,13 @@
+using System.Reflection;
 using AlbeTix.Common;
+using AlbeTix.Core.Interfaces;
 using AlbeTix.Logger;
 using BrideTo.Data;
 using Microsoft.Extensions.Logging;
 
 namespace BrideTo.Core.Tests;
 
-/// <summary>The component objects driven through their ⎕ functions: ⎕XML, ⎕PDIST, ⎕MATHNET, ⎕SKD and ⎕LOG.</summary>
+/// <summary>The component objects driven through their ⎕ functions: ⎕XML, ⎕PDIST, ⎕MATHNET, ⎕SKD, ⎕LOG and ⎕WSE.</summary>
 public class ComponentObjectTests
 {
     private static Apl NewApl() => new((IServiceLocator)null);
@@ -144,6 +146,21 @@ public class ComponentObjectTests
         Quad.SKD(apl, S("d2"), V("Add", "k", 1));
         Assert.Throws<DomainError>(() => Quad.SKD(apl, S("d2"), V("Add", "k", 2)));
         Assert.Throws<ValenceError>(() => Quad.SKD(apl, null, S("Count")));
+    }
+
+    /// <summary>A ⎕WSE manager that holds no instances.</summary>
+    public class NoInstances : DispatchProxy
+    {
+        protected override object Invoke(MethodInfo method, object[] args) => method.Name == nameof(IWseManager.GetInstances) ? Array.Empty<string>() : null;
+    }
+
+    [Fact]
+    public void Wse_InstancesWithNoneIsAnEmptyListOfNames()
+    {
+        var apl = NewApl();
+        Aval r = new WSE.WseObject(DispatchProxy.Create<IWseManager, NoInstances>(), apl).QuadWSE("", S("#"), S("Instances"));
+        Assert.Equal([0], r.Shape);
+        Assert.True(r.IsNested);                                         // its prototype is an empty name
     }
 
     private sealed class TestLog : ILoggerService, ILogger

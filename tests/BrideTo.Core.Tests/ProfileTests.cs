@@ -28,4 +28,12 @@ public class ProfileTests
             File.Delete(file);
         }
     }
+
+    [Fact]
+    public void TextEndsEachLineWithCrLf()
+    {
+        string output = TraceTests.Run("⎕FX 'R←F X' 'R←X+1'", "⎕PROFILE 'On'", "y←F 3", "⎕PROFILE 'Off'",
+            "x←⎕UCS ⎕PROFILE 'Get' 'Text'", "(+/x=10)=+/(¯1↓x=13)×1↓x=10", "3<+/x=10");
+        Assert.EndsWith("|1|1", output);
+    }
 }

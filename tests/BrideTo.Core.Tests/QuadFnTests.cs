@@ -30,4 +30,13 @@ public class QuadFnTests
     {
         Assert.Equal(expected, Run(line));
     }
+
+    [Fact]
+    public void Xml_ParsesQueriesAndBuildsADocumentWhoseTextEndsItsLinesWithCrLf()
+    {
+        string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b x=\"1\">t</b></a>' 0", "'r' ⎕XML 'GetDocRoot' 'd'",
+            "'b' ⎕XML 'EltGet' 'r' 'b'", "⎕XML 'EltGetVal' 'b'", "'c' ⎕XML 'EltCreate' 'c'", "⎕XML 'EltAdd' 'r' 'c'",
+            "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)", "⎕UCS (x⍳10)↓x");
+        Assert.Equal(" b t|4 4|<a>|  <b x=\"1\">t</b>|  <c />|</a>", output);
+    }
 }
