@@ -80,6 +80,16 @@ public class XlTests : IDisposable
         Assert.Equal($"x{sep}1.5", File.ReadLines(Path.Combine(_dir, "c.csv")).First());
     }
 
+    /// <summary>The CSV keeps the sheet's layout: a used range off A1 comes whole, after its blank row and column.</summary>
+    [Fact]
+    public void Sheet_UsedOffA1_IsSavedWholeAsCsv()
+    {
+        List<string> output = Run("r←⎕XL 'FromAplToRange' '@/o.xlsx' 'Sheet1' 'B2:D3' 'AplDateTime' (2 3⍴'x' 0.05 1 'y' 2.5 3)",
+            "1⊃⎕XL 'SaveWsAsCsv' '@/o.xlsx' 'Sheet1' '@/o.csv' 1 '.' ','");
+        Assert.Equal(["1"], output);
+        Assert.Equal([",,,", ",x,0.05,1", ",y,2.5,3"], File.ReadAllLines(Path.Combine(_dir, "o.csv")));
+    }
+
     [Theory]
     // a failing job answers 0 and its message
     [InlineData("0 ⎕XL: ToAPL failed: Could not find file", "r←⎕XL 'ToApl' '@/none.xlsx' 'Data' 1 1 'AplChar' 'AplDateTime' 0 0", "(⍕1⊃r),' ',2⊃r")]
