@@ -1,8 +1,10 @@
 using System.Text;
+using AlbeTix.Common;
 using AlbeTix.Common.Modularity;
 using AlbeTix.Common.Session;
 using AlbeTix.Core.Interfaces;
 using AlbeTix.Core.Interfaces.Fakes;
+using BrideTo.Core;
 
 namespace APL64.ClassLibraryServices.Tests;
 
@@ -22,6 +24,21 @@ public class EngineFactoryTests
         Assert.NotNull(engine);
         Assert.IsType<XLToolsFake>(ServiceLocator.Instance.Resolve<IXLTools>());   // AlbeTix.XL's XLTools otherwise
         Assert.Equal(5u, ServiceLocator.Instance.Resolve<IAplSysState>().MaxDiscard);
+    }
+
+    /// <summary>⎕LOG writes through the logger service the factory hands its interpreter (examples/Session hands on the same).</summary>
+    [Fact]
+    public void LogEntriesAreWrittenToTheLogFile()
+    {
+        string dir = Directory.CreateTempSubdirectory("apllog").FullName;
+        var session = new SessToApl(new Apl((IServiceLocator)null) { LoggerService = new Fakes.LoggerService() });
+        session.Exec($"'config' ⎕LOG 'LogFilePath' '{dir}'");
+        session.Exec("'config' ⎕LOG 'LogFileName' '.x.log'");
+        session.Exec("⎕LOG 'hello'");
+        string file = session.ExecRes("'?' ⎕LOG ''", Who.User, null).GetString();
+        Assert.StartsWith(dir, file);
+        Assert.EndsWith("###\rhello", File.ReadAllText(file));
+        Directory.Delete(dir, true);
     }
 
     [Fact]
