@@ -63,4 +63,32 @@ public class CpcTests
         Assert.Equal(new[] { 2.0, 3 }, type.GetMethod("SqRt").Invoke(component, [new[] { 4.0, 9 }]));
         Directory.Delete(dir, true);
     }
+
+    // The stand-in that takes the place of the spreadsheet package no registry serves is packed with a component
+    // that keeps ⎕XL, and the component reads its workbook through it.
+    [Fact]
+    public void ComponentWithXlPacksTheSpreadsheetStandInAndReadsAWorkbook()
+    {
+        var dir = NewFolder();
+        var (s, registry) = Start();
+        Exec(s, "⎕FX ':public double@R←Total string@F' 'r←⎕XL ''FromAplToRange'' F ''Sheet1'' ''A1:B1'' ''AplDateTime'' (1 2⍴1.5 2)' " +
+            "'R←+/,2⊃⎕XL ''ToAplFromRange'' F ''Sheet1'' ''A1:B1'' ''AplChar'' ''AplDateTime'' 0 0'");
+        Exec(s, $")SAVE {dir}/Sheets");
+        Exec(s, "'New' ⎕CPC ''");
+        foreach (var item in registry.Resolve<ICpcObject>().crossPlatformComponentInfo.ExcludedItems)
+            item.IsSelected = item.WreComponent != OptionalComponentWre.Excel;
+        Exec(s, $"'PropValue' ⎕CPC 'TGTFOLDER' '{dir}'");
+        Exec(s, "'PropValue' ⎕CPC 'COMPCLASSNAME' 'Sheets'");
+        Exec(s, "'PropValue' ⎕CPC 'CONAME' 'Test'");
+        var r = Exec(s, "'Create' ⎕CPC ''");
+        Assert.True(r.Pick(0).GetInt() == 0, r.Pick(1).GetString());
+
+        ZipFile.ExtractToDirectory(Path.Combine(dir, "Test.Sheets.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
+        var lib = Path.Combine(dir, "pkg", "lib", "net10.0");
+        Assert.True(File.Exists(Path.Combine(lib, "SpreadsheetGear.dll")));
+        var type = Assembly.LoadFrom(Path.Combine(lib, "Sheets.dll")).GetType("Sheets.Sheets");
+        using var component = (IDisposable)Activator.CreateInstance(type);
+        Assert.Equal(3.5, type.GetMethod("Total").Invoke(component, [Path.Combine(dir, "t.xlsx")]));
+        Directory.Delete(dir, true);
+    }
 }
