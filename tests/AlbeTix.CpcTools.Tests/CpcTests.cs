@@ -65,7 +65,7 @@ public class CpcTests
     }
 
     // The stand-in that takes the place of the spreadsheet package no registry serves is packed with a component
-    // that keeps ⎕XL, and the component reads its workbook through it.
+    // that keeps ⎕XL, with a dependency on the package it works over, and the component reads its workbook through it.
     [Fact]
     public void ComponentWithXlPacksTheSpreadsheetStandInAndReadsAWorkbook()
     {
@@ -86,6 +86,7 @@ public class CpcTests
         ZipFile.ExtractToDirectory(Path.Combine(dir, "Test.Sheets.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
         var lib = Path.Combine(dir, "pkg", "lib", "net10.0");
         Assert.True(File.Exists(Path.Combine(lib, "SpreadsheetGear.dll")));
+        Assert.Contains("id=\"NPOI\"", File.ReadAllText(Path.Combine(dir, "pkg", "Test.Sheets.nuspec")));   // what the stand-in works over
         var type = Assembly.LoadFrom(Path.Combine(lib, "Sheets.dll")).GetType("Sheets.Sheets");
         using var component = (IDisposable)Activator.CreateInstance(type);
         Assert.Equal(3.5, type.GetMethod("Total").Invoke(component, [Path.Combine(dir, "t.xlsx")]));
