@@ -42,14 +42,7 @@ namespace APL64R
             bootstrapper.RegisterPreStartUp([typeof(OsInfo).Assembly, typeof(LoggerServiceWindows).Assembly]);
             bootstrapper.RegisterPluginsAndFeatures(null);
             // Registered last, the listed (real or fake) type is the one resolved for its component.
-            foreach (var (component, componentType) in optionalComponents ?? new())
-                serviceRegistry.Register(builder => builder.RegisterType(componentType).As(component switch
-                {
-                    OptionalComponentWre.Excel => typeof(IXLTools),
-                    OptionalComponentWre.RNet => typeof(IRNetTools),
-                    OptionalComponentWre.Sql => typeof(ISqlTools),
-                    _ => typeof(ICseTools),
-                }).SingleInstance());
+            APL64.ClassLibraryServices.EngineFactory.RegisterOptionalComponents(serviceRegistry, optionalComponents);
             var sessionVisibility = new FakeSessionVisibility();
             serviceRegistry.Register<ISessionVisibility>(sessionVisibility);
 

@@ -53,6 +53,21 @@ public class EngineFactory
         return CreateAplEngine(wsContentStream, runtimeName);
     }
 
+    /// <summary>
+    /// Registers each listed type as the service of its optional component; APL64R's StartApl calls it too.
+    /// </summary>
+    public static void RegisterOptionalComponents(IServiceRegistry registry, List<(OptionalComponentWre, Type)> optionalComponents)
+    {
+        foreach (var (component, componentType) in optionalComponents ?? new())
+            registry.Register(builder => builder.RegisterType(componentType).As(component switch
+            {
+                OptionalComponentWre.Excel => typeof(IXLTools),
+                OptionalComponentWre.RNet => typeof(IRNetTools),
+                OptionalComponentWre.Sql => typeof(ISqlTools),
+                _ => typeof(ICseTools),
+            }).SingleInstance());
+    }
+
     private int StartApl(Stream wsContentStream, string runtimeName)
     {
         int exitCode = -1;
@@ -103,14 +118,7 @@ public class EngineFactory
             registry.Register<ISessionVisibility>(fakeSessionVisibility);
 
             // Registered last, the listed (real or fake) type is the one resolved for its component.
-            foreach (var (component, componentType) in _optionalComponents ?? new())
-                registry.Register(builder => builder.RegisterType(componentType).As(component switch
-                {
-                    OptionalComponentWre.Excel => typeof(IXLTools),
-                    OptionalComponentWre.RNet => typeof(IRNetTools),
-                    OptionalComponentWre.Sql => typeof(ISqlTools),
-                    _ => typeof(ICseTools),
-                }).SingleInstance());
+            RegisterOptionalComponents(registry, _optionalComponents);
 
             var externalConfig = registry.Resolve<IExternalConfiguration>();
 

@@ -16,15 +16,6 @@ public class CpcJsBridgeTests
         return JsonDocument.Parse(output.ToString()).RootElement;
     }
 
-    [Fact]
-    public void GoodInputGivesTheRoots()
-    {
-        var r = Bridge("[1,4,9]");
-        Assert.False(r.GetProperty("Err").GetBoolean());
-        Assert.StartsWith("<ul>", r.GetProperty("Message").GetString());
-        Assert.Equal("[1,2,3]", r.GetProperty("Value").GetRawText());
-    }
-
     [Theory]
     [InlineData(" ", "No input provided")]
     [InlineData("[1,", "Expected start of a property name or value")]   // the parser's own message

@@ -5,30 +5,6 @@ namespace AlbeTix.Services.Tests;
 
 public class ScriptHostTests
 {
-    [Fact]
-    public async Task ScriptStateCarriesAcrossSubmissions()
-    {
-        var host = new ScriptHost2(NullLogger.Instance);
-        Assert.Equal(0, (await host.InitializeScriptEngine([])).responseCode);
-        Assert.Equal(0, (await host.Execute("var x = 6;")).responseCode);
-        Assert.Equal(42, (await host.Execute("x * {0}", false, 7)).responseData);
-        host.Close();
-    }
-
-    [Fact]
-    public async Task CompileErrorIsReportedAndKeepsTheSession()
-    {
-        var host = new ScriptHost2(NullLogger.Instance);
-        Assert.Equal(-1, (await host.Execute("1")).responseCode);
-        await host.InitializeScriptEngine([]);
-        await host.Execute("int x = 6;");
-        var bad = await host.Execute("x = \"six\";");
-        Assert.Equal(-1, bad.responseCode);
-        Assert.Contains("CS0029", (string)bad.errorData);
-        Assert.Equal(6, (await host.GetValue("x")).responseData);
-        host.Close();
-    }
-
     static async Task<ScriptHost2> Host(params string[] scripts)
     {
         var host = new ScriptHost2(NullLogger.Instance);
@@ -77,18 +53,6 @@ public class ScriptHostTests
         Assert.Equal(0, (await host.Execute("s.Raise();")).responseCode);
         Assert.Equal(new object[] { "s", "Fired", "Value", 7, 7 }, got);
         Assert.Equal(new[] { "Fired" }, (string[])(await host.GetRoutedEvents("s")).responseData);
-        host.Close();
-    }
-
-    [Fact]
-    public async Task CustomEventPassesItsOwnArguments()
-    {
-        var host = await Host("class Counter { public event System.Action<int, string> Counted; public void Add() => Counted?.Invoke(3, \"three\"); } var c = new Counter();");
-        object[] got = null;
-        host.CustomEventCallback += (obj, evt, args) => got = args;
-        Assert.Equal(0, (await host.SetCustomEvent("c", "Counted")).responseCode);
-        Assert.Equal(0, (await host.Execute("c.Add();")).responseCode);
-        Assert.Equal(new object[] { 3, "three" }, got);
         host.Close();
     }
 

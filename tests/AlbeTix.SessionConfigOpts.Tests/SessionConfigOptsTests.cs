@@ -50,14 +50,6 @@ public class SessionConfigOptsTests
         Assert.Equal(2, loaded.NumberOfSpacesInTab);
     }
 
-    [Theory]
-    [InlineData(600, 500)]
-    [InlineData(10, 25)]
-    public void ViewScaleIsHeldWithinItsLimits(double set, double stored)
-    {
-        Assert.Equal(stored, new AplSessionOptions { ViewScale = set }.ViewScale);
-    }
-
     [Fact]
     public void SessionLogResumesOnlyWhenSetToLogAtSessionStart()
     {

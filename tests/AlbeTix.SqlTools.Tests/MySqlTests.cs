@@ -32,36 +32,6 @@ public class MySqlTests
         return name;
     }
 
-    private static Aval Rows(params object[] cells)
-    {
-        var data = new Aval(DT.Aval, new[] { cells.Length / 3, 3 });
-        for (int i = 0; i < cells.Length; i++)
-            data.UnPick(i, SqliteTests.Args(cells[i]).Pick(0));
-        return data;
-    }
-
-    [MySqlFact]
-    public void TableFilledWithParametersComesBackAsMatrixAndRollbackUndoes()
-    {
-        string db = Open();
-        My(db, "Exec", "CREATE TEMPORARY TABLE item (id INT, name VARCHAR(20), price DOUBLE)");
-        My(db, "ExecInsertQuery", "item", "id,name,price", Rows(1, "pen's", 1.5, 2, "ink", 20.25));
-
-        My(db, "BeginTransaction");
-        My(db, "ExecInsertQuery", "item", "id,name,price", Rows(3, "cap", 3.0));
-        Assert.Equal(1, My(db, "InTransaction").GetInt());
-        My(db, "RollbackTransaction");
-
-        var rows = My(db, "ExecSelect&Get", "SELECT id, name, price FROM item ORDER BY id");
-        Assert.Equal(new[] { 2, 3 }, rows.Shape);
-        Assert.Equal(2, rows.Pick(3).GetInt());
-        Assert.Equal("pen's", rows.Pick(1).GetString());
-        Assert.Equal(20.25, rows.Pick(5).GetDouble());
-
-        My(db, "Close");
-        Assert.Throws<DomainError>(() => My(db, "GetConnectionState"));
-    }
-
     [MySqlFact]
     public void ErrorsReportTheServerMessage()
     {

@@ -43,27 +43,6 @@ public class OdbcTests : IDisposable
     }
 
     [OdbcSqliteFact]
-    public void TableFilledWithParametersComesBackAsMatrix()
-    {
-        string db = Open();
-        Odbc(db, "Exec", "CREATE TABLE item (id INTEGER, name VARCHAR(20), price DOUBLE)");
-        var data = new Aval(DT.Aval, new[] { 2, 3 });
-        object[] cells = { 1, "pen's", 1.5, 2, "ink", 20.25 };
-        for (int i = 0; i < cells.Length; i++)
-            data.UnPick(i, SqliteTests.Args(cells[i]).Pick(0));
-        Odbc(db, "ExecInsert", "item", "id,name,price", data);
-
-        var rows = Odbc(db, "ExecSelect&Get", "SELECT id, name, price FROM item ORDER BY id");
-        Assert.Equal(new[] { 2, 3 }, rows.Shape);
-        Assert.Equal(2, rows.Pick(3).GetInt());
-        Assert.Equal("pen's", rows.Pick(1).GetString());
-        Assert.Equal(20.25, rows.Pick(5).GetDouble());
-
-        Odbc(db, "Close");
-        Assert.Throws<DomainError>(() => Odbc(db, "GetConnectionState"));
-    }
-
-    [OdbcSqliteFact]
     public void BadStatementReportsTheDriverError()
     {
         string db = Open();

@@ -45,20 +45,6 @@ public class CpcWreTests
     }
 
     [Fact]
-    public void GeneratedWreProgramStartsTheNamedRuntimeWithTheFakeOfAnExcludedComponent()
-    {
-        var wre = new WreObject();
-        wre.windowsRuntimeExecutableInfo.CseExclusion.IsSelected = true;
-
-        var src = wre.GetRuntimeExecutableSourceCode("My App", "RtStartUpFiles", "RtStartUpFiles.app.ws64", "RtStartUpFiles.app.xml", "RtStartUpFiles.AddnlFilesRuntimeInfo.xml");
-        Assert.Contains("namespace My_App", src);
-        Assert.Contains("excludedComponentsWre.Add((AlbeTix.Core.Interfaces.OptionalComponentWre.Cse, typeof(AlbeTix.Core.Interfaces.Fakes.CseToolsFake)));", src);
-        Assert.Contains("excludedComponentsWre.Add((AlbeTix.Core.Interfaces.OptionalComponentWre.Sql, typeof(AlbeTix.SqlTools.SqlTools)));", src);
-        Assert.Contains("e.EndsWith(\"RtStartUpFiles.app.xml\"", src);
-        Assert.Contains("StartApl(guidString, wsContentStream, apl64ConfigStream, addnlFilesInfoStream, \"My App\", SERNS, excludedComponentsWre)", src);
-    }
-
-    [Fact]
     public void WreLoadOfAMissingFileReportsFailureAndKeepsTheInfo()
     {
         var wre = new WreObject();

@@ -6,7 +6,8 @@ using BrideTo.Data;
 namespace AlbeTix.XL.Tests;
 
 /// <summary>
-/// Runs each ⎕XL job of 043's XLTools once on temporary workbooks. Every job answers (1 result) or (0 'message').
+/// Runs ⎕XL jobs of 043's XLTools on temporary workbooks; BrideTo.Core.Tests' XlTests run the others through the
+/// interpreter. Every job answers (1 result) or (0 'message').
 /// </summary>
 public class XLToolsTests : IDisposable
 {
@@ -46,23 +47,6 @@ public class XLToolsTests : IDisposable
 
     private static Aval Items(params Aval[] items) => new(items);
 
-    [Theory]
-    [InlineData("book.xlsx")]
-    [InlineData("book.xls")]
-    public void CellsWrittenFromAplAreReadBackWithTheirTypes(string name)
-    {
-        var wb = P(name);
-        Ok(xl.FromAPL(wb, "Data", [0], [0, 1, 2], XLDateTimeOpts.APLDATETIME, Items(new Aval(2.5), Aval.MakeChars("text"), new Aval(new[] { 2024, 2, 29, 13, 45, 30 }))));
-        Ok(xl.NumberFormatRanges(wb, "Data", ["C1"], ["yyyy-mm-dd hh:mm:ss"]));
-
-        var back = Ok(xl.ToAPL(wb, "data", [0], [0, 1, 2, 3], XLTextOpts.APLCHAR, XLDateTimeOpts.APLDATETIME, new Aval(-1), new Aval(-2)));
-        Assert.Equal([1, 4], back.Shape);
-        Assert.Equal(2.5, back.Pick(0).GetDouble());
-        Assert.Equal("text", back.Pick(1).GetString());
-        Assert.Equal([2024, 2, 29, 13, 45, 30, 0], Ints(back.Pick(2)));
-        Assert.Equal(-1, back.Pick(3).PickInt(0));
-    }
-
     [Fact]
     public void TextAndDateOptionsChooseStringsAndSerialNumbers()
     {
@@ -73,15 +57,6 @@ public class XLToolsTests : IDisposable
         var back = Ok(xl.ToAPLfromRange(wb, "Sheet1", "A1:B1", XLTextOpts.APLSTRING, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0)));
         Assert.Equal(DT.String, back.Pick(0).Type);
         Assert.Equal(45293, back.Pick(1).GetDouble());
-    }
-
-    [Fact]
-    public void FromAplRejectsNestedAndNonScalarNumbers()
-    {
-        var wb = P("bad.xlsx");
-        Assert.Contains("DOMAIN ERROR", Fail(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(Items(new Aval(1), Aval.MakeChars("x"))))));
-        Assert.Contains("RANK ERROR", Fail(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(new Aval(new[] { 1, 2, 3 })))));
-        Assert.False(File.Exists(wb));
     }
 
     [Fact]
@@ -109,26 +84,6 @@ public class XLToolsTests : IDisposable
         Assert.Contains("not found", Fail(xl.ToAPL(wb, "Nope", [0], [0], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0))));
         Assert.Contains("not found", Fail(xl.GetUsedRange(wb, "Nope", 1, false)));
         Assert.Contains("Cannot access", Fail(xl.GetWorksheetCount(P("missing.xlsx"))));
-    }
-
-    [Fact]
-    public void AFileThatIsNoWorkbookIsReportedAsAFailure()
-    {
-        var bad = P("bad.xlsx");
-        File.WriteAllBytes(bad, [0x50, 0x4B, 3, 4, 1, 2, 3, 4]);
-        Assert.Contains("ToAPL failed", Fail(xl.ToAPL(bad, "Sheet1", [0], [0], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0))));
-        Assert.Contains("GetWorksheetNames failed", Fail(xl.GetWorksheetNames(bad)));
-    }
-
-    [Fact]
-    public void SortSelectedRangeOrdersRowsByAKeyInsideTheRange()
-    {
-        var wb = P("sort.xlsx");
-        Ok(xl.FromAPLToRange(wb, "S", "B1:C3", XLDateTimeOpts.XLDATETIME,
-            Items(new Aval(1), Aval.MakeChars("aa"), new Aval(3), Aval.MakeChars("cc"), new Aval(2), Aval.MakeChars("bb"))));
-        Ok(xl.SortSelectedRange(wb, "S", "B1:C3", false, new object[,] { { "C", "Descending" } }));
-        Assert.Equal([3, 2, 1], Ints(Ok(xl.ToAPLfromRange(wb, "S", "B1:B3", XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0)))));
-        Assert.Contains("not in the current selection", Fail(xl.SortSelectedRange(wb, "S", "B1:C3", false, new object[,] { { "A", "A" } })));
     }
 
     [Fact]
@@ -165,22 +120,6 @@ public class XLToolsTests : IDisposable
     }
 
     [Fact]
-    public void CsvIsWrittenWithTheChosenSeparatorsAndReadBack()
-    {
-        var wb = P("csv.xlsx");
-        var csv = P("out.csv");
-        Ok(xl.FromAPL(wb, "Data", [0], [0, 1, 2], XLDateTimeOpts.APLDATETIME, Items(new Aval(1.5), Aval.MakeChars("ab"), new Aval(new[] { 2024, 1, 2 }))));
-        Ok(xl.NumberFormatRanges(wb, "Data", ["C1"], ["yyyy-mm-dd"]));
-        Ok(xl.SaveWorksheetAsCsv(wb, "Data", csv, false, ",", ";"));
-        Assert.Equal("1,5;ab;2024-01-02", File.ReadAllText(csv).Trim());
-
-        var back = Ok(xl.ToAPLFromCsv(csv, [0], [0, 1], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0), ",", ";"));
-        Assert.Equal(1.5, back.Pick(0).GetDouble());
-        Assert.Equal("ab", back.Pick(1).GetString());
-        Assert.Contains("overwite not permitted", Fail(xl.SaveWorksheetAsCsv(wb, "Data", csv, false, ".", ",")));
-    }
-
-    [Fact]
     public void AddressesConvertBetweenA1AndRowColumnNumbers()
     {
         Assert.Equal("$AB$1", Ok(xl.GetA1AddrFromAbsR1C1Addr(1, 28, 1, "OPENWB")).GetString());
@@ -197,15 +136,5 @@ public class XLToolsTests : IDisposable
         Assert.Contains("Invalid column index", Fail(xl.GetA1ColNameFromColNum(257, 1, "EXCEL8")));
         Assert.Contains("Unrecognized Excel format", Fail(xl.GetA1ColNameFromColNum(1, 1, "XLSB")));
         Assert.Throws<Exception>(() => xl.GetR1C1AddrFromA1Addr("A70000", 1, "EXCEL8"));
-    }
-
-    // 055's ⎕XL picks an option by comparing the upper-cased text with the option's ToString(), so the aliases
-    // 055 names must keep giving the upper-case names.
-    [Fact]
-    public void OptionAliasesKeepTheUpperCaseNames()
-    {
-        Assert.Equal(["APLCHAR", "APLSTRING"], new[] { XLTextOpts.AplChar, XLTextOpts.AplString }.Select(o => o.ToString()));
-        Assert.Equal(["APLDATETIME", "XLDATETIME", "APLDATETIME", "XLDATETIME"],
-            new[] { XLDateTimeOpts.AplDateTime, XLDateTimeOpts.XlDateTime, XLDateTimeOpts.DateTime, XLDateTimeOpts.Serial }.Select(o => o.ToString()));
     }
 }

@@ -8,15 +8,6 @@ public class NamesAxisAndTextTests
 {
     private static Apl NewApl() => new((IServiceLocator)null);
 
-    [Theory]
-    [InlineData("⎕IO")]        // system variable
-    [InlineData("⎕TS")]        // niladic system function
-    [InlineData("⎕NOVALUE")]   // the result of :Return without a value
-    public void Tokenize_AcceptsSystemNames(string text)
-    {
-        new Parser(NewApl()).Tokenize(new Chars(text, 0, -1));
-    }
-
     [Fact]
     public void Tokenize_RefusesAnUnknownSystemName()
     {

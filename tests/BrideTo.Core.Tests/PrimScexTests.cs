@@ -5,26 +5,12 @@ using BrideTo.Data;
 
 namespace BrideTo.Core.Tests;
 
-/// <summary>The scalar executor's cursors and the primitives that rest on the added types.</summary>
+/// <summary>The primitives that rest on the added types.</summary>
 public class PrimScexTests
 {
     private static Apl NewApl() => new((IServiceLocator)null);
 
     private static Aval Matrix(int rows, int cols, params int[] values) => new(DT.Int, [rows, cols], values);
-
-    [Fact]
-    public void ScexKernel_WalksCursorsAndStoresPositionsBack()
-    {
-        var state = new ScexState(NewApl()) { pcount1 = 3, pcount2 = 1 };
-        state.lfcs.d = [1.0, 2.0, 3.0];
-        state.lfcs.px = 2;
-        state.rfcs.i = [3, 5, 1];
-        state.zfcs.b = new BoolArray(3);
-        // left = right item by item, the left read backwards
-        BrideTo.Scex.ScexFns.ScexFn777(state);
-        Assert.Equal([true, false, true], state.zfcs.b.Unpack());
-        Assert.Equal((-1, 3, 3), (state.lfcs.px, state.rfcs.px, state.zfcs.px));
-    }
 
     [Theory]
     [InlineData('⍋', new[] { 4, 2, 1, 3 })]

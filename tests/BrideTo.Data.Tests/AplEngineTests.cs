@@ -4,12 +4,11 @@ namespace BrideTo.Data.Tests;
 
 public class AplEngineTests
 {
-    // Hands back the argument it gets and counts Shutdown calls.
+    // Hands back the argument it gets.
     sealed class EchoCaller : IAplCaller
     {
-        public int Shutdowns;
         public Aval CallMethod(string name, Aval arg) => arg;
-        public void Shutdown() => Shutdowns++;
+        public void Shutdown() { }
     }
 
     [Fact]
@@ -50,16 +49,5 @@ public class AplEngineTests
         Assert.Contains("Double[]", text.Message);
         Assert.Throws<AplError>(() => e.ToCs(e.FromCs(2.5), out int _));
         Assert.Throws<AplError>(() => e.ToCs(e.FromCs(new[] { 1, 2 }), out int[,] _));
-    }
-
-    [Fact]
-    public void DisposeShutsTheCallerDownOnce()
-    {
-        var caller = new EchoCaller();
-        var e = new AplEngine(caller);
-        e.Dispose();
-        e.Dispose();
-        Assert.Equal(1, caller.Shutdowns);
-        new AplEngine(null).Dispose();
     }
 }

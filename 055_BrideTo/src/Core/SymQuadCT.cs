@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 
 using BrideTo.Data;
-using System.Runtime.Serialization;
 
 /// <summary>
 /// ⎕CT: localizing saves the comparison tolerance.
@@ -10,22 +9,10 @@ using System.Runtime.Serialization;
 [Ser]
 internal class SymQuadCT : SymQuad
 {
-    protected SymQuadCT(SerializationInfo info, StreamingContext context)
-        : base(info, context)
-    {
-    }
-
-    #region Ser
     internal SymQuadCT(Ser ser)
         : base(ser)
     {
     }
-
-    internal override void GetObjectData(Ser ser)
-    {
-        base.GetObjectData(ser);
-    }
-    #endregion
 
     internal SymQuadCT(string name, SymDef def)
         : base(name, def)

@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 
 using BrideTo.Data;
-using System.Runtime.Serialization;
 
 /// <summary>
 /// ⎕IO: localizing saves the index origin.
@@ -10,22 +9,10 @@ using System.Runtime.Serialization;
 [Ser]
 internal class SymQuadIO : SymQuad
 {
-    protected SymQuadIO(SerializationInfo info, StreamingContext context)
-        : base(info, context)
-    {
-    }
-
-    #region Ser
     internal SymQuadIO(Ser ser)
         : base(ser)
     {
     }
-
-    internal override void GetObjectData(Ser ser)
-    {
-        base.GetObjectData(ser);
-    }
-    #endregion
 
     internal SymQuadIO(string name, SymDef def)
         : base(name, def)

@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 
 using BrideTo.Data;
-using System.Runtime.Serialization;
 
 /// <summary>
 /// ⎕PP: localizing saves the print precision.
@@ -10,22 +9,10 @@ using System.Runtime.Serialization;
 [Ser]
 internal class SymQuadPP : SymQuad
 {
-    protected SymQuadPP(SerializationInfo info, StreamingContext context)
-        : base(info, context)
-    {
-    }
-
-    #region Ser
     internal SymQuadPP(Ser ser)
         : base(ser)
     {
     }
-
-    internal override void GetObjectData(Ser ser)
-    {
-        base.GetObjectData(ser);
-    }
-    #endregion
 
     internal SymQuadPP(string name, SymDef def)
         : base(name, def)

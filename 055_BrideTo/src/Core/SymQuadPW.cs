@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 
 using BrideTo.Data;
-using System.Runtime.Serialization;
 
 /// <summary>
 /// ⎕PW: localizing saves the print width.
@@ -10,22 +9,10 @@ using System.Runtime.Serialization;
 [Ser]
 internal class SymQuadPW : SymQuad
 {
-    protected SymQuadPW(SerializationInfo info, StreamingContext context)
-        : base(info, context)
-    {
-    }
-
-    #region Ser
     internal SymQuadPW(Ser ser)
         : base(ser)
     {
     }
-
-    internal override void GetObjectData(Ser ser)
-    {
-        base.GetObjectData(ser);
-    }
-    #endregion
 
     internal SymQuadPW(string name, SymDef def)
         : base(name, def)

@@ -1,7 +1,6 @@
 namespace BrideTo.Core;
 
 using BrideTo.Data;
-using System.Runtime.Serialization;
 
 /// <summary>
 /// ⎕RL: localizing saves the state of the random number generator.
@@ -10,22 +9,10 @@ using System.Runtime.Serialization;
 [Ser]
 internal class SymQuadRL : SymQuad
 {
-    protected SymQuadRL(SerializationInfo info, StreamingContext context)
-        : base(info, context)
-    {
-    }
-
-    #region Ser
     internal SymQuadRL(Ser ser)
         : base(ser)
     {
     }
-
-    internal override void GetObjectData(Ser ser)
-    {
-        base.GetObjectData(ser);
-    }
-    #endregion
 
     internal SymQuadRL(string name, SymDef def)
         : base(name, def)
