@@ -1,11 +1,6 @@
 // Stand-in, written by hand: types 006's sources name that the absent engine and its WPF layer hold. They do no
 // drawing or measuring: properties store what is set, methods do nothing or return default.
 #pragma warning disable
-// The loader's version text that the view's title shows; without the engine it is not set, so the title stays plain.
-internal static class __n79b4c289d0be937d5d0bc948<T> where T : class
-{
-	internal static dynamic __nbc987b8a2ef6c371173c3c4c { get; set; }
-}
 namespace SpreadsheetGear.Builtin
 {
 internal static class ImageMetrics
@@ -96,8 +91,7 @@ internal class Graphics : global::SpreadsheetGear.IGraphics, global::System.IDis
 	public void Dispose() { DrawingContext = null; }
 }
 }
-// Copies of two stand-ins of 009's StandIn/Generated.cs that only 006 uses, with the WPF brush these WPF brushes hand
-// out (the copies hide 009's).
+// Two types that only 006 uses, with the WPF brush these WPF brushes hand out.
 namespace SpreadsheetGear.Drawing
 {
 public class BrushInternalWindowsWpf
@@ -117,8 +111,8 @@ public class SolidColorBrushInternal
 	internal virtual global::SpreadsheetGear.Color Color { get; set; }
 }
 }
-// A copy of the stand-in's CalculatingFill (it hides that one) with the relation its callers need: a calculating fill
-// is the cached fill it builds; the gradient fills keep the brush and gradient they were built with.
+// CalculatingFill with the relation its callers need: a calculating fill is the cached fill it builds; the gradient
+// fills keep the brush and gradient they were built with.
 namespace SpreadsheetGear.Windows.Controls
 {
 public class CalculatingFill : global::SpreadsheetGear.Windows.Controls.CachedFill
@@ -138,8 +132,7 @@ partial class CalculatingFillPath
 	internal CalculatingFillPath(global::System.Windows.Media.Brush brush, GradientInfo gradientInfo) { Brush = brush; AppliedGradientInfo = gradientInfo; }
 }
 }
-// Copies of two stand-ins of stubs/SpreadsheetGear (they hide those) as the WPF elements the view finds among its
-// visual children.
+// Two types that only 006 uses, as the WPF elements the view finds among its visual children.
 namespace SpreadsheetGear
 {
 public class HeaderPanel : global::System.Windows.Controls.Panel
@@ -164,8 +157,8 @@ internal static class DashStyles
 	internal static float[] GetDashStyle(global::SpreadsheetGear.Shapes.LineDashStyle lineDashStyle) { return global::SpreadsheetGear.蛫.__nd3d5aef8d9089b9a45e08a37(lineDashStyle); }
 }
 }
-// The engine's clipboard format names (its hidden strings): a copy that hides the stand-in's enum of the same name, as
-// SetData takes a format name. Without the engine none is set.
+// The engine's clipboard format names (its hidden strings), as SetData takes a format name. Without the engine none is
+// set.
 internal static class 㝁
 {
 	internal static string __nd3d5aef8d9089b9a45e08a37 { get; set; }

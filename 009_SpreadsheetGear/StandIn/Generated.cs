@@ -19,14 +19,6 @@ internal partial class 㚏
 	public virtual dynamic zw() => default;
 	public 㚏(object p0, object p1) { }
 }
-internal class 鈋 : global::FormulaEntry
-{
-	public 鈋() { }
-public class __nd3d5aef8d9089b9a45e08a37
-{
-	public __nd3d5aef8d9089b9a45e08a37() { }
-}
-}
 internal static class StandInExtensions_009
 {
 	public static dynamic ActivateAsync(this global::System.Collections.Generic.List<global::SpreadsheetGear.SheetView> self, object p0, object p1) => default;
@@ -738,12 +730,6 @@ partial class Command {
 }
 namespace SpreadsheetGear.Drawing
 {
-public class BrushInternalWindowsWpf
-{
-	public BrushInternalWindowsWpf() { }
-	internal virtual global::SpreadsheetGear.Brush Brush { get; set; }
-	public BrushInternalWindowsWpf(object p0) { }
-}
 public class Canvas
 {
 	public Canvas() { }
@@ -1151,14 +1137,4 @@ namespace SpreadsheetGear.Windows.UI.Commands
 partial class ShapeCommand { 
 	internal virtual global::System.Threading.Tasks.Task<bool> DoWorkAsync(global::SpreadsheetGear.UIJob uiJob, bool redo) => default;
 } 
-}
-namespace SpreadsheetGear.Windows.Wpf.Drawing
-{
-public class SolidColorBrushInternal
-{
-	public SolidColorBrushInternal() { }
-	internal virtual bool IsEqual(global::SpreadsheetGear.Brush other) => default;
-	internal virtual global::SpreadsheetGear.Brush Brush { get; set; }
-	internal virtual global::SpreadsheetGear.Color Color { get; set; }
-}
 }

@@ -44,9 +44,6 @@ public class __nc4a40ea8fe35627476f7f8cb
 	public virtual dynamic ⲇ { get; set; }
 }
 } 
-partial class 鈋 { 
-	public dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
-} 
 partial class 롉 { 
 	internal virtual void 蘹() { }
 	public dynamic __n21c46a61a5a1bff62d72788a() => default;

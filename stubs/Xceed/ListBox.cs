@@ -15,23 +15,7 @@ namespace Xceed.Wpf.ListBox
   /// A list box theme dictionary whose subclass loads its styles in UpdateResources; changing
   /// StyleUsageMode reloads them.
   /// </summary>
-  public abstract class ThemeResourceDictionary : ResourceDictionary
+  public abstract class ThemeResourceDictionary : Xceed.Wpf.Themes.ThemeResourceDictionary<StyleUsageMode>
   {
-    private StyleUsageMode _styleUsageMode;
-
-    public StyleUsageMode StyleUsageMode
-    {
-      get { return _styleUsageMode; }
-      set
-      {
-        if( _styleUsageMode == value )
-          return;
-
-        _styleUsageMode = value;
-        this.UpdateResources();
-      }
-    }
-
-    protected abstract void UpdateResources();
   }
 }

@@ -14,18 +14,18 @@ namespace Xceed.Wpf.Themes
 
   /// <summary>
   /// A theme dictionary whose subclass loads its styles in UpdateResources; changing StyleUsageMode
-  /// reloads them.
+  /// reloads them. The list box's theme dictionary is one with the list box's StyleUsageMode.
   /// </summary>
-  public abstract class ThemeResourceDictionary : ResourceDictionary
+  public abstract class ThemeResourceDictionary<TStyleUsageMode> : ResourceDictionary where TStyleUsageMode : struct, Enum
   {
-    private StyleUsageMode _styleUsageMode;
+    private TStyleUsageMode _styleUsageMode;
 
-    public StyleUsageMode StyleUsageMode
+    public TStyleUsageMode StyleUsageMode
     {
       get { return _styleUsageMode; }
       set
       {
-        if( _styleUsageMode == value )
+        if( _styleUsageMode.Equals( value ) )
           return;
 
         _styleUsageMode = value;
@@ -33,9 +33,12 @@ namespace Xceed.Wpf.Themes
       }
     }
 
-    public abstract string LicenseKey { get; set; }
-
     protected abstract void UpdateResources();
+  }
+
+  public abstract class ThemeResourceDictionary : ThemeResourceDictionary<StyleUsageMode>
+  {
+    public abstract string LicenseKey { get; set; }
   }
 
   public abstract class ThemeResourceDictionaryMarkupExtension : MarkupExtension

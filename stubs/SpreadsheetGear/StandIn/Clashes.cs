@@ -4,3 +4,16 @@ public static class 딨Clashes
 {
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(this global::딨 self, object p0, object p1) => default;
 }
+
+// Stand-in: 009 casts its formula entries to 鈋, 006 its text measurer and 035 its picture and button shapes; these
+// stand-in types have no common base, so 鈋 is an interface whose members return default.
+internal interface 鈋
+{
+	dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
+	void __nbc987b8a2ef6c371173c3c4c(int p0) { }
+	void __n21c46a61a5a1bff62d72788a(int p0) { }
+
+	public class __nd3d5aef8d9089b9a45e08a37
+	{
+	}
+}

@@ -115,7 +115,6 @@ partial class 爂 {
 	public dynamic __n8ef59e451053c3625cb5d1c4() => default;
 	public dynamic __nc4a40ea8fe35627476f7f8cb() => default;
 	public static implicit operator global::System.ComponentModel.Container(global::爂 value) => default;
-	public static implicit operator global::爂(global::SpreadsheetGear.Windows.Forms.UIManager value) => default;
 } 
 partial class 牛 { 
 	internal virtual global::忮 꿤() => default;
@@ -4137,10 +4136,6 @@ public class TreeViewState
 	public virtual dynamic Initialize(object p0) => default;
 	public virtual dynamic SelectedTreeNode() => default;
 	public virtual dynamic Serialize() => default;
-}
-public class UIManager
-{
-	public UIManager() { }
 }
 public class UIUtil
 {

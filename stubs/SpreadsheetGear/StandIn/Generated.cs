@@ -1156,7 +1156,6 @@ public enum AlertIcon { Information, Warning, Error }
 public enum HandlePosition { TopLeft, BottomRight, TopRight, BottomLeft, Top, Bottom, Left, Right }
 public enum ShapeCursor { SizeAll, SizeNWSE, SizeNESW, SizeNS, SizeWE, Hand }
 public enum ㄌ { Next, Previous }
-public enum 㝁 { __nd3d5aef8d9089b9a45e08a37, __nd4fe012e34da90638e4e5613 }
 public enum 㷜 { Left, Touch }
 public enum 䐞 { Reference, Area, ListBox, GroupBox }
 public enum 䛦 { Back, Delete, D, F6, C, V, X, Y, Z, Tab, Enter, Escape, PageUp, PageDown, Left, Up, Right, Down, ProcessKey, F2, F3, F5, F9, F12, None }
@@ -2293,11 +2292,6 @@ public class Collection
 {
 	public Collection() { }
 }
-}
-public class HeaderPanel
-{
-	public HeaderPanel() { }
-	public virtual dynamic Invalidate(object p0) => default;
 }
 public class Headers
 {
@@ -7704,14 +7698,6 @@ namespace SpreadsheetGear.Shapes.Layout
 {
 public enum AllCellValuesChangedType { CellFormatAndControlType, UIChangeOnly }
 }
-namespace SpreadsheetGear.Shapes.ModifyUIWrappers
-{
-public class ControlPresenter
-{
-	public ControlPresenter() { }
-	public virtual dynamic TryRefreshSheetControl(object p0) => default;
-}
-}
 namespace SpreadsheetGear.Themes
 {
 public enum ColorSchemeIndex { None, Light1, Dark1, Light2, Dark2, Accent1, Accent2, Accent3, Accent4, Accent5, Accent6 }
@@ -7890,10 +7876,6 @@ namespace SpreadsheetGear.Windows.Controls
 public class CachedFill
 {
 	public CachedFill() { }
-}
-public class CalculatingFill
-{
-	public CalculatingFill() { }
 }
 public class CalculatingFillBuilder
 {
@@ -8475,13 +8457,6 @@ public interface TaskDispatcher
 	bool CanInvoke { get => default; }
 	bool InvokeRequired { get => default; }
 	void BeginInvoke(global::System.Delegate method, object[] args) { }
-}
-}
-namespace SpreadsheetGear.Windows.Printing
-{
-public class WorkbookPrintDocument
-{
-	public WorkbookPrintDocument() { }
 }
 }
 namespace SpreadsheetGear.Windows.RowColumn
