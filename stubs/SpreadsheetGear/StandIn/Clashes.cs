@@ -6,7 +6,7 @@ public static class 딨Clashes
 }
 
 // Stand-in: 009 casts its formula entries to 鈋, 006 its text measurer and 035 its picture and button shapes; these
-// stand-in types have no common base, so 鈋 is an interface whose members return default.
+// stand-in types have no common base, so 鈋 is an interface whose members do nothing or return default.
 internal interface 鈋
 {
 	dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
