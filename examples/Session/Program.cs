@@ -37,6 +37,8 @@ session.OnOutput += (task, output) =>
 };
 session.OnShowMessage += (message, fail) => Console.Error.WriteLine(message);
 session.OnSuspend += () => ResumeReason.None;
+// ⍞, ⎕, ⎕ASK and ⎕ASKEX ask the host: the answer is the next line of standard input; at its end there is none.
+session.OnAsk += (caption, prompt, defaultValue, userNote, selectDefaultResponse) => Console.ReadLine() is string answer ? BrideTo.Data.Aval.MakeChars(answer) : null;
 // )OFF: the session may always stop, and stopping ends the program.
 session.OnStop += flags =>
 {

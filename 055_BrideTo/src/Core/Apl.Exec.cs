@@ -229,7 +229,7 @@ namespace BrideTo.Core
             WantResultButNotError = task.WantResultValue;
             try
             {
-                PushSi(SiType.FNIMM, block, SiFlags.SFNORM);
+                PushSi(SiType.FNIMM, block, SiFlags.SFEXTRN);
                 Interpret(task.Who);
             }
             finally

@@ -61,7 +61,7 @@ public partial class Apl
 
     public string ProductName { get; set; }
 
-    public string Apl64ConfigPath { get; set; }
+    public string Apl64ConfigPath { get; set; } = "";
 
     /// <summary>The device capabilities (⎕DEVCAP); the log object names the application by it.</summary>
     internal string DevCap { get; set; } = "";

@@ -23,7 +23,7 @@ namespace BrideTo.Core
         FNQQCONTINUE,
         NEWSI,
         ExecFn = FNDEF,
-        Eot = FNEOS,
+        Eot = FNDEF,
     }
 
     /// <summary>

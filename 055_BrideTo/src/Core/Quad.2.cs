@@ -459,6 +459,8 @@ namespace BrideTo.Core
             Aval res = apl.OnAsk(defaultResponse, responseSample, prompt, AskUserNote, alxTest);
             // Resets the source after each ask so the next call starts with the plain ⎕ASK prefix.
             apl.AskSource = Apl.AskSources.Other;
+            // A host that gives no answer (none subscribed, or its input ended) leaves nothing to return.
+            if (res == null) throw new ValueError($"{apl.AskErrPrefix}No answer");
             return Demote(res); // Nice result
         }
 
@@ -501,10 +503,11 @@ namespace BrideTo.Core
                     var context = apl.Executor.ActiveTask.Context;
                     apl.Executor.Wait(Who.User, Who.Any, si => siFuncReason, delegate // allow user to do something while we wait
                     {
+                        res.UnPick(0, new Aval(0));
+                        res.UnPick(1, apl.ExecRes(expr, Who.User, context));
                     }, null);
                 }
-                // On the execute branch item 0 is never set here, so retrying depends on the value
-                // already held in res.
+                // The execute branch sets item 0 to 0 and item 1 to the value of the text.
                 retry = res.PickBool(0);
             } while (retry);
             AskUserNote = "";

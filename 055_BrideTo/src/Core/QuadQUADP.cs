@@ -8,7 +8,7 @@ namespace BrideTo.Core
         [DevStatus(Q.QUADP, "CodeBy: Dana", "Done")]
         internal static Aval QUADP(Apl apl)
         {
-            // Input runs on a worker task and t.Result blocks the caller until a line is read.
+            // Input runs on a worker task and the caller waits until a line is read; an error there comes back as it is.
             Task<Aval>  t = Task<Aval>.Factory.StartNew(() =>
             {
                 string          sInput;
@@ -31,7 +31,7 @@ namespace BrideTo.Core
                 return Aval.Demote(avRetn);
             });
             // Both prompt and input are echoed; only the input item is returned.
-            Aval avResult = t.Result;
+            Aval avResult = t.GetAwaiter().GetResult();
             apl.OnOutput(avResult);
             return avResult.Pick(1);
         }

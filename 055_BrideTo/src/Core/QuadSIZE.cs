@@ -43,6 +43,11 @@ namespace BrideTo.Core
                             case SymKind.Op2:
                             case SymKind.Op3:
                             case SymKind.NGo:
+                            case SymKind.Nilad:
+                            case SymKind.Monad:
+                            case SymKind.Dyad:
+                            case SymKind.Ambi:
+                            case SymKind.Method:
                                 CodeBlock d = sd.GetCodeBlock();
                                 if (d != null)
                                 {

@@ -60,7 +60,12 @@ internal partial class Quad
                         vrFmt = Quad.VrFmt.Trad;
                         avFnName = avRight;
                         break;
+                    case DT.ZC:
                     case DT.CHAR:
+                        vrFmt = Quad.VrFmt.Trad;
+                        avFnName = avRight;
+                        break;
+                    case DT.STRING:
                         switch (avRight.Shape[0])
                         {
                             case 0:
@@ -69,8 +74,7 @@ internal partial class Quad
                                 avFnName = avRight;
                                 break;
                             case 2:
-                                // A two-item character vector holds a one-character name and a
-                                // one-character format name, which must still parse as a format.
+                                // A two-item string vector holds the name and a format name.
                                 avFnName = new Aval(avRight.StringValues[0]);
                                 vrFmt = Quad.GetVrFmt(avRight.StringValues[1]);
                                 break;

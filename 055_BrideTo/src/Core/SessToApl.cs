@@ -118,6 +118,11 @@ namespace BrideTo.Core
                     case SymKind.Op:
                     case SymKind.OpConst:
                     case SymKind.Deferred:
+                    case SymKind.Nilad:
+                    case SymKind.Monad:
+                    case SymKind.Dyad:
+                    case SymKind.Ambi:
+                    case SymKind.Method:
                         var fn = sd.GetCodeBlock();
                         return (fn != null)
                         // Check if locked     No: AS_FUNCTION    Yes: AS_LOCKED

@@ -100,7 +100,7 @@ internal class SymDef : ISerializable
 
     internal virtual CodeBlock? GetCodeBlock()
     {
-        return null;
+        throw new TypeCheckError(Owner?.Name, "Function");
     }
 
     internal virtual QDef GetQDef()
