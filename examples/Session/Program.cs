@@ -19,6 +19,7 @@ registry.Register<IPfDefns>(new PfDefns());
 registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
 registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());
+registry.Register<BrideTo.Base.IOsInfo>(new APL64.ClassLibraryServices.Fakes.OsInfo());
 // 050's XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
 registry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
 

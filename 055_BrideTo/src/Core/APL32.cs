@@ -13,10 +13,11 @@ namespace BrideTo.Core
         private readonly Apl Apl;
         internal MmfHub Hub { get; }
 
-        /// <summary>Starts the helper; off Windows the hub refuses with Apl32Error.</summary>
+        /// <summary>Starts the helper; off Windows it refuses with its Apl32Error.</summary>
         internal APL32(Apl apl)
         {
             Apl = apl;
+            if (!OperatingSystem.IsWindows()) throw Unported();
             Hub = new MmfHub(apl);
             Hub.Start();
         }

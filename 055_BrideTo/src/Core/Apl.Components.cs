@@ -29,7 +29,13 @@ public partial class Apl
 
     public ILoggerService LoggerService { get; set; }
 
-    public IOsInfo OsInfo { get; set; }
+    private IOsInfo _osInfo;
+
+    public IOsInfo OsInfo
+    {
+        get => _osInfo ??= ServiceLocator.Resolve<IOsInfo>();
+        set => _osInfo = value;
+    }
 
     public IXLTools XLTools { get; set; }
 

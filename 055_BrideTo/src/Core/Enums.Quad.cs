@@ -46,7 +46,9 @@ namespace BrideTo.Core
         WPX, WRE, WRES, WSE, WSEINFO, WSELF, WSESELF, WSID, WSLIB, WSNAME,
         WSOWNER, WSSIZE, WSTS, WU, XDR, XFCREATE, XFDUP, XFERASE, XFNAMES, XFNUMS,
         XFRENAME, XFSTIE, XFTIE, XL, XLIB, XLOAD, XNCREATE, XNERASE, XNNAMES, XNNUMS,
-        XNRENAME, XNTIE, XRC, ZIP,    }
+        XNRENAME, XNTIE, XRC, ZIP,
+        // Added at the end: a saved workspace holds a system name by its number (SymDefQuad QNum).
+        ASKEX, RJUST, XSO,    }
 
     /// <summary>
     /// Kind of a system-name entry (QDef.type): which symbol Init_qmap makes for it.

@@ -47,7 +47,7 @@ partial class Quad
 	internal static Aval IT(Apl apl, Aval left, Aval right)
 	{
 		// Done directly in 32-bit APL
-		return apl.A32.QuadCall(Q32.QIT, right, left);
+		return apl.StartA32().QuadCall(Q32.QIT, right, left);
 	}
 
 	internal static void ItInit()

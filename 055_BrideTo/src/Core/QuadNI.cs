@@ -9,8 +9,7 @@ internal partial class Quad {
         // SiRestore restores the stack state after the 32-bit call, including when it throws.
         using (new SiRestore(apl)) {
             apl.PushWout(Apl32CalloutReason);
-            // A32 must be attached, because it is not checked for null here.
-            return apl.A32.QuadCall(Q32.QNI, right, left);
+            return apl.StartA32().QuadCall(Q32.QNI, right, left);
         }
     }
 }

@@ -19,7 +19,7 @@ internal partial class Quad
             // The flag is set only for the duration of the worker call and is always cleared, even
             // if the call throws.
             si.Flags |= SiFlags.SFWOUT;
-            Aval ret = apl.A32.QuadCall(Q32.QWCALL, right);
+            Aval ret = apl.StartA32().QuadCall(Q32.QWCALL, right);
             // A resume request made during the call (as ⎕WI checks too) ends the running state.
             if (apl.axResume.nResume != ResumeReason.None)
                 apl.ExRunning = false;

@@ -22,7 +22,7 @@ namespace BrideTo.Core
 				// The flag marks this frame as being inside the call-out. The finally block clears
 				// it even if the call throws.
 				si.Flags |= SiFlags.SFWOUT;
-				Aval result = apl.A32.QuadCall(Q32.QWI, right, left);
+				Aval result = apl.StartA32().QuadCall(Q32.QWI, right, left);
 				// A pending resume request set during the call-out halts execution here.
 				if (apl.axResume.nResume != 0)
 				{
