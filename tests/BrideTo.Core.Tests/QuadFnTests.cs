@@ -26,6 +26,10 @@ public class QuadFnTests
     [InlineData("x←⎕SS 'b'", "VALENCE ERROR")]
     [InlineData("x←'a' ⎕SSLEN 'abc'", "VALENCE ERROR")]
     [InlineData("x←⎕REPL[1] 'ab'", "VALENCE ERROR")]
+    [InlineData("⎕RJUST 'ab  '", "  ab")]            // the names installed later: ⎕RJUST monadic only,
+    [InlineData("x←⎕ASKEX 'p'", "VALENCE ERROR")]     // ⎕ASKEX dyadic only,
+    [InlineData("x←⍴⎕WP", "0 2")]                     // ⎕WP, ⎕WATCHPOINTS' value,
+    [InlineData("x←⍴⎕XSO←'abc'", "3")]                // ⎕XSO set and read
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

@@ -72,6 +72,57 @@ public class SessionTests
     }
 
     [Fact]
+    public void QuadSysConfigFile_IsEmptyWithNoConfigurationFile()
+    {
+        Assert.Equal(["0"], Run("⍴⎕SYSCONFIGFILE"));
+    }
+
+    [Fact]
+    public void ThirtyTwoBitHelperRequest_GivesTheHelpersAplError()
+    {
+        Assert.StartsWith("APL32 ERROR: The 32-bit helper's requests are not available", Run("⎕NI 1")[0]);
+    }
+
+    /// <summary>A host whose registry holds only its OS information (not Windows).</summary>
+    private sealed class LinuxHost : BrideTo.Base.IOsInfo, IServiceLocator
+    {
+        public bool IsWindows => false;
+        public bool IsMacOs => false;
+        public bool IsLinux => true;
+        public ulong TotalVisibleMemory => 0;
+        public ulong GetFreePhysicalMemory() => 0;
+        public TService Resolve<TService>() => this is TService service ? service : default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    [Fact]
+    public void QuadSplash_TakesTheOsInformationFromTheRegistryAtItsFirstUse()
+    {
+        ServiceLocator.SetInstance(new NoServices());
+        var session = new SessToApl(new Apl(new LinuxHost()));
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        session.Exec("⎕SPLASH 1");
+        session.Exec("'ok'");
+        Assert.Equal(["ok"], output);
+    }
+
+    /// <summary>The host answers ⎕, ⍞ and ⎕ASK with its next line, as examples/Session does; then it has none.</summary>
+    [Fact]
+    public void Input_IsAnsweredByTheHostUntilItHasNoMoreLines()
+    {
+        var answers = new Queue<string>(["2+3", "typed"]);
+        List<string> output = Run(s => s.OnAsk += (caption, prompt, defaultValue, userNote, select)
+            => answers.TryDequeue(out string answer) ? Aval.MakeChars(answer) : null, "x←⎕", "x", "y←⍞", "y", "'' ⎕ASK 'p'");
+        Assert.Equal(["5", "typed"], output.Where(o => o is "5" or "typed"));
+        Assert.StartsWith("VALUE ERROR: ⎕ASK: No answer", output[^1]);
+    }
+
+    [Fact]
     public void ExecuteOfAnAssignment_ShowsNothing()
     {
         Assert.Equal(["5"], Run("⍎\"y←5\"", "y"));
@@ -94,6 +145,27 @@ public class SessionTests
     public void DefinedFunction_RunsItsBranchesAndScans(string fn, string line, string expected)
     {
         Assert.Equal([expected], RunWith([fn], line));
+    }
+
+    [Fact]
+    public void ValenceQuadNames_GiveHowTheFunctionWasCalled()
+    {
+        Assert.Equal(["1 0 2", "0 1 1"], RunWith(["z←l f r\rz←⎕DYADIC ⎕MONADIC ⎕VALENCE\r→0"], "1 f 2", "f 2"));
+    }
+
+    [Fact]
+    public void QuadCrOfAVariable_IsEmpty_AndQuadVrOfAPlainName_IsItsText()
+    {
+        Assert.Equal(["0", "    ∇ z←f\r[1]   z←1\r[2]   →0\r    ∇\r"], RunWith(["z←f\rz←1\r→0"], "v←1", "⍴⎕CR 'v'", "⎕VR 'f'"));
+    }
+
+    [Fact]
+    public void FunctionName_HasItsSizeAndNameClass()
+    {
+        SessToApl session = null;
+        List<string> output = Run(s => { session = s; s.Apl.DefineFuncEx("z←f\rz←1\r→0", out _, out _, out _); }, "0<⎕SIZE 'f'");
+        Assert.Equal(["1"], output);
+        Assert.Equal(SessionNameClass.AS_FUNCTION, session.GetNameClass("f"));
     }
 
     [Theory]
@@ -140,6 +212,12 @@ public class SessionTests
     public void SuspendedFunction_ResumesAtALineOrIsCutBack(string[] lines, string[] expected)
     {
         Assert.Equal([.. expected, "end"], RunSuspending(lines).Where(o => !o.StartsWith("DOMAIN ERROR")));
+    }
+
+    [Fact]
+    public void QuadErrorOnTheSessionLine_LeavesTheSuspendedFunction()
+    {
+        Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending("⎕ERROR 'XYZ'", ")SI").Skip(1));
     }
 
     [Fact]
