@@ -117,9 +117,9 @@ public class SessionTests
     {
         var answers = new Queue<string>(["2+3", "typed"]);
         List<string> output = Run(s => s.OnAsk += (caption, prompt, defaultValue, userNote, select)
-            => answers.TryDequeue(out string answer) ? Aval.MakeChars(answer) : null, "x←⎕", "x", "y←⍞", "y", "'' ⎕ASK 'p'");
+            => answers.TryDequeue(out string answer) ? Aval.MakeChars(answer) : null, "x←⎕", "x", "'' ⎕ASK 'p'", "⍞");
         Assert.Equal(["5", "typed"], output.Where(o => o is "5" or "typed"));
-        Assert.StartsWith("VALUE ERROR: ⎕ASK: No answer", output[^1]);
+        Assert.StartsWith("VALUE ERROR: Quote-Quad Input:No answer", output[^1]);
     }
 
     [Fact]
@@ -156,7 +156,7 @@ public class SessionTests
     [Fact]
     public void QuadCrOfAVariable_IsEmpty_AndQuadVrOfAPlainName_IsItsText()
     {
-        Assert.Equal(["0", "    ∇ z←f\r[1]   z←1\r[2]   →0\r    ∇\r"], RunWith(["z←f\rz←1\r→0"], "v←1", "⍴⎕CR 'v'", "⎕VR 'f'"));
+        Assert.Equal(["0", "    ∇ z←foo\r[1]   z←1\r[2]   →0\r    ∇\r"], RunWith(["z←foo\rz←1\r→0"], "v←1", "⍴⎕CR 'v'", "⎕VR 'foo'"));
     }
 
     [Fact]
