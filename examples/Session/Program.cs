@@ -20,6 +20,7 @@ registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
 registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());
 registry.Register<AlbeTix.Logger.ILoggerService>(new APL64.ClassLibraryServices.Fakes.LoggerService());
+registry.Register<BrideTo.Base.IOsInfo>(new APL64.ClassLibraryServices.Fakes.OsInfo());
 // 050's XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
 registry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
 
@@ -39,6 +40,8 @@ session.OnOutput += (task, output) =>
 };
 session.OnShowMessage += (message, fail) => Console.Error.WriteLine(message);
 session.OnSuspend += () => ResumeReason.None;
+// ⍞, ⎕, ⎕ASK and ⎕ASKEX ask the host: the answer is the next line of standard input; at its end there is none.
+session.OnAsk += (caption, prompt, defaultValue, userNote, selectDefaultResponse) => Console.ReadLine() is string answer ? BrideTo.Data.Aval.MakeChars(answer) : null;
 // )OFF: the session may always stop, and stopping ends the program.
 session.OnStop += flags =>
 {

@@ -45,8 +45,10 @@ namespace BrideTo.Core
         WEVENT, WGIVE, WHERE, WI, WORDREPL, WORDREPLA, WP, WPN, WPP, WPV,
         WPX, WRE, WRES, WSE, WSEINFO, WSELF, WSESELF, WSID, WSLIB, WSNAME,
         WSOWNER, WSSIZE, WSTS, WU, XDR, XFCREATE, XFDUP, XFERASE, XFNAMES, XFNUMS,
-        XFRENAME, XFSTIE, XFTIE, XL, XLIB, XLOAD, XML, XNCREATE, XNERASE, XNNAMES, XNNUMS,
-        XNRENAME, XNTIE, XRC, ZIP,    }
+        XFRENAME, XFSTIE, XFTIE, XL, XLIB, XLOAD, XNCREATE, XNERASE, XNNAMES, XNNUMS,
+        XNRENAME, XNTIE, XRC, ZIP,
+        // Added at the end: a saved workspace holds a system name by its number (SymDefQuad QNum).
+        ASKEX, RJUST, XSO, XML,    }
 
     /// <summary>
     /// Kind of a system-name entry (QDef.type): which symbol Init_qmap makes for it.
