@@ -518,6 +518,11 @@ namespace BrideTo.Core
                     case SymKind.Op:
                     case SymKind.OpConst:
                     case SymKind.Deferred:
+                    case SymKind.Nilad:
+                    case SymKind.Monad:
+                    case SymKind.Dyad:
+                    case SymKind.Ambi:
+                    case SymKind.Method:
                         var fn = def.GetCodeBlock();
                         if (fn != null)
                         {
@@ -732,6 +737,11 @@ namespace BrideTo.Core
                     case SymKind.Op:
                     case SymKind.OpConst:
                     case SymKind.Deferred:
+                    case SymKind.Nilad:
+                    case SymKind.Monad:
+                    case SymKind.Dyad:
+                    case SymKind.Ambi:
+                    case SymKind.Method:
                         var fn = sym.GetCodeBlock();
                         if (fn != null)
                         {
@@ -1094,6 +1104,11 @@ namespace BrideTo.Core
                     case SymKind.Op:
                     case SymKind.OpConst:
                     case SymKind.Deferred:
+                    case SymKind.Nilad:
+                    case SymKind.Monad:
+                    case SymKind.Dyad:
+                    case SymKind.Ambi:
+                    case SymKind.Method:
                         var fn = sym.GetCodeBlock();
                         if (fn != null)
                         {
