@@ -40,25 +40,35 @@ public class CpcTests
 
     static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), $"cpc-{Guid.NewGuid():N}")).FullName;
 
-    [Fact]
-    public void CreatedComponentCallsTheWorkspaceFunction()
+    // Saves the workspace that the lines define, creates the component Test.<name> from it with the optional
+    // components that keep() leaves in, and returns the folder and the package's extracted folder.
+    static (string dir, string pkg) CreateComponent(string name, Func<OptionalExcludedItems, bool> keep, params string[] lines)
     {
         var dir = NewFolder();
         var (s, registry) = Start();
-        Assert.Equal("SqRt", Exec(s, "⎕FX ':public double[]@R←SqRt double[]@X' 'R←X*0.5'").GetString());
-        Exec(s, $")SAVE {dir}/Roots");
+        foreach (var line in lines)
+            Exec(s, line);
+        Exec(s, $")SAVE {dir}/{name}");
         Exec(s, "'New' ⎕CPC ''");
         foreach (var item in registry.Resolve<ICpcObject>().crossPlatformComponentInfo.ExcludedItems)
-            item.IsSelected = true;                      // the optional components' fakes keep the restore small
+            item.IsSelected = !keep(item);
         Exec(s, $"'PropValue' ⎕CPC 'TGTFOLDER' '{dir}'");
-        Exec(s, "'PropValue' ⎕CPC 'COMPCLASSNAME' 'Roots'");
+        Exec(s, $"'PropValue' ⎕CPC 'COMPCLASSNAME' '{name}'");
         Exec(s, "'PropValue' ⎕CPC 'CONAME' 'Test'");
         var r = Exec(s, "'Create' ⎕CPC ''");
         Assert.True(r.Pick(0).GetInt() == 0, r.Pick(1).GetString());
+        ZipFile.ExtractToDirectory(Path.Combine(dir, $"Test.{name}.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
+        return (dir, Path.Combine(dir, "pkg"));
+    }
+
+    [Fact]
+    public void CreatedComponentCallsTheWorkspaceFunction()
+    {
+        // The optional components' fakes keep the restore small.
+        var (dir, pkg) = CreateComponent("Roots", item => false, "⎕FX ':public double[]@R←SqRt double[]@X' 'R←X*0.5'");
 
         // The component is the package: its lib folder holds the built assembly.
-        ZipFile.ExtractToDirectory(Path.Combine(dir, "Test.Roots.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
-        var type = Assembly.LoadFrom(Path.Combine(dir, "pkg", "lib", "net10.0", "Roots.dll")).GetType("Roots.Roots");
+        var type = Assembly.LoadFrom(Path.Combine(pkg, "lib", "net10.0", "Roots.dll")).GetType("Roots.Roots");
         using var component = (IDisposable)Activator.CreateInstance(type);
         Assert.Equal(new[] { 2.0, 3 }, type.GetMethod("SqRt").Invoke(component, [new[] { 4.0, 9 }]));
         Directory.Delete(dir, true);
@@ -69,24 +79,12 @@ public class CpcTests
     [Fact]
     public void ComponentWithXlPacksTheSpreadsheetStandInAndReadsAWorkbook()
     {
-        var dir = NewFolder();
-        var (s, registry) = Start();
-        Exec(s, "⎕FX ':public double@R←Total string@F' 'r←⎕XL ''FromAplToRange'' F ''Sheet1'' ''A1:B1'' ''AplDateTime'' (1 2⍴1.5 2)' " +
+        var (dir, pkg) = CreateComponent("Sheets", item => item.WreComponent == OptionalComponentWre.Excel,
+            "⎕FX ':public double@R←Total string@F' 'r←⎕XL ''FromAplToRange'' F ''Sheet1'' ''A1:B1'' ''AplDateTime'' (1 2⍴1.5 2)' " +
             "'R←+/,2⊃⎕XL ''ToAplFromRange'' F ''Sheet1'' ''A1:B1'' ''AplChar'' ''AplDateTime'' 0 0'");
-        Exec(s, $")SAVE {dir}/Sheets");
-        Exec(s, "'New' ⎕CPC ''");
-        foreach (var item in registry.Resolve<ICpcObject>().crossPlatformComponentInfo.ExcludedItems)
-            item.IsSelected = item.WreComponent != OptionalComponentWre.Excel;
-        Exec(s, $"'PropValue' ⎕CPC 'TGTFOLDER' '{dir}'");
-        Exec(s, "'PropValue' ⎕CPC 'COMPCLASSNAME' 'Sheets'");
-        Exec(s, "'PropValue' ⎕CPC 'CONAME' 'Test'");
-        var r = Exec(s, "'Create' ⎕CPC ''");
-        Assert.True(r.Pick(0).GetInt() == 0, r.Pick(1).GetString());
-
-        ZipFile.ExtractToDirectory(Path.Combine(dir, "Test.Sheets.1.0.0.nupkg"), Path.Combine(dir, "pkg"));
-        var lib = Path.Combine(dir, "pkg", "lib", "net10.0");
+        var lib = Path.Combine(pkg, "lib", "net10.0");
         Assert.True(File.Exists(Path.Combine(lib, "SpreadsheetGear.dll")));
-        Assert.Contains("id=\"NPOI\"", File.ReadAllText(Path.Combine(dir, "pkg", "Test.Sheets.nuspec")));   // what the stand-in works over
+        Assert.Contains("id=\"NPOI\"", File.ReadAllText(Path.Combine(pkg, "Test.Sheets.nuspec")));   // what the stand-in works over
         var type = Assembly.LoadFrom(Path.Combine(lib, "Sheets.dll")).GetType("Sheets.Sheets");
         using var component = (IDisposable)Activator.CreateInstance(type);
         Assert.Equal(3.5, type.GetMethod("Total").Invoke(component, [Path.Combine(dir, "t.xlsx")]));
