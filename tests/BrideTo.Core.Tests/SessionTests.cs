@@ -77,10 +77,12 @@ public class SessionTests
         Assert.Equal(["0"], Run("⍴⎕SYSCONFIGFILE"));
     }
 
-    [Fact]
-    public void ThirtyTwoBitHelperRequest_GivesTheHelpersAplError()
+    [Theory]
+    [InlineData("⎕NI 1")]
+    [InlineData("'I4 kernel32|GetTickCount' ⎕NA 'GetTickCount'")]   // a native ⎕NA definition
+    public void ThirtyTwoBitHelperRequest_GivesTheHelpersAplError(string line)
     {
-        Assert.StartsWith("APL32 ERROR: The 32-bit helper's requests are not available", Run("⎕NI 1")[0]);
+        Assert.StartsWith("APL32 ERROR: The 32-bit helper's requests are not available", Run(line)[0]);
     }
 
     /// <summary>A host whose registry holds only its OS information (not Windows).</summary>
@@ -120,6 +122,13 @@ public class SessionTests
             => answers.TryDequeue(out string answer) ? Aval.MakeChars(answer) : null, "x←⎕", "x", "'' ⎕ASK 'p'", "⍞");
         Assert.Equal(["5", "typed"], output.Where(o => o is "5" or "typed"));
         Assert.StartsWith("VALUE ERROR: Quote-Quad Input:No answer", output[^1]);
+    }
+
+    [Fact]
+    public void SystemCommandAsInput_RunsAndGivesNoValue()
+    {
+        List<string> output = Run(s => s.OnAsk += (caption, prompt, defaultValue, userNote, select) => Aval.MakeChars(")SI"), "x←⎕");
+        Assert.Equal(["[Quad Input]" + Environment.NewLine + "[Imm]  x←⎕", "VALUE ERROR\r      x←⎕\r        ∧"], output);
     }
 
     [Fact]
@@ -218,6 +227,13 @@ public class SessionTests
     public void QuadErrorOnTheSessionLine_LeavesTheSuspendedFunction()
     {
         Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending("⎕ERROR 'XYZ'", ")SI").Skip(1));
+    }
+
+    [Fact]
+    public void QuadErrorOnTheSessionLine_IsTheLinesErrorOverASuspendedFunction()
+    {
+        // ⎕ELX, set once f is suspended, is not run for it.
+        Assert.Equal(["XYZ\r      ⎕ERROR 'XYZ'\r      ∧", "end"], RunSuspending("⎕ELX←'''elx'''", "⎕ERROR 'XYZ'"));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace BrideTo.Core
         public string AplA32CmdLineArgs { get; set; }
         internal bool IsA32Running => A32 != null;
 
-        /// <summary>The helper for a request to it (⎕NI, ⎕WI, ⎕WCALL, ⎕IT): started at the first one.</summary>
+        /// <summary>The helper for a request to it (⎕NI, ⎕WI, ⎕WCALL, ⎕IT, a native ⎕NA): started at the first one.</summary>
         internal APL32 StartA32() => A32 ??= new APL32(this);
         internal bool IsA32Damaged { get; private set; }
         internal bool IsA32DamagePending { get; private set; }

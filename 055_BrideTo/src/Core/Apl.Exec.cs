@@ -243,7 +243,7 @@ namespace BrideTo.Core
             {
                 WantResultButNotError = saveWantResult;
             }
-            ReportAbend(task);
+            ReportAbend(task, Si == baseSi);
             SuspendAfterError(task, baseSi);
             while (Si != baseSi) StripSi();
         }

@@ -62,11 +62,12 @@ public partial class Apl
     /// own (FNELX, ⍎⎕ELX in )SI) over the function. A branch there leaves it and goes on in the
     /// function at that line (BranchToLine): true, Interpret runs on. Without one the error stands
     /// and the function is suspended, ⎕ELX having taken the place of its display; an error in
-    /// ⎕ELX is the line's error.
+    /// ⎕ELX is the line's error. A suspended function under a session line whose frame its error
+    /// left (⎕ERROR on the line) did not fail.
     /// </summary>
     private bool RunElx(Who who)
     {
-        if (Si.Type != SiType.FNDEF || QuadElx.Nelm == 0)
+        if (Si.Type != SiType.FNDEF || Si.IsSuspended || QuadElx.Nelm == 0)
             return false;
         Si fn = Si;
         (Exception error, E abend, string message) = (AbendException, Abend, AbendMessage);
@@ -113,12 +114,13 @@ public partial class Apl
     /// Reports how the line of task halted: an error as ReportError does; a stop in a defined
     /// function shows the function's name and line (F[2]) unless the caller wants the value.
     /// </summary>
-    private void ReportAbend(AplExecTask task)
+    private void ReportAbend(AplExecTask task, bool lineLeft = false)
     {
-        // An error no :Catch matched keeps the ⎕DM of the failing statement, caret and all; one
+        // An error no :Catch matched keeps the ⎕DM of the failing statement, caret and all, as
+        // does one that left the session line's frame (⎕ERROR on the line, lineLeft); one
         // that ran ⎕ELX is not shown again.
         if (AbendException != null)
-            ReportError(task, Abend == E.UNCAUGHT ? QuadDm.GetString() : FormDM(true, AbendMessage), elxShown);
+            ReportError(task, Abend == E.UNCAUGHT || lineLeft ? QuadDm.GetString() : FormDM(true, AbendMessage), elxShown);
         else if (Abend == E.STOP_SI && Si.Type == SiType.FNDEF && !task.WantResultValue)
             OnOutput(FormatFnLn(false));
     }

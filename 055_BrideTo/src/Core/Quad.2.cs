@@ -504,7 +504,8 @@ namespace BrideTo.Core
                     apl.Executor.Wait(Who.User, Who.Any, si => siFuncReason, delegate // allow user to do something while we wait
                     {
                         res.UnPick(0, new Aval(0));
-                        res.UnPick(1, apl.ExecRes(expr, Who.User, context));
+                        // A text that gives no value (a system command) is a VALUE ERROR.
+                        res.UnPick(1, apl.ExecRes(expr, Who.User, context) ?? throw new ValueError());
                     }, null);
                 }
                 // The execute branch sets item 0 to 0 and item 1 to the value of the text.

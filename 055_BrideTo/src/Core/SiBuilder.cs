@@ -149,7 +149,7 @@ namespace BrideTo.Core {
 								break;
 						}
 					}
-					if(ShowCode) {
+					if(ShowCode && !atWout) {
 						FormatCode(si);
 					}
 					if(ShowNames) {
