@@ -326,20 +326,26 @@ namespace AlbeTix.APL64WpfSession
                 Dispatcher.BeginInvoke(() => OpenObject(name, type, index, modalEditSpec, caretPos, editModal, stuffing));
                 return;
             }
-            // A modal edit holds the interpreter until the editor window closes.
+            // A modal edit holds the interpreter until the editor window closes; it waits (Apl.OnEdit) and
+            // runs the editor's requests (GetFn, PutFn) meanwhile. The spec is ⎕EDIT's height, width, top, left, maximized.
             Dispatcher.Invoke(() =>
             {
                 UserControl editor = CreateEditor(name, type, stuffing, false, null);
                 if (editor is UcAplFnEditor fnEditor)
                 {
                     fnEditor.IsModalEditor = true;
-                    WinEditFnModal w = new WinEditFnModal { Owner = this, ProductName = ProductName, Title = name };
+                    WinEditFnModal w = new WinEditFnModal { Owner = this, ProductName = ProductName, Title = name,
+                        winHeight = (double)modalEditSpec[0], winWidth = (double)modalEditSpec[1], winTop = (double)modalEditSpec[2],
+                        winLeft = (double)modalEditSpec[3], winMaximized = (bool)modalEditSpec[4] };
                     w.gridWinEditFnModal.Children.Add(editor);
                     w.ShowDialog();
                 }
                 else
                 {
-                    WinEditVarModal w = new WinEditVarModal { Owner = this, Title = name };
+                    ((UCVEdit)editor).IsModalEditor = true;
+                    WinEditVarModal w = new WinEditVarModal { Owner = this, Title = name,
+                        winHeight = (double)modalEditSpec[0], winWidth = (double)modalEditSpec[1], winTop = (double)modalEditSpec[2],
+                        winLeft = (double)modalEditSpec[3], winMaximized = (bool)modalEditSpec[4] };
                     w.gridWinEditVarModal.Children.Add(editor);
                     w.ShowDialog();
                 }

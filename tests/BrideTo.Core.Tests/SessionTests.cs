@@ -58,6 +58,24 @@ public class SessionTests
         Assert.Equal(expected, opened);
     }
 
+    /// <summary>A modal ⎕EDIT waits while the host's editor, on its own thread, gets and puts the function.</summary>
+    [Fact]
+    public void ModalEdit_GetsAndPutsTheFunctionWhileTheInterpreterWaits()
+    {
+        bool served = false;
+        List<string> output = Run(s =>
+        {
+            s.Apl.DefineFuncEx("z←fn\rz←1\r→0", out _, out _, out _);
+            s.OnEdit += (name, type, index, modal, spec, caret, stuffing, atCaret) => served = Task.Run(() =>
+            {
+                string text = s.GetFn(name, out FnLineInfo[] info);
+                s.PutFn(text.Replace("z←1", "z←2"), info, FnDefError.OK, out _, out _, out _, out _);
+            }).Wait(5000);
+        }, "⎕EDIT 'fn' (0 0) (400 600 0 0 0)", "fn");
+        Assert.True(served);
+        Assert.Equal(["2"], output);
+    }
+
     [Theory]
     [InlineData("1+2", "3")]
     [InlineData("⍴1 2 (3 4)", "3")]                // a multi-number constant gives an item per number

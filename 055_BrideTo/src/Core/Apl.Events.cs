@@ -98,8 +98,12 @@ namespace BrideTo.Core
                 SessionNameClass.AS_FUNCTION or SessionNameClass.AS_LOCKED => SessionEditTypes.Function,
                 _ => SessionEditTypes.Unknown,
             };
-            SessToApl?.FireOnEdit(name, type, 0, editModal, modalEditSpec, caretPos, allowStuffing && rest.Length > 0 ? rest : null,
-                srcIsOpenObjectNamedAtCaret);
+            Action fire = () => SessToApl?.FireOnEdit(name, type, 0, editModal, modalEditSpec, caretPos,
+                allowStuffing && rest.Length > 0 ? rest : null, srcIsOpenObjectNamedAtCaret);
+            // A modal editor holds the interpreter until it closes. The handler runs while the
+            // interpreter waits, as in ⎕CMD or ⎕DL, so the editor's requests (GetFn, PutFn) run.
+            if (editModal) Wait(Who.Session, Who.Session, si => "<[⎕EDIT]", fire, null);
+            else fire();
         }
 
         /// <summary>The width of the session's history pane; without a session, ⎕PW.</summary>

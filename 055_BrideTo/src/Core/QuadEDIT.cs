@@ -53,6 +53,7 @@ namespace BrideTo.Core
             case DT.CHAR1:  // simple char scalar (server frame) or char vector (newer clients)
             case DT.CHAR2:
             case DT.CHAR4:
+            case DT.ZC:     // a char vector of one-byte chars
 
                 // simple character vector, or ⎕SE SubmitResult
 
@@ -64,7 +65,7 @@ namespace BrideTo.Core
 
                 break;
 
-            case DT.ZC:  // Zeno char vector (as well as charScalar automatically converted to charVector via ZeroChar)
+            case DT.APLNESTEDBOX:  // nested vector
 
                 // vector of string, used in a function editor,
                 // containing exactly two elements: spanData (string) and selRowCol (pair of ints)
@@ -107,7 +108,7 @@ namespace BrideTo.Core
                     // Only numeric or nested specifications are accepted; a Boolean vector is
                     // rejected, so the maximized flag must arrive inside an integer, float or
                     // nested vector.
-                    case DT.INT : case DT.FLT : case DT.ZC:
+                    case DT.INT : case DT.FLT : case DT.APLNESTEDBOX:
 
                                   // Supplying the third element is what makes the editor modal;
                                   // without it, size, position and maximized stay at zero and
@@ -130,7 +131,7 @@ namespace BrideTo.Core
 
             // A character right argument of the wrong shape never reaches this case, so only
             // non-character, non-nested types end up here.
-            default: throw new DomainError("⎕EDIT: Right Argument");  // Length error caught earlier thru case DT.ZC length check
+            default: throw new DomainError("⎕EDIT: Right Argument");  // Length error caught earlier thru the nested case's length check
             }
 
             // "char": code to be executed afer ⎕EDIT event occurs
