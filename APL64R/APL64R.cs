@@ -66,13 +66,7 @@ namespace APL64R
                 MessageBox.Show("Configuration initialization failed:\r\n" + configError, runtimeName, MessageBoxButton.OK, MessageBoxImage.Error);
                 return -1;
             }
-            apl.hostErrorMapsForOs = args.hostErrorMappings.GetHostErrorMaps(HostTypes.Windows);
-            apl.aplOutputBuffering = args.aplSessionOptions.aplOutputBuffering;
-            apl.aplSysState = args.aplSysState;
-            apl.aplLibraries = args.aplLibraries;
-            apl.Apl64ConfigPath = args.Apl64ConfigPath;
-            apl.AplA32CmdLineArgs = args.BrideTo32CmdLineArgs.ToString();
-            apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
+            ConfigureApl(apl, args);
 
             // The runtime window loads the workspace and closes; the program then lives until the
             // interpreter stops.
@@ -93,6 +87,20 @@ namespace APL64R
                 runtimeExeName = runtimeName,
             });
             return apl.SysOpts[21].val;
+        }
+
+        /// <summary>
+        /// Hands the settings read from the configuration to the interpreter.
+        /// </summary>
+        public static void ConfigureApl(Apl apl, AlbeTix.AplCmdLineArgs.AplCmdLineArgs args)
+        {
+            apl.hostErrorMapsForOs = args.hostErrorMappings.GetHostErrorMaps(HostTypes.Windows);
+            apl.aplOutputBuffering = args.aplSessionOptions.aplOutputBuffering;
+            apl.aplSysState = args.aplSysState;
+            apl.aplLibraries = args.aplLibraries;
+            apl.Apl64ConfigPath = args.Apl64ConfigPath;
+            apl.AplA32CmdLineArgs = args.BrideTo32CmdLineArgs.ToString();
+            apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
         }
 
         /// <summary>

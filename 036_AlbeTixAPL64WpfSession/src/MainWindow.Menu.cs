@@ -118,7 +118,7 @@ namespace AlbeTix.APL64WpfSession
                     }
                     else
                         foreach (string line in stmts.Split(Environment.NewLine))
-                            aplStmts.AplStmtColl.Add(new AplStmt { AplText = "      " + line.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
+                            EchoToHistory(new AplStmt { AplText = "      " + line.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
                 };
             }
             winExecutedAplStmtsHistory.Show();
@@ -296,11 +296,7 @@ namespace AlbeTix.APL64WpfSession
 
         private void MenuEditorAutosave_Click(object sender, RoutedEventArgs e)
         {
-            new WinEditorAutosave
-            {
-                Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates,
-                editorAutosaveOptions = editorAutosaveOptions, editorAutosavedRecords = editorAutosaveOptions.editorAutosavedRecords
-            }.ShowDialog();
+            NewWinEditorAutosave().ShowDialog();
             SaveApl64Config();
         }
 

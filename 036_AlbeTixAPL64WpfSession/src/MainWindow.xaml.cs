@@ -97,13 +97,7 @@ namespace AlbeTix.APL64WpfSession
             };
             aplCmdLineArgs = new AplCmdLineArgs.AplCmdLineArgs();
             aplCmdLineArgs.ConfigureAplInstance(Environment.ProcessPath, out configErrMsg);
-            apl.hostErrorMapsForOs = aplCmdLineArgs.hostErrorMappings.GetHostErrorMaps(AlbeTix.Common.Session.HostTypes.Windows);
-            apl.aplOutputBuffering = aplSessionOptions.aplOutputBuffering;
-            apl.aplSysState = aplCmdLineArgs.aplSysState;
-            apl.aplLibraries = aplCmdLineArgs.aplLibraries;
-            apl.Apl64ConfigPath = aplCmdLineArgs.Apl64ConfigPath;
-            apl.AplA32CmdLineArgs = aplCmdLineArgs.BrideTo32CmdLineArgs.ToString();
-            apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
+            global::APL64R.APL64R.ConfigureApl(apl, aplCmdLineArgs);
             return apl;
         }
 
@@ -183,15 +177,7 @@ namespace AlbeTix.APL64WpfSession
             }
             winSplash?.Close();
             if (OnApl != null)
-            {
-                string saveErrMsg = aplCmdLineArgs.CreateOrUpdateApl64ConfigFile(aplCmdLineArgs.Apl64ConfigPath, aplCmdLineArgs.winStates,
-                    aplSessionOptions, aplEditorOptions, aplCmdLineArgs.aplSessionLogOptions, aplCmdLineArgs.APLColorSets, aplFindOptions,
-                    aplCmdLineArgs.aplDebugEventStopsOptions, aplCmdLineArgs.cseObjectOptions, aplCmdLineArgs.cseInstanceOptions,
-                    aplCmdLineArgs.aplLibraries, aplCmdLineArgs.aplPrintOptions, aplCmdLineArgs.aplSysState, aplCmdLineArgs.aplUserTools,
-                    aplCmdLineArgs.hostErrorMappings, aplCmdLineArgs.editorAutosaveOptions, aplCmdLineArgs.toolBarTraysInfoForAPL64);
-                if (saveErrMsg.Length > 0)
-                    MessageBox.Show(this, saveErrMsg, ProductName);
-            }
+                SaveApl64Config();
             OnApl?.Interrupt(true);
         }
 
@@ -205,10 +191,18 @@ namespace AlbeTix.APL64WpfSession
                 return;
             e.Handled = true;
             string line = sessionCmdLine.APLText;
-            aplStmts.AplStmtColl.Add(new AplStmt { AplText = "      " + line.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
-            sessionHistory.APLTextEditor.AppendText("      " + line.TrimStart() + Environment.NewLine);
+            EchoToHistory(new AplStmt { AplText = "      " + line.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
             sessionCmdLine.APLText = "";
             OnApl.ExecAsync(line, Who.User, null);
+        }
+
+        /// <summary>
+        /// A statement or output line goes to the statements and to the session history's text.
+        /// </summary>
+        private void EchoToHistory(AplStmt stmt)
+        {
+            aplStmts.AplStmtColl.Add(stmt);
+            sessionHistory.APLTextEditor.AppendText(stmt.AplText + Environment.NewLine);
         }
 
         #region Interpreter events
@@ -218,10 +212,7 @@ namespace AlbeTix.APL64WpfSession
             Dispatcher.BeginInvoke(() =>
             {
                 foreach (AplOutput line in output)
-                {
-                    aplStmts.AplStmtColl.Add(new AplStmt(false) { AplText = line.Text, AplStmtType = AplStmt.AplStmtTypes.Result });
-                    sessionHistory.APLTextEditor.AppendText(line.Text + Environment.NewLine);
-                }
+                    EchoToHistory(new AplStmt(false) { AplText = line.Text, AplStmtType = AplStmt.AplStmtTypes.Result });
             });
         }
 
@@ -458,10 +449,7 @@ namespace AlbeTix.APL64WpfSession
         public void LoadExecuteAplStmt(string stmt, string catchMsgPartial = "", string loadCopySaveAction = null, bool echo = false)
         {
             if (echo)
-            {
-                aplStmts.AplStmtColl.Add(new AplStmt { AplText = "      " + stmt, AplStmtType = AplStmt.AplStmtTypes.Exec });
-                sessionHistory.APLTextEditor.AppendText("      " + stmt + Environment.NewLine);
-            }
+                EchoToHistory(new AplStmt { AplText = "      " + stmt, AplStmtType = AplStmt.AplStmtTypes.Exec });
             try
             {
                 OnApl.Exec(stmt);
@@ -625,12 +613,17 @@ namespace AlbeTix.APL64WpfSession
         private void OfferAutosavedRecords()
         {
             if (editorAutosaveOptions.editorAutosavedRecords.Count > 0)
-                new WinEditorAutosave
-                {
-                    Owner = this, ProductName = ProductName, winStates = new AlbeTix.MaintWinState.WinStates(), aplSessionOptions = aplSessionOptions,
-                    editorAutosaveOptions = editorAutosaveOptions, editorAutosavedRecords = editorAutosaveOptions.editorAutosavedRecords
-                }.Show();
+                NewWinEditorAutosave().Show();
         }
+
+        /// <summary>
+        /// The autosave window, used at start-up and from the menu.
+        /// </summary>
+        private WinEditorAutosave NewWinEditorAutosave() => new WinEditorAutosave
+        {
+            Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates,
+            editorAutosaveOptions = editorAutosaveOptions, editorAutosavedRecords = editorAutosaveOptions.editorAutosavedRecords
+        };
 
         private void Autosave(EditorAutosavedRecord record)
         {
