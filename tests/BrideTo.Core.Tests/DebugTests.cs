@@ -45,7 +45,8 @@ public class DebugTests
     /// <summary>
     /// A pre-error event stop the session sets (its dialog's flags: enabled, local runs, before the
     /// exit that signals an error) suspends the function at its ⎕ERROR line before the error is
-    /// signalled; going on from there signals it.
+    /// signalled; going on from there signals it. The debugger's run with event stops suppressed
+    /// signals it again without stopping; → after that run stops there again.
     /// </summary>
     [Fact]
     public void PreErrorEventStop_SuspendsFunctionBeforeItsError()
@@ -54,9 +55,11 @@ public class DebugTests
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
         session.DebugSetEventStops(0x1 | 0x40 | 0x100);
-        foreach (string line in new[] { "⎕FX 'E X' 'X←X+1' '⎕ERROR ''BAD'''", "E 1", "⎕LC", "X", "→⎕LC", "⎕LC" })
-            session.Exec(line);
-        Assert.Equal("E|E[2]|2|2|BAD\r      E 1\r      ∧|", string.Join("|", output));
+        foreach (string line in new[] { "⎕FX 'E X' 'X←X+1' '⎕ERROR ''BAD'''", "E 1", "⎕LC", "X", "→⎕LC", "⎕LC",
+            "2 ⎕STOP 'E'", "E 1", "RunEventStopsSuppressed", "E 1", "→⎕LC", "⎕LC" })
+            if (Enum.TryParse(line, out ExStepFlags step)) session.DebugStep(step);
+            else session.Exec(line);
+        Assert.Equal("E|E[2]|2|2|BAD\r      E 1\r      ∧|||E[2]|BAD\r      E 1\r      ∧|E[2]|E[2]|2", string.Join("|", output));
     }
 
     /// <summary>

@@ -78,14 +78,9 @@ namespace BrideTo.Core
                 below = below.PrevSi;
             int context = below.Flags.HasFlag(SiFlags.SFCALLBK) ? 0x4000 : below.IsSuspended ? 0x4
                 : (Executor.ActiveTask?.Who & (Who.WSEngine | Who.Htls)) > 0 ? 0x400 : 0x40;
-            int stop = type switch
-            {
-                EsType.esPreCatch or EsType.esPreTryAll or EsType.esPreELX => context << 1,
-                EsType.esPreError => context << 2,
-                EsType.esPreBranch => context << 3,
-                _ => 0,
-            };
-            return stop != 0 && (EventStops & (1 | context | stop)) == (1 | context | stop);
+            int stop = type == EsType.esPreError ? context << 2 : 0;
+            // A debugger run with event stops suppressed (DebugStep) stops at none until it ends.
+            return stop != 0 && ExState.step != ExStepFlags.RunEventStopsSuppressed && (EventStops & (1 | context | stop)) == (1 | context | stop);
         }
 
         internal int[] GetLatentStops(string name) => LatentStops.TryGetValue(name, out int[] stops) ? stops : [];
@@ -99,8 +94,8 @@ namespace BrideTo.Core
         /// <summary>
         /// The steps the debugger can take in the current state: a suspended function can run on,
         /// step to its next statement or line, into the functions it calls, out of itself, run to
-        /// a line, or be given its next line. The interpreter does not stop between primitives, and
-        /// running with event stops suppressed runs as Run does (the event stops are not suppressed).
+        /// a line, or be given its next line. The interpreter does not stop between primitives;
+        /// running with event stops suppressed runs as Run does, stopping at no event stop.
         /// </summary>
         internal ExStepFlags DebugCanStep() => Si.IsSuspended && Si.Type == SiType.FNDEF
             ? ExStepFlags.Run | ExStepFlags.RunEventStopsSuppressed | ExStepFlags.StepToNextLine | ExStepFlags.StepToNextStatement

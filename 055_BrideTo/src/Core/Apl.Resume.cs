@@ -47,6 +47,7 @@ public partial class Apl
             axResume.nData2 = 0;
             Interpret(task.Who);
             ExState.CheckOff(ExCheckFlags.Step);
+            ExState.StepOff(ExStepFlags.RunEventStopsSuppressed);
             ReportAbend(task);
             ApplyStopAction(baseSi);
         }
