@@ -1,10 +1,8 @@
 using System.Text;
-using AlbeTix.Common;
 using AlbeTix.Common.Modularity;
 using AlbeTix.Common.Session;
 using AlbeTix.Core.Interfaces;
 using AlbeTix.Core.Interfaces.Fakes;
-using BrideTo.Core;
 
 namespace APL64.ClassLibraryServices.Tests;
 
@@ -26,16 +24,15 @@ public class EngineFactoryTests
         Assert.Equal(5u, ServiceLocator.Instance.Resolve<IAplSysState>().MaxDiscard);
     }
 
-    /// <summary>⎕LOG writes through the logger service the factory hands its interpreter (examples/Session hands on the same).</summary>
+    /// <summary>⎕LOG writes through the logger service the factory hands its interpreter.</summary>
     [Fact]
     public void LogEntriesAreWrittenToTheLogFile()
     {
         string dir = Directory.CreateTempSubdirectory("apllog").FullName;
-        var session = new SessToApl(new Apl((IServiceLocator)null) { LoggerService = new Fakes.LoggerService() });
-        session.Exec($"'config' ⎕LOG 'LogFilePath' '{dir}'");
-        session.Exec("'config' ⎕LOG 'LogFileName' '.x.log'");
-        session.Exec("⎕LOG 'hello'");
-        string file = session.ExecRes("'?' ⎕LOG ''", Who.User, null).GetString();
+        var engine = new EngineFactory().CreateAplEngine(Text("not a workspace"), null, "T", new());
+        engine.CallMethod("⎕FX", engine.FromCs(new[] { "R←L D", "'config' ⎕LOG 'LogFilePath' D",
+            "'config' ⎕LOG 'LogFileName' '.x.log'", "⎕LOG 'hello'", "R←'?' ⎕LOG ''" }));
+        string file = engine.CallMethod("L", engine.FromCs(dir)).GetString();
         Assert.StartsWith(dir, file);
         Assert.EndsWith("###\rhello", File.ReadAllText(file));
         Directory.Delete(dir, true);

@@ -29,7 +29,7 @@ public class QuadFnTests
     [InlineData("⎕RJUST 'ab  '", "  ab")]            // the names installed later: ⎕RJUST monadic only,
     [InlineData("x←⎕ASKEX 'p'", "VALENCE ERROR")]     // ⎕ASKEX dyadic only,
     [InlineData("x←⍴⎕WP", "0 2")]                     // ⎕WP, ⎕WATCHPOINTS' value,
-    [InlineData("x←⍴⎕XSO←'abc'", "3")]                // ⎕XSO set and read
+    [InlineData("⎕XSO←'abc' ⋄ x←⍴⎕XSO", "3")]         // ⎕XSO set and read
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

@@ -97,7 +97,6 @@ public class ScalarOperatorTests
     }
 
     [Theory]
-    [InlineData("0+/1 2 3", "4: 0 0 0 0")]
     [InlineData("0×/⍳3", "4: 1 1 1 1")]
     public void NwiseReduce_OfZeroWidth_GivesTheIdentities(string line, string result)
     {

@@ -9,10 +9,13 @@ public class SessionTests
 {
     private static List<string> Run(params string[] lines) => Run(null, lines);
 
-    private static List<string> Run(Action<SessToApl> subscribe, params string[] lines)
+    private static List<string> Run(Action<SessToApl> subscribe, params string[] lines) => Run(null, subscribe, lines);
+
+    /// <summary>Runs the lines in a session whose interpreter has the registry services, set up first by subscribe; gives what they show.</summary>
+    internal static List<string> Run(IServiceLocator services, Action<SessToApl> subscribe, params string[] lines)
     {
         ServiceLocator.SetInstance(new NoServices());
-        var session = new SessToApl(new Apl((IServiceLocator)null));
+        var session = new SessToApl(new Apl(services));
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
         subscribe?.Invoke(session);
@@ -122,13 +125,7 @@ public class SessionTests
     [Fact]
     public void QuadSplash_TakesTheOsInformationFromTheRegistryAtItsFirstUse()
     {
-        ServiceLocator.SetInstance(new NoServices());
-        var session = new SessToApl(new Apl(new LinuxHost()));
-        var output = new List<string>();
-        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
-        session.Exec("⎕SPLASH 1");
-        session.Exec("'ok'");
-        Assert.Equal(["ok"], output);
+        Assert.Equal(["ok"], Run(new LinuxHost(), null, "⎕SPLASH 1", "'ok'"));
     }
 
     /// <summary>The host answers ⎕, ⍞ and ⎕ASK with its next line, as examples/Session does; then it has none.</summary>
@@ -242,16 +239,11 @@ public class SessionTests
     }
 
     [Fact]
-    public void QuadErrorOnTheSessionLine_LeavesTheSuspendedFunction()
-    {
-        Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending("⎕ERROR 'XYZ'", ")SI").Skip(1));
-    }
-
-    [Fact]
-    public void QuadErrorOnTheSessionLine_IsTheLinesErrorOverASuspendedFunction()
+    public void QuadErrorOnTheSessionLine_IsTheLinesErrorAndLeavesTheSuspendedFunction()
     {
         // ⎕ELX, set once f is suspended, is not run for it.
-        Assert.Equal(["XYZ\r      ⎕ERROR 'XYZ'\r      ∧", "end"], RunSuspending("⎕ELX←'''elx'''", "⎕ERROR 'XYZ'"));
+        Assert.Equal(["XYZ\r      ⎕ERROR 'XYZ'\r      ∧", "f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"],
+            RunSuspending("⎕ELX←'''elx'''", "⎕ERROR 'XYZ'", ")SI"));
     }
 
     [Fact]

@@ -12,15 +12,7 @@ public class WorkspaceTests
 
     /// <summary>Runs the lines as the session does and gives what it shows.</summary>
     private static List<string> Session(params string[] lines)
-    {
-        ServiceLocator.SetInstance(new NoServices());
-        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
-        var output = new List<string>();
-        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
-        foreach (string line in lines)
-            session.Exec(line);
-        return output;
-    }
+        => SessionTests.Run(null, s => s.Apl.aplSysState = new PortableAplSysState(), lines);
 
     private static byte[] SavedWorkspace()
     {
