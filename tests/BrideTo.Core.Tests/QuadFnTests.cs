@@ -30,6 +30,10 @@ public class QuadFnTests
     [InlineData("x←⎕ASKEX 'p'", "VALENCE ERROR")]     // ⎕ASKEX dyadic only,
     [InlineData("x←⍴⎕WP", "0 2")]                     // ⎕WP, ⎕WATCHPOINTS' value,
     [InlineData("⎕XSO←'abc' ⋄ x←⍴⎕XSO", "3")]         // ⎕XSO set and read
+    [InlineData("1 ⎕EDITEVENTS 'EditEnded' 'fn' ⋄ x←⍴⎕EDITINFO 'GetSubs'", "1 3")]  // nested and one-byte char arguments
+    [InlineData("x←⍴⎕EDITINFO 'GetSubs' 'EditEnded'", "0 3")]
+    [InlineData("⎕EMBRCS 'SRTF' 'r' 'f' 0 ⋄ x←⍴⎕EMBRCS '?'", "4 62")]
+    [InlineData("x←(⍴⎕NFE 'Properties'),⎕NFE 'Exists' '.' 1", "5 1")]
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

@@ -177,11 +177,11 @@ namespace BrideTo.Core
                     {
                         // The function name/command
                         string nfeFunction = string.Empty;
-                        if (avRight.Type == DT.NULL || avRight.Type == DT.CHAR || avRight.Type == DT.CHARVEC)
+                        if (avRight.Type == DT.NULL || avRight.Type == DT.CHAR || avRight.Type == DT.CHARVEC || avRight.Type == DT.ZC)
                         {
                             nfeFunction = avRight.GetString();
                         }
-                        else if (avRight.Type == DT.ZC)
+                        else if (avRight.Type == DT.APLNESTEDBOX)
                         {
                             // In a nested vector, item 0 is always the action name. Parameters
                             // start at Pick(1).
@@ -381,7 +381,7 @@ namespace BrideTo.Core
 
                                     // Only a nested right argument changes the encoding. A bare
                                     // "Encoding" just reports the current one.
-                                    if (avRight.Type == DT.ZC)
+                                    if (avRight.Type == DT.APLNESTEDBOX)
                                     {
                                         if (avRight.Rank != 1) throw new RankError("⎕NFE: Right Arg");
                                         if (avRight.Shape[0] != 2) throw new LengthError("⎕NFE: Right Arg");
@@ -900,7 +900,7 @@ namespace BrideTo.Core
                                     // changes only when a nested argument supplies one.
                                     bool priorUsereplstr = usereplstr;
 
-                                    if (avRight.Type == DT.ZC)
+                                    if (avRight.Type == DT.APLNESTEDBOX)
                                     {
                                         if (avRight.Rank != 1) throw new RankError("⎕NFE: Right Arg");
                                         if (avRight.Shape[0] != 2) throw new LengthError("⎕NFE: Right Arg");

@@ -220,13 +220,13 @@ namespace BrideTo.Core
             else
                 throw new DomainError("⎕EDITEVENTS: Left argument");
             // process ⎕EDITEVENTS right
-            if (avRight.Type != DT.ZC) throw new DomainError("⎕EDITEVENTS: Right argument");
+            if (avRight.Type != DT.APLNESTEDBOX) throw new DomainError("⎕EDITEVENTS: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕EDITEVENTS: Right argument");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3)
                 throw new LengthError("⎕EDITEVENTS: Right argument");
 
             switch (avRight.Pick(0).Type) {
-                case DT.CHAR1: case DT.CHAR2:
+                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
                     edevType = avRight.Pick(0).GetString();
                     break;
                 case DT.CHAR4:
@@ -246,7 +246,7 @@ namespace BrideTo.Core
                 throw new DomainError("⎕EDITEVENTS: Right argument: 1st element");
 
             switch (avRight.Pick(1).Type) {
-                case DT.CHAR1: case DT.CHAR2:
+                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
                     edTarg = avRight.Pick(1).GetString();
                     break;
                 case DT.CHAR4:
@@ -276,7 +276,7 @@ namespace BrideTo.Core
             if (apl.IsRunTime) throw new DomainError("⎕EDITINFO: Not available in runtime");
             String action = "", type = "";
             switch (right.Type) {
-                case DT.CHAR1: case DT.CHAR2:
+                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
                     if(right.Rank != 0 && right.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                     action = right.GetString();
                     type = "";
@@ -306,24 +306,24 @@ namespace BrideTo.Core
                             throw new RankError("⎕EDITINFO: Right argument");
                     }
                     break;
-                case DT.ZC:
+                case DT.APLNESTEDBOX:
                     if (right.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                     switch (right.Shape[0]) {
                         case 1:
                             switch (right.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2: action = right.AvalValues[0].GetString(); break;
+                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: action = right.AvalValues[0].GetString(); break;
                                 case DT.CHAR4: action = right.AvalValues[0].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
                             break;
                         case 2:
                             switch (right.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2: action = right.AvalValues[0].GetString(); break;
+                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: action = right.AvalValues[0].GetString(); break;
                                 case DT.CHAR4: action = right.AvalValues[0].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
                             switch (right.AvalValues[1].Type) {
-                                case DT.CHAR1: case DT.CHAR2: type = right.AvalValues[1].GetString(); break;
+                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: type = right.AvalValues[1].GetString(); break;
                                 case DT.CHAR4: type = right.AvalValues[1].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
@@ -411,11 +411,11 @@ namespace BrideTo.Core
                     // SetFnText needs a three-element nested left argument: the new text, a caret
                     // or selection vector, and a Boolean passed on to EditInfoSet.
                     switch (left.Type) {
-                        case DT.ZC:
+                        case DT.APLNESTEDBOX:
                             if(left.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                             if (left.Shape[0] != 3) throw new LengthError("⎕EDITINFO: Left argument");
                             switch (left.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2:
+                                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
                                     if(left.AvalValues[0].Rank > 1) throw new DomainError("⎕EDITINFO: Left argument: 1st element");
                                     fnText = left.AvalValues[0].GetString();
                                     break;
@@ -593,7 +593,7 @@ namespace BrideTo.Core
 
             switch (right.Type)
             {
-            case DT.CHAR1: case DT.CHAR2:
+            case DT.CHAR1: case DT.CHAR2: case DT.ZC:
 
                 if (right.Rank > 1) throw new RankError(""); 
 
@@ -611,7 +611,7 @@ namespace BrideTo.Core
                 return EMBRCS_ProcessStringArg(apl, action);
 
 
-            case DT.ZC:   // vector of strings: action, resource name, destination path, overwrite flag
+            case DT.APLNESTEDBOX: // vector of strings: action, resource name, destination path, overwrite flag
 
                 if (right.Rank != 1) throw new RankError(""); 
 
