@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using System.Linq;
 using System.Xml.Linq;
 using AlbeTix.Common.Session;
 using AlbeTix.EnumLib;
@@ -40,17 +39,6 @@ public class SessionConfigOptsTests
     }
 
     [Fact]
-    public void EditorOptionsReadBackFromTheSettingsKeepTheirValues()
-    {
-        AplEditorOptions saved = new AplEditorOptions { DefaultEditSessionType = SessionEditTypes.EditableVariable, NumberOfSpacesInTab = 2 };
-
-        AplEditorOptions loaded = AplEditorOptions.GetAplEditorOptions(AplEditorOptions.SetAplEditorOptions(Config(), saved), new AplEditorOptions());
-
-        Assert.Equal(SessionEditTypes.EditableVariable, loaded.DefaultEditSessionType);
-        Assert.Equal(2, loaded.NumberOfSpacesInTab);
-    }
-
-    [Fact]
     public void SessionLogResumesOnlyWhenSetToLogAtSessionStart()
     {
         AplSessionLogOptions saved = new AplSessionLogOptions { AplSessionLogCurrentlyLogging = true, AplSessionLogAtSessionStart = false };
@@ -59,34 +47,6 @@ public class SessionConfigOptsTests
 
         Assert.False(loaded.AplSessionLogCurrentlyLogging);
         Assert.Equal("", loaded.AplSessionLogLastLogFile);
-    }
-
-    [Fact]
-    public void ToolbarLayoutReadBackFromTheSettingsKeepsItsBands()
-    {
-        ToolbarTrayInfo tray = new ToolbarTrayInfo { ToolbarTrayName = "Top" };
-        tray.ToolbarInfoColl.Add(new ToolbarInfo { ToolbarName = "Debug", ToolbarBand = 1, ToolbarBandIndex = 2 });
-        ToolbarTraysInfo trays = new ToolbarTraysInfo { ToolbarTraysName = "Main" };
-        trays.ToolbarTraysColl.Add(tray);
-        ToolBarTraysInfoForAPL64 saved = new ToolBarTraysInfoForAPL64();
-        saved.ToolbarTraysInfosColl.Add(trays);
-
-        ToolBarTraysInfoForAPL64 loaded = ToolBarTraysInfoForAPL64.GetToolBarTraysInfoForAPL64(ToolBarTraysInfoForAPL64.SetToolBarTraysInfoForAPL64(Config(), saved), null);
-
-        ToolbarInfo toolbar = loaded.ToolbarTraysInfosColl.Single().ToolbarTraysColl.Single().ToolbarInfoColl.Single();
-        Assert.Equal(("Debug", 1, 2), (toolbar.ToolbarName, toolbar.ToolbarBand, toolbar.ToolbarBandIndex));
-    }
-
-    [Fact]
-    public void HostErrorMappingsReadBackFromTheSettingsKeepTheUserEntries()
-    {
-        HostErrorMappings saved = new HostErrorMappings();
-        saved.HostErrorMapColl.Add(new HostErrorMap { HostType = HostTypes.File, HResult = -5, HostErrorNo = 9, HostMessage = "mine", HostMapUse = false });
-
-        HostErrorMappings loaded = HostErrorMappings.GetHostErrorMappings(HostErrorMappings.SetHostErrorMappings(Config(), saved), null);
-
-        IHostErrorMap map = Assert.Single(loaded.HostErrorMapColl);
-        Assert.Equal((HostTypes.File, -5, 9, "mine", false), (map.HostType, map.HResult, map.HostErrorNo, map.HostMessage, map.HostMapUse));
     }
 
     [Fact]

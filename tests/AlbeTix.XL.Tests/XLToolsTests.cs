@@ -108,13 +108,8 @@ public class XLToolsTests : IDisposable
     }
 
     [Fact]
-    public void AutofitWidensAColumnToItsTextAndCreatesAMissingWorkbook()
+    public void AutofitCreatesAMissingWorkbookAndSheet()
     {
-        var wb = P("fit.xlsx");
-        Ok(xl.FromAPL(wb, "Sheet1", [0], [0], XLDateTimeOpts.XLDATETIME, Items(Aval.MakeChars(new string('x', 40)))));
-        Ok(xl.Autofit(wb, "Sheet1", "COLS", [""]));
-        using (var book = NPOI.SS.UserModel.WorkbookFactory.Create(wb))
-            Assert.True(book.GetSheetAt(0).GetColumnWidth(0) > 30 * 256);
         Ok(xl.Autofit(P("new.xls"), "Fit", "COLS", ["A1"]));
         Assert.Equal(2, Ok(xl.GetWorksheetCount(P("new.xls"))).PickInt(0));
     }

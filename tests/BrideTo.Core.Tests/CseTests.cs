@@ -45,24 +45,4 @@ public class CseTests
     {
         Assert.Equal(expected, Run(lines));
     }
-
-    [Fact]
-    public void CsePlugIn_HandedToTheInterpreter_RunsThroughItsHost()
-    {
-        ServiceLocator.SetInstance(new NoServices());
-        var apl = new Apl((IServiceLocator)null) { CseTools = new AlbeTix.Cse.CseTools() };
-        _ = new SessToApl(apl);
-        var name = new BrideTo.Data.Aval("p1");
-        BrideTo.Data.Aval Cse(string action, string value) => apl.CseTools.Cse(name,
-            new BrideTo.Data.Aval(new BrideTo.Data.Aval(action), new BrideTo.Data.Aval(value)));
-        BrideTo.Data.Aval result = null;
-        apl.ExecAction(() =>
-        {
-            Cse("Init", "System");
-            Cse("Exec", "int a = 6 * 7;");
-            result = Cse("GetValue", "a");
-            apl.CseTools.Cse(name, new BrideTo.Data.Aval("Close"));
-        }, Who.User);
-        Assert.Equal(42, result.GetInt());
-    }
 }

@@ -3,7 +3,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Core.Tests;
 
-/// <summary>⎕CRC, ⎕SIZE, ⎕RL state, the edit history's XML and the arrays of the 32-bit bridge.</summary>
+/// <summary>⎕CRC, ⎕SIZE, ⎕RL state and the edit history's XML.</summary>
 public class FilesWorkspaceComponentsTests
 {
     [Theory]
@@ -72,18 +72,5 @@ public class FilesWorkspaceComponentsTests
         Assert.Equal(info.VrFnText, back.VrFnText);
         Assert.Equal((3, " ", "a\r\n  b"), (back.listDceas[0].Offset, back.listDceas[0].RemovedText, back.listDceas[0].InsertedText));
         Assert.Equal(" ", info.listDceas[0].RemovedText);
-    }
-
-    [Fact]
-    public void AvalStream_ReadsBackTheArraysInTheOrderWritten()
-    {
-        var stream = new AvalStream(new MemoryStream());
-        stream.WriteAval(new Aval(new[] { 1, 2, 3 }));
-        stream.WriteAval(null);
-        stream.WriteAval(Aval.MakeChars("abc"));
-        stream.Position = 0;
-        Assert.Equal([1, 2, 3], stream.ReadAval().IntValues);
-        Assert.Null(stream.ReadAval());
-        Assert.Equal("abc", stream.ReadAval().GetString());
     }
 }

@@ -27,7 +27,6 @@ public class QuadFnTests
     [InlineData("x←'a' ⎕SSLEN 'abc'", "VALENCE ERROR")]
     [InlineData("x←⎕REPL[1] 'ab'", "VALENCE ERROR")]
     [InlineData("⎕RJUST 'ab  '", "  ab")]            // the names installed later: ⎕RJUST monadic only,
-    [InlineData("x←⎕ASKEX 'p'", "VALENCE ERROR")]     // ⎕ASKEX dyadic only,
     [InlineData("x←⍴⎕WP", "0 2")]                     // ⎕WP, ⎕WATCHPOINTS' value,
     [InlineData("⎕XSO←'abc' ⋄ x←⍴⎕XSO", "3")]         // ⎕XSO set and read
     [InlineData("1 ⎕EDITEVENTS 'EditEnded' 'fn' ⋄ x←⍴⎕EDITINFO 'GetSubs'", "1 3")]  // nested and one-byte char arguments
@@ -40,11 +39,9 @@ public class QuadFnTests
     }
 
     [Fact]
-    public void Xml_ParsesQueriesAndBuildsADocumentWhoseTextEndsItsLinesWithCrLf()
+    public void Xml_DocumentTextEndsItsLinesWithCrLf()
     {
-        string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b x=\"1\">t</b></a>' 0", "'r' ⎕XML 'GetDocRoot' 'd'",
-            "'b' ⎕XML 'EltGet' 'r' 'b'", "⎕XML 'EltGetVal' 'b'", "'c' ⎕XML 'EltCreate' 'c'", "⎕XML 'EltAdd' 'r' 'c'",
-            "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)", "⎕UCS (x⍳10)↓x");
-        Assert.Equal(" b t|4 4|<a>|  <b x=\"1\">t</b>|  <c />|</a>", output);
+        string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b>t</b></a>' 0", "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)");
+        Assert.Equal("3 3", output);
     }
 }

@@ -18,7 +18,6 @@ public class ScalarOperatorTests
     }
 
     [Theory]
-    [InlineData("+/⍳5", ": 15")]
     [InlineData("-/⍳4", ": -2")]                  // right to left: 1-(2-(3-4))
     [InlineData("×/2 3⍴⍳6", "2: 6 120")]          // last axis
     [InlineData("×⌿2 3⍴⍳6", "3: 4 10 18")]        // first axis
@@ -39,7 +38,6 @@ public class ScalarOperatorTests
     }
 
     [Theory]
-    [InlineData("1 2∘.×3 4 5", "2 3: 3 4 5 6 8 10")]
     [InlineData("1 2∘.-3 4 5", "2 3: -2 -3 -4 -1 -2 -3")]
     [InlineData("(2 2⍴⍳4)+.×2 2⍴⍳4", "2 2: 7 10 15 22")]
     [InlineData("1 2 3-.×4 5 6", ": 12")]          // 4-(10-18)

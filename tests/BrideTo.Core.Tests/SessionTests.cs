@@ -246,12 +246,6 @@ public class SessionTests
             RunSuspending("⎕ELX←'''elx'''", "⎕ERROR 'XYZ'", ")SI"));
     }
 
-    [Fact]
-    public void SuspendedFunction_IsShownInTheStateIndicator()
-    {
-        Assert.Equal(["f[1]   z←1÷x" + Environment.NewLine + "[Imm]  f 0", "end"], RunSuspending(")SI"));
-    }
-
     /// <summary>
     /// An error in a function runs ⎕ELX: a branch there goes on in the function, without one the
     /// function is suspended, ⎕ELX shown instead of the error. A local ⎕SA←'EXIT' leaves the

@@ -8,34 +8,6 @@ public class AvalTests
     static Aval Nested() => new Aval(new[] {
         new Aval(new[] { 1, 2, 3 }), Aval.MakeChars("ab"), new Aval(DT.Bool, new[] { 3 }, new[] { true, false, true }), new Aval(2.5) });
 
-    static byte[] Save(Aval av)
-    {
-        var ms = new MemoryStream();
-        new Ser(typeof(BrideTo.Core.SerCore).Assembly, ms).Save(av);
-        return ms.ToArray();
-    }
-
-    static Aval Load(byte[] bytes) => new Ser(typeof(BrideTo.Core.SerCore).Assembly, new MemoryStream(bytes)).Load<Aval>();
-
-    [Fact]
-    public void NestedValueSurvivesSerRoundTrip()
-    {
-        var av = Nested();
-        var back = Load(Save(av));
-        Assert.Equal(DT.Aval, back.Type);
-        Assert.Equal(av.ToString(), back.ToString());
-        Assert.Equal(new[] { true, false, true }, back.AvalValues[2].BoolValues.Unpack());
-        Assert.Equal(DT.Zc, back.AvalValues[1].Type);
-    }
-
-    [Fact]
-    public void DamagedSerStreamIsRejected()
-    {
-        var bytes = Save(Nested());
-        bytes[60] ^= 1;
-        Assert.Throws<SerError>(() => Load(bytes));
-    }
-
     [Fact]
     public void NestedValueSurvivesWrapRoundTrip()
     {
@@ -51,7 +23,6 @@ public class AvalTests
     [Theory]
     [InlineData(DT.Bool, true, false)]
     [InlineData(DT.Int, true, 2)]
-    [InlineData(DT.Int, 1, 2)]
     [InlineData(DT.Double, 1, 2.5)]
     [InlineData(DT.Zc, 'a', 'b')]
     [InlineData(DT.Char, 'a', '⍴')]

@@ -31,9 +31,11 @@ public partial class Apl
     /// <summary>The mover ⎕SPLIT sets up for each item it builds.</summary>
     internal MoveCs MoveCsSplit { get; } = new MoveCs(null, null);
 
-    /// <summary>N-wise reduce by a primitive scalar function: along the axis on the stack (first null), the first axis (true) or the last (false).</summary>
+    /// <summary>
+    /// N-wise reduce by a primitive scalar function: along the axis on the stack (first null), the first axis (true) or the last (false).
     /// The left argument n is on top of the right one (the axis above both); the window of |n| items
     /// at each position along the axis is reduced from the right, in reverse order for a negative n.
+    /// </summary>
     internal void XDREDP(DSF dsf, bool? first)
     {
         Aval axisArg = first == null ? PopKeep() : null;
@@ -72,9 +74,11 @@ public partial class Apl
         }
     }
 
-    /// <summary>Generalised n-wise reduce: start along the axis on the stack (first null), the first axis (true) or the last (false).</summary>
+    /// <summary>
+    /// Generalised n-wise reduce: start along the axis on the stack (first null), the first axis (true) or the last (false).
     /// The left argument n is on top of the right one x (the axis above both); z, the loop state and
     /// the accumulator go on the stack above x, as for a generalised scan.
+    /// </summary>
     internal void XNWREDGI(bool? first)
     {
         Aval axisArg = first == null ? PopKeep() : null;
@@ -114,9 +118,11 @@ public partial class Apl
         }
     }
 
-    /// <summary>One step of a generalised n-wise reduce; when all is done, goes on past the loop.</summary>
+    /// <summary>
+    /// One step of a generalised n-wise reduce; when all is done, goes on past the loop.
     /// Item zs of z is its window folded from the right: each step puts the window's next item on
     /// top of the accumulator for f; when the window is used up the accumulator is item zs of z.
+    /// </summary>
     internal void XNWREDGL()
     {
         int top = StackIndex;
@@ -155,10 +161,12 @@ public partial class Apl
         return x.Pick((i0 * s.n1 + p + t) * s.n2 + i2);
     }
 
-    /// <summary>Generalised scan: start along the given axis.</summary>
+    /// <summary>
+    /// Generalised scan: start along the given axis.
     /// A scalar, or an axis of fewer than two items, is its own scan: the loop (the next code) is
     /// skipped. Else the result z, the loop state and the accumulator (the first item, the scan of
     /// the first prefix) go on the stack above the argument.
+    /// </summary>
     internal void XSCNGI(int axis)
     {
         Aval x = Peek();
@@ -190,9 +198,11 @@ public partial class Apl
         }
     }
 
-    /// <summary>One step of a generalised scan; when all is done, goes on at loop.</summary>
+    /// <summary>
+    /// One step of a generalised scan; when all is done, goes on at loop.
     /// Item jj of z is x[0] f x[1] f … f x[jj], folded from the right: each step puts x[j] on top of
     /// the accumulator for f; when j has passed 0 the accumulator is item jj of z.
+    /// </summary>
     internal void XSCNGL(Code loop)
     {
         int top = StackIndex;
@@ -232,9 +242,11 @@ public partial class Apl
         Push(x.Pick(s.xs));
     }
 
-    /// <summary>Joins the strand's values on the stack, the mask telling which are items; demote simplifies the result.</summary>
+    /// <summary>
+    /// Joins the strand's values on the stack, the mask telling which are items; demote simplifies the result.
     /// A multi-number constant gives its numbers as items of their own (1 2 (3 4) has three items);
     /// any other constituent is one item.
+    /// </summary>
     internal void XJNS(bool demote, bool[] mask)
     {
         Aval[] values = PopKeep(mask.Length);
@@ -264,8 +276,10 @@ public partial class Apl
         }
     }
 
-    /// <summary>The end of the last statement of a function run by ⍎ (FNEX).</summary>
+    /// <summary>
+    /// The end of the last statement of a function run by ⍎ (FNEX).
     /// The statement gives ⍎ no value: the frame ends as a ⍎ without a result does (XStmtEndExpr).
+    /// </summary>
     internal void XEOSEN()
     {
         PopSi();
@@ -273,8 +287,10 @@ public partial class Apl
         lafvek();
     }
 
-    /// <summary>The end of a statement whose value x is shown.</summary>
+    /// <summary>
+    /// The end of a statement whose value x is shown.
     /// When the task's caller wants the value of the session line, the value is kept for it instead.
+    /// </summary>
     internal void xeosdGuts(Aval x)
     {
         if (WantResultButNotError && Si.Type == SiType.FNIMM)
@@ -408,8 +424,10 @@ public partial class Apl
         PopFree();
     }
 
-    /// <summary>The positions of the selections of the running selective assignment, innermost on top.</summary>
+    /// <summary>
+    /// The positions of the selections of the running selective assignment, innermost on top.
     /// (Aval: the positions; Aval[]: the path of a pick; null: the first item.)
+    /// </summary>
     private readonly Stack<object> xssLocs = new();
 
     private void XssLoc(Code f, int n)

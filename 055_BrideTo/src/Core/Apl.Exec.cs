@@ -316,9 +316,9 @@ namespace BrideTo.Core
         /// <summary>
         /// Whether a :Finally block can be reached from the statement of the block; rc is then
         /// above 0.
-        /// </summary>
         /// The block's nodes are walked out from the statement's as BranchTo walks them for a branch
         /// out of the function: a :Try left from its :Try or :Catch part has its :Finally run.
+        /// </summary>
         internal static void CheckBranchGraph(Si si, CodeBlock block, int stmtIndex, int depth, out int rc)
         {
             rc = 0;
@@ -333,11 +333,13 @@ namespace BrideTo.Core
             }
         }
 
-        /// <summary>Stops before the event when the debug event stops ask for it (IsEventStopSet), and then gives true.</summary>
+        /// <summary>
+        /// Stops before the event when the debug event stops ask for it (IsEventStopSet), and then gives true.
         /// The stop is kept on the defined function's frame (si.EventStop), and its code (EsStop) halts
         /// the function as ⎕STOP halts a line (STOP_SI), so the session suspends it; going on from there
         /// (→ at its line or a debugger step) signals the error it stopped before (esrThrow), the
         /// argument still on the stack.
+        /// </summary>
         internal bool ConditionallyPushEs(Si si, EsType type, Aval arg, int code, EsResume resume)
         {
             if (CurrCode is EsStop || si.Type != SiType.FNDEF || !IsEventStopSet(si, type))

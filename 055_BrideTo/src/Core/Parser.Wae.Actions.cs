@@ -59,9 +59,11 @@ internal partial class Parser
         private void EmitXssInv(Code code) => xssInv.Push(code);
         private void EmitXssInvPop(int n) => xssInv.Push(new Code.XSSINV(n));
 
-        /// <summary>Checks a name (or dotted name) before code that uses it is emitted.</summary>
+        /// <summary>
+        /// Checks a name (or dotted name) before code that uses it is emitted.
         /// A name the tokenizer left without a symbol (or a dotted name with a missing part) is a
         /// syntax error.
+        /// </summary>
         private void Check(Sym sym)
         {
             if (sym == null) throw new SyntaxError("");

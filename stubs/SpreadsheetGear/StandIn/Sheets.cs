@@ -1,6 +1,6 @@
 // Stand-in for the spreadsheet library (not served), written by hand from the fragments' calls: the few stand-in
-// members whose type the callers' compiler must know (a dynamic one cannot pass a constructor initializer); the tool
-// stubs/SpreadsheetGear.StandInGen writes the rest of these types into Generated.cs.
+// members whose type the callers' compiler must know (a dynamic one cannot pass a constructor initializer); the rest of
+// these types stand in Generated.cs.
 namespace SpreadsheetGear
 {
 	public partial interface ISheet
