@@ -336,10 +336,23 @@ public partial class Apl
 
     internal void xssApmaLoc(char pfn, int eil) => XssLoc(new Code.XAPMA(pfn), 2);
 
-    // ∊ and the subscripted forms have no location code here (as ⎕ functions in a target, XSSAQD*).
-    internal void xssEnlistLoc(int eil) => throw new NonceError();
+    /// <summary>Enlist: the simple scalars of the located value, at any depth, are selected.</summary>
+    internal void xssEnlistLoc(int eil) => Push(Quad.Enlist(this, null, Peek()));
 
-    internal void xssEnlistInv(int eil) => throw new NonceError();
+    /// <summary>The inverse of enlist: the new items on top replace the simple scalars in order.</summary>
+    internal void xssEnlistInv(int eil)
+    {
+        Aval n = PopKeep();
+        try
+        {
+            int k = 0;
+            Replace(XssEnlistPut(Peek(), n, ref k));
+        }
+        finally
+        {
+            n.ReleaseRef();
+        }
+    }
 
     /// <summary>The first item (↑ or ⊃ by evolution level) is selected whole.</summary>
     internal void xssFirstLoc(int eil)
@@ -363,9 +376,15 @@ public partial class Apl
 
     internal void xssPickInv(int eil) => xssInv(2);
 
-    internal void xssSubtLoc(int n, int m, int eil) => throw new NonceError();
+    /// <summary>Indexing: the n indices on top (the first on top) select from the located value below them.</summary>
+    internal void xssSubtLoc(int n, int m, int eil)
+    {
+        Aval x = Peek(StackIndex - n);
+        xssLocs.Push(IndexFns.Index(this, XssPositions(x), StackIndex, n, QuadIO).AddRef());
+        Push(IndexFns.Index(this, x, StackIndex, n, QuadIO));
+    }
 
-    internal void xssSubtInv(int n, int m) => throw new NonceError();
+    internal void xssSubtInv(int n, int m) => xssInv(n + 1);
 
     /// <summary>The inverse: the new items on top go down nPop levels into the located value, whose selection they replace.</summary>
     internal void xssInv(int nPop)
@@ -417,9 +436,7 @@ public partial class Apl
         Aval[] args = new Aval[n];
         for (int i = 0; i < n; i++)
             args[i] = Peek(StackIndex - n + 1 + i);
-        Aval at = new Aval(DT.Int, (int[])args[0].Shape.Clone());
-        for (int i = 0; i < at.Nelm; i++)
-            at.IntValues[i] = i + 1;
+        Aval at = XssPositions(args[0]);
         for (int pass = 0; pass < 2; pass++)
         {
             Push(pass == 0 ? at : args[0]);
@@ -429,6 +446,27 @@ public partial class Apl
             if (pass == 0)
                 xssLocs.Push(PopKeep());
         }
+    }
+
+    /// <summary>The positions of x's items, 1, 2, … in x's shape.</summary>
+    private static Aval XssPositions(Aval x)
+    {
+        Aval at = new Aval(DT.Int, (int[])x.Shape.Clone());
+        for (int i = 0; i < at.Nelm; i++)
+            at.IntValues[i] = i + 1;
+        return at;
+    }
+
+    /// <summary>x with its simple scalars, in enlist's order, replaced by the items of n from the k-th on.</summary>
+    private static Aval XssEnlistPut(Aval x, Aval n, ref int k)
+    {
+        Aval z = new Aval(DT.Aval, (int[])x.Shape.Clone());
+        for (int i = 0; i < x.Nelm; i++)
+        {
+            Aval item = x.Pick(i);
+            z.UnPick(i, item.Rank == 0 && item.IsSimple ? n.Pick(k++) : XssEnlistPut(item, n, ref k));
+        }
+        return Aval.Demote(z);
     }
 
     /// <summary>

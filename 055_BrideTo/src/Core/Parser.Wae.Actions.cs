@@ -235,9 +235,19 @@ internal partial class Parser
         /// <summary>T → ( E ).</summary>
         private int waej2300(IA b, Node a) => Walk(b, a.x2);
 
-        /// <summary>T → T X: indexing; the index items go below the indexed value.</summary>
+        /// <summary>T → T X: indexing; the index items go below the indexed value (in a selective-assignment target, above it).</summary>
         private int waej2400(IA b, Node a)
         {
+            if (IsIA(b, IA.LOCAT))
+            {
+                Walk(IA.LOCAT, a.x1);
+                int n = Walk(IA.NONE, a.x2);
+                wholeSubset_ = 's';
+                Emit(new Code.XSSSUBTLOC(n, 1, ref eil));    // one value indexed, as XSUBS(1, n)
+                ++ptw.vvp;
+                EmitXssInv(new Code.XSSSUBTINV(n, 1));
+                return 0;
+            }
             int rank = Walk(IA.NONE, a.x2);
             Walk(IA.NONE, a.x1);
             Emit(new Code.XSUBS(1, rank));
