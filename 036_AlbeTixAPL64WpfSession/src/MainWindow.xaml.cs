@@ -321,7 +321,7 @@ namespace AlbeTix.APL64WpfSession
             // runs the editor's requests (GetFn, PutFn) meanwhile. The spec is ⎕EDIT's height, width, top, left, maximized.
             Dispatcher.Invoke(() =>
             {
-                UserControl editor = CreateEditor(name, type, stuffing, false, null);
+                UserControl editor = CreateEditor(name, type, stuffing, false, null, index, caretPos);
                 if (editor is UcAplFnEditor fnEditor)
                 {
                     fnEditor.IsModalEditor = true;
@@ -340,6 +340,7 @@ namespace AlbeTix.APL64WpfSession
                     w.gridWinEditVarModal.Children.Add(editor);
                     w.ShowDialog();
                 }
+                EditorClosed(editor);
             });
         }
 
@@ -357,29 +358,33 @@ namespace AlbeTix.APL64WpfSession
         public UserControl OpenObject(string name, SessionEditTypes type, int line = 0, object[] modalEditSpec = null,
             double[] caretPos = null, bool editModal = false, string stuffing = null, bool withText = false, string text = null)
         {
-            UserControl editor = CreateEditor(name, type, stuffing, withText, text);
+            UserControl editor = CreateEditor(name, type, stuffing, withText, text, line, caretPos);
             LayoutAnchorable la = new LayoutAnchorable { Title = name, Content = editor };
+            la.Closed += (sender, e) => EditorClosed(editor);
             xCadMgrEditors.Layout.Descendents().OfType<LayoutAnchorablePane>().First().Children.Add(la);
             la.IsSelected = true;
             return editor;
         }
 
-        private UserControl CreateEditor(string name, SessionEditTypes type, string stuffing, bool withText, string text)
+        private UserControl CreateEditor(string name, SessionEditTypes type, string stuffing, bool withText, string text, int line, double[] caretPos)
         {
             if (type == SessionEditTypes.Variable || type == SessionEditTypes.NewVariable)
-                return new UCVEdit
+                return new UCVEdit(OnApl, name)
                 {
-                    ObjectName = name, apl = apl, SessToApl = OnApl, ProductName = ProductName, aplSessionOptions = aplSessionOptions,
+                    PriorVarName = type == SessionEditTypes.Variable ? name : null, apl = apl, ProductName = ProductName, aplSessionOptions = aplSessionOptions,
                     aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions, aplSysState = aplCmdLineArgs.aplSysState,
                     editorAutosaveOptions = editorAutosaveOptions
                 };
             // The editor loads the stored definition (a new function: its name as the header) and
-            // then shows the given text, or the stuffing, in its place.
+            // then shows the given text, or the stuffing, in its place. It opens at the line (⎕EDIT:
+            // the caret's row and column).
             string fnText = OnApl.GetFn(name, out FnLineInfo[] linesInfo);
             return new UcAplFnEditor
             {
                 OnApl = OnApl, apl = apl, ProductName = ProductName,
-                aplFnInfo = new AplFnInfo { FnName = name, FnStmts = fnText ?? name, FnLinesInfo = linesInfo ?? [FnLineInfo.Default], FnIndex = fnText == null ? -1 : 0 },
+                aplFnInfo = new AplFnInfo { FnName = name, PriorFnName = name, FnStmts = fnText ?? name, FnLinesInfo = linesInfo ?? [FnLineInfo.Default],
+                    FnIndex = fnText == null ? -1 : caretPos == null ? line : (int)caretPos[0] },
+                caretColForExistingFn = caretPos == null ? 0 : (int)caretPos[1],
                 aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions,
                 aplSysState = aplCmdLineArgs.aplSysState, APLColorSet = APLColorSet, aplStatusBarInfo = aplStatusBar.APLStatusBarInfo,
                 editorAutosaveOptions = editorAutosaveOptions, toolBarTraysInfoForAPL64 = aplCmdLineArgs.toolBarTraysInfoForAPL64,
@@ -625,10 +630,14 @@ namespace AlbeTix.APL64WpfSession
             editorAutosaveOptions = editorAutosaveOptions, editorAutosavedRecords = editorAutosaveOptions.editorAutosavedRecords
         };
 
-        private void Autosave(EditorAutosavedRecord record)
+        /// <summary>The editor that wrote each record autosaved in this session.</summary>
+        private readonly Dictionary<Guid, UserControl> autosavingEditors = new Dictionary<Guid, UserControl>();
+
+        private void Autosave(EditorAutosavedRecord record, UserControl editor)
         {
             if (!editorAutosaveOptions.IsActive || string.IsNullOrEmpty(editorAutosaveOptions.Location)) return;
             record.RecordGuid = Guid.NewGuid();
+            autosavingEditors[record.RecordGuid] = editor;
             record.DateAutosavedRcdCreated = DateTime.Now;
             File.WriteAllText(AutosavedRecordPath(record.RecordGuid), EditorAutosavedRecord.SerializeToXML(record));
             editorAutosaveOptions.editorAutosavedRecords.Add(record);
@@ -641,7 +650,7 @@ namespace AlbeTix.APL64WpfSession
             {
                 ObjectName = editor.aplFnInfo.FnName, RecordType = EditorAutosavedRecord.AutosavedRecordTypes.Fn,
                 FnText = editor.APLTextEditor.Text
-            }));
+            }, editor));
         }
 
         public void AutosaveVariable(UCVEdit editor)
@@ -655,7 +664,7 @@ namespace AlbeTix.APL64WpfSession
                 {
                     ObjectName = editor.ObjectName, RecordType = EditorAutosavedRecord.AutosavedRecordTypes.Var,
                     VarXml = System.Text.Encoding.UTF8.GetString(ms.ToArray())
-                });
+                }, editor);
             });
         }
 
@@ -693,6 +702,17 @@ namespace AlbeTix.APL64WpfSession
             if (record == null || (onEditorClose && !editorAutosaveOptions.DeleteLastVersion)) return;
             File.Delete(AutosavedRecordPath(recordGuid));
             editorAutosaveOptions.editorAutosavedRecords.Remove(record);
+        }
+
+        /// <summary>
+        /// A closed editor stops autosaving; the records it wrote are deleted if the options say
+        /// to delete the last version.
+        /// </summary>
+        private void EditorClosed(UserControl editor)
+        {
+            ((editor as UcAplFnEditor)?.editorAutosaveTimer ?? (editor as UCVEdit)?.editorAutosaveTimer)?.Stop();
+            foreach (Guid recordGuid in autosavingEditors.Where(pair => pair.Value == editor).Select(pair => pair.Key).ToList())
+                DeleteAutosavedRecord(recordGuid, onEditorClose: true);
         }
 
         public void DeleteAllAutosavedRecords()
@@ -742,7 +762,7 @@ namespace AlbeTix.APL64WpfSession
         /// <summary>Shows the SI level in the debugger's function pane, with the text of its code.</summary>
         public void ShowSILevel(int level)
         {
-            SelectedSILevel = level;
+            SelectedSILevel = DebuggerFn.NLevel = level;
             DebuggerFn.SIL = OnApl.DebugGetSiLevel(level, 0);
             DebuggerFn.APLTextEditor.Text = string.Join("\r\n",
                 DebuggerFn.SIL?.Code.Nodes?.Select(line => string.Concat(line.Select(node => node.Text))) ?? []);

@@ -162,11 +162,11 @@ namespace AlbeTix.APL64WpfSession
             Compare,
             RegularFn = Traditional,
             OriginalMultiEditor = Traditional,
-            Edit,
-            Open,
-            Create,
-            PrimaryEntry,
-            lineByLine,
+            Edit = Traditional,
+            Open = Traditional,
+            Create = Traditional,
+            PrimaryEntry = Traditional,
+            lineByLine = Traditional,
         }
     }
 }

@@ -1162,8 +1162,8 @@ namespace AlbeTix.APL64WpfSession
         #region Methods to handle Step Flag commands
         private void ExecStepFlag(ExStepFlags exStep)
         {
-            // Plain steps need no level or line, so the three numeric arguments are always 0.
-            OnApl.DebugStep(exStep, 0, 0, 0);
+            // Plain steps need no line; the level is the one shown (NLevel).
+            OnApl.DebugStep(exStep, NLevel, 0, 0);
         }
 
         public void SetNextLine()

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
@@ -28,6 +29,20 @@ namespace ICSharpCode.AvalonEdit
             nameof(PreviewMouseHoverStopped), RoutingStrategy.Tunnel, typeof(MouseEventHandler), typeof(TextEditor));
 
         private TextDocument watched;
+
+        /// <summary>
+        /// The plain default template its callers walk: a Border holding a ScrollViewer that holds the TextArea.
+        /// </summary>
+        static TextEditor()
+        {
+            FrameworkElementFactory scrollViewer = new FrameworkElementFactory(typeof(ScrollViewer));
+            scrollViewer.SetValue(FocusableProperty, false);
+            scrollViewer.SetBinding(ContentControl.ContentProperty, new Binding(nameof(TextArea)) { RelativeSource = RelativeSource.TemplatedParent });
+            FrameworkElementFactory border = new FrameworkElementFactory(typeof(Border));
+            border.SetValue(Border.BackgroundProperty, new TemplateBindingExtension(BackgroundProperty));
+            border.AppendChild(scrollViewer);
+            TemplateProperty.OverrideMetadata(typeof(TextEditor), new FrameworkPropertyMetadata(new ControlTemplate(typeof(TextEditor)) { VisualTree = border }));
+        }
 
         public TextEditor()
         {

@@ -396,6 +396,11 @@ namespace Xceed.Wpf.AvalonDock.Layout
     }
 
     /// <summary>
+    /// Raised when the anchorable has been closed.
+    /// </summary>
+    public event EventHandler Closed;
+
+    /// <summary>
     /// Removes the anchorable from the layout; it is no longer the active content.
     /// </summary>
     public void Close()
@@ -404,6 +409,7 @@ namespace Xceed.Wpf.AvalonDock.Layout
       if( root != null && root.ActiveContent == this )
         root.ActiveContent = null;
       ( this.Parent as LayoutGroup )?.Children.Remove( this );
+      this.Closed?.Invoke( this, EventArgs.Empty );
     }
 
     internal void Select( bool selected )
