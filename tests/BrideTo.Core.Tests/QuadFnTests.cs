@@ -34,6 +34,7 @@ public class QuadFnTests
     [InlineData("x←⍴⎕EDITINFO 'GetSubs' 'EditEnded'", "0 3")]
     [InlineData("⎕EMBRCS 'SRTF' 'r' 'f' 0 ⋄ x←⍴⎕EMBRCS '?'", "4 62")]
     [InlineData("x←(⍴⎕NFE 'Properties'),⎕NFE 'Exists' '.' 1", "5 1")]
+    [InlineData("x←⍴⎕CWSUB", "VALUE ERROR")]            // a niladic one that gives no value
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

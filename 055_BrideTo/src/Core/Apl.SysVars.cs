@@ -116,10 +116,10 @@ public partial class Apl
         return intList;
     }
 
-    /// <summary>The argument (⎕CWAXIS, ⎕CWLARG, ⎕CWRARG …) of the primitive a ⎕CW callback runs for.</summary>
     /// <summary>
-    /// Null when no ⎕CW environment is there: no code of the interpreter pushes the FNCWPRIM frame
-    /// such an environment would be kept in.
+    /// The argument (⎕CWAXIS, ⎕CWLARG, ⎕CWRARG …) of the primitive a ⎕CW callback runs for; null
+    /// when no ⎕CW environment is there: no code of the interpreter pushes the FNCWPRIM frame such
+    /// an environment would be kept in.
     /// </summary>
     internal Aval CWQuadPrimArgs(Q which) => null;
 }

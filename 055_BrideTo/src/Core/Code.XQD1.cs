@@ -20,6 +20,7 @@ internal partial class Code
 		internal override void Exec(Apl apl)
 		{
 			apl.Push(qdef.Get(apl));
+			apl.lafvek();
 		}
 		
 		/// <summary>
