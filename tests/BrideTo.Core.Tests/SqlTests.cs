@@ -57,7 +57,8 @@ public class SqlTests : IDisposable
 
     /// <summary>
     /// A table created, filled through parameters (a quote goes through as a value), one insert rolled back and one
-    /// committed, queried back as a matrix with a substituted value, then a bad statement and a closed instance.
+    /// committed, queried back as a matrix with a substituted value, a query of no row as a 0-row matrix, then a bad
+    /// statement and a closed instance.
     /// </summary>
     private void TableRoundTrip(string quad, string connection, string syntaxError)
     {
@@ -69,12 +70,12 @@ public class SqlTests : IDisposable
             $"'@' {quad} 'BeginTransaction'", $"'@' {quad} 'ExecInsertQuery' 't' 'id,name,price' (4 'box' 4.5)",
             $"'@' {quad} 'CommitTransaction'",
             $"x←'@' {quad} 'ExecSelect&Get' 'SELECT id, name, price FROM t WHERE price > {{0}} ORDER BY id' 1",
-            "⍴x", "⍕x[;1]", "∊x[;2]", "x[;3]",
+            "⍴x", "⍕x[;1]", "∊x[;2]", "x[;3]", $"⍴'@' {quad} 'ExecSelect&Get' 'SELECT id, name FROM t WHERE id > {{0}}' 9",
             $"'@' {quad} 'Exec' 'SELEC bad'", $"'@' {quad} 'Close'", $"'@' {quad} 'Exec' 'SELECT 1'");
-        Assert.Equal([_name, "1", "3 3", "1 2 4", "pen'sinkbox", "1.5 20.25 4.5"], output[..6]);
-        Assert.Contains(syntaxError, output[6]);
-        Assert.StartsWith("DOMAIN ERROR", output[7]);
-        Assert.Equal(8, output.Count);
+        Assert.Equal([_name, "1", "3 3", "1 2 4", "pen'sinkbox", "1.5 20.25 4.5", "0 2"], output[..7]);
+        Assert.Contains(syntaxError, output[7]);
+        Assert.StartsWith("DOMAIN ERROR", output[8]);
+        Assert.Equal(9, output.Count);
     }
 
     [Fact]

@@ -258,6 +258,8 @@ namespace BrideTo.Core.Sql
                 int rcdLength = myrd.FieldCount;
                 // Create a 2D array with initial dim 0 x fieldCount as the shape.
                 Aval result = new Aval(DT.APLNULLSTRING, new int[] { 0, rcdLength });
+                // The null string is its prototype, so a result with no row keeps its shape.
+                result.SetProto(Aval.MakeEmpty(new int[1], Aval.ProtoZc));
 
                 if (!myrd.Read())
                 {
@@ -325,6 +327,8 @@ namespace BrideTo.Core.Sql
                 int rcdLength = myrd.FieldCount;
                 // Create a 2D array with initial dim 0 x fieldCount as the shape.
                 Aval result = new Aval(DT.APLNULLSTRING, new int[] { 0, rcdLength });
+                // The null string is its prototype, so a result with no row keeps its shape.
+                result.SetProto(Aval.MakeEmpty(new int[1], Aval.ProtoZc));
 
                 while (myrd.Read())
                 {
