@@ -4,10 +4,9 @@ namespace AlbeTix.Logger;
 
 public static class LoggerService
 {
-    private static readonly ILoggerFactory loggerFactory = new LoggerFactory();
-
     /// <summary>
-    /// The one factory of the process; the logger services add their providers to it.
+    /// A new factory for each caller: a logger service adds its provider to it, so each log opened
+    /// writes an entry once.
     /// </summary>
-    public static ILoggerFactory GetLoggerFactory() => loggerFactory;
+    public static ILoggerFactory GetLoggerFactory() => new LoggerFactory();
 }

@@ -24,17 +24,19 @@ public class EngineFactoryTests
         Assert.Equal(5u, ServiceLocator.Instance.Resolve<IAplSysState>().MaxDiscard);
     }
 
-    /// <summary>⎕LOG writes through the logger service the factory hands its interpreter.</summary>
+    /// <summary>⎕LOG writes through the logger service the factory hands its interpreter; a second log file gets each entry once.</summary>
     [Fact]
     public void LogEntriesAreWrittenToTheLogFile()
     {
         string dir = Directory.CreateTempSubdirectory("apllog").FullName;
         var engine = new EngineFactory().CreateAplEngine(Text("not a workspace"), null, "T", new());
         engine.CallMethod("⎕FX", engine.FromCs(new[] { "R←L D", "'config' ⎕LOG 'LogFilePath' D",
-            "'config' ⎕LOG 'LogFileName' '.x.log'", "⎕LOG 'hello'", "R←'?' ⎕LOG ''" }));
+            "'config' ⎕LOG 'LogFileName' '.x.log'", "⎕LOG 'hello'", "'config' ⎕LOG 'LogFileName' '.y.log'",
+            "⎕LOG 'again'", "R←'?' ⎕LOG ''" }));
         string file = engine.CallMethod("L", engine.FromCs(dir)).GetString();
         Assert.StartsWith(dir, file);
-        Assert.EndsWith("###\rhello", File.ReadAllText(file));
+        Assert.EndsWith("###\rhello", File.ReadAllText(Path.Combine(Path.GetDirectoryName(file), "x.log")));
+        Assert.Matches("^\r###[^#]+###\ragain$", File.ReadAllText(file));
         Directory.Delete(dir, true);
     }
 

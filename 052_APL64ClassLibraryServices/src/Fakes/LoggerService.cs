@@ -67,8 +67,7 @@ public class LoggerService : ILoggerService
         // Create factory that routes Microsoft.Extensions.Logging → NLog
         var factory = AlbeTix.Logger.LoggerService.GetLoggerFactory();
         
-        // The provider is added to a shared factory, so calling this again adds another provider
-        // to the same factory.
+        // The provider is added to a factory of its own, so each entry is written once.
         factory.AddProvider(new NLogLoggerProvider());
         
         var appLogger = factory.CreateLogger(applicationName);
@@ -87,8 +86,7 @@ public class LoggerService : ILoggerService
 
         };
 
-        // The event-log provider is added to the same shared factory as the NLog provider, so
-        // loggers from either method may write to both.
+        // The event-log provider is added to a factory of its own, apart from the NLog provider.
         factory.AddProvider(new EventLogLoggerProvider(eventLogSettings));
         
         // The category ID is used as the logger category name.
