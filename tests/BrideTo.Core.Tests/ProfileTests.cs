@@ -30,6 +30,13 @@ public class ProfileTests
     }
 
     [Fact]
+    public void RowsTakeInTheRowsBelowThemAndTypesShowTheirOwnNames()
+    {
+        string output = TraceTests.Run("⎕PROFILE 'On'", "y←+/1 2 3", "⎕PROFILE 'Off'", "⎕PROFILE 'Get' 'Text'");
+        Assert.Matches(@"\|  XREDPFN +1 .*\|    \+/ \(Monadic\) +1 .*\|      Int\[3\] +1 ", output);
+    }
+
+    [Fact]
     public void TextEndsEachLineWithCrLf()
     {
         string output = TraceTests.Run("⎕FX 'R←F X' 'R←X+1'", "⎕PROFILE 'On'", "y←F 3", "⎕PROFILE 'Off'",

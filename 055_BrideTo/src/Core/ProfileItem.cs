@@ -53,7 +53,12 @@ namespace BrideTo.Core
 
         /// <summary>The kind of a value: its type, and its shape unless it is a scalar.</summary>
         internal static string FormatArg(Aval av)
-            => av == null ? "" : av.Rank == 0 ? $"{av.Type}" : $"{av.Type}[{string.Join(' ', av.Shape)}]";
+            => av == null ? "" : av.Rank == 0 ? TypeNames[(int)av.Type] : $"{TypeNames[(int)av.Type]}[{string.Join(' ', av.Shape)}]";
+
+        /// <summary>DT's own member names by value (its other names are aliases of the same values).</summary>
+        private static readonly string[] TypeNames = [nameof(DT.Zc), nameof(DT.Char), nameof(DT.Ucs), nameof(DT.String),
+            nameof(DT.Bool), nameof(DT.Int), nameof(DT.Double), nameof(DT.Aval), nameof(DT.Other), nameof(DT.Error),
+            nameof(DT._count), nameof(DT.Het), nameof(DT.Ptr), nameof(DT.None)];
 
         /// <summary>
         /// The profile to report: the loaded one, or a root over the instructions profiled so far with
@@ -79,8 +84,14 @@ namespace BrideTo.Core
             var list = new List<ProfileItem>();
             foreach (ProfileItem item in items?.OfType<ProfileItem>() ?? [])
             {
-                item.Items = Gather(item.Source is IDictionary d ? d.Values : item.Source as IEnumerable);
-                list.Add(item);
+                // A row's totals take in the rows below it; the item's own counts are left as they are.
+                var below = Gather(item.Source is IDictionary d ? d.Values : item.Source as IEnumerable);
+                list.Add(new ProfileItem
+                {
+                    Name = item.Name, Description = item.Description, Type = item.Type, Items = below,
+                    Count = item.Count + below.Sum(i => i.Count), Errors = item.Errors + below.Sum(i => i.Errors),
+                    Ticks = item.Ticks + below.Sum(i => i.Ticks)
+                });
             }
             return list;
         }
