@@ -43,6 +43,7 @@ namespace APL64R
             bootstrapper.RegisterPluginsAndFeatures(null);
             // Registered last, the listed (real or fake) type is the one resolved for its component.
             APL64.ClassLibraryServices.EngineFactory.RegisterOptionalComponents(serviceRegistry, optionalComponents);
+            serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.SessionConfigOpts.AplSysState>().As<IAplSysState>());
             var sessionVisibility = new FakeSessionVisibility();
             serviceRegistry.Register<ISessionVisibility>(sessionVisibility);
 

@@ -240,7 +240,7 @@ namespace AlbeTix.APL64WpfSession
                     pos += value.Length;
                 }
             }
-            OnApl.Exec(text);
+            OnApl.ExecAsync(text, Who.User, null);
         }
 
         #endregion
@@ -248,8 +248,8 @@ namespace AlbeTix.APL64WpfSession
         #region Options
 
         /// <summary>
-        /// The colour set picked becomes the session's; the session panes and the highlighting of
-        /// editors opened later take it.
+        /// The colour set picked becomes the session's; the session panes, the debugger, the open
+        /// editors and the highlighting of editors opened later take it.
         /// </summary>
         private void MenuEditColors_Click(object sender, RoutedEventArgs e)
         {
@@ -261,6 +261,17 @@ namespace AlbeTix.APL64WpfSession
             sessionCmdLine.APLColorSet = sessionHistory.APLColorSet = APLColorSet;
             AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.aplColorSet = APLColorSet;
             APLHighlightingDefinition = AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.GetAPL64HighlightingDefinition();
+            DebuggerFn.APLColorSet = DebuggerSi.APLColorSet = APLColorSet;
+            foreach (object editor in xCadMgrEditors.Layout.Descendents().OfType<Xceed.Wpf.AvalonDock.Layout.LayoutAnchorable>().Select(la => la.Content))
+            {
+                if (editor is UcAplFnEditor fnEditor)
+                {
+                    fnEditor.APLColorSet = APLColorSet;
+                    fnEditor.functionEditor.SyntaxHighlighting = APLHighlightingDefinition;
+                }
+                else if (editor is UCVEdit varEditor)
+                    varEditor.APLColorSet = APLColorSet;
+            }
             SaveApl64Config();
         }
 

@@ -13,6 +13,7 @@ using System.Windows.Input;
 using AlbeTix.AplCmdLineArgs;
 using AlbeTix.Autosave;
 using AlbeTix.SessionConfigOpts;
+using Autofac;
 using BrideTo.Core;
 using BrideTo.Data;
 using ICSharpCode.AvalonEdit;
@@ -84,6 +85,10 @@ namespace AlbeTix.APL64WpfSession
                     typeof(AlbeTix.WSEngine.WseManager).Assembly,
                 ]);
             bootstrapper.RegisterPluginsAndFeatures(null);
+            // The fakes of 011 and 050 register themselves too: the real ones are registered last, as EngineFactory does.
+            serviceRegistry.Register(builder => builder.RegisterType<AplSysState>().As<AlbeTix.Common.Session.IAplSysState>());
+            serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
+            serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.Cse.CseTools>().As<AlbeTix.Core.Interfaces.ICseTools>().SingleInstance());
             var sessionVisibility = new AlbeTix.Common.Fakes.FakeSessionVisibility();
             serviceRegistry.Register<AlbeTix.Common.Session.ISessionVisibility>(sessionVisibility);
             var apl = new Apl(serviceRegistry)
@@ -166,6 +171,11 @@ namespace AlbeTix.APL64WpfSession
                 wpfDialog.ShowDialog();
                 return wpfDialog.wpfDialogsResult;
             });
+            if (aplSessionOptions.ShowNewSystemHighlightAtStartUp)
+                Loaded += (sender, e) => ShowSystemHighlightTopics(true);
+            // A workspace named on the command line is loaded as a typed )LOAD is.
+            if (apl.aplSysState.WsToLoad.Length > 0)
+                OnApl.ExecAsync(")LOAD " + apl.aplSysState.WsToLoad, Who.User, null);
         }
 
         private void MainWindow_OnClosing(object sender, CancelEventArgs e)
@@ -358,7 +368,7 @@ namespace AlbeTix.APL64WpfSession
             double[] caretPos = null, bool editModal = false, string stuffing = null, bool withText = false, string text = null)
         {
             UserControl editor = CreateEditor(name, type, stuffing, withText, text);
-            LayoutAnchorable la = new LayoutAnchorable { Title = name, Content = editor };
+            LayoutAnchorable la = new LayoutAnchorable { Title = (editor is UCVEdit ? "#" : "∇") + name, Content = editor };
             xCadMgrEditors.Layout.Descendents().OfType<LayoutAnchorablePane>().First().Children.Add(la);
             la.IsSelected = true;
             return editor;
@@ -392,7 +402,7 @@ namespace AlbeTix.APL64WpfSession
             WinObjectSelector w = new WinObjectSelector
             {
                 Owner = this, apl = apl, OnApl = OnApl, aplSessionOptions = aplSessionOptions, windowTitle = ProductName,
-                winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
+                winStates = aplCmdLineArgs.winStates, winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
             };
             w.OnObjectSelectedEvent += (name, e) => OnApl.Edit((string)name, 0, false, false);
             w.Show();
@@ -913,7 +923,7 @@ namespace AlbeTix.APL64WpfSession
         public void MainWindow_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
             if (Keyboard.Modifiers != ModifierKeys.Control) return;
-            aplSessionOptions.ViewScale += e.Delta > 0 ? 10 : -10;
+            aplSessionOptions.ViewScale += e.Delta * .1;
             e.Handled = true;
         }
 
@@ -925,29 +935,23 @@ namespace AlbeTix.APL64WpfSession
             return true;
         }
 
-        public void SetCaretOffsetMatchGlyphs(TextArea ta, bool forward, bool moveCaret = true, bool select = false)
+        /// <summary>
+        /// Moves the caret to the other glyph of the pair at it, as the interpreter's syntax context
+        /// pairs them on the caret's line; tag also selects the pair and what lies between.
+        /// </summary>
+        public void SetCaretOffsetMatchGlyphs(TextArea ta, bool tag, bool moveCaret = true, bool lengthGlyphs = false)
         {
-            const string opens = "([{", closes = ")]}";
-            string text = ta.Document.Text;
-            int offset = ta.Caret.Offset - (forward ? 0 : 1);
-            if (offset < 0 || offset >= text.Length) { OnApl_OnBell(1); return; }
-            int kind = (opens + closes).IndexOf(text[offset]);
-            if (kind < 0) { OnApl_OnBell(1); return; }
-            bool down = kind < 3;
-            char open = opens[kind % 3], close = closes[kind % 3];
-            int depth = 0;
-            for (int i = offset; i >= 0 && i < text.Length; i += down ? 1 : -1)
+            DocumentLine line = ta.Document.GetLineByOffset(ta.Caret.Offset);
+            int pos = ta.Caret.Offset - line.Offset;
+            if (!((SynContext)synContext).NavSynPair(false, ta.Document.GetText(line), pos, out int startPos, out int startLen, out int endPos, out int endLen))
             {
-                if (text[i] == open) depth += down ? 1 : -1;
-                else if (text[i] == close) depth += down ? -1 : 1;
-                if (depth == 0)
-                {
-                    if (select) ta.Selection = Selection.Create(ta, Math.Min(offset, i), Math.Max(offset, i) + 1);
-                    if (moveCaret) ta.Caret.Offset = down ? i + 1 : i;
-                    return;
-                }
+                OnApl_OnBell(1);
+                return;
             }
-            OnApl_OnBell(1);
+            if (tag)
+                ta.Selection = Selection.Create(ta, line.Offset + startPos, line.Offset + endPos + endLen);
+            if (moveCaret)
+                ta.Caret.Offset = line.Offset + (pos <= startPos + startLen ? endPos + endLen : startPos);
         }
 
         #endregion
@@ -1073,7 +1077,10 @@ namespace AlbeTix.APL64WpfSession
         {
             string path = aplSessionOptions.LocalDocumentationPath;
             systemHighlightTopics.SystemHighlightTopicColl = new(!Directory.Exists(path) ? [] : Directory.GetFiles(path, "*.xml")
-                .Select(file => AplSessionOptions.SystemHighlightTopic.DeSerializeFromXML(File.ReadAllText(file))).OrderBy(topic => topic.SystemHighlightNumber));
+                .Select(file => AplSessionOptions.SystemHighlightTopic.DeSerializeFromXML(File.ReadAllText(file))).OrderBy(topic => topic.SystemHighlightNumber)
+                .Where(topic => !atStartup || topic.SystemHighlightIsNew));
+            if (atStartup && systemHighlightTopics.SystemHighlightTopicColl.Count == 0)
+                return;
             new WinSystemHighlights
             {
                 Owner = this, ProductName = ProductName, PresentNewSystemHighlightAtStartup = atStartup,
@@ -1083,8 +1090,12 @@ namespace AlbeTix.APL64WpfSession
 
         public void ShowHelpDocElt(HelpDocHistElt helpDocHistElt, bool addToHistory, bool show)
         {
-            if (show && !string.IsNullOrEmpty(helpDocHistElt.DocFileName))
+            if (!show || string.IsNullOrEmpty(helpDocHistElt.DocFileName))
+                return;
+            if (string.IsNullOrEmpty(aplSessionOptions.DocumentationViewerApplication))
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(helpDocHistElt.DocFileName) { UseShellExecute = true });
+            else
+                System.Diagnostics.Process.Start(aplSessionOptions.DocumentationViewerApplication, [helpDocHistElt.DocFileName]);
         }
 
         public void ShowHelpDocElt(TextEditor te)
@@ -1106,9 +1117,16 @@ namespace AlbeTix.APL64WpfSession
             return aplStmts.AplStmtColl.Select((s, i) => new AplStmtESH(i, 0, i - 1, null)).ToList();
         }
 
-        public static List<string> GetSelectedAplStmtsTexts(object stmtTypes, bool inclBlank, AplStmts stmts, bool considerImported)
+        /// <summary>
+        /// The texts of the statements of the types listed (imported ones, those with a historical type, only if
+        /// considered).
+        /// </summary>
+        public static List<string> GetSelectedAplStmtsTexts(AplSessionOptions.AplStmtsHistoryTypesToList stmtTypes, bool inclBlank, AplStmts stmts, bool considerImported)
         {
-            return stmts.AplStmtColl.Select(s => s.AplText).Where(t => inclBlank || !string.IsNullOrWhiteSpace(t)).ToList();
+            return stmts.AplStmtColl.Where(s => (considerImported || s.AplStmtTypeHistorical == AplStmt.AplStmtTypesHistorical.NotSet)
+                    && (stmtTypes == AplSessionOptions.AplStmtsHistoryTypesToList.AllStmts
+                        || s.AplStmtType == (stmtTypes == AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts ? AplStmt.AplStmtTypes.Exec : AplStmt.AplStmtTypes.Result)))
+                .Select(s => s.AplText).Where(t => inclBlank || !string.IsNullOrWhiteSpace(t)).ToList();
         }
 
         #endregion

@@ -282,9 +282,9 @@ namespace AlbeTix.APL64WpfSession
 
         private void winObjectSelector_OnClosing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // The window's placement is stored in winStates when it closes. Closed listeners are
-            // then told the dialog has gone.
-            winStates.GetSet_WinState(this.winStateDesc, false, new WinState(this, this.winStateDesc), setWinState: true);
+            // The remove flag drops this window's entry from winStates when it closes. Closed
+            // listeners are then told the dialog has gone.
+            winStates.GetSet_WinState(this.winStateDesc, false, new WinState(this, this.winStateDesc), remove: true);
             OnObjectSelectedDialogueClosedEvent?.Invoke(this, null);
         }
 

@@ -32,10 +32,12 @@ public class WinStates
     /// <summary>
     /// Looks up by trimmed name, ignoring case unless caseSensitive. When setting, null removes the
     /// entry and returns null, a value replaces it; when getting, newWinState is returned if the
-    /// name is missing.
+    /// name is missing. remove drops the entry as setting null does.
     /// </summary>
-    public WinState GetSet_WinState(string winStateDesc, bool caseSensitive, WinState newWinState, bool setWinState = true)
+    public WinState GetSet_WinState(string winStateDesc, bool caseSensitive, WinState newWinState, bool setWinState = true, bool remove = false)
     {
+        if (remove)
+            newWinState = null;
         winStateDesc = winStateDesc.Trim();
         if (!caseSensitive)
             winStateDesc = winStateDesc.ToUpper();
