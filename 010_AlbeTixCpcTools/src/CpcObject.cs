@@ -589,6 +589,7 @@ namespace AlbeTix.CpcTools
                 ("AlbeTix.Modularity", "AlbeTix.Modularity.dll"),
                 ("AlbeTix.ObsvCollExtns", "AlbeTix.ObsvCollExtns.dll"),
                 ("AlbeTix.XMLTools", "AlbeTix.XMLTools.dll"),
+                ("AlbeTix.XL", "AlbeTix.XL.dll"),   // EngineFactory loads it whether or not ⎕XL is excluded
                 ("BrideTo.Base", "BrideTo.Base.dll"),
                 ("BrideTo.Core", "BrideTo.Core.dll"),
                 ("BrideTo.Data", "BrideTo.Data.dll"),
@@ -602,6 +603,7 @@ namespace AlbeTix.CpcTools
                     nameFileNames.Add((assembly.Name, assembly.FileName));
                 }
             }
+            nameFileNames = nameFileNames.Distinct().ToList();
             foreach (var (Item1, Item2) in nameFileNames)
             {
                 var filePath = Path.Combine(apl64ExePath, Item2);

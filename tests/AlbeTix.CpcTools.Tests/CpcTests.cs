@@ -67,7 +67,10 @@ public class CpcTests
         // The optional components' fakes keep the restore small.
         var (dir, pkg) = CreateComponent("Roots", item => false, "⎕FX ':public double[]@R←SqRt double[]@X' 'R←X*0.5'");
 
-        // The component is the package: its lib folder holds the built assembly.
+        // The component is the package: its lib folder holds the built assembly, and those of ours that EngineFactory
+        // loads (this process holds them anyway; a program that references the package has only the package's).
+        foreach (var name in typeof(APL64.ClassLibraryServices.EngineFactory).Assembly.GetReferencedAssemblies().Select(n => n.Name).Where(n => n.StartsWith("AlbeTix.") || n.StartsWith("BrideTo.")))
+            Assert.True(File.Exists(Path.Combine(pkg, "lib", "net10.0", name + ".dll")), name);
         var type = Assembly.LoadFrom(Path.Combine(pkg, "lib", "net10.0", "Roots.dll")).GetType("Roots.Roots");
         using var component = (IDisposable)Activator.CreateInstance(type);
         Assert.Equal(new[] { 2.0, 3 }, type.GetMethod("SqRt").Invoke(component, [new[] { 4.0, 9 }]));
