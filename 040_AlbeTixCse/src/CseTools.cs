@@ -451,6 +451,8 @@ namespace AlbeTix.Cse
         {
             Aval rv;
 
+            // With no instances the empty result still holds its prototype, an empty name.
+            if (dictCseInstances.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars(""));
             rv = new Aval(DT.BOX, dictCseInstances.Count());
 
             List<string> lsInstances = dictCseInstances.Keys.ToList();

@@ -158,6 +158,7 @@ public class EngineFactory
                 _apl.OsInfo = registry.Resolve<IOsInfo>();
                 _apl.LoggerService = registry.Resolve<ILoggerService>();
                 _apl.XLTools = registry.Resolve<IXLTools>();
+                _apl.CseTools = registry.Resolve<ICseTools>();
                 _apl.SessionVisibility = registry.Resolve<ISessionVisibility>();
                 _apl.Logger = logger;
                 _apl.AplToFiles = new AplToFiles(_apl);

@@ -30,6 +30,7 @@ Apl apl = new(registry)
     LoggerService = registry.Resolve<AlbeTix.Logger.ILoggerService>(),
     SessionVisibility = registry.Resolve<ISessionVisibility>(),
     XLTools = registry.Resolve<AlbeTix.Core.Interfaces.IXLTools>(),
+    CseTools = new AlbeTix.Cse.CseTools(),
 };
 SessToApl session = new(apl);
 // An output may hold several lines, split by '\r', "\r\n" or '\n' (as SessToApl.FetchAux reads them).

@@ -8,10 +8,12 @@ namespace BrideTo.Core.Tests;
 public class CseTests
 {
     /// <summary>Runs the lines in one session; gives ⍕x, or the first error line when a line fails.</summary>
-    private static string Run(params string[] lines)
+    private static string Run(params string[] lines) => Run(new AlbeTix.Cse.CseTools(), lines);
+
+    private static string Run(AlbeTix.Core.Interfaces.ICseTools cseTools, params string[] lines)
     {
         ServiceLocator.SetInstance(new NoServices());
-        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState() });
+        var session = new SessToApl(new Apl((IServiceLocator)null) { aplSysState = new PortableAplSysState(), CseTools = cseTools });
         var output = new List<string>();
         session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
         foreach (var line in lines) session.Exec(line);
@@ -44,6 +46,13 @@ public class CseTests
     public void Cse_RunsCSharpFromApl(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));
+    }
+
+    [Fact]
+    public void Cse_RunsWithTheOptionsTheHostHandsOver()
+    {
+        var tools = new AlbeTix.Cse.CseTools { DefaultCseInstanceOptions = new AlbeTix.CseOptions.CseInstanceOptions { ReturnOnError = true } };
+        Assert.StartsWith("CSE ERROR", Run(tools, "x←'h1' ⎕CSE 'Init' 'System'", "x←'h1' ⎕CSE 'Exec' 'int b = ;'", "y←'h1' ⎕CSE 'Close'"));
     }
 
     [Fact]

@@ -9,7 +9,7 @@ namespace BrideTo.Core
             "Done")]
         internal static Aval CARG(Apl apl)
         {
-            return apl.CseObject.CArg;
+            return apl.CseTools.CArg;
         }
     }
 }

@@ -24,9 +24,9 @@ namespace BrideTo.Core
         )]
         static internal Aval CSE(Apl apl, Aval left, Aval right)
         {
-            // All behaviour of ⎕CSE is delegated to the scripting engine object held by this
-            // interpreter.
-            return apl.CseObject.QdCse(apl, left, right);
+            // All behaviour of ⎕CSE is delegated to the ⎕CSE plug-in that the host hands this
+            // interpreter, with its options.
+            return apl.CseTools.Cse(left, right);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace BrideTo.Core
         static internal Aval CSELF(Apl apl)
         {
             // Read form of ⎕CSELF. The assignment overload below is the write form.
-            return Aval.MakeChars(apl.CseObject.CSelf);
+            return Aval.MakeChars(apl.CseTools.CSelf);
         }
 
         static internal void CSELF(Apl apl, Aval av)
@@ -32,7 +32,7 @@ namespace BrideTo.Core
             {
                 // Any failure to read a string from the value, such as an unsuitable type, is
                 // reported as a DOMAIN ERROR.
-                apl.CseObject.CSelf = av.GetString();
+                apl.CseTools.CSelf = av.GetString();
             }
             catch
             {
