@@ -34,7 +34,7 @@ namespace AlbeTix.XL
 
 		public Aval AddHyperlink(string wbPath, string wsName, string cellId, string hlAddr, string hlSubAddr, string hlTip, string hlText)
 		{
-			if (!File.Exists(wbPath)) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access " + wbPath + "."));
+			if (!File.Exists(wbPath)) return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access " + wbPath + "."));
 
 
 			SetSsgLicense();
@@ -56,7 +56,7 @@ namespace AlbeTix.XL
 						break;
 					}
 				}
-				if (!wsExist) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access worksheet: " + wsName + "."));
+				if (!wsExist) return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: Cannot access worksheet: " + wsName + "."));
 				var useRange = targetWsh.Cells[cellId];
 				// Existing links on the cell are removed first so the new link replaces, not
 				// stacks on, any old one.
@@ -65,14 +65,14 @@ namespace AlbeTix.XL
 
 
 				var saveRet = SaveWorkbook(wbPath, wBook);
-				if (saveRet.isError) return new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+				if (saveRet.isError) return new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 
-				var ret = new Aval(new Aval(1), Aval.MakeChars(""));
+				var ret = new Aval(1, Aval.MakeChars(""));
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddHyperLink failed: " + ex.Message));
+				return new Aval(0, Aval.MakeChars("⎕XL: AddHyperLink failed: " + ex.Message));
 			}
 			finally
 			{
@@ -82,7 +82,7 @@ namespace AlbeTix.XL
 
 		public Aval RemoveHyperlink(string wbPath, string wsName, string cellId)
 		{
-			if (!File.Exists(wbPath)) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access " + wbPath + "."));
+			if (!File.Exists(wbPath)) return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access " + wbPath + "."));
 
 
 			SetSsgLicense();
@@ -104,20 +104,20 @@ namespace AlbeTix.XL
 						break;
 					}
 				}
-				if (!wsExist) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access worksheet: " + wsName + "."));
+				if (!wsExist) return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: Cannot access worksheet: " + wsName + "."));
 				// A blank cellId removes every hyperlink on the sheet, not just one.
 				if (string.IsNullOrWhiteSpace(cellId)) targetWsh.Hyperlinks.Delete();
 				else
 					targetWsh.Cells[cellId].Hyperlinks.Delete();
 				var saveRet = SaveWorkbook(wbPath, wBook);
-				if (saveRet.isError) return new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+				if (saveRet.isError) return new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 
-				var ret = new Aval(new Aval(1), Aval.MakeChars(""));
+				var ret = new Aval(1, Aval.MakeChars(""));
 				return ret;
 			}
 			catch (Exception ex)
 			{
-				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: RemoveHyperLink failed: " + ex.Message));
+				return new Aval(0, Aval.MakeChars("⎕XL: RemoveHyperLink failed: " + ex.Message));
 			}
 			finally
 			{
@@ -130,7 +130,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (!File.Exists(wbPath))
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: Cannot access " + wbPath + "."));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: Cannot access " + wbPath + "."));
 			}
 			else
 			{
@@ -153,7 +153,7 @@ namespace AlbeTix.XL
 					}
 					if (wsExist)
 					{
-						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: Worksheet " + wsName + " already exists."));
+						ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: Worksheet " + wsName + " already exists."));
 					}
 					else
 					{
@@ -162,14 +162,14 @@ namespace AlbeTix.XL
 						wBook.Worksheets[wBook.Worksheets.Count - 1].Name = wsName;
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(new Aval(1), Aval.MakeChars(""));
+							ret = new Aval(1, Aval.MakeChars(""));
 					}
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: AddWorksheet failed: " + ex.Message));
+					ret = new Aval(0, Aval.MakeChars("⎕XL: AddWorksheet failed: " + ex.Message));
 				}
 				finally
 				{
@@ -185,7 +185,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (!File.Exists(wbPath))
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access " + wbPath + "."));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access " + wbPath + "."));
 			}
 			else
 			{
@@ -210,21 +210,21 @@ namespace AlbeTix.XL
 					}
 					if (!wsExist)
 					{
-						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access worksheet: " + wsName + "."));
+						ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: Cannot access worksheet: " + wsName + "."));
 					}
 					else
 					{
 						targetWsh.Delete();
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(new Aval(1), Aval.MakeChars(""));
+							ret = new Aval(1, Aval.MakeChars(""));
 					}
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: DeleteWorksheet failed: " + ex.Message));
+					ret = new Aval(0, Aval.MakeChars("⎕XL: DeleteWorksheet failed: " + ex.Message));
 				}
 				finally
 				{
@@ -306,13 +306,13 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(new Aval(1), Aval.MakeChars(""));
+					ret = new Aval(1, Aval.MakeChars(""));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: Autofit failed: " + ex.Message));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: Autofit failed: " + ex.Message));
 			}
 			finally
 			{
@@ -327,7 +327,7 @@ namespace AlbeTix.XL
 			Aval ret = null;
 			if (File.Exists(wbPath))
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: CreateWorkbook failed: Workbook " + wbPath + " already exists."));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: CreateWorkbook failed: Workbook " + wbPath + " already exists."));
 			}
 			else
 			{
@@ -340,13 +340,13 @@ namespace AlbeTix.XL
 					wBook = wbSet.Workbooks.Add();
 					var saveRet = SaveWorkbook(wbPath, wBook);
 					if (saveRet.isError)
-						ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+						ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 					else
-						ret = new Aval(new Aval(1), Aval.MakeChars(""));
+						ret = new Aval(1, Aval.MakeChars(""));
 				}
 				catch (Exception ex)
 				{
-					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: CreateWorkbook failed: " + ex.Message));
+					ret = new Aval(0, Aval.MakeChars("⎕XL: CreateWorkbook failed: " + ex.Message));
 				}
 				finally
 				{
@@ -359,7 +359,7 @@ namespace AlbeTix.XL
 
 		public Aval SaveWorksheetAsCsv(string srcWbPath, string srcWsName, string tgtCsvPath, bool overWrite, string decimalSeparator, string fieldSeparator) {
 
-			var ret = new Aval(new Aval(1), Aval.MakeChars(""));
+			var ret = new Aval(1, Aval.MakeChars(""));
 			SetSsgLicense();
 			var wbSet = Factory.GetWorkbookSet();
 			wbSet.GetLock();
@@ -367,10 +367,10 @@ namespace AlbeTix.XL
 			{
 
 				if (File.Exists(tgtCsvPath) && !overWrite) 
-					ret=new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Target csv file exists and overwite not permitted: " + tgtCsvPath + " "));
+					ret=new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Target csv file exists and overwite not permitted: " + tgtCsvPath + " "));
 
 				else if (!File.Exists(srcWbPath))
-					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access workbook: " + srcWbPath));
+					ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access workbook: " + srcWbPath));
 				else
 				{
 					var wbOpened = wbSet.Workbooks.Open(srcWbPath);
@@ -385,7 +385,7 @@ namespace AlbeTix.XL
 						}
 					}
 					if (wsSource is null)
-						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access source worksheet " + srcWsName));
+						ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: Cannot access source worksheet " + srcWsName));
 					else
 					{
 						if (File.Exists(tgtCsvPath)) File.Delete(tgtCsvPath);
@@ -459,7 +459,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: " + ex.Message));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: SaveWorksheetAsCsv failed: " + ex.Message));
 			}
 			finally
 			{
@@ -471,7 +471,7 @@ namespace AlbeTix.XL
 
 		public Aval SortSelectedRange(string wbPath, string wsName, string rangeInfo, bool sortIsCaseSensitive, Object[,] sortLevelsInfo)
 		{
-			var ret = new Aval(new Aval(1), Aval.MakeChars(""));
+			var ret = new Aval(1, Aval.MakeChars(""));
 			SetSsgLicense();
 			var wbSet = Factory.GetWorkbookSet();
 			wbSet.GetLock();
@@ -479,12 +479,12 @@ namespace AlbeTix.XL
 			try
 			{
 				if (sortLevelsInfo.GetLength(0) == 0)
-					ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: No sortLevelsInfo provided"));
+					ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: No sortLevelsInfo provided"));
 				else
 				{
 					var wbOpened = Factory.GetWorkbook();
 					if (!File.Exists(wbPath))
-						ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access workbook " + wbPath));
+						ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access workbook " + wbPath));
 					else
 					{
 						wbOpened = wbSet.Workbooks.Open(wbPath);
@@ -499,7 +499,7 @@ namespace AlbeTix.XL
 							}
 						}
 						if (wsSource is null)
-							ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access worksheet " + wsName));
+							ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: Cannot access worksheet " + wsName));
 						else
 						{
 							IRange wsSortRange = wsSource.Range[rangeInfo];
@@ -544,9 +544,9 @@ namespace AlbeTix.XL
 							wsForSort.Delete();
 							var saveRet = SaveWorkbook(wbPath, wbOpened);
 							if (saveRet.isError)
-								ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+								ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 							else
-								ret = new Aval(new Aval(1), Aval.MakeChars(""));
+								ret = new Aval(1, Aval.MakeChars(""));
 
 						}
 					}
@@ -554,7 +554,7 @@ namespace AlbeTix.XL
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: SortSelectedRange failed: " + ex.Message));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: SortSelectedRange failed: " + ex.Message));
 			}
 			finally
 			{
@@ -645,14 +645,14 @@ namespace AlbeTix.XL
 
 						// Any nested item aborts the whole call before saving, so cells written
 						// earlier in the loop are not persisted.
-						if (curCell.IsNested) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Individual source APL values cannot be nested."));
+						if (curCell.IsNested) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Individual source APL values cannot be nested."));
 
 						switch (curCell.Type)
 						{
 							case DT.I16:
 							case DT.I32:
 							case DT.F64:
-								if (curCell.Rank > 0) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								rng[r, c].Value = curCell.GetDouble();
 								break;
 							case DT.CHAR:
@@ -660,7 +660,7 @@ namespace AlbeTix.XL
 							case DT.C16:
 								// A character vector, or a scalar, is one cell's text. A matrix is
 								// rejected.
-								if (curCell.Rank > 1) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 1) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								var useString = curCell.GetString();
 								if (CheckCellWrap(useString))
 								{
@@ -669,7 +669,7 @@ namespace AlbeTix.XL
 								rng[r, c].Value = useString;
 								break;
 							case DT.STRING:
-								if (curCell.Rank > 0) return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
+								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								var useStringBox = curCell.PickString(0);
 								if (CheckCellWrap(useStringBox))
 								{
@@ -678,7 +678,7 @@ namespace AlbeTix.XL
 								rng[r, c].Value = useStringBox;
 								break;
 							default:                             // Unsupported data type
-								return new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Unsported data type in sourceAplValues."));
+								return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: DOMAIN ERROR: Unsported data type in sourceAplValues."));
 						}
 					} // for each column
 				} // for each row
@@ -687,14 +687,14 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(new Aval(1), Aval.MakeChars(""));
+					ret = new Aval(1, Aval.MakeChars(""));
 
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: FromAPL failed: " + ex.Message));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: " + ex.Message));
 			}
 			finally
 			{
@@ -790,13 +790,13 @@ namespace AlbeTix.XL
 				// Save workbook
 				var saveRet = SaveWorkbook(wbPath, wBook);
 				if (saveRet.isError)
-					ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+					ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 				else
-					ret = new Aval(new Aval(1), Aval.MakeChars(""));
+					ret = new Aval(1, Aval.MakeChars(""));
 			}
 			catch (Exception ex)
 			{
-				ret = new Aval(new Aval(0), Aval.MakeChars("⎕XL: NumberFormatRanges failed: " + ex.Message));
+				ret = new Aval(0, Aval.MakeChars("⎕XL: NumberFormatRanges failed: " + ex.Message));
 			}
 			finally
 			{
@@ -1075,9 +1075,9 @@ namespace AlbeTix.XL
 						wBook.Worksheets[srcWsName].Name = tgtWsName;
 						var saveRet = SaveWorkbook(wbPath, wBook);
 						if (saveRet.isError)
-							ret = new Aval(new Aval(0), Aval.MakeChars(saveRet.errorMessage));
+							ret = new Aval(0, Aval.MakeChars(saveRet.errorMessage));
 						else
-							ret = new Aval(new Aval(1), Aval.MakeChars(""));
+							ret = new Aval(1, Aval.MakeChars(""));
 
 					}
 				}
@@ -1199,11 +1199,11 @@ namespace AlbeTix.XL
 					}
 				}
 				ret.IpDemote();
-				return new Aval(new Aval(1), ret);
+				return new Aval(1, ret);
 			}
 			catch (Exception ex)
 			{
-				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: ToAPLFromCsv failed: " + ex.Message));
+				return new Aval(0, Aval.MakeChars("⎕XL: ToAPLFromCsv failed: " + ex.Message));
 			}
 			finally { wbSet.ReleaseLock(); }
 		}
@@ -1286,11 +1286,11 @@ namespace AlbeTix.XL
 				}
 				ret.IpDemote();
 
-				return new Aval(new Aval(1), ret);
+				return new Aval(1, ret);
 			}
 			catch (Exception ex)
 			{
-				return new Aval(new Aval(0), Aval.MakeChars("⎕XL: ToAPL failed: " + ex.Message));
+				return new Aval(0, Aval.MakeChars("⎕XL: ToAPL failed: " + ex.Message));
 			}
 			finally { wbSet.ReleaseLock(); }
 

@@ -2107,6 +2107,9 @@ namespace BrideTo.Data
         public Aval(Aval a, Aval b, Aval c) : this(new Aval[] {a, b, c}) {}
 
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        public Aval(int a, Aval b) : this(new Aval(a), b) {}      // the pair a b
+
+        [MethodImpl(MethodImplOptions.AggressiveInlining)]
         public Aval(E errorNo)
         {
             Type = DT.Error;
