@@ -139,6 +139,13 @@ public class SessionTests
         Assert.StartsWith("VALUE ERROR: Quote-Quad Input:No answer", output[^1]);
     }
 
+    /// <summary>⎕ASKEX runs the host's text in work the session did not start too (a ⎕CSE event's), which lets only it run meanwhile.</summary>
+    [Fact]
+    public void AskexText_RunsInTheWorkOfACseEvent()
+    {
+        Assert.Equal([" 2+3 5"], Run(s => { s.OnAsk += (caption, prompt, defaultValue, userNote, select) => Aval.MakeChars("2+3"); s.Exec("r←'' ⎕ASKEX ''", Who.Cse); }, "r"));
+    }
+
     [Fact]
     public void SystemCommandAsInput_RunsAndGivesNoValue()
     {

@@ -815,6 +815,22 @@ namespace BrideTo.Core
             }
         }
 
+        /// <summary>
+        /// The wait above, from the frame on top: where isDependent takes that frame for a dependent, the work of
+        /// whoCanCallback may run while it waits; elsewhere only the work it waits on.
+        /// </summary>
+        internal void Wait(Who whoIsBeingWaitedOn, Who whoCanCallback, Func<Apl, Si, bool> isDependent, Action waitAction, SiReasonFunc reason)
+            => Wait(whoIsBeingWaitedOn, isDependent(Apl, Apl.Si) ? whoCanCallback : whoIsBeingWaitedOn, reason, waitAction, null);
+
+        /// <summary>
+        /// The frames (state-indicator entries) that depend on the session: those of work that the session, the user
+        /// or the interpreter started (the first three, 0..2, of Who).
+        /// </summary>
+        internal static class OutputLogEtx
+        {
+            internal static bool IsDependent(Si si) => ((si.Task?.Who ?? Who.None) & (Who.Session | Who.User | Who.Interp)) != 0;
+        }
+
         //-------------------------------------------------------------------------
         public AplExecTask ExecAsync(string expression, Who who, object context, ExStepFlags step = ExStepFlags.None, 
             SiReasonFunc reasonFunc = null, Action callbackAction = null, bool wantResultValue = false, bool ignoreOnOutput = false)

@@ -501,12 +501,12 @@ namespace BrideTo.Core
                 else
                 {
                     var context = apl.Executor.ActiveTask.Context;
-                    apl.Executor.Wait(Who.User, Who.Any, si => siFuncReason, delegate // allow user to do something while we wait
+                    apl.Executor.Wait(Who.User, Who.Any, bkc, delegate // allow user to do something while we wait
                     {
                         res.UnPick(0, new Aval(0));
                         // A text that gives no value (a system command) is a VALUE ERROR.
                         res.UnPick(1, apl.ExecRes(expr, Who.User, context) ?? throw new ValueError());
-                    }, null);
+                    }, si => siFuncReason);
                 }
                 // The execute branch sets item 0 to 0 and item 1 to the value of the text.
                 retry = res.PickBool(0);
@@ -517,6 +517,13 @@ namespace BrideTo.Core
             res.UnPick(0, Aval.MakeChars(expr));
             res = Demote(res);
             return res;
+
+            // nested callback to determine which log entries are relevant to our 'wait' for this ⎕ASKEX
+            bool bkc(Apl apl, Si si)
+            {
+                // Priorities 0..2 are the dependents
+                return (si.Type == SiType.FNQCONTINUE || si.Type == SiType.FNQQCONTINUE || Executor.OutputLogEtx.IsDependent(si));
+            }
         }
         #endregion
     }
