@@ -21,6 +21,13 @@ public class CseTests
         return output.Count > 0 ? output[0].Split('\r', '\n')[0] : "";
     }
 
+    [Fact]
+    public void Cse_RunsWithTheOptionsTheHostHandsOver()
+    {
+        var tools = new AlbeTix.Cse.CseTools { DefaultCseInstanceOptions = new AlbeTix.CseOptions.CseInstanceOptions { ReturnOnError = true } };
+        Assert.StartsWith("CSE ERROR", Run(tools, "x←'h1' ⎕CSE 'Init' 'System'", "x←'h1' ⎕CSE 'Exec' 'int b = ;'", "y←'h1' ⎕CSE 'Close'"));
+    }
+
     [Theory]
     // an instance made, a value set from APL, C# run over it, the result read back, then closed
     [InlineData("42 1 0 0 0", "x←'c1' ⎕CSE 'Init' 'System'", "x←'c1' ⎕CSE 'SetValue' 'n' (20 2 22)",
@@ -46,13 +53,6 @@ public class CseTests
     public void Cse_RunsCSharpFromApl(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));
-    }
-
-    [Fact]
-    public void Cse_RunsWithTheOptionsTheHostHandsOver()
-    {
-        var tools = new AlbeTix.Cse.CseTools { DefaultCseInstanceOptions = new AlbeTix.CseOptions.CseInstanceOptions { ReturnOnError = true } };
-        Assert.StartsWith("CSE ERROR", Run(tools, "x←'h1' ⎕CSE 'Init' 'System'", "x←'h1' ⎕CSE 'Exec' 'int b = ;'", "y←'h1' ⎕CSE 'Close'"));
     }
 
     [Fact]
