@@ -5,6 +5,9 @@ namespace AlbeTix.APL64WpfSession
     // The spreadsheet editor's part of the main window (WinEdSs, over 006's WorkbookView).
     public partial class MainWindow
     {
+        #region Spreadsheet editor
+
+        /// <summary>The interpreter's spreadsheet edits come to OnApl_OnEdSs.</summary>
         partial void SubscribeEdSs() => OnApl.OnEdSs += OnApl_OnEdSs;
 
         /// <summary>
@@ -24,5 +27,7 @@ namespace AlbeTix.APL64WpfSession
                 return w.obj;
             });
         }
+
+        #endregion
     }
 }

@@ -15,6 +15,8 @@ namespace AlbeTix.APL64WpfSession
     // acts on what the window leaves to its caller.
     public partial class MainWindow
     {
+        #region Settings
+
         /// <summary>
         /// Writes every option group to the configuration file the session was started with.
         /// </summary>
@@ -37,8 +39,11 @@ namespace AlbeTix.APL64WpfSession
             Application.Current.Shutdown();
         }
 
+        #endregion
+
         #region File
 
+        /// <summary>Imports the groups picked from another settings file, saves them and restarts the session with them.</summary>
         private void MenuImportSettings_Click(object sender, RoutedEventArgs e)
         {
             WinImportSettings w = new WinImportSettings { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates };
@@ -87,6 +92,7 @@ namespace AlbeTix.APL64WpfSession
 
         #region Edit
 
+        /// <summary>Opens the window that finds text in the workspace's functions.</summary>
         private void MenuFindInWsFns_Click(object sender, RoutedEventArgs e) =>
             new WinFindInWsFn
             {
@@ -94,6 +100,7 @@ namespace AlbeTix.APL64WpfSession
                 winStates = aplCmdLineArgs.winStates
             }.Show();
 
+        // The statements history window while it is open.
         private WinExecutedAPLStmtsHistory winExecutedAplStmtsHistory;
 
         /// <summary>
@@ -109,6 +116,7 @@ namespace AlbeTix.APL64WpfSession
                 winExecutedAplStmtsHistory.OnWinExecutedAPLStmtsHistoryClosing += () => winExecutedAplStmtsHistory = null;
                 winExecutedAplStmtsHistory.OnWinExecutedAPLStmtsHistoryUpdateSessionCmdLine += (s, a) =>
                 {
+                    // The statements' text, and where they go.
                     object[] args = (object[])s;
                     string stmts = (string)args[0];
                     if ((string)args[1] == "CommandLine")
@@ -125,6 +133,7 @@ namespace AlbeTix.APL64WpfSession
             winExecutedAplStmtsHistory.Activate();
         }
 
+        /// <summary>Opens the review of the functions' editing change records.</summary>
         private void MenuChangeRecords_Click(object sender, RoutedEventArgs e) =>
             new WinFunctionEditingChangeRecordsReview
             {
@@ -136,6 +145,7 @@ namespace AlbeTix.APL64WpfSession
 
         #region Tools
 
+        // The virtual keyboard window, made at its first use.
         private WinAplVirtualKeyboard winAplVirtualKeyboard;
 
         /// <summary>
@@ -150,6 +160,7 @@ namespace AlbeTix.APL64WpfSession
                     { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates };
                 winAplVirtualKeyboard.OnPreviewKeyDownWPF += VirtualKeyboard_OnPreviewKeyDownWPF;
                 winAplVirtualKeyboard.OnAplKeyboardClosing += () => Dispatcher.BeginInvoke(() => winAplVirtualKeyboard?.Hide());
+                // The keyboard closes for good with the session; closing it alone hides it.
                 Closing += (s, a) =>
                 {
                     WinAplVirtualKeyboard keyboard = winAplVirtualKeyboard;
@@ -170,6 +181,7 @@ namespace AlbeTix.APL64WpfSession
         private void VirtualKeyboard_OnPreviewKeyDownWPF(Key key, bool alt, bool shift, bool ctrl)
         {
             TextArea ta = MostRecentKbdFocusedTextArea ?? sessionCmdLine.APLTextEditor.TextArea;
+            // The space key types a space.
             int unicodeValue = key == Key.Space ? ' ' : KbdDefn.KeyToDecimalUnicode(key, alt, shift, ctrl);
             if (unicodeValue != -1)
             {
@@ -184,6 +196,7 @@ namespace AlbeTix.APL64WpfSession
                 ta.RaiseEvent(new KeyEventArgs(Keyboard.PrimaryDevice, source, 0, key) { RoutedEvent = Keyboard.KeyDownEvent });
         }
 
+        /// <summary>Edits a copy of the user tools; OK makes them the session's and saves the settings.</summary>
         private void MenuConfigureUserTools_Click(object sender, RoutedEventArgs e)
         {
             string priorXml = AplUserTools.SerializeToXML(aplCmdLineArgs.aplUserTools);
@@ -203,6 +216,7 @@ namespace AlbeTix.APL64WpfSession
         /// </summary>
         private void MenuTools_SubmenuOpened(object sender, RoutedEventArgs e)
         {
+            // The first three items are the fixed ones.
             while (menuTools.Items.Count > 3)
                 menuTools.Items.RemoveAt(3);
             foreach (AplUserTool tool in aplCmdLineArgs.aplUserTools.AplUserToolsColl)
@@ -231,6 +245,7 @@ namespace AlbeTix.APL64WpfSession
                 };
                 w.ShowDialog();
                 if (!w.UserClickedOK) return;
+                // Each argument replaces its label (the ∇ for the selection), from the left.
                 int pos = 0;
                 foreach (AplUserToolArg arg in tool.AplUserToolArgsColl)
                 {
@@ -292,6 +307,7 @@ namespace AlbeTix.APL64WpfSession
                 KbdDefn.CurrentKeyboardDefinition = aplSessionOptions.CurrentKeyboardDefinition;
         }
 
+        /// <summary>Edits the session log options; new ones the window gives back are kept and saved.</summary>
         private void MenuSessionLogOptions_Click(object sender, RoutedEventArgs e)
         {
             WinAplSessionLogOptions w = new WinAplSessionLogOptions
@@ -305,12 +321,14 @@ namespace AlbeTix.APL64WpfSession
             SaveApl64Config();
         }
 
+        /// <summary>Opens the autosave window and saves the settings after it.</summary>
         private void MenuEditorAutosave_Click(object sender, RoutedEventArgs e)
         {
             NewWinEditorAutosave().ShowDialog();
             SaveApl64Config();
         }
 
+        /// <summary>Edits a copy of the libraries; OK hands them to the interpreter and saves the settings.</summary>
         private void MenuLibraries_Click(object sender, RoutedEventArgs e)
         {
             WinLibraries w = new WinLibraries
@@ -324,6 +342,7 @@ namespace AlbeTix.APL64WpfSession
             SaveApl64Config();
         }
 
+        /// <summary>Edits a copy of the host error mappings; OK gives the interpreter the Windows maps and saves the settings.</summary>
         private void MenuHostErrorMappings_Click(object sender, RoutedEventArgs e)
         {
             WinConfigureHostErrorMappings w = new WinConfigureHostErrorMappings
@@ -338,6 +357,7 @@ namespace AlbeTix.APL64WpfSession
             SaveApl64Config();
         }
 
+        /// <summary>Edits the help options and saves the settings.</summary>
         private void MenuHelpOptions_Click(object sender, RoutedEventArgs e)
         {
             new WinHelpOptions { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates }.ShowDialog();
@@ -348,6 +368,7 @@ namespace AlbeTix.APL64WpfSession
 
         #region Help
 
+        /// <summary>Opens the help search window.</summary>
         private void MenuHelpSearch_Click(object sender, RoutedEventArgs e) =>
             new WinHelpSearchGoogle { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates }.Show();
 
@@ -363,6 +384,7 @@ namespace AlbeTix.APL64WpfSession
                 { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, winStates = aplCmdLineArgs.winStates, skcLicense = skcLicense }.ShowDialog();
         }
 
+        /// <summary>Shows the About window, with ⎕SYSVER and this assembly's details.</summary>
         private void MenuAbout_Click(object sender, RoutedEventArgs e) =>
             new WinAbout("")
             {

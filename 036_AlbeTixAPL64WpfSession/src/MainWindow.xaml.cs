@@ -31,7 +31,11 @@ namespace AlbeTix.APL64WpfSession
     /// </summary>
     public partial class MainWindow : Window
     {
+        #region Types
+
+        /// <summary>What ChangeDebugFlag does with a flag.</summary>
         public enum DebugFlagActions { Toggle, RemoveAll }
+        /// <summary>The way FindLineWithDebugImageFlag searches.</summary>
         public enum Directions { Next, Previous }
 
         /// <summary>
@@ -42,27 +46,48 @@ namespace AlbeTix.APL64WpfSession
             public ObservableCollection<AplSessionOptions.SystemHighlightTopic> SystemHighlightTopicColl { get; set; } = new();
         }
 
+        #endregion
+
+        #region Fields
+
+        // The product name, from the entry assembly: the title of the session's windows.
         public static string ProductName = Assembly.GetEntryAssembly()?.GetCustomAttribute<AssemblyProductAttribute>()?.Product;
+        // The timeout of HttpClientGetByteArray.
         public static TimeSpan httpClientTimeout = TimeSpan.FromSeconds(30);
 
+        // The interpreter, and the session's way to it.
         public Apl apl;
         public SessToApl OnApl;
         public AplCmdLineArgs.AplCmdLineArgs aplCmdLineArgs;
+        // The option groups, as the settings were read.
         public AplEditorOptions aplEditorOptions => aplCmdLineArgs.aplEditorOptions;
         public AplFindOptions aplFindOptions => aplCmdLineArgs.aplFindOptions;
         public AplSessionOptions aplSessionOptions => aplCmdLineArgs.aplSessionOptions;
         public AplColorSet APLColorSet => aplCmdLineArgs.APLColorSet;
+        // The function editors' highlighting.
         public IHighlightingDefinition APLHighlightingDefinition;
         public AplStmts aplStmts = new AplStmts();
+        // The session history's debug image margin.
         public AplDebugImageMargin adim;
+        // The command line's syntax context.
         public ISynContext synContext;
+        // The text area that last had the keyboard focus and the editor holding it: the targets of the menu's commands.
         public TextArea MostRecentKbdFocusedTextArea;
         public UserControl mostRecentUserControlContainingTextEditorWithKbdFocus;
+        // Focused once in place of the command line by SetFocusSessionCmdLine.
         public IInputElement SetFocusSessionCmdLine_AlternateFocusedElement;
+        // The SI level shown in the debugger's function pane.
         public int SelectedSILevel;
+        // The topics the highlights window lists.
         public SystemHighlightTopics systemHighlightTopics = new SystemHighlightTopics();
+        // The find/replace bar used last.
         private UcMiniFindRepl priorUcMiniFindRepl;
+        // The splash window shown at start-up.
         private AlbeTix.WinSplash.WSplash winSplash;
+
+        #endregion
+
+        #region Start-up and closing
 
         /// <summary>
         /// Starts the interpreter as the engines of this product do: a service registry that the bootstrapper fills from the
@@ -106,6 +131,10 @@ namespace AlbeTix.APL64WpfSession
             return apl;
         }
 
+        /// <summary>
+        /// Starts the interpreter and hands it, and the options, to the session panes; answers the
+        /// interpreter's events.
+        /// </summary>
         public MainWindow()
         {
             InitializeComponent();
@@ -121,8 +150,10 @@ namespace AlbeTix.APL64WpfSession
                 Application.Current?.Shutdown();
                 return;
             }
+            // The splash window shows while the session starts; it closes with the session.
             winSplash = new AlbeTix.WinSplash.WSplash();
             winSplash.ShowWinSplash(apl, apl.aplSysState.SplashImagePath, apl.aplSysState.SplashImageTop, apl.aplSysState.SplashImageCenter);
+            // The command line and the session history reach the interpreter through SessToApl.
             OnApl = new SessToApl(apl);
             sessionCmdLine.APLISessToApl = OnApl;
             sessionCmdLine.aplSessionOptions = aplSessionOptions;
@@ -135,14 +166,18 @@ namespace AlbeTix.APL64WpfSession
             sessionHistory.aplFindOptions = aplFindOptions;
             sessionHistory.APLColorSet = APLColorSet;
             sessionHistory.APLStmtColl = aplStmts.AplStmtColl;
+            // The history's left margin shows the statements' debug images.
             adim = new AplDebugImageMargin { AplStmtColl = aplStmts.AplStmtColl, aplSessionOptions = aplSessionOptions };
             sessionHistory.APLTextEditor.TextArea.LeftMargins.Insert(0, adim);
+            // The editors' highlighting, in the session's colour set.
             AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.aplColorSet = APLColorSet;
             APLHighlightingDefinition = AlbeTix.SyntaxHighlighting.APLSyntaxHighlighting.GetAPL64HighlightingDefinition();
             synContext = OnApl.CreateSynContext(true);
             sessionCmdLine.APLSynContext = (SynContext)synContext;
+            // The autosaved records are read now and offered once the window is loaded.
             InitEditorAutosaveLocation();
             Loaded += (sender, e) => OfferAutosavedRecords();
+            // The interpreter's events.
             OnApl.OnOutput += OnApl_OnOutput;
             OnApl.OnBell += OnApl_OnBell;
             OnApl.OnEdit += OnApl_OnEdit;
@@ -165,6 +200,7 @@ namespace AlbeTix.APL64WpfSession
             OnApl.OnProfile += profile => Dispatcher.BeginInvoke(() =>
                 new WinViewProfile { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, profileItemsColl = profile }.Show());
             OnApl.OnArgBrowser += OnApl_OnArgBrowser;
+            // The interpreter's WPF dialogs show modally on the UI thread; their result goes back to it.
             apl.InitWpfDialogs().OnShowWpfDialog += (wpfDialogDesc, avRight) => Dispatcher.Invoke(() =>
             {
                 AlbeTix.WpfDialogs.WpfDialogs wpfDialog = new AlbeTix.WpfDialogs.WpfDialogs { WpfDialogDesc = wpfDialogDesc, avRight = avRight };
@@ -178,18 +214,28 @@ namespace AlbeTix.APL64WpfSession
                 OnApl.ExecAsync(")LOAD " + apl.aplSysState.WsToLoad, Who.User, null);
         }
 
+        /// <summary>
+        /// Closing the session closes the argument browser and the splash, saves the settings and
+        /// interrupts the interpreter.
+        /// </summary>
         private void MainWindow_OnClosing(object sender, CancelEventArgs e)
         {
             if (winArgumentBrowser != null)
             {
+                // The argument browser only hides when the user closes it.
                 winArgumentBrowser.AllowClose = true;
                 winArgumentBrowser.Close();
             }
             winSplash?.Close();
+            // The settings are saved only if the session started (not after a licence failure).
             if (OnApl != null)
                 SaveApl64Config();
             OnApl?.Interrupt(true);
         }
+
+        #endregion
+
+        #region Command line and session history
 
         /// <summary>
         /// Enter runs the command line: the line goes to the session history, indented, and to the
@@ -215,8 +261,11 @@ namespace AlbeTix.APL64WpfSession
             sessionHistory.APLTextEditor.AppendText(stmt.AplText + Environment.NewLine);
         }
 
+        #endregion
+
         #region Interpreter events
 
+        /// <summary>The output lines go to the session history as results.</summary>
         private void OnApl_OnOutput(AplExecTask task, AplOutput[] output)
         {
             Dispatcher.BeginInvoke(() =>
@@ -226,6 +275,7 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        // The argument browser window, made at its first use.
         private WinArgumentBrowser winArgumentBrowser;
 
         /// <summary>
@@ -249,11 +299,13 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        /// <summary>Shows the interpreter's state in the status bar.</summary>
         private void ShowInterpState(string state)
         {
             Dispatcher.BeginInvoke(() => aplStatusBar.APLStatusBarInfo.InterpStateDesc = state);
         }
 
+        /// <summary>Asks the user for a text; a cancel gives an empty text.</summary>
         private Aval OnApl_OnAsk(string caption, string prompt, string defaultValue, string userNote, bool selectDefaultResponse)
         {
             return Dispatcher.Invoke(() =>
@@ -269,6 +321,7 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        /// <summary>Asks the user to pick one of the options; gives its index, or -1 on a cancel.</summary>
         private Aval OnApl_OnAskL(string caption, string[] options, int defaultValue)
         {
             return Dispatcher.Invoke(() =>
@@ -283,6 +336,7 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        /// <summary>Asks the user for numbers, given back as text; a cancel gives an empty text.</summary>
         private Aval OnApl_OnAskN(string caption, string prompt, string defaultValue)
         {
             return Dispatcher.Invoke(() =>
@@ -313,12 +367,17 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        /// <summary>Beeps nBell times.</summary>
         public void OnApl_OnBell(int nBell = 1)
         {
             for (int i = 0; i < nBell; i++)
                 System.Media.SystemSounds.Beep.Play();
         }
 
+        /// <summary>
+        /// Opens an editor for the object: a pane of the session, or a modal window the interpreter
+        /// waits on.
+        /// </summary>
         private void OnApl_OnEdit(string name, SessionEditTypes type, int index, bool editModal, object[] modalEditSpec,
             double[] caretPos, string stuffing, bool srcIsOpenObjectNamedAtCaret)
         {
@@ -354,10 +413,10 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
-        #endregion
-
         /// <summary>Subscribes the spreadsheet editor (MainWindow.EdSs.cs).</summary>
         partial void SubscribeEdSs();
+
+        #endregion
 
         #region Opening objects
 
@@ -376,6 +435,7 @@ namespace AlbeTix.APL64WpfSession
             return editor;
         }
 
+        /// <summary>Makes the editor for the object: the variable editor for a variable, else the function editor.</summary>
         private UserControl CreateEditor(string name, SessionEditTypes type, string stuffing, bool withText, string text, int line, double[] caretPos)
         {
             if (type == SessionEditTypes.Variable || type == SessionEditTypes.NewVariable)
@@ -402,6 +462,7 @@ namespace AlbeTix.APL64WpfSession
             };
         }
 
+        /// <summary>The object selector lists the functions and variables; the one picked is opened.</summary>
         public void OpenCommandExecd()
         {
             WinObjectSelector w = new WinObjectSelector
@@ -413,21 +474,30 @@ namespace AlbeTix.APL64WpfSession
             w.Show();
         }
 
+        /// <summary>Opens the object named at the text area's caret; false if none is.</summary>
         public bool OpenObjectNamedAtCaretProcess(TextArea ta)
         {
             return OnApl.Edit(ta.Document.Text, ta.Caret.Offset, false, false, true);
         }
 
+        /// <summary>Opens the object named in the SI pane's cell; false if none is.</summary>
         public bool OpenObjectNamedAtCaretProcessSi(DataGridCell cell)
         {
             string name = (cell?.Content as TextBlock)?.Text;
             return !string.IsNullOrEmpty(name) && OnApl.Edit(name, 0, false, false, true);
         }
 
+        /// <summary>The name class of the name.</summary>
         public SessionNameClass GetFnNameClass(string fnName) => OnApl.GetNameClass(fnName);
 
+        /// <summary>The text of the function, or null if there is none.</summary>
         public string GetFnText(string fnName) => OnApl.GetFn(fnName, out FnLineInfo[] _);
 
+        #endregion
+
+        #region Spreadsheet editor import
+
+        /// <summary>Asks for the name of the variable the spreadsheet editor imports; null on a cancel.</summary>
         public string EdssImportAplVarName()
         {
             WinVEditVarName w = new WinVEditVarName { Owner = this, ProductName = ProductName, winStates = new AlbeTix.MaintWinState.WinStates() };
@@ -435,6 +505,10 @@ namespace AlbeTix.APL64WpfSession
             return w.UserClickedOK ? w.VarName : null;
         }
 
+        /// <summary>
+        /// Reads the variable for the spreadsheet editor, with its rows and columns; false, with the
+        /// error, if it is not a scalar, vector or matrix.
+        /// </summary>
         public bool EdssImportAval(string aplVarName, out Aval aplValue, out int rowCount, out int colCount, out string errMsg)
         {
             aplValue = null; rowCount = colCount = 0; errMsg = null;
@@ -452,6 +526,7 @@ namespace AlbeTix.APL64WpfSession
                 errMsg = aplVarName + " is not a vector or matrix";
                 return false;
             }
+            // A vector is one row; a scalar is one row of one column.
             rowCount = aplValue.Rank == 2 ? aplValue.Shape[0] : 1;
             colCount = aplValue.Rank == 0 ? 1 : aplValue.Shape[aplValue.Rank - 1];
             return true;
@@ -461,6 +536,10 @@ namespace AlbeTix.APL64WpfSession
 
         #region Workspace commands
 
+        /// <summary>
+        /// Runs the statement at once (echoed to the history if asked); an error shows with
+        /// catchMsgPartial before it.
+        /// </summary>
         public void LoadExecuteAplStmt(string stmt, string catchMsgPartial = "", string loadCopySaveAction = null, bool echo = false)
         {
             if (echo)
@@ -475,10 +554,14 @@ namespace AlbeTix.APL64WpfSession
             }
         }
 
+        /// <summary>)LOAD of the workspace file the user picks.</summary>
         public void LoadWSCommandExec(string catchMsgPartial, string loadCopySaveAction) => WsCommand(")LOAD", catchMsgPartial);
+        /// <summary>)COPY of the workspace file the user picks.</summary>
         public void CopyWSCommandExec(string catchMsgPartial, string loadCopySaveAction) => WsCommand(")COPY", catchMsgPartial);
+        /// <summary>)SAVE of the workspace.</summary>
         public void SaveWSCommandExec(string catchMsgPartial, string loadCopySaveAction) => LoadExecuteAplStmt(")SAVE", catchMsgPartial);
 
+        /// <summary>Runs the command on the workspace file the user picks, if one is picked.</summary>
         private void WsCommand(string command, string catchMsgPartial)
         {
             string path = GetOpenFile(ProductName + ": " + command, catchMsgPartial, "", "(*.ws64)|*.ws64", command, 0, out int cancelled, "", "", true);
@@ -486,6 +569,7 @@ namespace AlbeTix.APL64WpfSession
                 LoadExecuteAplStmt(command + " " + path, catchMsgPartial);
         }
 
+        /// <summary>Commits the editing changes of every function, then saves the workspace.</summary>
         public void SaveWSCommitAllFunctionEditChangesCommandExec(string strPrefix, string strWhat)
         {
             foreach (DceasInfo info in apl.GetDceasInfoList().ToList())
@@ -493,11 +577,13 @@ namespace AlbeTix.APL64WpfSession
             LoadExecuteAplStmt(")SAVE", strPrefix);
         }
 
+        /// <summary>Clears the workspace.</summary>
         public void ClearWSCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             OnApl.Exec(")CLEAR");
         }
 
+        // The variable the last Fetch read, the one Gather writes.
         private string fetchedName;
 
         /// <summary>
@@ -518,6 +604,7 @@ namespace AlbeTix.APL64WpfSession
             sessionCmdLine.APLText = text;
         }
 
+        /// <summary>Stores the command line's text into the variable fetched last; the bell if there is none.</summary>
         public void Execute_GatherCommand()
         {
             if (fetchedName == null)
@@ -530,6 +617,10 @@ namespace AlbeTix.APL64WpfSession
                 MessageBox.Show(this, error, ProductName);
         }
 
+        /// <summary>The fetch button runs Fetch.</summary>
+        public void bnFetchTextFileContent_Click() => Execute_FetchCommand();
+
+        /// <summary>Puts the code into the command line and focuses it.</summary>
         public void CopyPendingCodeToAPL(string code)
         {
             sessionCmdLine.APLTextEditor.Text = code;
@@ -578,12 +669,14 @@ namespace AlbeTix.APL64WpfSession
             }, Who.Session);
         }
 
+        /// <summary>Applies the recorded changes from changeNo on to the text.</summary>
         public void fnEdApplyAllChanges(ref TextEditor te, ref int changeNo, List<Dceas> changes)
         {
             while (changeNo < changes.Count)
                 fnEdApplyOneChange(ref te, ref changeNo, changes);
         }
 
+        /// <summary>Applies the change changeNo to the text and moves past it.</summary>
         public void fnEdApplyOneChange(ref TextEditor te, ref int changeNo, List<Dceas> changes)
         {
             if (changeNo >= changes.Count) return;
@@ -591,6 +684,7 @@ namespace AlbeTix.APL64WpfSession
             te.Document.Replace(c.Offset, c.RemovedText.Length, c.InsertedText);
         }
 
+        /// <summary>Undoes the change before changeNo and moves back to it.</summary>
         public void fnEdReverseOneChange(ref TextEditor te, ref int changeNo, List<Dceas> changes)
         {
             if (changeNo <= 0) return;
@@ -598,14 +692,21 @@ namespace AlbeTix.APL64WpfSession
             te.Document.Replace(c.Offset, c.InsertedText.Length, c.RemovedText);
         }
 
+        /// <summary>Undoes every change applied, back to the text before the first.</summary>
         public void fnEdRemoveAllChanges(ref TextEditor te, ref int changeNo, List<Dceas> changes)
         {
             while (changeNo > 0)
                 fnEdReverseOneChange(ref te, ref changeNo, changes);
         }
 
+        #endregion
+
+        #region Editor autosave
+
+        /// <summary>The autosave options of the settings.</summary>
         private EditorAutosaveOptions editorAutosaveOptions => aplCmdLineArgs.editorAutosaveOptions;
 
+        /// <summary>The record's file in the autosave folder.</summary>
         private string AutosavedRecordPath(Guid recordGuid) => Path.Combine(editorAutosaveOptions.Location, recordGuid + ".xml");
 
         /// <summary>
@@ -643,6 +744,7 @@ namespace AlbeTix.APL64WpfSession
         /// <summary>The editor that wrote each record autosaved in this session.</summary>
         private readonly Dictionary<Guid, UserControl> autosavingEditors = new Dictionary<Guid, UserControl>();
 
+        /// <summary>If autosave is on, writes the record to its own file under a new guid and lists it.</summary>
         private void Autosave(EditorAutosavedRecord record, UserControl editor)
         {
             if (!editorAutosaveOptions.IsActive || string.IsNullOrEmpty(editorAutosaveOptions.Location)) return;
@@ -653,6 +755,7 @@ namespace AlbeTix.APL64WpfSession
             editorAutosaveOptions.editorAutosavedRecords.Add(record);
         }
 
+        /// <summary>Autosaves the function editor's text, if the options save functions.</summary>
         public void AutosaveFunction(UcAplFnEditor editor)
         {
             if (!editorAutosaveOptions.SaveFns) return;
@@ -663,6 +766,7 @@ namespace AlbeTix.APL64WpfSession
             }, editor));
         }
 
+        /// <summary>Autosaves the variable editor's value as XML, if the options save variables.</summary>
         public void AutosaveVariable(UCVEdit editor)
         {
             if (!editorAutosaveOptions.SaveVars) return;
@@ -678,9 +782,11 @@ namespace AlbeTix.APL64WpfSession
             });
         }
 
+        /// <summary>The listed record with the guid, or null.</summary>
         private EditorAutosavedRecord FindAutosavedRecord(Guid recordGuid) =>
             editorAutosaveOptions.editorAutosavedRecords.FirstOrDefault(r => r.RecordGuid == recordGuid);
 
+        /// <summary>Opens an editor on the record: a function with its saved text, a variable given its saved value.</summary>
         public void OpenAutosavedObject(Guid recordGuid)
         {
             EditorAutosavedRecord record = FindAutosavedRecord(recordGuid);
@@ -696,6 +802,7 @@ namespace AlbeTix.APL64WpfSession
             }
         }
 
+        /// <summary>The record's saved text (a variable's XML); empty if there is no such record.</summary>
         public string PeekAutosavedObject(Guid recordGuid)
         {
             EditorAutosavedRecord record = FindAutosavedRecord(recordGuid);
@@ -720,11 +827,13 @@ namespace AlbeTix.APL64WpfSession
         /// </summary>
         private void EditorClosed(UserControl editor)
         {
+            // The autosave timer of either editor stops.
             ((editor as UcAplFnEditor)?.editorAutosaveTimer ?? (editor as UCVEdit)?.editorAutosaveTimer)?.Stop();
             foreach (Guid recordGuid in autosavingEditors.Where(pair => pair.Value == editor).Select(pair => pair.Key).ToList())
                 DeleteAutosavedRecord(recordGuid, onEditorClose: true);
         }
 
+        /// <summary>Deletes every listed record and its file.</summary>
         public void DeleteAllAutosavedRecords()
         {
             foreach (EditorAutosavedRecord record in editorAutosaveOptions.editorAutosavedRecords.ToList())
@@ -774,19 +883,23 @@ namespace AlbeTix.APL64WpfSession
         {
             SelectedSILevel = DebuggerFn.NLevel = level;
             DebuggerFn.SIL = OnApl.DebugGetSiLevel(level, 0);
+            // One text line per code line, the text of its nodes.
             DebuggerFn.APLTextEditor.Text = string.Join("\r\n",
                 DebuggerFn.SIL?.Code.Nodes?.Select(line => string.Concat(line.Select(node => node.Text))) ?? []);
             DebuggerFn.LoadFlags();
             xcadLaDebuggedFn.IsSelected = true;
         }
 
+        /// <summary>A click on the SI pane shows the level clicked.</summary>
         public void DgDebuggerSIClicked_UpdateDebuggerFn(int selectedIndex) => ShowSILevel(Math.Max(0, selectedIndex));
 
+        /// <summary>Selects the debugger's function pane, or unselects it.</summary>
         public void ShowHideDebuggerCommand_Executed(object sender, ExecutedRoutedEventArgs e)
         {
             xcadLaDebuggedFn.IsSelected = !xcadLaDebuggedFn.IsSelected;
         }
 
+        /// <summary>Steps the selected SI level as asked if the interpreter can; else the bell.</summary>
         private void Step(ExStepFlags step)
         {
             if (OnApl.DebugCanStep().HasFlag(step))
@@ -795,18 +908,30 @@ namespace AlbeTix.APL64WpfSession
                 OnApl_OnBell(1);
         }
 
+        /// <summary>Whether the interpreter can step over by primitive.</summary>
         public bool CanExecuteStepOverByPrimitiveCommand() => OnApl.DebugCanStep().HasFlag(ExStepFlags.StepOverByPrimitive);
+        /// <summary>Runs on (resumes) the suspended function.</summary>
         public void ExecuteRunResumeCommand() => Step(ExStepFlags.RunResume);
+        /// <summary>Runs on with the event stops suppressed.</summary>
         public void ExecuteRunWithEventStopsSuppressedCommand() => Step(ExStepFlags.RunEventStopsSuppressed);
+        /// <summary>Steps to the next line.</summary>
         public void ExecuteStepToNextLineCommand() => Step(ExStepFlags.StepToNextLine);
+        /// <summary>Steps to the next statement.</summary>
         public void ExecuteStepToNextStatementCommand() => Step(ExStepFlags.StepToNextStatement);
+        /// <summary>Steps over by primitive.</summary>
         public void ExecuteStepOverByPrimitiveCommand() => Step(ExStepFlags.StepOverByPrimitive);
+        /// <summary>Steps into the function called.</summary>
         public void ExecuteStepIntoFunctionCommand() => Step(ExStepFlags.StepIntoFunction);
+        /// <summary>Steps into by primitive.</summary>
         public void ExecuteStepIntoByPrimitiveCommand() => Step(ExStepFlags.StepIntoByPrimitive);
+        /// <summary>Steps out of the function.</summary>
         public void ExecuteStepOutOfFunctionCommand(object sender, ExecutedRoutedEventArgs e) => Step(ExStepFlags.StepOutOfFunction);
+        /// <summary>Whether the interpreter can step out of the function.</summary>
         public void StepOutOfFunctionCommand_CanExecute(object sender, CanExecuteRoutedEventArgs e) =>
             e.CanExecute = OnApl.DebugCanStep().HasFlag(ExStepFlags.StepOutOfFunction);
+        /// <summary>Pauses the running interpreter.</summary>
         public void ExecutePauseCommand() => OnApl.Pause();
+        /// <summary>Edits the interpreter's watchpoints; OK gives them back to it.</summary>
         public void ExecuteSetWatchPointsCommand()
         {
             WinDebugWatchpoints w = new WinDebugWatchpoints
@@ -815,6 +940,7 @@ namespace AlbeTix.APL64WpfSession
             if (w.UserClickedOK)
                 OnApl.SaveWatchpoints(w.aplWatchpointColl);
         }
+        /// <summary>)RESET clears the SI.</summary>
         public void ExecuteDebugStopResetCommand() => LoadExecuteAplStmt(")RESET");
         /// <summary>The flags the dialog keeps when it closes with OK go to the interpreter (unchanged otherwise).</summary>
         public void ExecuteEventStopsCommand()
@@ -822,9 +948,13 @@ namespace AlbeTix.APL64WpfSession
             new WinDebugEventStops { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, APLDebugEventStops = aplCmdLineArgs.aplDebugEventStopsOptions }.ShowDialog();
             OnApl.DebugSetEventStops(aplCmdLineArgs.aplDebugEventStopsOptions.DebugEventStopsFlag);
         }
+        /// <summary>Shows the top SI level (0).</summary>
         public void ExecuteTopSILevelCommand() => ShowSILevel(0);
+        /// <summary>Shows the SI level one up (toward 0).</summary>
         public void ExecuteUpOneSILevelCommand() => ShowSILevel(Math.Max(0, SelectedSILevel - 1));
+        /// <summary>Shows the SI level one down.</summary>
         public void ExecuteDownOneSILevelCommand() => ShowSILevel(Math.Min(OnApl.DebugGetSiDepth() - 1, SelectedSILevel + 1));
+        /// <summary>Shows the bottom SI level.</summary>
         public void ExecuteBottomSILevelCommand() => ShowSILevel(Math.Max(0, OnApl.DebugGetSiDepth() - 1));
 
         /// <summary>
@@ -860,12 +990,14 @@ namespace AlbeTix.APL64WpfSession
             ta.TextView.Redraw();
         }
 
+        /// <summary>Moves the caret to the next or previous line with the flag; the bell if there is none.</summary>
         public void FindLineWithDebugImageFlag(DebugFlags flag, Directions direction)
         {
             TextArea ta = MostRecentKbdFocusedTextArea;
             List<DebugFlags> flags = FocusedMarginFlags();
             if (ta == null || flags == null) return;
             int step = direction == Directions.Next ? 1 : -1;
+            // From the line after (or before) the caret's, to the end (or the start).
             for (int i = ta.Caret.Line - 1 + step; i >= 0 && i < flags.Count; i += step)
             {
                 if (flags[i].HasFlag(flag))
@@ -897,11 +1029,13 @@ namespace AlbeTix.APL64WpfSession
 
         #region Focus, caret and status bar
 
+        /// <summary>Focuses the target, or the command line if there is none.</summary>
         public void FocusOnIntendedFocusTarget(UIElement target)
         {
             (target ?? (UIElement)sessionCmdLine.APLTextEditor.TextArea).Focus();
         }
 
+        /// <summary>Focuses the command line, or once the element set in its place.</summary>
         public void SetFocusSessionCmdLine()
         {
             if (SetFocusSessionCmdLine_AlternateFocusedElement != null)
@@ -911,6 +1045,7 @@ namespace AlbeTix.APL64WpfSession
             SetFocusSessionCmdLine_AlternateFocusedElement = null;
         }
 
+        /// <summary>Records the text area that took the focus and its editor, and shows its caret.</summary>
         public void UpdateMostRecentKbdFocusedTextArea(TextArea ta)
         {
             MostRecentKbdFocusedTextArea = ta;
@@ -918,13 +1053,16 @@ namespace AlbeTix.APL64WpfSession
             UpdateStatusBarLineAndRowNumberInfo();
         }
 
+        /// <summary>Records the find/replace bar used last.</summary>
         public void UpdatePriorUcMiniFindRepl(UcMiniFindRepl ucMiniFindRepl)
         {
             priorUcMiniFindRepl = ucMiniFindRepl;
         }
 
+        /// <summary>A caret move updates the status bar's line and column.</summary>
         public void Caret_PositionChanged(object sender, EventArgs e) => UpdateStatusBarLineAndRowNumberInfo();
 
+        /// <summary>Shows the given text, or the focused text area's caret line and column, in the status bar.</summary>
         public void UpdateStatusBarLineAndRowNumberInfo(string rowAndColumnInfo = null)
         {
             TextArea ta = MostRecentKbdFocusedTextArea;
@@ -933,6 +1071,7 @@ namespace AlbeTix.APL64WpfSession
             aplStatusBar.APLStatusBarInfo.RowAndColumnInfo = rowAndColumnInfo;
         }
 
+        /// <summary>The Insert key toggles the status bar's insert mode; false for any other key.</summary>
         public bool UpdateStatusBarFromFloatingUserControlInsertKeyToggle(Key key, UserControl uc)
         {
             if (key != Key.Insert) return false;
@@ -940,6 +1079,7 @@ namespace AlbeTix.APL64WpfSession
             return true;
         }
 
+        /// <summary>Ctrl+wheel zooms the session by a tenth of the wheel's delta.</summary>
         public void MainWindow_PreviewMouseWheel(object sender, MouseWheelEventArgs e)
         {
             if (Keyboard.Modifiers != ModifierKeys.Control) return;
@@ -947,6 +1087,7 @@ namespace AlbeTix.APL64WpfSession
             e.Handled = true;
         }
 
+        /// <summary>Moves the editor's caret to the mouse; false if the mouse is not over text.</summary>
         public static bool MoveCaretToMousePosition(TextEditor te)
         {
             TextViewPosition? pos = te.GetPositionFromPoint(Mouse.GetPosition(te));
@@ -971,6 +1112,7 @@ namespace AlbeTix.APL64WpfSession
             if (tag)
                 ta.Selection = Selection.Create(ta, line.Offset + startPos, line.Offset + endPos + endLen);
             if (moveCaret)
+                // At the first glyph the caret goes past the second; elsewhere to the first.
                 ta.Caret.Offset = line.Offset + (pos <= startPos + startLen ? endPos + endLen : startPos);
         }
 
@@ -999,6 +1141,7 @@ namespace AlbeTix.APL64WpfSession
             }
         }
 
+        /// <summary>Runs the user tool whose shortcut the key is; false if none is.</summary>
         public bool ExecuteAplUserToolUponShortCut(object sender, KeyEventArgs e)
         {
             AplUserTool tool = aplCmdLineArgs.aplUserTools?.AplUserToolsColl.FirstOrDefault(t => t.AplUserToolKey == e.Key
@@ -1025,6 +1168,7 @@ namespace AlbeTix.APL64WpfSession
             w.ShowDialog();
         }
 
+        /// <summary>Opens the idioms manager.</summary>
         public void IdiomsManagerProcess() =>
             new WinAplIdiomsManager { Owner = this, ProductName = ProductName, aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions }.ShowDialog();
 
@@ -1076,7 +1220,9 @@ namespace AlbeTix.APL64WpfSession
             };
             dlg.PrintDocument(((System.Windows.Documents.IDocumentPaginatorSource)doc).DocumentPaginator, ProductName);
         }
+        /// <summary>Ctrl+T in a function editor opens the navigator.</summary>
         public void FnEditor_CtrlT() => ShowNavigatorWindowEx();
+        /// <summary>Ctrl+T in a variable editor opens the navigator.</summary>
         public void VarEditor_CtrlT() => ShowNavigatorWindowEx();
         /// <summary>
         /// Sorts the locals of the header line; returns the interpreter's message, or null.
@@ -1108,6 +1254,7 @@ namespace AlbeTix.APL64WpfSession
             }.Show();
         }
 
+        /// <summary>Opens the document in the options' viewer, or else in the one the system has for it.</summary>
         public void ShowHelpDocElt(HelpDocHistElt helpDocHistElt, bool addToHistory, bool show)
         {
             if (!show || string.IsNullOrEmpty(helpDocHistElt.DocFileName))
@@ -1118,20 +1265,25 @@ namespace AlbeTix.APL64WpfSession
                 System.Diagnostics.Process.Start(aplSessionOptions.DocumentationViewerApplication, [helpDocHistElt.DocFileName]);
         }
 
+        /// <summary>Opens the help topic of what is at the editor's caret, if it has one.</summary>
         public void ShowHelpDocElt(TextEditor te)
         {
             string topic = OnApl.HelpTopic(te.Text, te.CaretOffset);
             if (topic != null) ShowHelpDocElt(new HelpDocHistElt(topic, "", "", true), true, true);
         }
 
-        public void bnFetchTextFileContent_Click() => Execute_FetchCommand();
-
+        /// <summary>Downloads the bytes at the url, within httpClientTimeout.</summary>
         public static async Task<byte[]> HttpClientGetByteArray(string url)
         {
             using HttpClient client = new HttpClient { Timeout = httpClientTimeout };
             return await client.GetByteArrayAsync(url);
         }
 
+        #endregion
+
+        #region Statements history
+
+        /// <summary>The debug image margin's entries: one per statement, by its index.</summary>
         public List<AplStmtESH> GetListAplStmtCollIndexForAplStmtESH()
         {
             return aplStmts.AplStmtColl.Select((s, i) => new AplStmtESH(i, 0, i - 1, null)).ToList();
