@@ -478,6 +478,8 @@ public partial class Apl
     /// <summary>x with its simple scalars, in enlist's order, replaced by the items of n from the k-th on.</summary>
     private static Aval XssEnlistPut(Aval x, Aval n, ref int k)
     {
+        if (x.Nelm == 0)
+            return x;    // nothing selected
         Aval z = new Aval(DT.Aval, (int[])x.Shape.Clone());
         for (int i = 0; i < x.Nelm; i++)
         {
@@ -493,6 +495,8 @@ public partial class Apl
     /// </summary>
     private Aval XssPut(Aval x, object at, Aval n, int k)
     {
+        if (x.Nelm == 0)
+            return x;    // nothing selected
         Aval z = new Aval(DT.Aval, (int[])x.Shape.Clone());
         for (int i = 0; i < x.Nelm; i++)
             z.UnPick(i, x.Pick(i));
