@@ -43,7 +43,7 @@ namespace APL64R
             bootstrapper.RegisterPluginsAndFeatures(null);
             // Registered last, the listed (real or fake) type is the one resolved for its component.
             APL64.ClassLibraryServices.EngineFactory.RegisterOptionalComponents(serviceRegistry, optionalComponents);
-            serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.SessionConfigOpts.AplSysState>().As<IAplSysState>());
+            serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.SessionConfigOpts.AplSysState>().As<IAplSysState>().SingleInstance());
             var sessionVisibility = new FakeSessionVisibility();
             serviceRegistry.Register<ISessionVisibility>(sessionVisibility);
 

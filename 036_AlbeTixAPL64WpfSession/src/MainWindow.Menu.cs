@@ -255,6 +255,7 @@ namespace AlbeTix.APL64WpfSession
                     pos += value.Length;
                 }
             }
+            EchoToHistory(new AplStmt { AplText = "      " + text.TrimStart(), AplStmtType = AplStmt.AplStmtTypes.Exec });
             OnApl.ExecAsync(text, Who.User, null);
         }
 

@@ -111,7 +111,7 @@ namespace AlbeTix.APL64WpfSession
                 ]);
             bootstrapper.RegisterPluginsAndFeatures(null);
             // The fakes of 011 and 050 register themselves too: the real ones are registered last, as EngineFactory does.
-            serviceRegistry.Register(builder => builder.RegisterType<AplSysState>().As<AlbeTix.Common.Session.IAplSysState>());
+            serviceRegistry.Register(builder => builder.RegisterType<AplSysState>().As<AlbeTix.Common.Session.IAplSysState>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.Cse.CseTools>().As<AlbeTix.Core.Interfaces.ICseTools>().SingleInstance());
             var sessionVisibility = new AlbeTix.Common.Fakes.FakeSessionVisibility();
@@ -465,14 +465,22 @@ namespace AlbeTix.APL64WpfSession
         /// <summary>The object selector lists the functions and variables; the one picked is opened.</summary>
         public void OpenCommandExecd()
         {
-            WinObjectSelector w = new WinObjectSelector
+            // One selector at a time: it drops its entry from the session's window states when it closes.
+            if (winObjectSelector == null)
             {
-                Owner = this, apl = apl, OnApl = OnApl, aplSessionOptions = aplSessionOptions, windowTitle = ProductName,
-                winStates = aplCmdLineArgs.winStates, winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
-            };
-            w.OnObjectSelectedEvent += (name, e) => OnApl.Edit((string)name, 0, false, false);
-            w.Show();
+                winObjectSelector = new WinObjectSelector
+                {
+                    Owner = this, apl = apl, OnApl = OnApl, aplSessionOptions = aplSessionOptions, windowTitle = ProductName,
+                    winStates = aplCmdLineArgs.winStates, winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
+                };
+                winObjectSelector.OnObjectSelectedEvent += (name, e) => OnApl.Edit((string)name, 0, false, false);
+                winObjectSelector.Closed += (sender, e) => winObjectSelector = null;
+            }
+            winObjectSelector.Show();
+            winObjectSelector.Activate();
         }
+
+        private WinObjectSelector winObjectSelector;
 
         /// <summary>Opens the object named at the text area's caret; false if none is.</summary>
         public bool OpenObjectNamedAtCaretProcess(TextArea ta)
@@ -1296,8 +1304,13 @@ namespace AlbeTix.APL64WpfSession
         public static List<string> GetSelectedAplStmtsTexts(AplSessionOptions.AplStmtsHistoryTypesToList stmtTypes, bool inclBlank, AplStmts stmts, bool considerImported)
         {
             return stmts.AplStmtColl.Where(s => (considerImported || s.AplStmtTypeHistorical == AplStmt.AplStmtTypesHistorical.NotSet)
-                    && (stmtTypes == AplSessionOptions.AplStmtsHistoryTypesToList.AllStmts
-                        || s.AplStmtType == (stmtTypes == AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts ? AplStmt.AplStmtTypes.Exec : AplStmt.AplStmtTypes.Result)))
+                    && stmtTypes switch
+                    {
+                        AplSessionOptions.AplStmtsHistoryTypesToList.ExecStmts => s.AplStmtType == AplStmt.AplStmtTypes.Exec,
+                        AplSessionOptions.AplStmtsHistoryTypesToList.ResultStmts => s.AplStmtType == AplStmt.AplStmtTypes.Result,
+                        AplSessionOptions.AplStmtsHistoryTypesToList.HistExecStmts => s.AplStmtTypeHistorical == AplStmt.AplStmtTypesHistorical.Exec,
+                        _ => true,
+                    })
                 .Select(s => s.AplText).Where(t => inclBlank || !string.IsNullOrWhiteSpace(t)).ToList();
         }
 
