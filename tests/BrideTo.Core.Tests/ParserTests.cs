@@ -134,6 +134,7 @@ public class ParserTests
     [InlineData(new[] { "z←1 (2 3) 4", "((2 1)⊃z)←9", "z" }, new[] { " 1  9 3  4" })]
     [InlineData(new[] { "a←⍳5", "(a[2 4])←10 20", "b←2 3⍴⍳6", "(b[1;])←7", "a", ",b" }, new[] { "1 10 3 20 5", "7 7 7 4 5 6" })]
     [InlineData(new[] { "c←(1 2)(3 (4 5))", "(∊c)←10×⍳5", "c" }, new[] { " 10 20   30  40 50" })]
+    [InlineData(new[] { "m←(1 2)3(4 5)", "(⊃m[2 3])←2 2⍴7 8 9 10", "m" }, new[] { " 1 2  7  9 10" })]    // mix: into the items, not the fill
     [InlineData(new[] { "e←''(1 2)", "(∊e)←3 4", "(e[⍳0])←⍳0", "⍴¨e" }, new[] { " 0  2" })]    // an empty selection changes nothing
     [InlineData(new[] { ",1⌽[1]2 2⍴⍳4" }, new[] { "3 4 1 2" })]                // the items before f[axis] are its left argument
     [InlineData(new[] { "2|5" }, new[] { "1" })]                                    // the keyboard's | is residue

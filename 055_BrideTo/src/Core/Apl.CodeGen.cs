@@ -343,12 +343,13 @@ public partial class Apl
     // The function runs on its arguments as they are (leaving them below for the inverse) and again
     // with the located value replaced by the positions of its items (1, 2, …; 0 where the function
     // filled): those positions are kept, innermost last, for the inverse that puts the new items
-    // back there.
+    // back there. Mix reaches inside the items: it runs on the positions of the items' own items
+    // (¯1, ¯2, …), and the inverse puts each new item at the place of the item its position names.
     internal void xssApdLoc(char pfn, int eil) => XssLoc(new Code.XAPD(pfn), 2);
 
     internal void xssApdaLoc(char pfn, int eil) => XssLoc(new Code.XAPDA(pfn), 3);
 
-    internal void xssApmLoc(char pfn, int eil) => XssLoc(new Code.XAPM(pfn), 1);
+    internal void xssApmLoc(char pfn, int eil) => XssLoc(new Code.XAPM(pfn), 1, pfn == '⊃' || pfn == '↑' && EvolOld());
 
     internal void xssApmaLoc(char pfn, int eil) => XssLoc(new Code.XAPMA(pfn), 2);
 
@@ -449,12 +450,12 @@ public partial class Apl
     /// </summary>
     private readonly Stack<object> xssLocs = new();
 
-    private void XssLoc(Code f, int n)
+    private void XssLoc(Code f, int n, bool mix = false)
     {
         Aval[] args = new Aval[n];
         for (int i = 0; i < n; i++)
             args[i] = Peek(StackIndex - n + 1 + i);
-        Aval at = XssPositions(args[0]);
+        Aval at = mix && args[0].Nelm > 0 ? XssMixPositions(args[0]) : XssPositions(args[0]);
         for (int pass = 0; pass < 2; pass++)
         {
             Push(pass == 0 ? at : args[0]);
@@ -475,6 +476,20 @@ public partial class Apl
         return at;
     }
 
+    /// <summary>For mix: the positions of the items of x's items, ¯1, ¯2, … nested like x.</summary>
+    private static Aval XssMixPositions(Aval x)
+    {
+        Aval at = new Aval(DT.Aval, (int[])x.Shape.Clone());
+        for (int i = 0, k = 0; i < x.Nelm; i++)
+        {
+            Aval item = new Aval(DT.Int, (int[])x.Pick(i).Shape.Clone());
+            for (int j = 0; j < item.Nelm; j++)
+                item.IntValues[j] = --k;
+            at.UnPick(i, item);
+        }
+        return Aval.Demote(at);
+    }
+
     /// <summary>x with its simple scalars, in enlist's order, replaced by the items of n from the k-th on.</summary>
     private static Aval XssEnlistPut(Aval x, Aval n, ref int k)
     {
@@ -490,8 +505,9 @@ public partial class Apl
     }
 
     /// <summary>
-    /// x with the new items n put where they were selected: at the positions (0: none), at the
-    /// item a pick's path leads to from its level k, or (null) as x's first item.
+    /// x with the new items n put where they were selected: at the positions (0: none; ¯p, for mix:
+    /// the p-th item of x's items), at the item a pick's path leads to from its level k, or (null)
+    /// as x's first item.
     /// </summary>
     private Aval XssPut(Aval x, object at, Aval n, int k)
     {
@@ -512,10 +528,20 @@ public partial class Apl
         }
         else
         {
-            int[] positions = ((Aval)at).IntValues;
+            int[] positions = ((Aval)at).IntValues, from = new int[positions.Length + 1];
+            bool mix = Array.Exists(positions, q => q < 0);
             for (int i = 0; i < positions.Length; i++)
                 if (positions[i] > 0)
                     z.UnPick(positions[i] - 1, n.Pick(i));
+                else if (mix)
+                    from[-positions[i]] = i;    // mix: n's item for each position of the items' items
+            for (int i = 0, p = 1; mix && i < x.Nelm; i++)
+            {
+                Aval item = x.Pick(i).Clone();
+                for (int j = 0; j < item.Nelm; j++)
+                    item.UnPick(j, n.Pick(from[p++]));
+                z.UnPick(i, Aval.Demote(item));
+            }
         }
         return Aval.Demote(z);
     }
