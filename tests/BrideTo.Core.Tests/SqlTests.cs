@@ -110,6 +110,17 @@ public class SqlTests : IDisposable
         Assert.StartsWith("DOMAIN ERROR: Invalid Record Set Id: ", output[3]);
     }
 
+    [Fact]
+    public void Sqlite_ResultSetPagedByTwoGivesEachRowOnceInOrder()
+    {
+        List<string> output = Run("'#' ⎕SQLITE 'Create' '@'", "'@' ⎕SQLITE 'Open' 'Data Source=$'",
+            "x←'@' ⎕SQLITE 'Exec' 'CREATE TABLE t (name TEXT)'", "'@' ⎕SQLITE 'ExecInsert' 't' '' (5 1⍴'abcde')",
+            "r←'@' ⎕SQLITE 'ExecSelect' 'SELECT name FROM t ORDER BY name'", "∊'@' ⎕SQLITE 'GetRecords' r 2",
+            "∊'@' ⎕SQLITE 'GetRecords' r 2", "∊'@' ⎕SQLITE 'GetRecords' r 2", "'@' ⎕SQLITE 'GetRecords' r 2", "'@' ⎕SQLITE 'Close'");
+        Assert.Equal([_name, "ab", "cd", "e"], output[..4]);
+        Assert.StartsWith("DOMAIN ERROR: Invalid Record Set Id: ", output[4]);
+    }
+
     [MariaDbFact]
     public void MariaDb_StoredProcedureGivesItsOutputParameters()
     {

@@ -289,7 +289,8 @@ namespace BrideTo.Core.Sql
                             $"{errorPrefix}: Non-APL data in Record Id:{rcdSetId} Row#: {startRowLength} Element# {fldX}");
                         result.UnPick(fldX + (rcdLength * startRowLength), eltVal);
                     }
-                    if (!myrd.Read())
+                    // The last row of a page reads none ahead: the next call's first Read() moves to the row after it.
+                    if ((rowX + 1 < nRcds) && !myrd.Read())
                     {
                         // End of records, remove the key from the reader hashtable, and close the reader.
                         readers.Remove(rdrTag);
