@@ -153,6 +153,17 @@ public class SessionTests
         Assert.Equal(["[Quad Input]" + Environment.NewLine + "[Imm]  x←⎕", "VALUE ERROR\r      x←⎕\r        ∧"], output);
     }
 
+    /// <summary>A ⎕ answer whose evaluation fails shows its error and is asked again, as an empty one is.</summary>
+    [Fact]
+    public void FailingInput_ShowsItsErrorAndIsAskedAgain()
+    {
+        var answers = new Queue<string>(["1÷0", "7"]);
+        List<string> output = Run(s => s.OnAsk += (caption, prompt, defaultValue, userNote, select)
+            => answers.TryDequeue(out string answer) ? Aval.MakeChars(answer) : null, "x←5", "x←⎕", "x");
+        Assert.Equal("DOMAIN ERROR\r      1÷0\r       ∧", output[0]);
+        Assert.Equal("7", output[^1]);
+    }
+
     [Fact]
     public void ExecuteOfAnAssignment_ShowsNothing()
     {

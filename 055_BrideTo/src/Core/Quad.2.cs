@@ -505,10 +505,13 @@ namespace BrideTo.Core
                     {
                         res.UnPick(0, new Aval(0));
                         // A text that gives no value (a system command) is a VALUE ERROR.
-                        res.UnPick(1, apl.ExecRes(expr, Who.User, context) ?? throw new ValueError());
+                        try { res.UnPick(1, apl.ExecRes(expr, Who.User, context) ?? throw new ValueError()); }
+                        // A text whose evaluation fails is asked again, as an empty one is, its error shown below.
+                        catch (GenericError e) { res.UnPick(0, new Aval(1)); res.UnPick(1, Aval.MakeChars(e.Message)); }
                     }, si => siFuncReason);
+                    if (res.PickBool(0)) apl.OnOutput(res.Pick(1).GetString());
                 }
-                // The execute branch sets item 0 to 0 and item 1 to the value of the text.
+                // The execute branch sets item 0 to 0 and item 1 to the value of the text, or 1 and its error.
                 retry = res.PickBool(0);
             } while (retry);
             AskUserNote = "";
