@@ -21,7 +21,7 @@ internal class OS {
         catch (Exception exc) {
             // Every host failure in this class is wrapped the same way, with the "Colossal Files:
             // " prefix and Ufs_NO_ERROR, so callers catch one error type.
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
 
         if (len != length)
@@ -36,7 +36,7 @@ internal class OS {
             len = (uint)fs.Read(data, 0, (int)length);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
 
         if (len != length)
@@ -51,7 +51,7 @@ internal class OS {
             fs.Write(data);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -61,7 +61,7 @@ internal class OS {
             fs.Write(data, 0, (int)length);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -73,7 +73,7 @@ internal class OS {
             fs.Flush(true);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -93,7 +93,7 @@ internal class OS {
                     Thread.Sleep(1);
                 }
                 catch (Exception exc) {
-                    throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+                    throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
                 }
         }
         else
@@ -101,7 +101,7 @@ internal class OS {
                 fs.Unlock(offset, 1);
             }
             catch (Exception exc) {
-                throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+                throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
             }
     }
 
@@ -120,7 +120,7 @@ internal class OS {
             // A path that is too long is reported as FilenameError rather than as a host error.
             if (exc is PathTooLongException)
                 throw new FilenameError();
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -135,7 +135,7 @@ internal class OS {
             return new FileStream(filename, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, 1024);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -160,7 +160,7 @@ internal class OS {
                     return fs;
                 }
                 catch (Exception e) {
-                    throw new WsHostError("Colossal Files: ", default(HostErrorNo), e);
+                    throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, e);
                 }
 
             // FileNotFoundException and DirectoryNotFoundException derive from IOException, so
@@ -170,7 +170,7 @@ internal class OS {
                 throw new FileNotFoundError();
             if (exc is IOException) //not not found file -- file is being used -- incorrect filename
                 throw new FileTiedError();
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -184,7 +184,7 @@ internal class OS {
                 throw new FileNotFoundError();
             if (exc is IOException) //not not found file -- file is being used -- incorrect filename
                 throw new FileTiedError();
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -210,14 +210,14 @@ internal class OS {
                     return fs;
                 }
                 catch (Exception e) {
-                    throw new WsHostError("Colossal Files: ", default(HostErrorNo), e);
+                    throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, e);
                 }
 
             if (exc is FileNotFoundException || exc is DirectoryNotFoundException)
                 throw new FileNotFoundError();
             if (exc is IOException) //not not found file -- file is being used -- incorrect filename
                 throw new FileTiedError();
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -227,7 +227,7 @@ internal class OS {
             File.Move(currentname, newname);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -241,7 +241,7 @@ internal class OS {
             return Path.GetTempFileName();
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 
@@ -258,7 +258,7 @@ internal class OS {
             File.Delete(filename);
         }
         catch (Exception exc) {
-            throw new WsHostError("Colossal Files: ", default(HostErrorNo), exc);
+            throw new WsHostError("Colossal Files: ", HostErrorNo.Ufs_NO_ERROR, exc);
         }
     }
 }

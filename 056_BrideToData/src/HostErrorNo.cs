@@ -4,6 +4,7 @@ namespace BrideTo.Data {
     /// are not in numeric order, so the declaration order tells nothing about the value.
     /// </summary>
     public enum HostErrorNo {
+        Ufs_NO_ERROR = 0,
         FileFnsErr1 = 1001,
         FileFnsErr5 = 1005,
         FileFnsErr6 = 1006,

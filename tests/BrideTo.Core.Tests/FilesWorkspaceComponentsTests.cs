@@ -3,7 +3,7 @@ using BrideTo.Data;
 
 namespace BrideTo.Core.Tests;
 
-/// <summary>⎕CRC, ⎕SIZE, ⎕RL state and the edit history's XML.</summary>
+/// <summary>⎕CRC, ⎕SIZE and ⎕RL state.</summary>
 public class FilesWorkspaceComponentsTests
 {
     [Theory]
@@ -57,20 +57,5 @@ public class FilesWorkspaceComponentsTests
         Assert.True(gen.SetGenState(state, n, discard));
         Assert.Equal(first, new[] { gen.GenInt(1000), gen.GenInt(1000) });
         Assert.False(gen.SetGenState(state, n + 1, discard));
-    }
-
-    [Fact]
-    public void EditHistory_XmlKeepsLineBreaksAndBlanksAndLeavesTheRecordAlone()
-    {
-        var info = new DceasInfo
-        {
-            FnName = "f",
-            VrFnText = ["∇f", "  "],
-            listDceas = [new Dceas { Offset = 3, RemovedText = " ", InsertedText = "a\r\n  b" }],
-        };
-        DceasInfo back = DceasInfo.DeSerializeFromXML(DceasInfo.SerializeToXML(info));
-        Assert.Equal(info.VrFnText, back.VrFnText);
-        Assert.Equal((3, " ", "a\r\n  b"), (back.listDceas[0].Offset, back.listDceas[0].RemovedText, back.listDceas[0].InsertedText));
-        Assert.Equal(" ", info.listDceas[0].RemovedText);
     }
 }

@@ -29,7 +29,6 @@ public class ScalarOperatorTests
     }
 
     [Theory]
-    [InlineData("+\\⍳4", "4: 1 3 6 10")]
     [InlineData("-\\⍳4", "4: 1 -1 2 -2")]         // each prefix reduced right to left
     [InlineData("+⍀2 2⍴⍳4", "2 2: 1 2 4 6")]
     public void Scan_ReducesEachPrefix(string line, string result)

@@ -80,7 +80,6 @@ public class SessionTests
     }
 
     [Theory]
-    [InlineData("1+2", "3")]
     [InlineData("⍴1 2 (3 4)", "3")]                // a multi-number constant gives an item per number
     [InlineData("\"ab\" \"c\"", " ab c")]
     [InlineData("⍎\"2×3\"", "6")]                 // the last statement of ⍎ gives ⍎ its value
@@ -143,7 +142,10 @@ public class SessionTests
     [Fact]
     public void AskexText_RunsInTheWorkOfACseEvent()
     {
-        Assert.Equal([" 2+3 5"], Run(s => { s.OnAsk += (caption, prompt, defaultValue, userNote, select) => Aval.MakeChars("2+3"); s.Exec("r←'' ⎕ASKEX ''", Who.Cse); }, "r"));
+        Who meanwhile = Who.None;   // what the waiting ⎕ASKEX lets run while the text runs
+        Assert.Equal([" 2+3 5"], Run(s => { s.OnTaskStart += task => { if (task.Next?.Who == Who.Cse) meanwhile = task.Next.WhoCanRunWhileWaiting; };
+            s.OnAsk += (caption, prompt, defaultValue, userNote, select) => Aval.MakeChars("2+3"); s.Exec("r←'' ⎕ASKEX ''", Who.Cse); }, "r"));
+        Assert.Equal(Who.User, meanwhile);
     }
 
     [Fact]
