@@ -101,6 +101,14 @@ namespace APL64R
             apl.aplLibraries = args.aplLibraries;
             apl.Apl64ConfigPath = args.Apl64ConfigPath;
             apl.AplA32CmdLineArgs = args.BrideTo32CmdLineArgs.ToString();
+            apl.CseTools.CseObjectOptions = args.cseObjectOptions;
+            apl.CseTools.DefaultCseInstanceOptions = args.cseInstanceOptions;
+            apl.SuppressValueTips = args.aplEditorOptions.SuppressValueTips;
+            apl.SortLocals = args.aplEditorOptions.FnEdSortLocals;
+            apl.WhiteSpaceLocals = args.aplEditorOptions.FnEdWhiteSpaceLocals;
+            // UcmdInitialize is cleared after use, so the same system state does not trigger a second initialization.
+            apl.InitializeUcmdFiles(((PortableAplSysState)args.aplSysState).UcmdInitialize);
+            ((PortableAplSysState)args.aplSysState).UcmdInitialize = false;
             apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
         }
 

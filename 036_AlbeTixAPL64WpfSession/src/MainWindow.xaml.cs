@@ -114,6 +114,9 @@ namespace AlbeTix.APL64WpfSession
             serviceRegistry.Register(builder => builder.RegisterType<AplSysState>().As<AlbeTix.Common.Session.IAplSysState>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.Cse.CseTools>().As<AlbeTix.Core.Interfaces.ICseTools>().SingleInstance());
+            serviceRegistry.Register(builder => builder.RegisterType<PfDefns>().As<AlbeTix.Common.Session.IPfDefns>().SingleInstance());
+            // ⎕PF resolves a new definition for each key it sets.
+            serviceRegistry.Register(builder => builder.RegisterType<PfDefn>().As<AlbeTix.Common.Session.IPfDefn>());
             var sessionVisibility = new AlbeTix.Common.Fakes.FakeSessionVisibility();
             serviceRegistry.Register<AlbeTix.Common.Session.ISessionVisibility>(sessionVisibility);
             var apl = new Apl(serviceRegistry)
@@ -443,7 +446,7 @@ namespace AlbeTix.APL64WpfSession
                 {
                     PriorVarName = type == SessionEditTypes.Variable ? name : null, apl = apl, ProductName = ProductName, aplSessionOptions = aplSessionOptions,
                     aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions, aplSysState = aplCmdLineArgs.aplSysState,
-                    editorAutosaveOptions = editorAutosaveOptions
+                    editorAutosaveOptions = editorAutosaveOptions, APLColorSet = APLColorSet
                 };
             // The editor loads the stored definition (a new function: its name as the header) and
             // then shows the given text, or the stuffing, in its place. It opens at the line (⎕EDIT:
@@ -452,7 +455,7 @@ namespace AlbeTix.APL64WpfSession
             return new UcAplFnEditor
             {
                 OnApl = OnApl, apl = apl, ProductName = ProductName,
-                aplFnInfo = new AplFnInfo { FnName = name, PriorFnName = name, FnStmts = fnText ?? name, FnLinesInfo = linesInfo ?? [FnLineInfo.Default],
+                aplFnInfo = new AplFnInfo { FnName = name, PriorFnName = name, FnStmts = fnText ?? name, FnLinesInfo = linesInfo ?? [new FnLineInfo()],
                     FnIndex = fnText == null ? -1 : caretPos == null ? line : (int)caretPos[0] },
                 caretColForExistingFn = caretPos == null ? 0 : (int)caretPos[1],
                 aplSessionOptions = aplSessionOptions, aplEditorOptions = aplEditorOptions, aplFindOptions = aplFindOptions,
