@@ -209,7 +209,7 @@ namespace AlbeTix.APL64WpfSession
             });
             if (aplSessionOptions.ShowNewSystemHighlightAtStartUp)
                 Loaded += (sender, e) => ShowSystemHighlightTopics(true);
-            // A workspace named on the command line is loaded as a typed )LOAD is.
+            // A workspace named on the command line is loaded by a )LOAD run for the user; the line is not echoed to the history.
             if (apl.aplSysState.WsToLoad.Length > 0)
                 OnApl.ExecAsync(")LOAD " + apl.aplSysState.WsToLoad, Who.User, null);
         }
@@ -474,7 +474,7 @@ namespace AlbeTix.APL64WpfSession
                     winStates = aplCmdLineArgs.winStates, winStateDesc = nameof(WinObjectSelector), objectSelectorFunctions = true, objectSelectorVariables = true
                 };
                 winObjectSelector.OnObjectSelectedEvent += (name, e) => OnApl.Edit((string)name, 0, false, false);
-                winObjectSelector.Closed += (sender, e) => winObjectSelector = null;
+                winObjectSelector.OnObjectSelectedDialogueClosedEvent += (sender, e) => winObjectSelector = null;
             }
             winObjectSelector.Show();
             winObjectSelector.Activate();
@@ -1252,7 +1252,7 @@ namespace AlbeTix.APL64WpfSession
             string path = aplSessionOptions.LocalDocumentationPath;
             systemHighlightTopics.SystemHighlightTopicColl = new(!Directory.Exists(path) ? [] : Directory.GetFiles(path, "*.xml")
                 .Select(file => AplSessionOptions.SystemHighlightTopic.DeSerializeFromXML(File.ReadAllText(file))).OrderBy(topic => topic.SystemHighlightNumber)
-                .Where(topic => !atStartup || topic.SystemHighlightIsNew));
+                .Where(topic => !atStartup || topic.SystemHighlightIsNew && topic.SystemHighlightDate > aplSessionOptions.MostRecentSystemHighLightsView));
             if (atStartup && systemHighlightTopics.SystemHighlightTopicColl.Count == 0)
                 return;
             new WinSystemHighlights
@@ -1277,7 +1277,9 @@ namespace AlbeTix.APL64WpfSession
         public void ShowHelpDocElt(TextEditor te)
         {
             string topic = OnApl.HelpTopic(te.Text, te.CaretOffset);
-            if (topic != null) ShowHelpDocElt(new HelpDocHistElt(topic, "", "", true), true, true);
+            // The topic reads "Kind{item}": the kind, upper-cased, names the document and the item is its bookmark.
+            if (topic != null) ShowHelpDocElt(new HelpDocHistElt(topic[..topic.IndexOf('{')].Trim().ToUpperInvariant(),
+                topic[(topic.IndexOf('{') + 1)..topic.LastIndexOf('}')], aplSessionOptions.LocalDocumentationPath, true), true, true);
         }
 
         /// <summary>Downloads the bytes at the url, within httpClientTimeout.</summary>

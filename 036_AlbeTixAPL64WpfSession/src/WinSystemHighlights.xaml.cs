@@ -150,6 +150,8 @@ public partial class WinSystemHighlights : Window, System.ComponentModel.INotify
             System.Diagnostics.Process process = new System.Diagnostics.Process();
             process.StartInfo = displaySystemHighlight; 
             process.Start();
+            // Only highlights dated after this view show at the next start-up.
+            aplSessionOptions.MostRecentSystemHighLightsView = DateTime.Now;
         }
         catch (Exception exMsg)
         {
