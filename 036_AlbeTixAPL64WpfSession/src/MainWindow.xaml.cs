@@ -209,6 +209,7 @@ namespace AlbeTix.APL64WpfSession
             });
             if (aplSessionOptions.ShowNewSystemHighlightAtStartUp)
                 Loaded += (sender, e) => ShowSystemHighlightTopics(true);
+            ReadMostRecentSessionLog();
             // A workspace named on the command line is loaded as a typed )LOAD is.
             if (apl.aplSysState.WsToLoad.Length > 0)
                 OnApl.ExecAsync(")LOAD " + apl.aplSysState.WsToLoad, Who.User, null);
@@ -253,12 +254,14 @@ namespace AlbeTix.APL64WpfSession
         }
 
         /// <summary>
-        /// A statement or output line goes to the statements and to the session history's text.
+        /// A statement or output line goes to the statements, to the session history's text and, while logging, to the
+        /// session log.
         /// </summary>
         private void EchoToHistory(AplStmt stmt)
         {
             aplStmts.AplStmtColl.Add(stmt);
             sessionHistory.APLTextEditor.AppendText(stmt.AplText + Environment.NewLine);
+            WriteSessionLog(stmt);
         }
 
         #endregion
