@@ -105,19 +105,8 @@ public class SqlTests : IDisposable
         List<string> output = Run("'#' ⎕SQLITE 'Create' '@'", "'@' ⎕SQLITE 'Open' 'Data Source=$'",
             "x←'@' ⎕SQLITE 'Exec' 'CREATE TABLE t (id INT, name TEXT)'", "'@' ⎕SQLITE 'ExecInsert' 't' '' (3 2⍴1 'a' 2 'b' 3 'c')",
             "r←'@' ⎕SQLITE 'ExecSelect' 'SELECT name FROM t ORDER BY id'", "∊'@' ⎕SQLITE 'GetRecord' r",
-            "∊'@' ⎕SQLITE 'GetRecords' r 5", "'@' ⎕SQLITE 'GetRecord' r", "'@' ⎕SQLITE 'Close'");
-        Assert.Equal([_name, "a", "bc"], output[..3]);
-        Assert.StartsWith("DOMAIN ERROR: Invalid Record Set Id: ", output[3]);
-    }
-
-    [Fact]
-    public void Sqlite_ResultSetPagedByTwoGivesEachRowOnceInOrder()
-    {
-        List<string> output = Run("'#' ⎕SQLITE 'Create' '@'", "'@' ⎕SQLITE 'Open' 'Data Source=$'",
-            "x←'@' ⎕SQLITE 'Exec' 'CREATE TABLE t (name TEXT)'", "'@' ⎕SQLITE 'ExecInsert' 't' '' (5 1⍴'abcde')",
-            "r←'@' ⎕SQLITE 'ExecSelect' 'SELECT name FROM t ORDER BY name'", "∊'@' ⎕SQLITE 'GetRecords' r 2",
-            "∊'@' ⎕SQLITE 'GetRecords' r 2", "∊'@' ⎕SQLITE 'GetRecords' r 2", "'@' ⎕SQLITE 'GetRecords' r 2", "'@' ⎕SQLITE 'Close'");
-        Assert.Equal([_name, "ab", "cd", "e"], output[..4]);
+            "∊'@' ⎕SQLITE 'GetRecords' r 1", "∊'@' ⎕SQLITE 'GetRecords' r 5", "'@' ⎕SQLITE 'GetRecord' r", "'@' ⎕SQLITE 'Close'");
+        Assert.Equal([_name, "a", "b", "c"], output[..4]);
         Assert.StartsWith("DOMAIN ERROR: Invalid Record Set Id: ", output[4]);
     }
 
