@@ -21,7 +21,10 @@ namespace AlbeTix.APL64WpfSession
         private void WriteSessionLog(AplStmt stmt)
         {
             if (!aplCmdLineArgs.aplSessionLogOptions.AplSessionLogCurrentlyLogging) return;
-            string message = sessionLog.Write(aplCmdLineArgs.aplSessionLogOptions, AplStmt.SerializeToXML(stmt));
+            string message;
+            // A statement that XML cannot carry (a control character) or a log that cannot be written is told, not logged.
+            try { message = sessionLog.Write(aplCmdLineArgs.aplSessionLogOptions, AplStmt.SerializeToXML(stmt)); }
+            catch (Exception ex) { message = ex.Message; }
             if (message.Length > 0)
                 Dispatcher.BeginInvoke(() => MessageBox.Show(this, message, ProductName, MessageBoxButton.OK, MessageBoxImage.Warning));
         }
@@ -33,8 +36,9 @@ namespace AlbeTix.APL64WpfSession
         private void ReadMostRecentSessionLog()
         {
             AplSessionLogOptions o = aplCmdLineArgs.aplSessionLogOptions;
+            if (!o.AplSessionLogImportMostRecentLogAtSessionStart) return;
             string file = AplSessionLog.GetMostRecentLogFile(o);
-            if (!o.AplSessionLogImportMostRecentLogAtSessionStart || file.Length == 0) return;
+            if (file.Length == 0) return;
             sessionLogImport = AplSessionLog.ReadEntries(file).Select(AplStmt.DeSerializeFromXML).Where(s => s.AplStmtType switch
             {
                 AplStmt.AplStmtTypes.Exec => o.AplSessionLogImportExecStmts,

@@ -1292,7 +1292,8 @@ namespace AlbeTix.APL64WpfSession
         public static async Task<byte[]> HttpClientGetByteArray(string url)
         {
             using HttpClient client = new HttpClient { Timeout = httpClientTimeout };
-            return await client.GetByteArrayAsync(url);
+            // Not on the caller's thread: HelpDocHistElt waits for the result on the UI thread.
+            return await client.GetByteArrayAsync(url).ConfigureAwait(false);
         }
 
         #endregion

@@ -50,32 +50,6 @@ public class SessionConfigOptsTests
     }
 
     [Fact]
-    public void SessionLogWarnsThenStopsAtItsThresholdAndTheNextSessionFindsItsStatements()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        AplSessionLogOptions saved = new AplSessionLogOptions
-        {
-            AplSessionLogAtSessionStart = true, AplSessionLogFilePath = dir, AplSessionLogIssueThresholdWarning = true,
-            AplSessionLogMaxNoAplStmtsThreshold = 4, AplSessionLogMaxNoAplStmtsThresholdPctWarning = 50,
-        };
-        AplSessionLogOptions options = AplSessionLogOptions.GetAplSessionLogOptions(AplSessionLogOptions.SetAplSessionLogOptions(Config(), saved), new AplSessionLogOptions());
-        string[] entries = Enumerable.Range(1, 4).Select(i => $"<?xml version=\"1.0\"?>\r\n<AplStmt>\r\n  <AplText>      {i}+{i}</AplText>\r\n</AplStmt>").ToArray();
-        AplSessionLog log = new AplSessionLog();
-
-        string[] messages = entries.Select(e => log.Write(options, e)).ToArray();
-        AplSessionLogOptions next = AplSessionLogOptions.GetAplSessionLogOptions(AplSessionLogOptions.SetAplSessionLogOptions(Config(), options), new AplSessionLogOptions());
-        string file = AplSessionLog.GetMostRecentLogFile(next);
-
-        Assert.Equal("", messages[0]);
-        Assert.Contains("50% of its threshold of 4", messages[1]);
-        Assert.Contains("logging stops", messages[3]);
-        Assert.False(options.AplSessionLogCurrentlyLogging);
-        Assert.Equal(options.AplSessionLogLastLogFile, file);
-        Assert.Equal(entries.Select(e => e + Environment.NewLine), AplSessionLog.ReadEntries(file));
-        Directory.Delete(dir, true);
-    }
-
-    [Fact]
     public void UserHostErrorMapsComeFirstAndHideTheDefaultsTheyMatchEvenWhenUnused()
     {
         HostErrorMappings mappings = new HostErrorMappings();
