@@ -14,8 +14,9 @@ Bootstrapper bootstrapper = new(aplLogger, registry, new FakeResourceLoader(), A
 ServiceLocator.SetInstance(registry);
 bootstrapper.RegisterPreStartUp([typeof(AlbeTix.XL.XLTools).Assembly, typeof(AlbeTix.CpcTools.CpcObject).Assembly, typeof(AlbeTix.WreTools.WreObject).Assembly]);
 bootstrapper.RegisterPluginsAndFeatures(null);
-registry.Register<IPfDefn>(new FakePfDefn());
-registry.Register<IPfDefns>(new PfDefns());
+// ⎕PF resolves a new definition for each key it sets, and adds it to the list the definitions hold.
+registry.Register(builder => builder.RegisterType<FakePfDefn>().As<IPfDefn>());
+registry.Register<IPfDefns>(new PfDefns { pfDefnsList = [] });
 registry.Register<IAplOutputBuffering>(new AplOutputBuffering());
 registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());

@@ -1,5 +1,7 @@
 using AlbeTix.Common;
+using AlbeTix.Common.Fakes;
 using AlbeTix.Common.Modularity;
+using AlbeTix.Common.Session;
 
 namespace BrideTo.Core.Tests;
 
@@ -44,5 +46,31 @@ public class QuadFnTests
     {
         string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b>t</b></a>' 0", "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)");
         Assert.Equal("3 3", output);
+    }
+
+    /// <summary>A host's ⎕PF services: one list of definitions, a new definition each time one is asked for.</summary>
+    private sealed class PfServices : IServiceLocator
+    {
+        readonly IPfDefns _defns = new PfDefns { pfDefnsList = [] };
+        public TService Resolve<TService>() => _defns is TService d ? d : typeof(TService) == typeof(IPfDefn) ? (TService)(object)new FakePfDefn() : default;
+        public void Register<TService>(object service) { }
+        public void RegisterAsTransient<TService>(object service) { }
+        public void RegisterAsSingleton<TService>(object service) { }
+        public void RegisterAsTransient<TService>(Type type) { }
+        public void RegisterAsSingleton<TService>(Type type) { }
+    }
+
+    /// <summary>⎕PF adds a new definition per key to the host's list, replaces a key's definition, lists and deletes.</summary>
+    [Fact]
+    public void QuadPF_DefinesReplacesListsAndDeletesKeys()
+    {
+        var services = new PfServices();
+        ServiceLocator.SetInstance(services);
+        var session = new SessToApl(new Apl(services));
+        var output = new List<string>();
+        session.OnOutput += (task, items) => output.AddRange(items.Select(o => o.Text));
+        foreach (string line in new[] { "⎕PF 1 'ab' 1", "⎕PF 2 'c' 0", "⎕PF 1 'd' 0", "⎕PF 0", "⎕PF ¯2", "⎕PF 0" })
+            session.Exec(line);
+        Assert.Equal(["2 c 0\r1 d 0", "1 d 0"], output.Where(o => o.Trim().Length > 0));
     }
 }
