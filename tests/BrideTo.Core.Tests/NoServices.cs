@@ -3,9 +3,9 @@ using AlbeTix.Common;
 namespace BrideTo.Core.Tests;
 
 /// <summary>The service locator SessToApl makes its colouring interpreter with: it holds no services.</summary>
-internal sealed class NoServices : IServiceLocator
+internal class NoServices : IServiceLocator
 {
-    public TService Resolve<TService>() => default;
+    public virtual TService Resolve<TService>() => default;
     public void Register<TService>(object service) { }
     public void RegisterAsTransient<TService>(object service) { }
     public void RegisterAsSingleton<TService>(object service) { }

@@ -49,15 +49,10 @@ public class QuadFnTests
     }
 
     /// <summary>A host's ⎕PF services: one list of definitions, a new definition each time one is asked for.</summary>
-    private sealed class PfServices : IServiceLocator
+    private sealed class PfServices : NoServices
     {
         readonly IPfDefns _defns = new PfDefns { pfDefnsList = [] };
-        public TService Resolve<TService>() => _defns is TService d ? d : typeof(TService) == typeof(IPfDefn) ? (TService)(object)new FakePfDefn() : default;
-        public void Register<TService>(object service) { }
-        public void RegisterAsTransient<TService>(object service) { }
-        public void RegisterAsSingleton<TService>(object service) { }
-        public void RegisterAsTransient<TService>(Type type) { }
-        public void RegisterAsSingleton<TService>(Type type) { }
+        public override TService Resolve<TService>() => _defns is TService d ? d : typeof(TService) == typeof(IPfDefn) ? (TService)(object)new FakePfDefn() : default;
     }
 
     /// <summary>⎕PF adds a new definition per key to the host's list, replaces a key's definition, lists and deletes.</summary>
