@@ -259,6 +259,18 @@ public class SessionTests
     }
 
     [Fact]
+    public void SinlCommand_WrapsTheLocalNamesToQuadPW()
+    {
+        string nl = Environment.NewLine;
+        List<string> output = Run(s =>
+        {
+            s.OnSuspend += () => ResumeReason.None;
+            s.Apl.DefineFuncEx("z←g;aaaaaaaa;bbbbbbbb;cccccccc;dddddddd\rz←1÷0", out _, out _, out _);
+        }, "g", "⎕PW←30", ")SINL");
+        Assert.Equal($"g[1]  aaaaaaaa  bbbbbbbb{nl}      cccccccc  dddddddd  z", output[1]);
+    }
+
+    [Fact]
     public void QuadErrorOnTheSessionLine_IsTheLinesErrorAndLeavesTheSuspendedFunction()
     {
         // ⎕ELX, set once f is suspended, is not run for it.

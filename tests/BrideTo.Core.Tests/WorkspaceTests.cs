@@ -148,5 +148,6 @@ public class WorkspaceTests
             File.Delete(path);
         }
         Assert.Throws<WsNotFound>(() => new WsMgr(NewApl()).Load(path, WsMgr.LoadOpts.NoLx, out _, out _, true));
+        Assert.Throws<WsNameError>(() => new WsMgr(NewApl()).Load(" ", WsMgr.LoadOpts.NoLx, out _, out _, true));
     }
 }

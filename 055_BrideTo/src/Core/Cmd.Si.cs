@@ -18,7 +18,7 @@ namespace BrideTo.Core
             else if (CmdName == "sinl")
             {
                 var builder = new SiBuilder(Apl);
-                output = builder.Build(SiMode.ShowNames, 0, 0, Apl.QuadPW);
+                output = builder.Build(SiMode.ShowNames, 0, 0, Apl.QuadPW, true);
             }
             else
             {

@@ -131,6 +131,8 @@ internal class WsMgr
     internal void Load(string path, LoadOpts opts, out SerVersion version, out string versionString, bool doLoad)
     {
         path = _apl.NormalizeWsName(path, true, false);
+        if (path.Length == 0)
+            throw new WsNameError("Name not specified");
         using (var stream = File.OpenRead(path))
         {
             if (!doLoad)
