@@ -140,6 +140,7 @@ public class FileFunctionTests : IDisposable
     [InlineData("Could not find file", "'@/none' ⎕XNTIE ¯1")]
     [InlineData("FILE NOT FOUND", "'@/none' ⎕CFTIE 1")]
     [InlineData("DOMAIN ERROR", "⎕MKDIR '@'")]                    // the folder is there already
+    [InlineData("The value cannot be an empty string", ")MKDIR")]  // no name: the host's error, as ⎕MKDIR ''
     [InlineData("LIBRARY NOT FOUND", "⎕XLIB '@/none/'")]
     public void FileFunction_ReportsTheErrorOfAMissingOrWrongFile(string expected, params string[] lines)
     {

@@ -511,6 +511,8 @@ namespace BrideTo.Core
         internal static void Dltb(ref Aval arg, bool pathcase)
         {
             var largelm = arg.Nelm;
+            // A string scalar (as the system commands pass) holds the whole path in one element.
+            if (arg.Type == DT.String) largelm = arg.GetString().Length;
 
             if (largelm == 0)
             {
