@@ -216,7 +216,8 @@ namespace BrideTo.Files
             IEnumerable<String> files;
             try 
             {
-                if (!pathcase) { files = Directory.EnumerateFiles(pathPat, findWhat); }
+                // Without pathcase names match in any case, also where the file system tells case.
+                if (!pathcase) { files = Directory.EnumerateFiles(pathPat, findWhat, new EnumerationOptions { MatchCasing = MatchCasing.CaseInsensitive }); }
                 else
                 {
                     EnumerationOptions skEnumerationOptions = new EnumerationOptions();

@@ -340,6 +340,11 @@ public class NativeFiles : AplFiles
 
         int tieNumber = t[0];
 
+        if (TieTable.FindTieByNumber(tieNumber) == 0)
+        {
+            throw new FileTieError();
+        }
+
         var file = (NativeFile)TieTable[tieNumber];
 
         if (file.ExFlag == ExFlag.Ext)

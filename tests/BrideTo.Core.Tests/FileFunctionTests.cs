@@ -108,6 +108,12 @@ public class FileFunctionTests : IDisposable
     }
 
     [Fact]
+    public void Flib_ListsTheComponentFilesOfAFolder()
+    {
+        Assert.Equal(["BOOK"], Run("'@/book' ⎕FCREATE 1", "⎕FLIB '@'"));
+    }
+
+    [Fact]
     public void Lib_ListsASavedWorkspaceUntilItIsDropped()
     {
         List<string> output = Run(")SAVE @/ws", ")LIB @", "x←⎕DROP '@/ws'", ")LIB @", "'end'");
@@ -138,6 +144,7 @@ public class FileFunctionTests : IDisposable
     [InlineData("FILE INDEX ERROR", "'@/f' ⎕XFCREATE 1", "⎕FREAD 1 1")]
     [InlineData("Could not find file", "'@/none' ⎕XFTIE 1")]      // a host error, shown by its message
     [InlineData("Could not find file", "'@/none' ⎕XNTIE ¯1")]
+    [InlineData("FILE TIE ERROR", "'@/f' ⎕NERASE ¯1")]             // no file tied to the number
     [InlineData("FILE NOT FOUND", "'@/none' ⎕CFTIE 1")]
     [InlineData("DOMAIN ERROR", "⎕MKDIR '@'")]                    // the folder is there already
     [InlineData("LIBRARY NOT FOUND", "⎕XLIB '@/none/'")]
