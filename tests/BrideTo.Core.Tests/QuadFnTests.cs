@@ -42,6 +42,12 @@ public class QuadFnTests
     }
 
     [Fact]
+    public void SsTake_TakesWholeFieldsFromTheFront()
+    {
+        Assert.Equal("/ab/cd", Run("2 ⎕SSTAKE '/ab/cd/e'"));
+    }
+
+    [Fact]
     public void Xml_DocumentTextEndsItsLinesWithCrLf()
     {
         string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b>t</b></a>' 0", "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)");

@@ -66,7 +66,7 @@ namespace BrideTo.Core
             int ni = SSTAKESUB2(del[ 0 ], rArg, 1 + lArg);
             if( ni < 0 )
                return rArg + new string(del[ 0 ], lArg + ni);
-            return rArg.Substring(0, ni - 1);
+            return rArg.Substring(0, ni);
          }
          else
          {
