@@ -48,6 +48,12 @@ public class QuadFnTests
     }
 
     [Fact]
+    public void IdList_ClassOneListsTheVariables()
+    {
+        Assert.Equal("X", Run("X←1 ⋄ ⎕IDLIST 1"));
+    }
+
+    [Fact]
     public void Xml_DocumentTextEndsItsLinesWithCrLf()
     {
         string output = TraceTests.Run("'d' ⎕XML 'DocParse' '<a><b>t</b></a>' 0", "x←⎕UCS ⎕XML 'GetXmlText' 'd'", "(+/x=13),(+/x=10)");

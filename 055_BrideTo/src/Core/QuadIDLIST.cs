@@ -61,7 +61,7 @@ partial class Quad
 		if ((w3[0] & 2) != 0) { includeFns = true; }
 		if ((w3[0] & 8) != 0) { includePose = true; }
 
-		string[] names = apl.SymTab.NameList(includeVars, includeFns, includePose, scope);
+		string[] names = apl.SymTab.NameList(includeFns, includeVars, includePose, scope);
 		var res = new List<string>();
 		foreach (string name in names)
 		{
