@@ -149,6 +149,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void EncloseWithAnEmptyAxis_EnclosesEachItemOfANestedArray()
+    {
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(⊂[⍬]1 (2 3))≡⊂¨1 (2 3)"));
+    }
+
+    [Fact]
     public void LogicalAnd_IsTheCaretAlone()
     {
         var apl = NewApl();

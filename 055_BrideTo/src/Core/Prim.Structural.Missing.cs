@@ -305,7 +305,12 @@ public partial class Prim
         int q = axis.Nelm;
         if (q == 0)
         {
-            return right;
+            // Each item is then a scalar: a simple array stays as it is, a nested one is ⊂¨R.
+            if (right.Type != DT.Aval) return right;
+            if (right.Nelm == 0) return Aval.MakeEmpty(right.Shape, new Aval(right.GetProto()));
+            Aval each = new Aval(DT.Aval, right.Shape);
+            for (int j = 0; j < right.Nelm; j++) each.UnPick(j, new Aval(right.Pick(j)));
+            return each;
         }
         int[] perm = new int[r];
         Array.Fill(perm, -1);
