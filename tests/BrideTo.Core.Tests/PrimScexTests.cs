@@ -148,10 +148,12 @@ public class PrimScexTests
         Assert.Equal(["1"], ControlStructureTests.Run([], "((2 2⍴10)⊤15 27)≡2 2 2⍴1 2 1 2 5 7 5 7"));
     }
 
-    [Fact]
-    public void EncloseWithAnEmptyAxis_EnclosesEachItemOfANestedArray()
+    [Theory]
+    [InlineData("(⊂[⍬]1 (2 3))≡⊂¨1 (2 3)")]           // no axis: each item enclosed
+    [InlineData("(⊂[2]2 2⍴1 'a' 4 5)≡(1 'a')(4 5)")]  // a row of a mixed matrix that is all numbers
+    public void EncloseWithAxis_GivesTheSubarraysAsItems(string line)
     {
-        Assert.Equal(["1"], ControlStructureTests.Run([], "(⊂[⍬]1 (2 3))≡⊂¨1 (2 3)"));
+        Assert.Equal(["1"], ControlStructureTests.Run([], line));
     }
 
     [Fact]

@@ -348,6 +348,8 @@ public partial class Prim
                 item = new Aval(t2.Type, inner);
                 MoveCs m = new MoveCs(t2, item);
                 for (int k = 0; k < innerNelm; k++) m.Move(j * innerNelm + k, k);
+                // A row of a mixed array may hold only simple scalars.
+                if (item.Type == DT.Aval) item.IpDemote();
             }
             zv[j] = item;
         }
