@@ -129,6 +129,7 @@ public class ParserTests
     [InlineData(new[] { "1+2 ⍝ a comment" }, new[] { "3" })]
     [InlineData(new[] { "1+2 ⋄ 3×4" }, new[] { "3", "12" })]
     [InlineData(new[] { "a←1 2 3", "a[2]←9", "a" }, new[] { "1 9 3" })]          // indexed assignment
+    [InlineData(new[] { "a←(1 2)(3 4)", "a[1 2]←5 6", "a≡5 6" }, new[] { "1" })]  // a nested array given only simple items becomes simple
     [InlineData(new[] { "a←1 2 3", "a+←1", "a[1]×←10", "a" }, new[] { "20 3 4" })] // modified, modified indexed
     [InlineData(new[] { "x←1 2 3 4 5", "((x>3)/x)←0", "(2↑x)←9", "x" }, new[] { "9 9 3 0 0" })]  // selective assignment
     [InlineData(new[] { "z←1 (2 3) 4", "((2 1)⊃z)←9", "z" }, new[] { " 1  9 3  4" })]

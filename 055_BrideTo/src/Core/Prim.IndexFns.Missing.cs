@@ -58,6 +58,11 @@ namespace BrideTo.Core
             Aval item = single ? value.Pick(0) : null;
             int k = 0;
             Walk(root.Shape, pos, to => root.UnPick(to, single ? item : value.Pick(k++)));
+            // Simple values put into a nested array may leave it with only simple scalars.
+            if (root.Type == DT.Aval)
+            {
+                root.IpDemote();
+            }
         }
 
         /// <summary>
