@@ -305,7 +305,12 @@ public partial class Prim
         int q = axis.Nelm;
         if (q == 0)
         {
-            return right;
+            // Each item is then a scalar: a simple array stays as it is, a nested one is ⊂¨R.
+            if (right.Type != DT.Aval) return right;
+            if (right.Nelm == 0) return Aval.MakeEmpty(right.Shape, new Aval(right.GetProto()));
+            Aval each = new Aval(DT.Aval, right.Shape);
+            for (int j = 0; j < right.Nelm; j++) each.UnPick(j, new Aval(right.Pick(j)));
+            return each;
         }
         int[] perm = new int[r];
         Array.Fill(perm, -1);
@@ -343,6 +348,8 @@ public partial class Prim
                 item = new Aval(t2.Type, inner);
                 MoveCs m = new MoveCs(t2, item);
                 for (int k = 0; k < innerNelm; k++) m.Move(j * innerNelm + k, k);
+                // A row of a mixed array may hold only simple scalars.
+                if (item.Type == DT.Aval) item.IpDemote();
             }
             zv[j] = item;
         }
