@@ -57,6 +57,18 @@ public class ControlStructureTests
         Assert.Equal([expected], Run(fns, line).Select(o => o.Split('\r')[0]));
     }
 
+    [Fact]
+    public void ForWithSeveralNamesOutsideParentheses_IsASyntaxError()
+    {
+        Assert.Equal(["SYNTAX ERROR", "3"], Run([], ":For a b :In ⊂1 2 ⋄ a ⋄ :EndFor", ":For (a b) :In ⊂1 2 ⋄ a+b ⋄ :EndFor").Select(o => o.Split('\r')[0]));
+    }
+
+    [Fact]
+    public void QuadFx_TakesAnEmptyLineBetweenLinesWithOtherCharacters()
+    {
+        Assert.Equal("f|6", TraceTests.Run("⎕FX 'R←f X' '' 'R←X×2'", "f 3"));
+    }
+
     [Theory]
     [InlineData("g", new[] { "caught" })]        // the caller's :Try catches the error f signals
     [InlineData("h", new[] { "fin", "boo" })]    // :Finally runs, then the error goes on

@@ -118,11 +118,13 @@ namespace BrideTo.Core
 							// itself produce XCSFOR as the first code, and ptw.vvp is left as the
 							// walk leaves it.
 							Walk(IA.NONE, a.x2);
+							if (codes[0].X != X.XCSFOR) throw Syntax(a); // several names without parentheses make a strand
 							Debug.Assert(codes[0].X == X.XCSFOR);
 							break;
 
 						case KW.FOREACH:
 							Walk(IA.NONE, a.x2);
+							if (codes[0].X != X.XCSFOREACH) throw Syntax(a); // several names without parentheses make a strand
 							Debug.Assert(codes[0].X == X.XCSFOREACH);
 							break;
 
