@@ -225,7 +225,9 @@ partial class Code
         internal Code? FindLastPrefixCode()
         {
             Code? code = NextCode;
-            if (code != null && code.IsPrefixOrPersist)
+            // A statement without code of its own (a label alone) leads straight to the next
+            // statement's code, which is not its prefix.
+            if (code != null && code.IsPrefixOrPersist && code.StmtIndex == StmtIndex)
             {
                 Code? next;
                 // Moves forward only through adjacent prefix or persist codes of this statement
