@@ -88,6 +88,15 @@ public class ControlStructureTests
     }
 
     [Fact]
+    public void TryAll_GoesOnAfterEndTryAllOnAnError()
+    {
+        // Run on a task: the error used to send the function back to :TryAll for ever.
+        var run = Task.Run(() => Run(["z←f a;i\rz←⍬\r:For i :In a\r:TryAll\rz,←÷i\r:EndTryAll\rz,←9\r:EndFor"], "x←f 1 0 2", "x"));
+        Assert.True(run.Wait(10000));
+        Assert.Equal(["1 9 9 0.5 9"], run.Result);
+    }
+
+    [Fact]
     public void MonitoredFunction_CountsTheRunsOfItsLines()
     {
         string[] fns = ["z←f n;i\rz←0\r:For i :In ⍳n\rz←z+i\r:EndFor"];

@@ -214,7 +214,7 @@ public partial class Apl
         FnNode toNode = nodes?[to];
         int depth = toNode == null ? 0 : toNode.Depth;
         // The first statement of a :For, :Try, :Finally or :Select block is run before its frame is pushed.
-        if (toNode != null && toNode.FirstStmt == stmt && (toNode.Flags & FnNodeFlags.nfTypeMask) is FnNodeFlags.ntFor
+        if (toNode != null && toNode.PopCount > 0 && toNode.FirstStmt == stmt && (toNode.Flags & FnNodeFlags.nfTypeMask) is FnNodeFlags.ntFor
                 or FnNodeFlags.ntTry or FnNodeFlags.ntFinal or FnNodeFlags.ntSel)
             depth--;
         PopFramesTo(si, depth);
@@ -297,5 +297,13 @@ public partial class Apl
         while (StackIndex > Si.PrevVs)
             PopFree();
         BranchTo(EsAllow.denyPushES, false, stmt, null);
+        // A :TryAll statement is its own catch: it goes on at the XCSFALSE after its XCSTRUE, which branches to :EndTryAll.
+        if ((Si.Block.Nodes[Si.Block.Stmts[stmt].NodeIndex].Flags & FnNodeFlags.nfTryAll) == 0)
+            return;
+        if (Si.Block.Stmts[stmt].NextCode == null)
+            ParseAndEmit(false, stmt);
+        for (Code code = Si.Block.Stmts[stmt].GetExecCode(); code?.StmtIndex == stmt; code = code.NextCode)
+            if (code.X == X.XCSTRUE)
+                CurrCode = code;
     }
 }

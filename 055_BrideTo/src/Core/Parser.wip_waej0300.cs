@@ -140,7 +140,7 @@ namespace BrideTo.Core
 							Walk(IA.NONE, a.x2);
 							Emit(new Code.XCSTRY());
 							Emit(new Code.XCSTRUE());
-							Emit(new Code.XNOP());
+							Emit(new Code.XCSFALSE());
 							Emit(new Code.XCSBTF());
 							Emit(new Code.XNOP());
 							ptw.vvp -= 1;
@@ -321,11 +321,11 @@ namespace BrideTo.Core
 							}
 							break;
 
-						// Without an expression TRYALL emits only XCSTRUE, XNOP and XCSBTF; XCSTRY
+						// Without an expression TRYALL emits only XCSTRUE, XCSFALSE and XCSBTF; XCSTRY
 						// is not emitted here.
 						case KW.TRYALL:
 							Emit(new Code.XCSTRUE());
-							Emit(new Code.XNOP());
+							Emit(new Code.XCSFALSE());
 							Emit(new Code.XCSBTF());
 							break;
 
