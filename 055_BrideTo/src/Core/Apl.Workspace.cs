@@ -121,6 +121,8 @@ public partial class Apl
     /// <summary>The state indicator of a workspace read from a file, until it is taken over.</summary>
     private Si loadedSi;
 
+    internal Si LoadedSi => loadedSi;
+
     /// <summary>The state indicator a workspace keeps: the frames from the topmost suspended one down, or null.</summary>
     private Si SuspendedSi()
     {

@@ -163,6 +163,10 @@ internal class WsMgr
         Apl ws;
         using (var stream = File.OpenRead(_apl.NormalizeWsName(words[0], true, false)))
             ws = Read(stream, _ => _apl, out _, out _);
+        // A name localized in the saved state indicator gets back its value outside the functions, as )LOAD gives it.
+        for (Si si = ws.LoadedSi; si != null; si = si.PrevSi)
+            foreach (var def in si.Locs ?? [])
+                def?.UnLocalize(ws);
         var names = words.Length > 1 ? words[1..] : ws.SymTab.Table.Keys.ToArray();
         var notFound = new List<string>();
         var notCopied = new List<string>();
