@@ -392,6 +392,8 @@ internal class Fmt {
                 throw new RankError();
             if (left.Nelm == 0)
                 throw new LengthError();
+            if (right.IsCharOrZc() && right.Nelm != 0)
+                throw new DomainError();
             var lvals = left.AsInt();
             ec = lvals.Length;
             // A single number n means (0 n): width computed from the data, with n decimals.

@@ -86,6 +86,7 @@ public class SessionTests
     [InlineData("'a' 2", "a 2")]                    // a number is one blank from its neighbour
     [InlineData("(1 2)(3 4)", " 1 2  3 4")]         // numeric vectors two blanks apart
     [InlineData("2 2⍴'ab' 1 2 (3 4)", " ab    1\r  2  3 4")] // a mixed column is right-aligned
+    [InlineData("5 2⍕'abc'", "DOMAIN ERROR\r      5 2⍕'abc'\r         ∧")]   // dyadic ⍕ formats numbers only
     public void Expression_ShowsItsValue(string line, string expected)
     {
         Assert.Equal([expected], Run(line));
