@@ -3047,7 +3047,8 @@ internal class Fmt {
     /// </summary>
     private bool efmt(double x, char[] sink, int isink, FmtCs xFmtCs, DpMode dpMode) {
         var width = xFmtCs.width;
-        var num2 = Math.Abs(xFmtCs.sdigits);
+        // convfdt makes the digits as a long, which holds 18 of them at most.
+        var num2 = Math.Min(Math.Abs(xFmtCs.sdigits), 18);
         var zf = false;
         if (x < 0.0) {
             zf = true;

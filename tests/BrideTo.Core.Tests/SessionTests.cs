@@ -87,6 +87,7 @@ public class SessionTests
     [InlineData("(1 2)(3 4)", " 1 2  3 4")]         // numeric vectors two blanks apart
     [InlineData("2 2⍴'ab' 1 2 (3 4)", " ab    1\r  2  3 4")] // a mixed column is right-aligned
     [InlineData("5 2⍕'abc'", "DOMAIN ERROR\r      5 2⍕'abc'\r         ∧")]   // dyadic ⍕ formats numbers only
+    [InlineData("0 ¯19⍕9.5", "  9.50000000000000000E0")]    // E format shows 18 digits at most
     public void Expression_ShowsItsValue(string line, string expected)
     {
         Assert.Equal([expected], Run(line));
