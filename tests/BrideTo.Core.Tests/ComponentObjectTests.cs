@@ -122,6 +122,7 @@ public class ComponentObjectTests
     {
         var apl = NewApl();
         Quad.SKD(apl, S("d1"), S("Create"));
+        Assert.Equal([0, 2], Quad.SKD(apl, S("d1"), S("ToArray")).Shape);   // an empty instance is 0 by 2
         Quad.SKD(apl, S("d1"), V("Add", "k", new Aval(new[] { 1, 2 })));
         Assert.Equal(1, Quad.SKD(apl, S("d1"), V("TryAdd", "j", 3)).GetInt());
         Assert.Equal(0, Quad.SKD(apl, S("d1"), V("TryAdd", "j", 4)).GetInt());

@@ -396,6 +396,8 @@ namespace BrideTo.Core.Skd {
 								outeach.IpDemote();
 								outVal.UnPick(i, outeach);
 							}
+							// An empty instance gives the pair prototype, so the result is 0 by 2.
+							if (outVal.Nelm == 0) outVal.SetProto(KeyValuePairToAval(new(string.Empty, Aval.MakeChars(string.Empty))));
 							outVal.IpDemote();
 							// Each row is a demoted key/value pair, and disclosing the vector of
 							// pairs turns it into an n by 2 result.
@@ -513,6 +515,7 @@ namespace BrideTo.Core.Skd {
 							for (int i = 0; i < skdInstance.DictSkdInstance.Count; ++i) {
 								outVal.UnPick(i, skdInstance.DictSkdInstance.ElementAt(i).Value);
 							}
+							if (outVal.Nelm == 0) outVal.SetProto(Aval.MakeChars(string.Empty));
 							retVal = outVal;
 							break;
 						case "FROMFILE":
