@@ -220,6 +220,8 @@ namespace BrideTo.Core
                     }
                     catch (Exception e)
                     {
+                        if (e is AplError)
+                            throw;
                         throw new GenericError("⎕PROFILE ERROR: " + e.Message);
                     }
 
