@@ -143,6 +143,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void Residue_OfAQuotientWithinToleranceOfAWholeNumber_IsZero()
+    {
+        Assert.Equal(["0 0 0 0"], ControlStructureTests.Run([], "(0.1|0.3 0.7),(1.1|33),3|8.999999999999998"));
+    }
+
+    [Fact]
     public void Encode_ByAMatrixOfRadixColumns_GivesAColumnForEach()
     {
         Assert.Equal(["1"], ControlStructureTests.Run([], "((2 2⍴10)⊤15 27)≡2 2 2⍴1 2 1 2 5 7 5 7"));

@@ -62,6 +62,8 @@ public partial class Prim
         // residue.
         if (apl.Comp(left, right) == 0)
             return 0;
+        // A quotient within tolerance of a whole number gives 0, as resfff does (3|8.999999999999998).
+        if (BrideTo.Data.Num.qctcomp(System.Math.Round(right / left), right / left, apl.QuadCT) == 0) return 0;
         // Floored remainder: for left 3 and right 7.5, 7.5 - 3*2 = 1.5.
         double result = right - (double)left * System.Math.Floor(right / left);
 
@@ -118,6 +120,8 @@ public partial class Prim
         {
             return 0;
         }
+        // A quotient within tolerance of a whole number gives 0, as resfff does (1.1|33).
+        if (BrideTo.Data.Num.qctcomp(System.Math.Round(right / left), right / left, apl.QuadCT) == 0) return 0;
 
         // Integer right divided by a double left is floating division, so Floor sees the
         // fractional quotient.
@@ -146,6 +150,8 @@ public partial class Prim
             return right;
         if (BrideTo.Data.Num.qctcomp(left, right, ct) == 0)
             return 0;
+        // A quotient within tolerance of a whole number gives 0, as resfff does (0.1|0.3).
+        if (BrideTo.Data.Num.qctcomp(System.Math.Round(right / left), right / left, ct) == 0) return 0;
         double result = right - left * System.Math.Floor(right / left);
 
         // A residue within tolerance returns 0 straight away, before the sign step and the result
