@@ -28,6 +28,7 @@ public class TraceTests
     // a watchpoint stops after the assignment whose test is true; a false test lets the function run
     [InlineData("F[2]|7", "⎕WATCHPOINTS←2 2⍴'G' 'G>50' 'G' 'G>5'", "F 3", "G")]
     [InlineData("14|7 14", "⎕WATCHPOINTS←1 2⍴'G' 'G>50'", "F 3", "G H")]
+    [InlineData("14", "⎕WATCHPOINTS←1 2⍴'G' '''a'''", "F 3")]          // a test that is not a number is not 1
     [InlineData("DOMAIN ERROR|      ÷0|      ∧", "⎕WATCHPOINTS←1 2⍴'G' '÷0'", "F 3")]
     public void FunctionLinesAreTracedStoppedAndWatched(string expected, params string[] lines)
     {

@@ -48,7 +48,7 @@ namespace BrideTo.Core
             {
                 // The value is not released: a test's scalar result may be one of the shared constants.
                 Aval value = apl.PopKeep();
-                bool stop = value?.Nelm == 1 && value.GetDouble() == 1;
+                bool stop = value?.Nelm == 1 && value.IsNum() && value.GetDouble() == 1;
                 apl.CurrCode = assignment;
                 if (stop)
                 {
