@@ -110,6 +110,12 @@ public class WorkspaceTests
     }
 
     [Fact]
+    public void Clear_GivesTheRandomLinkOfAClearWorkspace()
+    {
+        Assert.Equal(["16807"], Session("X←?100", ")CLEAR", "⎕RL"));
+    }
+
+    [Fact]
     public void SaveIntoAMissingFolder_GivesAFileErrorAndKeepsTheWsid()
     {
         string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}", "w");

@@ -246,6 +246,8 @@ internal class WsMgr
             sym.Def.ReleaseRef();
         _apl.TakeWorkspace(new Apl(_apl.ServiceLocator));
         _apl.WsName = "";
+        // ⎕RL is a setting of the workspace too: a clear one starts the generator afresh.
+        _apl.PseudorandomGen = new PseudorandomNumGen();
     }
 
     internal static Apl Read(string path) => Read(path, out _);
