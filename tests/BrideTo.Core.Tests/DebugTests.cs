@@ -37,6 +37,8 @@ public class DebugTests
     [InlineData("F[2]|K[2]|2|15|", "K 3", "StepOutOfFunction", "⎕LC", "→⎕LC", "⎕LC")]
     // → at the line a watchpoint stopped in goes on after the assignment: G is not assigned again
     [InlineData("F[2]|F[2]|14|", "⎕WATCHPOINTS←1 2⍴'G' 'G>5'", "F 3", "→⎕LC", "→⎕LC", "⎕LC")]
+    // a step after a watchpoint stop on a :For's variable stops before the loop's first line
+    [InlineData("L|L[1]|L[2]|2|5|", "⎕FX 'R←L X' ':For G :In X' 'R←G' ':EndFor'", "⎕WATCHPOINTS←1 2⍴'G' '1'", "L 5", "StepToNextLine", "⎕LC", "Run", "⎕LC")]
     public void StoppedFunction_IsSuspendedAndGoesOnByBranchOrStep(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));

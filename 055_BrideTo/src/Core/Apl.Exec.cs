@@ -160,6 +160,8 @@ namespace BrideTo.Core
                 // The flag may still be up from queueing the task that runs this.
                 ExPending = false;
                 ExRunning = true;
+                // Going on after a watchpoint's assignment (not at a statement's leader), a debugger step may end at the code after it.
+                if (ExState.check.HasFlag(ExCheckFlags.Step) && !CurrCode.IsLeader) CheckStep();
                 try
                 {
                     while (true)
