@@ -93,4 +93,13 @@ public class CpcTests
         Assert.Equal(3.5, type.GetMethod("Total").Invoke(component, [Path.Combine(dir, "t.xlsx")]));
         Directory.Delete(dir, true);
     }
+
+    // An unknown property name is ⎕WRE's own DOMAIN ERROR.
+    [Fact]
+    public void WreNamesItselfForAnUnknownProperty()
+    {
+        var (s, _) = Start();
+        var e = Assert.ThrowsAny<Exception>(() => Exec(s, "'PropValue' ⎕WRE 'Nope'"));
+        Assert.StartsWith("DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE", e.Message);
+    }
 }

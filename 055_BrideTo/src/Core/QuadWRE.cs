@@ -396,7 +396,7 @@ namespace BrideTo.Core
                                 return Aval.MakeChars(setStrVal, true);
 
                         default:
-                            throw new DomainError($"⎕CPC: Action {action}: Property Name: {value} not recognized");
+                            throw new DomainError($"⎕WRE: Action {action}: Property Name: {value} not recognized");
                     }
 
                 default:
