@@ -94,12 +94,23 @@ public class CpcTests
         Directory.Delete(dir, true);
     }
 
-    // An unknown property name is ⎕WRE's own DOMAIN ERROR.
-    [Fact]
-    public void WreNamesItselfForAnUnknownProperty()
+    // An unknown property name or base target path is ⎕WRE's own DOMAIN ERROR.
+    [Theory]
+    [InlineData("'PropValue' ⎕WRE 'Nope'", "DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE")]
+    [InlineData("'PropValue' ⎕WRE 'ADDNLAPPFILES' (1 5⍴'x' 0 'Bad' '' 0)", "DOMAIN ERROR: ⎕WRE: Base Target Path: Bad")]
+    public void WreNamesItselfForAnUnknownProperty(string line, string expected)
     {
         var (s, _) = Start();
-        var e = Assert.ThrowsAny<Exception>(() => Exec(s, "'PropValue' ⎕WRE 'Nope'"));
-        Assert.StartsWith("DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE", e.Message);
+        var e = Assert.ThrowsAny<Exception>(() => Exec(s, line));
+        Assert.StartsWith(expected, e.Message);
+    }
+
+    // With no additional files the list is an empty 0×5 matrix.
+    [Fact]
+    public void CpcAddnlAppFilesStartsAsAnEmptyMatrix()
+    {
+        var (s, _) = Start();
+        Exec(s, "'New' ⎕CPC ''");
+        Assert.Equal(new[] { 0, 5 }, Exec(s, "⍴'PropValue' ⎕CPC 'ADDNLAPPFILES'").AsInt());
     }
 }

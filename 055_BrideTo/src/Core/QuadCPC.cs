@@ -403,6 +403,7 @@ namespace BrideTo.Core
             // 3 - Subfolder
             // 4 - Overwrite
 
+            if (addnlAppFiles.Count == 0) return Aval.MakeEmpty([0, 5], Aval.MakeChars("")); // an empty list holds its prototype, an empty path
             Aval av = new(DT.NESTED, [addnlAppFiles.Count, 5]);
 
             for (int i = 0; i < addnlAppFiles.Count; i++)

@@ -93,7 +93,7 @@ namespace BrideTo.Core
                         addnlAppFile.RuntimeBaseTargetPath = AddnlAppFile.RuntimeBaseTargetPaths.UserPath;
                         break;
                     default:
-                        throw new DomainError("⎕CPC: Base Target Path: " + aplAddnlAppFile.Pick(2).GetString() + " not recognized");
+                        throw new DomainError("⎕WRE: Base Target Path: " + aplAddnlAppFile.Pick(2).GetString() + " not recognized");
                 }
 
                 addnlAppFile.AddnAppFileTargetPath = aplAddnlAppFile.Pick(3).GetString();
