@@ -94,10 +94,11 @@ public class CpcTests
         Directory.Delete(dir, true);
     }
 
-    // An unknown property name or base target path is ⎕WRE's own DOMAIN ERROR.
+    // An unknown property name, base target path or output type is ⎕WRE's own DOMAIN ERROR, naming what it was given.
     [Theory]
     [InlineData("'PropValue' ⎕WRE 'Nope'", "DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE")]
     [InlineData("'PropValue' ⎕WRE 'ADDNLAPPFILES' (1 5⍴'x' 0 'Bad' '' 0)", "DOMAIN ERROR: ⎕WRE: Base Target Path: Bad")]
+    [InlineData("'PropValue' ⎕WRE 'WREOUTTYPE' 'Nope'", "DOMAIN ERROR: ⎕WRE:PropValue Action: WRE Output Type Nope not")]
     public void WreNamesItselfForAnUnknownProperty(string line, string expected)
     {
         var (s, _) = Start();

@@ -421,7 +421,7 @@ namespace BrideTo.Core
                     return AlbeTix.Core.Interfaces.WreOutputTypes.SingleFileWithoutNetRuntime;
                 default:
                     throw new DomainError(
-                        $"⎕WRE:PropValue Action: WRE Output Type {aplWreOutputType} not recognized");
+                        $"⎕WRE:PropValue Action: WRE Output Type {wreOutputType} not recognized");
             }
         }
     }
