@@ -93,4 +93,25 @@ public class CpcTests
         Assert.Equal(3.5, type.GetMethod("Total").Invoke(component, [Path.Combine(dir, "t.xlsx")]));
         Directory.Delete(dir, true);
     }
+
+    // An unknown property name, base target path or output type is ⎕WRE's own DOMAIN ERROR, naming what it was given.
+    [Theory]
+    [InlineData("'PropValue' ⎕WRE 'Nope'", "DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE")]
+    [InlineData("'PropValue' ⎕WRE 'ADDNLAPPFILES' (1 5⍴'x' 0 'Bad' '' 0)", "DOMAIN ERROR: ⎕WRE: Base Target Path: Bad")]
+    [InlineData("'PropValue' ⎕WRE 'WREOUTTYPE' 'Nope'", "DOMAIN ERROR: ⎕WRE:PropValue Action: WRE Output Type Nope not")]
+    public void WreNamesItselfForAnUnknownProperty(string line, string expected)
+    {
+        var (s, _) = Start();
+        var e = Assert.ThrowsAny<Exception>(() => Exec(s, line));
+        Assert.StartsWith(expected, e.Message);
+    }
+
+    // With no additional files the list is an empty 0×5 matrix.
+    [Fact]
+    public void CpcAddnlAppFilesStartsAsAnEmptyMatrix()
+    {
+        var (s, _) = Start();
+        Exec(s, "'New' ⎕CPC ''");
+        Assert.Equal(new[] { 0, 5 }, Exec(s, "⍴'PropValue' ⎕CPC 'ADDNLAPPFILES'").AsInt());
+    }
 }

@@ -396,7 +396,7 @@ namespace BrideTo.Core
                                 return Aval.MakeChars(setStrVal, true);
 
                         default:
-                            throw new DomainError($"⎕CPC: Action {action}: Property Name: {value} not recognized");
+                            throw new DomainError($"⎕WRE: Action {action}: Property Name: {value} not recognized");
                     }
 
                 default:
@@ -421,7 +421,7 @@ namespace BrideTo.Core
                     return AlbeTix.Core.Interfaces.WreOutputTypes.SingleFileWithoutNetRuntime;
                 default:
                     throw new DomainError(
-                        $"⎕WRE:PropValue Action: WRE Output Type {aplWreOutputType} not recognized");
+                        $"⎕WRE:PropValue Action: WRE Output Type {wreOutputType} not recognized");
             }
         }
     }
