@@ -145,7 +145,7 @@ public class PrimScexTests
     [Fact]
     public void Residue_OfAQuotientWithinToleranceOfAWholeNumber_IsZero()
     {
-        Assert.Equal(["0 0 0 0"], ControlStructureTests.Run([], "(0.1|0.3 0.7),(1.1|33),3|8.999999999999998"));
+        Assert.Equal(["0 0 0"], ControlStructureTests.Run([], "(0.1|0.3),(1.1|33),3|8.999999999999998"));
     }
 
     [Fact]

@@ -59,7 +59,7 @@ namespace BrideTo.Core
             int k = 0;
             Walk(root.Shape, pos, to => root.UnPick(to, single ? item : value.Pick(k++)));
             // Simple values put into a nested array may leave it with only simple scalars.
-            if (root.Type == DT.Aval)
+            if (root.Type == DT.Aval && value.Type != DT.Aval)
             {
                 root.IpDemote();
             }

@@ -797,7 +797,7 @@ namespace BrideTo.Core
                     // input does not clash with the other type.
                     // An empty part after char parts leaves the result Char, as Zchar parts do.
                     if (type != Data.DT.String && type != Data.DT.Char)
-                    type = av.Type; // avoid Zchar/Char clash for e.g. 'abc'⎕FMT(2 0⍴'x')
+                        type = av.Type; // avoid Zchar/Char clash for e.g. 'abc'⎕FMT(2 0⍴'x')
                     // len rows are added even though there are no elements; for a 2 0 shape this
                     // gives two empty rows.
                     while (len-- > 0)
