@@ -36,6 +36,7 @@ public class ControlStructureTests
     [InlineData("z←f a;i\rz←0\r:For i :In ⍳a\r:If 2|i\r:Continue\r:EndIf\rz←z+i\r:EndFor", "x←f 5", "6")]
     [InlineData("z←f a\r→L\rz←1\r→0\rL:z←a×2", "x←f 4", "8")]                                          // a label
     [InlineData("z←f a\rz←a\r→(a>2)/L\rz←0\rL:", "x←f 1", "0")]                                         // a label alone on the last line
+    [InlineData("z←f a;i\rz←⍬\r:For i :In ⍳a\rz,←10×i\r:EndFor", "x←f 3", "10 20 30")]                  // ,← appends integers in place
     public void ControlStructure_InAFunction_GivesItsResult(string fn, string line, string expected)
     {
         Assert.Equal([expected], Run([fn], line, "x"));

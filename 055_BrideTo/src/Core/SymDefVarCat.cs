@@ -57,7 +57,8 @@ internal class SymDefVarCat : SymDefVar
                 var n = NextBufferSize(newSize);
                 value.Resize(n);
             }
-            Array.Copy(rarg.ZcValues!, 0, value.ZcValues!, oldSize, rargSize);
+            // DT.Int32 values are held in IntValues (ZcValues is the byte array of DT.Zc).
+            Array.Copy(rarg.IntValues!, 0, value.IntValues!, oldSize, rargSize);
             // Nelm and the vector's single dimension must stay equal; the capacity beyond them is
             // unused slack.
             value.Nelm = value.Shape[0] = newSize;
