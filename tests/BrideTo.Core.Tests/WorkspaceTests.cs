@@ -92,7 +92,7 @@ public class WorkspaceTests
         }
     }
 
-    /// <summary>)COPY of a workspace saved with a function suspended takes the names' values outside the function.</summary>
+    /// <summary>)COPY of a workspace saved with a function suspended (its localised ⎕RL saved too) takes the names' values outside the function.</summary>
     [Fact]
     public void CopyFromWorkspaceWithSuspendedFunction_TakesGlobalValuesNotLocals()
     {
@@ -100,7 +100,7 @@ public class WorkspaceTests
         try
         {
             List<string> output = SessionTests.Run(null, s => { s.Apl.aplSysState = new PortableAplSysState(); s.OnSuspend += () => ResumeReason.None; },
-                "L←1", "⎕FX 'H X;L' 'L←5' '÷0'", "H 2", $")SAVE {path}", ")CLEAR", $")COPY {path}", "L", "⎕NC 'X'");
+                "L←1", "⎕FX 'H X;L;⎕RL' 'L←5' '÷0'", "H 2", $")SAVE {path}", ")CLEAR", $")COPY {path}", "L", "⎕NC 'X'");
             Assert.Equal(["1", "3"], output[^2..]);   // X, H's argument, is not copied (3: no value)
         }
         finally
