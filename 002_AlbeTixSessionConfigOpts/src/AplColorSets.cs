@@ -129,7 +129,7 @@ namespace AlbeTix.SessionConfigOpts
             // default scheme are dropped.
             aplColorSetDefault.ColorSpecColl = AplColorSet.GetDefaultColorSpecColl();
 
-            aplColorSets.ColorSetColl.RemoveAt(0);
+            aplColorSets.ColorSetColl.Remove(aplColorSetDefault);
             aplColorSets.ColorSetColl.Insert(0, aplColorSetDefault);
 
             return aplColorSets;
