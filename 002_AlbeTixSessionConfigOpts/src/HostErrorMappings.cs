@@ -165,6 +165,7 @@ namespace AlbeTix.SessionConfigOpts
         {
 
             reader.ReadStartElement("HostErrorMappings");
+            bool collIsEmpty = reader.IsStartElement("HostErrorMapColl") && reader.IsEmptyElement;
             reader.ReadStartElement("HostErrorMapColl");
             while (reader.IsStartElement("HostErrorMap"))
             {
@@ -172,6 +173,11 @@ namespace AlbeTix.SessionConfigOpts
                 this._HostErrorMapColl.Add((IHostErrorMap)xSerializer.Deserialize(reader));
 
             }
+            if (!collIsEmpty)
+            {
+                reader.ReadEndElement();
+            }
+            reader.ReadEndElement();
 
         }
 
