@@ -24,7 +24,7 @@ internal partial class AboveAveragePanel : PanelBase
 	}
 
 	internal AboveAveragePanel(ConditionHost host)
-		: base(host.GetContext())
+		: base(host?.GetContext())
 	{
 		conditionHost = host;
 		InitializeComponent();
