@@ -37,7 +37,7 @@ internal partial class CellValuePanel : PanelBase
 	}
 
 	internal CellValuePanel(ConditionHost host)
-		: base(host.GetContext())
+		: base(host?.GetContext())
 	{
 		conditionHost = host;
 		InitializeComponent();
