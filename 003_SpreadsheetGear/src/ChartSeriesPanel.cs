@@ -122,7 +122,10 @@ partial class ChartSeriesPanel : PanelBase
 			}
 		}
 		else
+		{
 			this.radioButtonAxisGroupPrimary.Checked = true;
+			return;
+		}
 		SpreadsheetGear.Charts.IChart chart = this.Chart;
 		SpreadsheetGear.Charts.IChartGroup chartGroup = this.ChartGroup;
 		// Each control is filled only when its option applies. Reading an option the chart type
