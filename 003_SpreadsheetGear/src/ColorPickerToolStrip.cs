@@ -177,12 +177,13 @@ internal class TreeViewHelper
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;    // don't want resolving
-                doc.LoadXml(archive);
+                XmlDocumentFragment fragment = doc.CreateDocumentFragment();
+                fragment.InnerXml = archive;
 
                 TreeViewHelper helper = new TreeViewHelper();
                 // Top-level nodes are cast to XmlElement, and each element's name becomes a
                 // snapshot key.
-                helper.ReadSnapshots(doc.ChildNodes, helper.rootSnapshots);
+                helper.ReadSnapshots(fragment.ChildNodes, helper.rootSnapshots);
                 return helper;
             }
             catch (Exception)
@@ -201,9 +202,10 @@ internal class TreeViewHelper
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;    // don't want resolving
             doc.PreserveWhitespace = false;
-            WriteSnapshots(doc, doc, rootSnapshots);
-            // Only the document element is returned; on any exception the result stays "".
-            savedArchive = doc.DocumentElement.OuterXml;
+            XmlDocumentFragment fragment = doc.CreateDocumentFragment();
+            WriteSnapshots(doc, fragment, rootSnapshots);
+            // All top-level elements are returned; on any exception the result stays "".
+            savedArchive = fragment.InnerXml;
             return savedArchive;
         }
         catch (Exception)
