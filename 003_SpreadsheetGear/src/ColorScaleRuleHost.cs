@@ -30,7 +30,7 @@ internal partial class ColorScaleRuleHost : PanelBase
 	}
 
 	internal ColorScaleRuleHost(ConditionHost host)
-		: base(host.GetContext())
+		: base(host?.GetContext())
 	{
 		conditionHost = host;
 		InitializeComponent();
