@@ -42,7 +42,7 @@ internal partial class CustomShapeItem : ItemListBoxItem
     {
       // Scales the path into the inset rectangle, so the shape's own size never matters.
       GeometryHelper.FitToBounds(path, r, 0d, false, false);
-      System.Drawing.Pen pen = (drawItemsWithDisabledForeColor ? SystemPens.ControlText : SystemPens.ControlDark);
+      System.Drawing.Pen pen = (drawItemsWithDisabledForeColor ? SystemPens.ControlDark : SystemPens.ControlText);
       g.DrawPath(pen, path);
     }
     this.DrawBorder(g, r, comboBoxItemsHaveFocusRectangle, drawItemsWithDisabledForeColor);
