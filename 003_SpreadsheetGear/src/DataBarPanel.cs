@@ -81,11 +81,11 @@ internal partial class DataBarPanel : PanelBase
     }
 
     /// <summary>
-    /// The base constructor dereferences host, so the parameterless constructor, which passes null,
-    /// throws before the panel is built.
+    /// The parameterless constructor passes a null host, and the base then receives a default
+    /// context.
     /// </summary>
     internal DataBarPanel(ConditionHost host)
-        : base(host.GetContext())
+        : base(host != null ? host.GetContext() : default)
     {
         panelCommon = host;
         // InitializeComponent must run first, because the list filling and bindings below use
