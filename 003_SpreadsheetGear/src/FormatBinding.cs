@@ -844,7 +844,7 @@ internal abstract partial class FormatBinding
                 strikethrough = false;
                 isStrikethroughDefined = true;
             }
-            if (fontName != this.fontName || fontNameDefined != this.fontNameDefined || fontSize != this.fontSize || fontSizeDefined != this.fontSizeDefined || bold != this.isBold || isBoldDefined != this.boldDefined || italic != this.isItalic || isItalicDefined != this.italicDefined || underlineStyle != this.underlineStyle || isUnderlineStyleDefined != this.underlineDefined || 峚.__nd3d5aef8d9089b9a45e08a37(color, this.fontColor) || isColorDefined != this.colorDefined || strikethrough != this.isStrikethrough || isStrikethroughDefined != this.strikethroughDefined)
+            if (this.IsCommandFailed || fontName != this.fontName || fontNameDefined != this.fontNameDefined || fontSize != this.fontSize || fontSizeDefined != this.fontSizeDefined || bold != this.isBold || isBoldDefined != this.boldDefined || italic != this.isItalic || isItalicDefined != this.italicDefined || underlineStyle != this.underlineStyle || isUnderlineStyleDefined != this.underlineDefined || 峚.__nd3d5aef8d9089b9a45e08a37(color, this.fontColor) || isColorDefined != this.colorDefined || strikethrough != this.isStrikethrough || isStrikethroughDefined != this.strikethroughDefined)
             {
                 this.fontName = fontName;
                 this.fontNameDefined = fontNameDefined;
@@ -1174,8 +1174,9 @@ internal abstract partial class FormatBinding
                 isFormatEditable = true;
             }
             // The format list and text are rebuilt only when the format or one of the two flags
-            // changes, so typing in the format box is not overwritten by each refresh.
-            if (nf != this.currentFormat || isEnabled != this.isEnabledState || isFormatEditable != this.isLinkedState)
+            // changes, or after a failed command, so typing in the format box is not overwritten
+            // by each refresh.
+            if (this.IsCommandFailed || nf != this.currentFormat || isEnabled != this.isEnabledState || isFormatEditable != this.isLinkedState)
             {
                 this.currentFormat = nf;
                 this.isEnabledState = isEnabled;
