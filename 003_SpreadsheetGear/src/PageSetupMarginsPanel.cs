@@ -124,17 +124,17 @@ internal class PageSetupMarginsPanel : PanelBase
         if (this.HasPageSetup())
         {
             if (value == this.numericUpDownTopMargin)
-                this.PageSetup.TopMargin = SRResources.UnitToPoints(this.validatorTopMargin.GetValue());
+                this.PageSetup.TopMargin = this.UnitToPointsWithOptions(this.validatorTopMargin.GetValue());
             else if (value == this.numericUpDownLeftMargin)
-                this.PageSetup.LeftMargin = SRResources.UnitToPoints(this.validatorLeftMargin.GetValue());
+                this.PageSetup.LeftMargin = this.UnitToPointsWithOptions(this.validatorLeftMargin.GetValue());
             else if (value == this.numericUpDownHeaderMargin)
-                this.PageSetup.HeaderMargin = SRResources.UnitToPoints(this.validatorHeaderMargin.GetValue());
+                this.PageSetup.HeaderMargin = this.UnitToPointsWithOptions(this.validatorHeaderMargin.GetValue());
             else if (value == this.numericUpDownBottomMargin)
-                this.PageSetup.BottomMargin = SRResources.UnitToPoints(this.validatorBottomMargin.GetValue());
+                this.PageSetup.BottomMargin = this.UnitToPointsWithOptions(this.validatorBottomMargin.GetValue());
             else if (value == this.numericUpDownRightMargin)
-                this.PageSetup.RightMargin = SRResources.UnitToPoints(this.validatorRightMargin.GetValue());
+                this.PageSetup.RightMargin = this.UnitToPointsWithOptions(this.validatorRightMargin.GetValue());
             else if (value == this.numericUpDownFooterMargin)
-                this.PageSetup.FooterMargin = SRResources.UnitToPoints(this.validatorFooterMargin.GetValue());
+                this.PageSetup.FooterMargin = this.UnitToPointsWithOptions(this.validatorFooterMargin.GetValue());
             else if (value == this.checkBoxCenterHorizontal)
                 this.PageSetup.CenterHorizontally = this.checkBoxCenterHorizontal.Checked;
             else if (value == this.checkBoxCenterVertical)
@@ -157,6 +157,16 @@ internal class PageSetupMarginsPanel : PanelBase
     private bool HasPageSetup()
     {
         return this.printableObjectValue != null;
+    }
+
+    /// <summary>
+    /// Converts a value in the document options unit back to points
+    /// </summary>
+    /// <param name="value">Value in the chosen unit</param>
+    /// <returns>Value in points</returns>
+    private double UnitToPointsWithOptions(double value)
+    {
+        return value / SRResources.PointsToUnit(this.GetDocumentOptions(), 1d);
     }
 
     /// <summary>
