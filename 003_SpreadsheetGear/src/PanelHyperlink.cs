@@ -192,7 +192,11 @@ internal partial class PanelHyperlink : PanelBase
 				// Choosing None on OK only issues a command when the range already has hyperlinks,
 				// so an empty selection is left untouched.
 				if (Hyperlinks.Count > 0)
-					ExecuteCommand(new AddHyperlinkCommand(Range));
+				{
+					SetHyperlinkCommand cmd = new SetHyperlinkCommand(Range);
+					cmd.GetHyperlink().HasHyperlink = false;
+					ExecuteCommand(cmd);
+				}
 			}
 		}
 	}
