@@ -92,6 +92,7 @@ partial class PanelInterior : PanelBase
     {
         FillKind fillKind = FillKind.Mixed;
         bool enabled;
+        this.gradientStops.Clear();
         if (fillSource.IsAvailable())
         {
             SpreadsheetGear.IInterior interior = fillSource.GetInterior();
