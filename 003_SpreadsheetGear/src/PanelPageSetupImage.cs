@@ -20,6 +20,7 @@ internal partial class PanelPageSetupImage : PanelBase
 
 	private double cropBottomScale = 1;
 	private double cropScale = 1;
+	private double cropSideScale = 1;
 
 	/// <summary>
 	/// InitializeComponent must run first, because AdjustLayout and the range bindings use the
@@ -61,6 +62,9 @@ internal partial class PanelPageSetupImage : PanelBase
 		double scaleHeight = self.GetHorizontalScale();
 		double w = self.ScaleVertical(scaleWidth);
 		double h = self.ScaleHorizontal(scaleHeight);
+		this.cropScale = w;
+		this.cropBottomScale = w;
+		this.cropSideScale = h;
 		// Each step is a tenth of the scaled extent, but never below 0.1. For example, w = 3 gives
 		// a step of 0.3, and w = 0.5 gives 0.1.
 		decimal incrementX = (decimal)(0.1 * w > 0.1 ? 0.1 * w : 0.1);
@@ -98,8 +102,8 @@ internal partial class PanelPageSetupImage : PanelBase
 		}
 		else if(sender == this.numericUpDownCropTop)
 		{
-			// The entered crop is divided by cropScale before it is stored. cropScale is never
-			// changed from 1 in this class, so the division leaves the value as it is.
+			// The entered crop is divided by the scaled extent that LoadValues multiplied it by
+			// before it is stored.
 			this.graphic.CropTop = UIHelper.FromDisplayUnits(this.cropTopValidator.GetValue() / this.cropScale);
 		}
 		else if(sender == this.numericUpDownCropBottom)
@@ -108,11 +112,11 @@ internal partial class PanelPageSetupImage : PanelBase
 		}
 		else if(sender == this.numericUpDownCropLeft)
 		{
-			this.graphic.CropLeft = UIHelper.FromDisplayUnits(this.cropLeftValidator.GetValue() / this.cropScale);
+			this.graphic.CropLeft = UIHelper.FromDisplayUnits(this.cropLeftValidator.GetValue() / this.cropSideScale);
 		}
 		else if(sender == this.numericUpDownCropRight)
 		{
-			this.graphic.CropRight = UIHelper.FromDisplayUnits(this.cropRightValidator.GetValue() / this.cropScale);
+			this.graphic.CropRight = UIHelper.FromDisplayUnits(this.cropRightValidator.GetValue() / this.cropSideScale);
 		}
 		else if(sender == this.buttonReset)
 		{
