@@ -102,7 +102,7 @@ internal partial class PasswordDialog : Form
   {
     if (this.GetDialogResult() == DialogResult.OK)
     {
-      // When a validator is present, the confirmation match is never checked, even if the confirm
+      // The validator runs first; the confirmation match is then checked whenever the confirm
       // box is visible.
       if (this.passwordValidator != null)
       {
@@ -117,7 +117,7 @@ internal partial class PasswordDialog : Form
           return;
         }
       }
-      else if (this.IsConfirmVisible() && !String.Equals(this.GetPassword(), this.GetConfirmPassword()))
+      if (this.IsConfirmVisible() && !String.Equals(this.GetPassword(), this.GetConfirmPassword()))
       {
         艙.aac (this, "Confirmation password must be identical to password.");
         this.textBoxConfirm.Focus();
