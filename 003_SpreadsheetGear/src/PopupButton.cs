@@ -510,11 +510,12 @@ abstract partial class PopupButton : Control
 
             switch (keyData & Keys.KeyCode)
             {
-            // Up and Down close the drop-down here; the base call can still move the list
-            // selection afterwards.
+            // Alt with Up or Down closes the drop-down here; without Alt the base call moves the
+            // list selection.
             case Keys.Up:
             case Keys.Down:
-                CloseDropDown();
+                if (altDown)
+                    CloseDropDown();
                 break;
             default:
                 break;
