@@ -112,11 +112,8 @@ namespace RENNOTIA.Windows.Forms
         {
             if (sender == this.radioButtonZoomToFit)
             {
-                if (radioButtonZoomToFit.Checked)
-                {
-                    WindowInfo.ZoomToFit = true;
-                    return;
-                }
+                WindowInfo.ZoomToFit = radioButtonZoomToFit.Checked;
+                return;
             }
             else if (sender == this.numericUpDownZoom)
             {
