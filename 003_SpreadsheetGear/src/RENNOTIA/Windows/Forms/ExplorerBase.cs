@@ -571,7 +571,7 @@ namespace RENNOTIA.Windows.Forms
             this.treeViewState = TreeViewState.Deserialize(this.SettingTreeViewState);
             if (this.treeViewState != null && this.ActivateInfo == null)
                 this.ActivateInfo = ActiveInfo.Create(null, null, false, false, false, false);
-            this.ActivateInfo.SetTreeViewState(this.treeViewState);
+            this.ActivateInfo?.SetTreeViewState(this.treeViewState);
         }
 
         private void ApplySplitterDistance(SettingRestorer settingRestorer)
