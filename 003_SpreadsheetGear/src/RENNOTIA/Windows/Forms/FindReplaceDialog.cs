@@ -307,9 +307,9 @@ namespace RENNOTIA.Windows.Forms
 					List<SpreadsheetGear.IRange> searchRanges = GetAllRanges(false);
 					FindAll findAll = new FindAll(backgroundWorkerFindAll);
 					findAll.Init(searchRanges, FindText, SelectedWithin, SelectedLookIn, SelectedLookAt, SelectedSearchOrder, SelectedCaseSensitive);
-					_findAll = findAll;
-					_findAll.Find();
-					FinishFindAll();
+					_findAllCount = 0;
+					timerFindAll.Enabled = true;
+					backgroundWorkerFindAll.RunWorkerAsync(findAll);
 					}
 				finally
 					{
@@ -394,6 +394,8 @@ namespace RENNOTIA.Windows.Forms
 						// Starting after an empty range makes the search begin at the first cell
 						// of the range rather than after some cell in it.
 						SpreadsheetGear.IRange afterRange = RangeHelper.EmptyRange(searchRange);
+						if (_worker.CancellationPending)
+							break;
 						SpreadsheetGear.IRange foundRange = Find(searchRange, afterRange);
 						// Only the first match of the first range that has any is kept. The dialog
 						// jumps to it once the search ends.
@@ -417,6 +419,13 @@ namespace RENNOTIA.Windows.Forms
 					do
 						{
 						_listRanges.Add(new RangeItem(range.Worksheet, range.Row, range.Column));
+						if ((DateTime.Now - _lastTime).TotalMilliseconds >= _findAllUpdateInterval)
+							{
+							_lastTime = DateTime.Now;
+							_worker.ReportProgress(_listRanges.Count);
+							}
+						if (_worker.CancellationPending)
+							break;
 						range = FindNext(searchRange, range);
 						}
 					while (!range.Equals(firstRange));
@@ -838,9 +847,9 @@ namespace RENNOTIA.Windows.Forms
 			}
 		private bool AddAllRanges(List<SpreadsheetGear.IRange> list, SpreadsheetGear.IWorkbook workbook, bool checkLocked)
 			{
-			// With linked views, no ranges are collected here.
+			// With linked views, the visible sheets of the workbook are collected as well.
 			if (WorkbookViewManager.IsLinked)
-				return true;
+				return AddAllSheetRanges(list, workbook, checkLocked);
 			else
 				return AddAllSheetRanges(list, workbook, checkLocked);
 			}
