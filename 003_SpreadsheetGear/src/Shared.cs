@@ -2578,7 +2578,7 @@ internal partial class Shared : _Shared
 		bool validXY = location.X == -1 && location.Y == -1;
 
 		// With more than one screen, the form jumps to the working area of the first screen that
-		// does not contain the reference point. With one screen it starts at the origin, and a
+		// contains the reference point. With one screen it starts at the origin, and a
 		// later DisplayFormInBounds call centers or clamps it.
 		if (keepInBounds)
 		{
@@ -2598,7 +2598,7 @@ internal partial class Shared : _Shared
 				foreach (Screen s in allScreens)
 				{
 					Rectangle workingArea = s.WorkingArea;
-					if (!workingArea.Contains(pt))
+					if (workingArea.Contains(pt))
 					{
 						form.Location = s.WorkingArea.Location;
 						break;
