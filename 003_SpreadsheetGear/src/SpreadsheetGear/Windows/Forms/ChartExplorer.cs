@@ -112,7 +112,6 @@ namespace SpreadsheetGear.Windows.Forms
 								case ChartElement.ManualLayout:
 								case ChartElement.Series:
 								case ChartElement.Label:
-								case ChartElement.Axes:
 								case ChartElement.AxisTitle:
 								case ChartElement.FillFormat:
 								case ChartElement.LineFormat:
@@ -120,6 +119,11 @@ namespace SpreadsheetGear.Windows.Forms
 										// These elements only alter what the selected node's panel
 										// shows, not the tree's shape.
 										this.InvalidateFlagCurrentPanel();
+										break;
+									}
+								case ChartElement.Axes:
+									{
+										this.InvalidateFlagAxesNodes();
 										break;
 									}
 								case ChartElement.Trendlines:
