@@ -399,7 +399,7 @@ namespace SpreadsheetGear.Windows.Forms
 				
 				// One item toggles between split and remove split. Freeze panes below uses the
 				// same pattern.
-				if (activeValidator.CanPerformCommandSplit())
+				if (!activeValidator.CanUndoCommandSplit())
 				{
 					windowsSplitMenuItem.Text = "&Split";
 					windowsSplitMenuItem.Enabled = activeValidator.CanDoCommandSplit();
