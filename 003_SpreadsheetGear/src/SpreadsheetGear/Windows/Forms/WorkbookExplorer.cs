@@ -74,15 +74,15 @@ namespace SpreadsheetGear.Windows.Forms
         public bool AllowWorkbookDesigner
         {
             // An explicitly set value always wins. Otherwise the result is true whenever the UI is
-            // unrestricted or no layout is in progress, and only in the remaining case does it
-            // fall back to the workbook designer's own setting.
+            // unrestricted, and in any other case it falls back to the workbook designer's own
+            // setting.
             get
             {
                 if (_allowWorkbookDesignerPropertySet)
                 {
                     return _allowWorkbookDesigner;
                 }
-                return UIManager.IsUnrestricted || !UIManager.IsLayoutInProgress
+                return UIManager.IsUnrestricted
                     || UIManager.WorkbookDesigner.AllowWorkbookDesigner;
             }
             set 
