@@ -71,10 +71,11 @@ namespace SpreadsheetGear.Windows.Controls
         internal void SetVisibleRect(ViewRect rect)
         {
             // Only a changed rect while editing triggers invalidation.
-            if (IsEditing && myVisibleRect != rect)
+            if (myVisibleRect != rect)
             {
                 myVisibleRect = rect;
-                Invalidate(true, false, true);
+                if (IsEditing)
+                    Invalidate(true, false, true);
             }
         }
 
