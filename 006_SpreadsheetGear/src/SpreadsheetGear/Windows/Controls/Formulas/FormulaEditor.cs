@@ -72,11 +72,11 @@ namespace SpreadsheetGear.Windows.Controls.Formulas
 			TextLayout layout = viewport.Layout;
 			firstColumn = useBounds ? left : layout.FirstColumn;
 			firstLine = layout.FirstLine;
-			// Last column and line are clamped to the viewport size, so a layout wider or taller
-			// than the viewport stays in range. For example, a layout ending at column 120 in an
-			// 80-column viewport gives lastColumn 80.
-			lastColumn = Math.Min(useBounds ? right : layout.LastColumn, viewport.ColumnCount);
-			lastLine = Math.Min(layout.LastLine, viewport.LineCount);
+			// Last column and line are clamped to the viewport size past the first column and line,
+			// so a layout wider or taller than the viewport stays in range. For example, a layout
+			// from column 0 ending at column 120 in an 80-column viewport gives lastColumn 80.
+			lastColumn = Math.Min(useBounds ? right : layout.LastColumn, firstColumn + viewport.ColumnCount);
+			lastLine = Math.Min(layout.LastLine, firstLine + viewport.LineCount);
 		}
 
 		private object IgnoredSelectionSource
