@@ -72,6 +72,7 @@ namespace SpreadsheetGear.Windows.Controls
 				// The bitmap is decoded at EndInit while the stream is still open; the using block
 				// disposes it only afterward.
 				bi.BeginInit();
+				bi.CacheOption = BitmapCacheOption.OnLoad;
 				bi.StreamSource = stream;
 				bi.EndInit();
 				image.Source = bi;
