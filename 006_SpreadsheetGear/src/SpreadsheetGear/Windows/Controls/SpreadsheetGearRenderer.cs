@@ -112,7 +112,7 @@ namespace SpreadsheetGear.Windows.Controls
 			// Bidi level 0 with sideways false draws left-to-right text, sized by FontSize at the
 			// current Dpi of the graphics.
 			GlyphRun glyphs = new GlyphRun(_gt, 0, false, FontSize, (float)g.Dpi,
-				glyphIndices, new Point(left, baseline + cellOriginLeft), advanceWidths, offsets,
+				glyphIndices, new Point(left, baseline), advanceWidths, offsets,
 				null, null, null, null, null);
 			context.DrawGlyphRun(brush, glyphs);
 		}
