@@ -221,13 +221,15 @@ namespace SpreadsheetGear.Windows.Controls
 
             /// <summary>
             /// Uses the Run at or after the selection start. When no Run exists, FindRun returns
-            /// null and this method dereferences it.
+            /// null and a default FontInfo is returned.
             /// </summary>
             private FontInfo GetFontAtStart()
             {
                 var sp = this.Selection.Start;
-                var parent = this.FindRun(sp).Parent as System.Windows.Documents.Run;
+                var run = this.FindRun(sp);
                 var font = new FontInfo();
+                if (run == null) { return font; }
+                var parent = run.Parent as System.Windows.Documents.Run;
                 FontHelper.ReadFont(font, parent, this.Context.GetZoom());
                 return font;
             }
@@ -492,12 +494,12 @@ namespace SpreadsheetGear.Windows.Controls
                     return this.GetFontAtStart().Strikethrough;
                 }
 
-                // Strikethrough and underline both write TextDecorations, and each passes false
-                // for the other one. Setting either replaces, and so clears, whichever of the two
-                // the selection had before.
+                // Strikethrough and underline both write TextDecorations, and each passes the
+                // current state of the other one, read from the Run at the selection start.
                 set
                 {
-                    var b = FontHelper.ToTextDecorations(value, false);
+                    var underline = this.GetFontAtStart().Underline == UnderlineStyle.Single;
+                    var b = FontHelper.ToTextDecorations(value, underline);
                     this.Selection.ApplyPropertyValue(Inline.TextDecorationsProperty, b);
                 }
             }
@@ -577,7 +579,8 @@ namespace SpreadsheetGear.Windows.Controls
                     // Only Single maps to an underline. Every other UnderlineStyle value, Double
                     // included, removes the underline.
                     var underline = value == UnderlineStyle.Single;
-                    var b = FontHelper.ToTextDecorations(false, underline);
+                    var strike = this.GetFontAtStart().Strikethrough;
+                    var b = FontHelper.ToTextDecorations(strike, underline);
                     this.Selection.ApplyPropertyValue(Inline.TextDecorationsProperty, b);
                 }
             }
