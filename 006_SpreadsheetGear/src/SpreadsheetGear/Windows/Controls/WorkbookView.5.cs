@@ -301,15 +301,23 @@ namespace SpreadsheetGear.Windows.Controls
 		void EditorWindow.SetScrollBarValues(bool main, bool vertical, int minimum, int maximum, int smallChange, int largeChange, int value) 
 		{
 			// Brackets the programmatic update so that value-changed handlers can tell it apart
-			// from user scrolling. The flag is not reset if the setter throws.
-			this._settingScrollbarValue = true;
-			// Unlike the other scroll bar members, this one does not check that the presenter
+			// from user scrolling. The flag is reset even if the setter throws.
+			// Like the other scroll bar members, this one checks that the presenter
 			// exists.
-			if (vertical)
-				this.VerticalScrollbarsPresenterElement.SetScrollbarValues(main, minimum, maximum, smallChange, largeChange, value);
-			else
-				this.HorizontalScrollbarsPresenterElement.SetScrollbarValues(main, minimum, maximum, smallChange, largeChange, value);
-			this._settingScrollbarValue = false;
+			if (!HasScrollBarsPresenter(vertical))
+				return;
+			this._settingScrollbarValue = true;
+			try
+			{
+				if (vertical)
+					this.VerticalScrollbarsPresenterElement.SetScrollbarValues(main, minimum, maximum, smallChange, largeChange, value);
+				else
+					this.HorizontalScrollbarsPresenterElement.SetScrollbarValues(main, minimum, maximum, smallChange, largeChange, value);
+			}
+			finally
+			{
+				this._settingScrollbarValue = false;
+			}
 		}
 		void EditorWindow.SetTabBarBounds(bool visible, int x, int y, int width, int height) 
 		{
