@@ -162,7 +162,7 @@ public partial class WorkbookView : Control
 
 					case WorksheetWindowAction.DisplayGridlines:
 						if (this.IsActiveWorksheetWindowInfo(e.ChangedWorksheetWindowInfo))
-							this.FireScrollPositionChanged();
+							this.InvalidateLayout(false, false, false, true);
 						break;
 
 					case WorksheetWindowAction.Selection:
