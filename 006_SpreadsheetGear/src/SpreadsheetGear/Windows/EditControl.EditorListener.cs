@@ -198,7 +198,8 @@ namespace SpreadsheetGear.Windows
 
             internal void HandleSizeChanged(RoutedEventArgs e)
             {
-                WorkbookView.InvokeUIStateChangeSafe(UIStateChange.EditControlSizeChanged);
+                if (HasEditManager)
+                    WorkbookView.InvokeUIStateChangeSafe(UIStateChange.EditControlSizeChanged);
             }
 
             internal void HandleTextInput(TextCompositionEventArgs e)
