@@ -29,7 +29,9 @@ namespace SpreadsheetGear.Windows.Xps
 
 		public Stream SaveToStream()
 		{
-			return SaveToMemoryStream();
+			MemoryStream stream = SaveToMemoryStream();
+			stream.Position = 0;
+			return stream;
 		}
 
 		public void SaveToStream(Stream stream)
