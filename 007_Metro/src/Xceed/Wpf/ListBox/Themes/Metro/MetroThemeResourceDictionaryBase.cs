@@ -276,6 +276,7 @@ namespace Xceed.Wpf.ListBox.Themes.Metro
       // Removes earlier merged dictionaries so that a rebuild replaces the styles instead of
       // stacking them.
       base.Clear();
+      this.MergedDictionaries.Clear();
 
       if( this.StyleUsageMode == StyleUsageMode.Implicit )
       {
