@@ -28,6 +28,10 @@ namespace Editing
 		[System.Runtime.CompilerServices.SpecialName]
 		internal IFont EditorFont()
 		{
+			if (!this.IsEditing())
+			{
+				return null;
+			}
 			return this.ActiveEditor().Font();
 		}
 
