@@ -349,6 +349,7 @@ namespace SpreadsheetGear.Advanced.Cells
                         // A field with empty formatted text is never stored in the list or the
                         // dictionary, but the list records that a blank was seen.
                         hasBlanks = true;
+                        add = false;
                     }
 
                     // Duplicates are not counted, so the totals count unique values per kind, not
