@@ -51,8 +51,8 @@ partial class Command
 
       // Determine whether the rows or the cols seem to contain the series names.
       RowCol rowCol = (this.sourceRef.RowCount > this.sourceRef.ColumnCount) 
-        ? RowCol.Rows 
-        : RowCol.Columns;
+        ? RowCol.Columns
+        : RowCol.Rows;
 
       chart.SetSourceData( this.sourceRef, rowCol );
 
