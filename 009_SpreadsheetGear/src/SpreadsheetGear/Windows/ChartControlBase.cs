@@ -384,7 +384,7 @@ namespace SpreadsheetGear.Windows
     /// clipped to the page. Drawing is offset by the page origin and the offset is undone
     /// afterwards.
     /// </summary>
-    internal override Task DrawAsync(ChangeSource source, DrawContext context, bool force)
+    internal override async Task DrawAsync(ChangeSource source, DrawContext context, bool force)
     {
       Canvas img = context.GetCanvas();
       img.SetClip(m_pageBackground);
@@ -430,7 +430,7 @@ namespace SpreadsheetGear.Windows
           {
             SelectionIndicator selIndi = doe.GetManager().GetSelectionIndicator();
             img.Translate(x, y);
-            AsyncUtil.Track(source, ((CanvasElement)selIndi).DrawAsync(source, img));
+            await AsyncUtil.Track(source, ((CanvasElement)selIndi).DrawAsync(source, img));
             img.Translate(-x, -y);
           }
         }
@@ -438,7 +438,6 @@ namespace SpreadsheetGear.Windows
       }
 
       ((CanvasElement.IClip)m_pageFrame).End(img, true);
-      return AsyncUtil.CompletedTask;
     }
 
     #endregion
