@@ -44,7 +44,7 @@ namespace SpreadsheetGear.Windows.Controls
 				{
 					// The horizontal bar starts at the tabRatio share of the full width and takes
 					// the rest of the width to the right.
-					scrollBarLeft = (int)(tabRatio * width);
+					scrollBarLeft = left + (int)(tabRatio * width);
 					tabsRight = scrollBarLeft;
 				}
 				else
