@@ -336,6 +336,7 @@ namespace SpreadsheetGear.Windows.Controls
 					}
 					else
 					{
+						visible = GetPaneBuilder().Build(false, vertical).VisibleArea;
 						int topRow = visible.TopRow;
 						int firstFullRow = visible.FirstFullRow;
 						int bottomRow = visible.BottomRow;
@@ -348,7 +349,7 @@ namespace SpreadsheetGear.Windows.Controls
 							row = Control.FirstVisibleRowFrom(row);
 						else
 							row = MathHelper.Clamp(topRow, row, bottomRow);
-						// Without Shift, a start row that was fully visible before scrolling stays
+						// Without Shift, a start row that is still fully visible after scrolling stays
 						// where it is, so the active cell does not jump when the scroll did not
 						// carry it away.
 						bool stillVisible = startRow >= firstFullRow && !(startRow > lastFullRow);
@@ -384,6 +385,7 @@ namespace SpreadsheetGear.Windows.Controls
 					}
 					else
 					{
+						visible = GetPaneBuilder().Build(false, vertical).VisibleArea;
 						int leftColumn = visible.LeftColumn;
 						int firstFullColumn = visible.FirstFullColumn;
 						int rightColumn = visible.RightColumn;
