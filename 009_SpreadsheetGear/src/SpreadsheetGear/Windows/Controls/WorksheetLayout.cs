@@ -179,8 +179,8 @@ namespace SpreadsheetGear.Windows.Controls
 					maximum = Math.Max(maximum, minimumExtent);
 					maximum = Math.Min(maximum, highest);
 					var smallChange = 1;
-					// Page size starts as the whole range less one; it is narrowed below.
-					var largeChange = maximum - minimum - 1;
+					// Page size starts as the whole range; it is narrowed below.
+					var largeChange = maximum - minimum + 1;
 					int value;
 					// When the maximum is past the view, the page is cut so the thumb can reach
 					// the last top or left position that still shows the maximum.
@@ -271,13 +271,19 @@ namespace SpreadsheetGear.Windows.Controls
 			{
 				if (animate)
 				{
-					// Redraw is off while the animation runs and back on after it; if the
-					// animation throws it is not turned back on.
+					// Redraw is off while the animation runs and back on after it, even if the
+					// animation throws.
 					panes.SetRedraw(false);
-					for (int i = 0; i < count; i++)
-						scrollPanes[i].SetAnimating(true);
-					await TaskTracker.Track(context, AnimateScrollAsync(context, panes, scrollPanes, rowsChanged, columnsChanged, sizeChanged));
-					panes.SetRedraw(true);
+					try
+					{
+						for (int i = 0; i < count; i++)
+							scrollPanes[i].SetAnimating(true);
+						await TaskTracker.Track(context, AnimateScrollAsync(context, panes, scrollPanes, rowsChanged, columnsChanged, sizeChanged));
+					}
+					finally
+					{
+						panes.SetRedraw(true);
+					}
 				}
 				RefreshScrollBars();
 			}
