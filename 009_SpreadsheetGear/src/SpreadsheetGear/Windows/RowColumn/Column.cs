@@ -109,7 +109,7 @@ abstract class Column : Track
 
     internal override CursorType GetCursor(InputEventArgs e)
     {
-      return CursorType.Default;
+      return base.GetCursor(e);
     }
 
     internal override Task<TrackHit> HitTestAsync(InputContext context, InputEventArgs e)
