@@ -105,7 +105,7 @@ internal abstract class Row : Track
 
     internal override CursorType GetCursor(InputEventArgs e)
     {
-      return CursorType.Default;
+      return base.GetCursor(e);
     }
 
     internal override Task<TrackHit> HitTestAsync(InputContext context, InputEventArgs e)
