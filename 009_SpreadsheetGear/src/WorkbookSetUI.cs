@@ -1774,7 +1774,7 @@ internal sealed partial class WorkbookSetUI : WorkbookSetUIBase
 	{
 		if (this.HasDialogService())
 		{
-			return this.GetDialogService().CreateDesigner(ctx, source);
+			return this.GetDialogService().CreateDesigner(ctx, owner, source);
 		}
 		return null;
 	}

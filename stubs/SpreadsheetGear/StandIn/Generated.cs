@@ -1931,6 +1931,7 @@ public class DialogService
 {
 	public DialogService() { }
 	public virtual dynamic CreateDesigner(object p0, object p1) => default;
+	public virtual dynamic CreateDesigner(object p0, object p1, object p2) => default;
 	public virtual dynamic PromptPasswordAsync(object p0, object p1, object p2, object p3, object p4) => default;
 	public virtual dynamic ShowDialogAsync(object p0) => default;
 	public virtual dynamic ShowError(object p0) => default;
