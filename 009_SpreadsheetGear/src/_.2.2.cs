@@ -42,7 +42,7 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 	{
 		// If either value is unset, both are reset with the same two numbers, so the pair stays
 		// consistent.
-		if (!A_0.__nd3d5aef8d9089b9a45e08a37() || !A_1.__nd3d5aef8d9089b9a45e08a37())
+		if (A_0.__nd3d5aef8d9089b9a45e08a37() || A_1.__nd3d5aef8d9089b9a45e08a37())
 		{
 			((dynamic)A_0).__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
 			((dynamic)A_1).__nd3d5aef8d9089b9a45e08a37(A_2, A_3);
