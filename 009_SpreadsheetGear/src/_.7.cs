@@ -152,9 +152,9 @@ internal abstract partial class 溈 : 墡
             getOwner().Ⳡ().__nd4fe012e34da90638e4e5613(__ne2c4a7e98e584d0e1f7442a7.Shapes);
         }
     }
-    internal Task<Tuple<骼, 毀>> findItemAsync(ᡐ session, IShape shape, bool exact) {
+    internal async Task<Tuple<骼, 毀>> findItemAsync(ᡐ session, IShape shape, bool exact) {
         using (議 scope = getOwner().ꌇ()) {
-            return getPanel().__n3acd49dc108b274cd968b1cf(session, scope, shape, exact);
+            return await __n6e5d7e7008e69f84254b6691.__nd4fe012e34da90638e4e5613<Tuple<骼, 毀>>(session, getPanel().__n3acd49dc108b274cd968b1cf(session, scope, shape, exact));
         }
     }
     internal void resetMode() {
