@@ -847,9 +847,15 @@ namespace AlbeTix.SqlTools.Odbc
 
                 // Add parameters and create param placeholder string
                 StringBuilder paramList = new StringBuilder();
+                bool hasReturn = false;
                 for (int i = 0; i < procData.Count; i++)
                 {
-                    if (i > 0) paramList.Append(",");
+                    if (procData[i].paramDir == ParameterDirection.ReturnValue)
+                    {
+                        hasReturn = true;
+                        continue;
+                    }
+                    if (paramList.Length > 0) paramList.Append(",");
                     paramList.Append("?");
                 }
 
@@ -858,7 +864,10 @@ namespace AlbeTix.SqlTools.Odbc
                     var p = procData[i];
                     // A null value is sent as a database null.
                     var param = new OdbcParameter() { ParameterName = p.paramName, OdbcType = p.paramType, Direction = p.paramDir, Size = p.paramSize, Value = p.paramVal ?? DBNull.Value };
-                    myCommand.Parameters.Add(param);
+                    if (p.paramDir == ParameterDirection.ReturnValue)
+                        myCommand.Parameters.Insert(0, param);
+                    else
+                        myCommand.Parameters.Add(param);
 
                     // This driver only accepts input parameters. The check runs after the
                     // parameter is added, but the whole call fails before anything is executed.
@@ -868,7 +877,8 @@ namespace AlbeTix.SqlTools.Odbc
 
                 // Uses ODBC call escape syntax. For example, three parameters give {CALL
                 // name(?,?,?)}.
-                myCommand.CommandText = $"{{CALL {command}({paramList.ToString()})}}";
+                string returnSlot = hasReturn ? "? = " : "";
+                myCommand.CommandText = $"{{{returnSlot}CALL {command}({paramList.ToString()})}}";
 
                 Aval result;
 
