@@ -801,8 +801,8 @@ public class SqlDb2Instance
 		errMsg = string.Empty;
 		try
 		{
-			// vals restarts at -1 on every pass, so each direction's value index begins again at
-			// data[0].
+			// vals restarts at -1 on every pass and counts every Input and InputOutput name, so
+			// each value index follows its name's position in fieldnames.
 			int vals = -1;
 
 			for (int pp = 0; pp < fieldnames.Length; pp++)
@@ -877,6 +877,11 @@ public class SqlDb2Instance
 							returnNum++;
 						}
 						myCommand.Parameters.Add(curParam);
+					}
+					else if(spParamInfo.PDirection == ParameterDirection.Input ||
+					spParamInfo.PDirection == ParameterDirection.InputOutput)
+					{
+						vals++;
 					}
 				}
 			}
@@ -970,8 +975,8 @@ public class SqlDb2Instance
 	{
 		if (dataType == "DateTime")
 		{
-			// Convert the input value to match the current culture date format
-			return Convert.ToDateTime(DateTime.Parse(val.ToString(), culture, DateTimeStyles.NoCurrentDateDefault)).ToString(DateTimeFormatInfo.CurrentInfo.ShortDatePattern, DateTimeFormatInfo.CurrentInfo);
+			// Parse the input value using this instance's culture, keeping any time of day
+			return DateTime.Parse(val.ToString(), culture, DateTimeStyles.NoCurrentDateDefault);
 		}
 		else if (dataType == "Decimal")
 		{
