@@ -549,7 +549,7 @@ namespace AlbeTix.SqlTools.Sql
                 sb1.Append(" P.max_length AS[ParameterMaxBytes], P.is_output AS[IsOutPutParameter]");
                 sb1.Append(" FROM sys.objects AS SO INNER JOIN sys.parameters AS P");
                 sb1.Append(" ON SO.OBJECT_ID = P.OBJECT_ID");
-                sb1.Append("  WHERE SO.Name = @spName");
+                sb1.Append("  WHERE SO.OBJECT_ID = OBJECT_ID(@spName)");
                 sb1.Append(" ORDER BY[Schema], SO.name, P.parameter_id");
 
                 SpCmd.CommandText = sb1.ToString();
@@ -953,7 +953,7 @@ namespace AlbeTix.SqlTools.Sql
                 // as bool or byte[], fails with "Parameter type not valid." before any row is
                 // inserted.
                 if (dataType.Equals("String"))
-                    dbType = SqlDbType.VarChar;
+                    dbType = SqlDbType.NVarChar;
                 else if (dataType.Equals("Double"))
                     dbType = SqlDbType.Float;
                 else if (dataType.Equals("Integer") || dataType.Equals("Int32"))
