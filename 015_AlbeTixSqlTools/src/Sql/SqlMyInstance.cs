@@ -585,7 +585,7 @@ namespace AlbeTix.SqlTools.Sql
 
         /// <summary>
         /// Adds, in the order of fieldnames, only those parameters whose declared direction equals
-        /// pDir; dataIndex therefore counts values consumed within this one pass.
+        /// pDir; dataIndex counts every Input and InOut name, so a value follows its name's place.
         /// </summary>
         private bool AddParameter(string command, string[] fieldnames, object[] data, List<SpParamInfo> spParamInfoList, ParameterDirection pDir, ref MySqlCommand mySqlCommand, ref int returnNum, ref string errMsg)
         {
@@ -611,13 +611,11 @@ namespace AlbeTix.SqlTools.Sql
                         inputSqlParameter.MySqlDbType = spParam.PType;
                         inputSqlParameter.Direction = spParam.PDirection;
                         inputSqlParameter.ParameterName = paramName;
-                        // Input and InOut values are taken from data in order, so data must hold
-                        // exactly the values for the names of the direction being added.
+                        // Input and InOut values are taken from data in the order of their names.
                         if ((inputSqlParameter.Direction == ParameterDirection.Input)
                             || (inputSqlParameter.Direction == ParameterDirection.InputOutput))
                         {
-                            // dataIndex restarts at -1 on each pass, so the first InOut value is
-                            // taken from data[0] again rather than after the Input values.
+                            // The value at this name's place among the Input and InOut names.
                             dataIndex++;
                             if (data.GetLength(0) < dataIndex + 1) throw new AplError("#In & InOut Parameter names ≠ #Parameter values");
                             // returnNum counts the InOut and Out parameters, which sets the row
@@ -654,6 +652,8 @@ namespace AlbeTix.SqlTools.Sql
                         }
                         mySqlCommand.Parameters.Add(inputSqlParameter);
                     }
+                    else if (spParam.PDirection == ParameterDirection.Input || spParam.PDirection == ParameterDirection.InputOutput)
+                        dataIndex++;
                 }
             }
             catch (Exception e)
@@ -782,11 +782,10 @@ namespace AlbeTix.SqlTools.Sql
 
         private object ReFormatValue(object val, string dataType)
         {
-            // Dates are parsed with the configured culture and then written back as a string in
-            // the current culture's short date pattern, so both patterns must agree on day and
-            // month order.
+            // Dates are parsed with the configured culture and returned as DateTime values, so
+            // the time of day is kept.
             if (dataType == "DateTime")
-                return (Convert.ToDateTime(DateTime.Parse(val.ToString(), culture, DateTimeStyles.NoCurrentDateDefault)).ToString(DateTimeFormatInfo.CurrentInfo.ShortDatePattern, DateTimeFormatInfo.CurrentInfo));
+                return (Convert.ToDateTime(DateTime.Parse(val.ToString(), culture, DateTimeStyles.NoCurrentDateDefault)));
             if (dataType == "Decimal")
                 return (Convert.ToDecimal(val, culture));
             if (dataType == "String")
