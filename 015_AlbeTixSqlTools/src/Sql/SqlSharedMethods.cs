@@ -308,6 +308,11 @@ namespace AlbeTix.SqlTools.Sql
                         resultSet.UnPick(j + nColumns * nRows, aval);
                     }
 
+                    if (i == nRcds - 1)
+                    {
+                        break;
+                    }
+
                     // See if there are more records.
                     if (!myrd.Read())
                     {
