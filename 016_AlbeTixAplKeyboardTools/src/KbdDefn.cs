@@ -76,15 +76,16 @@ namespace AlbeTix.AplKeyboardTools
             KeysListElt? matchingItem = DictKbdDefns[KbdDefn.CurrentKeyboardDefinition].FirstOrDefault(e => e.key == key);
             if (matchingItem != null)
             {
-                // This first lookup always rejects negative entries. It is used only to decide
+                // This first lookup treats negative entries as described below. It also decides
                 // whether the result is a letter.
                 int rc = ProcessUCdecimal(matchingItem.val, AltKeyHasFlag, ShiftKeyHasFlag, CtrlKeyHasFlag, false);
 
 
-                if (rc < 0)
+                if (rc == -1 || (rc < 0 && !permitNegativeGlyphs))
                 {
                     return -1;
                 }
+                rc = Math.Abs(rc);
 
                 // Caps lock matters only for letters and never when Alt is held. With caps lock on
                 // it inverts Shift, so caps lock plus Shift on a letter key gives the Base entry.
