@@ -58,6 +58,7 @@ namespace Xceed.Wpf.ListBox.Themes.FluentDesign
     private void AssignSource(bool isDark, string accent)
     {
       var assemblyName = "Xceed.Wpf.ListBox.Themes.FluentDesign";
+      MergedDictionaries.Clear();
       MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/" + assemblyName + ";component\\FluentDesignTheme/FluentDesignThemeImplicitStyles.xaml", UriKind.RelativeOrAbsolute) });
     }
   }
