@@ -452,7 +452,8 @@ public class RNetTools : IRNetTools
 
                 // If no variable with this exact name exists, the text is evaluated as an R
                 // expression, which means GetSymbol can also return computed results.
-                if (!apl_rEngine.Evaluate($"exists(\"{evalExpr}\")").AsLogical().ToArray()[0])
+                var existsName = evalExpr.Replace("\\", "\\\\").Replace("\"", "\\\"");
+                if (!apl_rEngine.Evaluate($"exists(\"{existsName}\")").AsLogical().ToArray()[0])
                 {
                     try
                     {
@@ -531,13 +532,13 @@ public class RNetTools : IRNetTools
                         throw new DomainError("⎕RNET: Use InitR action to initalize the R engine");
                     }
 
-                    // Plot reads six arguments without a count check; the fourth is used as height
-                    // and the fifth as width, the reverse of the order shown in the help text.
+                    // Plot reads six arguments without a count check; the fourth is used as width
+                    // and the fifth as height, in the order shown in the help text.
                     var tgtPath = rawArgs.Pick(0).GetString();
                     var fileType = rawArgs.Pick(1).GetString().ToUpper();
                     var plotCode = rawArgs.Pick(2).GetString();
-                    var height = rawArgs.PickDouble(3);
-                    var width = rawArgs.PickDouble(4);
+                    var width = rawArgs.PickDouble(3);
+                    var height = rawArgs.PickDouble(4);
                     var resolution = rawArgs.PickDouble(5);
                     fileType = fileType.ToLowerInvariant();
 
@@ -757,7 +758,7 @@ public class RNetTools : IRNetTools
                         break;
                     case RDotNet.Internals.SymbolicExpressionType.CharacterVector:
                         var llcol6 = col.AsCharacter().ToArray();
-                        for (int r = 0; r < rc; r++) tbl.SetValue(llcol6[r].ToCharArray(),1+i,1+r);
+                        for (int r = 0; r < rc; r++) tbl.SetValue((llcol6[r] ?? "").ToCharArray(),1+i,1+r);
                         break;
                     default:
                         throw new DomainError($"⎕RNET: Dataframe: R-column# {i} has no representation in APL64");
@@ -801,9 +802,9 @@ public class RNetTools : IRNetTools
                         continue;
                     case RDotNet.Internals.SymbolicExpressionType.CharacterVector:
                         var llcol4 = list[l].AsCharacter().ToArray();
-                        // Only the first string of a character element is kept, so a list item
-                        // c("a","b") becomes a.
-                        arrList.Add(llcol4[0].ToCharArray());
+                        // A character element with one string becomes that text, and any other
+                        // length becomes a vector of strings.
+                        arrList.Add(llcol4.Length == 1 ? (object)llcol4[0].ToCharArray() : llcol4.Select(s => s.ToCharArray()).ToArray());
                         continue;
                     default:
                         throw new DomainError($"⎕RNET: Result has no representation in APL64");
