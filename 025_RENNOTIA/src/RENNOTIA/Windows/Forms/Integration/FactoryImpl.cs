@@ -127,14 +127,16 @@ namespace RENNOTIA.Windows.Forms.Integration
 		}
 
 		/// <summary>
-		/// Returns a WPF Window itself, a control's handle, or null for anything else.
+		/// Returns a WPF Window itself or a wrapper's window, a control itself, or null for anything else.
 		/// </summary>
 		internal override object GetControlFromIWin32Window(object handle)
 		{
 			if (handle is Window)
 				return handle;
+			else if (handle is HostWindowWin32)
+				return (handle as HostWindowWin32).Window;
 			else if (handle is WF.Control)
-				return (handle as WF.Control).Handle;
+				return handle;
 			else
 				return null;
 		}
