@@ -136,15 +136,17 @@ namespace AlbeTix.WSEngine
 
         public (Task, string) AsyncCall(string instanceName, Aval context, string fnName, Aval rArg, Aval lArg)
         {
-            // save context
-            asyncContext = context;
-
             // Only one async call can run per instance at a time. A second request returns a null
             // task with a message instead of queuing.
             if (IsAsyncTaskRunning)
             {
                 return (null, "Already running a task");
             }
+
+            // save context
+            asyncContext = context;
+
+            bool pendingAdded = false;
 
             try
             {
@@ -160,6 +162,7 @@ namespace AlbeTix.WSEngine
                 lock (clientApl.SyncApl)
                 {
                     clientApl.AsyncCallCompletionPendingCount++;
+                    pendingAdded = true;
                 }
 
                 // The callee takes the left argument before the right, while this method's
@@ -175,6 +178,15 @@ namespace AlbeTix.WSEngine
             catch (Exception ex)
             {
                 IsAsyncTaskRunning = false;
+
+                if (pendingAdded)
+                {
+                    lock (clientApl.SyncApl)
+                    {
+                        clientApl.AsyncCallCompletionPendingCount--;
+                        clientApl.AsyncCallCompletionPendingEvent.Set();
+                    }
+                }
 
                 return (null, ex.Message);
             }
