@@ -330,8 +330,8 @@ internal class GdiResourceCache : System.IDisposable
 
   /// <summary>
   /// Disposes every pen and brush the cache created and empties the lists, so the cache stays
-  /// usable afterwards and will simply create new resources. The last-used fields are not cleared
-  /// here.
+  /// usable afterwards and will simply create new resources. The last-used fields are cleared as
+  /// well.
   /// </summary>
   public void Dispose() {
     for (int index = 0; index < this.pens.Count; ++index) {
@@ -350,12 +350,16 @@ internal class GdiResourceCache : System.IDisposable
     this.brushes.Clear();
     this.hatchBrushes.Clear();
     this.solidBrushes.Clear();
+    this.lastPen = null;
+    this.lastHatchBrush = null;
+    this.lastSolidBrush = null;
   }
 }
 
 internal class PenStroke : 轃
 {
   private System.Drawing.Pen pen;
+  private bool ownsPen;
 
   internal PenStroke(System.Drawing.Pen pen)
     : base()
@@ -367,8 +371,9 @@ internal class PenStroke : 轃
     : base()
   {
     // This pen is created here and is released by Dispose. The pen passed to the other constructor
-    // is released the same way, even if the cache also owns it.
+    // is left to its owner, such as the cache.
     this.pen = new System.Drawing.Pen(brush, 蛫.__nd4fe012e34da90638e4e5613(width));
+    this.ownsPen = true;
   }
 
   internal override SpreadsheetGear.Color Color() {
@@ -418,7 +423,8 @@ internal class PenStroke : 轃
   internal override void Dispose() {
     if (this.pen == null)
       return;
-    this.pen.Dispose();
+    if (this.ownsPen)
+      this.pen.Dispose();
     this.pen = (System.Drawing.Pen) null;
   }
 
