@@ -60,6 +60,7 @@ internal partial class GeometryHelper : 蛫 {
     internal static bool TryGetMetafileBounds(byte[] data, out double x, out double y, out double width, out double height, out double horizontalResolution, out double verticalResolution
     ) {
         bool flag;
+        try {
         using (MemoryStream memoryStream = new MemoryStream(data)) {
             using (Metafile metafile = new Metafile(memoryStream)) {
                 GraphicsUnit graphicsUnit = GraphicsUnit.Display;
@@ -72,6 +73,10 @@ internal partial class GeometryHelper : 蛫 {
                 verticalResolution = metafile.VerticalResolution;
                 flag = true;
             }
+        }
+        } catch (System.Exception) {
+            x = y = width = height = horizontalResolution = verticalResolution = 0;
+            flag = false;
         }
         return flag;
     }
