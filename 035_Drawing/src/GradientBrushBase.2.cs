@@ -72,11 +72,11 @@ internal abstract partial class GradientBrushBase : ShapeFiller
 				&& (blend_length == 2 || (blend_length == 3 && stops[0].__nd4fe012e34da90638e4e5613() == stops[2].__nd4fe012e34da90638e4e5613())))
 			{
 				float factor = stops[1].__nd3d5aef8d9089b9a45e08a37();
-				// Exact values 100, 50 and 0 reuse the shared blends; any other value builds a new
+				// Exact values 1, 0.5 and 0 reuse the shared blends; any other value builds a new
 				// one.
-				if (factor == 100)
+				if (factor == 1)
 					blend = CenteredFadeBlend;
-				else if (factor == 50)
+				else if (factor == 0.5f)
 					blend = HalfFadeBlend;
 				else if (factor == 0)
 					blend = FullFadeBlend;
