@@ -30,10 +30,11 @@ namespace SpreadsheetGear.Drawing.Printing
 		private PageSettings _copiedPageSettings2;
 		private PageSettings _pageSettings;
 		/// <summary>
-		/// Set only while an event handler runs under the lock, so 㲅.Cancel can read the current
-		/// event's Cancel flag; it is cleared again on normal exit.
+		/// Set only while an event handler runs under the lock (a page's in _printPageEventArgs), so
+		/// 㲅.Cancel can read the current event's Cancel flag; it is cleared again on normal exit.
 		/// </summary>
 		private PrintEventArgs _printEventArgs;
+		private PrintPageEventArgs _printPageEventArgs;
 		private IPageSetup _copiedPageSetup;
 		private GdiRenderer2 _graphics;
 		/// <summary>
@@ -181,10 +182,12 @@ namespace SpreadsheetGear.Drawing.Printing
 				{
 					using (GdiRenderer2 sGraphics = _graphics = this.CreateGraphics(graphics))
 					{
+						_printPageEventArgs = e;
 						_pageSettings = e.PageSettings;
 						// The print job returns whether more pages follow; this drives the
 						// PrintDocument page loop.
 						e.HasMorePages = _printJob.__nd3d5aef8d9089b9a45e08a37(this.Graphics);
+						_printPageEventArgs = null;
 					}
 				}
 			}
@@ -461,8 +464,8 @@ namespace SpreadsheetGear.Drawing.Printing
 
 		bool 㲅.Cancel
 		{
-			// Valid only inside an event, while _printEventArgs is set.
-			get {return _printEventArgs.Cancel;}
+			// Valid only inside an event, while _printEventArgs or _printPageEventArgs is set.
+			get {return _printPageEventArgs != null ? _printPageEventArgs.Cancel : _printEventArgs.Cancel;}
 		}
 
 		bool 㲅.IsPreview
