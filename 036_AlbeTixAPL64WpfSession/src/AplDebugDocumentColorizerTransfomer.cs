@@ -27,9 +27,9 @@ namespace AlbeTix.APL64WpfSession {
 			BackgroundBrush = System.Windows.Media.Brushes.Yellow;
 			_ = CurrentContext;
 			// Only the line holding the selection start is coloured. The end offset can lie past
-			// this line, and the base class limits the change to the current line.
+			// this line, so it is clipped to the end of the current line.
 			if (this._textEditor.SelectionLength > 0 && line == _textEditor.Document.GetLineByOffset(_textEditor.SelectionStart)) {
-				ChangeLinePart(_textEditor.SelectionStart, _textEditor.SelectionStart + _textEditor.SelectionLength, ApplyChanges);
+				ChangeLinePart(_textEditor.SelectionStart, System.Math.Min(_textEditor.SelectionStart + _textEditor.SelectionLength, line.EndOffset), ApplyChanges);
 			}
 		}
 		/// <summary>
