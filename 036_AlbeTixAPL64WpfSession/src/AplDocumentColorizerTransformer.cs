@@ -58,7 +58,7 @@ namespace AlbeTix.APL64WpfSession {
 			// Selection colours are applied after the base pass, so they override colours set in
 			// ColorizeLine.
 			base.Colorize(context);
-			if (this._textArea.Selection.Segments.Count() > 0) {
+			if (this._textArea != null && this._textArea.Selection.Segments.Count() > 0) {
 				foreach (ICSharpCode.AvalonEdit.Editing.SelectionSegment segment in this._textArea.Selection.Segments) {
 					int segstart = segment.StartOffset;
 					if (segstart < offset2) {
