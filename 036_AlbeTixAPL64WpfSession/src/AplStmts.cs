@@ -27,9 +27,9 @@ namespace AlbeTix.APL64WpfSession
 
         public AplStmts()
         {
-            // Only the collection present at construction is hooked; assigning AplStmtColl later,
-            // as UpdateAplStmtCollFromAplStmtMasterDetailColl does, leaves the new collection
-            // without this handler.
+            // Only the collection present at construction is hooked here;
+            // UpdateAplStmtCollFromAplStmtMasterDetailColl hooks its own replacement, while other
+            // assignments of AplStmtColl leave the new collection without this handler.
             AplStmtColl.CollectionChanged += AplStmtColl_CollectionChanged;
         }
 
@@ -53,13 +53,12 @@ namespace AlbeTix.APL64WpfSession
     // adjusted if a new stmt is added in the middle of the other stmts
     public void RefreshAplStmtCollIndexForMultiLine()
     {
-        // Only the debug flag list is cleared here, so AplStmtCollIndexForMultiLine keeps growing
-        // with each call.
+        // Both the index list and the debug flag list are rebuilt from scratch on each call.
+        AplStmtCollIndexForMultiLine.Clear();
         ExpandedDebugFlagsForTextEditor.Clear();
         foreach (AplStmt aplStmt in AplStmtColl)
         {
-            // Every line gets the index AplStmtColl.Count - 1, the last statement, not the
-            // position of aplStmt.
+            // Every line gets the position of aplStmt in AplStmtColl.
             AddAplStmtCollIndexForMultiLine(aplStmt);
         }
     }
@@ -96,7 +95,7 @@ namespace AlbeTix.APL64WpfSession
         string[] stmtTextLines = aplStmt.AplText.Replace("\r\n", "\n").Split(new string[] { "\n" }, StringSplitOptions.None);
         for (int lineidx = 0; lineidx < stmtTextLines.Length; lineidx++)
         {
-            AplStmtCollIndexForMultiLine.Add(AplStmtColl.Count - 1);
+            AplStmtCollIndexForMultiLine.Add(AplStmtColl.IndexOf(aplStmt));
             // The first line carries the statement's own flags; the last line of a multi-line
             // statement is marked as last, and middle lines as continuing.
             if (0 == lineidx)
@@ -210,6 +209,7 @@ namespace AlbeTix.APL64WpfSession
         {
             // Replacing the collection raises the property change, so bound views rebind.
             AplStmtColl = new ObservableCollection<AplStmt>();
+            AplStmtColl.CollectionChanged += AplStmtColl_CollectionChanged;
             foreach (AplStmtMasterDetail asmd in AplStmtMasterDetailColl)
             {
                 AplStmtColl.Add(asmd.AplStmtTypeExec);
