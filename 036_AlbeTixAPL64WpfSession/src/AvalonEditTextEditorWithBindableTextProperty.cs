@@ -49,6 +49,10 @@ namespace AlbeTix.APL64WpfSession
                     // Null is shown as an empty document.
                     newEditorText = "";
                 }
+                if (ctrl.Document.Text == (string)newEditorText)
+                {
+                    return;
+                }
                 ctrl.Document.Text = (string)newEditorText;
 
                 // The old caret is clamped to the new length so that shrinking the text leaves a
@@ -61,8 +65,8 @@ namespace AlbeTix.APL64WpfSession
         {
             if (Document != null)
             {
-                // Pushing editor edits back into Text calls OnTextPropertyChanged, which assigns
-                // Document.Text the same string again and restores the caret.
+                // Pushing editor edits back into Text calls OnTextPropertyChanged, which finds
+                // Document.Text already equal and leaves the document and caret untouched.
                 this.Text = this.Document.Text;
             }
             base.OnTextChanged(e);
