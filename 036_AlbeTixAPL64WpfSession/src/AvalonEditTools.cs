@@ -93,6 +93,10 @@ namespace AlbeTix.APL64WpfSession
                     int selectLength = te.SelectionLength;
                     int lineNumberStart = te.Document.GetLineByOffset(startTextStreamIndex).LineNumber;
                     int lineNumberEnd = te.Document.GetLineByOffset((startTextStreamIndex + selectLength)).LineNumber;
+                    if (lineNumberEnd > lineNumberStart && te.Document.GetLineByNumber(lineNumberEnd).Offset == startTextStreamIndex + selectLength)
+                    {
+                        lineNumberEnd--;
+                    }
                     if (ExpandTabsToSpaces)
                     {
                         stringToInsert = new String(' ', NumberOfSpacesInTab);
@@ -163,7 +167,7 @@ namespace AlbeTix.APL64WpfSession
                             DocumentLine dl = te.Document.GetLineByNumber(lineNum);
                             // The insert point is each line's start plus the selection start's
                             // column on its first line. This keeps the inserts vertically aligned.
-                            insertPoints.Add(dl.Offset + selectStart - documentLine.Offset);
+                            insertPoints.Add(Math.Min(dl.Offset + selectStart - documentLine.Offset, dl.EndOffset));
                         }
                     }
                     // Insert points are computed before any edit and kept in ascending order. Each
@@ -494,7 +498,7 @@ namespace AlbeTix.APL64WpfSession
                             // Finds the last occurrence before each segment's start, searching the
                             // whole document text up to that point.
                             int i = te.Document.GetText(0, start).LastIndexOf(stringToDelete);
-                            if (i != -1)
+                            if (i != -1 && (deleteIndcs.Count == 0 || i >= deleteIndcs[deleteIndcs.Count - 1] + stringToDelete.Length))
                             {
                                 deleteIndcs.Add(i);
                             }
@@ -503,9 +507,9 @@ namespace AlbeTix.APL64WpfSession
                         int deltaIndex = 0;
                         foreach (int di in deleteIndcs)
                         {
-                            // deltaIndex stays 0 here, so every removal uses its offset as found
-                            // before any edit.
+                            // deltaIndex counts the characters already removed before this offset.
                             te.Document.Remove(di - deltaIndex, stringToDelete.Length);
+                            deltaIndex = deltaIndex + stringToDelete.Length;
                         }
 
                         if (!preserveSelection)
