@@ -48,7 +48,7 @@ namespace AlbeTix.APL64WpfSession
         }
         public static String DoubleToString(double value)
         {
-            return value.ToString();
+            return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
         public static String StringToPctOfDoubleAsString(String value, String pct)
         {
