@@ -63,6 +63,7 @@ namespace AlbeTix.APL64WpfSession
                 }
                 DocFileName = DictInterpreterTextToFileName[_DocPdfFileName];
             }
+            DocBookMarkText = _DocBookMarkText;
             if (adjustExtensionAndAddUrlPrefix)
             {
                 // adjust extension
