@@ -214,11 +214,11 @@ namespace AlbeTix.APL64WpfSession
       // Search Forwards Selection
       string text = textEditor.Text;
       int selPos = -1;
-      // Each segment overwrites pos, so the result comes from the last segment searched.
+      // The search stops at the first segment that contains the glyph.
       foreach (SelectionSegment segment in textEditor.TextArea.Selection.Segments)
       {
         pos = text.IndexOf(inlineGlyph, segment.StartOffset, segment.Length);
-        if (selPos != -1)
+        if (pos != -1)
           break;
       }
 
