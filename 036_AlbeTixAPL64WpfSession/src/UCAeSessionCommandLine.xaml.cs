@@ -1565,7 +1565,7 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
     private void StepOverByPrimitiveCommand_CanExecute(object sender, CanExecuteRoutedEventArgs e)
     {
         var mainWindow = PreviewKeyDownSharedCommands.GetMainWindow(this);
-        e.CanExecute = (bool)(mainWindow?.CanExecuteStepOverByPrimitiveCommand());
+        e.CanExecute = mainWindow?.CanExecuteStepOverByPrimitiveCommand() == true;
     }
 
     private void StepOverByPrimitiveCommand_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -1744,8 +1744,8 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
 
             if (!string.IsNullOrEmpty(cmdlineText))
             {
-                var synNodes = APLSynContext.Parse(cmdlineText, false, 0, SynType.Immediate);
-                APLSynNodesPartitioned = AplLineSynNodes.PartitionSynNodesByNewLineDelimiter(synNodes);
+                var synNodes = APLSynContext?.Parse(cmdlineText, false, 0, SynType.Immediate);
+                APLSynNodesPartitioned = synNodes == null ? null : AplLineSynNodes.PartitionSynNodesByNewLineDelimiter(synNodes);
 
                 if ((APLSynContext != null))
                 {
@@ -2001,9 +2001,9 @@ public partial class UCAeSessionCommandLine : UserControl, INotifyPropertyChange
     private void TextEditorAPL_OnPreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
     {
         if ((e.ChangedButton == MouseButton.Left) && (aplEditorOptions.MouseDoubleClickLeftOpensObjectNamedAtCaret))
-            e.Handled = (bool)(PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea));
+            e.Handled = PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea) == true;
         if ((e.ChangedButton == MouseButton.Right) && (aplEditorOptions.MouseDoubleClickRightOpensObjectNamedAtCaret))
-            e.Handled = (bool)(PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea));
+            e.Handled = PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea) == true;
     }
 
     #endregion
