@@ -29,8 +29,12 @@ public partial class UCVEditCellView
 
    private void OnCellChanged(DependencyPropertyChangedEventArgs e)
    {
-      // The new value is cast without a null check, so clearing Cell to null throws here.
+      // The new value is null when Cell is cleared; the rest is then skipped.
       _cell = (VEditCell) e.NewValue;
+      if (_cell == null)
+      {
+         return;
+      }
       _type = _cell.Type;
       _isEnclosed = _cell.IsEnclosed;
 
