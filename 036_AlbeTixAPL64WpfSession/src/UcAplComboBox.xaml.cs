@@ -211,7 +211,7 @@ namespace AlbeTix.APL64WpfSession {
                 if (!AplItemsSource.Contains(value)) {
                     addedItems.Add(value);
                     var newObs = new System.Collections.ObjectModel.ObservableCollection<string>();
-                    newObs.Add(UserEnteredItem);
+                    newObs.Add(value);
                     // Distinct removes repeats carried in the old list, so every entry shows only
                     // once after the new one is placed first.
                     newObs.AddRange(AplItemsSource.Distinct());
