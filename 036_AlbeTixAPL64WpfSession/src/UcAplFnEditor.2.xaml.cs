@@ -379,6 +379,7 @@ namespace AlbeTix.APL64WpfSession
                     APLTextEditorDocumentChanges = new List<DocumentChangeEventArgs>();
                     dceasInfo = new DceasInfo();
                     OrigFnText = fnText;
+                    suppressHandlerForLoad = false;
 
                     functionEditor.Text = fnText;
                     avEditPrior.Text = functionEditor.Text;
