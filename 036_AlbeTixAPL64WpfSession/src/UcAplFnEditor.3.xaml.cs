@@ -177,6 +177,7 @@ namespace AlbeTix.APL64WpfSession
         {
             if (PriorCurChanges == null || PriorCurChanges.Count == 0)
             {
+                PriorCurChanges ??= new();
                 for (int i = 0; i < APLTextEditor.LineCount; i++)
                 {
                     PriorCurChanges.Add(
@@ -388,35 +389,35 @@ namespace AlbeTix.APL64WpfSession
 
         #region My Commands region (Nov 23)
         /// <summary>
-        /// Class command bindings are registered per type, not per instance, so they apply to every
-        /// UcAplFnEditor that is created.
+        /// Command bindings are added to this instance, so each UcAplFnEditor runs its own
+        /// handlers.
         /// </summary>
         private void BindCommands()
         {
             Type generic_type = this.GetType();
             
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.InsertIdiomCommand, InsertIdiomCommand_Executed, InsertIdiomCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.IdiomsManagerCommand, IdiomsManagerCommand_Executed, IdiomsManagerCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.InsertIdiomCommand, InsertIdiomCommand_Executed, InsertIdiomCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.IdiomsManagerCommand, IdiomsManagerCommand_Executed, IdiomsManagerCommand_CanExecute));
 
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.OpenObjectNamedAtCaretCommand, OpenObjectNamedAtCaretCommand_Executed, OpenObjectNamedAtCaretCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.OpenObjectNamedAtCaretCommand, OpenObjectNamedAtCaretCommand_Executed, OpenObjectNamedAtCaretCommand_CanExecute));
 
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.JumpToCommand, JumpToCommand_Executed, JumpToCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepToNextLineCommand, StepToNextLineCommand_Executed, StepToNextLineCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepToNextStatementCommand, StepToNextStatementCommand_Executed, StepToNextStatementCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepOverByPrimitiveCommand, StepOverByPrimitiveCommand_Executed, StepOverByPrimitiveCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.RunResumeCommand, RunResumeCommand_Executed, RunResumeCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.RunWithEventStopsSuppressedCommand, RunWithEventStopsSuppressedCommand_Executed, RunWithEventStopsSuppressedCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.RunWithEventStopsSuppressedCommand, RunWithEventStopsSuppressedCommand_Executed, RunWithEventStopsSuppressedCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.SetNextLineCommand, SetNextLineCommand_Executed, SetNextLineCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepIntoFunctionCommand, StepIntoFunctionCommand_Executed, StepIntoFunctionCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepOutOfFunctionCommand, StepOutOfFunctionCommand_Executed, StepOutOfFunctionCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.StepIntoByPrimitiveCommand, StepIntoByPrimitiveCommand_Executed, StepIntoByPrimitiveCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.CopyPendingCodeToAPLCommand, CopyPendingCodeToAPLCommand_Executed, CopyPendingCodeToAPLCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.EditPendingFunctionCommand, EditPendingFunctionCommand_Executed, EditPendingFunctionCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.DownOneSILevelCommand, DownOneSILevelCommand_Executed, DownOneSILevelCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.UpOneSILevelCommand, UpOneSILevelCommand_Executed, UpOneSILevelCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.TopSILevelCommand, TopSILevelCommand_Executed, TopSILevelCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(generic_type, new CommandBinding(UcAplFnEditor.BottomSILevelCommand, BottomSILevelCommand_Executed, BottomSILevelCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.JumpToCommand, JumpToCommand_Executed, JumpToCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepToNextLineCommand, StepToNextLineCommand_Executed, StepToNextLineCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepToNextStatementCommand, StepToNextStatementCommand_Executed, StepToNextStatementCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepOverByPrimitiveCommand, StepOverByPrimitiveCommand_Executed, StepOverByPrimitiveCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.RunResumeCommand, RunResumeCommand_Executed, RunResumeCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.RunWithEventStopsSuppressedCommand, RunWithEventStopsSuppressedCommand_Executed, RunWithEventStopsSuppressedCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.RunWithEventStopsSuppressedCommand, RunWithEventStopsSuppressedCommand_Executed, RunWithEventStopsSuppressedCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.SetNextLineCommand, SetNextLineCommand_Executed, SetNextLineCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepIntoFunctionCommand, StepIntoFunctionCommand_Executed, StepIntoFunctionCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepOutOfFunctionCommand, StepOutOfFunctionCommand_Executed, StepOutOfFunctionCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.StepIntoByPrimitiveCommand, StepIntoByPrimitiveCommand_Executed, StepIntoByPrimitiveCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.CopyPendingCodeToAPLCommand, CopyPendingCodeToAPLCommand_Executed, CopyPendingCodeToAPLCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.EditPendingFunctionCommand, EditPendingFunctionCommand_Executed, EditPendingFunctionCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.DownOneSILevelCommand, DownOneSILevelCommand_Executed, DownOneSILevelCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.UpOneSILevelCommand, UpOneSILevelCommand_Executed, UpOneSILevelCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.TopSILevelCommand, TopSILevelCommand_Executed, TopSILevelCommand_CanExecute));
+            this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.BottomSILevelCommand, BottomSILevelCommand_Executed, BottomSILevelCommand_CanExecute));
         }
         
         public static RoutedCommand LoadWSCommand { get => _loadWSCommand; }
@@ -632,7 +633,7 @@ namespace AlbeTix.APL64WpfSession
             
             
             
-        public static RoutedCommand StepOutOfFunctionCommand { get => _stepIntoFunctionCommand; }
+        public static RoutedCommand StepOutOfFunctionCommand { get => _stepOutOfFunctionCommand; }
         
         
         private void StepOutOfFunctionCommand_CanExecute(object sender, CanExecuteRoutedEventArgs e)
