@@ -720,10 +720,12 @@ namespace AlbeTix.APL64WpfSession
                                                 nTextEditor.Document.Remove(index + start, 1);
                                                 break;
                                             }
-                                            // start is advanced by the match index, so the next
-                                            // IndexOf begins past the marker just rejected.
-                                            start += index;
-                                            index = ch.IndexOf('⟄', start - selLine.Offset);
+                                            // The next IndexOf begins past the marker just
+                                            // rejected.
+                                            if (index + 1 < ch.Length)
+                                                index = ch.IndexOf('⟄', index + 1);
+                                            else
+                                                break;
                                         }
                                     }
                                 }
@@ -748,7 +750,6 @@ namespace AlbeTix.APL64WpfSession
                                                 nTextEditor.Document.Remove(index + start, 1);
                                                 break;
                                             }
-                                            start += index;
                                             if (index + 1 < ch.Length)
                                                 index = ch.IndexOf('⟄', index + 1);
                                             else
