@@ -381,7 +381,7 @@ namespace AlbeTix.APL64WpfSession
                 // Refreshed so the folds match the current text before their start lines are read.
                 UpdateFoldingManager();
                 int lineNumber = 0;
-                foreach (FoldingSection fs in foldingManager.AllFoldings)
+                foreach (FoldingSection fs in foldingManager?.AllFoldings ?? Enumerable.Empty<FoldingSection>())
                 {
                     lineNumber = this.functionEditor.Document.GetLineByOffset(fs.StartOffset).LineNumber;
                     if (fs.IsFolded && !this.aplFnInfo.FnLinesInfo[lineNumber - avalonEditLineNumberBias].Flags.HasFlag(BrideTo.Core.FnStmtFlags.Hidden))
