@@ -274,8 +274,8 @@ namespace AlbeTix.APL64WpfSession
                     e.Handled = true;
                 }
 
-                // If there are any modifier keys, ignore the key.
-                if (Keyboard.Modifiers != ModifierKeys.None)
+                // If there are any modifier keys other than Alt and Shift, ignore the key.
+                if ((Keyboard.Modifiers & ~(ModifierKeys.Alt | ModifierKeys.Shift)) != ModifierKeys.None)
                     return;
 
                 if (this.APLTextBoxAcceptsReturn == false)
@@ -291,7 +291,7 @@ namespace AlbeTix.APL64WpfSession
                 // The keyboard definition maps the key and modifier state to an APL character
                 // code; -1 means there is no mapping and the key falls through to the editor's
                 // normal handling.
-                int KeyCode = KbdDefn.KeyToDecimalUnicode(e.Key, e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt), e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Shift), 
+                int KeyCode = KbdDefn.KeyToDecimalUnicode(realKey, e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Alt), e.KeyboardDevice.Modifiers.HasFlag(ModifierKeys.Shift), 
                                                                      Keyboard.Modifiers.HasFlag(ModifierKeys.Control), false);
 
                 if (KeyCode != -1)
