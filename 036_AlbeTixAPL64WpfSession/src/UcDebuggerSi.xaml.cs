@@ -95,6 +95,8 @@ namespace AlbeTix.APL64WpfSession {
 
         bool wasUcDebuggerSILoaded = false;
 
+        static bool wereUcDebuggerSICommandsRegistered = false;
+
         private void
         UcDebuggerSi_OnLoaded(object sender, RoutedEventArgs e) {
             // The main window is looked up again on every load because re-parenting can place the
@@ -102,16 +104,20 @@ namespace AlbeTix.APL64WpfSession {
             this.mainWindow = PreviewKeyDownSharedCommands.GetMainWindow(this);
             // Loaded can fire more than once, for example when the panel is docked, undocked or
             // re-parented. Class command bindings apply to the whole type, so registering them
-            // again on each load would stack duplicate handlers. This flag limits registration to
-            // the first load.
+            // again on each load would stack duplicate handlers. A type-wide flag limits command
+            // registration to the first load of any instance, and each binding forwards to the
+            // instance that receives the command.
             if(!this.wasUcDebuggerSILoaded) {
                 this.layoutRoot.DataContext = this;
-                CommandManager.RegisterClassCommandBinding(this.GetType(), new CommandBinding(OpenObjectNamedAtCaretCommand, OpenObjectNamedAtCaretCommand_Executed, OpenObjectNamedAtCaretCommand_CanExecute));
-                CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(TopSILevelCommand, TopSILevelCommand_Executed, TopSILevelCommand_CanExecute));
-                CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(UpOneSILevelCommand, UpOneSILevelCommand_Executed, UpOneSILevelCommand_CanExecute));
-                CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(DownOneSILevelCommand, DownOneSILevelCommand_Executed, DownOneSILevelCommand_CanExecute));
-                CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(BottomSILevelCommand, BottomSILevelCommand_Executed, BottomSILevelCommand_CanExecute));
-                CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(ShowHideDebuggerCommand, ShowHideDebuggerCommand_Executed, ShowHideDebuggerCommand_CanExecute));
+                if(!wereUcDebuggerSICommandsRegistered) {
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(OpenObjectNamedAtCaretCommand, (s, a) => ((UcDebuggerSi)s).OpenObjectNamedAtCaretCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).OpenObjectNamedAtCaretCommand_CanExecute(s, a)));
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(TopSILevelCommand, (s, a) => ((UcDebuggerSi)s).TopSILevelCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).TopSILevelCommand_CanExecute(s, a)));
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(UpOneSILevelCommand, (s, a) => ((UcDebuggerSi)s).UpOneSILevelCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).UpOneSILevelCommand_CanExecute(s, a)));
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(DownOneSILevelCommand, (s, a) => ((UcDebuggerSi)s).DownOneSILevelCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).DownOneSILevelCommand_CanExecute(s, a)));
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(BottomSILevelCommand, (s, a) => ((UcDebuggerSi)s).BottomSILevelCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).BottomSILevelCommand_CanExecute(s, a)));
+                    CommandManager.RegisterClassCommandBinding(typeof(UcDebuggerSi), new CommandBinding(ShowHideDebuggerCommand, (s, a) => ((UcDebuggerSi)s).ShowHideDebuggerCommand_Executed(s, a), (s, a) => ((UcDebuggerSi)s).ShowHideDebuggerCommand_CanExecute(s, a)));
+                    wereUcDebuggerSICommandsRegistered = true;
+                }
                 this.PreviewMouseWheel += this.UcDebuggerSi_PreviewMouseWheel;
                 this.wasUcDebuggerSILoaded = true;
             }
