@@ -1059,17 +1059,16 @@ namespace AlbeTix.APL64WpfSession
             bool wasFound = this.FindNext(aplFindOptions, false, true, true);
             if (wasFound)
             {
-                // The start of the match is recomputed as the caret minus the length of the find
-                // text, clamped at 0. This mirrors how FindNext places the selection.
-                int _sSEltOff = Math.Max(0, this.TextEditorKVP.Key.CaretOffset - aplFindOptions.CurrentFindText.Length);
+                // The start and length of the replaced range are taken from the current match.
+                int _sSEltOff = aplFindOptions.CurrentMatch.Index;
                 // ... replace it with the text provided
                 if (String.IsNullOrEmpty(aplFindOptions.CurrentReplText))
                 {
-                    this.TextEditorKVP.Key.Document.Remove(_sSEltOff, aplFindOptions.CurrentFindText.Length);
+                    this.TextEditorKVP.Key.Document.Remove(_sSEltOff, aplFindOptions.CurrentMatch.Length);
                 }
                 else
                 {
-                    this.TextEditorKVP.Key.Document.Replace(_sSEltOff, aplFindOptions.CurrentFindText.Length, aplFindOptions.CurrentReplText);
+                    this.TextEditorKVP.Key.Document.Replace(_sSEltOff, aplFindOptions.CurrentMatch.Length, aplFindOptions.CurrentReplText);
                 }
 
                 // and position the caret
@@ -1602,9 +1601,9 @@ namespace AlbeTix.APL64WpfSession
                 for (int i = mList.Count - 1; i >= 0; i--)
                 {
                     Match m = mList[i];
-                    // Only the span of this match is searched for the find text, so text outside
-                    // the match is never touched.
-                    sb.Replace(aplFindOptions.CurrentFindText, aplFindOptions.CurrentReplText, m.Index, m.Length);
+                    // Only the span of this match is replaced, so text outside the match is never
+                    // touched.
+                    sb.Remove(m.Index, m.Length).Insert(m.Index, aplFindOptions.CurrentReplText);
                 }
                 this.TextEditorKVP.Key.Document.Text = sb.ToString();
             };
@@ -1996,10 +1995,10 @@ namespace AlbeTix.APL64WpfSession
                 return false;
             }
 
-            // The left text stops one character before the target. If the text after the last of
+            // The left text stops just before the target. If the text after the last of
             // these characters up to that point is all name characters, the target sits inside a
             // longer name and is rejected. Only the first occurrence of each character is tested.
-            string leftstr = context.Substring(0, Math.Max(0, offset - 1));
+            string leftstr = context.Substring(0, Math.Max(0, offset));
             int idx = leftstr.IndexOf('∆');
             if (idx >= 0)
             {
@@ -2143,9 +2142,9 @@ namespace AlbeTix.APL64WpfSession
 
             for (int i = 0; i < targetLength; i++)
             {
-                // The reference text is indexed by the same position, so the find text must be at
-                // least targetLength characters long.
-                if (!quadCharLocs.Contains(i) && (str[i] != refSrc[i]))
+                // The reference text is indexed by the same position, so a find text shorter than
+                // targetLength does not match.
+                if (!quadCharLocs.Contains(i) && (refSrc == null || i >= refSrc.Length || str[i] != refSrc[i]))
                 {
                     return false;
                 }
