@@ -427,9 +427,9 @@ public class VEditPlane
                         var shapeItem = shape[axis];
                         if (index >= 0)
                         {
-                            // The check allows an index equal to the axis length, one past the
+                            // The check rejects an index equal to the axis length, one past the
                             // last valid position.
-                            if (index > shapeItem)
+                            if (index >= shapeItem)
                             {
                                 throw new ArgumentException($"Slice[{axis}] exceeds Shape[{axis}]");
                             }
