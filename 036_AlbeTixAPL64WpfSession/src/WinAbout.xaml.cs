@@ -147,7 +147,7 @@ namespace AlbeTix.APL64WpfSession
       // Each row reads a live interpreter value, so the report reflects the session at click time.
       AddRowToTable("⎕ACBD", Quad.ACBD(apl).GetString(), ref table, fontHeadings, fontSizeText);
       AddRowToTable("⎕EXEPATH", Quad.EXEPATH(apl).GetString(), ref table, fontHeadings, fontSizeText);
-      AddRowToTable("⎕CT", Quad.CT(apl).GetInt().ToString(), ref table, fontHeadings, fontSizeText);
+      AddRowToTable("⎕CT", Quad.CT(apl).GetDouble().ToString(), ref table, fontHeadings, fontSizeText);
       AddRowToTable("⎕IO", Quad.IO(apl).GetInt().ToString(), ref table, fontHeadings, fontSizeText);
       AddRowToTable("⎕OS", Quad.OS(apl).GetString(), ref table, fontHeadings, fontSizeText);
       AddRowToTable("⎕PP", Quad.PP(apl).GetInt().ToString(), ref table, fontHeadings, fontSizeText);
