@@ -181,15 +181,14 @@ namespace AlbeTix.APL64WpfSession
             if (delButton != null)
             {
                 // The button sits inside a cell template and has no item binding of its own, so
-                // the row is found by walking up the visual tree. Its index is then used to
-                // address UserIdiomsColl.
+                // the row is found by walking up the visual tree. Its item is then looked up in
+                // UserIdiomsColl.
                 DataGridRow row = VTreeTools.FindUpVisualTree<DataGridRow>(delButton);
                 if (row != null)
                 {
-                    // The row index matches the collection index only while the grid is unsorted
-                    // and unfiltered. AutoGenerateColumns lets users sort, and after a sort this
-                    // index can point at a different idiom.
-                    int rowIndex = row.GetIndex();
+                    // The row's item is looked up in the collection, so the index stays correct
+                    // after users sort the grid.
+                    int rowIndex = aplEditorOptions.UserIdiomsColl.IndexOf(row.Item as AplEditorOptions.AplIdiom);
                     if (rowIndex != -1)
                     {
                         ObservableCollection<AplEditorOptions.AplIdiom> tmpList = new ObservableCollection<AplEditorOptions.AplIdiom>();
@@ -221,7 +220,7 @@ namespace AlbeTix.APL64WpfSession
                 DataGridRow row = VTreeTools.FindUpVisualTree<DataGridRow>(delButton);
                 if (row != null)
                 {
-                    int rowIndex = row.GetIndex();
+                    int rowIndex = aplEditorOptions.UserIdiomsColl.IndexOf(row.Item as AplEditorOptions.AplIdiom);
                     if (rowIndex != -1)
                     {
                         InsertAPLIdiom = true;
@@ -244,7 +243,7 @@ namespace AlbeTix.APL64WpfSession
                 DataGridRow row = VTreeTools.FindUpVisualTree<DataGridRow>(delButton);
                 if (row != null)
                 {
-                    int rowIndex = row.GetIndex();
+                    int rowIndex = aplEditorOptions.Apl64IdiomsColl.IndexOf(row.Item as AplEditorOptions.AplIdiom);
                     if (rowIndex != -1)
                     {
                         InsertAPLIdiom = true;
