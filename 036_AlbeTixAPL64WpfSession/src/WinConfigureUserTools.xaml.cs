@@ -252,9 +252,20 @@ namespace AlbeTix.APL64WpfSession
                     case MessageBoxResult.No:
                         break;
                     case MessageBoxResult.Yes:
-                        // Answering Yes does not validate again. It only sets UserClickedOK, so
-                        // the caller sees the same flag as after OK, even if the '⍺' and
-                        // duplicate-text checks would have failed.
+                        // Answering Yes runs the same '⍺' and duplicate-text checks as OK. If
+                        // either fails, the error is shown and the window stays open.
+                        List<string> closingMenuTextValues = aplUserTools.AplUserToolsColl
+                            .Select(elt => elt.AplUserToolMenuText.Replace("__", "⍺").Replace("_", ""))
+                            .ToList();
+                        if (aplUserTools.AplUserToolsColl.Any(elt => elt.AplUserToolActionText.Contains('⍺')) ||
+                            closingMenuTextValues.Count != closingMenuTextValues.Distinct().ToList().Count)
+                        {
+                            MessageBox.Show("User Tools exist with '⍺' in the Action Text or duplicate Menu Text",
+                                            ProductName + ": Configure User Tools",
+                                            MessageBoxButton.OK, MessageBoxImage.Error);
+                            e.Cancel = true;
+                            break;
+                        }
                         UserClickedOK = true;
                         break;
                 }
