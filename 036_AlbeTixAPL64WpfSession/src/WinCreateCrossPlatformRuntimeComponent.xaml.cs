@@ -507,7 +507,8 @@ namespace AlbeTix.APL64WpfSession
 
     private void Hyperlink_OnRequestNavigate(object sender, RequestNavigateEventArgs e)
     {
-      System.Diagnostics.Process.Start(e.Uri.ToString());
+      System.Diagnostics.Process.Start(new ProcessStartInfo(e.Uri.ToString()) { UseShellExecute = true });
+      e.Handled = true;
     }
 
     private void BnOpenTargetInFileExplorer_OnClick(object sender, RoutedEventArgs e)
