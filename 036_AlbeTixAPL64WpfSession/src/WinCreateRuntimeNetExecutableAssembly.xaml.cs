@@ -290,8 +290,8 @@ namespace AlbeTix.APL64WpfSession
         }
         
         /// <summary>
-        /// The row index is taken from the visual row that holds the clicked button, so it matches
-        /// AddnlAppFiles only while the grid is neither sorted nor filtered.
+        /// The row index is found by looking up the item of the row that holds the clicked button
+        /// in AddnlAppFiles, so sorting or filtering the grid does not change which entry is used.
         /// </summary>
         private void BnAddnlAppFileBrowse_OnClick(object sender, RoutedEventArgs e)
         {
@@ -300,7 +300,8 @@ namespace AlbeTix.APL64WpfSession
             if (button is not null)
             {
                 var dataGridRow = button.FindUpVisualTree<DataGridRow>();
-                var rowIndex = dataGridRow.GetIndex();
+                var rowIndex = wreObject.windowsRuntimeExecutableInfo.AddnlAppFiles
+                    .IndexOf((AddnlAppFile)dataGridRow.Item);
                 var openFileDialog = new OpenFileDialog();
                 // For a new blank row the source path is empty, so GetDirectoryName yields null or
                 // empty and the dialog opens at its default folder.
