@@ -323,29 +323,29 @@ namespace AlbeTix.APL64WpfSession
         }
 
         /// <summary>
-        /// Sets every option to checked, then refreshes which child checkboxes are enabled and
-        /// whether Save is enabled.
+        /// Sets each option from the matching bit of the given flags, then refreshes which child
+        /// checkboxes are enabled and whether Save is enabled.
         /// </summary>
         private void UseDefaultSet(EsFlags debugeventflags)
         {
-            EnableEventStops = true;
-            SuppressErrorHandlingAtSuspension = true;
-            ImmediateExecutionFromSuspendedContext = true;
-            ImmediateSuspendBeforeHandlingErrors = true;
-            ImmediateSuspendBeforeExitingFunctionToSignalError = true;
-            ImmediateSuspendBeforeBranchingfromErrorHandler = true;
-            LocalSteppingContext = true;
-            LocalSuspendBeforeHandlingErrors = true;
-            LocalSuspendBeforeExitingFunctionToSignalError = true;
-            LocalSuspendBeforeBranchingfromErrorHandler = true;
-            RemoteSteppingContext = true;
-            RemoteSuspendBeforeHandlingErrors = true;
-            RemoteSuspendBeforeExitingFunctionToSignalError = true;
-            RemoteSuspendBeforeBranchingfromErrorHandler = true;
-            CallbackSteppingContext = true;
-            CallbackSuspendBeforeHandlingErrors = true;
-            CallbackSuspendBeforeExitingFunctionToSignalError = true;
-            CallbackSuspendBeforeBranchingfromErrorHandler = true;
+            EnableEventStops = (debugeventflags & EsFlags.EnableEventStops) != 0;
+            SuppressErrorHandlingAtSuspension = (debugeventflags & EsFlags.STOP_SUPPRESS_ERRHANDLE_AT_SUSPEND) != 0;
+            ImmediateExecutionFromSuspendedContext = (debugeventflags & EsFlags.STOP_IMMEDIATE) != 0;
+            ImmediateSuspendBeforeHandlingErrors = (debugeventflags & EsFlags.STOP_IMMEDIATE_ERR_BEFORE_HANDLING) != 0;
+            ImmediateSuspendBeforeExitingFunctionToSignalError = (debugeventflags & EsFlags.STOP_IMMEDIATE_ERR_BEFORE_EXIT_TO_SIGNAL) != 0;
+            ImmediateSuspendBeforeBranchingfromErrorHandler = (debugeventflags & EsFlags.STOP_IMMEDIATE_ERR_BEFORE_BRANCH) != 0;
+            LocalSteppingContext = (debugeventflags & EsFlags.STOP_LOCAL) != 0;
+            LocalSuspendBeforeHandlingErrors = (debugeventflags & EsFlags.STOP_LOCAL_ERR_BEFORE_HANDLING) != 0;
+            LocalSuspendBeforeExitingFunctionToSignalError = (debugeventflags & EsFlags.STOP_LOCAL_ERR_BEFORE_EXIT_TO_SIGNAL) != 0;
+            LocalSuspendBeforeBranchingfromErrorHandler = (debugeventflags & EsFlags.STOP_LOCAL_ERR_BEFORE_BRANCH) != 0;
+            RemoteSteppingContext = (debugeventflags & EsFlags.STOP_REMOTE) != 0;
+            RemoteSuspendBeforeHandlingErrors = (debugeventflags & EsFlags.STOP_REMOTE_ERR_BEFORE_HANDLING) != 0;
+            RemoteSuspendBeforeExitingFunctionToSignalError = (debugeventflags & EsFlags.STOP_REMOTE_ERR_BEFORE_EXIT_TO_SIGNAL) != 0;
+            RemoteSuspendBeforeBranchingfromErrorHandler = (debugeventflags & EsFlags.STOP_REMOTE_ERR_BEFORE_BRANCH) != 0;
+            CallbackSteppingContext = (debugeventflags & EsFlags.STOP_CALLBACK) != 0;
+            CallbackSuspendBeforeHandlingErrors = (debugeventflags & EsFlags.STOP_CALLBACK_ERR_BEFORE_HANDLING) != 0;
+            CallbackSuspendBeforeExitingFunctionToSignalError = (debugeventflags & EsFlags.STOP_CALLBACK_ERR_BEFORE_EXIT_TO_SIGNAL) != 0;
+            CallbackSuspendBeforeBranchingfromErrorHandler = (debugeventflags & EsFlags.STOP_CALLBACK_ERR_BEFORE_BRANCH) != 0;
 
             SetEnableEventStopsSub(EnableEventStops);
         }
@@ -540,7 +540,7 @@ namespace AlbeTix.APL64WpfSession
         }
 
         /// <summary>
-        /// Restores all options to checked, the same result as the User Prefs button.
+        /// Restores the options to the system default set.
         /// </summary>
         private void BnSystemDefaults_OnClick(object sender, RoutedEventArgs e)
         {
