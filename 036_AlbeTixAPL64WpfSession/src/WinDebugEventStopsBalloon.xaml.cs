@@ -90,12 +90,18 @@ namespace AlbeTix.APL64WpfSession
 
 
         /// <summary>
-        /// Every key dismisses the balloon, not just the debugger keys handled here; the owner must
-        /// be a MainWindow or the casts throw.
+        /// Every key but Shift or Alt alone dismisses the balloon, not just the debugger keys handled
+        /// here; the owner must be a MainWindow or the casts throw.
         /// </summary>
         private void WinDebugEventStopsBalloon_OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
             bool setHandled = true;
+            // A modifier pressed on its own leaves the balloon up so the key it modifies can arrive.
+            Key pressedKey = e.Key == Key.System ? e.SystemKey : e.Key;
+            if (pressedKey == Key.LeftShift || pressedKey == Key.RightShift || pressedKey == Key.LeftAlt || pressedKey == Key.RightAlt)
+            {
+                return;
+            }
             // F10 or Alt+F10
             if (e.Key == Key.F10 || (e.Key == Key.System && e.SystemKey == Key.F10))
             {
