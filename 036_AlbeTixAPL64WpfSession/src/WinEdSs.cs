@@ -536,8 +536,8 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
     try {
       ssgWbv.ActiveCell.Activate();
       Aval aval;
-      // The used range does not have to start at A1. The loop below always reads from cell [0,0],
-      // so it can cut off the far edge of data that is offset from the top-left corner.
+      // The used range does not have to start at A1. The loop below reads cells relative to the
+      // used range's top-left corner.
       var nRow = specifiedWs.UsedRange.RowCount;
       var nCol = specifiedWs.UsedRange.ColumnCount;
       // Shape rule: a 1×1 used range becomes a scalar (empty shape), a single row becomes a vector
@@ -550,7 +550,7 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
       } else {
         aval = new Aval(DT.Het, new[] { nRow, nCol }); // general case: a matrix    
       }
-      var cells = specifiedWs.Cells;
+      var cells = specifiedWs.UsedRange;
       // n is the row-major index into the result array. For row i and column j it equals i*nCol +
       // j, so in a 3-column sheet, cell [1,2] goes to index 5.
       var n = -1;
