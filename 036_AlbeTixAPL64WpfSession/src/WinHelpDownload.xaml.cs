@@ -188,13 +188,21 @@ namespace AlbeTix.APL64WpfSession
                 winStates = WinStates.Init_WinStates(winStates, this, Name, false);
 
                 // The same one-second floor applies here. A failed or timed-out list request
-                // throws out of this handler, because the result is awaited synchronously.
+                // yields an empty list, because the result is awaited synchronously.
                 using var hc = new HttpClient { Timeout = new TimeSpan(0, 0, Math.Max(1, aplSessionOptions.DocumentationAccessTimeout)) };
                 {
                     // Read the list of Documentation files
                     string[] docFileList;
                     string sourceUrl = @"https://docs.vendor.example/APL64/UserDocumentation/DocFileList.txt";
-                    var html = hc.GetStringAsync(sourceUrl).Result;
+                    string html;
+                    try
+                    {
+                        html = hc.GetStringAsync(sourceUrl).Result;
+                    }
+                    catch
+                    {
+                        html = string.Empty;
+                    }
 
                     // Each non-empty line is one source address. Blank lines, including a trailing
                     // newline, are dropped, so an empty list file yields no rows.
@@ -272,6 +280,7 @@ namespace AlbeTix.APL64WpfSession
                 // Results from an earlier run are cleared so the count and the row flags reflect
                 // only this run.
                 NFilesWhichCouldNotBeDownloaded = 0;
+                cancelDocumentationDownload = false;
 
                 foreach (DocFile df in dgDocFiles.Items)
                 {
