@@ -104,7 +104,7 @@ namespace AlbeTix.APL64WpfSession
                     }
 
                     p.StartInfo.FileName = chromePath;
-                    p.StartInfo.Arguments = searchString;
+                    p.StartInfo.Arguments = "\"" + searchString + "\"";
                     p.Start();
                 }
                 else
