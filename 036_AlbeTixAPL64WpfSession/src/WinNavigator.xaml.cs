@@ -146,7 +146,7 @@ namespace AlbeTix.APL64WpfSession
         private void WinNavigator_OnClosing(object sender, CancelEventArgs e)
         {
             selectedDictElt
-            = (System.Collections.Generic.KeyValuePair<UIElement, string>)listBoxActivePanes.SelectedItem;
+            = (System.Collections.Generic.KeyValuePair<UIElement, string>?)listBoxActivePanes.SelectedItem ?? default;
         }
 
         #region INotifyPropertyChange,  OnPropertyChanged                                                               
