@@ -76,8 +76,7 @@ namespace AlbeTix.APL64WpfSession
             UCAeSessionHistoryRow? ucAeSessionHistoryRow = sender as UCAeSessionHistoryRow;
             if (ucAeSessionHistoryRow != null)
             {
-                // The editor is found by walking down from the sender, which can be any row since
-                // the class binding is shared.
+                // The editor is found by walking down from the sender.
                 TextEditor te = (TextEditor)VTreeTools.FindDownVisualTree<TextEditor>(ucAeSessionHistoryRow);
                 MainWindow? mwpar = this.GetMainWindow();
                 mwpar?.OpenObjectNamedAtCaretProcess(te.TextArea);
@@ -437,8 +436,8 @@ namespace AlbeTix.APL64WpfSession
             if (obj != null)
             {
                 // The editor text is assigned at ContextIdle rather than inside the callback, so
-                // it lands after layout and loading; a value set before Loaded is not lost when
-                // OnLoaded later clears the document.
+                // it lands after layout and loading; OnLoaded itself writes the value current at
+                // that time.
                 obj.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ContextIdle, new Action(() =>
                 {
                     obj.textEditorAPL.TextArea.Document.Text = obj.APLText;
@@ -596,6 +595,8 @@ namespace AlbeTix.APL64WpfSession
         }
 
         private AplDocumentColorizerTransformer AplDocColorizerTransformer;
+
+        private bool commandBindingsAdded;
 
         public void SyntaxHighlightAplExpr(int linenumber, int offset, int endoffset, string text)
         {
@@ -1038,13 +1039,12 @@ namespace AlbeTix.APL64WpfSession
                 AplDocColorizerTransformer = new AplDocumentColorizerTransformer( SyntaxHighlightAplExpr, ToggleErrorFlag, textEditorAPL.TextArea);
                 textEditorAPL.TextArea.TextView.LineTransformers.Add(AplDocColorizerTransformer);
 
-                // Appending a newline and then clearing the document leaves it empty; the APLText
-                // value reaches the editor through the deferred dispatcher callback, which runs
-                // after this.
+                // Appending a newline and then resetting the document replaces any text present
+                // with the current APLText value; later changes arrive through the deferred
+                // dispatcher callback.
                 this.textEditorAPL.AppendText(Environment.NewLine);
-                // This clears any text already present, so the row relies on the ContextIdle write
-                // queued by OnAPLTextChanged arriving after Loaded to show its content.
-                textEditorAPL.TextArea.Document.Text = string.Empty;
+                // The current APLText is written here so a row loaded again keeps its content.
+                textEditorAPL.TextArea.Document.Text = this.APLText ?? string.Empty;
 
                 this.textEditorAPL.TextArea.GotKeyboardFocus +=
                     new System.Windows.Input.KeyboardFocusChangedEventHandler(TextArea_GotKeyboardFocus);
@@ -1095,9 +1095,10 @@ namespace AlbeTix.APL64WpfSession
                 textEditorAPL.TextArea.Caret.PositionChanged += new System.EventHandler(mainWindow.Caret_PositionChanged);
             }
 
-            // A class binding is registered each time a row loads, and it captures this instance's
-            // handler; the handler works on the sender it is given, not on this row.
-            CommandManager.RegisterClassCommandBinding(typeof(UCAeSessionHistoryRow), new CommandBinding(
+            // A binding is added to this row once, on its first load; the handler works on the
+            // sender it is given.
+            if (!this.commandBindingsAdded)
+            this.CommandBindings.Add(new CommandBinding(
                  UCAeSessionHistoryRow.UCOpenObjectCommand,
                  new ExecutedRoutedEventHandler(this.UCOpenObjectCommand_Executed),
                  new CanExecuteRoutedEventHandler(this.UCOpenObjectCommand_CanExecute)
@@ -1108,9 +1109,10 @@ namespace AlbeTix.APL64WpfSession
                 this.textEditorAPL.ShowLineNumbers = false;
             }
 
-            // The same applies here: each Loaded adds one more class-level binding for
-            // StepToNextLineCommand.
-            this.BindCommands();
+            // The same applies here: the StepToNextLineCommand binding is added once per row.
+            if (!this.commandBindingsAdded)
+                this.BindCommands();
+            this.commandBindingsAdded = true;
         }
 
         private void BindCommands()
@@ -1118,7 +1120,7 @@ namespace AlbeTix.APL64WpfSession
             /* 
              * Bind StepToNextLineCommand
             */
-            CommandManager.RegisterClassCommandBinding(typeof(UCAeSessionHistoryRow), new CommandBinding(
+            this.CommandBindings.Add(new CommandBinding(
                  UCAeSessionHistoryRow.StepToNextLineCommand,
                  new ExecutedRoutedEventHandler(StepToNextLineCommand_Executed),
                  new CanExecuteRoutedEventHandler(StepToNextLineCommand_CanExecute)
