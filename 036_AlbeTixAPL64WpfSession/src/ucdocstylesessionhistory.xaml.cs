@@ -490,18 +490,14 @@ namespace AlbeTix.APL64WpfSession
         }
 
         /// <summary>
-        /// The first Loaded event only sets the flag; editor setup runs from the second Loaded
-        /// onward, while the code after the if/else runs on every Loaded, including the first.
+        /// Editor setup runs on the first Loaded event only, while the code after the if runs on
+        /// every Loaded, including the first.
         /// </summary>
         private void ucDocStyleSessionHistory_Loaded(object sender, RoutedEventArgs e)
         {
             if (!loadedHasRun)
             {
                 loadedHasRun = true;
-                return;
-            }
-            else
-            {
                 this.gridLayoutRoot.DataContext = this;
 
                 UCDocStyleSessionHistory control = sender as UCDocStyleSessionHistory;
@@ -592,6 +588,7 @@ namespace AlbeTix.APL64WpfSession
                     // Appending a newline and then clearing the text goes through Document_Changed
                     // twice, with AplStmtESHChange set just above, so APLStmtESH is rebuilt for an
                     // empty one-line document.
+                    APLTextEditor.Document.Changed += new EventHandler<DocumentChangeEventArgs>(Document_Changed);
                     APLTextEditor.AppendText(Environment.NewLine);
                     APLTextEditor.TextArea.Document.Text = string.Empty;
                     
@@ -610,10 +607,12 @@ namespace AlbeTix.APL64WpfSession
             if (!aplSessionOptions.ClassicHistoryIsEditable)
                 APLTextEditor.Document.UndoStack.ClearAll();
 
-            // Loaded runs on every reload, and these handlers are added with +=, so the same
-            // handler can be attached more than once.
+            // Loaded runs on every reload, so each handler is removed before it is added with +=,
+            // keeping it attached only once.
+            APLTextEditor.TextArea.GotKeyboardFocus -= TextArea_GotKeyboardFocus;
             APLTextEditor.TextArea.GotKeyboardFocus += new KeyboardFocusChangedEventHandler(TextArea_GotKeyboardFocus);
 
+            APLTextEditor.Document.Changed -= Document_Changed;
             APLTextEditor.Document.Changed += new EventHandler<DocumentChangeEventArgs>(Document_Changed);
 
             ImportSessionLogAplStmtCollIndex = 0;
@@ -644,8 +643,10 @@ namespace AlbeTix.APL64WpfSession
             APLTextEditor.TextArea.LayoutTransform = transformGroup;
 
            
+            this.PreviewMouseWheel -= UCDocStyleSessionHistory_PreviewMouseWheel;
             this.PreviewMouseWheel += new MouseWheelEventHandler(UCDocStyleSessionHistory_PreviewMouseWheel);
 
+            APLTextEditor.TextArea.Caret.PositionChanged -= Caret_PositionChanged;
             APLTextEditor.TextArea.Caret.PositionChanged += new EventHandler(Caret_PositionChanged);
 
             BindCommands();
@@ -754,7 +755,7 @@ namespace AlbeTix.APL64WpfSession
                                         {
                                             // Each removal is at the same index because the
                                             // following entries shift down after every RemoveAt.
-                                            mainWindow.adim.APLStmtESH.RemoveAt(offsetChangeLine.LineNumber - 1);
+                                            mainWindow.adim.APLStmtESH.RemoveAt(offsetChangeLine.LineNumber);
                                         }
                                     }
                                 }
@@ -830,7 +831,8 @@ namespace AlbeTix.APL64WpfSession
                         }
                     case AplStmtESHChangeType.AddESH:
                         {
-                            mainWindow.adim.APLStmtESH.Add(new AplStmtESH(-1, 0, -1, null, 0));
+                            // On the first Loaded the list does not exist yet; the padding below creates it.
+                            mainWindow.adim.APLStmtESH?.Add(new AplStmtESH(-1, 0, -1, null, 0));
                             break;
                         }
                     case AplStmtESHChangeType.ForceExecutedMarginGlyph:
