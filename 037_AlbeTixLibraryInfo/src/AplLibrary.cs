@@ -41,10 +41,12 @@ namespace AlbeTix.LibraryInfo
 
         public void Remove(int libNo)
         {
-            // Builds a new collection instead of removing in place, and sets the field directly,
-            // so no PropertyChanged is raised and a collection obtained earlier from
-            // AplLibraryColl still holds the removed entries.
-            _AplLibraryColl = (from elt in _AplLibraryColl where elt.LibraryNo != libNo select elt).ToObservableCollection();
+            // Removes matching entries in place, so views bound to AplLibraryColl and
+            // references obtained earlier see the change.
+            foreach (var elt in (from x in _AplLibraryColl where x.LibraryNo == libNo select x).ToList())
+            {
+                _AplLibraryColl.Remove(elt);
+            }
         }
 
         public AplLibrary GetAplLibrary(int libNo)
