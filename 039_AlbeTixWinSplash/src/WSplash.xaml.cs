@@ -59,6 +59,7 @@ namespace AlbeTix.WinSplash
                     // The stream is disposed when the using block ends, so EndInit must read it
                     // inside the block.
                     bmi.BeginInit();
+                    bmi.CacheOption = BitmapCacheOption.OnLoad;
                     using (var imgStrm = System.Reflection.Assembly.GetExecutingAssembly()
                         .GetManifestResourceStream("AlbeTix.WinSplash.APL64Splash.gif"))
                     {
@@ -116,6 +117,11 @@ namespace AlbeTix.WinSplash
             }
             catch
             {
+                if (apl != null)
+                {
+                    apl.WinSplashHideEvent -= Apl_WinSplashHideEvent;
+                    apl.WinSplashShowEvent -= Apl_WinSplashShowEvent;
+                }
                 winSplash.Close();
             }
         }
