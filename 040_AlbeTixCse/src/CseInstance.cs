@@ -777,6 +777,11 @@ public partial class CseInstance
                 callScriptEngine = true;
             }
 
+            if (!dictCseEvents[cseObjName][routedEventName].Any(elt => elt.IsCustomEvent == isCustomEvent))
+            {
+                callScriptEngine = true;
+            }
+
             if (callScriptEngine)
             {
                 if (isCustomEvent)
@@ -1607,11 +1612,9 @@ public partial class CseInstance
             {
                 foreach (var ck in dictCseEvents[csObjName].Values)
                 {
-                    // Only the first handler of each event is checked. This relies on all handlers
-                    // of one event name sharing the same kind, and it throws on an empty list left
-                    // behind by a failed add.
-                    var cseEvent = ck[0];
-                    if (cseEvent.IsCustomEvent)
+                    // The first custom handler of each event, if any, supplies the event name.
+                    var cseEvent = ck.FirstOrDefault(elt => elt.IsCustomEvent);
+                    if (cseEvent is not null)
                     {
                         customEvents.Add(cseEvent.CseNameOfRoutedEvent);
                     }
@@ -1822,8 +1825,8 @@ public partial class CseInstance
 
             if (string.IsNullOrEmpty(eventName))
             {
-                // Only the engine subscriptions are removed here. The dictionary entries for this
-                // object are left in place.
+                // The engine subscriptions are removed first, then the handlers of the matching
+                // kind are removed from the dictionary.
                 foreach (var ccse in dictCseEvents[objName])
                 {
                     foreach (var cseEvent in ccse.Value)
@@ -1834,6 +1837,10 @@ public partial class CseInstance
                             return aval;
                         }
                     }
+                }
+                foreach (var ccse in dictCseEvents[objName])
+                {
+                    ccse.Value.RemoveAll(elt => elt.IsCustomEvent == isCustom);
                 }
             }
             else
@@ -1855,9 +1862,9 @@ public partial class CseInstance
                             return aval;
                         }
                     }
-                    // The whole event entry is removed, including handlers of the other kind that
-                    // RemoveEvent skipped.
-                    dictCseEvents[objName].Remove(eventName);
+                    // Only handlers of the matching kind are removed. Handlers of the other kind
+                    // that RemoveEvent skipped stay in place.
+                    dictCseEvents[objName][eventName].RemoveAll(elt => elt.IsCustomEvent == isCustom);
                 }
                 else
                 {
@@ -1873,7 +1880,10 @@ public partial class CseInstance
                             elt.CseNameOfAplEventHandlerFn == ehName);
                     // For the routed/custom mismatch case RemoveEvent returns null, and the entry
                     // is still removed from the list afterwards.
-                    var aval = RemoveEvent(dictCseEvents[objName][eventName][eventRemovalIndex], isCustom);
+                    // The engine subscription is removed only with the last handler of this kind.
+                    var aval = dictCseEvents[objName][eventName].Count(elt => elt.IsCustomEvent == isCustom) == 1
+                        ? RemoveEvent(dictCseEvents[objName][eventName][eventRemovalIndex], isCustom)
+                        : null;
                     if (aval is not null)
                     {
                         return aval;
