@@ -62,12 +62,13 @@ namespace AlbeTix.Cse
 
                     if (rArg.Rank == 0)
                     {
-                        if ((rArg.Type != DT.CHAR8) && (rArg.Type != DT.CHAR) && (rArg.Type != DT.CHAR32) && (rArg.Type != DT.STRING))
+                        var scalarText = ((Aval)rArg.Pick(0));
+                        if ((scalarText.Type != DT.CHAR8) && (scalarText.Type != DT.CHAR) && (scalarText.Type != DT.CHAR32) && (scalarText.Type != DT.STRING))
                         {
                             throw new CseError("Right argument: CSE action must be text data type");
                         }
 
-                        CseRargActionText = rArg.GetString();
+                        CseRargActionText = scalarText.GetString();
                         CseRargActionValues = null;
                     }
                     else
@@ -172,7 +173,6 @@ namespace AlbeTix.Cse
             {
                 var bTakeDefaultPortNumber = false;
                 CsePortNum = defaultPortNum;
-                bTakeDefaultPortNumber = true;
 
                 if (CseRargActionValues == null || CseRargActionValues.Shape[0] == 0 || CseRargActionValues.Pick(CseRargActionValues.Shape[0] - 1).Type != DT.INT)
                 {
@@ -186,14 +186,14 @@ namespace AlbeTix.Cse
 
                 var lsNamespaces = new List<string>();
 
-                // All action values are looped over below, including an integer port, and
+                // The action values are looped over below, excluding a trailing integer port, and
                 // GetString on a non-text item is turned into the namespaces error.
                 if (CseRargActionValues != null 
                     && 0 < CseRargActionValues.Shape[0] - (!bTakeDefaultPortNumber ? 1 : 0))
                 {
 
                     // Loop though all the Cse action values and extract the text elements to turn it into a string array called CseNamespaces
-                    for (var i = 0; i < CseRargActionValues.Shape[0]; i++)
+                    for (var i = 0; i < CseRargActionValues.Shape[0] - (!bTakeDefaultPortNumber ? 1 : 0); i++)
                     {
                         try
                         {
