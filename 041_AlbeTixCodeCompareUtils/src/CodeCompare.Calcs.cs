@@ -59,7 +59,7 @@ namespace AlbeTix.CodeCompareUtils {
 						// ModifiedLineNumber here.
 						if (PriorCurChanges[pccIndex].AplAEDocLineChange == ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Deleted && PriorCurChanges[pccIndex].OriginalLineNumber != -1 || PriorCurChanges[pccIndex].AplAEDocLineChange != ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Inserted) {
 							PriorCurChanges[pccIndex].ModifiedLineNumber = newModifiedLineNumber;
-							PriorCurChanges[pccIndex].AplAEDocLineChange = ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Changed;
+							PriorCurChanges[pccIndex].AplAEDocLineChange = PriorCurChanges[pccIndex].OriginalLineNumber > -1 ? ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Changed : ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Inserted;
 						}
 					}
 					UpdateModifiedLineNumbers(PriorCurChanges);
@@ -396,7 +396,7 @@ namespace AlbeTix.CodeCompareUtils {
 							UpdatePriorCurChangesAplAEDocLineChangeType(PriorCurChanges, i + pccCurrIndex + 1, ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Changed, pccCurLineNum);
 						}
 						for (int i = 0; i < numcurlines - numlineinserted; i++) {
-							UpdatePriorCurChangesAplAEDocLineChangeType(PriorCurChanges, pccCurrIndex + numlineinserted, ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Inserted, pccCurLineNum);
+							UpdatePriorCurChangesAplAEDocLineChangeType(PriorCurChanges, pccCurrIndex + 1 + numlineinserted, ICSharpCode.AvalonEdit.AplCodeCompare.AplAEDocLineChangeType.Inserted, pccCurLineNum);
 						}
 						return;
 					} else {
