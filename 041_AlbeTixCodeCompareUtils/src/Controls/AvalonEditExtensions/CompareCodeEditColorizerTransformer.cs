@@ -82,7 +82,7 @@ namespace AlbeTix.CodeCompareUtils.Controls.AvalonEditExtensions
             // selection brushes are not overwritten by diff brushes.
             base.Colorize(context);
 
-            if (_textArea.Selection.Segments.Count() > 0)
+            if (_textArea != null && _textArea.Selection.Segments.Count() > 0)
             {
                 foreach (SelectionSegment segment in _textArea.Selection.Segments)
                 {
