@@ -440,7 +440,7 @@ namespace AlbeTix.CodeCompareUtils.Controls.AvalonEditExtensions
 
             drawingContext.DrawRectangle(scb,
                                          BorderlessPen,
-                                         new Rect(0, lineGeometry.Top + (textView.DefaultLineHeight),
+                                         new Rect(0, lineGeometry.Top + (textView.DefaultLineHeight * Math.Max(1, visline.TextLines.Count)),
                                          textView.ActualWidth, numemptylines * textView.DefaultLineHeight));
         }
     }
