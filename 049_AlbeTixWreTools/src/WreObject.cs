@@ -288,6 +288,7 @@ namespace AlbeTix.WreTools
         var csProjPath = Path.Combine(windowsRuntimeExecutableInfo.RuntimeExePath,
           windowsRuntimeExecutableInfo.RuntimeExecutableNameNoExt + ".csproj");
         var publishPath = Path.Combine(windowsRuntimeExecutableInfo.RuntimeExePath, "Publish");
+        Directory.CreateDirectory(windowsRuntimeExecutableInfo.RuntimeExePath);
         // Removes leftovers of an earlier run, including one that failed before its final
         // clean-up.
         DeleteRuntimeSourceFiles(csPath, pdbPath, csProjPath, vsPath, binPath, objPath, publishPath);
