@@ -1344,7 +1344,7 @@ public class ColossalFiles : AplFiles {
   /// Closes and removes every tie, syncing first those that are set to sync at untie.
   /// </summary>
   internal void DeleteAllTies() {
-    foreach (DictionaryEntry entry in TieTable.Table) {
+    foreach (DictionaryEntry entry in new ArrayList(TieTable.Table)) {
       ColossalFile file = (ColossalFile)entry.Value;
       if (file.SynchonizeQuery(FILESYNC.FILESYNCUNTIE))
         OS.Synchronize(file.Fs);
