@@ -532,8 +532,9 @@ namespace BrideTo.Files
                             }
                             else
                             {
-                                // Reads every number from j to the end of values, so the component
-                                // vector is expected to be the last element.
+                                // Reads every number from j to the end of values, which at this
+                                // point holds exactly the numbers of the component vector.
+                                int first = j;
                                 while (j < (int)values.Count)
                                 {
                                     hi = (int)(values[j] >> 32);
@@ -542,13 +543,13 @@ namespace BrideTo.Files
                                     if (hi != 0)
                                         throw new DomainError();
 
-                                    // Comps[j - 1] assumes exactly one number came before the
-                                    // vector, as in a tie number followed by a component vector;
+                                    // Comps is indexed from the first number of the vector;
                                     // for tie 1 and components 5 6, values is 1 5 6 and Comps
                                     // becomes 5 6.
-                                    fa.Comps[j - 1] = lo;
+                                    fa.Comps[j - first] = lo;
                                     j++;
                                 }
+                                j--;
                             }
                         }
                         break;
@@ -610,8 +611,8 @@ namespace BrideTo.Files
                         throw new NonceError();
                 }
 
-                // After a component vector j is already past the end of values, so another element
-                // after it would index beyond values.
+                // After a component vector j is on its last number, so the step below moves it to
+                // the next element's first number.
                 i++;
                 j++;
             }
@@ -651,7 +652,7 @@ namespace BrideTo.Files
         {
             int[] ria = GetInts(avRight);
             tn = ria[0];
-            pn = ria.Length == 2 ? ria[1] : 0;
+            pn = ria.Length >= 2 ? ria[1] : 0;
             // Only positive tie numbers are accepted here.
             if (tn <= 0)
                 throw new DomainError();
