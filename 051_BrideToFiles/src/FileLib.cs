@@ -692,7 +692,7 @@ namespace BrideTo.Files
             String pn = "";
             Int32 statusCode = FileLib.DoselnEx(aplLibrary.LibraryPath, ref pn, true);
             if (errorOnEmptyLibPath && statusCode == 0) { throw new LibraryNameError(); }
-            aplLibrary.LibraryPath = pn;
+            aplLibrary.LibraryPath = statusCode == 0 ? "" : pn;
             // An unresolvable path is an error only when the number is not already defined, since
             // otherwise it just removes an existing entry.
             if (!aplLibraries.Contains(aplLibrary.LibraryNo) && String.IsNullOrEmpty(aplLibrary.LibraryPath)) { throw new LibraryNotFoundError(); }
