@@ -3227,7 +3227,11 @@ namespace BrideTo.Files
                 }
 
                 if (file.WruCommon(srcFile.Fs, file.Fs, ex, (trgFileSizeLimit != 0 ? 1 : 0), trgFileSizeLimit, trgFirstCompNo, userno) == false)
+                {
+                    fs.Close();
+                    File.Delete(filen);
                     return;
+                }
 
                 file.ConditionalSync();
 
