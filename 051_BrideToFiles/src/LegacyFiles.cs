@@ -1053,7 +1053,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
           i[il++] = a[ir, ic];
         }
       }
-      return new Aval(DT.BOX, [r, c], i);
+      return new Aval(DT.INT, [r, c], i);
     }
     catch (Exception e)
     {
