@@ -193,9 +193,10 @@ public class EngineFactory
         finally
         {
             logger?.LogInformation($"APL64R Ending for {runtimeName} - ExitCode: {exitCode}");
-            // Disposing here also disposes the logger handed to _apl, so messages from the
-            // background load may be lost once StartApl returns.
-            loggerFactory?.Dispose();
+            // The factory is kept alive once its logger has been handed to _apl, so messages from
+            // the background load and later interpreter failures can still be logged.
+            if (_apl == null || _apl.Logger != logger)
+                loggerFactory?.Dispose();
         }
 
         return exitCode;
