@@ -77,6 +77,8 @@ internal partial class Code
             Index     = ser.GetInt32("Index");
             Count     = ser.GetInt32("Count");
             Shape     = (int[])ser.GetValue("Shape", typeof(int[]));
+            // The restored z gets a reference here, which Dispose later releases.
+            z?.AddRef();
         }
 
         internal void GetObjectData(Ser ser)
