@@ -283,9 +283,9 @@ partial class Code
                 {
                     last.NextCode = stmts[Next & ~0x40000000].GetExecCode();
                 }
-                else if (last is not XCONT)
+                else if (last is not XCONT && last is not XCSELX)
                 {
-                    last.NextCode = new XCONT(Next, StmtIndex);
+                    last.NextCode = Next == 0x60000000 ? new XCSELX { StmtIndex = StmtIndex } : new XCONT(Next, StmtIndex);
                 }
             }
             else if (StmtIndex == Block.HeadStmt)
@@ -410,6 +410,6 @@ partial class Code
             }
         }
 
-        internal override X X { get { return X.XStmtEndFunc; } }
+        internal override X X { get { return X.XStmtEndExpr; } }
     }
 }
