@@ -68,9 +68,8 @@ partial class Code
             }
             catch
             {
-                // Assumes result is not null at this point, so a failure when no result was built
-                // raises a second exception here.
-                result!.ReleaseRef();
+                // result may be null here when no result was built; it is released only if present.
+                result?.ReleaseRef();
                 throw;
             }
         }
