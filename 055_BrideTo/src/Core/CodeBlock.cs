@@ -123,10 +123,10 @@ namespace BrideTo.Core {
         catch( SerError ) {
           lineInfo = null; // LineInfo was added after the initial file format was defined
         }
-        // Older streams have no DceasInfo. The early return also skips AddFixup, so this block is
-        // never defined by a fixup.
-        if( ser.SerVersion < Ser.Version201 ) return;
-        DceasInfo = (DceasInfo)ser.GetValue("DceasInfo", typeof(DceasInfo));
+        // Older streams have no DceasInfo.
+        if( ser.SerVersion >= Ser.Version201 ) {
+          DceasInfo = (DceasInfo)ser.GetValue("DceasInfo", typeof(DceasInfo));
+        }
       }
       ser.AddFixup(this, lineInfo);
     }
