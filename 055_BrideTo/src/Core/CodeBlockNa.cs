@@ -126,7 +126,7 @@ namespace BrideTo.Core
             {
                 if (!NaInstall32()) return false;
             }
-            Type = Kind == SymKind.Ambi ? CodeBlockType.Fn : CodeBlockType.Prop;
+            Type = Kind == SymKind.Var ? CodeBlockType.Prop : CodeBlockType.Fn;
             Flags = FnFlags.Locked | FnFlags.External;
             return true;
         }
