@@ -1772,7 +1772,7 @@ namespace BrideTo.Core {
                     bool notFound = true;
                     Sym sym = this.Apl.SymTab[gotoStmt.Name];
                     string name = sym.Name;
-                    foreach (Sym lab in Block.LocalsList) {
+                    foreach (Sym lab in Block.LocalsList ?? new List<Sym>()) {
                         if ((lab.Name == name) && lab.IsInitLabel) {
                             // A label's value is its line number, which is turned back into a
                             // statement index.
@@ -1923,9 +1923,6 @@ namespace BrideTo.Core {
 
             int entry_stmtidx = CurrentStatementIndex;
 
-            Emit_Node_Index(xnode);
-            Advance_to_Next();          // to next syntactic statement
-
             BackPatchSet x0 = NewBPS();
             BackPatchSet x1 = NewBPS();
             // Test code runs only in test mode. Otherwise entry goes to the false side, which
@@ -1937,6 +1934,9 @@ namespace BrideTo.Core {
             else {
                 x1.MergeIn(entry_bps);
             }
+
+            Emit_Node_Index(xnode);
+            Advance_to_Next();          // to next syntactic statement
 
             Condition_Extension(entry_stmtidx, x1, x0, xnode);
             Statement_Sequence(x0, exit_bps, xnode, continue_bps, leaveContext);
