@@ -387,11 +387,11 @@ internal class CopyStretch
     //  src
     /* ZZ */  { Wcszz,      Wcszc,      Wcszu,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsza, },
     /* CC */  { Wcsxx,      Wcscc,      Wcscu,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsca, },
-    /* UU */  { Wcsxx,      Wcscc,      Wcsuu,      Wcsxx,      Wcsxx,      Wcsui,      Wcsxx,      Wcsua, },
+    /* UU */  { Wcsxx,      Wcsxx,      Wcsuu,      Wcsxx,      Wcsxx,      Wcsui,      Wcsxx,      Wcsua, },
     /* SS */  { Wcsxx,      Wcsxx,      Wcsxx,      Wcsss,      Wcsxx,      Wcsxx,      Wcsxx,      Wcssa, },
-    /* BB */  { Wcsxx,      Wcscc,      Wcsxx,      Wcsxx,      Wcsbb,      Wcsbi,      Wcsbd,      Wcsba, },
-    /* II */  { Wcsxx,      Wcscc,      Wcsiu,      Wcsxx,      Wcsgg,      Wcsii,      Wcsid,      Wcsia, },
-    /* DD */  { Wcsxx,      Wcscc,      Wcsxx,      Wcsxx,      Wcsgg,      Wcsgg,      Wcsdd,      Wcsda, },
+    /* BB */  { Wcsxx,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsbb,      Wcsbi,      Wcsbd,      Wcsba, },
+    /* II */  { Wcsxx,      Wcsxx,      Wcsiu,      Wcsxx,      Wcsgg,      Wcsii,      Wcsid,      Wcsia, },
+    /* DD */  { Wcsxx,      Wcsxx,      Wcsxx,      Wcsxx,      Wcsgg,      Wcsgg,      Wcsdd,      Wcsda, },
     /* AA */  { Wcsgg,      Wcsgg,      Wcsgg,      Wcsgg,      Wcsgg,      Wcsgg,      Wcsgg,      Wcsaa, },
   };
 
@@ -643,11 +643,8 @@ internal class CopyStretch
             pmT.UcsValues[iT] = uu;
             break;
           case DT.AVAL:
-            // The target slot must already hold an Aval whose first code point can be overwritten.
-            // That Aval is changed in place, so any other holder of the same reference sees the
-            // change.
-            var zdtar = pmT.AvalValues[iT];
-            zdtar.UcsValues[0] = uu;
+            // A fresh Aval holding the code point is stored in the target slot.
+            pmT.AvalValues[iT] = new Aval(uu);
             break;
           default:
             throw new NonceError();
