@@ -135,7 +135,7 @@ namespace BrideTo.Core.Cse
 
                 for (int i = 0; i < selectedEvents.Length; i++)
                 {
-                    var cseEvent = this.dictCseEvents[objName][evtName][i];
+                    var cseEvent = selectedEvents[i];
                     string cseNameOfAplEventHandlerFn = cseEvent.CseNameOfAplEventHandlerFn;
                     string processArguments = cseEvent.CseEventHandlerArgument;
 
@@ -191,7 +191,7 @@ namespace BrideTo.Core.Cse
             }
             finally
             {
-                this.IsEventCallback.Pop();
+                if (this.IsEventCallback.Count > 0) this.IsEventCallback.Pop();
             }
         }
 
@@ -214,7 +214,7 @@ namespace BrideTo.Core.Cse
                 var selectedEvents = this.dictCseEvents[objName][evtName].Where(elt => elt.IsCustomEvent).ToArray();
                 for (int i = 0; i < selectedEvents.Length; i++)
                 {
-                    var cseEvent = this.dictCseEvents[objName][evtName][i];
+                    var cseEvent = selectedEvents[i];
                     string cseNameOfAplEventHandlerFn = cseEvent.CseNameOfAplEventHandlerFn;
                     string processArguments = cseEvent.CseEventHandlerArgument;
 
@@ -283,7 +283,7 @@ namespace BrideTo.Core.Cse
             }
             finally
             {
-                this.IsEventCallback.Pop();
+                if (this.IsEventCallback.Count > 0) this.IsEventCallback.Pop();
             }
         }
 
@@ -656,6 +656,9 @@ namespace BrideTo.Core.Cse
                         this.cseScriptHostResponse = this.cseScriptHost2.SetCustomEvent(cseEvent.CseNameOfCsObjectExposingEvent, cseEvent.CseNameOfRoutedEvent).Result;
                     else
                         this.cseScriptHostResponse = this.cseScriptHost2.SetRoutedEvent(cseEvent.CseNameOfCsObjectExposingEvent, cseEvent.CseNameOfRoutedEvent).Result;
+
+                    if (this.cseScriptHostResponse == null || this.cseScriptHostResponse.responseCode != 0)
+                        this.dictCseEvents[nameOfCsObjectExposingEvent].Remove(nameOfRoutedEvent);
 
                     if (this.cseScriptHostResponse == null)
                     {
@@ -1299,8 +1302,8 @@ namespace BrideTo.Core.Cse
                 {
                     foreach (List<CseEvent> lce in this.dictCseEvents[nameOfCsObjectExposingEvent].Values)
                     {
-                        // Lists left empty by removing handlers are not pruned, so an empty list
-                        // would fail here and be reported as an error.
+                        // An empty list has no first handler, so it is skipped here.
+                        if (lce.Count == 0) continue;
                         CseEvent cseEvt = lce[0];
                         if (cseEvt.IsCustomEvent)
                             customEventList.Add(cseEvt.CseNameOfRoutedEvent);
@@ -1475,8 +1478,8 @@ namespace BrideTo.Core.Cse
                 // The third potential value is the event handler name. This can only exist with the event name.
                 string nameOfAplEventHandlerFn = cseRarg.CseRargActionValues.Shape[0] == 3 ? cseRarg.CseRargActionValues.Pick(2).GetString() : "";
 
-                // In this branch the host is told to unsubscribe for each handler, but the
-                // dictionary entries are left in place.
+                // In this branch the host is told to unsubscribe for each handler, then those
+                // handlers and any event entries left empty are removed.
                 if (string.IsNullOrEmpty(nameOfRoutedEvent))
                 {
                     foreach (KeyValuePair<string, List<CseEvent>> evtList in this.dictCseEvents[nameOfCsObjectExposingEvent])
@@ -1486,7 +1489,10 @@ namespace BrideTo.Core.Cse
                             BrideTo.Data.Aval errVal = this.RemoveEvent(cseEvent, isCustom);
                             if (errVal != null) return errVal;
                         }
+                        evtList.Value.RemoveAll(elt => elt.IsCustomEvent == isCustom);
                     }
+                    foreach (string emptyKey in this.dictCseEvents[nameOfCsObjectExposingEvent].Where(kv => kv.Value.Count == 0).Select(kv => kv.Key).ToList())
+                        this.dictCseEvents[nameOfCsObjectExposingEvent].Remove(emptyKey);
                 }
                 else
                 {
@@ -1514,11 +1520,13 @@ namespace BrideTo.Core.Cse
                         // FindLastIndex picks the last added of several identical handler names,
                         // so removal undoes additions in reverse order.
                         int idx = this.dictCseEvents[nameOfCsObjectExposingEvent][nameOfRoutedEvent].FindLastIndex(elt => elt.CseNameOfAplEventHandlerFn == nameOfAplEventHandlerFn);
-                        // Host removal comes first. The list entry is removed only if the host
-                        // call succeeds.
-                        BrideTo.Data.Aval errVal = this.RemoveEvent(this.dictCseEvents[nameOfCsObjectExposingEvent][nameOfRoutedEvent][idx], isCustom);
+                        // Host removal, needed only for the last handler of its kind, comes first.
+                        // The list entry is removed only if the host call succeeds.
+                        List<CseEvent> handlers = this.dictCseEvents[nameOfCsObjectExposingEvent][nameOfRoutedEvent];
+                        BrideTo.Data.Aval errVal = handlers.Count(elt => elt.IsCustomEvent == handlers[idx].IsCustomEvent) > 1 ? null : this.RemoveEvent(handlers[idx], isCustom);
                         if (errVal != null) return errVal;
-                        this.dictCseEvents[nameOfCsObjectExposingEvent][nameOfRoutedEvent].RemoveAt(idx);
+                        handlers.RemoveAt(idx);
+                        if (handlers.Count == 0) this.dictCseEvents[nameOfCsObjectExposingEvent].Remove(nameOfRoutedEvent);
                     }
                 }
 
