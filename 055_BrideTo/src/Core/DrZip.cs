@@ -85,7 +85,7 @@ namespace BrideTo.Core
                     // With no size given, the output buffer starts at three times the compressed
                     // length; for 1000 input bytes that is 3000, and the loop below grows it when
                     // needed.
-                    result_size_estimate = 3 * deflated.Nelm;
+                    result_size_estimate = (deflated.Nelm == 0) ? 1 : 3 * deflated.Nelm;
                 }
 
                 // A zero or negative product means 3 * Nelm overflowed int, so the estimate is
@@ -520,9 +520,10 @@ namespace BrideTo.Core
             }
 
             int outbuflen = 0;
-            // The output buffer is sized to the uncompressed length plus fixed room for the
-            // header, on the expectation that compressed data is no larger than that.
-            outbuflen = header_length + Padding + hndrda;
+            // The output buffer is sized to the uncompressed length plus the worst-case growth of
+            // deflate output (block framing and wrapper) and fixed room for the header.
+            long deflate_bound = (long)header_length + ((actuallen + 7L) >> 3) + ((actuallen + 63L) >> 6) + 5 + 18;
+            outbuflen = (int)Math.Min(2146435071L, deflate_bound + Padding + hndrda + Overhead);
 
             if (level == 0)
             {
@@ -604,11 +605,11 @@ namespace BrideTo.Core
             locstream.next_out = outvalue;
             if (wrapl != 0)
             {
-                locstream.avail_out = outbuflen - pinput;
+                locstream.avail_out = outbuflen - destptr;
             }
             else
             {
-                locstream.avail_out = outbuflen;
+                locstream.avail_out = outbuflen - destptr;
             }
 
             int actuallen2 = actuallen;
