@@ -51,6 +51,7 @@ namespace BrideTo.Core
         private WaitHandle[] Events_Exit_Run;
         private bool GivePending = false;
         private int GiveRunning = 0;
+        private volatile bool RunFaulted = false;
 
         internal Executor(Apl apl)
         {
@@ -89,6 +90,7 @@ namespace BrideTo.Core
             }
             catch (Exception exc)
             {
+                RunFaulted = true;
                 Apl.ShowMessage($"Executor.Run unhandled exception:\r\n{exc}", true);
             }
             finally
@@ -963,6 +965,11 @@ namespace BrideTo.Core
         {
             if (RunTask?.Thread.IsAlive != true)
             {
+                if (RunFaulted)
+                {
+                    RunFaulted = false;
+                    ExitEvent.Reset();
+                }
                 RunTask = new AplTask(Run);
                 RunTask.Name = "APL64 Interpreter Execution Thread";
                 RunTask.Start();
