@@ -633,7 +633,7 @@ namespace BrideTo.Core {
                     } else if (Char.IsDigit(ch)) {
                         var start = int.Parse(ch.ToString());
                         while (suffix.Length > 0 && Char.IsDigit(suffix[0])) {
-                            start = checked(start*nDT+int.Parse(suffix.Substring(0,1)));
+                            start = checked(start*10+int.Parse(suffix.Substring(0,1)));
                             suffix = suffix.Substring(1);
                         }
                         if (suffix.Length > 0 && suffix[0] == ':') {
@@ -641,7 +641,7 @@ namespace BrideTo.Core {
                             if (suffix.Length == 0 || !Char.IsDigit(suffix[0])) throw new ArgumentException($"Unexpected character '{suffix[0]}' in '{prefix + start + suffix}'");
                             var end = 0;
                             while (suffix.Length > 0 && Char.IsDigit(suffix[0])) {
-                                end = checked(end*nDT+int.Parse(suffix.Substring(0,1)));
+                                end = checked(end*10+int.Parse(suffix.Substring(0,1)));
                                 suffix = suffix.Substring(1);
                             }
                             //
