@@ -274,7 +274,7 @@ public partial class Prim
                 if (!RsComp(leftAval, rightAval)) return false;
                 DT leftType = leftAval.Type, rightType = rightAval.Type;
                 bool reply = false;
-                // Ucs paired with Ucs compares through the int kernel; Ucs against Zc, Char or Str
+                // Ucs paired with Ucs compares through the Ucs kernel; Ucs against Zc, Char or Str
                 // is not supported, and any other Ucs pairing leaves reply false.
                 if (leftType == Ucs || rightType == Ucs)
                 {
@@ -282,7 +282,7 @@ public partial class Prim
                     {
                         CopyCs cc = new(rightAval) { count = rightAval.Nelm },
                                ccl = new(leftAval) { count = leftAval.Nelm };
-                        reply = Matchii(ccl, cc, ct);
+                        reply = Matchuu(ccl, cc, ct);
                     }
                     else if (leftType == Zc || leftType == Char || leftType == Str
                           || rightType == Zc || rightType == Char || rightType == Str) throw new NonceError("");
