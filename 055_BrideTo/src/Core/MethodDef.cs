@@ -177,6 +177,7 @@ namespace BrideTo.Core
       // becomes "arg_".
       argName = nd("arg");
       resName = nd("res");
+      var exName = nd("e");
 
       sb.Append("public ");
 
@@ -295,10 +296,10 @@ namespace BrideTo.Core
 
       sb.AppendLine("}");
 
-      sb.AppendLine("catch (Exception @e)");
+      sb.AppendLine($"catch (Exception @{exName})");
       sb.AppendLine("{");
       // Only the message is passed on. The original exception type and stack trace are lost.
-      sb.AppendLine("throw new Exception(@e.Message);");
+      sb.AppendLine($"throw new Exception(@{exName}.Message);");
       sb.AppendLine("}");
 
       sb.Append("}");
