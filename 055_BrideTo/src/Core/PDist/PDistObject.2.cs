@@ -89,8 +89,8 @@ internal partial class PDistObject {
                 // Each instance action first checks that the distribution type has the method,
                 // since not every distribution supports every operation.
                 CheckForMethod(pDistInst, "CumulativeDistribution");
-                // actionArgs is not null-checked before this; the first item holds the argument.
-                if (actionArgs.Shape[0] < 1)
+                // actionArgs is null-checked here; the first item holds the argument.
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 double x = actionArgs.Pick(0).GetDouble();
                 rslt = new Aval(pDistInst.dist.CumulativeDistribution(x));
@@ -99,7 +99,7 @@ internal partial class PDistObject {
             }
             case "DENSITY": {
                 CheckForMethod(pDistInst, "Density");
-                if (actionArgs.Shape[0] < 1)
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 // Arguments are converted by distribution type: Dirichlet takes a vector, Wishart
                 // types a matrix, NormalGamma a mean and precision pair, and the rest a scalar.
@@ -140,7 +140,7 @@ internal partial class PDistObject {
             }
             case "DENSITYLN":
                 CheckForMethod(pDistInst, "DensityLn");
-                if (actionArgs.Shape[0] < 1)
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 switch (pDistInst.distType.Name) {
                     case "Dirichlet": {
@@ -177,7 +177,7 @@ internal partial class PDistObject {
                 return rslt;
             case "INVCUMDIST":
                 CheckForMethod(pDistInst, "InverseCumulativeDistribution");
-                if (actionArgs.Shape[0] < 1)
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 double p = actionArgs.Pick(0).GetDouble();
                 try {
@@ -194,7 +194,7 @@ internal partial class PDistObject {
                 return rslt;
             case "PROBABILITY":
                 CheckForMethod(pDistInst, "Probability");
-                if (actionArgs.Shape[0] < 1)
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 switch (pDistInst.distType.Name) {
                     case "Multinomial":
@@ -220,7 +220,7 @@ internal partial class PDistObject {
                 return rslt;
             case "PROBABILITYLN":
                 CheckForMethod(pDistInst, "ProbabilityLn");
-                if (actionArgs.Shape[0] < 1)
+                if (actionArgs == null || actionArgs.Shape[0] < 1)
                     throw new LengthError("");
                 switch (pDistInst.distType.Name) {
                     case "Multinomial":
