@@ -39,7 +39,7 @@ namespace BrideTo.Core
                 char c;
                 string a;
                 int i;
-                KW wd, colonKW;
+                KW wd, colonKW, leadKW;
                 bool getcmd;
                 int parendepth;
                 bool DidColonCase;
@@ -67,6 +67,7 @@ namespace BrideTo.Core
                     parendepth = 0;
                     DidColonCase = false;
                     colonKW = KW.Undefined;
+                    leadKW = KW.Undefined;
                     fixup_tok_class = false;
                     token = new Token(0, 0, SIT.OTHER);
 
@@ -167,6 +168,7 @@ namespace BrideTo.Core
                                         // the :IN check below can still fire. Every other keyword
                                         // switches command context on.
                                         getcmd = KW.FOR != colonKW;
+                                        leadKW = colonKW;
 
                                         // wd remembers :FOR or :FOREACH until its :IN is found in
                                         // the branch below.
@@ -363,6 +365,8 @@ namespace BrideTo.Core
                                                                 // to the next blank or the statement end, marked as
                                                                 // an error, and scanning goes on instead of
                                                                 // throwing.
+                                                                if (this.SynNodes == null)
+                                                                    throw new SyntaxError("");
                                                                 while (ssp < SynEOS && stmt[ssp] != ' ')
                                                                     ssp++;
 
@@ -381,10 +385,9 @@ namespace BrideTo.Core
                                                             break;
 
                                                         case KW.RES:
-                                                            // colonKW is KW.RES in this branch, so this
-                                                            // comparison never holds and every :RES inside an
-                                                            // existing clause throws here.
-                                                            if (KW.RETURNIF != colonKW)
+                                                            // leadKW holds the keyword that started this
+                                                            // statement.
+                                                            if (KW.RETURNIF != leadKW)
                                                                 throw new SyntaxError("The :RES keyword can only appear in a :RETURNIF statement");
                                                             if (parendepth > 1)
                                                                 throw new SyntaxError("The :RES keyword cannot be nested inside parens or brackets");
