@@ -629,12 +629,10 @@ namespace BrideTo.Core
 									switch (xsa1)
 									{
 										case 'F':   // FIRST
-											Nonce(a);
-											break;
+											throw Nonce(a);
 
 										case 'E':     // ENLIST
-											Nonce(a);
-											break;
+											throw Nonce(a);
 
 										default:
 											wholeSubset_ = 's';     // Subset
@@ -883,7 +881,7 @@ namespace BrideTo.Core
 						#endregion
 					}
 					else
-						Syntax(a, "Expected read-write system variable");
+						throw Syntax(a, "Expected read-write system variable");
 				}
 
 				else if (SIT.SYM == x_sit)  // REGULAR SYMBOL
@@ -900,7 +898,7 @@ namespace BrideTo.Core
 						#endregion
 					}
 					else
-						Syntax(a);
+						throw Syntax(a);
 				}
 				else
 					throw Syntax(a);
