@@ -609,9 +609,8 @@ public partial class Prim
             defs[sig.fn] = sig;
         }
 
-        // The returned list is snapshotted here, from the static tables only. Functions that
-        // appear only through attributes are added to defs below but are not in this returned
-        // array.
+        // The returned list is filled here from the static tables. Functions that appear only
+        // through attributes are added to defs and to this list below.
         List<Sigs> sigs = new();
 
         foreach( KeyValuePair<object,Sigs> kpv in defs )
@@ -645,6 +644,7 @@ public partial class Prim
             if( !defs.TryGetValue( fn, out Sigs sig ) )
             {
                 defs[fn] = sig = new( fn );
+                sigs.Add( sig );
             }
 
             Dictionary<string,PrimFn> map = sig.GetMap();
