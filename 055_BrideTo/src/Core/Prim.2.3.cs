@@ -16,7 +16,7 @@ namespace BrideTo.Core
         /********************************************************************/
         #region SCEXPRIMS
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(38, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGEQ.cs")] static internal bool GEQssb(string left, string right) => 0 >= left.CompareTo(right);
+        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(38, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGEQ.cs")] static internal bool GEQssb(string left, string right) => left.CompareTo(right) >= 0;
         [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(44, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGEQ.cs")] static internal Aval GEQsaaA(string left, Aval right, Apl apl) => Dyadic(apl, DSF.GEQ, new Aval(left), right,true);
         /// <summary>
         /// Booleans are compared as 0 and 1, so `1 &gt;= 0` is true and `0 &gt;= 1` is false.
