@@ -1035,6 +1035,7 @@ namespace BrideTo.Core
             {
                 case DT.Zacon:
                 case DT.Char:
+                case DT.Ucs:
                 case DT.String:
                     return Aval.Const(MC.McEmptyChar);
                 case DT.Bool:
