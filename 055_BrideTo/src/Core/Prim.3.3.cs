@@ -14,7 +14,7 @@ namespace BrideTo.Core
         /*================================================================SCEX*/
         /********************************************************************/
         #region SCEXPRIMS
-        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(38, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGTHAN.cs")] static internal bool GTHANssb(string left, string right) => 0 > left.CompareTo(right);
+        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(38, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGTHAN.cs")] static internal bool GTHANssb(string left, string right) => 0 < left.CompareTo(right);
         [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(43, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexGTHAN.cs")] static internal Aval GTHANsaaA(string left, Aval right, Apl apl) => Dyadic(apl, DSF.GTHAN, new Aval(left), right,true);
         /// <summary>
         /// Booleans are compared as 0 and 1, so only `1 &gt; 0` yields true.
