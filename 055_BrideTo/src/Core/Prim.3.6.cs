@@ -132,7 +132,7 @@ namespace BrideTo.Core
                 {
                     cs.ArgIndex = rl;
                     int nz = cs.ScanZeros(nScan);
-                    if (nz == nScan)
+                    if (nz < nScan)
                         zb.Set(res0);
 
                     res0++;
