@@ -16,7 +16,7 @@ namespace BrideTo.Core
         /********************************************************************/
         #region SCEXPRIMS
 
-        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(37, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexLEQ.cs")] static internal bool LEQssb(string left, string right) => 0 <= left.CompareTo(right);
+        [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(37, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexLEQ.cs")] static internal bool LEQssb(string left, string right) => 0 >= left.CompareTo(right);
         [MethodImpl(MethodImplOptions.AggressiveInlining)][Prim(43, "C:\\Users\\dev\\source\\repos\\BrideToLLC\\APL64\\NetCore\\Engine\\BrideTo.Core\\Prim\\ScexLEQ.cs")] static internal Aval LEQsaaA(string left, Aval right, Apl apl) => Dyadic(apl, DSF.LEQ, new Aval(left), right,true);
         /// <summary>
         /// Booleans are compared as 0 and 1, so only `1 &lt;= 0` yields false.
