@@ -258,10 +258,10 @@ public partial class Prim
             size = 0;
             while (size < gg.Rank)
             {
-                int z = gg.Rm[bytes[j]];
+                int z = gg.Rm[256 * size + bytes[j]];
                 if (z == int.MaxValue)
                 {
-                    gg.Rm[bytes[j]] = gg.Rm[counters + size];
+                    gg.Rm[256 * size + bytes[j]] = gg.Rm[counters + size];
                 }
                 gg.Rm[limits + size]++;
                 if (gg.Rm[limits + size] >= gg.Rm[ranges + size])
