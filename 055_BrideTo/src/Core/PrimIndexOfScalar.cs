@@ -50,10 +50,9 @@ namespace BrideTo.Core
 
             case 2:
                 {
-                    // Rounded up to whole 64-bit words. Example: 40 two-bit blocks are 80 bits,
-                    // which gives (80 + 63) >> 6 = 2 words, so both spans must hold a whole number
-                    // of words covering that length.
-                    int quadCount = (bitCount * blockCount + 63) >> 6;
+                    // Whole 64-bit words are done first. Example: 40 two-bit blocks are 80 bits,
+                    // which gives 80 >> 6 = 1 word, and the remaining bytes are done one at a time.
+                    int quadCount = (bitCount * blockCount) >> 6;
                     Span<ulong> toquad = MemoryMarshal.Cast<byte, ulong>(to);
                     Span<ulong> toslice = toquad.Slice(0, quadCount);
                     ReadOnlySpan<ulong> fromquad = MemoryMarshal.Cast<byte, ulong>(from);
@@ -68,12 +67,17 @@ namespace BrideTo.Core
                             |  (ret & 0x5555555555555555UL) << 1;
                         toslice[i] = ret;
                     }
+                    for(int k = quadCount * 8; k < (bitCount * blockCount + 7) >> 3; k++)
+                    {
+                        int b = from[k];
+                        to[k] = (byte) ((b >> 1) & 0x55 | (b & 0x55) << 1);
+                    }
                 }
                 break;
 
             case 4:
                 {
-                    int quadCount = (bitCount * blockCount + 63) >> 6;
+                    int quadCount = (bitCount * blockCount) >> 6;
                     Span<ulong> toquad = MemoryMarshal.Cast<byte, ulong>(to);
                     Span<ulong> toslice = toquad.Slice(0, quadCount);
                     ReadOnlySpan<ulong> fromquad = MemoryMarshal.Cast<byte, ulong>(from);
@@ -89,12 +93,18 @@ namespace BrideTo.Core
                             |  (ret & 0x3333333333333333UL) << 2;
                         toslice[i] = ret;
                     }
+                    for(int k = quadCount * 8; k < (bitCount * blockCount + 7) >> 3; k++)
+                    {
+                        int b = from[k];
+                        b = (b >> 1) & 0x55 | (b & 0x55) << 1;
+                        to[k] = (byte) ((b >> 2) & 0x33 | (b & 0x33) << 2);
+                    }
                 }
                 break;
 
             case 8:
                 {
-                    int quadCount = (bitCount * blockCount + 63) >> 6;
+                    int quadCount = (bitCount * blockCount) >> 6;
                     Span<ulong> toquad = MemoryMarshal.Cast<byte, ulong>(to);
                     Span<ulong> toslice = toquad.Slice(0, quadCount);
                     ReadOnlySpan<ulong> fromquad = MemoryMarshal.Cast<byte, ulong>(from);
@@ -111,6 +121,10 @@ namespace BrideTo.Core
                         ret = (ret >> 4) & 0x0F0F0F0F0F0F0F0FUL
                             |  (ret & 0x0F0F0F0F0F0F0F0FUL) << 4;
                         toslice[i] = ret;
+                    }
+                    for(int k = quadCount * 8; k < (bitCount * blockCount + 7) >> 3; k++)
+                    {
+                        to[k] = ReverseBits(from[k]);
                     }
                 }
                 break;
@@ -315,10 +329,12 @@ namespace BrideTo.Core
 
                             case 6:
                                 {
-                                    // This reads 8 bytes even though only 6 are used, so from must
-                                    // extend 2 bytes past this block.
-                                    ulong  ret = ReverseBits(BinaryPrimitives.ReadUInt64BigEndian(
-                                            from.Slice(readIx, sizeof(ulong))));
+                                    // The 6 bytes are gathered into the top of an 8-byte word
+                                    // before the reversal.
+                                    ulong  ret = ReverseBits((ulong) BinaryPrimitives.ReadUInt32BigEndian(
+                                            from.Slice(readIx, sizeof(uint))) << 32
+                                            | (ulong) BinaryPrimitives.ReadUInt16BigEndian(
+                                            from.Slice(readIx + 4, sizeof(ushort))) << 16);
                                     // The low 32 bits of the reversed word hold the reversed first
                                     // 4 of the 6 bytes, which go to the last 4 positions.
                                     BinaryPrimitives.WriteUInt32BigEndian(
@@ -331,8 +347,11 @@ namespace BrideTo.Core
 
                             case 7:
                                 {
-                                    ulong  ret = ReverseBits(BinaryPrimitives.ReadUInt64BigEndian(
-                                            from.Slice(readIx, sizeof(ulong))));
+                                    ulong  ret = ReverseBits((ulong) BinaryPrimitives.ReadUInt32BigEndian(
+                                            from.Slice(readIx, sizeof(uint))) << 32
+                                            | (ulong) BinaryPrimitives.ReadUInt16BigEndian(
+                                            from.Slice(readIx + 4, sizeof(ushort))) << 16
+                                            | (ulong) from[readIx + 6] << 8);
                                     BinaryPrimitives.WriteUInt32BigEndian(
                                             to.Slice(toId - sizeof(uint), sizeof(uint)), (uint) ret);
                                     BinaryPrimitives.WriteUInt16BigEndian(
