@@ -392,6 +392,10 @@ namespace BrideTo.Core
                             zi.Fill(copy2, -val * prod2);
                         }
                     }
+                    if (oneToMany) {
+                        // The next block starts after the single source item.
+                        copy1.x = rx + prod2;
+                    }
                 }
             }
 
