@@ -67,15 +67,15 @@ namespace BrideTo.Core
             }
             rslt = null;
 
-            // An empty left argument selects everything, so the right argument is returned. No
-            // pops are made on this path even though indices were pushed.
+            // An empty left argument selects everything, so the right argument is returned. The
+            // pushed indices are still popped below on this path.
             if(left.Nelm > 0)
             {
                 rslt = IndexFns.Index(apl, right, apl.StackIndex, rrank, apl.QuadIO);
             }
             else
             {
-                return right;
+                rslt = right;
             }
 
             // One stack entry is popped for each axis pushed above.
