@@ -128,7 +128,7 @@ namespace BrideTo.Core
       if (apl.aplSysState.FunctionEditingChangeRecordsConsidered)
       {
         Dceas dceas = new Dceas();
-        if (lnum1 >= (numLines - 1))
+        if ((lnum1 >= (numLines - 1)) && ((lnum2 != -2) || (lnum1 > (numLines - 1))))
         {
           dceas.InsertedText = Dceas.WinNL + input;
           // The final offset minus two points at the newline before the text appended at the end.
