@@ -788,9 +788,8 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
           {
             protoBearer.IpDemote();
           }
-          break;
         }
-        protoBearer.IpDemote();
+        else protoBearer.IpDemote();
 
         if (stack.Count == 0) break;
         else
