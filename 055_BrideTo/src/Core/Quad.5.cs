@@ -161,7 +161,6 @@ internal partial class Quad
                             if (useHttps)
                                 options.ListenAnyIP(port, listenOptions =>
                                 {
-                                    configureEndpoint(listenOptions);
                                     if (hasCustomCertificate)
                                         listenOptions.UseHttps(certificatePath, certificatePassword);
                                     else
@@ -176,7 +175,6 @@ internal partial class Quad
                             if (useHttps)
                                 options.ListenLocalhost(port, listenOptions =>
                                 {
-                                    configureEndpoint(listenOptions);
                                     if (hasCustomCertificate)
                                         listenOptions.UseHttps(certificatePath, certificatePassword);
                                     else
@@ -191,7 +189,6 @@ internal partial class Quad
                             if (useHttps)
                                 options.Listen(ipAddress!, port, listenOptions =>
                                 {
-                                    configureEndpoint(listenOptions);
                                     if (hasCustomCertificate)
                                         listenOptions.UseHttps(certificatePath, certificatePassword);
                                     else
@@ -335,7 +332,8 @@ internal partial class Quad
             // Find the URL info with matching URL (thread-safe access)
             lock (HTLS_lock)
             {
-                var urlInfo = HTLS_currentUrls.FirstOrDefault(u => u.Url == requestUrl);
+                var urlInfo = HTLS_currentUrls.FirstOrDefault(u => u.Url == requestUrl)
+                    ?? HTLS_currentUrls.FirstOrDefault(u => HTLS_SameEndpoint(u.Url, requestUrl));
                 if (urlInfo != null)
                 {
                     // Access control check:
@@ -752,6 +750,14 @@ internal partial class Quad
         }
     }
     
+    private static bool HTLS_SameEndpoint(string registeredUrl, string requestUrl)
+    {
+        return Uri.TryCreate(registeredUrl, UriKind.Absolute, out Uri? registered)
+            && Uri.TryCreate(requestUrl, UriKind.Absolute, out Uri? requested)
+            && registered.Port == requested.Port
+            && string.Equals(registered.Scheme, requested.Scheme, StringComparison.OrdinalIgnoreCase);
+    }
+
     private static async Task HTLS_ExecuteCallbackAsync(Apl apl, Aval reqId, string rUrl, string cFn, string sFn, Aval lArg, Aval rArg)
     {
         string errMsg = string.Empty;
