@@ -85,7 +85,7 @@ namespace BrideTo.Core {
                             for (var i = 0; i < nrows; i++) {
                                 // Each text cell becomes a char array, which is the interpreter's
                                 // form of a character vector.
-                                array.SetValue(strs[i].ToCharArray(), 1 + iCol, 1 + i);
+                                array.SetValue((strs[i] ?? "").ToCharArray(), 1 + iCol, 1 + i);
                             }
                             break;
                         default:
