@@ -277,7 +277,7 @@ namespace BrideTo.Core
 
                         try
                         {
-                            using (ZipArchive archive = ZipFile.Open(archivefileName, ZipArchiveMode.Update))
+                            using (ZipArchive archive = ZipFile.Open(archivefileName, ZipArchiveMode.Read))
                             {
                                 ZipArchiveEntry entry = archive.GetEntry(zippedFilePath);
 
@@ -325,7 +325,7 @@ namespace BrideTo.Core
 
                         try
                         {
-                            using (ZipArchive archive = ZipFile.Open(archivefileName, ZipArchiveMode.Update))
+                            using (ZipArchive archive = ZipFile.Open(archivefileName, ZipArchiveMode.Read))
                             {
                                 for (int i = 0; i < sZippedFilePath.Length; i++)
                                 {
