@@ -28,6 +28,8 @@ internal partial class Code
 			Count = ser.GetInt32(nameof(Count));
 			Shape =
                 (int[]?)ser.GetValue(nameof(Shape), typeof(int[]));
+			// The AddRef balances the ReleaseRef made in Dispose for a restored result.
+			z?.AddRef();
 		}
 		/// <summary>
 		/// Must write every field the Ser constructor reads; a key added in one place and not the
