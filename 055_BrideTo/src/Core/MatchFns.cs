@@ -47,7 +47,7 @@ public partial class Prim
                     var fns = _Building = new MatchFn[nDT, nDT];
                     Def(Zc, Matchzz, Matchzc, Matchzu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Char, Matchxx, Matchcc, Matchcu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
-                    Def(Ucs, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
+                    Def(Ucs, Matchxx, Matchxx, Matchuu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Str, Matchxx, Matchxx, Matchxx, Matchss, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Bool, Matchxx, Matchxx, Matchxx, Matchxx, Matchbb, Matchbi, Matchbd, Matchxx);
                     Def(Int, Matchxx, Matchxx, Matchxx, Matchxx, Matchib, Matchii, Matchid, Matchxx);
