@@ -89,6 +89,7 @@ public class SessionTests
     [InlineData("5 2⍕'abc'", "DOMAIN ERROR\r      5 2⍕'abc'\r         ∧")]   // dyadic ⍕ formats numbers only
     [InlineData("0 ¯19⍕9.5", "  9.50000000000000000E0")]    // E format shows 18 digits at most
     [InlineData("(⊂⊂⎕UCS 200 201)⍷(⊂⊂⎕UCS 200 202),⊂⊂⎕UCS 200 201", "0 1")]   // Unicode items inside nested items
+    [InlineData("(⊂⎕UCS 200 201)⍷(⊂⎕UCS 200 202),⊂⎕UCS 200 201", "0 1")]    // Unicode items
     public void Expression_ShowsItsValue(string line, string expected)
     {
         Assert.Equal([expected], Run(line));
