@@ -54,6 +54,7 @@ public class ControlStructureTests
     [Theory]
     [InlineData(new string[0], ":If 1", "OUTER SYNTAX ERROR: LINE [2] :IF statement at line [1] needs an :END")]
     [InlineData(new[] { "f\r:Trap 11\r1\r:EndTrap" }, "f", "OUTER SYNTAX ERROR: LINE [1] Unrecognized keyword")]
+    [InlineData(new string[0], ":GoTo L", "OUTER SYNTAX ERROR: LINE [1] :GOTO argument not defined as a label in this function")]   // no labels on a session line
     public void MalformedControlStructure_IsAnOuterSyntaxError(string[] fns, string line, string expected)
     {
         Assert.Equal([expected], Run(fns, line).Select(o => o.Split('\r')[0]));
