@@ -76,6 +76,7 @@ public class ComponentObjectTests
         var apl = NewApl();
         Assert.Equal("n1", Quad.PDIST(apl, S("#"), V("New", "n1", "MersenneTwister", "42", "Normal", 0.0, 1.0)).GetString());
         Assert.Equal(0.5, Quad.PDIST(apl, S("n1"), V("CumDist", 0.0)).GetDouble(), 12);
+        Assert.Throws<LengthError>(() => Quad.PDIST(apl, S("n1"), S("CumDist")));   // no argument
         Assert.Equal(1 / Math.Sqrt(2 * Math.PI), Quad.PDIST(apl, S("n1"), V("Density", 0.0)).GetDouble(), 12);
         double[] a = Quad.PDIST(apl, S("n1"), V("Samples", 3)).AsDouble();
         Quad.PDIST(apl, S("#"), V("Create", "n1", "MersenneTwister", "42", "Normal", 0.0, 1.0));
