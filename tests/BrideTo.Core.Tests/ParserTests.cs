@@ -34,6 +34,7 @@ public class ParserTests
     [InlineData("1+")]
     [InlineData("(1 2")]
     [InlineData("1 2)")]
+    [InlineData("1 :And 0 : 3")]   // a stray ':' in an inline clause
     public void Parse_MalformedLineIsSyntaxError(string line)
     {
         Assert.Throws<SyntaxError>(() => Parse(NewParser(), line));
