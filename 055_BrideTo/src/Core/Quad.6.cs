@@ -132,7 +132,7 @@ namespace BrideTo.Core {
                             // Only the first string of a character element is kept, so a character
                             // vector of length 3 inside a list is returned as one char array.
                             var string1 = dict[i].AsCharacter().ToArray()[0];
-                            list.Add(string1.ToCharArray());
+                            list.Add((string1 ?? "").ToCharArray());
                             break;
                         default:
                             throw new DataException.DomainError("⎕RNET: Result has no representation in APL64"); 
@@ -166,7 +166,7 @@ namespace BrideTo.Core {
                         var apl64Array = Array.CreateInstance(typeof(object), strMat.RowCount, strMat.ColumnCount);
                         for (var iRow = 0; iRow < strMat.RowCount; iRow++) {
                             for (var iCol= 0; iCol < strMat.ColumnCount; iCol++) {
-                                apl64Array.SetValue(strMat[iRow,iCol].ToCharArray(), iRow, iCol);
+                                apl64Array.SetValue((strMat[iRow,iCol] ?? "").ToCharArray(), iRow, iCol);
                             }
                         }
                         retv = apl64Array;
@@ -193,7 +193,7 @@ namespace BrideTo.Core {
                         var iList = new List<char[]>();
 
                         foreach (var item in chars) {
-                            iList.Add(item.ToCharArray());
+                            iList.Add((item ?? "").ToCharArray());
                         }
                         retv = iList.ToArray();
                         break;
