@@ -29,6 +29,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void Grade_ByACollationMatrix_TakesEachAxisMap()
+    {
+        Assert.Equal(["2 1"], ControlStructureTests.Run([], "(2 3⍴'abcABC')⍋2 2⍴'AaaA'"));
+    }
+
+    [Fact]
     public void Index_TakesFirstAxisFromTopOfStackAndNullAsWholeAxis()
     {
         var apl = NewApl();
