@@ -169,6 +169,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void Partition_OfUnicodeTextIntoNothing_IsEmpty()
+    {
+        Assert.Equal(["0"], ControlStructureTests.Run([], "⍴0 0 0⊂⎕UCS 128512 65 66"));
+    }
+
+    [Fact]
     public void LogicalAnd_IsTheCaretAlone()
     {
         var apl = NewApl();
