@@ -174,6 +174,16 @@ public class PrimScexTests
         Assert.Equal(["0"], ControlStructureTests.Run([], "⍴0 0 0⊂⎕UCS 128512 65 66"));
     }
 
+    [Theory]
+    [InlineData(Prim.DSF.GTHAN, true, false)]
+    [InlineData(Prim.DSF.GEQ, true, false)]
+    [InlineData(Prim.DSF.LEQ, false, true)]
+    public void Compare_OfStrings_GoesByTheirOrder(Prim.DSF fn, bool first, bool second)
+    {
+        Aval z = Prim.Dyadic(NewApl(), fn, new Aval(new[] { "b", "a" }), new Aval(new[] { "a", "b" }));
+        Assert.Equal([first, second], [z.PickBool(0), z.PickBool(1)]);
+    }
+
     [Fact]
     public void LogicalAnd_IsTheCaretAlone()
     {
