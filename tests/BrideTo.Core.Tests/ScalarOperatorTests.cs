@@ -88,6 +88,7 @@ public class ScalarOperatorTests
     [Theory]
     [InlineData("1 0 1/[1]3 2⍴⍳6", "2 2: 1 2 5 6")]
     [InlineData("1 0 1\\[2]2 2⍴⍳4", "2 3: 1 0 2 3 0 4")]
+    [InlineData("2 1 ¯1/[2]3 1⍴1 2 3", "3 4: 1 1 1 0 2 2 2 0 3 3 3 0")]
     public void ReplicateAndExpand_TakeAnAxis(string line, string result)
     {
         Assert.Equal(result, Run(line));
