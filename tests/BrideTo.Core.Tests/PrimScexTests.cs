@@ -49,6 +49,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void Squad_OfAnEmptyLeftWithAxis_GivesTheRightAndPopsItsIndices()
+    {
+        Assert.Equal(["1"], ControlStructureTests.Run([], "((⍬⌷[⍬]2 3⍴⍳6),7)≡2 4⍴1 2 3 7 4 5 6 7"));
+    }
+
+    [Fact]
     public void Dyadic_BindsTheNarrowestResultFirstAndWidensOnOverflow()
     {
         var apl = NewApl();
