@@ -197,9 +197,9 @@ namespace AlbeTix.APL64WpfSession
       if (!(sender is Button bn))
         return;
 
-      // The row index is taken from the visual row and used directly to index the collection, so
-      // the grid must show AddnlAppFiles unsorted and unfiltered.
-      int rowIndex = bn.FindUpVisualTree<DataGridRow>().GetIndex();
+      // The row's item is looked up in AddnlAppFiles, so sorting or filtering the grid does not
+      // change which entry is used.
+      int rowIndex = cpcObject.crossPlatformComponentInfo.AddnlAppFiles.IndexOf((AddnlAppFile)bn.FindUpVisualTree<DataGridRow>().Item);
       
       var dlg = new System.Windows.Forms.OpenFileDialog
         {
