@@ -497,14 +497,14 @@ namespace AlbeTix.APL64WpfSession
         {
             #region cmd bindings for UcAplFnEditor void RegisterClassCommandBinding(UcAplFnEditor UCAFE); used in MW.CB
 
-            CommandManager.RegisterClassCommandBinding(typeof(UCVEdit),
+            this.CommandBindings.Add(
                 new CommandBinding(OpenObjectNamedAtCaretCommand, OpenObjectNamedAtCaretCommand_Executed,
                     OpenObjectNamedAtCaretCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(typeof(UCVEdit),
+            this.CommandBindings.Add(
                 new CommandBinding(InsertIdiomCommand, InsertIdiomCommand_Executed, InsertIdiomCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(typeof(UCVEdit),
+            this.CommandBindings.Add(
                 new CommandBinding(IdiomsManagerCommand, IdiomsManagerCommand_Executed, IdiomsManagerCommand_CanExecute));
-            CommandManager.RegisterClassCommandBinding(typeof(UCVEdit),
+            this.CommandBindings.Add(
                 new CommandBinding(StepToNextLineCommand, StepToNextLineCommand_Executed,
                     StepToNextLineCommand_CanExecute));
 
