@@ -1722,13 +1722,12 @@ namespace AlbeTix.APL64WpfSession
         {
             if (e.ChangedButton == MouseButton.Left && aplEditorOptions.MouseDoubleClickLeftOpensObjectNamedAtCaret)
             {
-                // The nullable result is cast to bool, which assumes a main window is found
-                // whenever this option is on.
-                e.Handled = (bool)PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea);
+                // Without a main window the nullable result is null and the event is not handled.
+                e.Handled = PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea) == true;
             }
             if (e.ChangedButton == MouseButton.Right && aplEditorOptions.MouseDoubleClickRightOpensObjectNamedAtCaret)
             {
-                e.Handled = (bool)PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea);
+                e.Handled = PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(APLTextEditor.TextArea) == true;
             }
         }
         private void DebuggerFnTe_GotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
