@@ -1343,9 +1343,9 @@ namespace AlbeTix.APL64WpfSession
         private void APLTextEditor_OnPreviewMouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (e.ChangedButton == MouseButton.Left && aplEditorOptions.MouseDoubleClickLeftOpensObjectNamedAtCaret)
-                e.Handled = (bool)AlbeTix.APL64WpfSession.PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(this.APLTextEditor.TextArea);
+                e.Handled = AlbeTix.APL64WpfSession.PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(this.APLTextEditor.TextArea) == true;
             if (e.ChangedButton == MouseButton.Right && aplEditorOptions.MouseDoubleClickRightOpensObjectNamedAtCaret)
-                e.Handled = (bool)AlbeTix.APL64WpfSession.PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(this.APLTextEditor.TextArea);
+                e.Handled = AlbeTix.APL64WpfSession.PreviewKeyDownSharedCommands.GetMainWindow(this)?.OpenObjectNamedAtCaretProcess(this.APLTextEditor.TextArea) == true;
         }
 
         //OnPropertyChanged
