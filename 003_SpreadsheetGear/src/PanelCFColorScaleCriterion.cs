@@ -103,7 +103,7 @@ internal partial class PanelCFColorScaleCriterion : PanelBase {
     private Label labelCriterion;
     private ColorSwatchSource colorPickerFormatColor;
     public PanelCFColorScaleCriterion() : this((ColorScaleRuleHost)null, 0) {}
-    internal PanelCFColorScaleCriterion(ColorScaleRuleHost host, int index) : base(host.GetContext()) {
+    internal PanelCFColorScaleCriterion(ColorScaleRuleHost host, int index) : base(host?.GetContext()) {
         this.host = host;
         criterionIndex = index;
         InitializeComponent();
