@@ -855,13 +855,11 @@ namespace RENNOTIA.Windows.Forms
 			}
 		private bool AddAllRanges(List<SpreadsheetGear.IRange> list, SpreadsheetGear.IWorkbookSet workbookSet, bool checkLocked)
 			{
-			if (!WorkbookViewManager.IsLinked)
-				{
-				SpreadsheetGear.IWorkbooks workbooks = WorkbookSet.Workbooks;
-				for (int i = 0; i < workbooks.Count; i++)
-					if (!AddAllSheetRanges(list, workbooks[i], checkLocked))
-						return false;
-				}
+			// With linked views, the visible sheets of every workbook are collected as well.
+			SpreadsheetGear.IWorkbooks workbooks = WorkbookSet.Workbooks;
+			for (int i = 0; i < workbooks.Count; i++)
+				if (!AddAllSheetRanges(list, workbooks[i], checkLocked))
+					return false;
 			return true;
 			}
 
