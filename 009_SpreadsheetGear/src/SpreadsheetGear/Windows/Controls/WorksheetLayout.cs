@@ -98,9 +98,9 @@ namespace SpreadsheetGear.Windows.Controls
 				int scrollBarLeft;
 				if (showTabs)
 				{
-					// Tabs take a tabRatio share of the pane width and the horizontal bar starts
-					// where they end, e.g. 0.6 of 500 gives 300.
-					scrollBarLeft = (int)(tabRatio * pane.Width);
+					// Tabs take a tabRatio share of the pane width from the left edge and the
+					// horizontal bar starts where they end, e.g. 0.6 of 500 gives left + 300.
+					scrollBarLeft = left + (int)(tabRatio * pane.Width);
 					tabsRight = scrollBarLeft;
 				}
 				else
@@ -120,7 +120,7 @@ namespace SpreadsheetGear.Windows.Controls
 					scrollBarLeft = pane.Left + 1;
 				else if (showTabs)
 				{
-					scrollBarLeft = (int)(tabRatio * ((SheetView)WorksheetView).Width);
+					scrollBarLeft = left + (int)(tabRatio * ((SheetView)WorksheetView).Width);
 					tabsRight = scrollBarLeft;
 				}
 				else
