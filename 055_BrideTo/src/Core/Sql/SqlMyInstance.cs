@@ -641,9 +641,9 @@ namespace BrideTo.Core.Sql
 
         /// <summary>
         /// Adds to the command only those named parameters whose declared direction equals pDir.
-        /// Input and InputOutput values are taken from data in order, with the index counting only
-        /// the parameters added in this call. A name missing from the procedure's metadata is
-        /// recorded in errMsg and skipped, and the method then returns false.
+        /// Input and InputOutput values are taken from data in order, with the index counting every
+        /// Input and InputOutput name, so a value follows its name's place. A name missing from the
+        /// procedure's metadata is recorded in errMsg and skipped, and the method then returns false.
         /// </summary>
         private bool AddParameter(string command, string[] fieldnames, object[] data, List<SpParamInfo> spParamInfoList, ParameterDirection pDir,
                                   ref MySqlCommand mySqlCommand, ref int returnNum, ref string errMsg)
@@ -714,6 +714,8 @@ namespace BrideTo.Core.Sql
                             returnNum = returnNum + 1;
                         mySqlCommand.Parameters.Add(sqlParam);
                     }
+                    else if (spPInfo.PDirection == ParameterDirection.Input || spPInfo.PDirection == ParameterDirection.InputOutput)
+                        nInParams++;
                 }
             }
             catch (Exception e)
@@ -854,13 +856,10 @@ namespace BrideTo.Core.Sql
             if (dataType == "DateTime")
             {
                 string str = val.ToString()!;
-                // Parsing uses the configured culture. The result is written back in the thread
-                // culture's short date pattern for the provider to read. For example, with a
-                // configured pattern of dd/MM/yyyy and a current culture of M/d/yyyy, "31/12/2020"
-                // becomes "12/31/2020".
+                // Parsing uses the configured culture, so with a configured pattern of dd/MM/yyyy
+                // "31/12/2020" is 31 December. The DateTime goes to the provider with its time of day.
                 DateTime dt = DateTime.Parse(str, culture, DateTimeStyles.NoCurrentDateDefault);
-                string dtStr = Convert.ToDateTime(dt).ToString(DateTimeFormatInfo.CurrentInfo.ShortDatePattern, DateTimeFormatInfo.CurrentInfo);
-                return dtStr;
+                return dt;
             }
             else if (dataType == "Decimal")
             {
