@@ -756,6 +756,8 @@ namespace BrideTo.Core.Sql
 
                         myCommand.Parameters.Add(parameter);
                     }
+                    else if (spParamInfo.PDirection == ParameterDirection.Input || spParamInfo.PDirection == ParameterDirection.InputOutput)
+                        nParam++;
                 }
             }
             catch (Exception e)
@@ -837,9 +839,7 @@ namespace BrideTo.Core.Sql
 
                 DateTime dt = DateTime.Parse(hlp, culture, System.Globalization.DateTimeStyles.NoCurrentDateDefault);
 
-                string newval = Convert.ToDateTime(dt).ToString(CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern, System.Globalization.DateTimeFormatInfo.CurrentInfo);
-
-                return newval;
+                return dt;
             }
             else
                 if (dataType == "Decimal")
