@@ -611,10 +611,10 @@ namespace BrideTo.Core.Sql
                 sqlQry.Append(
                     " ON SO.OBJECT_ID = P.OBJECT_ID"
                     );
-                // The match is on the bare object name with no schema filter, so procedures with
-                // the same name in several schemas all add their parameters to the list.
+                // OBJECT_ID resolves the name as the call does, with or without its schema, so
+                // one procedure's parameters are listed.
                 sqlQry.Append(
-                    "  WHERE SO.Name = @procName"
+                    "  WHERE SO.OBJECT_ID = OBJECT_ID(@procName)"
                     );
                 sqlQry.Append(
                     " ORDER BY[Schema], SO.name, P.parameter_id"
@@ -912,7 +912,7 @@ namespace BrideTo.Core.Sql
                 if (HasFields) par_name = "@" + col_name;
                 else par_name = "@" + dtcol.ToString();
 
-                if (col_dt.Equals("String")) col_sqltype = SqlDbType.VarChar;
+                if (col_dt.Equals("String")) col_sqltype = SqlDbType.NVarChar;
                 else if (col_dt.Equals("Double")) col_sqltype = SqlDbType.Float;
                 else if ((col_dt.Equals("Integer")) || (col_dt.Equals("Int32"))) col_sqltype = SqlDbType.Int;
                 else if (col_dt.Equals("Decimal")) col_sqltype = SqlDbType.Decimal;
