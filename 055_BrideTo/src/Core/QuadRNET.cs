@@ -381,7 +381,7 @@ namespace BrideTo.Core
                 // The result of exists() decides the path. When it is false, the text is evaluated
                 // as an R expression, and otherwise it is fetched by name with GetSymbol. Either
                 // way the result is demoted to its narrowest type.
-                var test = apl.rEngine.Evaluate($"exists(\"{symbolName}\")");
+                var test = apl.rEngine.Evaluate($"exists(\"{symbolName.Replace("\\", "\\\\").Replace("\"", "\\\"")}\")");
                 if (!test.AsLogical().ToArray()[0])
                 {
                     try
@@ -441,7 +441,7 @@ namespace BrideTo.Core
                 }
 
             }
-            // Items are imagePath, imageType, plotCommand, height, width and res, in that order.
+            // Items are imagePath, imageType, plotCommand, width, height and res, in that order.
             // The image is drawn through magick, which is installed from CRAN if it cannot be
             // loaded.
             void plot()
@@ -450,8 +450,8 @@ namespace BrideTo.Core
                 string imagePath = cmdArg2.Pick(0).GetString();
                 string imageType = cmdArg2.Pick(1).GetString().ToUpper();
                 string plotCommand = cmdArg2.Pick(2).GetString();
-                double height = cmdArg2.PickDouble(3);
-                double width = cmdArg2.PickDouble(4);
+                double width = cmdArg2.PickDouble(3);
+                double height = cmdArg2.PickDouble(4);
                 double res = cmdArg2.PickDouble(5);
 
                 
