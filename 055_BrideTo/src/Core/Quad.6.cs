@@ -129,10 +129,10 @@ namespace BrideTo.Core {
                             list.Add(doubles);
                             break;
                         case RDotNet.Internals.SymbolicExpressionType.CharacterVector:
-                            // Only the first string of a character element is kept, so a character
-                            // vector of length 3 inside a list is returned as one char array.
-                            var string1 = dict[i].AsCharacter().ToArray()[0];
-                            list.Add((string1 ?? "").ToCharArray());
+                            // A character element with one string becomes that text, and any other
+                            // length becomes a vector of strings.
+                            var strings1 = dict[i].AsCharacter().ToArray();
+                            list.Add(strings1.Length == 1 ? (object)(strings1[0] ?? "").ToCharArray() : strings1.Select(s => (s ?? "").ToCharArray()).ToArray());
                             break;
                         default:
                             throw new DataException.DomainError("⎕RNET: Result has no representation in APL64"); 
