@@ -3404,7 +3404,11 @@ namespace BrideTo.Files
                     try
                     {
                         if (srcFile.WruCommon(srcFile.Fs, newfs, ex, (trgFileSizeLimit != 0 ? 1 : 0), trgFileSizeLimit, trgFirstCompNo, userno) == false)
+                        {
+                            newfs.Close();
+                            File.Delete(newfile);
                             return;
+                        }
                     }
                     catch (Exception e)
                     {
@@ -3551,7 +3555,11 @@ namespace BrideTo.Files
                 try
                 {
                     if (file.WruCommon(srcFile.Fs, file.Fs, ex, (trgFileSizeLimit != 0 ? 1 : 0), trgFileSizeLimit, trgFirstCompNo, userno) == false)
+                    {
+                        file.Fs.Close();
+                        File.Delete(trgFilename);
                         return;
+                    }
                 }
                 catch
                 {
