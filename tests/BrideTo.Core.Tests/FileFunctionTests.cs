@@ -66,6 +66,13 @@ public class FileFunctionTests : IDisposable
     }
 
     [Fact]
+    public void ComponentFile_AccessMatrixIsSetAndReadBackAsIntegers()
+    {
+        Assert.Equal(["1 3", "0 ¯1 7"], Run("'@/acc' ⎕XFCREATE 1", "(1 3⍴0 ¯1 7) ⎕FSTAC 1", "⍴⎕FRDAC 1", ",⎕FRDAC 1",
+            "⎕FUNTIE 1"));
+    }
+
+    [Fact]
     public void NativeFile_IsWrittenReplacedInPlaceAndReadBack()
     {
         List<string> output = Run("'@/raw' ⎕XNCREATE ¯1", "(7 8 9) ⎕NAPPEND ¯1", "⎕NSIZE ¯1", "(⍳2) ⎕NREPLACE ¯1 4",
