@@ -52,6 +52,14 @@ public class CseTests
     [InlineData("7", "y←⎕FX 'H a' 'x←4⊃⎕CARG'", "x←'c5' ⎕CSE 'Init' 'System'",
         "x←'c5' ⎕CSE 'Exec' 'public class P { public event System.Action<int> Changed; public void Fire(int v) => Changed?.Invoke(v); } var p = new P();'",
         "z←'c5' ⎕CSE 'AddCustomEventHandler' 'p' 'Changed' 'H' 'ok'", "y←'c5' ⎕CSE 'Exec' 'p.Fire(7);'", "y←'c5' ⎕CSE 'Close'")]
+    // a handler removed by name and added again is called again
+    [InlineData("7", "y←⎕FX 'H a' 'x←4⊃⎕CARG'", "x←'c7' ⎕CSE 'Init' 'System'",
+        "x←'c7' ⎕CSE 'Exec' 'public class P { public event System.Action<int> Changed; public void Fire(int v) => Changed?.Invoke(v); } var p = new P();'",
+        "z←'c7' ⎕CSE 'AddCustomEventHandler' 'p' 'Changed' 'H' 'ok'", "z←'c7' ⎕CSE 'RemoveCustomEventHandler' 'p' 'Changed' 'H'",
+        "z←'c7' ⎕CSE 'AddCustomEventHandler' 'p' 'Changed' 'H' 'ok'", "y←'c7' ⎕CSE 'Exec' 'p.Fire(7);'", "y←'c7' ⎕CSE 'Close'")]
+    // Init with a port after the namespaces, and an action given as an enclosed text
+    [InlineData("42 1", "x←'c8' ⎕CSE 'Init' 'System' 5000", "x←'c8' ⎕CSE 'Exec' 'int m = 6 * 7;'", "x←'c8' ⎕CSE 'GetValue' 'm'",
+        "x←x,(⊂'c8')∊'#' ⎕CSE ⊂'Instances'", "y←'c8' ⎕CSE 'Close'")]
     public void Cse_RunsCSharpFromApl(string expected, params string[] lines)
     {
         Assert.Equal(expected, Run(lines));
