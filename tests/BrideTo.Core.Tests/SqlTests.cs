@@ -116,8 +116,21 @@ public class SqlTests : IDisposable
         List<string> output = Run("'#' ⎕SQLMY 'Create' '@'", $"'@' ⎕SQLMY 'Open' '{MariaDb}'",
             "x←'@' ⎕SQLMY 'Exec' 'DROP PROCEDURE IF EXISTS addone'",
             "x←'@' ⎕SQLMY 'Exec' 'CREATE PROCEDURE addone(IN a INT, OUT b INT) BEGIN SET b = a + 1; END'",
-            "'@' ⎕SQLMY 'ExecStoredProc' 'addone' 'a,b' (,41)", "'@' ⎕SQLMY 'Close'");
-        Assert.Equal([_name, " b 42"], output);
+            "'@' ⎕SQLMY 'ExecStoredProc' 'addone' 'a,b' (,41)",
+            "x←'@' ⎕SQLMY 'Exec' 'DROP PROCEDURE IF EXISTS join2'",
+            "x←'@' ⎕SQLMY 'Exec' 'CREATE PROCEDURE join2(INOUT v INT, IN k INT) BEGIN SET v = v * 10 + k; END'",
+            "'@' ⎕SQLMY 'ExecStoredProc' 'join2' 'v,k' (2 7)", "'@' ⎕SQLMY 'Close'");
+        Assert.Equal([_name, " b 42", " v 27"], output);
+    }
+
+    [MariaDbFact]
+    public void MariaDb_InsertedDateTimeKeepsItsTimeOfDay()
+    {
+        List<string> output = Run("'#' ⎕SQLMY 'Create' '@'", $"'@' ⎕SQLMY 'Open' '{MariaDb}'",
+            "x←'@' ⎕SQLMY 'Exec' 'CREATE TEMPORARY TABLE d (at DATETIME)'",
+            "'@' ⎕SQLMY 'ExecInsertQuery' 'd' 'at' (,⊂'2020-01-02 13:45:00')",
+            "∊'@' ⎕SQLMY 'ExecSelect&Get' 'SELECT DATE_FORMAT(at, ''%Y-%m-%d %H:%i'') FROM d'", "'@' ⎕SQLMY 'Close'");
+        Assert.Equal([_name, "2020-01-02 13:45"], output);
     }
 
     [Theory]
