@@ -664,10 +664,13 @@ public class OdbcInstance
             if (_trans) myCommand.Transaction = myTrans;
             myCommand.CommandType = CommandType.Text;
             // build the placeholders for the parameters "?,?,?,..."
+            // a return value takes the "? =" slot before CALL, not a place in the list
             var ph = new System.Text.StringBuilder();
+            var hasReturn = false;
             for (var i = 0; i < parms.Count; i++)
             {
-                if (i > 0) ph.Append(",");
+                if (parms[i].Direction == ParameterDirection.ReturnValue) { hasReturn = true; continue; }
+                if (ph.Length > 0) ph.Append(",");
                 ph.Append("?");
             }
             for (var row = 0; row < parms.Count; row++)
@@ -681,7 +684,8 @@ public class OdbcInstance
                     Size = p.Size,
                     Value = p.Value ?? DBNull.Value
                 };
-                myCommand.Parameters.Add(parameter);
+                if (p.Direction == ParameterDirection.ReturnValue) myCommand.Parameters.Insert(0, parameter);
+                else myCommand.Parameters.Add(parameter);
                 // the driver for MS Access Ace ONLY supports input parameters like so
                 if (isAceOdbc && parameter.Direction != ParameterDirection.Input)
                     throw new DomainError($"⎕ODBC: ExecStoredProc: procData: " +
@@ -690,7 +694,7 @@ public class OdbcInstance
             }
 
             // execute the query CALL proc(?,?,?)
-            myCommand.CommandText = "{CALL " + command + "(" + ph.ToString() + ")}";
+            myCommand.CommandText = (hasReturn ? "{? = CALL " : "{CALL ") + command + "(" + ph.ToString() + ")}";
             // With ACE the call is run as a reader and registered like a SELECT. The caller gets a
             // 1-by-2 pair, "RcdNum" and the record set id, to fetch rows with.
             if (isAceOdbc)
