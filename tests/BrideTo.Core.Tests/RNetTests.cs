@@ -35,6 +35,8 @@ public class RNetTests
         Quad.RNET(apl, null, V("CdfNm", "df", table, new Aval(true), new Aval(true), new Aval(false)));
         Assert.Equal(3.75, Quad.RNET(apl, null, V("GetSymbol", "sum(df$n)")).GetDouble());
         Assert.Equal("r2yz", Quad.RNET(apl, null, V("GetSymbol", "paste0(rownames(df)[2], df$s[2])")).Pick(0).GetString());
+        Assert.Equal("ab", Quad.RNET(apl, null, V("GetSymbol", "paste0(\"a\", \"b\")")).Pick(0).GetString());
+        Assert.Equal(2, Quad.RNET(apl, null, V("GetSymbol", "list(c('x', 'yz'))")).Pick(0).Nelm);
 
         var error = Assert.Throws<DomainError>(() => Quad.RNET(apl, null, V("Evaluate", "stop('no such thing')")));
         Assert.Contains("no such thing", error.Message);
