@@ -311,15 +311,15 @@ namespace SpreadsheetGear.Windows.Forms
 		}
 
 		/// <summary>
-		/// With a worksheet view active, the split is placed at the active cell relative to the
-		/// scroll position. Otherwise the split is removed.
+		/// With a worksheet view active and no split to remove, the split is placed at the active
+		/// cell relative to the scroll position. Otherwise the split is removed.
 		/// </summary>
 		private void Split_Click ( object sender, EventArgs e )
 		{
 			GetLock ();
 			try
 			{
-				bool active = ActiveValidator.ActiveViewIsWorksheet ();
+				bool active = ActiveValidator.ActiveViewIsWorksheet () && !((ActiveValidator) ActiveValidator).CanUndoCommandSplit ();
 				int splitRows, splitCols;
 				bool handled = false;
 				IWorksheetWindowInfo wsInfo = ActiveValidator.WorksheetWindowInfo ();
