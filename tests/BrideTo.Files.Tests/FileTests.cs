@@ -7,10 +7,10 @@ using BrideTo.Files;
 
 namespace BrideTo.Files.Tests;
 
-/// <summary>What the interpreter gives the file system: no attention pending, no forced flush.</summary>
+/// <summary>What the interpreter gives the file system: no attention pending unless set, no forced flush.</summary>
 class AplToFiles : IAplToFiles
 {
-    public bool Dattn => false;
+    public bool Dattn { get; set; }
     public int FileSync => 0;
 }
 
@@ -67,5 +67,17 @@ public class FileTests : IDisposable
         _f.FREPLACE(V(9), V(1, 1));
         Same(V(9), _f.FREAD(null, V(1, 1)));
         Same(V(2), _f.FREAD(null, V(1, 2)));
+    }
+
+    [Fact]
+    public void DuplicateStoppedByAnAttentionLeavesNoTargetFile()
+    {
+        var attn = new AplToFiles();
+        var f = new LegacyFiles(attn, 1, true);
+        f.FCREATE(C(Name("s")), V(1));
+        f.FAPPEND(V(1), V(1));
+        attn.Dattn = true;
+        f.FDUP(C(Name("t")), V(1));
+        Assert.Single(Directory.GetFiles(_dir));
     }
 }
