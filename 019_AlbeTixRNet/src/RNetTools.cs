@@ -804,7 +804,7 @@ public class RNetTools : IRNetTools
                         var llcol4 = list[l].AsCharacter().ToArray();
                         // A character element with one string becomes that text, and any other
                         // length becomes a vector of strings.
-                        arrList.Add(llcol4.Length == 1 ? (object)llcol4[0].ToCharArray() : llcol4.Select(s => s.ToCharArray()).ToArray());
+                        arrList.Add(llcol4.Length == 1 ? (object)(llcol4[0] ?? "").ToCharArray() : llcol4.Select(s => (s ?? "").ToCharArray()).ToArray());
                         continue;
                     default:
                         throw new DomainError($"⎕RNET: Result has no representation in APL64");
@@ -842,7 +842,7 @@ public class RNetTools : IRNetTools
                     {
                         for (int c = 0; c < lmat4.ColumnCount; c++)
                         {
-                            llmatArr4new.SetValue(lmat4[r,c].ToCharArray(), r, c);
+                            llmatArr4new.SetValue((lmat4[r,c] ?? "").ToCharArray(), r, c);
                         }
                     }
                     return llmatArr4new;
@@ -868,7 +868,7 @@ public class RNetTools : IRNetTools
                     var llArr4 = new List<char[]>();
                     foreach (var sVal in evRes4)
                     {
-                        llArr4.Add(sVal.ToCharArray());
+                        llArr4.Add((sVal ?? "").ToCharArray());
                     }
                     return llArr4.ToArray();
                 default:
