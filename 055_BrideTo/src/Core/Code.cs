@@ -894,9 +894,17 @@ namespace BrideTo.Core
         }
         internal class XCSIFTEST : Code
         {
+            private Code codeFalse = null;
             internal XCSIFTEST() { }
-            internal override void Exec(Apl apl) =>
-                throw new NonceError($"FIXME: Code.{X} not yet implemented");
+            // As XCSIFDEBUG: the argument is tested in test mode; otherwise the block is skipped.
+            internal override void Exec(Apl apl)
+            {
+                if (apl.IsTest)
+                    return;
+                apl.CurrCode = codeFalse;
+            }
+            internal override void FixupFalse(Code target) => codeFalse = target;
+            internal override Code GetFalse() => codeFalse;
 
             override public string ToString() {
                 return $"XCSIFTEST";
