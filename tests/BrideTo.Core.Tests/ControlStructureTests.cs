@@ -108,7 +108,7 @@ public class ControlStructureTests
     [Fact]
     public void CheckCommand_ReflowsTheTestBlocksOfDefinedFunctions()
     {
-        string[] fns = ["z←f\r:IfTest 1\rz←1\r:Else\rz←2\r:EndIfTest"];
-        Assert.Equal(["2", "WAS OFF", "NOW ON", "1"], Run(fns, "f", ")CHECK ON", "f"));
+        string[] fns = ["z←f\r:IfTest 1\rz←1\r:Else\rz←2\r:EndIfTest", "z←g\r:IfTest 0\rz←1\r:Else\rz←2\r:EndIfTest"];
+        Assert.Equal(["2", "WAS OFF", "NOW ON", "1", "2"], Run(fns, "f", ")CHECK ON", "f", "g"));
     }
 }
