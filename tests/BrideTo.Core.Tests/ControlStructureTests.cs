@@ -54,6 +54,7 @@ public class ControlStructureTests
     [Theory]
     [InlineData(new string[0], ":If 1", "OUTER SYNTAX ERROR: LINE [2] :IF statement at line [1] needs an :END")]
     [InlineData(new[] { "f\r:Trap 11\r1\r:EndTrap" }, "f", "OUTER SYNTAX ERROR: LINE [1] Unrecognized keyword")]
+    [InlineData(new string[0], ":GoTo L", "OUTER SYNTAX ERROR: LINE [1] :GOTO argument not defined as a label in this function")]   // no labels on a session line
     public void MalformedControlStructure_IsAnOuterSyntaxError(string[] fns, string line, string expected)
     {
         Assert.Equal([expected], Run(fns, line).Select(o => o.Split('\r')[0]));
@@ -107,7 +108,7 @@ public class ControlStructureTests
     [Fact]
     public void CheckCommand_ReflowsTheTestBlocksOfDefinedFunctions()
     {
-        string[] fns = ["z←f\r:IfTest 1\rz←1\r:Else\rz←2\r:EndIfTest"];
-        Assert.Equal(["2", "WAS OFF", "NOW ON", "1"], Run(fns, "f", ")CHECK ON", "f"));
+        string[] fns = ["z←f\r:IfTest 1\rz←1\r:Else\rz←2\r:EndIfTest", "z←g\r:IfTest 0\rz←1\r:Else\rz←2\r:EndIfTest"];
+        Assert.Equal(["2", "WAS OFF", "NOW ON", "1", "2"], Run(fns, "f", ")CHECK ON", "f", "g"));
     }
 }

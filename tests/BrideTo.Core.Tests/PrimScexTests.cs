@@ -29,6 +29,12 @@ public class PrimScexTests
     }
 
     [Fact]
+    public void Grade_ByACollationMatrix_TakesEachAxisMap()
+    {
+        Assert.Equal(["2 1"], ControlStructureTests.Run([], "(2 3⍴'abcABC')⍋2 2⍴'AaaA'"));
+    }
+
+    [Fact]
     public void Index_TakesFirstAxisFromTopOfStackAndNullAsWholeAxis()
     {
         var apl = NewApl();
@@ -40,6 +46,12 @@ public class PrimScexTests
         Assert.Equal([2, 2], z.Shape);
         Assert.Equal([3, 1, 6, 4], z.IntValues);
         Assert.Throws<IndexError>(() => IndexFns.Index(z, [new Aval(3), null], 1));
+    }
+
+    [Fact]
+    public void Squad_OfAnEmptyLeftWithAxis_GivesTheRightAndPopsItsIndices()
+    {
+        Assert.Equal(["1"], ControlStructureTests.Run([], "((⍬⌷[⍬]2 3⍴⍳6),7)≡2 4⍴1 2 3 7 4 5 6 7"));
     }
 
     [Fact]
@@ -160,6 +172,22 @@ public class PrimScexTests
     public void EncloseWithAxis_GivesTheSubarraysAsItems(string line)
     {
         Assert.Equal(["1"], ControlStructureTests.Run([], line));
+    }
+
+    [Fact]
+    public void Partition_OfUnicodeTextIntoNothing_IsEmpty()
+    {
+        Assert.Equal(["0"], ControlStructureTests.Run([], "⍴0 0 0⊂⎕UCS 128512 65 66"));
+    }
+
+    [Theory]
+    [InlineData(Prim.DSF.GTHAN, true, false)]
+    [InlineData(Prim.DSF.GEQ, true, false)]
+    [InlineData(Prim.DSF.LEQ, false, true)]
+    public void Compare_OfStrings_GoesByTheirOrder(Prim.DSF fn, bool first, bool second)
+    {
+        Aval z = Prim.Dyadic(NewApl(), fn, new Aval(new[] { "b", "a" }), new Aval(new[] { "a", "b" }));
+        Assert.Equal([first, second], [z.PickBool(0), z.PickBool(1)]);
     }
 
     [Fact]

@@ -47,7 +47,7 @@ public partial class Prim
                     var fns = _Building = new MatchFn[nDT, nDT];
                     Def(Zc, Matchzz, Matchzc, Matchzu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Char, Matchxx, Matchcc, Matchcu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
-                    Def(Ucs, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
+                    Def(Ucs, Matchxx, Matchxx, Matchuu, Matchxx, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Str, Matchxx, Matchxx, Matchxx, Matchss, Matchxx, Matchxx, Matchxx, Matchxx);
                     Def(Bool, Matchxx, Matchxx, Matchxx, Matchxx, Matchbb, Matchbi, Matchbd, Matchxx);
                     Def(Int, Matchxx, Matchxx, Matchxx, Matchxx, Matchib, Matchii, Matchid, Matchxx);
@@ -274,7 +274,7 @@ public partial class Prim
                 if (!RsComp(leftAval, rightAval)) return false;
                 DT leftType = leftAval.Type, rightType = rightAval.Type;
                 bool reply = false;
-                // Ucs paired with Ucs compares through the int kernel; Ucs against Zc, Char or Str
+                // Ucs paired with Ucs compares through the Ucs kernel; Ucs against Zc, Char or Str
                 // is not supported, and any other Ucs pairing leaves reply false.
                 if (leftType == Ucs || rightType == Ucs)
                 {
@@ -282,7 +282,7 @@ public partial class Prim
                     {
                         CopyCs cc = new(rightAval) { count = rightAval.Nelm },
                                ccl = new(leftAval) { count = leftAval.Nelm };
-                        reply = Matchii(ccl, cc, ct);
+                        reply = Matchuu(ccl, cc, ct);
                     }
                     else if (leftType == Zc || leftType == Char || leftType == Str
                           || rightType == Zc || rightType == Char || rightType == Str) throw new NonceError("");

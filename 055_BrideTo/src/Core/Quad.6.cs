@@ -85,7 +85,7 @@ namespace BrideTo.Core {
                             for (var i = 0; i < nrows; i++) {
                                 // Each text cell becomes a char array, which is the interpreter's
                                 // form of a character vector.
-                                array.SetValue(strs[i].ToCharArray(), 1 + iCol, 1 + i);
+                                array.SetValue((strs[i] ?? "").ToCharArray(), 1 + iCol, 1 + i);
                             }
                             break;
                         default:
@@ -129,10 +129,10 @@ namespace BrideTo.Core {
                             list.Add(doubles);
                             break;
                         case RDotNet.Internals.SymbolicExpressionType.CharacterVector:
-                            // Only the first string of a character element is kept, so a character
-                            // vector of length 3 inside a list is returned as one char array.
-                            var string1 = dict[i].AsCharacter().ToArray()[0];
-                            list.Add(string1.ToCharArray());
+                            // A character element with one string becomes that text, and any other
+                            // length becomes a vector of strings.
+                            var strings1 = dict[i].AsCharacter().ToArray();
+                            list.Add(strings1.Length == 1 ? (object)(strings1[0] ?? "").ToCharArray() : strings1.Select(s => (s ?? "").ToCharArray()).ToArray());
                             break;
                         default:
                             throw new DataException.DomainError("⎕RNET: Result has no representation in APL64"); 
@@ -166,7 +166,7 @@ namespace BrideTo.Core {
                         var apl64Array = Array.CreateInstance(typeof(object), strMat.RowCount, strMat.ColumnCount);
                         for (var iRow = 0; iRow < strMat.RowCount; iRow++) {
                             for (var iCol= 0; iCol < strMat.ColumnCount; iCol++) {
-                                apl64Array.SetValue(strMat[iRow,iCol].ToCharArray(), iRow, iCol);
+                                apl64Array.SetValue((strMat[iRow,iCol] ?? "").ToCharArray(), iRow, iCol);
                             }
                         }
                         retv = apl64Array;
@@ -193,7 +193,7 @@ namespace BrideTo.Core {
                         var iList = new List<char[]>();
 
                         foreach (var item in chars) {
-                            iList.Add(item.ToCharArray());
+                            iList.Add((item ?? "").ToCharArray());
                         }
                         retv = iList.ToArray();
                         break;
