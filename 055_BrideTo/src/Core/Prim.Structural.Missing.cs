@@ -227,7 +227,7 @@ public partial class Prim
             for (int k = 0; k < s.Length; k++) cell[q - s.Length + k] = Math.Max(cell[q - s.Length + k], s[k]);
         }
         int[] shape = [.. right.Shape, .. cell];
-        if (n == 0)
+        if (n == 0 || Aval.ProdShape(cell) == 0)
         {
             return Aval.MakeEmpty(shape, Aval.PrimType(items[0]));
         }
