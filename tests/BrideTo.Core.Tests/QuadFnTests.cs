@@ -36,6 +36,7 @@ public class QuadFnTests
     [InlineData("⎕EMBRCS 'SRTF' 'r' 'f' 0 ⋄ x←⍴⎕EMBRCS '?'", "4 62")]
     [InlineData("x←(⍴⎕NFE 'Properties'),⎕NFE 'Exists' '.' 1", "5 1")]
     [InlineData("x←⍴⎕CWSUB", "VALUE ERROR")]            // a niladic one that gives no value
+    [InlineData("x←⍴↑2⊃⎕EVAL '1 (0⍴(2 3)(4 5)) 4'", "2")]  // an empty nested group keeps its first item as prototype
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

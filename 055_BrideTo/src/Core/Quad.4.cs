@@ -542,8 +542,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
       var nZ = protoBearer.Nelm;
       // An empty nested or mixed prototype still gets one slot, so that one item is parsed to act
       // as its prototype.
-      if (nZ == 0 && tZ == DT.AVAL &&
-        (protoBearer.HasHet || (protoBearer.IsSimple && !protoBearer.IsSimpleScalar) || (protoBearer.IsNested && protoBearer.IsEmpty))) nZ = 1;
+      if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
       var stack = new Stack<SavedState>();
 
       while (true)
@@ -715,8 +714,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
               dst = 0;
               tZ = protoBearer.Type;
               nZ = protoBearer.Nelm;
-              if (nZ == 0 && tZ == DT.AVAL &&
-                (protoBearer.HasHet || (protoBearer.IsSimple && !protoBearer.IsSimpleScalar))) nZ = 1;
+              if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
             }
             else
             {
@@ -806,8 +804,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
           cix = sState.End;
           tZ = protoBearer.Type;
           nZ = protoBearer.Nelm;
-          if (nZ == 0 && tZ == DT.AVAL &&
-            (protoBearer.HasHet || (protoBearer.IsSimple && !protoBearer.IsSimpleScalar))) nZ = 1;
+          if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
           stack.Pop();
           switch (tZ)
           {
