@@ -115,6 +115,7 @@ public class PrimScexTests
         Assert.Equal(2, Prim.Depth(apl, nested).GetInt());
         Assert.Equal(0, Prim.Depth(apl, new Aval(5)).GetInt());
         Assert.Equal(["1 0"], ControlStructureTests.Run([], "⍴⊃1↑0 0 0⊂'abc'"));   // items present, all empty
+        Assert.Equal(["1"], ControlStructureTests.Run([], "≡⊃0⍴⊂''"));               // an empty result takes its items' prototype
     }
 
     [Fact]

@@ -229,7 +229,7 @@ public partial class Prim
         int[] shape = [.. right.Shape, .. cell];
         if (n == 0 || Aval.ProdShape(cell) == 0)
         {
-            return Aval.MakeEmpty(shape, Aval.PrimType(items[0]));
+            return Aval.MakeEmpty(shape, items[0].GetProto());
         }
         int cellNelm = Aval.ProdShape(cell);
         Aval z = new Aval(DT.Aval, shape);
