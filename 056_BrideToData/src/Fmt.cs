@@ -1954,7 +1954,8 @@ internal class Fmt {
             }
             case DT.Aval: {
                 var zzi = ThornAval(pick);
-                frankMap[index] = uint.MaxValue;
+                // A simple mixed item is formatted with no edge blanks: it is spaced as numbers are.
+                frankMap[index] = pick.HasNested ? uint.MaxValue : (uint)pick.Rank;
                 zz[index] = zzi;
                 return;
             }
