@@ -1582,7 +1582,7 @@ internal class Fmt {
                     var rankf = frankMap.xfrank(index - 1);
                     var ranki = frankMap.xfrank(index);
                     var num10 = Math.Max(rankf, ranki);
-                    var num11 = xFmtCs[ib].type == 'c' ? 0 : columnWidths[ib] + xFmtCsWidth[ib] - num9;
+                    var num11 = xFmtCs[ib].type == 'c' ? 0 : columnWidths[ib] - num9;
                     var num12 = xFmtCs[ib - 1].type != 'c' ? 0 : columnWidths[ib - 1] - intface;
                     var num13 = num10 - (num12 + num11);
                     if (num13 > 0) {

@@ -87,6 +87,7 @@ public class SessionTests
     [InlineData("(1 2)(3 4)", " 1 2  3 4")]         // numeric vectors two blanks apart
     [InlineData("2 2⍴'ab' 1 2 (3 4)", " ab    1\r  2  3 4")] // a mixed column is right-aligned
     [InlineData("1 2∘.,'ab'", " 1 a  1 b\r 2 a  2 b")]    // a simple mixed item is spaced as numbers are
+    [InlineData("(1 2)(3 4)∘.+5 6", " 6 7   7 8\r 8 9  9 10")]  // a wider item in the column keeps the gap
     [InlineData("5 2⍕'abc'", "DOMAIN ERROR\r      5 2⍕'abc'\r         ∧")]   // dyadic ⍕ formats numbers only
     [InlineData("0 ¯19⍕9.5", "  9.50000000000000000E0")]    // E format shows 18 digits at most
     [InlineData("(⊂⊂⎕UCS 200 201)⍷(⊂⊂⎕UCS 200 202),⊂⊂⎕UCS 200 201", "0 1")]   // Unicode items inside nested items
