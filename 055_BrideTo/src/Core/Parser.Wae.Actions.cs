@@ -403,6 +403,7 @@ internal partial class Parser
             if (IsIA(b, IA.LOCAT))
             {
                 // In a selective-assignment target: the selection of a dyadic call (waej3400).
+                wholeSubset_ = 's';
                 Emit(new Code.XSSAPDLOC(op, ref eil));
                 ++ptw.vvp;
                 EmitXssInvPop(2);
