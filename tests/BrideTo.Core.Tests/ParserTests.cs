@@ -135,6 +135,7 @@ public class ParserTests
     [InlineData(new[] { "x←1 2 3 4 5", "((x>3)/x)←0", "(2↑x)←9", "x" }, new[] { "9 9 3 0 0" })]  // selective assignment
     [InlineData(new[] { "x←1 2 3 4 5", "(1 0 1 0 1/x)←9", "x" }, new[] { "9 2 9 4 9" })]     // one new item for a compression
     [InlineData(new[] { "z←1 (2 3) 4", "((2 1)⊃z)←9", "z" }, new[] { " 1  9 3  4" })]
+    [InlineData(new[] { "v←1 2 3", "(⍬⊃v)←'ab'", "v" }, new[] { "ab" })]                      // an empty path picks the whole value
     [InlineData(new[] { "a←⍳5", "(a[2 4])←10 20", "b←2 3⍴⍳6", "(b[1;])←7", "a", ",b" }, new[] { "1 10 3 20 5", "7 7 7 4 5 6" })]
     [InlineData(new[] { "c←(1 2)(3 (4 5))", "(∊c)←10×⍳5", "c" }, new[] { " 10 20   30  40 50" })]
     [InlineData(new[] { "m←(1 2)3(4 5)", "(⊃m[2 3])←2 2⍴7 8 9 10", "m" }, new[] { " 1 2  7  9 10" })]    // mix: into the items, not the fill

@@ -511,6 +511,8 @@ public partial class Apl
     /// </summary>
     private Aval XssPut(Aval x, object at, Aval n, int k)
     {
+        if (at is Aval[] whole && whole[0].Nelm == 0)
+            return n;    // an empty path: x itself was picked
         if (x.Nelm == 0)
             return x;    // nothing selected
         Aval z = new Aval(DT.Aval, (int[])x.Shape.Clone());
