@@ -114,6 +114,7 @@ public class PrimScexTests
         Assert.Equal([1, 2, 0, 3, 4, 5], z.AsInt());
         Assert.Equal(2, Prim.Depth(apl, nested).GetInt());
         Assert.Equal(0, Prim.Depth(apl, new Aval(5)).GetInt());
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(⊃'' '')≡2 0⍴''"));   // empty items of equal shape
     }
 
     [Fact]

@@ -232,6 +232,7 @@ public partial class Prim
             return Aval.MakeEmpty(shape, Aval.PrimType(items[0]));
         }
         int cellNelm = Aval.ProdShape(cell);
+        if (cellNelm == 0) return Aval.MakeEmpty(shape, items[0].GetProto());
         Aval z = new Aval(DT.Aval, shape);
         AvalArray zv = z.AvalValues;
         int[] at = new int[q];
