@@ -98,10 +98,10 @@ public partial class Apl
                 throw new DomainError();
             if (s.n == 0)
                 throw new NonceError();
-            if (s.m == 0)
+            if (s.m == 0 || x.Nelm == 0)
             {
-                // No window: the empty result, and the loop is skipped.
-                Replace(Prim.TakeAxis(this, new Aval(0), x, new Aval(axis + QuadIO), true));
+                // No window or no item: the empty result, and the loop is skipped.
+                Replace(Prim.TakeAxis(this, new Aval(s.m), x, new Aval(axis + QuadIO), true));
                 CurrCode = NextCode.JumpTarget;
                 return;
             }
