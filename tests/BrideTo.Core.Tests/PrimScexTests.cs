@@ -115,6 +115,7 @@ public class PrimScexTests
         Assert.Equal(2, Prim.Depth(apl, nested).GetInt());
         Assert.Equal(0, Prim.Depth(apl, new Aval(5)).GetInt());
         Assert.Equal(["1"], ControlStructureTests.Run([], "(⊃'' '')≡2 0⍴''"));   // empty items of equal shape
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(⊃5 ⍬)≡2 1⍴5 0"));     // a scalar item takes a row
     }
 
     [Fact]

@@ -224,7 +224,7 @@ public partial class Prim
         for (int i = 0; i < items.Length; i++)
         {
             int[] s = items[i].Shape;
-            for (int k = 0; k < s.Length; k++) cell[q - s.Length + k] = Math.Max(cell[q - s.Length + k], s[k]);
+            for (int k = 0; k < q; k++) cell[k] = Math.Max(cell[k], k < q - s.Length ? 1 : s[k - q + s.Length]);
         }
         int[] shape = [.. right.Shape, .. cell];
         if (n == 0)
