@@ -116,6 +116,7 @@ public class PrimScexTests
         Assert.Equal(0, Prim.Depth(apl, new Aval(5)).GetInt());
         Assert.Equal(["1 0"], ControlStructureTests.Run([], "⍴⊃1↑0 0 0⊂'abc'"));   // items present, all empty
         Assert.Equal(["1"], ControlStructureTests.Run([], "≡⊃0⍴⊂''"));               // an empty result takes its items' prototype
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(⊃5 ⍬)≡2 1⍴5 0"));     // a scalar item takes a row
     }
 
     [Fact]
