@@ -32,6 +32,7 @@ public class PrimScexTests
     public void Grade_ByACollationMatrix_TakesEachAxisMap()
     {
         Assert.Equal(["2 1"], ControlStructureTests.Run([], "(2 3⍴'abcABC')⍋2 2⍴'AaaA'"));
+        Assert.Equal(["3 1 4 2"], ControlStructureTests.Run([], "(2 2 2⍴'abABxyXY')⍋'yYbB'"));
     }
 
     [Fact]

@@ -267,7 +267,7 @@ public partial class Prim
                 if (gg.Rm[limits + size] >= gg.Rm[ranges + size])
                 {
                     gg.Rm[counters + size]++;
-                    if (size < gg.Rank - 1 && gg.Rm[counters + size] == gg.Rm[ranges + size + 1])
+                    if (size < gg.Rank - 1 && gg.Rm[counters + size] == shape[gg.Rank - 1 - size])
                     {
                         gg.Rm[counters + size] = 0;
                     }
