@@ -48,12 +48,9 @@ namespace BrideTo.Core
             if (comparer == null)
                 throw new ArgumentNullException("comparer");
 
-            var idx = Enumerable.Range(0, input.Count).ToArray();
-            var inArray = input.ToArray();
-
-            // Array.Sort with a keys array reorders idx in step with inArray, which is how the
-            // permutation is built.
-            Array.Sort(inArray, idx, comparer);
+            // OrderBy is a stable sort, so equal items keep their input order (as ⍋ and ⍒ need).
+            var idx = Enumerable.Range(0, input.Count).OrderBy(i => input[i], comparer).ToArray();
+            var inArray = idx.Select(i => input[i]).ToArray();
 
             output = inArray.ToList();
             permutation = idx.ToList();
