@@ -27,6 +27,7 @@ public class PrimScexTests
         Aval z = Prim.Grade(NewApl(), null, Matrix(3, 2, 2, 1, 1, 5, 2, 0), '⍋');
         Assert.Equal([2, 3, 1], z.IntValues);
         Assert.Equal(["3 1 2"], ControlStructureTests.Run([], "⍋3 2⍴'αβαβαa'"));   // Unicode rows: equal rows keep their order
+        Assert.Equal(["1"], ControlStructureTests.Run([], "⍴⍋,'α'"));
     }
 
     [Fact]

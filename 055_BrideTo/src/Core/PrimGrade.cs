@@ -46,7 +46,8 @@ public partial class Prim
             pair.UnPick(1, new Aval(vdir));
             pair.UnPick(2, left ?? (left = new Aval("")));
             var resultCStringArray = Quad.STRING(apl, right, pair);
-            return resultCStringArray;
+            // Quad.STRING gives a lone row's index as a scalar; a grade is a vector.
+            return resultCStringArray.Rank == 0 ? new Aval(new[] { resultCStringArray.GetInt() }) : resultCStringArray;
         }
         else if (type == DT.C2X)
         {
