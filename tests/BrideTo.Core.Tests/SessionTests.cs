@@ -38,6 +38,7 @@ public class SessionTests
     [Theory]
     [InlineData("x←1÷0", "DOMAIN ERROR\r      x←1÷0\r         ∧")]   // the caret under the failing function
     [InlineData("x←", "SYNTAX ERROR\r      x←\r       ∧")]
+    [InlineData("x←⎕DEF '⍫z←f',⎕TCNL,'[1] z←1÷0',⎕TCNL,'⍫' ⋄ f", "DOMAIN ERROR\rf[1] ⍫")]   // a locked function's line stays hidden, as in )SI
     public void Error_IsShownWithItsLineAndKeptInQuadDM(string line, string expected)
     {
         List<string> output = Run(line, "⎕←⎕DM");

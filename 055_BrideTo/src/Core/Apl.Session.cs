@@ -108,7 +108,8 @@ namespace BrideTo.Core
         /// <summary>
         /// Forms the ⎕DM text of the message, with the current line when withLine is set. The rows
         /// are split by '\r': the message, the statement (after the function's name and line, or
-        /// six blanks) and a caret under the place the error was found.
+        /// six blanks) and a caret under the place the error was found; a locked function's statement
+        /// shows as ⍫, with no caret.
         /// </summary>
         internal string FormDM(bool withLine, string message)
         {
@@ -117,6 +118,7 @@ namespace BrideTo.Core
             Code.XStmt stmt = block.Stmts[CurrCode.StmtIndex];
             string source = stmt.GetSource();
             string prefix = Si.Type == SiType.FNDEF ? $"{block.Name}[{stmt.LineNo}] " : "      ";
+            if (block.IsLocked) return message + "\r" + prefix + "⍫";   // none of its code, as in )SI
             // A statement that failed to compile has the caret of the parser; a run-time error is
             // found again by parsing the statement for the failing code.
             if (stmt.NextCode != null && CurrCode != stmt)
