@@ -261,9 +261,9 @@ public class AplTime {
         var ms = z > 6 ? tinfo[6] : 0;
 
         // Check range
-        if (month < 1 || day < 1 || hr < 0 || min < 0 || sec < 0 || ms < 0)
+        if (year < 1 || month < 1 || day < 1 || hr < 0 || min < 0 || sec < 0 || ms < 0)
             throw new DomainError();
-        if (hr > 23 || min > 59 || sec > 59)
+        if (year > 9999 || hr > 23 || min > 59 || sec > 59 || ms > 999)
             throw new DomainError();
 
         var leapYear = ((year % 4 == 0 && year % 100 != 0) || year % 400 == 0);

@@ -72,6 +72,12 @@ public class ControlStructureTests
         Assert.Equal("f|6", TraceTests.Run("⎕FX 'R←f X' '' 'R←X×2'", "f 3"));
     }
 
+    [Fact]
+    public void QuadFx_TimestampOutOfRange_IsADomainError()
+    {
+        Assert.StartsWith("DOMAIN ERROR|", TraceTests.Run("2020 1 1 0 0 0 1000 ⎕FX 'R←f X' 'R←X'"));   // milliseconds past 999
+    }
+
     [Theory]
     [InlineData("g", new[] { "caught" })]        // the caller's :Try catches the error f signals
     [InlineData("h", new[] { "fin", "boo" })]    // :Finally runs, then the error goes on
