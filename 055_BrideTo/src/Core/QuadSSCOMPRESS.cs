@@ -42,10 +42,10 @@ namespace BrideTo.Core
                     throw new DomainError("⎕SSCOMPRESS: Right Arg: Type not supported");
             }
 
-            // An empty right argument makes Substring throw here. Otherwise the number of items
+            // An empty right argument has no delimiter and no items. Otherwise the number of items
             // must equal the number of booleans.
-            delim = rightString.Substring(0, 1);
-            rStrings = rightString.Substring(1).Split(delim);
+            delim = rightString.Length > 0 ? rightString.Substring(0, 1) : "";
+            rStrings = rightString.Length > 0 ? rightString.Substring(1).Split(delim) : [];
             if (rStrings.Length != leftBool.Length) throw new LengthError("⎕SSCOMPRESS: #Elts in Left Arg ≠ 3Elts in Right Arg");
 
             ret = new StringBuilder();

@@ -61,6 +61,7 @@ namespace BrideTo.Core
       /// </summary>
       private static string SSDROPSUB1(int lArg, string rArg)
       {
+         if( rArg.Length == 0 ) return rArg; // no fields to drop
          string del = rArg.Substring(0, 1);
          int n = Math.Abs(lArg);
          // A lone delimiter is treated as a special case: it comes back repeated |lArg| times.
