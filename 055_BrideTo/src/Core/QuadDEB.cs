@@ -14,6 +14,9 @@ namespace BrideTo.Core
         [DevStatus(Q.DEB, "CodeBy: Casey", "Done")]
         internal static Aval DEB(Apl apl, Aval avLeft, Aval avRight)
         {
+            // An empty char vector names no char to delete, so the right argument comes back as is.
+            if (avLeft is { Rank: 1, Nelm: 0 } && avLeft.IsChar())
+                return avRight;
             // This runs before the type switch, so a bad left argument fails even when the right
             // argument is passed back unchanged.
             char xsChar = DebGetXsChar(avLeft);  // throws on errors based on left arg type.
@@ -109,7 +112,8 @@ namespace BrideTo.Core
                 {
                     if (avLeft.Rank > 1)
                         throw new RankError("⎕DEB: Left Arg (Char/Zc): Rank > 1");
-                    // An empty char left argument passes the length check but fails at c[0].
+                    // An empty char vector never gets here (DEB returns first); an empty matrix
+                    // fails the rank check.
                     var c = avLeft.AsChar();
                     if(c.Length > 1)
                         throw new LengthError("⎕DEB: Left Arg: #Elts > 1");
