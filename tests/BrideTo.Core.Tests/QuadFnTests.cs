@@ -39,6 +39,7 @@ public class QuadFnTests
     [InlineData("x←⍴↑2⊃⎕EVAL '1 (0⍴(2 3)(4 5)) 4'", "2")]  // an empty nested group keeps its first item as prototype
     [InlineData("x←(⍴⍬ ⎕SSCOMPRESS ''),⍴1 ⎕SSDROP ''", "0 0")]  // an empty text has no fields to keep or drop
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
+    [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

@@ -136,14 +136,14 @@ namespace BrideTo.Core
 
         /// <summary>
         /// Marks a column for removal when, in every row, it holds the delete char and so does the
-        /// next column; the first and last columns only need to hold the char. Example with blank
-        /// as the delete char: rows "a  b " and "c  d " drop columns 1 and 4, giving "a b" and "c
-        /// d".
+        /// next column; the leading columns and the last only need to hold the char. Example with
+        /// blank as the delete char: rows "a  b " and "c  d " drop columns 1 and 4, giving "a b"
+        /// and "c d".
         /// </summary>
         private static (int cols, char[] mat) DebCharRank2Mat(char xsChar, ReadOnlySpan<char> chars, int nRows, int nCols)
         {
             bool[] excludable = new bool[nCols];
-            int cols = 0;
+            int cols = 0, lead = 0;
             for (int j = 0; j < nCols; j++)
             {
                 bool result = true;
@@ -151,7 +151,7 @@ namespace BrideTo.Core
                 {
                     // The data is row-major, so element (i,j) is at j + i*nCols.
                     int idx = j + i * nCols;
-                    if (j == 0 || j == nCols - 1)
+                    if (j == lead || j == nCols - 1)
                     {
                         result &= xsChar == chars[idx];
                     }
@@ -163,6 +163,7 @@ namespace BrideTo.Core
                     }
                 }
                 excludable[j] = result;
+                if (result && j == lead) lead++;
             }
             for (int j = 0; j < nCols; j++)
                 if (!excludable[j]) cols++;
@@ -187,14 +188,14 @@ namespace BrideTo.Core
         private static (int cols, byte[] mat) DebZcRank2Mat(byte xsByte, ReadOnlySpan<byte> bytes, int nRows, int nCols)
         {
             bool[] excludable = new bool[nCols];
-            int cols = 0;
+            int cols = 0, lead = 0;
             for (int j = 0; j < nCols; j++)
             {
                 bool result = true;
                 for (int i = 0; i < nRows; i++)
                 {
                     int idx = j + i * nCols;
-                    if (j == 0 || j == nCols - 1)
+                    if (j == lead || j == nCols - 1)
                     {
                         result &= xsByte == bytes[idx];
                     }
@@ -206,6 +207,7 @@ namespace BrideTo.Core
                     }
                 }
                 excludable[j] = result;
+                if (result && j == lead) lead++;
             }
             for (int j = 0; j < nCols; j++)
                 if (!excludable[j]) cols++;
