@@ -145,6 +145,7 @@ public class PrimScexTests
     [InlineData("!5", "120")]
     [InlineData("2!5", "10")]
     [InlineData("!2.5", "3.32335097")]
+    [InlineData("⍴600!1200", "LIMIT ERROR\r      ⍴600!1200\r          ∧")]   // whole-number binomial past the double range
     [InlineData("⍟10", "2.302585093")]
     [InlineData("~1 0", "0 1")]
     public void ShriekLogAndNot_RunOverWholeArrays(string line, string result)

@@ -419,6 +419,7 @@ public partial class Prim
             while (b > t)
             {
                 s = s * b / a;
+                BrideTo.Data.Num.Check(ref s);
                 b -= SONE;
                 a -= SONE;
             }
