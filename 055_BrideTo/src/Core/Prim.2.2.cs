@@ -11,8 +11,8 @@ public partial class Prim {
     static void ThrowDomainError() => throw new DomainError("");
 
     /// <summary>
-    /// The argument must be tolerantly less than 1 in magnitude; at 1 the log argument would be
-    /// infinite or zero.
+    /// The argument must be tolerantly less than 1 in magnitude; at 1 the result would be
+    /// infinite.
     /// </summary>
     internal static double Atanh(Apl apl, double x)
     {
@@ -21,18 +21,18 @@ public partial class Prim {
         c = apl.Comp(Math.Abs(x), 1);
         if (c == 0 || c == 1) ThrowDomainError();
 
-        return 0.5 * Math.Log((1 + x) / (1 - x));
+        return Math.Atanh(x);
     }
 
     /// <summary>
-    /// Only arguments tolerantly below 1 are rejected, so a value a hair under 1 passes and x*x-1
-    /// may go slightly negative, giving NaN.
+    /// Only arguments tolerantly below 1 are rejected, so a value a hair under 1 passes and
+    /// Math.Acosh gives NaN for it.
     /// </summary>
     internal static double Acosh(Apl apl, double x)
     {
         if (-1 == apl.Comp(x, 1)) ThrowDomainError();
 
-        return Math.Log(x + Math.Sqrt(x * x - 1));
+        return Math.Acosh(x);
     }
 
     /// <summary>
@@ -59,7 +59,7 @@ public partial class Prim {
                 break;
         }
 
-        return neg * Math.Log(x + Math.Sqrt(x * x + 1));
+        return neg * Math.Asinh(x);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
