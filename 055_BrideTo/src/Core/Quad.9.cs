@@ -172,14 +172,8 @@ namespace BrideTo.Core {
                                 avRes.ZcValues[indexWrite++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
-                                avRes.CharValues[indexWrite++] = avs[start].GetChar();
-                                break;
                             case DT.Chars4:
-                                // Chars4 copies the rest of the line from charsArg in one block
-                                // and moves indexWrite by that length, unlike the per-item writes
-                                // for Zchars and Chars.
-                                Array.Copy(charsArg.CharData, start, avRes.CharValues, indexWrite, end - start);
-                                indexWrite += end - start;
+                                avRes.CharValues[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
                     }
@@ -191,11 +185,8 @@ namespace BrideTo.Core {
                                 zcRes[indexWrite++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
-                                charRes[indexWrite++] = avs[start].GetChar();
-                                break;
                             case DT.Chars4:
-                                Array.Copy(charsArg.CharData, start, charRes, indexWrite, end - start);
-                                indexWrite += end - start;
+                                charRes[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
                     }
@@ -501,7 +492,7 @@ namespace BrideTo.Core {
                         if (x[i] > y[i])
                             return 1;
                     }
-                    return 0;
+                    return x.Length < y.Length ? 1 : 0;
                 }
 
                 // Descending swaps the roles: it walks y and compares y to x, so larger values
@@ -515,7 +506,7 @@ namespace BrideTo.Core {
                     if (y[i] > x[i])
                         return 1;
                 }
-                return 0;
+                return x.Length > y.Length ? 1 : 0;
             }
         }
 
