@@ -41,11 +41,15 @@ namespace BrideTo.Core
                 case DT.ZC:
                 case DT.APLCHAR:
 
-                    // A character scalar falls into the matrix path below, so it must carry a
-                    // usable Shape[1]; each matrix row becomes one prompt.
+                    // A character scalar or vector gives exactly one prompt; each matrix row
+                    // becomes one prompt.
                     switch ( left.Rank )
                     {
                         case 0:
+                        case 1:
+                            inArgsArray = new[] { left.GetString() };
+                            break;
+
                         case 2:
 
                             inArgsArray = new string[left.Shape[0]];
