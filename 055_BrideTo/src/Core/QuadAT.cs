@@ -62,11 +62,6 @@ namespace BrideTo.Core
                     throw new DomainError();
             }
 
-            var res = rank == 2
-                ? new Aval(DT.INT, rows, outCols)
-                : new Aval(DT.INT, outCols);
-            var vals = res.IntValues;
-
             Chars names;
             switch ( right.Type )
             {
@@ -85,9 +80,16 @@ namespace BrideTo.Core
                     names = new Chars(matrix.CharValues);
                     rows = matrix.Shape[0];
                     cols = matrix.Shape[1];
+                    if (right.Rank > 0 || rows > 1)
+                        rank = 2;
                     break;
                 }
             }
+
+            var res = rank == 2
+                ? new Aval(DT.INT, rows, outCols)
+                : new Aval(DT.INT, outCols);
+            var vals = res.IntValues;
 
             int c0 = 0, out0 = 0;
             for ( var r = 0; r < rows; r++, out0 += outCols )
@@ -174,7 +176,7 @@ namespace BrideTo.Core
         public static void QDat2(int[] output, int idx, SymDef def)
         {
             // the only combined set of specs which permits the second variant to respond
-            if ( !def.HasValue || (def.Kind is not (SymKind.Ambi or SymKind.Dyad or SymKind.Monad or SymKind.Nilad or SymKind.Method)) )
+            if ( def is null || !def.HasValue || (def.Kind is not (SymKind.Ambi or SymKind.Dyad or SymKind.Monad or SymKind.Nilad or SymKind.Method)) )
             {
                 for ( var i = 0; i < 7; i++ )
                     output[idx + i] = 0;
