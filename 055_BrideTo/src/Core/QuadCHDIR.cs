@@ -306,7 +306,11 @@ namespace BrideTo.Core
                 var npath = avRight.GetString();
                 string path;
 
-                if (curDir)
+                if (curDir && apl.CurDirs.CurDrive == '\\')
+                {
+                    path = Path.GetFullPath(npath);
+                }
+                else if (curDir)
                 {
                     // A path without a drive is prefixed with the current drive. For example,
                     // drive D and "\work" give "D:\work".
