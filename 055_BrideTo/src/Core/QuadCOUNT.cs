@@ -238,7 +238,7 @@ namespace BrideTo.Core
 								type = DT.Double;
 						}
 						else if (type == DT.Double)
-							type = DT.Nested;
+							type = DT.Double;
 					}
 				}
 				else if ((begA[curA] == '\'') || (begA[curA] == '"'))
