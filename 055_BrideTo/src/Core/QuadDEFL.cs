@@ -149,7 +149,7 @@ namespace BrideTo.Core
                     Dceas d = new()
                     {
                         InsertedText = "",
-                        Offset = charLengthIdx[idx-1],
+                        Offset = charLengthIdx[idx],
                         RemovedText = lines[idx] + Dceas.WinNL,
                     };
                     srcDceasInfo.listDceas.Add(d);
