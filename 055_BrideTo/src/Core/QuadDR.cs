@@ -868,9 +868,9 @@ namespace BrideTo.Core
 
     private static void QdrAsString(Aval dest, Aval src, int nChars)
     {
-      // nChars is the length computed by LengthOfLastDimensionOfZ, so the raw bytes fill the
-      // temporary buffer that becomes the single string.
-      char[] tmp = new char[nChars];
+      // nChars is the per-row length computed by LengthOfLastDimensionOfZ; the buffer holds every
+      // row, so the raw bytes fill the temporary buffer that becomes the single string.
+      char[] tmp = new char[src.Rank > 1 && src.Nelm > 0 ? nChars * (src.Nelm / src.Shape[src.Rank - 1]) : nChars];
 
       switch (src.Type)
       {        // convert to *** STRING ** 
