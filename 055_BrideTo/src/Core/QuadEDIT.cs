@@ -408,6 +408,7 @@ namespace BrideTo.Core
                     return apl.EditInfoGet("Function", type);
                 case "SETFNTEXT":
                     String fnText = "";
+                    if (left == null) throw new DomainError("⎕EDITINFO: Left argument");
                     // SetFnText needs a three-element nested left argument: the new text, a caret
                     // or selection vector, and a Boolean passed on to EditInfoSet.
                     switch (left.Type) {
@@ -574,7 +575,7 @@ namespace BrideTo.Core
         }
 
         [DevStatus(Q.EM, "CodeBy: Sam", "Done", "TestBy: Alex", "CheckBy: Alex", null, null, null, null, null, 9)]
-        internal static Aval EM(Apl apl)  // Event Message: empty if no Event else second row onwards of QuadDm
+        internal static Aval EM(Apl apl)  // Event Message: empty if no Event else first row of QuadDm
         {
             string s = apl.QuadDm.GetString();
             int p = s.IndexOf('\r');
