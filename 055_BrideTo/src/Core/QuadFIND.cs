@@ -285,6 +285,9 @@ partial class Quad
                 if (end > lCount)
                     // ⎕FIND can search through the last position.
                     end = lCount;
+                else if (end < start)
+                    // End is before the earliest position. Return ∅
+                    end = start;
             }
             else
             {
@@ -297,7 +300,7 @@ partial class Quad
                         // If start is less than data length then
                         // it becomes end and
                         // start becomes zero 
-                        end = start;
+                        end = Math.Max(start, 0);
                         // With a single displacement a backward search covers [0, start). For
                         // example, start 5 on 10 elements searches positions 0 to 4.
                         start = 0;
