@@ -311,7 +311,7 @@ namespace BrideTo.Core
 
                     // The server is started as a new copy of the current executable, named from
                     // the first command-line argument with '.exe' added.
-                    var exe = $"{System.IO.Path.GetFileNameWithoutExtension(Environment.GetCommandLineArgs().First())}.exe";
+                    var exe = System.IO.Path.ChangeExtension(Environment.GetCommandLineArgs().First(), ".exe");
 
                     // Build arguments
                     string args = $"HTLLISTENURL={url}";
@@ -322,7 +322,7 @@ namespace BrideTo.Core
                     {
                         case DT.CHAR:
                             if (avRight.StringValues.Length > 1)
-                                argsExtra = $" WSTOLOAD={avRight.StringValues[1]}";
+                                argsExtra = $" WSTOLOAD=\"{avRight.StringValues[1]}\"";
                             break;
                         case DT.BOOL:
                         case DT.INT:
@@ -338,17 +338,17 @@ namespace BrideTo.Core
                                     if (avRight.Pick(1).Type == DT.BOOL)
                                         closeIfUrlInUse = avRight.Pick(1).GetBool();
                                     else
-                                        argsExtra = $" WSTOLOAD={avRight.Pick(1).GetString()}";
+                                        argsExtra = $" WSTOLOAD=\"{avRight.Pick(1).GetString()}\"";
                                     break;
                                 case 3:
                                     if (avRight.Pick(1).Type == DT.BOOL)
                                     {
                                         closeIfUrlInUse = avRight.Pick(1).GetBool();
-                                        argsExtra = $" WSTOLOAD={avRight.Pick(2).GetString()}";
+                                        argsExtra = $" WSTOLOAD=\"{avRight.Pick(2).GetString()}\"";
                                     }
                                     else
                                     {
-                                        argsExtra = $" WSTOLOAD={avRight.Pick(1).GetString()}";
+                                        argsExtra = $" WSTOLOAD=\"{avRight.Pick(1).GetString()}\"";
                                         closeIfUrlInUse = avRight.Pick(2).GetBool();
                                     }
                                     break;
