@@ -103,8 +103,9 @@ partial class Quad
 			// positions together.
 			while ((ln = ln - 1) >= 0)
 			{
+				if (tmpr == lnc) return false;
 				if (rc[tmpr] > cl[tmpl]) return true;
-				if (tmpr == lnc || rc[tmpr++] < cl[tmpl++])
+				if (rc[tmpr++] < cl[tmpl++])
 					return false;
 			}
 
@@ -112,8 +113,8 @@ partial class Quad
 		}
 		else // Check strong equality
 		{
-			// Only the length of left is compared, so rc must be at least that long or indexing
-			// throws.
+			// Only the length of left is compared, so an rc shorter than left does not match.
+			if (lnc < ln) return false;
 			for (int i = 0; i < ln; i++)
 				if (cl[i] != rc[i]) return false;
 
