@@ -25,8 +25,8 @@ namespace BrideTo.Core {
                 string cmd = string.Empty;
                 Aval extraArgs = null;
                 // Right argument forms: a char vector or scalar, a scalar string, or a nested
-                // vector whose first item is the action and whose items, first one included, pass
-                // on as extra arguments.
+                // vector whose first item is the action and whose items after the first pass on
+                // as extra arguments.
                 switch (avRight.Type) {
                     case DT.A:
                     case DT.B:
@@ -45,8 +45,8 @@ namespace BrideTo.Core {
                                 cmd = avRight.GetString();
                                 break;
                             case 1:
-                                // Take with a left argument of 1 keeps the first item, so
-                                // extraArgs for a three-item vector holds one item.
+                                // Drop (Take with false) removes the action, so extraArgs
+                                // for a three-item vector holds the last two items.
                                 extraArgs = Prim.Take(apl, new Aval(1), avRight, false);
                                 switch (avRight.Pick(0).Type) {
                                     case DT.A:
