@@ -707,9 +707,9 @@ namespace BrideTo.Core
 
                     case 1:
                     if (avRight.Shape[0] != avLeft.Shape[1]) throw new LengthError("");
-                    // This returns a one-element vector, not a scalar, unlike the other kinds: [0]
-                    // for no match, or the 1-based index of the matching row.
-                    result = new Aval(new int[1]);
+                    // This returns a scalar, like the other kinds: 0 for no match, or the 1-based
+                    // index of the matching row.
+                    result = new Aval(0);
                     for (int row = 0; row < avLeft.Shape[0]; row++)
                     {
                         if (StringVecMatch(GetStringMatRow(avLeft, row), avRight.StringValues))
