@@ -407,6 +407,7 @@ using System.Text;
 
                 // The old entry is removed before the new port is built. If construction below
                 // then fails, the name is left unconfigured.
+                scomInstance.serialPort.Dispose();
                 apl.scomObject.DictSComInstances.Remove(portName);
             }
 
@@ -499,12 +500,11 @@ using System.Text;
                 }
                 else
                 {
+                    // Removal drops the last list entry equal to the given name. If nothing
+                    // matches, FindLastIndex returns -1, RemoveAt throws, and the catch turns that
+                    // into an AplError before the -= below runs.
+                    scomInstance.DataReceivedEventHandlersList.RemoveAt(scomInstance.DataReceivedEventHandlersList.FindLastIndex(x => x == aplEHFnName));
                     serialPortInstance.DataReceived -= new SerialDataReceivedEventHandler(apl.scomObject.SerialPort_DataReceived);
-                    // Removal drops the last list entry whose text contains the given name, so a
-                    // partial name can match. If nothing matches, FindLastIndex returns -1,
-                    // RemoveAt throws, and the catch turns that into an AplError. The -= on the
-                    // line before has already run by then.
-                    scomInstance.DataReceivedEventHandlersList.RemoveAt(scomInstance.DataReceivedEventHandlersList.FindLastIndex(x => x.Contains(aplEHFnName)));
                 }
                 return null;
             }
@@ -596,10 +596,10 @@ using System.Text;
                 }
                 else
                 {
-                    serialPortInstance.ErrorReceived -= new SerialErrorReceivedEventHandler(apl.scomObject.SerialPort_ErrorReceived);
                     // A name that is not found gives an index of -1. The resulting exception is
-                    // reported as an AplError, and the event has already lost one subscription.
-                    scomInstance.ErrorReceivedEventHandlersList.RemoveAt(scomInstance.ErrorReceivedEventHandlersList.FindLastIndex(x => x.Contains(aplEHFnName)));
+                    // reported as an AplError, and the event keeps its subscription.
+                    scomInstance.ErrorReceivedEventHandlersList.RemoveAt(scomInstance.ErrorReceivedEventHandlersList.FindLastIndex(x => x == aplEHFnName));
+                    serialPortInstance.ErrorReceived -= new SerialErrorReceivedEventHandler(apl.scomObject.SerialPort_ErrorReceived);
                 }
                 return null;
             }
