@@ -57,8 +57,8 @@ namespace BrideTo.Core
                                 break;
 
                             case 1:
-                                // A nested vector passes its first item as parms, and that item
-                                // must also name the action.
+                                // A nested vector passes all items after the first as parms; the
+                                // first item must name the action.
                                 parms = Prim.Take(apl, new Aval(1), avRight, false);
                                 switch (avRight.Pick(0).Type)
                                 {
