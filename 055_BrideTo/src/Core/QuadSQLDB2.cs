@@ -65,7 +65,7 @@ namespace BrideTo.Core
                             cmd = avRight.GetString();
                             break;
                         case 1:
-                            // The whole nested vector goes on as the action clause, with its first
+                            // The items after the first go on as the action clause, with the first
                             // item as the command.
                             actionClause = Prim.Take(apl, new Aval(1), avRight, false);
                             switch (avRight.Pick(0).Type)
@@ -79,7 +79,7 @@ namespace BrideTo.Core
                                 case DT.STRING:
                                     if (avRight.Pick(0).Rank != 0)
                                         throw new RankError("⎕SQLDB2: Right argument: 1st element: Action");
-                                    cmd = avRight.GetString();
+                                    cmd = avRight.Pick(0).GetString();
                                     break;
                                 default:
                                     throw new DomainError("⎕SQLDB2: Right argument: 1st element: Action");
