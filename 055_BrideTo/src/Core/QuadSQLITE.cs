@@ -78,7 +78,7 @@ namespace BrideTo.Core
                                 case DT.STRING:
                                     if (avRight.Pick(0).Rank != 0)
                                         throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
-                                    cmd = avRight.GetString();
+                                    cmd = avRight.Pick(0).GetString();
                                     break;
                                 default:
                                     throw new DomainError("⎕SQLITE: Right argument: 1st element: Action");
