@@ -76,7 +76,7 @@ namespace BrideTo.Core
                                 case DT.STRING:
                                     if (avRight.Pick(0).Rank != 0)
                                         throw new RankError("⎕SQLMY: Right argument: 1st element: Action");
-                                    cmd = avRight.GetString();
+                                    cmd = avRight.Pick(0).GetString();
                                     break;
                                 default:
                                     throw new DomainError("⎕SQLMY: Right argument: 1st element: Action");
