@@ -28,7 +28,7 @@ namespace BrideTo.Core
 
                     // Every string is padded to the longest one, so all columns share one width.
                     vals = avRight.StringValues;
-                    maxLength = vals.Max(l => l.Length);
+                    maxLength = vals.Select(l => l.Length).DefaultIfEmpty(0).Max();
                     break;
 
                 case DT.NChar:
