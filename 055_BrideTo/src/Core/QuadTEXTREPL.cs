@@ -151,6 +151,8 @@ namespace BrideTo.Core
                 for (int i = 0; i < lArgs.Length / 2; ++i)
                 {
                     t = 2 * i;
+                    if (lArgs[t].Length == 0)
+                        continue; // #no-op, as in TextReplPreventOverlap
                     result = result.Replace(lArgs[t], (lArgs[t + 1]));
                 }
 
@@ -163,6 +165,8 @@ namespace BrideTo.Core
                 for (int i = 0; i < lArgs.Length / 2; ++i)
                 {
                     t = 2 * i;
+                    if (lArgs[t].Length == 0)
+                        continue; // #no-op, as in TextReplPreventOverlap
                     sb.Replace(lArgs[t], lArgs[t + 1]);
                 }
                 return sb.ToString();
