@@ -62,8 +62,9 @@ internal partial class Quad
 						switch (avLeft.Nelm)
 						{
 							case 1:
-								avLeft.CheckChars();
-								leftEncoding = ParseEncoding(avLeft);
+								Aval elt = avLeft.AvalValues[0];
+								elt.CheckChars();
+								leftEncoding = ParseEncoding(elt);
 								rightEncoding = UcsEncoding.Encoding.X_AV_UCS;
 								break;
 
