@@ -240,7 +240,7 @@ namespace BrideTo.Core
                     }
                     list.Add(k);
                     // Advancing past the whole match prevents overlap within one pair.
-                    k += wordLen;
+                    k += System.Math.Max(wordLen, 1);
                 }
                 list.Reverse();
                 // sb searches the masked text, and Z1 builds the output. Both are edited at the
