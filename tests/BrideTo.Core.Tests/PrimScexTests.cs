@@ -139,6 +139,8 @@ public class PrimScexTests
         var apl = NewApl();
         Assert.Equal(Enumerable.Range(1, 6), Prim.Deal(apl, new Aval(6), new Aval(6)).IntValues.Order());
         Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
+        // this ranlux24 seed's first draw is 0, which is the lowest item, not one below it
+        Assert.Equal(["1", "1 2 3 4 5 6"], ControlStructureTests.Run([], "⎕RL←¯2 16647152 ⋄ ?6", "⎕RL←¯2 16647152 ⋄ X←6?6 ⋄ X[⍋X]"));
     }
 
     [Theory]

@@ -109,6 +109,25 @@ public class WorkspaceTests
         }
     }
 
+    /// <summary>A ⎕RL localised by a function suspended when the workspace was saved comes back with the engine's own parameters: the draws go on as before.</summary>
+    [Theory]
+    [InlineData("¯3 42")]
+    [InlineData("¯2 42")]
+    public void LoadedLocalisedRandomLink_DrawsAsTheSavedEngine(string rl)
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"ws-{Guid.NewGuid():N}");
+        try
+        {
+            List<string> output = SessionTests.Run(null, s => { s.Apl.aplSysState = new PortableAplSysState(); s.OnSuspend += () => ResumeReason.None; },
+                $"⎕RL←{rl}", "⎕FX 'H;⎕RL' '÷0'", "H", $")SAVE {path}", ")CLEAR", $")LOAD {path}", "→", "?1000 1000 1000", $"⎕RL←{rl}", "?1000 1000 1000");
+            Assert.Equal(output[^1], output[^2]);
+        }
+        finally
+        {
+            File.Delete(path + ".ws64");
+        }
+    }
+
     [Fact]
     public void Clear_GivesTheRandomLinkOfAClearWorkspace()
     {

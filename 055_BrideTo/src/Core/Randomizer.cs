@@ -174,7 +174,7 @@ namespace BrideTo.Core
     public class MinStdRand : IRandomNumberGenerator, ISerializable
     {
         // Private constructor for serialization
-        protected MinStdRand(SerializationInfo info, StreamingContext context)
+        protected MinStdRand(SerializationInfo info, StreamingContext context) : this()
         {
             _seed = info.GetInt32("_seed");
         }
@@ -186,7 +186,7 @@ namespace BrideTo.Core
         }
 
         // Private constructor for alternate serialization
-        internal MinStdRand(BrideTo.Data.Ser ser)
+        internal MinStdRand(BrideTo.Data.Ser ser) : this()
         {
             _seed = ser.GetInt32("_seed");
         }
@@ -662,7 +662,7 @@ namespace BrideTo.Core
         readonly private int _Kx;
 
         // Private constructor for serialization
-        protected MersenneTwisterEngine(SerializationInfo info, StreamingContext context)
+        protected MersenneTwisterEngine(SerializationInfo info, StreamingContext context) : this()
         {
             _Ax = (uint[])info.GetValue("_Ax", typeof(UInt32[]));
             _Idx = info.GetUInt32("_Idx");
@@ -678,7 +678,7 @@ namespace BrideTo.Core
         }
 
         // Private constructor for alternate serialization
-        internal MersenneTwisterEngine(BrideTo.Data.Ser ser)
+        internal MersenneTwisterEngine(BrideTo.Data.Ser ser) : this()
         {
             _Ax = (uint[])ser.GetValue("_Ax", typeof(UInt32[]));
             _Idx = ser.GetUInt32("_Idx");
@@ -1088,7 +1088,7 @@ namespace BrideTo.Core
         readonly private int _Kx;
 
         // Private constructor for serialization
-        protected SubtractWithCarryEngine(SerializationInfo info, StreamingContext context)
+        protected SubtractWithCarryEngine(SerializationInfo info, StreamingContext context) : this()
         {
             _Ax = (uint[])info.GetValue("_Ax", typeof(UInt32[]));
             _Idx = info.GetUInt32("_Idx");
@@ -1104,7 +1104,7 @@ namespace BrideTo.Core
         }
 
         // Private constructor for alternate serialization
-        internal SubtractWithCarryEngine(BrideTo.Data.Ser ser)
+        internal SubtractWithCarryEngine(BrideTo.Data.Ser ser) : this()
         {
             _Ax = (uint[])ser.GetValue("_Ax", typeof(UInt32[]));
             _Idx = ser.GetUInt32("_Idx");
@@ -1353,9 +1353,9 @@ namespace BrideTo.Core
         // IRandomizerBase INTERFACE
         public int RollInt(int n)
         {
-            // This maps a draw g in 1..Max onto 0..n-1. For example, with Max = 2147483646 and n =
-            // 6, g = Max gives ceil(6 * Max / 2^31) - 1 = 5.
-            return ((int)Math.Ceiling((Generate() * n) / (_eng.Max + 1.0)) - 1);
+            // This maps a draw g in 0..Max onto 0..n-1. For example, with Max = 2147483646 and n =
+            // 6, g = Max gives floor(6 * Max / (2^31 - 1)) = 5, and g = 0 gives 0.
+            return (int)Math.Floor((Generate() * n) / (_eng.Max + 1.0));
         }
 
         public double RollDouble(double n, bool isZero = false)
