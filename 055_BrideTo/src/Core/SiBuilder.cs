@@ -37,6 +37,7 @@ namespace BrideTo.Core {
 
 		internal void Reset() {
 			Ext = null;
+			ExtIndex = 0;
 		}
 
 		/// <summary>
