@@ -191,9 +191,9 @@ namespace BrideTo.Core.Skd {
 									break;
 								case DT.STRING:
 									if (skdActionArgs.Pick(0).Rank == 0) {
-										// Reads the string from the whole argument instead of from
-										// its first item, unlike the CHAR branch.
-										skdKeys.Add(skdActionArgs.GetString());
+										// Reads the string from its first item, like the CHAR
+										// branch.
+										skdKeys.Add(skdActionArgs.Pick(0).GetString());
 										break;
 									}
 									if (skdActionArgs.Pick(0).Rank == 1) {
@@ -459,7 +459,7 @@ namespace BrideTo.Core.Skd {
 									break;
 								case DT.STRING:
 									if (skdActionArgs.Pick(0).Rank == 0) {
-										skdKeys.Add(skdActionArgs.GetString());
+										skdKeys.Add(skdActionArgs.Pick(0).GetString());
 										break;
 									}
 									if (skdActionArgs.Pick(0).Rank == 1) {
