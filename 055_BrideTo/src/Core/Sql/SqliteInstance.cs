@@ -580,7 +580,7 @@ namespace BrideTo.Core.Sql
                 myCommand = new SQLiteCommand();
                 myCommand.Connection = myConnection;
                 myCommand.CommandText = command;
-                myCommand.CommandType = CommandType.StoredProcedure;
+                myCommand.CommandType = CommandType.Text;
 
                 string[] df = { };
                 int outputs = 0;
