@@ -8,7 +8,7 @@ namespace BrideTo.Core;
 /// </summary>
 internal struct SwappedInt
 {
-    private static byte[] bytes;
+    private byte[] bytes;
 
     internal SwappedInt(uint v)
     {
@@ -37,11 +37,11 @@ internal struct SwappedInt
     /// </summary>
     public static implicit operator uint(SwappedInt a)
     {
-        var n = new[] { bytes[3], bytes[2], bytes[1], bytes[0] };
+        var n = new[] { a.bytes[3], a.bytes[2], a.bytes[1], a.bytes[0] };
         return BitConverter.ToUInt32(n);
     }
 
-    public static implicit operator byte[](SwappedInt a) => bytes;
+    public static implicit operator byte[](SwappedInt a) => a.bytes;
 
     public static explicit operator SwappedInt(uint v) => new (v);
 }
@@ -51,7 +51,7 @@ internal struct SwappedInt
 /// </summary>
 internal struct SwappedShort
 {
-    private static byte[] bytes;
+    private byte[] bytes;
 
     internal SwappedShort(ushort v)
     {
@@ -83,11 +83,11 @@ internal struct SwappedShort
 
     public static implicit operator ushort(SwappedShort a)
     {
-        var b = new[] { bytes[1], bytes[0] };
+        var b = new[] { a.bytes[1], a.bytes[0] };
         return BitConverter.ToUInt16(b);
     }
 
-    public static implicit operator byte[](SwappedShort a) => bytes;
+    public static implicit operator byte[](SwappedShort a) => a.bytes;
 
     public static explicit operator SwappedShort(ushort v) => new (v);
 }
