@@ -182,6 +182,7 @@ namespace BrideTo.Core
         }
 
         private SynRegion[] RegionsOut;
+        private int RegionsFirstErrorOffset = -1;
 
         /// <summary>
         /// parse regions of functions text. Including adjacent ⍝[ ... ⍝] comments.
@@ -202,13 +203,15 @@ namespace BrideTo.Core
         public SynRegion[] ParseRegions(string code, out int firstErrorOffset, bool isFunc)
         {
             firstErrorOffset = -1;
-            // Returns the cached array for text it has already seen. firstErrorOffset then stays
-            // -1 even if that text had an error.
+            // Returns the cached array for text it has already seen, with the error offset found
+            // for that text.
             if (RegionCode?.Equals(code) ?? false)
             {
+                firstErrorOffset = RegionsFirstErrorOffset;
                 return RegionsOut;
             }
-            RegionCode = code;
+            // ColoringBlock is replaced below, so the cache holds no text until this parse ends.
+            RegionCode = null;
             Chars chars = new Chars(code);
 
             // RegionsArg is filled by DefineFuncCore on each call and reused across calls.
@@ -260,6 +263,8 @@ namespace BrideTo.Core
                     }
                 }
             }
+            RegionCode = code;
+            RegionsFirstErrorOffset = firstErrorOffset;
             return RegionsOut = RegionsArg.ToArray();
         }
 
@@ -269,8 +274,8 @@ namespace BrideTo.Core
         }
 
         /// <summary>
-        /// If coloring is already running for other text, this only requests a cancel and does not
-        /// queue the new text. ColoringProc clears the cancel and picks up ColoringText on its next
+        /// If coloring is already running for other text, this stores the new text and requests a
+        /// cancel. ColoringProc clears the cancel and picks up ColoringText on its next
         /// pass. Text equal to the pending text is ignored.
         /// </summary>
         public void BeginColoring(string text)
@@ -281,6 +286,7 @@ namespace BrideTo.Core
 
                 if (IsColoringRunning)
                 {
+                    ColoringText = text;
                     if (IsColoringCancelled) {
                         return;
                     }
@@ -590,10 +596,10 @@ namespace BrideTo.Core
                         {
                             if (--m == 0)
                             {
-                                c = c - k;
+                                c = c - k - 1;
                                 if (c > 0)
                                 {
-                                    sn.RemoveRange(k, c);
+                                    sn.RemoveRange(k + 1, c);
                                 }
                                 break;
                             }
