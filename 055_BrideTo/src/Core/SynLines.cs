@@ -57,8 +57,8 @@ namespace BrideTo.Core
         /// <returns>The specified line</returns>
         public SynLine GetLine(int offset)
         {
-            // Only offsets that fall exactly on a line start return a line; an offset inside a
-            // line leaves the cursor moved and returns null.
+            // Returns the line whose text contains the offset, or which starts exactly at it; the
+            // cursor is left on that line.
             if (offset < CurrOffset)
             {
                 // An offset of zero or below resets straight to Head rather than walking back.
@@ -79,13 +79,13 @@ namespace BrideTo.Core
             {
                 // Walking forward stops at the last line, so an offset past the end of the text
                 // returns null with the cursor left on Tail.
-                while (offset > CurrOffset && CurrLine.Next != null)
+                while (CurrLine.Next != null && offset >= CurrOffset + CurrLine.Text.Length)
                 {
                     CurrOffset += CurrLine.Text.Length;
                     CurrLine = CurrLine.Next;
                 }
             }
-            if (offset == CurrOffset) return CurrLine;
+            if (offset == CurrOffset || (offset > CurrOffset && offset < CurrOffset + CurrLine.Text.Length)) return CurrLine;
             return null;
         }
 
