@@ -355,12 +355,12 @@ namespace BrideTo.Core
 
             //Find end of suffix
             iSuffix = iSyntaxIndex;
-            // Relies on the line ending in a NUL character to stop, and every character met must
-            // be in the class table.
+            // Relies on the line ending in a NUL character to stop; any character not in the
+            // class table is treated as a letter.
             while (cLine[iSuffix] != 0)
             {
                 char elem = cLine[iSuffix];
-                SynClass.SymbolType current = SynClass.SyntaxClass[elem];
+                SynClass.SymbolType current = SynClass.SyntaxClass.ContainsKey(elem) ? SynClass.SyntaxClass[elem] : SynClass.SymbolType.ALPHA;
                 switch (current)
                 {
                     case SynClass.SymbolType.ALPHA:
