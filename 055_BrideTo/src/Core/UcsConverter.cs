@@ -1,3 +1,4 @@
+using System.Buffers.Binary;
 using System.Runtime.CompilerServices;
 using System.Text;
 using BrideTo.Data;
@@ -88,14 +89,14 @@ namespace BrideTo.Core
             if (uu.Endian() == EndianType.EndianUnspecified)
             {
                 UInt32 v1 = 0, v2 = 0;
-                if (store.Type == DT.DT_ZC)
+                if (store.Type == DT.DT_ZC && store.Nelm >= 2)
                 {
                     // The first unit is read both in native order and byte-swapped so a mark in
                     // either order can be recognised.
                     v1 = BitConverter.ToUInt16(store.ZcValues, 0);
                     v2 = (ushort)new SwappedShort(store.ZcValues, 0);
                 }
-                else
+                else if (store.Type != DT.DT_ZC)
                     throw new NonceError("");
                 // A mark in native order is kept out of the count and the output by starting two
                 // bytes in.
@@ -110,6 +111,7 @@ namespace BrideTo.Core
                     // converter through ppThis and does the counting; later calls must go to
                     // ppThis, not to this instance.
                     UcsConverter_Utf16<UCS_Utf16BE> u = new UcsConverter_Utf16<UCS_Utf16BE>();
+                    u.store = store;
                     u.skipbom = true;
                     ppThis = u;
                     return u.CountUcs4(ref ppThis);
@@ -646,8 +648,8 @@ namespace BrideTo.Core
                 }
             }
 
-            // One element is one code point; the mark, when present, is excluded from the count.
-            return store.Nelm - (skipbom ? 1 : 0);
+            // One four-byte unit is one code point; the mark, when present, is excluded from the count.
+            return (store.Type == DT.DT_ZC ? store.Nelm / 4 : store.Nelm) - (skipbom ? 1 : 0);
         }
 
         /// <summary>
@@ -663,10 +665,13 @@ namespace BrideTo.Core
             // untranslateable here.
             int i = skipbom ? 1 : 0;
             int pi = 0;
-            while (i < store.Nelm)
+            while (i < (store.Type == DT.DT_ZC ? store.Nelm / 4 : store.Nelm))
             {
                 if (store.Type == DT.DT_ZC)
-                    pUcs[pi++] = store.ZcValues[i++];
+                {
+                    UInt32 u4 = BitConverter.ToUInt32(store.ZcValues, 4 * i++);
+                    pUcs[pi++] = uu.ValueType() == typeof(SwappedInt) ? BinaryPrimitives.ReverseEndianness(u4) : u4;
+                }
                 else if (store.Type == DT.DT_CHAR)
                 {
                     pUcs[pi++] = Chars.ToZc(store.CharValues[i++]);
