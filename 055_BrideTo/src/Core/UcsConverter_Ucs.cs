@@ -28,9 +28,26 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
     }
 
     /// <summary>
-    /// Every element becomes exactly one code point.
+    /// Every element becomes exactly one code point, except bytes of a byte layout, where each unit does.
     /// </summary>
-    public int CountUcs4(ref UcsConverter ppThis) => store.Nelm;
+    public int CountUcs4(ref UcsConverter ppThis) => store.Nelm / ZcUnitSize;
+
+    // One-byte text given to a layout that is not held in bytes (X-AV-UCS) is one code point per element.
+    private int ZcUnitSize => store.Type == DT.Zc && uu.AvalCode() == DT.Zc ? uu.ValTypeSize() : 1;
+
+    private uint ReadZcUnit(int index)
+    {
+        int size = ZcUnitSize;
+        bool highFirst = uu.ValueType() == typeof(SwappedShort) || uu.ValueType() == typeof(SwappedInt)
+            || !BitConverter.IsLittleEndian;
+        uint value = 0;
+        for (int i = 0; i < size; ++i)
+        {
+            uint b = (uint)store.ZcValues[index + (highFirst ? i : size - 1 - i)];
+            value = value << 8 | (b & 0xFF);
+        }
+        return value;
+    }
 
     public int CopyToUcs4(uint[] pUcs)
     {
@@ -41,8 +58,8 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
             while (inIndex < store.Nelm)
             {
                 bool flag = false;
-                // Each element is read as a whole value; no bytes are assembled into units here.
-                uint zcValue = store.ZcValues[inIndex];
+                // Bytes are assembled into one unit in the layout's byte order.
+                uint zcValue = ReadZcUnit(inIndex);
                 Type type = uu.IntermediateType();
                 if (type == typeof(uint))
                     flag = true;
@@ -56,7 +73,7 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
                     ++untranslated;
                 }
 
-                ++inIndex;
+                inIndex += ZcUnitSize;
                 ++outIndex;
             }
         else if (store.Type == DT.Char)
@@ -323,10 +340,10 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
             if (uu.ValueType() == typeof(uint))
             {
                 if (flag)
-                    store.UcsValues[outIndex] = value;
+                    store.IntValues[outIndex] = (int)value;
                 else
                 {
-                    store.UcsValues[outIndex] = uu.Untranslateable();
+                    store.IntValues[outIndex] = (int)uu.Untranslateable();
                     ++untranslated;
                 }
             }
