@@ -177,7 +177,7 @@ internal class WseObject
 
                     // Exactly six arguments are accepted, even though the message says six or
                     // seven.
-                    if (wseActionArgs!.Shape[0] != 6) throw new LengthError("WSE: There must be six or seven arguments");
+                    if ((wseActionArgs?.Shape[0] ?? 0) != 6) throw new LengthError("WSE: There must be six or seven arguments");
 
                     int nServers =  wseActionArgs.PickInt(0);
                     if (nServers < 1) throw new DomainError("WSE: nServers must be at least 1");
@@ -332,7 +332,7 @@ internal class WseObject
 
                     // One to three arguments: delay in seconds, then wait-for-all, then
                     // wait-for-completion-handler. Any other count is a LengthError.
-                    switch (wseActionArgs!.Nelm)
+                    switch (wseActionArgs?.Nelm ?? 0)
                     {
                         case 1:
                             delay = wseActionArgs.PickDouble(0);
@@ -443,7 +443,7 @@ internal class WseObject
                         throw new SequenceError($"WSE: AsyncHandler function {AsyncHandlerAplFnName} not defined");
                     }
 
-                    var argsAsync = wseActionArgs!.Pick(0);
+                    var argsAsync = (wseActionArgs ?? throw new LengthError()).Pick(0);
                     var nameAsync = wseActionArgs.Pick(1).GetString();
                     // The context and the user data are optional third and fourth elements.
                     Aval? context = wseActionArgs.Shape[0] > 2 ? wseActionArgs.Pick(2) : null;
@@ -464,9 +464,8 @@ internal class WseObject
                     break;
 
                 case "ASYNCTASKISRUNNING":
-                    // Unlike ASYNCCALL, this passes the instance's status text, not its name, to
-                    // AsyncTaskIsRunning.
-                    result = new Aval(_wseManager.AsyncTaskIsRunning(_wseManager.AsyncStatus(wseLeftArgText)));
+                    // Like ASYNCCALL, this passes the instance name to AsyncTaskIsRunning.
+                    result = new Aval(_wseManager.AsyncTaskIsRunning(wseLeftArgText));
                     break;
 
                 case "CALL":
