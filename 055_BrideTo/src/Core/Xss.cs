@@ -57,7 +57,7 @@ internal class Xss
             // zero, false or empty string otherwise.
             case DT.Bit: lq0(z.ZcValues, aSource.ZcValues, (byte)' ',     ref eil); break;
             case DT.Chr: lq0(z.CharValues, aSource.CharValues, ' ',       ref eil); break;
-            case DT.Ucs: lq0(z.UcsValues,  aSource.UcsValues, (uint)0,    ref eil); break;
+            case DT.Ucs: lq0(z.UcsValues,  aSource.UcsValues, (uint)' ',  ref eil); break;
             case DT.Str: lq0(z.StringValues, aSource.StringValues, "",    ref eil); break;
             case DT.Boo: lr0(z.BoolValues, aSource.BoolValues, false,     ref eil); break;
             case DT.Int: lq0(z.IntValues, aSource.IntValues, (int)0,      ref eil); break;
