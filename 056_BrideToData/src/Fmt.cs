@@ -3786,7 +3786,7 @@ internal class Fmt {
             } while (sink[num2 - 1] == '0');
 
             if (sink[isink] == '.') {
-                isink++;
+                isink--;
             }
 
             isink++;

@@ -149,7 +149,7 @@ public class PrimScexTests
     [InlineData("!2.5", "3.32335097")]
     [InlineData("⍴600!1200", "LIMIT ERROR\r      ⍴600!1200\r          ∧")]   // whole-number binomial past the double range
     [InlineData("⍟10", "2.302585093")]
-    [InlineData("¯5 ¯7○1E¯15", "1.0E¯15 1.0E¯15")]   // arcsinh and arctanh of a small argument keep its digits
+    [InlineData("¯5 ¯7○1E¯15", "1E¯15 1E¯15")]   // arcsinh and arctanh of a small argument keep its digits
     [InlineData("~1 0", "0 1")]
     public void ShriekLogAndNot_RunOverWholeArrays(string line, string result)
     {
