@@ -148,7 +148,7 @@ namespace BrideTo.Data
       if ((i0 & 0x7fffffff | i1) == 0)             /* +-0 */
         return false;
       j0 = ((i0 >> 20) & 0x7ff) - 0x3ff;
-      if (j0 < 0)           /* |x|<1 */
+      if (j0 < 0 || !isexint(x))           /* |x|<1 or not an integer */
         return false;
       else if (j0 == 0)   /* x == 1 */
         return true;
@@ -423,6 +423,7 @@ namespace BrideTo.Data
       if (d == iout) { return true; }
       bool rc;
       rc = neardlong(d, out d);
+      iout = (long)d;
       return rc && EE(d) < (1023 + 31) << 20;
     }
 
@@ -931,7 +932,7 @@ namespace BrideTo.Data
               if (!DataLimits.EnableHexX) throw new SyntaxError("");
               {
                 var dt = ParseHex(chars.Substring(2), out var n);
-                num = (double)n;
+                num = dt == DT.Int ? (int)n : (double)n;
                 return dt;
               }
 
@@ -940,7 +941,7 @@ namespace BrideTo.Data
               if (!DataLimits.EnableHexX) throw new SyntaxError("");
               {
                 var dt2 = ParseBin(chars.Substring(2), out var n);
-                num = (double)n;
+                num = dt2 == DT.Int ? (int)n : (double)n;
                 return dt2;
               }
 

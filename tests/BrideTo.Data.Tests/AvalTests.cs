@@ -63,4 +63,12 @@ public class AvalTests
         cs.ArgIndex = 4;
         Assert.Equal(8, cs.SumBits(16));
     }
+
+    // Eight hex or 32 binary digits are an int, as the interpreter reads them: 0xFFFFFFFF is ¯1.
+    [Fact]
+    public void HexAndBinaryLiteralsOfFullWidthAreNegativeInts()
+    {
+        Assert.Equal(new[] { -1, 5 }, Num.ParseNums("0xFFFFFFFF 5").IntValues);
+        Assert.Equal(new[] { int.MinValue, 1 }, Num.ParseNums("0b10000000000000000000000000000000 1").IntValues);
+    }
 }
