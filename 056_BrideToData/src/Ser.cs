@@ -489,7 +489,7 @@ namespace BrideTo.Data
             WriteTypeIndex(SerType.Char);
             long endPos = Position + 8 + 2;
             WriteInt64(endPos);
-            WriteChar(value);
+            _writer.Write((ushort)value);
             if (Position != endPos) throw new SerError($"AddChar End Position({Position}) != endPos({endPos})");
         }
         internal char GetChar(string name)
@@ -497,7 +497,7 @@ namespace BrideTo.Data
             CheckStartField(name);
             CheckType(SerType.Char);
             long endPos = ReadInt64();
-            var value = ReadChar();
+            var value = (char)_reader.ReadUInt16();
             CheckEndField(name, endPos);
             return value;
         }
