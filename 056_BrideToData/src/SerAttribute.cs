@@ -41,6 +41,7 @@ public class SerAttribute : Attribute
 
     internal void Classify()
     {
+        if (Member == null) return;
         Name = Member.Name;
         var i = 0;
         for(; i<Name.Length; i++)
