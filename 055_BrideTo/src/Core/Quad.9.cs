@@ -201,12 +201,9 @@ namespace BrideTo.Core {
                                 avZcRow.ZcValues[j++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
+                            case DT.Chars4:
                                 Aval avCharRow = avRes.AvalValues[indexWrite];
                                 avCharRow.CharValues[j++] = avs[start].GetChar();
-                                break;
-                            case DT.Chars4:
-                                Aval aRow = avRes.AvalValues[indexWrite++];
-                                Array.Copy(charsArg.CharData, start, aRow.CharValues, 0, end - start);
                                 break;
                         }
                     }
@@ -225,9 +222,8 @@ namespace BrideTo.Core {
                 }
                 if (mode == Mode.NestedCharVector)
                 {
-                    // Zchars and Chars step to the next nested element once per line here; Chars4
-                    // already stepped inside the loop.
-                    if (type == DT.Zchars || type == DT.Chars) indexWrite++;
+                    // Each char type steps to the next nested element once per line here.
+                    if (type == DT.Zchars || type == DT.Chars || type == DT.Chars4) indexWrite++;
                 }
             }
 
