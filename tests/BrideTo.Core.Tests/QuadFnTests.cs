@@ -40,6 +40,9 @@ public class QuadFnTests
     [InlineData("x←(⍴⍬ ⎕SSCOMPRESS ''),⍴1 ⎕SSDROP ''", "0 0")]  // an empty text has no fields to keep or drop
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
     [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
+    [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string
+    [InlineData("x←2 ⎕AT '1x'", "0 0 0 0 0 0 0")]      // no name: seven zeros
+    [InlineData("⎕EDITINFO 'SetFnText' 'id'", "DOMAIN ERROR: ⎕EDITINFO: Left argument")]
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));
@@ -55,6 +58,13 @@ public class QuadFnTests
     public void IdList_ClassOneListsTheVariables()
     {
         Assert.Equal("X", Run("X←1 ⋄ ⎕IDLIST 1"));
+    }
+
+    /// <summary>⎕AT gives a row for each name of a string vector; ⎕DEFL records a deleted line at its own offset.</summary>
+    [Fact]
+    public void AtAndDefl_TakeEachNameAndLineTheyAreGiven()
+    {
+        Assert.Equal("2 3|12", TraceTests.Run("y←⎕FX 'r←g a' 'r←1' 'r←22'", "⍴1 ⎕AT «abcd» «f»", "y←⎕DEFL 'g[~2]'", "⊃(⎕FNEDHIST 'g')[2;1]"));
     }
 
     [Fact]
