@@ -43,9 +43,22 @@ public class QuadFnTests
     [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string
     [InlineData("x←2 ⎕AT '1x'", "0 0 0 0 0 0 0")]      // no name: seven zeros
     [InlineData("⎕EDITINFO 'SetFnText' 'id'", "DOMAIN ERROR: ⎕EDITINFO: Left argument")]
+    [InlineData("x←('abcdefghij' 0) ⎕FL 'a'", "0 0")]     // a displacement below ⎕IO leaves nothing to search
+    [InlineData("x←('abcdefghij' 0 0) ⎕FF 'a'", "0 0")]
+    [InlineData("x←⎕UCS '//x/a/b' ⎕TEXTREPL 'abc' 1", "98 98 99")]  // chained, an empty search string replaces nothing
+    [InlineData("x←⎕UCS (⊂'UTF-8') ⎕UCS 'AB'", "65 66")]  // an encoding name enclosed
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));
+    }
+
+    [Fact]
+    public void WordRepl_EmptyFromWordReplacesNothing()
+    {
+        // Run on a task: an empty from-word used to be found at the same place for ever.
+        var run = Task.Run(() => Run("x←⎕UCS '//x' ⎕WORDREPL 'cat'"));
+        Assert.True(run.Wait(10000));
+        Assert.Equal("99 97 116", run.Result);
     }
 
     [Fact]
