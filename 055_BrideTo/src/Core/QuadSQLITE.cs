@@ -64,8 +64,8 @@ namespace BrideTo.Core
                             cmd = avRight.GetString();
                             break;
                         case 1:
-                            // The action clause holds the full nested right argument and is handed
-                            // over unchanged with the command.
+                            // The action clause holds the items after the first and is handed
+                            // over with the command.
                             actionClause = Prim.Take(apl, new Aval(1), avRight, false);
                             switch (avRight.Pick(0).Type)
                             {

@@ -63,7 +63,7 @@ namespace BrideTo.Core
                             cmd = avRight.GetString();
                             break;
                         case 1:
-                            // The nested right argument is forwarded whole as the action clause.
+                            // The items after the first are forwarded as the action clause.
                             actionClause = Prim.Take(apl, new Aval(1), avRight, false);
                             switch (avRight.Pick(0).Type)
                             {
