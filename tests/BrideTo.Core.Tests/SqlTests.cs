@@ -133,6 +133,16 @@ public class SqlTests : IDisposable
         Assert.Equal([_name, "2020-01-02 13:45"], output);
     }
 
+    [MariaDbFact]
+    public void MariaDb_InsertFillsFloatBoolAndTimeColumns()
+    {
+        List<string> output = Run("'#' ⎕SQLMY 'Create' '@'", $"'@' ⎕SQLMY 'Open' '{MariaDb}'",
+            "x←'@' ⎕SQLMY 'Exec' 'CREATE TEMPORARY TABLE f (r FLOAT, b TINYINT(1), t TIME)'",
+            "'@' ⎕SQLMY 'ExecInsertQuery' 'f' 'r,b,t' (1 3⍴2.5 1 '13:45:00')",
+            "⍕'@' ⎕SQLMY 'ExecSelect&Get' 'SELECT r, b, TIME_FORMAT(t, ''%H:%i'') FROM f'", "'@' ⎕SQLMY 'Close'");
+        Assert.Equal([_name, " 2.5 1 13:45"], output);
+    }
+
     [Theory]
     [InlineData("No connection exists", "'@' ⎕SQLITE 'Exec' 'SELECT 1'")]
     [InlineData("DOMAIN ERROR: Check connection string: unable to open database file", "'@' ⎕SQLITE 'Open' 'Data Source=/none/x.db'")]

@@ -931,6 +931,14 @@ namespace BrideTo.Core.Sql
                     paramtype = MySqlDbType.DateTime;
                 else if (dtypestr.Equals("Date"))
                     paramtype = MySqlDbType.Date;
+                else if (dtypestr.Equals("Single"))
+                    paramtype = MySqlDbType.Float;
+                else if (dtypestr.Equals("Boolean"))
+                    paramtype = MySqlDbType.Bit;
+                else if (dtypestr.Equals("TimeSpan"))
+                    paramtype = MySqlDbType.Time;
+                else if (dtypestr.Equals("Byte[]"))
+                    paramtype = MySqlDbType.Blob;
                 else
                 {
                     if (Enum.TryParse(typeof(MySqlDbType), dtypestr.ToString(), true, out var varType))
