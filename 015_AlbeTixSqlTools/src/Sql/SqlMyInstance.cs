@@ -823,6 +823,10 @@ namespace AlbeTix.SqlTools.Sql
                 else if (colDataType.Equals("Decimal")) paramType = MySqlDbType.Decimal;
                 else if (colDataType.Equals("DateTime")) paramType = MySqlDbType.DateTime;
                 else if (colDataType.Equals("Date")) paramType = MySqlDbType.Date;
+                else if (colDataType.Equals("Single")) paramType = MySqlDbType.Float;
+                else if (colDataType.Equals("Boolean")) paramType = MySqlDbType.Bit;
+                else if (colDataType.Equals("TimeSpan")) paramType = MySqlDbType.Time;
+                else if (colDataType.Equals("Byte[]")) paramType = MySqlDbType.Blob;
 
                 else // look up type in enum
                 {
