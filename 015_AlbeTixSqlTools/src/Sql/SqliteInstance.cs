@@ -557,7 +557,7 @@ namespace AlbeTix.SqlTools.Sql
 				myCommand = new SQLiteCommand();
 				myCommand.Connection = myConnection;
 				myCommand.CommandText = command;
-				myCommand.CommandType = CommandType.StoredProcedure;
+				myCommand.CommandType = CommandType.Text;
                 string[] fn = new string[0];
                 int noutputs = 0;
 
