@@ -22,6 +22,9 @@ public class QuadFnTests
     [Theory]
     [InlineData("x←⎕UCS 'AB'", "65 66")]              // monadic use of a handler serving both valences
     [InlineData("x←⎕UCS ⎕UCS 65 9075", "65 9075")]     // code points to 4-byte text and back
+    [InlineData("x←⎕UCS 'UCS-4BE' ⎕UCS ('X-AV-UCS' 'UCS-4BE') ⎕UCS 'a⍳'", "97 9075")]   // bytes back to the code points they hold
+    [InlineData("x←⎕UCS ⍬ ⎕UCS 'ab'", "97 98")]        // one-byte text is one code point a character
+    [InlineData("x←⎕UCS 'UTF-16' ⎕UCS ('X-AV-UCS' 'UTF-16BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]   // a mark in the other byte order
     [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
     [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
     [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form
