@@ -620,11 +620,10 @@ namespace BrideTo.Core
                 UInt32 v1 = 0, v2 = 0;
                 if (store.Type == DT.DT_ZC)
                 {
-                    // Each element is taken as one whole 32-bit unit here, while the native read
-                    // uses only the low 16 bits after the swap, so the swapped test compares a
-                    // 16-bit value against the mark.
-                    v1 = store.ZcValues[0];
-                    v2 = (ushort)(SwappedShort)(ushort)store.ZcValues[0];
+                    // The first four-byte unit is read both in native order and byte-swapped so a
+                    // mark in either order can be recognised.
+                    v1 = store.Nelm >= 4 ? BitConverter.ToUInt32(store.ZcValues, 0) : 0;
+                    v2 = BinaryPrimitives.ReverseEndianness(v1);
                 }
                 else if (store.Type == DT.DT_CHAR)
                 {
@@ -642,6 +641,7 @@ namespace BrideTo.Core
                     // A mark that matches only when swapped switches the caller to a big-endian
                     // converter through ppThis, and the count continues there.
                     UcsConverter_Utf32<UCS_Utf32BE> u = new UcsConverter_Utf32<UCS_Utf32BE>();
+                    u.store = store;
                     u.skipbom = true;
                     ppThis = u;
                     return u.CountUcs4(ref ppThis);
