@@ -71,7 +71,7 @@ namespace BrideTo.Core
                                     case DT.CHAR:
                                         if (avRight.Pick(0).Rank != 0)
                                             throw new RankError("⎕SQL: Right argument: 1st element: Action");
-                                        operation = avRight.GetString();
+                                        operation = avRight.Pick(0).GetString();
                                         break;
 
                                     default:
