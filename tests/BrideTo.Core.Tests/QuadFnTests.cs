@@ -22,6 +22,11 @@ public class QuadFnTests
     [Theory]
     [InlineData("x←⎕UCS 'AB'", "65 66")]              // monadic use of a handler serving both valences
     [InlineData("x←⎕UCS ⎕UCS 65 9075", "65 9075")]     // code points to 4-byte text and back
+    [InlineData("x←⎕UCS 'UCS-4BE' ⎕UCS ('X-AV-UCS' 'UCS-4BE') ⎕UCS 'a⍳'", "97 9075")]   // bytes back to the code points they hold
+    [InlineData("x←⎕UCS ⍬ ⎕UCS 'ab'", "97 98")]        // one-byte text is one code point a character
+    [InlineData("x←⎕UCS 'UTF-16' ⎕UCS ('X-AV-UCS' 'UTF-16BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]   // a mark in the other byte order
+    [InlineData("x←⎕UCS 'UTF-32' ⎕UCS ('X-AV-UCS' 'UTF-32BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]
+    [InlineData("x←⍴'UTF-32' ⎕UCS ''", "0")]
     [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
     [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
     [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form
@@ -40,9 +45,25 @@ public class QuadFnTests
     [InlineData("x←(⍴⍬ ⎕SSCOMPRESS ''),⍴1 ⎕SSDROP ''", "0 0")]  // an empty text has no fields to keep or drop
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
     [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
+    [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string
+    [InlineData("x←2 ⎕AT '1x'", "0 0 0 0 0 0 0")]      // no name: seven zeros
+    [InlineData("⎕EDITINFO 'SetFnText' 'id'", "DOMAIN ERROR: ⎕EDITINFO: Left argument")]
+    [InlineData("x←('abcdefghij' 0) ⎕FL 'a'", "0 0")]     // a displacement below ⎕IO leaves nothing to search
+    [InlineData("x←('abcdefghij' 0 0) ⎕FF 'a'", "0 0")]
+    [InlineData("x←⎕UCS '//x/a/b' ⎕TEXTREPL 'abc' 1", "98 98 99")]  // chained, an empty search string replaces nothing
+    [InlineData("x←⎕UCS (⊂'UTF-8') ⎕UCS 'AB'", "65 66")]  // an encoding name enclosed
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));
+    }
+
+    [Fact]
+    public void WordRepl_EmptyFromWordReplacesNothing()
+    {
+        // Run on a task: an empty from-word used to be found at the same place for ever.
+        var run = Task.Run(() => Run("x←⎕UCS '//x' ⎕WORDREPL 'cat'"));
+        Assert.True(run.Wait(10000));
+        Assert.Equal("99 97 116", run.Result);
     }
 
     [Fact]
@@ -55,6 +76,13 @@ public class QuadFnTests
     public void IdList_ClassOneListsTheVariables()
     {
         Assert.Equal("X", Run("X←1 ⋄ ⎕IDLIST 1"));
+    }
+
+    /// <summary>⎕AT gives a row for each name of a string vector; ⎕DEFL records a deleted line at its own offset.</summary>
+    [Fact]
+    public void AtAndDefl_TakeEachNameAndLineTheyAreGiven()
+    {
+        Assert.Equal("2 3|12", TraceTests.Run("y←⎕FX 'r←g a' 'r←1' 'r←22'", "⍴1 ⎕AT «abcd» «f»", "y←⎕DEFL 'g[~2]'", "⊃(⎕FNEDHIST 'g')[2;1]"));
     }
 
     [Fact]

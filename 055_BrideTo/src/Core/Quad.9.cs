@@ -172,14 +172,8 @@ namespace BrideTo.Core {
                                 avRes.ZcValues[indexWrite++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
-                                avRes.CharValues[indexWrite++] = avs[start].GetChar();
-                                break;
                             case DT.Chars4:
-                                // Chars4 copies the rest of the line from charsArg in one block
-                                // and moves indexWrite by that length, unlike the per-item writes
-                                // for Zchars and Chars.
-                                Array.Copy(charsArg.CharData, start, avRes.CharValues, indexWrite, end - start);
-                                indexWrite += end - start;
+                                avRes.CharValues[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
                     }
@@ -191,11 +185,8 @@ namespace BrideTo.Core {
                                 zcRes[indexWrite++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
-                                charRes[indexWrite++] = avs[start].GetChar();
-                                break;
                             case DT.Chars4:
-                                Array.Copy(charsArg.CharData, start, charRes, indexWrite, end - start);
-                                indexWrite += end - start;
+                                charRes[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
                     }
@@ -210,12 +201,9 @@ namespace BrideTo.Core {
                                 avZcRow.ZcValues[j++] = avs[start].GetZc();
                                 break;
                             case DT.Chars:
+                            case DT.Chars4:
                                 Aval avCharRow = avRes.AvalValues[indexWrite];
                                 avCharRow.CharValues[j++] = avs[start].GetChar();
-                                break;
-                            case DT.Chars4:
-                                Aval aRow = avRes.AvalValues[indexWrite++];
-                                Array.Copy(charsArg.CharData, start, aRow.CharValues, 0, end - start);
                                 break;
                         }
                     }
@@ -234,9 +222,8 @@ namespace BrideTo.Core {
                 }
                 if (mode == Mode.NestedCharVector)
                 {
-                    // Zchars and Chars step to the next nested element once per line here; Chars4
-                    // already stepped inside the loop.
-                    if (type == DT.Zchars || type == DT.Chars) indexWrite++;
+                    // Each char type steps to the next nested element once per line here.
+                    if (type == DT.Zchars || type == DT.Chars || type == DT.Chars4) indexWrite++;
                 }
             }
 
@@ -501,7 +488,7 @@ namespace BrideTo.Core {
                         if (x[i] > y[i])
                             return 1;
                     }
-                    return 0;
+                    return x.Length < y.Length ? 1 : 0;
                 }
 
                 // Descending swaps the roles: it walks y and compares y to x, so larger values
@@ -515,7 +502,7 @@ namespace BrideTo.Core {
                     if (y[i] > x[i])
                         return 1;
                 }
-                return 0;
+                return x.Length > y.Length ? 1 : 0;
             }
         }
 
