@@ -56,6 +56,7 @@ namespace BrideTo.Core
       /// </summary>
       private static string SSTAKESUB1(int lArg, string rArg)
       {
+         if( rArg.Length == 0 ) return rArg; // no fields to take
          string del = rArg.Substring(0, 1);
          int n = Math.Abs(lArg);
          // A lone delimiter comes back repeated |lArg| times, which makes that many empty fields.
