@@ -28,9 +28,9 @@ namespace BrideTo.Core
             Aval avToChange = apl.ParseName(varName, ParseNameFlags.Throw | ParseNameFlags.AllowQuad).GetAval(apl);
             var varString = avToChange.GetString();
             // Finding the delimiter. Delimiter is first character of string
-            var delim = varString.Substring(0, 1);
-            // spliting having removed the delimiter
-            var varValues = varString.Substring(1).Split(delim);
+            var delim = varString.Length == 0 ? "" : varString.Substring(0, 1);
+            // spliting having removed the delimiter; an empty text has no items
+            var varValues = varString.Length == 0 ? [] : varString.Substring(1).Split(delim);
 
             // counting the brackets. must be more than one, but we will take past the first ]
             if (idx == varExpression.Length - 1) 
