@@ -71,6 +71,9 @@ namespace BrideTo.Core
                 case DT.APLCHAR:
                     names = new Chars(right.CharValues);
                     break;
+                case not DT.String when right.Nelm == 0:
+                    names = ""; // an empty argument of any type names as an empty text
+                    break;
                 default:
                 {
                     // A nested right argument is turned into a character matrix first, so rows and
