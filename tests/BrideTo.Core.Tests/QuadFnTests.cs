@@ -45,6 +45,7 @@ public class QuadFnTests
     [InlineData("x←(⍴⍬ ⎕SSCOMPRESS ''),⍴1 ⎕SSDROP ''", "0 0")]  // an empty text has no fields to keep or drop
     [InlineData("x←⍴3 ⎕SSTAKE ''", "0")]                // nor fields to take
     [InlineData("V←'' ⋄ 'V[1]' ⎕SSASSIGN '/x'", "INDEX ERROR")]  // nor an item 1 to replace
+    [InlineData("'Q[1]' ⎕SSASSIGN '/x'", "VALUE ERROR")]  // a name with no value
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
     [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
     [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string

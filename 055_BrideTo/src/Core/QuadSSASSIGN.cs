@@ -25,7 +25,7 @@ namespace BrideTo.Core
             if (varName.Length == 0) throw new SyntaxError();
 
             // getting a string with variable name to change components
-            Aval avToChange = apl.ParseName(varName, ParseNameFlags.Throw | ParseNameFlags.AllowQuad).GetAval(apl);
+            Aval avToChange = apl.ParseName(varName, ParseNameFlags.Throw | ParseNameFlags.AllowQuad).GetAval(apl) ?? throw new ValueError();
             var varString = avToChange.GetString();
             // Finding the delimiter. Delimiter is first character of string
             var delim = varString.Length == 0 ? "" : varString.Substring(0, 1);
