@@ -179,6 +179,7 @@ public class PrimScexTests
     [Theory]
     [InlineData("(⊂[⍬]1 (2 3))≡⊂¨1 (2 3)")]           // no axis: each item enclosed
     [InlineData("(⊂[2]2 2⍴1 'a' 4 5)≡(1 'a')(4 5)")]  // a row of a mixed matrix that is all numbers
+    [InlineData("(↑⊂[2]0 3⍴⊂1 2)≡3⍴⊂0 0")]           // no rows: the prototype row holds the items' prototypes
     public void EncloseWithAxis_GivesTheSubarraysAsItems(string line)
     {
         Assert.Equal(["1"], ControlStructureTests.Run([], line));

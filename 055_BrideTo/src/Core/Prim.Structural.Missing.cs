@@ -332,7 +332,7 @@ public partial class Prim
         Aval item0Proto = t2.Nelm > 0 ? t2.Pick(0) : t2.GetProto();
         if (Aval.ProdShape(outer) == 0)
         {
-            return Aval.MakeEmpty(outer, Reshape(apl, new Aval(inner), Aval.PrimType(item0Proto)));
+            return Aval.MakeEmpty(outer, Reshape(apl, new Aval(inner), new Aval(Aval.PrimType(item0Proto))));
         }
         Aval z = new Aval(DT.Aval, outer);
         AvalArray zv = z.AvalValues;
