@@ -3887,12 +3887,6 @@ internal class Fmt {
             num -= val;
         }
 
-        // Rounding is done only while the value still has fractional bits. At 2^52 and above the
-        // double is already an integer.
-        if (52 > LOG2D(dX)) {
-            dX = Math.Floor(dX + 0.5);
-        }
-
         // If the value is still too large to become an exact long, it is scaled down by powers of
         // ten, and the decimal point is moved right by the same amount.
         val = (LOG2D(dX) - 52) * 77;
@@ -3903,6 +3897,12 @@ internal class Fmt {
         }
         else {
             val = 0;
+        }
+
+        // Rounding is done only while the value still has fractional bits. At 2^52 and above the
+        // double is already an integer.
+        if (52 > LOG2D(dX)) {
+            dX = Math.Floor(dX + 0.5);
         }
 
         return convfdc(dX, num);

@@ -91,6 +91,7 @@ public class SessionTests
     [InlineData("(1 2)(3 4)∘.+5 6", " 6 7   7 8\r 8 9  9 10")]  // a wider item in the column keeps the gap
     [InlineData("5 2⍕'abc'", "DOMAIN ERROR\r      5 2⍕'abc'\r         ∧")]   // dyadic ⍕ formats numbers only
     [InlineData("0 ¯19⍕9.5", "  9.50000000000000000E0")]    // E format shows 18 digits at most
+    [InlineData("0⍕1E23", " 100000000000000000000000")]   // digits past a double's integers are rounded, not cut
     [InlineData("(⊂⊂⎕UCS 200 201)⍷(⊂⊂⎕UCS 200 202),⊂⊂⎕UCS 200 201", "0 1")]   // Unicode items inside nested items
     [InlineData("(⊂⎕UCS 200 201)⍷(⊂⎕UCS 200 202),⊂⎕UCS 200 201", "0 1")]    // Unicode items
     public void Expression_ShowsItsValue(string line, string expected)
