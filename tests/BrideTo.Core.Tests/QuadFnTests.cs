@@ -56,6 +56,12 @@ public class QuadFnTests
     [InlineData("x←('abcdefghij' 0 0) ⎕FF 'a'", "0 0")]
     [InlineData("x←⎕UCS '//x/a/b' ⎕TEXTREPL 'abc' 1", "98 98 99")]  // chained, an empty search string replaces nothing
     [InlineData("x←⎕UCS (⊂'UTF-8') ⎕UCS 'AB'", "65 66")]  // an encoding name enclosed
+    [InlineData("x←'abc' ⎕STRING 'Contains' 'b'", "1")]  // one-byte text, as two-byte and «» text
+    [InlineData("x←'abcb' ⎕STRING 'IndexOf' 'b'", "2")]
+    [InlineData("x←⍴'a,,b' ⎕STRING 'Split' ',' ¯1", "3")]
+    [InlineData("x←⎕UCS 'abc' ⎕STRING 'Replace' 'b' 'x'", "97 120 99")]
+    [InlineData("x←⎕UCS ('ab' 'cd') ⎕STRING 'Join' ','", "97 98 44 99 100")]
+    [InlineData("x←⎕UCS ' -ab- ' ⎕STRING 'Trim' ' -'", "97 98")]
     public void QuadFunction_RunsInTheValencesItsHandlerServes(string line, string expected)
     {
         Assert.Equal(expected, Run(line));

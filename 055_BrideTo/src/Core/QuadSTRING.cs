@@ -199,6 +199,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         // A character needle is searched ordinally, while a string needle uses
                         // ordinal comparison as string.Contains defines it.
                         avResult= Aval.Const(cLeftArg.Contains(avRight.PickChar(1)));                  
@@ -225,6 +226,7 @@ internal partial class Quad
                         {
                             case DT.CHAR:
                             case DT.UNICODE:
+                            case DT.CHARMAT:
                                 // The single-character overload compares ordinally, while the
                                 // string overload uses the current culture.
                                 avResult = Aval.Const(cLeftArg.EndsWith(avRight.PickChar(1)));
@@ -346,6 +348,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg = avRight.PickChar(1).ToString();
                         break;
                     case DT.STRING:
@@ -392,6 +395,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg = avRight.Pick(1).GetString();
                     break;
                     case DT.STRING:
@@ -499,6 +503,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
                     case DT.STRING:
@@ -541,6 +546,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
                     case DT.STRING:
@@ -580,6 +586,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg1 = avRight.Pick(1).GetString();
                     break;
                     case DT.STRING:
@@ -720,6 +727,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
                     case DT.STRING:
@@ -733,6 +741,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         cRightArg2 = avRight.PickChar(2).ToString();
                     break;
                     case DT.STRING:
@@ -860,6 +869,7 @@ internal partial class Quad
                 {
                     case DT.CHAR:
                     case DT.UNICODE:
+                    case DT.CHARMAT:
                         // A scalar character is one single-character separator. A character vector
                         // is a single multi-character separator, not a set of separate characters.
                         switch (avRight.Pick(1).Rank)
@@ -930,6 +940,7 @@ internal partial class Quad
                         {
                             case DT.CHAR:
                             case DT.UNICODE:  
+                            case DT.CHARMAT:
                                 // Two elements give a culture-sensitive test for a string but an
                                 // ordinal test for a single character, following the .NET
                                 // overloads.
@@ -1161,6 +1172,7 @@ internal partial class Quad
                     {
                         case DT.CHAR:
                         case DT.UNICODE:
+                        case DT.CHARMAT:
                             switch (avRight.Pick(1).Rank)
                             {
                                 case 0:
@@ -1199,6 +1211,7 @@ internal partial class Quad
                     {
                         case DT.CHAR:
                         case DT.UNICODE:
+                        case DT.CHARMAT:
                             switch (avRight.Pick(1).Rank)
                             {
                                 case 0:
@@ -1233,6 +1246,7 @@ internal partial class Quad
                         {
                             case DT.CHAR: 
                             case DT.UNICODE: 
+                            case DT.CHARMAT:
                                 switch (avRight.Pick(1).Rank)
                                 {
                                     case 0:
