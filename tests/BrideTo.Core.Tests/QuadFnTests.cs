@@ -33,6 +33,8 @@ public class QuadFnTests
     [InlineData("x←⎕SS 'b'", "VALENCE ERROR")]
     [InlineData("x←'a' ⎕SSLEN 'abc'", "VALENCE ERROR")]
     [InlineData("x←⎕REPL[1] 'ab'", "VALENCE ERROR")]
+    [InlineData("⎕FAPPEND 1", "VALENCE ERROR")]           // the file functions that need a left argument
+    [InlineData("⎕NERASE ¯1", "VALENCE ERROR")]
     [InlineData("⎕RJUST 'ab  '", "  ab")]            // the names installed later: ⎕RJUST monadic only,
     [InlineData("x←⍴⎕WP", "0 2")]                     // ⎕WP, ⎕WATCHPOINTS' value,
     [InlineData("⎕XSO←'abc' ⋄ x←⍴⎕XSO", "3")]         // ⎕XSO set and read
