@@ -37,6 +37,8 @@ public class ControlStructureTests
     [InlineData("z←f a\r→L\rz←1\r→0\rL:z←a×2", "x←f 4", "8")]                                          // a label
     [InlineData("z←f a\rz←a\r→(a>2)/L\rz←0\rL:", "x←f 1", "0")]                                         // a label alone on the last line
     [InlineData("z←f a;i\rz←⍬\r:For i :In ⍳a\rz,←10×i\r:EndFor", "x←f 3", "10 20 30")]                  // ,← appends integers in place
+    [InlineData("z←f a\rz←'x'\r:Try\r:Return\r:Finally\rz←'f'\r:EndTry", "x←f 0", "f")]                   // a jump first in a :Try runs its :Finally
+    [InlineData("z←f a\rz←''\r:While 1\r:Try\r:Leave\r:Finally\rz,←'f'\r:EndTry\r:EndWhile\rz,←'e'", "x←f 0", "fe")]
     public void ControlStructure_InAFunction_GivesItsResult(string fn, string line, string expected)
     {
         Assert.Equal([expected], Run([fn], line, "x"));

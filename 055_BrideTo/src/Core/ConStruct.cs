@@ -57,6 +57,10 @@ namespace BrideTo.Core {
 
         private BackPatchSet ReturnTargetsBps { get; set; }
 
+        // The entry of the :TRY block being read: a jump first in it is entered, so it leaves from
+        // within the :TRY and its :FINALLY runs.
+        private BackPatchSet TryEntryBps { get; set; }
+
         private BackPatchSet TestBps { get; set; }
 
         private int TestDepth = 0;
@@ -1352,7 +1356,7 @@ namespace BrideTo.Core {
             if (bpsC.IsActive()) {
                 // With a stop or trace on it, :CONTINUE becomes a real statement reached by entry.
                 // Otherwise incoming jumps go straight to the continue target.
-                if (IsStopOrTrace)
+                if (IsStopOrTrace || entry_bps == TryEntryBps)
                     entry_bps.Patch(CurrentStatementIndex);
                 else
                     bpsC.MergeIn(entry_bps);
@@ -1995,7 +1999,7 @@ namespace BrideTo.Core {
             // straight to the loop exit.
             case LeaveContext.Kind.NOT_FOR:
                 BackPatchSet x0 = leaveContext.GetBps();
-                if (IsStopOrTrace) entry_bps.Patch(CurrentStatementIndex);
+                if (IsStopOrTrace || entry_bps == TryEntryBps) entry_bps.Patch(CurrentStatementIndex);
                 else x0.MergeIn(entry_bps);
                 x0.InsertU(CurrentStatementIndex);
                 break;
@@ -2188,7 +2192,7 @@ namespace BrideTo.Core {
             if (CurrentKeywordArg != 0)
                 entry_bps.Patch(CurrentStatementIndex);
             else {
-                if (IsStopOrTrace)
+                if (IsStopOrTrace || entry_bps == TryEntryBps)
                     entry_bps.Patch(CurrentStatementIndex);
                 else
                     ReturnTargetsBps.MergeIn(entry_bps);
@@ -2606,7 +2610,10 @@ namespace BrideTo.Core {
 
             Advance_to_Next();
             SynRegion region = StartRegion();
+            BackPatchSet savTryEntry = TryEntryBps;
+            TryEntryBps = entry_bps;
             Statement_Sequence(entry_bps, exit_bps, newnode_1, continue_bps, leaveContext);
+            TryEntryBps = savTryEntry;
             EndRegion(region, true);
 
             BackPatchSet x0 = NewBPS(); //try
