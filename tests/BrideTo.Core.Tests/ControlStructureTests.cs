@@ -48,6 +48,7 @@ public class ControlStructureTests
     [InlineData(":If 0 ⋄ 'yes' ⋄ :Else ⋄ 'no' ⋄ :EndIf", new[] { "no" })]
     [InlineData(":For i :In ⍳3 ⋄ i ⋄ :Leave ⋄ :EndFor", new[] { "1" })]
     [InlineData(":Select 2 ⋄ :Case 1 ⋄ 'a' ⋄ :Case 2 ⋄ 'b' ⋄ :EndSelect", new[] { "b" })]
+    [InlineData(":Try ⋄ 1÷0 ⋄ :Catch 'DOMAIN ERROR' ⋄ 'caught' ⋄ :EndTry", new[] { "caught" })]
     public void ControlStructure_OnASessionLine_Runs(string line, string[] expected)
     {
         Assert.Equal(expected, Run([], line));

@@ -282,7 +282,7 @@ public partial class Apl
     /// <summary>The :Catch statement bound to the running statement's node, or 0.</summary>
     internal int CatchStmt()
     {
-        FnNode[] nodes = Si.Type == SiType.FNDEF ? Si.Block.Nodes : null;
+        FnNode[] nodes = Si.Type is SiType.FNDEF or SiType.FNIMM ? Si.Block.Nodes : null;
         return nodes == null ? 0 : nodes[Si.Block.Stmts[Si.CurrStmt].NodeIndex].CatchStmt;
     }
 
