@@ -39,6 +39,7 @@ public class ControlStructureTests
     [InlineData("z←f a;i\rz←⍬\r:For i :In ⍳a\rz,←10×i\r:EndFor", "x←f 3", "10 20 30")]                  // ,← appends integers in place
     [InlineData("z←f a\rz←'x'\r:Try\r:Return\r:Finally\rz←'f'\r:EndTry", "x←f 0", "f")]                   // a jump first in a :Try runs its :Finally
     [InlineData("z←f a\rz←''\r:While 1\r:Try\r:Leave\r:Finally\rz,←'f'\r:EndTry\r:EndWhile\rz,←'e'", "x←f 0", "fe")]
+    [InlineData("z←f a\r:Try\r:Try\rz←1÷a\r:Catch 'LENGTH ERROR'\r:EndTry\r:Catch\rz←⎕DM\r:EndTry", "x←f 0", "DOMAIN ERROR\rf[3] z←1÷a\r        ∧")]   // ⎕DM where the error was
     public void ControlStructure_InAFunction_GivesItsResult(string fn, string line, string expected)
     {
         Assert.Equal([expected], Run([fn], line, "x"));

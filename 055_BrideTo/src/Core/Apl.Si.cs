@@ -290,7 +290,9 @@ public partial class Apl
     internal void GoToCatch(Exception exception)
     {
         int stmt = CatchStmt();
-        RecordException(exception);
+        // An error an inner :Try's :Catch left uncaught (E203) keeps the ⎕DM of where it happened.
+        if (Abend != E.E203)
+            RecordException(exception);
         Abend = E.NOERROR;
         AbendException = null;
         ExRunning = true;
