@@ -282,7 +282,7 @@ public partial class Apl
     /// <summary>The :Catch statement bound to the running statement's node, or 0.</summary>
     internal int CatchStmt()
     {
-        FnNode[] nodes = Si.Type == SiType.FNDEF ? Si.Block.Nodes : null;
+        FnNode[] nodes = Si.Type is SiType.FNDEF or SiType.FNIMM ? Si.Block.Nodes : null;
         return nodes == null ? 0 : nodes[Si.Block.Stmts[Si.CurrStmt].NodeIndex].CatchStmt;
     }
 
@@ -290,7 +290,9 @@ public partial class Apl
     internal void GoToCatch(Exception exception)
     {
         int stmt = CatchStmt();
-        RecordException(exception);
+        // An error an inner :Try's :Catch left uncaught (E203) keeps the ⎕DM of where it happened.
+        if (Abend != E.E203)
+            RecordException(exception);
         Abend = E.NOERROR;
         AbendException = null;
         ExRunning = true;
