@@ -151,6 +151,7 @@ public class PrimScexTests
     [InlineData("⍟10", "2.302585093")]
     [InlineData("¯5 ¯7○1E¯15", "1E¯15 1E¯15")]   // arcsinh and arctanh of a small argument keep its digits
     [InlineData("~1 0", "0 1")]
+    [InlineData("((⌊1+2*52)-2*52),(⌈¯1+2*53)-2*53", "1 ¯1")]   // a whole double past 2*52 is its own floor and ceiling
     public void ShriekLogAndNot_RunOverWholeArrays(string line, string result)
     {
         Assert.Equal([result], ControlStructureTests.Run([], line));

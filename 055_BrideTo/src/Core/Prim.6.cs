@@ -96,6 +96,8 @@ namespace BrideTo.Core
             // restored afterwards, so `n` is `r` rounded to the nearest integer, with halves going
             // away from zero.
             double n = 0.0;
+            // From 2^52 up every double is whole, and r + 0.5 could round up past it.
+            if (r >= 4503599627370496.0 || r <= -4503599627370496.0) return r;
             // Worked example: `r = 2.7`. The whole part of `3.2` gives `n = 3`.
             if (r >= 0.0) Num.modf(r + 0.5, out n);
             else { Num.modf(0.5 - r, out n); n = -n; }
