@@ -141,6 +141,7 @@ public class PrimScexTests
         Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
         // this ranlux24 seed's first draw is 0, which is the lowest item, not one below it
         Assert.Equal(["1", "1 2 3 4 5 6"], ControlStructureTests.Run([], "⎕RL←¯2 16647152 ⋄ ?6", "⎕RL←¯2 16647152 ⋄ X←6?6 ⋄ X[⍋X]"));
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(?1E300)<1E300"));   // the draw times 1E300 overflowed to infinity
     }
 
     [Theory]

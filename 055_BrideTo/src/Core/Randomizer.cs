@@ -1366,7 +1366,8 @@ namespace BrideTo.Core
                 return (double)(Generate() / (_eng.Max + 1.0));
             }
             else
-                return Math.Truncate((double)(Generate() * n) / (_eng.Max + 1.0));
+                // n is scaled down by 2^32 and back (exact) so the product cannot overflow to infinity
+                return Math.Truncate((double)(Generate() * (n / 4294967296.0)) / (_eng.Max + 1.0) * 4294967296.0);
         }
 
         public void SetSeed(uint seed, int discardVal)
