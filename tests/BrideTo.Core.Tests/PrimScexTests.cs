@@ -131,6 +131,9 @@ public class PrimScexTests
         // 3 1 ⌹ 2 2⍴1 1 1 ¯1: the right argument comes first
         Assert.Equal([2.0, 1.0], Prim.DyDomino(apl, Matrix(2, 2, 1, 1, 1, -1), new Aval(new[] { 3, 1 })).DoubleValues.Select(d => Math.Round(d, 12)));
         Assert.Throws<DomainError>(() => Prim.MonDomino(apl, Matrix(2, 2, 1, 2, 2, 4)));
+        // singular by the matrix's own scale: ⍳9's rounding is, a tiny 1 by 1 is not; large items square without overflow
+        Assert.Throws<DomainError>(() => Prim.MonDomino(apl, Matrix(3, 3, 1, 2, 3, 4, 5, 6, 7, 8, 9)));
+        Assert.Equal(["1", "5 5"], ControlStructureTests.Run([], "1E¯20⌹1E¯20", "1E155×⌹1E154 1E154"));
     }
 
     [Fact]
@@ -141,6 +144,7 @@ public class PrimScexTests
         Assert.Throws<DomainError>(() => Prim.Deal(apl, new Aval(7), new Aval(6)));
         // this ranlux24 seed's first draw is 0, which is the lowest item, not one below it
         Assert.Equal(["1", "1 2 3 4 5 6"], ControlStructureTests.Run([], "⎕RL←¯2 16647152 ⋄ ?6", "⎕RL←¯2 16647152 ⋄ X←6?6 ⋄ X[⍋X]"));
+        Assert.Equal(["1"], ControlStructureTests.Run([], "(?1E300)<1E300"));   // the draw times 1E300 overflowed to infinity
     }
 
     [Theory]
@@ -151,6 +155,7 @@ public class PrimScexTests
     [InlineData("⍟10", "2.302585093")]
     [InlineData("¯5 ¯7○1E¯15", "1E¯15 1E¯15")]   // arcsinh and arctanh of a small argument keep its digits
     [InlineData("~1 0", "0 1")]
+    [InlineData("((⌊1+2*52)-2*52),(⌈¯1+2*53)-2*53", "1 ¯1")]   // a whole double past 2*52 is its own floor and ceiling
     public void ShriekLogAndNot_RunOverWholeArrays(string line, string result)
     {
         Assert.Equal([result], ControlStructureTests.Run([], line));
