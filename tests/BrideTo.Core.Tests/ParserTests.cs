@@ -144,6 +144,7 @@ public class ParserTests
     [InlineData(new[] { "2|5" }, new[] { "1" })]                                    // the keyboard's | is residue
     [InlineData(new[] { "2,/1 2 3", "¯2,/1 2 3", "⍴4,/1 2 3" }, new[] { " 1 2  2 3", " 2 1  3 2", "0" })] // n-wise reduce by any function
     [InlineData(new[] { "⍴2,/0 3⍴0" }, new[] { "0 2" })]                          // n-wise reduce of an empty frame
+    [InlineData(new[] { "''⍴¨''", "1 2,¨3 4" }, new[] { "DOMAIN ERROR\r      ''⍴¨''\r        ∧", " 1 3  2 4" })] // a failed empty each leaves no fill state
     public void Session_LineShowsItsValue(string[] lines, string[] expected)
     {
         Assert.Equal(expected, ControlStructureTests.Run([], lines));

@@ -152,6 +152,8 @@ namespace BrideTo.Core
         /// </summary>
         internal void Interpret(Who who)
         {
+            // A failed statement leaves the fill count its each or outer product raised.
+            int snark = Snark;
             do
             {
                 Abend = E.NOERROR;
@@ -203,6 +205,7 @@ namespace BrideTo.Core
                 finally
                 {
                     ExRunning = false;
+                    if (AbendException != null) Snark = snark;
                 }
             }
             // An error in a defined function runs ⎕ELX; a branch there goes on in the function (Apl.Resume.cs).
