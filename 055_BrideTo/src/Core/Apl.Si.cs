@@ -298,6 +298,7 @@ public partial class Apl
         ExRunning = true;
         while (StackIndex > Si.PrevVs)
             PopFree();
+        Snark = Si.PrevSnark;
         BranchTo(EsAllow.denyPushES, false, stmt, null);
         // A :TryAll statement is its own catch: it goes on at the XCSFALSE after its XCSTRUE, which branches to :EndTryAll.
         if ((Si.Block.Nodes[Si.Block.Stmts[stmt].NodeIndex].Flags & FnNodeFlags.nfTryAll) == 0)

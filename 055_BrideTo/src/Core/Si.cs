@@ -51,6 +51,7 @@ internal class Si : ISerializable
         Flags = flags;
         PrevSi = si;
         PrevVs = apl.StackIndex;
+        PrevSnark = apl.Snark;
         StoppedAt = -1;
     }
 
@@ -355,6 +356,10 @@ internal class Si : ISerializable
     { get; set; }
 
     internal int PrevVs
+    { get; }
+
+    /// <summary>The fill count (Apl.Snark) when the frame was pushed; a caught error goes back to it.</summary>
+    internal int PrevSnark
     { get; }
 
     internal Code? PendNextCode
