@@ -51,6 +51,7 @@ public class QuadFnTests
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
     [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
     [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string
+    [InlineData("x←⎕UCS 82 ⎕DR 164 ⎕DR 'ABCD'", "65 66 67 68")]  // a string back to its bytes
     [InlineData("x←2 ⎕AT '1x'", "0 0 0 0 0 0 0")]      // no name: seven zeros
     [InlineData("x←1 ⎕AT ⍬", "0 0 0")]                 // an empty numeric argument names nothing, as ''
     [InlineData("⎕EDITINFO 'SetFnText' 'id'", "DOMAIN ERROR: ⎕EDITINFO: Left argument")]

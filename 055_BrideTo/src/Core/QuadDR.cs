@@ -839,6 +839,7 @@ namespace BrideTo.Core
         // These reinterpret the raw memory of the source, so results follow the machine's byte
         // order; dest must be sized for at least the source's byte count.
         case DT.CHAR: MemoryMarshal.Cast<char, byte>(src.CharValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.STRING: MemoryMarshal.Cast<char, byte>(src.Pick(0).GetString().AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
         case DT.UCS: MemoryMarshal.Cast<uint, byte>(src.UcsValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
         case DT.BOOLEAN: CopyBoolToSpan(dest.ZcValues, src.BoolValues); break;
         case DT.INTEGER: MemoryMarshal.Cast<int, byte>(src.IntValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
