@@ -152,7 +152,7 @@ namespace BrideTo.Core
 								r = res;
 								break;
 						}
-						else if (DateTime.TryParse(xatt.Value, out DateTime dateTimeVal))
+						else if (DateTime.TryParse(xatt.Value, null, System.Globalization.DateTimeStyles.RoundtripKind, out DateTime dateTimeVal))
 						{
 							// A parsed date is returned as a 7-item ⎕TS-ordered int vector,
 							// matching the layout ATTCREATE accepts.
@@ -1457,7 +1457,7 @@ namespace BrideTo.Core
 								r = res_gev;
 								break;
 							}
-							else if (DateTime.TryParse(xelt_gev.Value, out DateTime dateTimeVal_eltGetVal))
+							else if (DateTime.TryParse(xelt_gev.Value, null, System.Globalization.DateTimeStyles.RoundtripKind, out DateTime dateTimeVal_eltGetVal))
 							{
 								var dt = new Aval(new int[7]);
 								dt.UnPickInt(0, dateTimeVal_eltGetVal.Year);
