@@ -27,6 +27,7 @@ public class QuadFnTests
     [InlineData("x←⎕UCS 'UTF-16' ⎕UCS ('X-AV-UCS' 'UTF-16BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]   // a mark in the other byte order
     [InlineData("x←⎕UCS 'UTF-32' ⎕UCS ('X-AV-UCS' 'UTF-32BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]
     [InlineData("x←⍴'UTF-32' ⎕UCS ''", "0")]
+    [InlineData("x←⎕UCS 8 1 ⎕UTF 'a'", "239 187 191 97")]  // the byte order mark asked for
     [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
     [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
     [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form

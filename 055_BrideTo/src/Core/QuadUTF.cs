@@ -56,8 +56,7 @@ internal partial class Quad
 				case 8: is_cdrin = true; encoding = new UTF8Encoding(bom); break;
 				// The 16-bit cases leave the encoding null and later raise NonceError.
 				case 16: is_cdrin = true; encoding = null; break;
-				// UTF-32 always uses the default UTF32Encoding, so the BOM option has no effect
-				// here.
+				// UTF-32 always uses the default UTF32Encoding, little-endian.
 				case 32: is_cdrin = true; encoding = new UTF32Encoding(); break;
 
 				case -7: is_cdrin = false; encoding = new UTF7Encoding(bom); break;
@@ -81,6 +80,7 @@ internal partial class Quad
 			if (encoding != null)
 			{
 				byte[] encoded = encoding.GetBytes(right.GetString());
+				if (bom) encoded = [.. encoding.GetPreamble(), .. encoded];
 
 				return new Aval(encoded);
 			}
