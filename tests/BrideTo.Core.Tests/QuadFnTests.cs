@@ -27,6 +27,7 @@ public class QuadFnTests
     [InlineData("x←⎕UCS 'UTF-16' ⎕UCS ('X-AV-UCS' 'UTF-16BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]   // a mark in the other byte order
     [InlineData("x←⎕UCS 'UTF-32' ⎕UCS ('X-AV-UCS' 'UTF-32BE') ⎕UCS (⎕UCS 65279),'a⍳'", "97 9075")]
     [InlineData("x←⍴'UTF-32' ⎕UCS ''", "0")]
+    [InlineData("x←⎕UCS 8 1 ⎕UTF 'a'", "239 187 191 97")]  // the byte order mark asked for
     [InlineData("x←'abcb' ⎕SS 'b'", "0 1 0 1")]       // dyadic only
     [InlineData("x←⎕SSLEN '/ab/c/'", "2 1 0")]        // monadic only
     [InlineData("x←⍴2 ⎕REPL[1] 'ab'", "4")]           // axis form
@@ -51,6 +52,7 @@ public class QuadFnTests
     [InlineData("x←⍴'' ⎕DEB 'a  b'", "4")]            // an empty left argument names no char to squeeze
     [InlineData("x←⍴⎕DEB 2 4⍴'  ab  cd'", "2 2")]     // every leading blank column goes, as in a vector
     [InlineData("x←⍴162 ⎕DR 164 ⎕DR 2 3⍴'ab⍳def'", "6")]  // every row of a matrix goes into the string
+    [InlineData("x←⎕UCS 82 ⎕DR 164 ⎕DR 'ABCD'", "65 66 67 68")]  // a string back to its bytes
     [InlineData("x←2 ⎕AT '1x'", "0 0 0 0 0 0 0")]      // no name: seven zeros
     [InlineData("x←1 ⎕AT ⍬", "0 0 0")]                 // an empty numeric argument names nothing, as ''
     [InlineData("⎕EDITINFO 'SetFnText' 'id'", "DOMAIN ERROR: ⎕EDITINFO: Left argument")]
