@@ -373,8 +373,14 @@ internal class Fmt {
                             y += xFmtCs[i].width;
                         }
 
-                        if (nr < 2)
+                        // Default display drops trailing zeros and a bare point (1E10, not 1.0E10), so
+                        // a vector's width is what doutg writes, with a blank between values.
+                        if (nr < 2) {
                             nFmtCs = 0;
+                            y = x - 1;
+                            foreach (var d in right.DoubleValues)
+                                y += doutg(d, WorkBuf, 0, quadPP);
+                        }
                     }
 
                     break;

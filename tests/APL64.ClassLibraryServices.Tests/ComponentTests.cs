@@ -15,6 +15,7 @@ public class ComponentTests
         Assert.False(err);
         Assert.Equal("<ul><li>1 → 1</li><li>6.25 → 2.5</li><li>9 → 3</li></ul>", html);
         Assert.Equal(new[] { 1.0, 2.5, 3 }, roots);
+        Assert.Equal("<ul><li>1E10 → 100000</li></ul>", c.SqRts(new[] { 1E10 }).HtmlOutput);   // ⍕ in E form held NULs
     }
 
     [Fact]
