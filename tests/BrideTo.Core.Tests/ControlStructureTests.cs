@@ -40,6 +40,7 @@ public class ControlStructureTests
     [InlineData("z←f a\rz←'x'\r:Try\r:Return\r:Finally\rz←'f'\r:EndTry", "x←f 0", "f")]                   // a jump first in a :Try runs its :Finally
     [InlineData("z←f a\rz←''\r:While 1\r:Try\r:Leave\r:Finally\rz,←'f'\r:EndTry\r:EndWhile\rz,←'e'", "x←f 0", "fe")]
     [InlineData("z←f a\r:Try\r:Try\rz←1÷a\r:Catch 'LENGTH ERROR'\r:EndTry\r:Catch\rz←⎕DM\r:EndTry", "x←f 0", "DOMAIN ERROR\rf[3] z←1÷a\r        ∧")]   // ⎕DM where the error was
+    [InlineData("z←f a\r:Try\rz←1 ⋄ z←z÷a\r:Catch\rz←⎕DM\r:EndTry", "x←f 0", "DOMAIN ERROR\rf[2]  z←z÷a\r         ∧")]   // a statement after ⋄: its line's number
     public void ControlStructure_InAFunction_GivesItsResult(string fn, string line, string expected)
     {
         Assert.Equal([expected], Run([fn], line, "x"));

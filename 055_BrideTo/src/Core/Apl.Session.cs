@@ -117,7 +117,7 @@ namespace BrideTo.Core
             if (!withLine || block?.Stmts == null || CurrCode == null || CurrCode.StmtIndex >= block.Stmts.Length) return message;
             Code.XStmt stmt = block.Stmts[CurrCode.StmtIndex];
             string source = stmt.GetSource();
-            string prefix = Si.Type == SiType.FNDEF ? $"{block.Name}[{stmt.LineNo}] " : "      ";
+            string prefix = Si.Type == SiType.FNDEF ? $"{block.Name}[{block.StmtToLine(CurrCode.StmtIndex)}] " : "      ";
             if (block.IsLocked) return message + "\r" + prefix + "⍫";   // none of its code, as in )SI
             // A statement that failed to compile has the caret of the parser; a run-time error is
             // found again by parsing the statement for the failing code.
