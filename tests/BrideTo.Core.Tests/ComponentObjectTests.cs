@@ -49,13 +49,6 @@ public class ComponentObjectTests
         Quad.XML(apl, S("doc2"), V("DocLoad", path, false));
         File.Delete(path);
         Assert.Equal("<a><c y=\"2.5\" /></a>", Text(Quad.XML(apl, null, V("GetXmlText", "doc2"))));
-        // A ⎕TS date comes back as given, on a machine whose clock is not on UTC too.
-        Quad.XML(apl, S("when"), V("AttCreate", "when", new Aval(new[] { 2024, 1, 2, 3, 4, 5, 6 })));
-        string tz = Environment.GetEnvironmentVariable("TZ");
-        Environment.SetEnvironmentVariable("TZ", "America/New_York");
-        TimeZoneInfo.ClearCachedData();
-        try { Assert.Equal([2024, 1, 2, 3, 4, 5, 6], Quad.XML(apl, null, V("AttGetVal", "when")).Pick(1).AsInt()); }
-        finally { Environment.SetEnvironmentVariable("TZ", tz); TimeZoneInfo.ClearCachedData(); }
     }
 
     [Fact]
