@@ -148,7 +148,7 @@ namespace BrideTo.Core
                     // Either of these ⎕DR codes marks the right argument as a nested name/value
                     // pair. A 2-item vector with code 0164 counts as one as well. Anything else is
                     // treated as a bare property name, which is a read-only query.
-                    bool mat = verb == 326 || verb == 807;
+                    bool mat = (verb == 326 || verb == 807) && avRight.Nelm > 1;
                     if (verb == 0164 && avRight.Shape.Length == 1 && avRight.Shape[0] == 2)
                         mat = true;
 
