@@ -99,6 +99,7 @@ public class CpcTests
     [InlineData("'PropValue' ⎕WRE 'Nope'", "DOMAIN ERROR: ⎕WRE: Action PropValue: Property Name: NOPE")]
     [InlineData("'PropValue' ⎕WRE 'ADDNLAPPFILES' (1 5⍴'x' 0 'Bad' '' 0)", "DOMAIN ERROR: ⎕WRE: Base Target Path: Bad")]
     [InlineData("'PropValue' ⎕WRE 'WREOUTTYPE' 'Nope'", "DOMAIN ERROR: ⎕WRE:PropValue Action: WRE Output Type Nope not")]
+    [InlineData("'PropValue' ⎕WRE ⊂'SIGNWRE'", "DOMAIN ERROR")]   // one name, no value: not a pair
     [InlineData("'PropValue' ⎕CPC ,⊂'VERSION'", "DOMAIN ERROR")]
     public void WreNamesItselfForAnUnknownProperty(string line, string expected)
     {

@@ -136,7 +136,7 @@ namespace BrideTo.Core
                     
                     // A nested right argument, or a 2-item mixed right argument, is read as a
                     // (name, value) pair, and any other form as the name alone.
-                    bool anotherArgForPV = (i == 326 || i == 807);
+                    bool anotherArgForPV = (i == 326 || i == 807) && avRight.Nelm > 1;
                     if (i == 164 && avRight.Shape.Length == 1 && avRight.Shape[0] == 2)
                         anotherArgForPV = true;
 
