@@ -190,6 +190,7 @@ public class WorkspaceTests
             File.Delete(path);
         }
         Assert.Throws<WsNotFound>(() => new WsMgr(NewApl()).Load(path, WsMgr.LoadOpts.NoLx, out _, out _, true));
+        Assert.Equal([$"WS NOT FOUND: {path}"], Session($")WSTS @ {path}"));
         Assert.Throws<WsNameError>(() => new WsMgr(NewApl()).Load(" ", WsMgr.LoadOpts.NoLx, out _, out _, true));
     }
 }
