@@ -191,6 +191,7 @@ public class WorkspaceTests
         }
         Assert.Throws<WsNotFound>(() => new WsMgr(NewApl()).Load(path, WsMgr.LoadOpts.NoLx, out _, out _, true));
         Assert.Equal([$"WS NOT FOUND: {path}"], Session($")WSTS @ {path}"));
+        Assert.Equal([$"WS NOT FOUND: {path}"], Session($")SYMBOLS @ {path}"));
         Assert.Throws<WsNameError>(() => new WsMgr(NewApl()).Load(" ", WsMgr.LoadOpts.NoLx, out _, out _, true));
     }
 }

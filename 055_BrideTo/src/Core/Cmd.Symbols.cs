@@ -20,7 +20,7 @@ namespace BrideTo.Core
             char ch = Args.SkipWhite(ref i);
             if (ch == '@')
             {
-                wsName = Apl.NormalizeWsName(Args.Substring(++i), true, true);
+                wsName = Apl.NormalizeWsName(Args.Substring(++i), true, false);
 
                 if (wsName.Length > 0)
                 {
