@@ -147,6 +147,7 @@ public class ComponentObjectTests
         Quad.SKD(apl, S("d2"), S("Create"));
         Quad.SKD(apl, S("d2"), V("Add", "k", 1));
         Assert.Throws<DomainError>(() => Quad.SKD(apl, S("d2"), V("Add", "k", 2)));
+        Assert.Throws<LengthError>(() => Quad.SKD(apl, S("d2"), S("Remove")));   // an action without its key
         Assert.Throws<ValenceError>(() => Quad.SKD(apl, null, S("Count")));
     }
 

@@ -144,6 +144,9 @@ namespace BrideTo.Core.Skd {
 					// Kept in a field, so the instance selected here remains set on this object
 					// after the call returns.
 					skdInstance = dictSkdInstances[skdLarg];
+					if (skdActionArgs is null && skdAction is "ADD" or "TRYADD" or "UPDATEITEM" or "REMOVE" or "CONTAINSKEY" or "CONTAINSKEYS"
+						or "TRYGETVALUE" or "TRYGETVALUES" or "ELEMENTAT" or "FROMARRAY" or "FROMFILEXML" or "TOFILEXML")
+						throw new LengthError("⎕SKD: Right argument");
 					switch (skdAction) {
 						case "ADD":
 							if (skdActionArgs.Shape[0] != 2) {
