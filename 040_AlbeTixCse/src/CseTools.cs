@@ -467,7 +467,12 @@ namespace AlbeTix.Cse
 
         private Aval CseObjectToBool(CseRarg cseRarg)
         {
-            // TOBOOL takes exactly one value; more than one is a length error.
+            // TOBOOL takes exactly one value; none or more than one is a length error.
+            if (cseRarg.CseRargActionValues is null)
+            {
+                throw new LengthError("");
+            }
+
             if (cseRarg.CseRargActionValues.Rank != 1)
             {
                 throw new RankError("");

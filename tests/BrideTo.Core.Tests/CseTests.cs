@@ -48,6 +48,8 @@ public class CseTests
     [InlineData("1 1", "x←(∨/'closes every'⍷⊃'#' ⎕CSE '?Reset'),(⊂'tobool')∊'#' ⎕CSE 'methods'")]
     // an instance action asked of the '#' object
     [InlineData("CSE ERROR: Right argument action text unknown", "x←'#' ⎕CSE 'Exec'")]
+    // an object action given without its value
+    [InlineData("LENGTH ERROR", "x←'#' ⎕CSE 'ToBool'")]
     // a C# event raised by the script calls the APL handler, which reads the event data from ⎕CARG
     [InlineData("7", "y←⎕FX 'H a' 'x←4⊃⎕CARG'", "x←'c5' ⎕CSE 'Init' 'System'",
         "x←'c5' ⎕CSE 'Exec' 'public class P { public event System.Action<int> Changed; public void Fire(int v) => Changed?.Invoke(v); } var p = new P();'",
