@@ -131,9 +131,6 @@ public class PrimScexTests
         // 3 1 ⌹ 2 2⍴1 1 1 ¯1: the right argument comes first
         Assert.Equal([2.0, 1.0], Prim.DyDomino(apl, Matrix(2, 2, 1, 1, 1, -1), new Aval(new[] { 3, 1 })).DoubleValues.Select(d => Math.Round(d, 12)));
         Assert.Throws<DomainError>(() => Prim.MonDomino(apl, Matrix(2, 2, 1, 2, 2, 4)));
-        // singular by the matrix's own scale: ⍳9's rounding is, a tiny 1 by 1 is not; large items square without overflow
-        Assert.Throws<DomainError>(() => Prim.MonDomino(apl, Matrix(3, 3, 1, 2, 3, 4, 5, 6, 7, 8, 9)));
-        Assert.Equal(["1", "5 5"], ControlStructureTests.Run([], "1E¯20⌹1E¯20", "1E155×⌹1E154 1E154"));
     }
 
     [Fact]

@@ -544,11 +544,7 @@ public partial class Prim
         {
             return new Aval(DT.Double, [m.ColumnCount, rhs.ColumnCount]);
         }
-        // scaled by a power of two (exact) to a largest magnitude of 1 to 2: IsFullRank's test is
-        // absolute, and squares of large items overflowed
-        double big = m.Enumerate().Max(Math.Abs);
-        int e = big == 0 ? 0 : Math.ILogB(big);
-        var qr = m.Multiply(Math.ScaleB(1.0, -e)).QR();
+        var qr = m.QR();
         if (!qr.IsFullRank)
         {
             throw new DomainError("");
@@ -557,7 +553,7 @@ public partial class Prim
         double[] z = new double[x.RowCount * x.ColumnCount];
         for (int i = 0; i < x.RowCount; i++)
             for (int j = 0; j < x.ColumnCount; j++)
-                z[i * x.ColumnCount + j] = Num.Check(Math.ScaleB(x[i, j], -e));
+                z[i * x.ColumnCount + j] = Num.Check(x[i, j]);
         return new Aval(DT.Double, [x.RowCount, x.ColumnCount], z);
     }
 
