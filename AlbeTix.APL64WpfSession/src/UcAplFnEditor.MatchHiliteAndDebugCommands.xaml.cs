@@ -394,8 +394,6 @@ namespace AlbeTix.APL64WpfSession
         /// </summary>
         private void BindCommands()
         {
-            Type generic_type = this.GetType();
-            
             this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.InsertIdiomCommand, InsertIdiomCommand_Executed, InsertIdiomCommand_CanExecute));
             this.CommandBindings.Add(new CommandBinding(UcAplFnEditor.IdiomsManagerCommand, IdiomsManagerCommand_Executed, IdiomsManagerCommand_CanExecute));
 
