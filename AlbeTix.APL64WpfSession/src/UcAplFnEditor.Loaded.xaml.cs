@@ -291,7 +291,6 @@ namespace AlbeTix.APL64WpfSession
             string dceasEfn = null;
 
             if (!string.IsNullOrWhiteSpace(aplFnInfo.FnName) &&
-                    aplSysState.FunctionEditingChangeRecordsConsidered &&
                     aplSysState.FunctionEditingChangeRecordsConsidered)
             {
                 String fnText = APLTextEditor.Document.Text;
@@ -480,7 +479,7 @@ namespace AlbeTix.APL64WpfSession
                 editorAutosaveTimer.AutoReset = true;
                 editorAutosaveTimer.Enabled = true;
             }
-            PriorCaretSynNode = PriorCaretSynNode = new SynNode();
+            PriorCaretSynNode = new SynNode();
         }
 
         public void ApplyFnTextOverride(string fnTextOverride = null)

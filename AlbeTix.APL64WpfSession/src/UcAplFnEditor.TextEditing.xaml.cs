@@ -615,7 +615,7 @@ namespace AlbeTix.APL64WpfSession
             else if (e.Key == Key.Tab && ((e.KeyboardDevice.Modifiers & ModifierKeys.Control) != ModifierKeys.Control)
                                       && ((e.KeyboardDevice.Modifiers & ModifierKeys.Alt) != ModifierKeys.Alt))
             {
-                e.Handled = e.Handled = AvalonEditTools.ProcessTabIntoTextEditor(ref tempTextEditor, 
+                e.Handled = AvalonEditTools.ProcessTabIntoTextEditor(ref tempTextEditor, 
                                                                     ((e.KeyboardDevice.Modifiers & ModifierKeys.Shift) != ModifierKeys.None),
                                                                     aplEditorOptions.ExpandTabsInExecutableEditors,
                                                                     aplEditorOptions.NumberOfSpacesInTab, true);

@@ -188,7 +188,7 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
     ssgWbv.ActiveWorkbookWindowInfo.TabRatio = 0.8;
 
     if (aplEditorOptions.EdssColumnHeaderStyleIsR1C1) {
-      ssgWbv.ColumnHeaderStyle = ssgWbv.ColumnHeaderStyle = (Style)FindResource("WbvR1C1ColumnHeaderStyle");
+      ssgWbv.ColumnHeaderStyle = (Style)FindResource("WbvR1C1ColumnHeaderStyle");
     }
 
     wbSet.ReleaseLock();
