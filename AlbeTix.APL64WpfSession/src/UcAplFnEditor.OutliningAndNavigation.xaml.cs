@@ -1,4 +1,4 @@
-#pragma warning disable CS8618, CS8602, CS8603, CS0419, CS0419, CS0419, CS0419, CS0419, CS0419
+#pragma warning disable CS8618, CS8602, CS8603, CS0419
 using AplEditorStyle = AlbeTix.APL64WpfSession.UcAplFnEditor.FnStyle;
 
 namespace AlbeTix.APL64WpfSession
