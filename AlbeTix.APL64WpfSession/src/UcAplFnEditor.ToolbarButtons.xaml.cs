@@ -17,11 +17,7 @@ using SYSTHR = System.Threading;
 using SYSWIN = System.Windows.Input;
 using SYSWM = System.Windows.Media;
 using WPFC = System.Windows.Controls;
-using WPFCI = System.Windows.Input;
 using SYSWN = System.Windows;
-using WPFCLSPRN = System.Windows.Controls;
-using WPFCLSPRN2 = System.Windows;
-using WPFCLSPRN3 = System.Windows.Controls.Primitives;
 
 
 namespace AlbeTix.APL64WpfSession
