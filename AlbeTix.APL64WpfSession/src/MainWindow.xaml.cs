@@ -1046,7 +1046,7 @@ namespace AlbeTix.APL64WpfSession
         /// <summary>Focuses the target, or the command line if there is none.</summary>
         public void FocusOnIntendedFocusTarget(UIElement target)
         {
-            (target ?? (UIElement)sessionCmdLine.APLTextEditor.TextArea).Focus();
+            (target ?? sessionCmdLine.APLTextEditor.TextArea).Focus();
         }
 
         /// <summary>Focuses the command line, or once the element set in its place.</summary>
