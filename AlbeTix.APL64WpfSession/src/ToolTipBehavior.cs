@@ -81,7 +81,7 @@ namespace AlbeTix.APL64WpfSession
     /// </summary>
     public static readonly DependencyProperty ToolTipsDisplayOptionsProperty =
                             DependencyProperty.RegisterAttached("ToolTipsDisplayOptions", typeof(ToolTipsDisplayOptions), typeof(ToolTipBehavior),
-                            new FrameworkPropertyMetadata((ToolTipsDisplayOptions)ToolTipsDisplayOptions.All, FrameworkPropertyMetadataOptions.Inherits, (sender, e) =>
+                            new FrameworkPropertyMetadata(ToolTipsDisplayOptions.All, FrameworkPropertyMetadataOptions.Inherits, (sender, e) =>
                             {
                               var fe = sender as FrameworkElement;
                               if (fe != null)
