@@ -43,7 +43,7 @@ namespace AlbeTix.APL64WpfSession
 
             var appType = typeof(System.Windows.Application);
 
-            // LoadWS and copWSe LoadWSCommand, CopyWSCommand, SaveWSCommand
+            // Workspace commands (LoadWSCommand, CopyWSCommand, SaveWSCommand)
             CommandManager.RegisterClassCommandBinding(appType, new CommandBinding(
                 LoadWSCommand, AppLevel_Generic_Executed, AppLevel_Generic_CanExecute));
             CommandManager.RegisterClassCommandBinding(appType, new CommandBinding(
