@@ -410,7 +410,7 @@ namespace AlbeTix.APL64WpfSession
         // nature of the function.
         public bool SaveFn()
         {
-            // These output values are filled in by PutFn through ref and are reused across retry
+            // These output values are filled in by PutFn as out arguments and are reused across retry
             // passes. Each message shows the values from the latest call.
             int errorLine = 0;
             int errorPos = 0;
@@ -503,12 +503,12 @@ namespace AlbeTix.APL64WpfSession
                                     return false;
                             }
                             // The flag accumulates with OR, so after both prompts a later call
-                            // carries kOuterSyntaxError and kSiDamagePending together. PutFn is
+                            // carries OUTER_SYNTAX and SIDAM together. PutFn is
                             // asked again about every defect that has not yet been accepted.
                             defectInfo |= FnDefError.OUTER_SYNTAX;
                             continue;
 
-                        // flag kSiDamagePending and continue
+                        // flag SIDAM and continue
                         case FnDefError.SIDAM:
                             {
                                 if (!QueryProceed($"SI DAMAGE PENDING"))
@@ -518,8 +518,8 @@ namespace AlbeTix.APL64WpfSession
                             continue;
                     }
 
-                    // Reached for any PutFn result other than kOk, kOuterSyntaxError or
-                    // kSiDamagePending. No flag is added, so the save fails without a retry.
+                    // Reached for any PutFn result other than OK, OUTER_SYNTAX or
+                    // SIDAM. No flag is added, so the save fails without a retry.
                     System.Windows.MessageBox.Show($"Definition failed at line [{errorLine}].\n\n{errorMessage}", strCaption, MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
 
                     return false;
