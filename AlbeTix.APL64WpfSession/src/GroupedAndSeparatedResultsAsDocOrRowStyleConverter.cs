@@ -10,7 +10,7 @@ namespace AlbeTix.APL64WpfSession
 {
     /// <summary>
     /// True only in grouped or separated history formats, and only when statement numbers are shown
-    /// with document style enabled for that format. The RDU and STD formats always give false.
+    /// with document style enabled for that format. The Sequential and Classic formats always give false.
     /// </summary>
     public class GroupedAndSeparatedResultsAsDocOrRowStyleConverter : DependencyObject, System.Windows.Data.IValueConverter
     {

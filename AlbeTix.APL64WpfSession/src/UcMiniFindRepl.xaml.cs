@@ -244,7 +244,7 @@ namespace AlbeTix.APL64WpfSession
         }
 
         /// <summary>
-        /// SelectedTextOnly without a selection falls back to SearchAll. When leaving selection
+        /// SearchSelectedText without a selection falls back to SearchAll. When leaving selection
         /// scope, the current match at the selection start is taken out of the all-matches
         /// highlighting.
         /// </summary>
@@ -556,7 +556,7 @@ namespace AlbeTix.APL64WpfSession
 
         /// <summary>
         /// When the panel is hidden, it is shown and then this method is called again, so the
-        /// visible branch runs. A selection in the editor sets the scope to SelectedTextOnly, and
+        /// visible branch runs. A selection in the editor sets the scope to SearchSelectedText, and
         /// no selection sets it to SearchAll.
         /// </summary>
         public void FindCmd(ICSharpCode.AvalonEdit.Editing.TextArea ta = null, bool isReplaceCmd = false)
@@ -1694,9 +1694,9 @@ namespace AlbeTix.APL64WpfSession
             //  may impose requirements no in force for "standard" Find
             if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchAplTokens)
             {
-                // In Normal mode, the raw match list is replaced by the APL token filter, which
-                // runs the regex over the text again. WholeWord mode uses the whole-word filter
-                // instead. IgnoreCase mode keeps all the regex matches.
+                // In MatchAplTokens mode, the raw match list is replaced by the APL token filter, which
+                // runs the regex over the text again. MatchWholeWord mode uses the whole-word filter
+                // instead. MatchSubstrings mode keeps all the regex matches.
                 mList = this.GetAplTokenMatches(aplFindOptions, regex, this.TextEditorKVP.Key.Text);
             }
             else if (aplFindOptions.FindSearchType == AplFindOptions.FindSearchTypes.MatchWholeWord)
@@ -1704,7 +1704,7 @@ namespace AlbeTix.APL64WpfSession
                 mList = this.GetAplWholeWordMatches(aplFindOptions, regex, this.TextEditorKVP.Key.Text);
             }
 
-            // With SelectedTextOnly, matches are kept only when they lie wholly inside a selection
+            // With SearchSelectedText, matches are kept only when they lie wholly inside a selection
             // segment. Start and end are ordered first, because a segment can be selected
             // backwards. A match is added once for each segment that holds it.
             if (aplFindOptions.FindSearchScope == AplFindOptions.FindSearchScopes.SearchSelectedText)
@@ -1829,7 +1829,7 @@ namespace AlbeTix.APL64WpfSession
             MatchCollection mc = regex.Matches(context);
             foreach (Match m in mc)
             {
-                // In Regex mode the real match length is tested. In the other modes the length of
+                // In RegexExpression mode the real match length is tested. In the other modes the length of
                 // the find text is tested.
                 if (this.IsAplWholeWord(context, m.Index, (aplFindOptions.FindTextType == AplFindOptions.FindTextTypes.RegexExpression) ? m.Length : tLen))
                     mList.Add(m);
