@@ -11,7 +11,7 @@ namespace AlbeTix.APL64WpfSession
             MarginFlags.Clear();
             BrideTo.Core.FnLineInfo[] info = SIL?.Code.Info ?? [];
             for (int line = 0; line < DebuggerFnTe.Document.LineCount; line++)
-                MarginFlags.Add(line < info.Length ? ConverterImplementations.GetDebugFlagsFromFnStmtFlags(info[line].Flags) : default(BrideTo.Core.DebugFlags));
+                MarginFlags.Add(line < info.Length ? ConverterImplementations.GetDebugFlagsFromFnStmtFlags(info[line].Flags) : BrideTo.Core.DebugFlags.None);
         }
     }
 }
