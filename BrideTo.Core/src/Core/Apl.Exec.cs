@@ -306,7 +306,7 @@ namespace BrideTo.Core
             Code.XStmt stmt = block.Stmts[stmtIndex];
             Code code = AplParser.ParseAndEmit(new Chars(stmt.GetSource()), stmtIndex == block.TailStmt && Si.Type != SiType.FNDEF);
             block.AttachCode(stmtIndex, code, true, true);
-            if (isCurrent) CurrCode = (Code)stmt.FindLastPrefixCode() ?? stmt;
+            if (isCurrent) CurrCode = stmt.FindLastPrefixCode() ?? stmt;
         }
 
         /// <summary>The session wants the value of the statement (var←{...}) but not its error.</summary>

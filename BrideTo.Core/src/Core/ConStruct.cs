@@ -805,7 +805,7 @@ namespace BrideTo.Core {
                 for (int n = 0; n < Block.Nodes.Length; n++) {
                     Block.Nodes[n].Depth = 0;
                     for (int i = n; i >= 0; i = Block.Nodes[i].OwnerNode)
-                        Block.Nodes[n].Depth += (int)Block.Nodes[i].PopCount;
+                        Block.Nodes[n].Depth += Block.Nodes[i].PopCount;
                 }
 
                 foreach (CodeBlock f in Children) {
@@ -2073,7 +2073,7 @@ namespace BrideTo.Core {
                         else {
                             // The local is replaced in place, which keeps its position in the
                             // locals list.
-                            Block.LocalsList[Block.LocalsList.IndexOf(sym)] = new SymPassthru(sym as Sym);
+                            Block.LocalsList[Block.LocalsList.IndexOf(sym)] = new SymPassthru(sym);
                         }
                     }
                     else if (lw()) {

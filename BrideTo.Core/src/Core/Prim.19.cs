@@ -130,7 +130,7 @@ public partial class Prim
             }
             GNode node = new GNode(dtRes, name);
             // An equal or lower dtRes is only asserted; the new node is not linked in.
-            Log.Assert(false, "Gen.AddNode order error: Previous node dtRes not greater than new node: node=(" + ((GNode)node).ToString() + ") prev=(" + ((GNode)prev).ToString() + ")");
+            Log.Assert(false, "Gen.AddNode order error: Previous node dtRes not greater than new node: node=(" + node.ToString() + ") prev=(" + prev.ToString() + ")");
         }
 
         /// <summary>

@@ -255,7 +255,7 @@ namespace BrideTo.Core
                     axis = karg.GetBool() ? 1 : 0;
                     break;
                 case DT.Int8:
-                    axis = (int)karg.GetInt();
+                    axis = karg.GetInt();
                     break;
                 case DT.Float8:
                     double axisD = karg.GetDouble();

@@ -247,7 +247,7 @@ namespace BrideTo.Core
                 for (i = 0; i < rrnk; i++)     // Examine the left arg to see if it seems well-behaved.
                 {
                     if (lvals[i] < qio || lvals[i] > newrrnk) throw new DomainError();
-                    int work = (int)lvals[i] - qio;
+                    int work = lvals[i] - qio;
                     if (work > maxAxis) maxAxis = work;  // Keep track of highest axis mentioned in left arg.
                 }
                 // Every result axis below the highest one named must appear at least once, so the
@@ -279,7 +279,7 @@ namespace BrideTo.Core
                 }
                 for (i = 0; i < rrnk; i++)  // For each request to move a right arg axis to a new one:
                 {
-                    j = (int)lvals[i] - qio;  // Get the new axis number and convert to 0 origin.
+                    j = lvals[i] - qio;  // Get the new axis number and convert to 0 origin.
                     // When two source axes map to the same result axis, the result walks their
                     // diagonal. Its length is the smaller of the two sizes, and its stride is the
                     // sum of their strides. For a 3 by 4 matrix with left argument 1 1, the limit

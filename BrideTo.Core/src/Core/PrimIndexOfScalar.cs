@@ -189,7 +189,7 @@ namespace BrideTo.Core
                     }
                 }
                 else
-                if((bitCount & (int) 0x07) == 0)
+                if((bitCount & 0x07) == 0)
                 {
                     // Easy case 1: bitCount is a multiple of 8 bits
                     int byteBitCount = bitCount >> 3;

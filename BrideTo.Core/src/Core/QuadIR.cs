@@ -91,8 +91,8 @@ partial class Quad
 		FnNodeFlags allNodeFlags = FnNodeFlags.ntFunc;
 		string hdr = @"Node Type Own Lvl Cat Fin Pop Frm Flags Refs Next/False {Stmt} [Line] Source";
 		bool anyFrames = false;
-		int cbFirstStmt = (int)cb.HeadStmt;
-		int cbLastStmt = (int)cb.TailStmt;
+		int cbFirstStmt = cb.HeadStmt;
+		int cbLastStmt = cb.TailStmt;
 		for (int iStmt = cbFirstStmt; iStmt <= cbLastStmt; ++iStmt)
 		{
 			Code.XStmt stmt = cbstmts[iStmt];

@@ -63,7 +63,7 @@ namespace BrideTo.Core
          {
             // When the left argument is empty, nothing can match, so the result is one 0 for each
             // right field, counted by SSSHAPE.
-            int n = (int)SSSHAPE(apl, null, avRight).GetInt();
+            int n = SSSHAPE(apl, null, avRight).GetInt();
             int[] iarrr = new int[ n ];
             Array.Fill(iarrr, 0);
             return new Aval(iarrr);

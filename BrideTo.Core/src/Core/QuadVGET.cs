@@ -47,7 +47,7 @@ internal partial class Quad
 						throw new LengthError("");
 
 					namepart = (rank == 2)
-						? right : Prim.ipick(right, (int)0);
+						? right : Prim.ipick(right, 0);
 				}
 				break;
 			default:
@@ -121,7 +121,7 @@ internal partial class Quad
 			{	// need default value
 				// The default is returned only when a (name default) pair was given; a bare name
 				// with no value raises VALUE ERROR.
-				return Prim.ipick(right, (int)1);
+				return Prim.ipick(right, 1);
 			}
 			else throw new ValueError(Letters.ERROR_HAS_NO_VALUE);
 		}

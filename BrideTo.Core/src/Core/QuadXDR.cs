@@ -60,7 +60,7 @@ namespace BrideTo.Core
                 // count.
                 case DT.I1:
                 {
-                    byte[] source = (byte[])right.ZcValues;
+                    byte[] source = right.ZcValues;
                     for (int i = 0; i < bytes && i < nelm; i++)
                     {
                         if ((i % 32) == 0)

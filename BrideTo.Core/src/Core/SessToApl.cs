@@ -1840,7 +1840,7 @@ namespace BrideTo.Core
             {
                 // Joined length is rows*(cols+1)-1: each row plus one CR separator, none after the
                 // last row. Example: 3 rows of 4 gives 3*5-1 = 14 characters.
-                var save = (long)(rows * (cols + 1L) - 1);
+                var save = rows * (cols + 1L) - 1;
                 // Returns null when the joined text would exceed the limit; callers treat null as
                 // "too big" and report it.
                 if (save > maxFetch) return null;

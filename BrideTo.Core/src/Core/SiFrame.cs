@@ -21,7 +21,7 @@ namespace BrideTo.Core {
 			info.AddValue("PrevFrame", PrevFrame);			
         }                                                                            
         internal SiFrame(Ser ser) {	
-			PrevFrame = (SiFrame)ser.GetValue<SiFrame>("PrevFrame");		
+			PrevFrame = ser.GetValue<SiFrame>("PrevFrame");		
 		}                                                                            
 		internal virtual void GetObjectData(Ser ser) {   
 			ser.AddValue("PrevFrame", PrevFrame);			
@@ -60,7 +60,7 @@ namespace BrideTo.Core {
         internal SiFrameEs(Ser ser) : base(ser) {	
 			Context = (EsContext)ser.GetInt32("Context");		
 			ResumeStmt = ser.GetInt32("ResumeStmt");		
-			Dm = (Aval)ser.GetAval("Dm");		
+			Dm = ser.GetAval("Dm");		
 			BranchLine = ser.GetInt32("BranchLine");		
 			ResumeAval = ser.GetAval("ResumeAval");		
 		}                                                                            
@@ -288,7 +288,7 @@ namespace BrideTo.Core {
 			info.AddValue("Nelm", Nelm);			
         }                                                                            
         internal SiFrameForEach(Ser ser) : base(ser) {	
-			Items = (SiFrameForEachItem [])ser.GetValue<SiFrameForEachItem []>("Items");		
+			Items = ser.GetValue<SiFrameForEachItem []>("Items");		
 			Iter = ser.GetInt32("Iter");		
 			Nelm = ser.GetInt32("Nelm");		
 		}                                                                            

@@ -168,7 +168,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
-                int result = (int)myCommand.ExecuteNonQuery();
+                int result = myCommand.ExecuteNonQuery();
 
                 return result;
             }
@@ -193,7 +193,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
-                int result = (int)myCommand.ExecuteNonQuery();
+                int result = myCommand.ExecuteNonQuery();
 
                 return result;
             }
