@@ -4,7 +4,7 @@ namespace BrideTo.Core
     // Parser.LexiName.
 
     /// <summary>⎕NA: the call's arguments.</summary>
-    internal struct cd
+    internal struct NaArgs
     {
         internal Apl apl;
         internal Aval left;
@@ -12,7 +12,7 @@ namespace BrideTo.Core
     }
 
     /// <summary>⎕PROFILE on/off: the new state and the text of the old one.</summary>
-    internal struct ci
+    internal struct ProfileArgs
     {
         internal Apl apl;
         internal bool noprofile;
@@ -26,9 +26,9 @@ namespace BrideTo.Core
     }
 
     /// <summary>Parser.LexiName: the parser and the kind of the name read.</summary>
-    internal struct bc
+    internal struct LexiNameState
     {
-        internal Parser bel;
+        internal Parser parser;
         internal SymKind kind;
     }
 }

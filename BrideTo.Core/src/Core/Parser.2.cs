@@ -1125,8 +1125,8 @@ namespace BrideTo.Core
         internal void LexiName()
         {
             // struct to encapsulate lexi_var data and state
-            var b = new bc();
-            b.bel = this;
+            var b = new LexiNameState();
+            b.parser = this;
 
             // get next var, nfns, nilad, fn, afn, dfn name:
             var name = ScanID(stmt, ref ssp);
@@ -1136,8 +1136,8 @@ namespace BrideTo.Core
             token.data = sym;
             token.sit = SIT.SYM;
             token.tc = TC.VID;
-            // ly can change b.kind, so the switch below uses b.kind and not sym.Kind.
-            ly(ref b);
+            // FixupCompoundName can change b.kind, so the switch below uses b.kind and not sym.Kind.
+            FixupCompoundName(ref b);
 
             SynType type;
 

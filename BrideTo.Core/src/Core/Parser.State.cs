@@ -31,5 +31,5 @@ internal partial class Parser
     }
 
     /// <summary>LexiName's hook: folds a dotted name (A.B) into one token, updating its kind.</summary>
-    private static void ly(ref bc b) => b.bel.FixupCompoundName(ref b.kind);
+    private static void FixupCompoundName(ref LexiNameState b) => b.parser.FixupCompoundName(ref b.kind);
 }

@@ -23,7 +23,7 @@ namespace BrideTo.Core
         /// A scope of 0 uses the symbol's current definition; any other value looks up the
         /// definition at that scope.
         /// </summary>
-        static Data.Aval mk(int scope, ref cd a) // ⎕NA returns spec of name in specified scope
+        static Data.Aval NaSpecAtScope(int scope, ref NaArgs a) // ⎕NA returns spec of name in specified scope
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Normal);
             SymDef def = sym.Def;
@@ -53,7 +53,7 @@ namespace BrideTo.Core
             }
             return Data.Aval.Const(Data.MC.NaInvalid);
         }
-        static Data.Aval ml(ref cd a) // ⎕NA define in workspace
+        static Data.Aval NaDefineInWs(ref NaArgs a) // ⎕NA define in workspace
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Throw);
             // A name that already has a value is refused without being overwritten.
@@ -90,7 +90,7 @@ namespace BrideTo.Core
             }
             return Data.Aval.Const(Data.MC.NaOk);
         }
-        static Data.Aval mm(ref cd a) // check if monad or ambivalent and external
+        static Data.Aval NaIsExternal(ref NaArgs a) // check if monad or ambivalent and external
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Throw);
             SymDef def = sym.Def;
@@ -103,7 +103,7 @@ namespace BrideTo.Core
             CodeBlock codeBlock = def.GetCodeBlock();
             return Data.Aval.Const(codeBlock.Flags.HasFlag(FnFlags.External));
         }
-        static void TxSession(ref ci a) // Profiling on or off
+        static void TxSession(ref ProfileArgs a) // Profiling on or off
         {
             // ProfileCodes is allocated only the first time profiling is switched, and ProfileInit
             // then keeps it from being reallocated.
@@ -114,13 +114,13 @@ namespace BrideTo.Core
                 a.apl.ProfileInit = false;
             }
         }
-        static string UserStatus(ref ci a)
+        static string UserStatus(ref ProfileArgs a)
         {
             // The text reports the state before the call and the state just set.
             string nowResult = a.noprofile ? "OFF" : "ON";
             return "WAS: " + a.was + " NOW: " + nowResult;
         }
-        static Data.Aval Ok(string msg, ref ci a) // prepare for exit
+        static Data.Aval Ok(string msg, ref ProfileArgs a) // prepare for exit
         {
             // Marks the run as ended; a blank or null message gives no result value.
             a.apl.ExChanged = true;

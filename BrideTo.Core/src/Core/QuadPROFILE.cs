@@ -24,7 +24,7 @@ namespace BrideTo.Core
         {
             // vars carries the interpreter and the requested on/off state into TxSession and the
             // status helpers.
-            ci vars = new ci { apl = apl };
+            ProfileArgs vars = new ProfileArgs { apl = apl };
 
             if(left!=null)
             {
