@@ -1,7 +1,3 @@
-// Quad.8.cs (⎕SS) marks matches through `ref cv` / `ref cw` into the BoolValues of its result.
-global using cv = BrideTo.Data.BoolArray;
-global using cw = BrideTo.Data.BoolArray;
-
 namespace BrideTo.Core
 {
     /// <summary>

@@ -233,7 +233,7 @@ namespace BrideTo.Core
             }
             return argsList;
         }
-        static void mr(ReadOnlySpan<char> lvals, ReadOnlySpan<char> rvals, ref cv a) // mark each position where rvals starts in lvals
+        static void MarkMatches(ReadOnlySpan<char> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // mark each position where rvals starts in lvals
         {
             // One char is matched by a direct scan, with no IndexOf per hit.
             if (rvals.Length == 1)
@@ -266,7 +266,7 @@ namespace BrideTo.Core
                 }
             }
         }
-        static void ms(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref cv a) // byte version
+        static void MarkMatchesZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // byte version
         {
             if (rvals.Length == 1)
             {
@@ -293,21 +293,21 @@ namespace BrideTo.Core
                 }
             }
         }
-        static void mt(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref cv a) // widen bytes to chars
+        static void MarkMatchesInZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // widen bytes to chars
         {
             // Up to 1024 chars are put on the stack; larger inputs use the heap so the stack does
             // not overflow.
             Span<char> chars = lvals.Length <= 1024 ? stackalloc char[lvals.Length] : new char[lvals.Length];
             for (int i = 0; i < lvals.Length; i++) chars[i] = (char)lvals[i];
-            mr(chars, rvals, ref a);
+            MarkMatches(chars, rvals, ref a);
         }
-        static void mu(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref cv a) // widen bytes to chars
+        static void MarkZcMatches(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // widen bytes to chars
         {
             Span<char> chars = rvals.Length <= 1024 ? stackalloc char[rvals.Length] : new char[rvals.Length];
             for (int i = 0; i < rvals.Length; i++) chars[i] = (char)rvals[i];
-            mr(lvals, chars, ref a);
+            MarkMatches(lvals, chars, ref a);
         }
-        static void mv(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref cw a) // byte version
+        static void MarkMatchesZcOnly(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref SsZcMarks a) // byte version
         {
             if (rvals.Length == 1)
             {

@@ -140,14 +140,14 @@ internal partial class Quad
     }
 }
 
-/// <summary>The result bits the ⎕SS matchers (Quad.mr … mu) mark.</summary>
-internal struct cv
+/// <summary>The result bits the ⎕SS matchers (Quad.MarkMatches … MarkZcMatches) mark.</summary>
+internal struct SsMarks
 {
     internal BoolArray zvals;
 }
 
-/// <summary>The result bits of the Zc-only ⎕SS matcher (Quad.mv).</summary>
-internal struct cw
+/// <summary>The result bits of the Zc-only ⎕SS matcher (Quad.MarkMatchesZcOnly).</summary>
+internal struct SsZcMarks
 {
     internal BoolArray zvals;
 }

@@ -86,7 +86,7 @@ namespace BrideTo.Core
             }
 
             Aval result = new Aval(DT.BOOL, ln);
-            var zvals = new cv { zvals = result.BoolValues };
+            var zvals = new SsMarks { zvals = result.BoolValues };
             // An empty pattern matches everywhere, giving all 1s. Otherwise the result starts at
             // all 0s and only the matchers set bits. For example, with left length 5 and an empty
             // right, the result is 1 1 1 1 1.
@@ -107,13 +107,13 @@ namespace BrideTo.Core
                     switch (right.Type)
                     {
                         case DT.CHARZ:
-                            ms(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+                            MarkMatchesZc(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
-                            mt(left.ZcValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
+                            MarkMatchesInZc(left.ZcValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
                         case DT.STRING:
-                            mt(left.ZcValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
+                            MarkMatchesInZc(left.ZcValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
                             throw new DomainError();
@@ -127,13 +127,13 @@ namespace BrideTo.Core
                     switch (right.Type)
                     {
                         case DT.CHARZ:
-                            mu(left.CharValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+                            MarkZcMatches(left.CharValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
-                            mr(left.CharValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
+                            MarkMatches(left.CharValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
                         case DT.STRING:
-                            mr(left.CharValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
+                            MarkMatches(left.CharValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
                             throw new DomainError();
@@ -147,13 +147,13 @@ namespace BrideTo.Core
                     switch (right.Type)
                     {
                         case DT.CHARZ:
-                            mu(left.StringValues[0].AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+                            MarkZcMatches(left.StringValues[0].AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
-                            mr(left.StringValues[0].AsSpan(), right.CharValues.AsSpan(), ref zvals);
+                            MarkMatches(left.StringValues[0].AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
                         case DT.STRING:
-                            mr(left.StringValues[0].AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
+                            MarkMatches(left.StringValues[0].AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
                             throw new DomainError();
@@ -183,7 +183,7 @@ namespace BrideTo.Core
                 throw new RankError();
 
             Aval result = new Aval(DT.BOOL, ln);
-            var zvals = new cw { zvals = result.BoolValues };
+            var zvals = new SsZcMarks { zvals = result.BoolValues };
             zvals.zvals.Fill(rn == 0);
 
             if (ln == 0 || rn == 0 || ln < rn)
@@ -191,7 +191,7 @@ namespace BrideTo.Core
 
             #endregion
 
-            mv(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+            MarkMatchesZcOnly(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
 
             return result;
         }
