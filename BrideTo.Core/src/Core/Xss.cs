@@ -55,13 +55,13 @@ internal class Xss
         {
             // Positions below 1 take the fill value, one per type: blank for characters and bytes,
             // zero, false or empty string otherwise.
-            case DT.Bit: lq0(z.ZcValues, aSource.ZcValues, (byte)' ',     ref eil); break;
-            case DT.Chr: lq0(z.CharValues, aSource.CharValues, ' ',       ref eil); break;
-            case DT.Ucs: lq0(z.UcsValues,  aSource.UcsValues, (uint)' ',  ref eil); break;
-            case DT.Str: lq0(z.StringValues, aSource.StringValues, "",    ref eil); break;
-            case DT.Boo: lr0(z.BoolValues, aSource.BoolValues, false,     ref eil); break;
-            case DT.Int: lq0(z.IntValues, aSource.IntValues, (int)0,      ref eil); break;
-            case DT.Flt: lq0(z.DoubleValues, aSource.DoubleValues, (double)0, ref eil); break;
+            case DT.Bit: Gather(z.ZcValues, aSource.ZcValues, (byte)' ',     ref eil); break;
+            case DT.Chr: Gather(z.CharValues, aSource.CharValues, ' ',       ref eil); break;
+            case DT.Ucs: Gather(z.UcsValues,  aSource.UcsValues, (uint)' ',  ref eil); break;
+            case DT.Str: Gather(z.StringValues, aSource.StringValues, "",    ref eil); break;
+            case DT.Boo: Gather(z.BoolValues, aSource.BoolValues, false,     ref eil); break;
+            case DT.Int: Gather(z.IntValues, aSource.IntValues, (int)0,      ref eil); break;
+            case DT.Flt: Gather(z.DoubleValues, aSource.DoubleValues, (double)0, ref eil); break;
             case DT.Avx:
                 AvalArray aZavxV = z.AvalValues;
                 AvalArray aSavxV = aSource.AvalValues;
@@ -105,13 +105,13 @@ internal class Xss
         int[] eil = aEil.IntValues;
         switch (type)
         {
-            case DT.Bit: ls0(aTarget.ZcValues, aSource.ZcValues, ref bConform, ref eil); break;
-            case DT.Chr: ls0(aTarget.CharValues, aSource.CharValues, ref bConform, ref eil); break;
-            case DT.Ucs: ls0(aTarget.UcsValues, aSource.UcsValues, ref bConform, ref eil); break;
-            case DT.Str: ls0(aTarget.StringValues, aSource.StringValues, ref bConform, ref eil); break;
-            case DT.Boo: lt0(aTarget.BoolValues, aSource.BoolValues, ref bConform, ref eil); break;
-            case DT.Int: ls0(aTarget.IntValues, aSource.IntValues, ref bConform, ref eil); break;
-            case DT.Flt: ls0(aTarget.DoubleValues, aSource.DoubleValues, ref bConform, ref eil); break;
+            case DT.Bit: Scatter(aTarget.ZcValues, aSource.ZcValues, ref bConform, ref eil); break;
+            case DT.Chr: Scatter(aTarget.CharValues, aSource.CharValues, ref bConform, ref eil); break;
+            case DT.Ucs: Scatter(aTarget.UcsValues, aSource.UcsValues, ref bConform, ref eil); break;
+            case DT.Str: Scatter(aTarget.StringValues, aSource.StringValues, ref bConform, ref eil); break;
+            case DT.Boo: Scatter(aTarget.BoolValues, aSource.BoolValues, ref bConform, ref eil); break;
+            case DT.Int: Scatter(aTarget.IntValues, aSource.IntValues, ref bConform, ref eil); break;
+            case DT.Flt: Scatter(aTarget.DoubleValues, aSource.DoubleValues, ref bConform, ref eil); break;
             case DT.Avx:
                 AvalArray aZps = aTarget.AvalValues;
                 AvalArray aYps = aSource.AvalValues;
@@ -148,7 +148,7 @@ internal class Xss
         return aTarget;
     }
 
-    static void lq0<T>(T[] target, T[] source, T fill, ref int[] aEil)
+    static void Gather<T>(T[] target, T[] source, T fill, ref int[] aEil)
     {
         for (int i = 0; i < aEil.Length; i++)
         {
@@ -164,7 +164,7 @@ internal class Xss
         }
     }
 
-    static void lr0(BoolArray target, BoolArray source, bool fill, ref int[] aEil)
+    static void Gather(BoolArray target, BoolArray source, bool fill, ref int[] aEil)
     {
         for (int i = 0; i < aEil.Length; i++)
         {
@@ -178,7 +178,7 @@ internal class Xss
         }
     }
 
-    static void ls0<T>(T[] target, T[] source, ref bool conform, ref int[] aEil)
+    static void Scatter<T>(T[] target, T[] source, ref bool conform, ref int[] aEil)
     {
         if (conform)
         {
@@ -202,7 +202,7 @@ internal class Xss
         }
     }
 
-    static void lt0(BoolArray target, BoolArray source, ref bool conform, ref int[] aEil)
+    static void Scatter(BoolArray target, BoolArray source, ref bool conform, ref int[] aEil)
     {
         if (conform)
         {
