@@ -381,19 +381,19 @@ namespace BrideTo.Core
                 switch (z.Type)
                 {
                     case DT.INT:
-                        mi<int>(rarg.IntValues, z.IntValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
+                        TransMoveFlat<int>(rarg.IntValues, z.IntValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     case DT.DOUBLE:
-                        mi<double>(rarg.DoubleValues, z.DoubleValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
+                        TransMoveFlat<double>(rarg.DoubleValues, z.DoubleValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     case DT.ZCHAR:
-                        mi<byte>(rarg.ZcValues, z.ZcValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
+                        TransMoveFlat<byte>(rarg.ZcValues, z.ZcValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     case DT.CHAR:
-                        mi<Char>(rarg.CharValues, z.CharValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
+                        TransMoveFlat<Char>(rarg.CharValues, z.CharValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     case DT.STRING:
-                        mi<string>(rarg.StringValues, z.StringValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
+                        TransMoveFlat<string>(rarg.StringValues, z.StringValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     default:
                         while (zoffset < znelm)

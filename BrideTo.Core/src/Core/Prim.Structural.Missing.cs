@@ -104,7 +104,7 @@ public partial class Prim
     /// <summary>
     /// Product of shape[from] … shape[to-1].
     /// </summary>
-    private static int mh(int[] shape, int from, int to)
+    private static int ShapeProduct(int[] shape, int from, int to)
     {
         int p = 1;
         for (int i = from; i < to; i++) p = Num.wmulle(p, shape[i]);
@@ -129,7 +129,7 @@ public partial class Prim
     /// The move loop of transpose (TransMove) for flat arrays: z in order, r by the odometer of
     /// weights, counters, limits and resets (each the first of rrnk items).
     /// </summary>
-    private static void mi<T>(T[] r, T[] z, ref int rrnk, ref int roffset, ref int zoffset, ref int znelm,
+    private static void TransMoveFlat<T>(T[] r, T[] z, ref int rrnk, ref int roffset, ref int zoffset, ref int znelm,
         ref int weights, ref int counters, ref int limits, ref int resets)
     {
         while (zoffset < znelm)

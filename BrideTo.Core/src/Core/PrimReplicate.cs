@@ -227,8 +227,8 @@ namespace BrideTo.Core
 
             // prod1 is the number of blocks before the axis, and prod2 is the number of elements
             // in one item after the axis. For shape 2 3 4 and axis 1, prod1=2 and prod2=4.
-            prod1 = mh(rShape, 0, axis);
-            prod2 = mh(rShape, axis + 1, rRank);
+            prod1 = ShapeProduct(rShape, 0, axis);
+            prod2 = ShapeProduct(rShape, axis + 1, rRank);
 
             // wmulle multiplies the three factors to get the result element count.
             zNelm = wmulle(wmulle(prod1, zAxisDimension), prod2);
