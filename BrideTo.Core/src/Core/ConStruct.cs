@@ -2050,7 +2050,7 @@ namespace BrideTo.Core {
             if (CurrentKeywordArg > 0) {
                 // Names are read one after another until the line ends. Each must already be a
                 // local, and no name may be given twice.
-                for (; i > 0 && lw(); i = Src.SkipWhite(i)) {
+                for (; i > 0 && MoreOnLine(); i = Src.SkipWhite(i)) {
                     string name = Parser.ScanID(Src, ref i);
 
                     if (name.Length > 0) {
@@ -2076,7 +2076,7 @@ namespace BrideTo.Core {
                             Block.LocalsList[Block.LocalsList.IndexOf(sym)] = new SymPassthru(sym);
                         }
                     }
-                    else if (lw()) {
+                    else if (MoreOnLine()) {
                         Signal_Error(FnErr.PtBadName);
                         break;
                     }
@@ -2088,7 +2088,7 @@ namespace BrideTo.Core {
             Advance_to_Next();
 
             // local name for inclusion as passthru local
-            bool lw() {
+            bool MoreOnLine() {
                 i = Src.SkipWhite(i);
                 return Src[i] != 0 && Src[i] != '\r' && Src[i] != '\n';
             }

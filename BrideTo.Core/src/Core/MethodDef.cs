@@ -175,9 +175,9 @@ namespace BrideTo.Core
 
       // Picks local names that do not clash with any header name. If "arg" is taken, the local
       // becomes "arg_".
-      argName = nd("arg");
-      resName = nd("res");
-      var exName = nd("e");
+      argName = UniqueName("arg");
+      resName = UniqueName("res");
+      var exName = UniqueName("e");
 
       sb.Append("public ");
 
@@ -306,7 +306,7 @@ namespace BrideTo.Core
 
       return sb.ToString();
 
-      string nd(string name)
+      string UniqueName(string name)
       {
         while (name == argName || name == resName ||
           (ResTokens?.Any(e => name == e.Sym.Name) ?? false) ||

@@ -501,7 +501,7 @@ namespace BrideTo.Core
                 else
                 {
                     var context = apl.Executor.ActiveTask.Context;
-                    apl.Executor.Wait(Who.User, Who.Any, bkc, delegate // allow user to do something while we wait
+                    apl.Executor.Wait(Who.User, Who.Any, IsDependent, delegate // allow user to do something while we wait
                     {
                         res.UnPick(0, new Aval(0));
                         // A text that gives no value (a system command) is a VALUE ERROR.
@@ -522,7 +522,7 @@ namespace BrideTo.Core
             return res;
 
             // nested callback to determine which log entries are relevant to our 'wait' for this ⎕ASKEX
-            bool bkc(Apl apl, Si si)
+            bool IsDependent(Apl apl, Si si)
             {
                 // Priorities 0..2 are the dependents
                 return (si.Type == SiType.FNQCONTINUE || si.Type == SiType.FNQQCONTINUE || Executor.OutputLogEtx.IsDependent(si));
