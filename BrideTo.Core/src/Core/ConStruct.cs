@@ -2618,13 +2618,13 @@ namespace BrideTo.Core {
 
             BackPatchSet x0 = NewBPS(); //try
             BackPatchSet x1 = NewBPS(); //catch
-            bool l22 = false;   // used to keep track of Catch or Catchall. If :CATCH is found move on. If :CATCALL found break out of loop
+            bool catchAllSeen = false;   // used to keep track of Catch or Catchall. If :CATCH is found move on. If :CATCALL found break out of loop
             if (KW.CATCHIF == CurrentKeyword || KW.CATCH == CurrentKeyword) {
                 while (KW.CATCHIF == CurrentKeyword || KW.CATCH == CurrentKeyword) {
                     // A :CATCH without an argument acts as :CATCHALL and ends the conditional
                     // catch chain.
                     if (KW.CATCH == CurrentKeyword && CurrentKeywordArg == 0) {
-                        l22 = true;
+                        catchAllSeen = true;
                         break;
                     }
                     // All conditional catches share one node, made at the first one.
@@ -2645,7 +2645,7 @@ namespace BrideTo.Core {
                 }
             }
 
-            if (KW.CATCHALL == CurrentKeyword | l22) {
+            if (KW.CATCHALL == CurrentKeyword | catchAllSeen) {
                 region = StartRegion();
                 bool catchIsFirst = stmtCatch == 0;
                 if (catchIsFirst) {
