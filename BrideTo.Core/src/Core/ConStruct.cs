@@ -805,7 +805,7 @@ namespace BrideTo.Core {
                 for (int n = 0; n < Block.Nodes.Length; n++) {
                     Block.Nodes[n].Depth = 0;
                     for (int i = n; i >= 0; i = Block.Nodes[i].OwnerNode)
-                        Block.Nodes[n].Depth += (int)Block.Nodes[i].PopCount;
+                        Block.Nodes[n].Depth += Block.Nodes[i].PopCount;
                 }
 
                 foreach (CodeBlock f in Children) {
@@ -2050,7 +2050,7 @@ namespace BrideTo.Core {
             if (CurrentKeywordArg > 0) {
                 // Names are read one after another until the line ends. Each must already be a
                 // local, and no name may be given twice.
-                for (; i > 0 && lw(); i = Src.SkipWhite(i)) {
+                for (; i > 0 && MoreOnLine(); i = Src.SkipWhite(i)) {
                     string name = Parser.ScanID(Src, ref i);
 
                     if (name.Length > 0) {
@@ -2073,10 +2073,10 @@ namespace BrideTo.Core {
                         else {
                             // The local is replaced in place, which keeps its position in the
                             // locals list.
-                            Block.LocalsList[Block.LocalsList.IndexOf(sym)] = new SymPassthru(sym as Sym);
+                            Block.LocalsList[Block.LocalsList.IndexOf(sym)] = new SymPassthru(sym);
                         }
                     }
-                    else if (lw()) {
+                    else if (MoreOnLine()) {
                         Signal_Error(FnErr.PtBadName);
                         break;
                     }
@@ -2088,7 +2088,7 @@ namespace BrideTo.Core {
             Advance_to_Next();
 
             // local name for inclusion as passthru local
-            bool lw() {
+            bool MoreOnLine() {
                 i = Src.SkipWhite(i);
                 return Src[i] != 0 && Src[i] != '\r' && Src[i] != '\n';
             }
@@ -2618,13 +2618,13 @@ namespace BrideTo.Core {
 
             BackPatchSet x0 = NewBPS(); //try
             BackPatchSet x1 = NewBPS(); //catch
-            bool l22 = false;   // used to keep track of Catch or Catchall. If :CATCH is found move on. If :CATCALL found break out of loop
+            bool catchAllSeen = false;   // used to keep track of Catch or Catchall. If :CATCH is found move on. If :CATCALL found break out of loop
             if (KW.CATCHIF == CurrentKeyword || KW.CATCH == CurrentKeyword) {
                 while (KW.CATCHIF == CurrentKeyword || KW.CATCH == CurrentKeyword) {
                     // A :CATCH without an argument acts as :CATCHALL and ends the conditional
                     // catch chain.
                     if (KW.CATCH == CurrentKeyword && CurrentKeywordArg == 0) {
-                        l22 = true;
+                        catchAllSeen = true;
                         break;
                     }
                     // All conditional catches share one node, made at the first one.
@@ -2645,7 +2645,7 @@ namespace BrideTo.Core {
                 }
             }
 
-            if (KW.CATCHALL == CurrentKeyword | l22) {
+            if (KW.CATCHALL == CurrentKeyword | catchAllSeen) {
                 region = StartRegion();
                 bool catchIsFirst = stmtCatch == 0;
                 if (catchIsFirst) {

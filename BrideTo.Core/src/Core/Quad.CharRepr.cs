@@ -23,7 +23,7 @@ namespace BrideTo.Core
         /// A scope of 0 uses the symbol's current definition; any other value looks up the
         /// definition at that scope.
         /// </summary>
-        static Data.Aval mk(int scope, ref cd a) // ⎕NA returns spec of name in specified scope
+        static Data.Aval NaSpecAtScope(int scope, ref NaArgs a) // ⎕NA returns spec of name in specified scope
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Normal);
             SymDef def = sym.Def;
@@ -53,7 +53,7 @@ namespace BrideTo.Core
             }
             return Data.Aval.Const(Data.MC.NaInvalid);
         }
-        static Data.Aval ml(ref cd a) // ⎕NA define in workspace
+        static Data.Aval NaDefineInWs(ref NaArgs a) // ⎕NA define in workspace
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Throw);
             // A name that already has a value is refused without being overwritten.
@@ -90,7 +90,7 @@ namespace BrideTo.Core
             }
             return Data.Aval.Const(Data.MC.NaOk);
         }
-        static Data.Aval mm(ref cd a) // check if monad or ambivalent and external
+        static Data.Aval NaIsExternal(ref NaArgs a) // check if monad or ambivalent and external
         {
             Sym sym = a.apl.ParseName(a.right, ParseNameFlags.Throw);
             SymDef def = sym.Def;
@@ -103,7 +103,7 @@ namespace BrideTo.Core
             CodeBlock codeBlock = def.GetCodeBlock();
             return Data.Aval.Const(codeBlock.Flags.HasFlag(FnFlags.External));
         }
-        static void TxSession(ref ci a) // Profiling on or off
+        static void TxSession(ref ProfileArgs a) // Profiling on or off
         {
             // ProfileCodes is allocated only the first time profiling is switched, and ProfileInit
             // then keeps it from being reallocated.
@@ -114,13 +114,13 @@ namespace BrideTo.Core
                 a.apl.ProfileInit = false;
             }
         }
-        static string UserStatus(ref ci a)
+        static string UserStatus(ref ProfileArgs a)
         {
             // The text reports the state before the call and the state just set.
             string nowResult = a.noprofile ? "OFF" : "ON";
             return "WAS: " + a.was + " NOW: " + nowResult;
         }
-        static Data.Aval Ok(string msg, ref ci a) // prepare for exit
+        static Data.Aval Ok(string msg, ref ProfileArgs a) // prepare for exit
         {
             // Marks the run as ended; a blank or null message gives no result value.
             a.apl.ExChanged = true;
@@ -233,7 +233,7 @@ namespace BrideTo.Core
             }
             return argsList;
         }
-        static void mr(ReadOnlySpan<char> lvals, ReadOnlySpan<char> rvals, ref cv a) // mark each position where rvals starts in lvals
+        static void MarkMatches(ReadOnlySpan<char> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // mark each position where rvals starts in lvals
         {
             // One char is matched by a direct scan, with no IndexOf per hit.
             if (rvals.Length == 1)
@@ -266,7 +266,7 @@ namespace BrideTo.Core
                 }
             }
         }
-        static void ms(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref cv a) // byte version
+        static void MarkMatchesZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // byte version
         {
             if (rvals.Length == 1)
             {
@@ -293,21 +293,21 @@ namespace BrideTo.Core
                 }
             }
         }
-        static void mt(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref cv a) // widen bytes to chars
+        static void MarkMatchesInZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // widen bytes to chars
         {
             // Up to 1024 chars are put on the stack; larger inputs use the heap so the stack does
             // not overflow.
             Span<char> chars = lvals.Length <= 1024 ? stackalloc char[lvals.Length] : new char[lvals.Length];
             for (int i = 0; i < lvals.Length; i++) chars[i] = (char)lvals[i];
-            mr(chars, rvals, ref a);
+            MarkMatches(chars, rvals, ref a);
         }
-        static void mu(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref cv a) // widen bytes to chars
+        static void MarkZcMatches(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // widen bytes to chars
         {
             Span<char> chars = rvals.Length <= 1024 ? stackalloc char[rvals.Length] : new char[rvals.Length];
             for (int i = 0; i < rvals.Length; i++) chars[i] = (char)rvals[i];
-            mr(lvals, chars, ref a);
+            MarkMatches(lvals, chars, ref a);
         }
-        static void mv(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref cw a) // byte version
+        static void MarkMatchesZcOnly(ReadOnlySpan<byte> lvals, ReadOnlySpan<byte> rvals, ref SsZcMarks a) // byte version
         {
             if (rvals.Length == 1)
             {
