@@ -5,6 +5,6 @@
 // A global alias `Q` cannot be used: it would clash with the per-file aliases (CS1537).
 global using BrideTo.Data;
 global using static System.Runtime.CompilerServices.MethodImplOptions;
-// Prim.12.cs tags its element routines [Prim(Fn = Day.TIMES)]: the dyadic scalar function ids (PrimAttribute.Classify
+// Prim.Dispatch.cs tags its element routines [Prim(Fn = Day.TIMES)]: the dyadic scalar function ids (PrimAttribute.Classify
 // also takes Fn from DSF).
 global using Day = BrideTo.Core.Prim.DSF;

@@ -1,4 +1,4 @@
-// Prim.gen.cs and Prim.gen.2.cs import these two classes with `using static`; they use no member
+// Prim.gen.cs and Prim.gen.MINUS.cs import these two classes with `using static`; they use no member
 // of either.
 namespace MathUtils;
 

@@ -5,7 +5,7 @@ namespace BrideTo.Core
     public partial class Prim
     {
         /// <summary>
-        /// Dyadic ! over whole arrays, by the element routines of Prim.2.7.cs. An integer result
+        /// Dyadic ! over whole arrays, by the element routines of Prim.SHRIEK.Scalar.cs. An integer result
         /// that leaves int range sets apl.blowup, and Dyadic redoes it in the next result type.
         /// </summary>
         private static void Dyadic_SHRIEK_Bool_Bool_Bool(object vLeft, object vRight, object vRes, Conf conf, Apl apl)
