@@ -59,7 +59,7 @@ namespace BrideTo.Scex
                     // Prim.ToInt widens the boolean so that it can be compared with the int
                     // element by ==.
                     ldx = Prim.ToInt(sb0[spx0--]);
-                    lrx = (int)si1[spx1--];
+                    lrx = si1[spx1--];
                     ipfnR = true;
                     lrz = ldx == lrx;
                     sb2[spx2--] = lrz;
@@ -129,7 +129,7 @@ namespace BrideTo.Scex
                     // comparison behind one result uses the same left element. Only sme0 moves it,
                     // once per row.
                     ldx = Prim.ToInt(sb0[spx0]);
-                    lrx = (int)si1[spx1--];
+                    lrx = si1[spx1--];
                     ipfnR = true;
                     l = ldx == lrx;
                     j = state.pcount0;
@@ -140,7 +140,7 @@ namespace BrideTo.Scex
                     {
                         lrz = l;
                         ldx = Prim.ToInt(sb0[spx0]);
-                        lrx = (int)si1[spx1--];
+                        lrx = si1[spx1--];
                         ipfnR = true;
                         l = ldx == lrx;
                         r = l;
@@ -208,7 +208,7 @@ namespace BrideTo.Scex
                 while (k > 0)
                 {
                     ldx = Prim.ToInt(sb0[spx0--]);
-                    lrx = (int)si1[spx1];
+                    lrx = si1[spx1];
                     // The step follows the read directly, so the compare and the store below
                     // already see the advanced right index.
                     spx1 += ssx1;
@@ -275,7 +275,7 @@ namespace BrideTo.Scex
                 {
                     // The left index is not moved inside the row; sme0 moves it once per row.
                     ldx = Prim.ToInt(sb0[spx0]);
-                    lrx = (int)si1[spx1];
+                    lrx = si1[spx1];
                     // The first read before the inner loop steps the right index too, so the
                     // pcount0 + 1 reads for one result move it by (inc1 + 1) times (pcount0 + 1).
                     spx1 += ssx1;
@@ -286,7 +286,7 @@ namespace BrideTo.Scex
                     {
                         lrz = l;
                         ldx = Prim.ToInt(sb0[spx0]);
-                        lrx = (int)si1[spx1];
+                        lrx = si1[spx1];
                         spx1 += ssx1;
                         ipfnR = true;
                         l = ldx == lrx;
@@ -888,7 +888,7 @@ namespace BrideTo.Scex
                 while (k > 0)
                 {
                     ldx = Prim.ToInt(sb0[spx0--]);
-                    lrx = (int)si1[spx1--];
+                    lrx = si1[spx1--];
                     ipfnR = true;
                     lrz = ldx != lrx;
                     sb2[spx2--] = lrz;
@@ -944,7 +944,7 @@ namespace BrideTo.Scex
                 while (k > 0)
                 {
                     ldx = Prim.ToInt(sb0[spx0]);
-                    lrx = (int)si1[spx1--];
+                    lrx = si1[spx1--];
                     ipfnR = true;
                     l = ldx != lrx;
                     j = state.pcount0;
@@ -952,7 +952,7 @@ namespace BrideTo.Scex
                     {
                         lrz = l;
                         ldx = Prim.ToInt(sb0[spx0]);
-                        lrx = (int)si1[spx1--];
+                        lrx = si1[spx1--];
                         ipfnR = true;
                         l = ldx != lrx;
                         r = l;
@@ -1014,7 +1014,7 @@ namespace BrideTo.Scex
                 while (k > 0)
                 {
                     ldx = Prim.ToInt(sb0[spx0--]);
-                    lrx = (int)si1[spx1];
+                    lrx = si1[spx1];
                     spx1 += ssx1;
                     ipfnR = true;
                     lrz = ldx != lrx;
@@ -1075,7 +1075,7 @@ namespace BrideTo.Scex
                 while (k > 0)
                 {
                     ldx = Prim.ToInt(sb0[spx0]);
-                    lrx = (int)si1[spx1];
+                    lrx = si1[spx1];
                     spx1 += ssx1;
                     ipfnR = true;
                     l = ldx != lrx;
@@ -1084,7 +1084,7 @@ namespace BrideTo.Scex
                     {
                         lrz = l;
                         ldx = Prim.ToInt(sb0[spx0]);
-                        lrx = (int)si1[spx1];
+                        lrx = si1[spx1];
                         spx1 += ssx1;
                         ipfnR = true;
                         l = ldx != lrx;

@@ -133,7 +133,7 @@ public partial class ScexFns
 				// All three cursors step by -1, so each row is walked from its last element
 				// backward.
 				lval = Prim.ToInt(lv[lpx]);lpx--;
-				rval = (int)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp = lval < rval;
@@ -187,7 +187,7 @@ public partial class ScexFns
 				// Prim.ToInt turns the boolean into a number so it compares with the integer
 				// right.
 				lval = Prim.ToInt(lv[lpx]);
-				rval = (int)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp1 = lval < rval;
@@ -197,7 +197,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToInt(lv[lpx]);
-					rval = (int)rv[rpx];rpx--;
+					rval = rv[rpx];rpx--;
 					ipfnR = true;
 
 					temp1 = lval < rval;
@@ -258,7 +258,7 @@ public partial class ScexFns
 				// The left steps by -1 while the right and the result follow the strides taken
 				// from inc1.
 				lval = Prim.ToInt(lv[lpx]);lpx--;
-				rval = (int)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp = lval < rval;
@@ -312,7 +312,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToInt(lv[lpx]);
-				rval = (int)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp1 = lval < rval;
@@ -322,7 +322,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToInt(lv[lpx]);
-					rval = (int)rv[rpx];rpx += pi;
+					rval = rv[rpx];rpx += pi;
 					ipfnR = true;
 
 					temp1 = lval < rval;
@@ -381,7 +381,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);lpx--;
-				rval = (double)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				// Only a negative qctcomp result counts as less, so the tolerance in QuadCTt
@@ -436,7 +436,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);
-				rval = (double)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp1 = (Num.qctcomp(lval, rval, QuadCTt) < 0);
@@ -446,7 +446,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToDouble(lv[lpx]);
-					rval = (double)rv[rpx];rpx--;
+					rval = rv[rpx];rpx--;
 					ipfnR = true;
 
 					temp1 = (Num.qctcomp(lval, rval, QuadCTt) < 0);
@@ -506,7 +506,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);lpx--;
-				rval = (double)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp = (Num.qctcomp(lval, rval, QuadCTt) < 0);
@@ -561,7 +561,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);
-				rval = (double)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp1 = (Num.qctcomp(lval, rval, QuadCTt) < 0);
@@ -571,7 +571,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToDouble(lv[lpx]);
-					rval = (double)rv[rpx];rpx += pi;
+					rval = rv[rpx];rpx += pi;
 					ipfnR = true;
 
 					temp1 = (Num.qctcomp(lval, rval, QuadCTt) < 0);
@@ -863,7 +863,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToInt(lv[lpx]);lpx--;
-				rval = (int)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp = lval > rval;
@@ -915,7 +915,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToInt(lv[lpx]);
-				rval = (int)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp1 = lval > rval;
@@ -925,7 +925,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToInt(lv[lpx]);
-					rval = (int)rv[rpx];rpx--;
+					rval = rv[rpx];rpx--;
 					ipfnR = true;
 
 					temp1 = lval > rval;
@@ -984,7 +984,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToInt(lv[lpx]);lpx--;
-				rval = (int)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp = lval > rval;
@@ -1038,7 +1038,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToInt(lv[lpx]);
-				rval = (int)rv[rpx];rpx += pi;
+				rval = rv[rpx];rpx += pi;
 				ipfnR = true;
 
 				temp1 = lval > rval;
@@ -1048,7 +1048,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToInt(lv[lpx]);
-					rval = (int)rv[rpx];rpx += pi;
+					rval = rv[rpx];rpx += pi;
 					ipfnR = true;
 
 					temp1 = lval > rval;
@@ -1106,7 +1106,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);lpx--;
-				rval = (double)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				// Only a positive qctcomp result counts as greater, so pairs that qctcomp reports
@@ -1161,7 +1161,7 @@ public partial class ScexFns
 			for (i2 = state.pcount1; i2 > 0; i2--)
 			{
 				lval = Prim.ToDouble(lv[lpx]);
-				rval = (double)rv[rpx];rpx--;
+				rval = rv[rpx];rpx--;
 				ipfnR = true;
 
 				temp1 = (Num.qctcomp(lval, rval, QuadCTt) > 0);
@@ -1171,7 +1171,7 @@ public partial class ScexFns
 				{
 					zval = temp1;
 					lval = Prim.ToDouble(lv[lpx]);
-					rval = (double)rv[rpx];rpx--;
+					rval = rv[rpx];rpx--;
 					ipfnR = true;
 
 					temp1 = (Num.qctcomp(lval, rval, QuadCTt) > 0);

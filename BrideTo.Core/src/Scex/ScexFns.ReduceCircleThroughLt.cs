@@ -43,7 +43,7 @@ internal static void ScexFn1994(ScexState state) {
     fplr = CIRCLEiddA(Num.CheckInt(fplr), fplrn, apl);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn1995(ScexState state) {
@@ -58,9 +58,9 @@ internal static void ScexFn1995(ScexState state) {
   // The popped left value selects the circle function, so it goes through CheckInt before the
   // call. The earlier, deeper value is the left argument, and the value popped first is the right
   // one.
-  fplr = (double)CIRCLEiddA(Num.CheckInt(fplr), fplrn, apl);
+  fplr = CIRCLEiddA(Num.CheckInt(fplr), fplrn, apl);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -79,10 +79,10 @@ internal static void ScexFn1996(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (double)CIRCLEiddA(Num.CheckInt(fplr), fplrn, apl);
+    fplr = CIRCLEiddA(Num.CheckInt(fplr), fplrn, apl);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -100,9 +100,9 @@ internal static void ScexFn1997(ScexState state) {
   fplr = ToDouble(la[lpx--]);
   // Argument order is (left, right): the deeper value is the base and the value popped first is
   // the argument.
-  fplr = (double)LOGddd(fplr, fplrn);
+  fplr = LOGddd(fplr, fplrn);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn1998(ScexState state) {
@@ -119,10 +119,10 @@ internal static void ScexFn1998(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = ToDouble(la[lpx--]);
-    fplr = (double)LOGddd(fplr, fplrn);
+    fplr = LOGddd(fplr, fplrn);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn1999(ScexState state) {
@@ -133,10 +133,10 @@ internal static void ScexFn1999(ScexState state) {
 
   double fplr = (double)la[lpx--];
   double fplrn = fplr;
-  fplr = (double)la[lpx--];
-  fplr = (double)LOGddd(fplr, fplrn);
+  fplr = la[lpx--];
+  fplr = LOGddd(fplr, fplrn);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2000(ScexState state) {
@@ -149,14 +149,14 @@ internal static void ScexFn2000(ScexState state) {
   // never holds a fractional result.
   int pcount = state.pcount0;
   double fplr, fplrn;
-  fplr = (double)la[lpx--];
+  fplr = la[lpx--];
   do {
                   fplrn = fplr;
-    fplr = (double)la[lpx--];
-    fplr = (double)LOGddd(fplr, fplrn);
+    fplr = la[lpx--];
+    fplr = LOGddd(fplr, fplrn);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2001(ScexState state) {
@@ -167,9 +167,9 @@ internal static void ScexFn2001(ScexState state) {
   double fplr = la[lpx--];
   double fplrn = fplr;
   fplr = la[lpx--];
-  fplr = (double)LOGddd(fplr, fplrn);
+  fplr = LOGddd(fplr, fplrn);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2002(ScexState state) {
@@ -183,10 +183,10 @@ internal static void ScexFn2002(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (double)LOGddd(fplr, fplrn);
+    fplr = LOGddd(fplr, fplrn);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -201,9 +201,9 @@ internal static void ScexFn2003(ScexState state) {
   bool fplr = la[lpx--];
   bool fplrn = fplr;
   fplr = la[lpx--];
-  fplr = (bool)(!fplr & fplrn);
+  fplr = !fplr & fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -221,10 +221,10 @@ internal static void ScexFn2004(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(!fplr & fplrn);
+    fplr = !fplr & fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2005(ScexState state) {
@@ -237,9 +237,9 @@ internal static void ScexFn2005(ScexState state) {
   fplr = la[lpx--];
   // Integer residue: the deeper value is the divisor and the value popped first is the dividend,
   // e.g. 3 residue 7 gives 1. Any zero-divisor rule lives in RESIDUEiii.
-  fplr = (int)RESIDUEiii(fplr, fplrn);
+  fplr = RESIDUEiii(fplr, fplrn);
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2006(ScexState state) {
@@ -253,10 +253,10 @@ internal static void ScexFn2006(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (int)RESIDUEiii(fplr, fplrn);
+    fplr = RESIDUEiii(fplr, fplrn);
   } while (--pcount > 0);
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -277,7 +277,7 @@ internal static void ScexFn2007(ScexState state) {
   // number can give zero rather than a tiny remainder.
   fplr = RESIDUEdddT(fplr, fplrn, qct);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2008(ScexState state) {
@@ -298,7 +298,7 @@ internal static void ScexFn2008(ScexState state) {
     fplr = RESIDUEdddT(fplr, fplrn, qct);
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2009(ScexState state) {
@@ -309,9 +309,9 @@ internal static void ScexFn2009(ScexState state) {
   bool fplr = la[lpx--];
   bool fplrn = fplr;
   fplr = la[lpx--];
-  fplr = (bool)(fplr & fplrn);
+  fplr = fplr & fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2010(ScexState state) {
@@ -325,10 +325,10 @@ internal static void ScexFn2010(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(fplr & fplrn);
+    fplr = fplr & fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2011(ScexState state) {
@@ -341,9 +341,9 @@ internal static void ScexFn2011(ScexState state) {
   fplr = la[lpx--];
   // Minimum with strict less-than. On a tie the right value is kept, which gives the same value
   // for ints.
-  fplr = (int)(((fplr) < (fplrn) ? (fplr) : (fplrn)));
+  fplr = ((fplr) < (fplrn) ? (fplr) : (fplrn));
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2012(ScexState state) {
@@ -357,10 +357,10 @@ internal static void ScexFn2012(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (int)(((fplr) < (fplrn) ? (fplr) : (fplrn)));
+    fplr = ((fplr) < (fplrn) ? (fplr) : (fplrn));
   } while (--pcount > 0);
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2013(ScexState state) {
@@ -373,9 +373,9 @@ internal static void ScexFn2013(ScexState state) {
   fplr = la[lpx--];
   // For doubles, less-than is false when either side is NaN, so the right operand is kept in that
   // case.
-  fplr = (double)(((fplr) < (fplrn) ? (fplr) : (fplrn)));
+  fplr = ((fplr) < (fplrn) ? (fplr) : (fplrn));
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2014(ScexState state) {
@@ -391,10 +391,10 @@ internal static void ScexFn2014(ScexState state) {
     fplr = la[lpx--];
     // A NaN in the running result is replaced by the next value only when that value compares
     // below it. Since that comparison is always false, a NaN result stays once it appears.
-    fplr = (double)(((fplr) < (fplrn) ? (fplr) : (fplrn)));
+    fplr = ((fplr) < (fplrn) ? (fplr) : (fplrn));
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2015(ScexState state) {
@@ -405,9 +405,9 @@ internal static void ScexFn2015(ScexState state) {
   bool fplr = la[lpx--];
   bool fplrn = fplr;
   fplr = la[lpx--];
-  fplr = (bool)(fplr | fplrn);
+  fplr = fplr | fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2016(ScexState state) {
@@ -421,10 +421,10 @@ internal static void ScexFn2016(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(fplr | fplrn);
+    fplr = fplr | fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2017(ScexState state) {
@@ -436,9 +436,9 @@ internal static void ScexFn2017(ScexState state) {
   int fplrn = fplr;
   fplr = la[lpx--];
   // Maximum with strict greater-than; on a tie or a NaN comparison the right operand wins.
-  fplr = (int)(((fplr) > (fplrn) ? (fplr) : (fplrn)));
+  fplr = ((fplr) > (fplrn) ? (fplr) : (fplrn));
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2018(ScexState state) {
@@ -452,10 +452,10 @@ internal static void ScexFn2018(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (int)(((fplr) > (fplrn) ? (fplr) : (fplrn)));
+    fplr = ((fplr) > (fplrn) ? (fplr) : (fplrn));
   } while (--pcount > 0);
 
-  za[zpx++] = (int)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2019(ScexState state) {
@@ -466,9 +466,9 @@ internal static void ScexFn2019(ScexState state) {
   double fplr = la[lpx--];
   double fplrn = fplr;
   fplr = la[lpx--];
-  fplr = (double)(((fplr) > (fplrn) ? (fplr) : (fplrn)));
+  fplr = ((fplr) > (fplrn) ? (fplr) : (fplrn));
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2020(ScexState state) {
@@ -482,10 +482,10 @@ internal static void ScexFn2020(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (double)(((fplr) > (fplrn) ? (fplr) : (fplrn)));
+    fplr = ((fplr) > (fplrn) ? (fplr) : (fplrn));
   } while (--pcount > 0);
 
-  za[zpx++] = (double)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2021(ScexState state) {
@@ -497,9 +497,9 @@ internal static void ScexFn2021(ScexState state) {
   bool fplrn = fplr;
   fplr = la[lpx--];
   // Boolean step computing (not left) or right, which is 0 only for 1 0.
-  fplr = (bool)(!fplr | fplrn);
+  fplr = !fplr | fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2022(ScexState state) {
@@ -513,10 +513,10 @@ internal static void ScexFn2022(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(!fplr | fplrn);
+    fplr = !fplr | fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2031(ScexState state) {
@@ -563,9 +563,9 @@ internal static void ScexFn2033(ScexState state) {
   fplr = la[lpx--];
   // Equality on bits is XNOR; as a reduction it stays symmetric and associative, so the order of
   // steps does not change the result.
-  fplr = (bool)(fplr == fplrn);
+  fplr = fplr == fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2034(ScexState state) {
@@ -579,10 +579,10 @@ internal static void ScexFn2034(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(fplr == fplrn);
+    fplr = fplr == fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2035(ScexState state) {
@@ -597,7 +597,7 @@ internal static void ScexFn2035(ScexState state) {
   // Exact int equality; ints need no comparison tolerance.
   bool bfpl = (fplr == fplrn);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 /// <summary>
@@ -625,7 +625,7 @@ internal static void ScexFn2036(ScexState state) {
     ifpl = ToInt(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2037(ScexState state) {
@@ -643,7 +643,7 @@ internal static void ScexFn2037(ScexState state) {
   // tolerance.
   bool bfpl = qctcomp(fplr, fplrn, qct) == 0;
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2038(ScexState state) {
@@ -669,7 +669,7 @@ internal static void ScexFn2038(ScexState state) {
     dfpl = ToDouble(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2039(ScexState state) {
@@ -681,9 +681,9 @@ internal static void ScexFn2039(ScexState state) {
   bool fplrn = fplr;
   fplr = la[lpx--];
   // Not-equal on bits is XOR; as a reduction it gives the parity of the bits.
-  fplr = (bool)(fplr ^ fplrn);
+  fplr = fplr ^ fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2040(ScexState state) {
@@ -697,10 +697,10 @@ internal static void ScexFn2040(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(fplr ^ fplrn);
+    fplr = fplr ^ fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2041(ScexState state) {
@@ -714,7 +714,7 @@ internal static void ScexFn2041(ScexState state) {
   fplr = la[lpx--];
   bool bfpl = !(fplr == fplrn);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2042(ScexState state) {
@@ -738,7 +738,7 @@ internal static void ScexFn2042(ScexState state) {
     ifpl = ToInt(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2043(ScexState state) {
@@ -756,7 +756,7 @@ internal static void ScexFn2043(ScexState state) {
   // tolerance.
   bool bfpl = qctcomp(fplr, fplrn, qct) != 0;
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2044(ScexState state) {
@@ -780,7 +780,7 @@ internal static void ScexFn2044(ScexState state) {
     dfpl = ToDouble(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2045(ScexState state) {
@@ -792,9 +792,9 @@ internal static void ScexFn2045(ScexState state) {
   bool fplrn = fplr;
   fplr = la[lpx--];
   // Same (not left) and right step as ScexFn2003; the left operand is the deeper stack value.
-  fplr = (bool)(!fplr & fplrn);
+  fplr = !fplr & fplrn;
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2046(ScexState state) {
@@ -808,10 +808,10 @@ internal static void ScexFn2046(ScexState state) {
   do {
                   fplrn = fplr;
     fplr = la[lpx--];
-    fplr = (bool)(!fplr & fplrn);
+    fplr = !fplr & fplrn;
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)fplr;
+  za[zpx++] = fplr;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2047(ScexState state) {
@@ -826,7 +826,7 @@ internal static void ScexFn2047(ScexState state) {
   // Strict int less-than, with the deeper value as the left operand.
   bool bfpl = (fplr < fplrn);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2048(ScexState state) {
@@ -850,7 +850,7 @@ internal static void ScexFn2048(ScexState state) {
     ifpl = ToInt(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2049(ScexState state) {
@@ -868,7 +868,7 @@ internal static void ScexFn2049(ScexState state) {
   // tolerance, so near-equal values compare as not less.
   bool bfpl = qctcomp(fplr, fplrn, qct) < 0;
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 internal static void ScexFn2050(ScexState state) {
@@ -894,7 +894,7 @@ internal static void ScexFn2050(ScexState state) {
     dfpl = ToDouble(bfpl);
   } while (--pcount > 0);
 
-  za[zpx++] = (bool)bfpl;
+  za[zpx++] = bfpl;
   lfcs.px = lpx; zfcs.px = zpx;
 }
 }
