@@ -1,5 +1,5 @@
 //
-// ScexFns.cs
+// ScexFns.ByteAndNeOrEqNe.cs
 //
 // Primitive comparison inner loops for equal and nonequal, with and/or
 // reductions.

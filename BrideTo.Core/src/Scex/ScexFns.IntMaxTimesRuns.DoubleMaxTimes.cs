@@ -1,7 +1,7 @@
 //
 //     A P L * P L U S | | |   S U B S Y S T E M
 //
-//       ScexFnsUpdated.cs
+//       ScexFns.IntMaxTimesRuns.DoubleMaxTimes.cs
 //
 
 using System;
