@@ -30,7 +30,7 @@ public partial class ScexFns
         BoolArray rightBits = right.b;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         // fnCmpFlag aliases state.ipfnR, so each write reaches the state at once. It is raised
         // before every comparison and lowered after each OR step, so once a result bit is finished
         // it reads false.
@@ -53,14 +53,14 @@ public partial class ScexFns
                         // Neither this read nor the one inside the OR loop moves lpx, so every
                         // test in a row uses the same left item. lpx changes only by leftRowInc
                         // when the row ends.
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         // The right bit is widened to an int so the test is a whole-number
                         // comparison against the left item.
-                        rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                        rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do any primitive with result less than right item
-                        bool tp1090 = hsice < rsice;
+                        bool orResult = leftItem < rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         // This loop has no count guard, so it always runs at least once. A pcount0
@@ -69,19 +69,19 @@ public partial class ScexFns
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                             rpx += rightStep;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice < rsice;
+                            bool nextTest = leftItem < rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
                         // The bit is stored only after the whole OR group, and the interrupt check
                         // comes after the store, so an interrupt never leaves a half-combined bit.
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -125,7 +125,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         // Raised before each comparison and never lowered in this routine, so once any comparison
         // has run, state.ipfnR stays true, including after an interrupt return.
         ref bool fnCmpFlag = ref state.ipfnR;
@@ -140,16 +140,16 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         // Left, right and result all move back one item per result bit. inc1 is
                         // not read here, so only the column and row gaps shape the path.
                         lpx--;
-                        rsice = rightItems[rpx];//Current Right Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice < rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem < rightItem;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -186,7 +186,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -199,12 +199,12 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = rightItems[rpx];//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do any primitive with result less than right item
-                        bool tp1090 = hsice < rsice;
+                        bool orResult = leftItem < rightItem;
                         //Prepare to now do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         // Runs at least once whatever pcount0 holds, so a group always has two or
@@ -212,21 +212,21 @@ public partial class ScexFns
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
+                            bool lresult = orResult;
                             // lpx is not moved, so the same left item meets each further right
                             // item.
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = rightItems[rpx];//Current Right Item
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = rightItems[rpx];//Current Right Item
                             rpx--;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice < rsice;
+                            bool nextTest = leftItem < rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             // Lowered after each OR step, so a finished group leaves state.ipfnR
                             // false.
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -266,7 +266,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice;
+        int leftItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -279,16 +279,16 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         // Left moves back one item while right and result move forward by inc1 +
                         // 1, so the two sides traverse in opposite directions.
                         lpx--;
-                        int rsice = rightItems[rpx];//Current Right Item
+                        int rightItem = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice < rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem < rightItem;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -327,7 +327,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -340,28 +340,28 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = rightItems[rpx];//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do any primitive with result < right item
-                        bool tp1090 = hsice < rsice;
+                        bool orResult = leftItem < rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = rightItems[rpx];//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = rightItems[rpx];//Current Right Item
                             rpx += rightStep;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice < rsice;
+                            bool nextTest = leftItem < rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -400,7 +400,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -415,7 +415,7 @@ public partial class ScexFns
                     {
                         // The left whole number is converted so both sides reach qctcomp as
                         // doubles.
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         lpx--;
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx--;
@@ -423,8 +423,8 @@ public partial class ScexFns
                         // bit, and zero or above clears it.
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -463,7 +463,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -476,29 +476,29 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do any primitive with result less than right item
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         // Runs at least once, so each bit ORs two or more tolerant tests.
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                            bool lresult = orResult;
+                            leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                             rdbl = rightItems[rpx];//Current Right Item
                             rpx--;
                             fnCmpFlag = true;
-                            bool tp1097 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
+                            bool nextTest = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -539,7 +539,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -552,14 +552,14 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         lpx--;
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -600,7 +600,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -613,28 +613,28 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do any primitive with result less than right item
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                            bool lresult = orResult;
+                            leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                             rdbl = rightItems[rpx];//Current Right Item
                             rpx += rightStep;
                             fnCmpFlag = true;
-                            bool tp1097 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) < 0;
+                            bool nextTest = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) < 0;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -671,7 +671,7 @@ public partial class ScexFns
         BoolArray rightBits = right.b;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -684,15 +684,15 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         lpx--;
                         // Widened so the greater-than runs as an int comparison.
-                        rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                        rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice > rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem > rightItem;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -729,7 +729,7 @@ public partial class ScexFns
         BoolArray rightBits = right.b;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -742,29 +742,29 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do any primitive with result greater than right item
-                        bool tp1090 = hsice > rsice;
+                        bool orResult = leftItem > rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         // Runs at least once, so each bit ORs two or more tests.
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                             rpx--;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice > rsice;
+                            bool nextTest = leftItem > rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -803,7 +803,7 @@ public partial class ScexFns
         BoolArray rightBits = right.b;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice;
+        int leftItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -816,14 +816,14 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         lpx--;
-                        int rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                        int rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice > rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem > rightItem;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -862,7 +862,7 @@ public partial class ScexFns
         BoolArray rightBits = right.b;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -875,28 +875,28 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do any primitive with result greater than right item
-                        bool tp1090 = hsice > rsice;
+                        bool orResult = leftItem > rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = Prim.ToInt(rightBits[rpx]);//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = Prim.ToInt(rightBits[rpx]);//Current Right Item
                             rpx += rightStep;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice > rsice;
+                            bool nextTest = leftItem > rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -933,7 +933,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice;
+        int leftItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -946,14 +946,14 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         lpx--;
-                        int rsice = rightItems[rpx];//Current Right Item
+                        int rightItem = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice > rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem > rightItem;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -990,7 +990,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -1003,28 +1003,28 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = rightItems[rpx];//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do any primitive with result greater than right item
-                        bool tp1090 = hsice > rsice;
+                        bool orResult = leftItem > rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = rightItems[rpx];//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = rightItems[rpx];//Current Right Item
                             rpx--;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice > rsice;
+                            bool nextTest = leftItem > rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -1063,7 +1063,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -1076,14 +1076,14 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
+                        leftItem = leftItems[lpx];//Current Left Item
                         lpx--;
-                        rsice = rightItems[rpx];//Current Right Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = hsice > rsice;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = leftItem > rightItem;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -1122,7 +1122,7 @@ public partial class ScexFns
         int[] rightItems = right.i;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        int hsice, rsice;
+        int leftItem, rightItem;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -1135,28 +1135,28 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsice = leftItems[lpx];//Current Left Item
-                        rsice = rightItems[rpx];//Current Right Item
+                        leftItem = leftItems[lpx];//Current Left Item
+                        rightItem = rightItems[rpx];//Current Right Item
                         rpx += rightStep;
                         fnCmpFlag = true;
                         //Do any primitive with result greater than right item
-                        bool tp1090 = hsice > rsice;
+                        bool orResult = leftItem > rightItem;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsice = leftItems[lpx];//Current Left Item
-                            rsice = rightItems[rpx];//Current Right Item
+                            bool lresult = orResult;
+                            leftItem = leftItems[lpx];//Current Left Item
+                            rightItem = rightItems[rpx];//Current Right Item
                             rpx += rightStep;
                             fnCmpFlag = true;
-                            bool tp1097 = hsice > rsice;
+                            bool nextTest = leftItem > rightItem;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx += resultStep;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -1195,7 +1195,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -1208,7 +1208,7 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         lpx--;
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx--;
@@ -1216,8 +1216,8 @@ public partial class ScexFns
                         // bit, and zero or below clears it.
                         fnCmpFlag = true;
                         //Do the one primitive operation that evaluates to a boolean
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) > 0;
-                        resultBits[zpx] = tp1090;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) > 0;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
@@ -1256,7 +1256,7 @@ public partial class ScexFns
         double[] rightItems = right.d;
         BoolArray resultBits = result.b;
         int icntx, icnty, icntz;
-        double hsicd, rdbl;
+        double leftDouble, rdbl;
         ref bool fnCmpFlag = ref state.ipfnR;
         icnty = state.pcount2;
         if (icnty > 0)
@@ -1269,29 +1269,29 @@ public partial class ScexFns
                 {
                     do
                     {
-                        hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                        leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                         rdbl = rightItems[rpx];//Current Right Item
                         rpx--;
                         fnCmpFlag = true;
                         //Do any primitive with result greater than right item
-                        bool tp1090 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) > 0;
+                        bool orResult = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) > 0;
                         //Prepare to do 2nd or more Or operations '|'
                         icntx = state.pcount0;
                         // Runs at least once, so each bit ORs two or more tolerant tests.
                         do
                         {
                             //This repeats the or operation
-                            bool lresult = tp1090;
-                            hsicd = Prim.ToDouble(leftItems[lpx]);//Current Left Item
+                            bool lresult = orResult;
+                            leftDouble = Prim.ToDouble(leftItems[lpx]);//Current Left Item
                             rdbl = rightItems[rpx];//Current Right Item
                             rpx--;
                             fnCmpFlag = true;
-                            bool tp1097 = BrideTo.Data.Num.qctcomp(hsicd, rdbl, CT) > 0;
+                            bool nextTest = BrideTo.Data.Num.qctcomp(leftDouble, rdbl, CT) > 0;
                             //Evaluate preceding or operation
-                            tp1090 = tp1097 | lresult;
+                            orResult = nextTest | lresult;
                             fnCmpFlag = false;
                         } while (--icntx > 0);
-                        resultBits[zpx] = tp1090;
+                        resultBits[zpx] = orResult;
                         zpx--;
                         //Process Interrupts
                         if (apl.DATTN()) return;
