@@ -21,16 +21,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            // gt1 aliases state.ipfnR, so each assignment to it is written straight into the
+            // ipfnR aliases state.ipfnR, so each assignment to it is written straight into the
             // shared state, not into a local.
-            var lv = 0; var rv = 0; ref var gt1 = ref state.ipfnR;
+            var lv = 0; var rv = 0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // Prim.ToInt lifts the boolean to an integer so the comparison is numeric. It
                     // is done before the left index moves, so it reads the current element.
-                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; rpx += rinc1; gt1 = true; zb[zpx] = lv > rv; zpx += zinc1;
+                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; rpx += rinc1; ipfnR = true; zb[zpx] = lv > rv; zpx += zinc1;
                     // When DATTN reports an interrupt, the method returns before the px fields are
                     // stored back. The cursors then keep the values they had on entry, and this
                     // row's inc2 step is never applied.
@@ -56,14 +56,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            var g1 = false; var v1 = 0; var v2 = false; var v3 = 0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var g1 = false; var v1 = 0; var v2 = false; var v3 = 0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // The first comparison of the run is taken here, so the inner loop always has
                     // a previous value to AND with.
-                    v1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; gt1 = true; v2 = v1 > v3;
+                    v1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; ipfnR = true; v2 = v1 > v3;
                     // The break comes after the decrement, so the body runs max(pcount0, 1) times.
                     // A pcount0 of 3 reads 4 right elements and ANDs 4 results. A pcount0 of 0 or
                     // less still reads 2.
@@ -71,10 +71,10 @@ namespace BrideTo.Scex
                     {
                         // gs1 keeps the running AND from before this element, so v2 can be reused
                         // for the new comparison.
-                        gs1 = v2; v1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; gt1 = true; v2 = v1 > v3; g1 = v2;
-                        // gt1 is set to false once a result has been folded in. It is set back to
+                        gs1 = v2; v1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; ipfnR = true; v2 = v1 > v3; g1 = v2;
+                        // ipfnR is set to false once a result has been folded in. It is set back to
                         // true just before each new comparison.
-                        v2 = gs1; gt1 = false; v2 = v2 & g1; --p0; if (p0 <= 0) break;
+                        v2 = gs1; ipfnR = false; v2 = v2 & g1; --p0; if (p0 <= 0) break;
                     }
                     // Exactly one result is stored per run, after the whole run has been folded.
                     zb[zpx] = v2; zpx += zinc1;
@@ -98,14 +98,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv = 0.0; var rv = 0.0; ref var gt1 = ref state.ipfnR;
+            var lv = 0.0; var rv = 0.0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // A positive qctcomp means lv is greater than rv beyond the tolerance. Values
                     // equal within QuadCT give false.
-                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; --rpx; gt1 = true; zb[zpx] = Num.qctcomp(lv, rv, qct) > 0; --zpx;
+                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; --rpx; ipfnR = true; zb[zpx] = Num.qctcomp(lv, rv, qct) > 0; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -124,18 +124,18 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) > 0;
+                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) > 0;
                     // This loop runs max(pcount0, 1) times, as in the integer reduce, so each run
                     // covers at least two right elements.
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) > 0; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) > 0; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -156,12 +156,12 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv = 0.0; var rv = 0.0; ref var gt1 = ref state.ipfnR;
+            var lv = 0.0; var rv = 0.0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; rpx += rinc1; gt1 = true; zb[zpx] = Num.qctcomp(lv, rv, qct) > 0; zpx += zinc1;
+                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; rpx += rinc1; ipfnR = true; zb[zpx] = Num.qctcomp(lv, rv, qct) > 0; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -180,16 +180,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) > 0;
+                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) > 0;
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) > 0; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) > 0; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -210,14 +210,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rb = rfcs.b; var zb = zfcs.b;
-            var lv = false; var rv = false; ref var gt1 = ref state.ipfnR;
+            var lv = false; var rv = false; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // !lv | rv is left-implies-right. Both operands are always evaluated, because
                     // | on bool does not short-circuit.
-                    lv = lb[lpx]; --lpx; rv = rb[rpx]; --rpx; gt1 = true; zb[zpx] = !lv | rv; --zpx;
+                    lv = lb[lpx]; --lpx; rv = rb[rpx]; --rpx; ipfnR = true; zb[zpx] = !lv | rv; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -236,18 +236,18 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rb = rfcs.b; var zb = zfcs.b;
-            var lv1 = false; var rv1 = false; var v2 = false; var v3 = false; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = false; var rv1 = false; var v2 = false; var v3 = false; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = lb[lpx]; rv1 = rb[rpx]; --rpx; gt1 = true; v2 = !lv1 | rv1;
+                    lv1 = lb[lpx]; rv1 = rb[rpx]; --rpx; ipfnR = true; v2 = !lv1 | rv1;
                     for (var p0 = state.pcount0;;)
                     {
                         // v3 holds the new implication result while v2 is restored from gs1 for
                         // the AND.
-                        gs1 = v2; lv1 = lb[lpx]; rv1 = rb[rpx]; --rpx; gt1 = true; v2 = !lv1 | rv1; v3 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & v3; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = lb[lpx]; rv1 = rb[rpx]; --rpx; ipfnR = true; v2 = !lv1 | rv1; v3 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & v3; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -268,12 +268,12 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rb = rfcs.b; var zb = zfcs.b;
-            var lv = false; var rv = false; ref var gt1 = ref state.ipfnR;
+            var lv = false; var rv = false; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv = lb[lpx]; --lpx; rv = rb[rpx]; rpx += rinc1; gt1 = true; zb[zpx] = !lv | rv; zpx += zinc1;
+                    lv = lb[lpx]; --lpx; rv = rb[rpx]; rpx += rinc1; ipfnR = true; zb[zpx] = !lv | rv; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -292,16 +292,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rb = rfcs.b; var zb = zfcs.b;
-            var lv1 = false; var rv1 = false; var v2 = false; var v3 = false; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = false; var rv1 = false; var v2 = false; var v3 = false; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = lb[lpx]; rv1 = rb[rpx]; rpx += rinc1; gt1 = true; v2 = !lv1 | rv1;
+                    lv1 = lb[lpx]; rv1 = rb[rpx]; rpx += rinc1; ipfnR = true; v2 = !lv1 | rv1;
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = lb[lpx]; rv1 = rb[rpx]; rpx += rinc1; gt1 = true; v2 = !lv1 | rv1; v3 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & v3; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = lb[lpx]; rv1 = rb[rpx]; rpx += rinc1; ipfnR = true; v2 = !lv1 | rv1; v3 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & v3; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -322,14 +322,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            var lv = 0; var rv = 0; ref var gt1 = ref state.ipfnR;
+            var lv = 0; var rv = 0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // The comparison is exact integer comparison, with no tolerance, unlike the
                     // double variants.
-                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; --rpx; gt1 = true; zb[zpx] = lv <= rv; --zpx;
+                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; --rpx; ipfnR = true; zb[zpx] = lv <= rv; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -347,18 +347,18 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            var lv1 = 0; var rv1 = false; var v2 = false; var v3 = 0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0; var rv1 = false; var v2 = false; var v3 = 0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; --rpx; gt1 = true; v2 = lv1 <= v3;
+                    lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; --rpx; ipfnR = true; v2 = lv1 <= v3;
                     for (var p0 = state.pcount0;;)
                     {
                         // rv1 is used here as a scratch copy of the new comparison, not as a
                         // right-hand value.
-                        gs1 = v2; lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; --rpx; gt1 = true; v2 = lv1 <= v3; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; --rpx; ipfnR = true; v2 = lv1 <= v3; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -379,12 +379,12 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            var lv = 0; var rv = 0; ref var gt1 = ref state.ipfnR;
+            var lv = 0; var rv = 0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; rpx += rinc1; gt1 = true; zb[zpx] = lv <= rv; zpx += zinc1;
+                    lv = Prim.ToInt(lb[lpx]); --lpx; rv = ri[rpx]; rpx += rinc1; ipfnR = true; zb[zpx] = lv <= rv; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -403,16 +403,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var ri = rfcs.i; var zb = zfcs.b;
-            var lv1 = 0; var rv1 = false; var v2 = false; var v3 = 0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0; var rv1 = false; var v2 = false; var v3 = 0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; gt1 = true; v2 = lv1 <= v3;
+                    lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; ipfnR = true; v2 = lv1 <= v3;
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; gt1 = true; v2 = lv1 <= v3; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToInt(lb[lpx]); v3 = ri[rpx]; rpx += rinc1; ipfnR = true; v2 = lv1 <= v3; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -433,14 +433,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv = 0.0; var rv = 0.0; ref var gt1 = ref state.ipfnR;
+            var lv = 0.0; var rv = 0.0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // A qctcomp result of zero or less covers both tolerant equality and
                     // less-than.
-                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; --rpx; gt1 = true; zb[zpx] = Num.qctcomp(lv, rv, qct) <= 0; --zpx;
+                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; --rpx; ipfnR = true; zb[zpx] = Num.qctcomp(lv, rv, qct) <= 0; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -458,16 +458,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0;
+                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0;
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; --rpx; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -488,12 +488,12 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv = 0.0; var rv = 0.0; ref var gt1 = ref state.ipfnR;
+            var lv = 0.0; var rv = 0.0; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; rpx += rinc1; gt1 = true; zb[zpx] = Num.qctcomp(lv, rv, qct) <= 0; zpx += zinc1;
+                    lv = Prim.ToDouble(lb[lpx]); --lpx; rv = rdd[rpx]; rpx += rinc1; ipfnR = true; zb[zpx] = Num.qctcomp(lv, rv, qct) <= 0; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;
@@ -512,16 +512,16 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rdd = rfcs.d; var zb = zfcs.b;
-            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var gt1 = ref state.ipfnR; var gs1 = false;
+            var lv1 = 0.0; var rv1 = false; var v2 = false; var v3 = 0.0; ref var ipfnR = ref state.ipfnR; var gs1 = false;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
-                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0;
+                    lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0;
                     for (var p0 = state.pcount0;;)
                     {
-                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; gt1 = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0; rv1 = v2;
-                        v2 = gs1; gt1 = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
+                        gs1 = v2; lv1 = Prim.ToDouble(lb[lpx]); v3 = rdd[rpx]; rpx += rinc1; ipfnR = true; v2 = Num.qctcomp(lv1, v3, qct) <= 0; rv1 = v2;
+                        v2 = gs1; ipfnR = false; v2 = v2 & rv1; --p0; if (p0 <= 0) break;
                     }
                     zb[zpx] = v2; zpx += zinc1;
                     if (apl.DATTN()) return; rpx += rinc2;
@@ -542,14 +542,14 @@ namespace BrideTo.Scex
             var rinc2 = rfcs.inc2; var zinc2 = zfcs.inc2;
             var linc3 = lfcs.inc3; var rinc3 = rfcs.inc3;
             var lb = lfcs.b; var rb = rfcs.b; var zb = zfcs.b;
-            var lv = false; var rv = false; ref var gt1 = ref state.ipfnR;
+            var lv = false; var rv = false; ref var ipfnR = ref state.ipfnR;
             for (var p2 = state.pcount2; p2 > 0; p2--)
             {
                 for (var p1 = state.pcount1; p1 > 0; p1--)
                 {
                     // All three indices step down by one per element, and only the right also
                     // takes inc2 after each element.
-                    lv = lb[lpx]; --lpx; rv = rb[rpx]; --rpx; gt1 = true; zb[zpx] = lv | !rv; --zpx;
+                    lv = lb[lpx]; --lpx; rv = rb[rpx]; --rpx; ipfnR = true; zb[zpx] = lv | !rv; --zpx;
                     if (apl.DATTN()) return; rpx += rinc2;
                 }
                 lpx += linc3; rpx += rinc3; zpx += zinc2;

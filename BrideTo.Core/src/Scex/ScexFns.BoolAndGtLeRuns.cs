@@ -28,10 +28,10 @@ internal static void ScexFn438(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        // e is a ref into state, so each write to it shows through state.ipfnR while the loops
+        // ipfnR is a ref into state, so each write to it shows through state.ipfnR while the loops
         // run. It is true during a comparison and false during the AND that folds the comparison
         // into the running result.
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -42,7 +42,7 @@ internal static void ScexFn438(ScexState state)
                 // when pcount0 is 0 or negative.
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 bool l = l1 & !r1;
                 bool r;
                 var k = state.pcount0;
@@ -56,11 +56,11 @@ internal static void ScexFn438(ScexState state)
                     r = l;
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = l1 & !r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -105,14 +105,14 @@ internal static void ScexFn439(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = l1 & !r1;
                 bool r;
                 var k = state.pcount0;
@@ -121,11 +121,11 @@ internal static void ScexFn439(ScexState state)
                     r = l;
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = l1 & !r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -165,7 +165,7 @@ internal static void ScexFn440(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -173,7 +173,7 @@ internal static void ScexFn440(ScexState state)
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr];
                 pxr += incr1;
-                e = true;
+                ipfnR = true;
                 bool l = l1 & !r1;
                 bool r;
                 var k = state.pcount0;
@@ -183,11 +183,11 @@ internal static void ScexFn440(ScexState state)
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr];
                     pxr += incr1;
-                    e = true;
+                    ipfnR = true;
                     l = l1 & !r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 // The result cell is written and then moved forward by incz1, instead of stepping
@@ -227,14 +227,14 @@ internal static void ScexFn441(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 bool l = l1 > r1;
                 bool r;
                 var k = state.pcount0;
@@ -243,11 +243,11 @@ internal static void ScexFn441(ScexState state)
                     r = l;
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = l1 > r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -283,14 +283,14 @@ internal static void ScexFn442(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = l1 > r1;
                 bool r;
                 var k = state.pcount0;
@@ -299,11 +299,11 @@ internal static void ScexFn442(ScexState state)
                     r = l;
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = l1 > r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -341,7 +341,7 @@ internal static void ScexFn443(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -349,7 +349,7 @@ internal static void ScexFn443(ScexState state)
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr];
                 pxr += incr1;
-                e = true;
+                ipfnR = true;
                 bool l = l1 > r1;
                 bool r;
                 var k = state.pcount0;
@@ -359,11 +359,11 @@ internal static void ScexFn443(ScexState state)
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr];
                     pxr += incr1;
-                    e = true;
+                    ipfnR = true;
                     l = l1 > r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz] = l;
@@ -397,14 +397,14 @@ internal static void ScexFn444(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.d;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToDouble(ptl[pxl--]);
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 // Only a positive qctcomp result counts as greater. Zero and negative results give
                 // false.
                 bool l = qctcomp(l1, r1, qct) > 0;
@@ -415,11 +415,11 @@ internal static void ScexFn444(ScexState state)
                     r = l;
                     l1 = ToDouble(ptl[pxl--]);
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = qctcomp(l1, r1, qct) > 0;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -455,14 +455,14 @@ internal static void ScexFn445(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.d;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToDouble(ptl[pxl--]);
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = qctcomp(l1, r1, qct) > 0;
                 bool r;
                 var k = state.pcount0;
@@ -471,11 +471,11 @@ internal static void ScexFn445(ScexState state)
                     r = l;
                     l1 = ToDouble(ptl[pxl--]);
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = qctcomp(l1, r1, qct) > 0;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -514,7 +514,7 @@ internal static void ScexFn446(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.d;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -522,7 +522,7 @@ internal static void ScexFn446(ScexState state)
                 var l1 = ToDouble(ptl[pxl--]);
                 var r1 = ptr[pxr];
                 pxr += incr1;
-                e = true;
+                ipfnR = true;
                 bool l = qctcomp(l1, r1, qct) > 0;
                 bool r;
                 var k = state.pcount0;
@@ -532,11 +532,11 @@ internal static void ScexFn446(ScexState state)
                     l1 = ToDouble(ptl[pxl--]);
                     r1 = ptr[pxr];
                     pxr += incr1;
-                    e = true;
+                    ipfnR = true;
                     l = qctcomp(l1, r1, qct) > 0;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz] = l;
@@ -575,14 +575,14 @@ internal static void ScexFn447(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 bool l = !l1 | r1;
                 bool r;
                 var k = state.pcount0;
@@ -591,11 +591,11 @@ internal static void ScexFn447(ScexState state)
                     r = l;
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = !l1 | r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -630,14 +630,14 @@ internal static void ScexFn448(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = !l1 | r1;
                 bool r;
                 var k = state.pcount0;
@@ -646,11 +646,11 @@ internal static void ScexFn448(ScexState state)
                     r = l;
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = !l1 | r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -688,7 +688,7 @@ internal static void ScexFn449(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.b;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -696,7 +696,7 @@ internal static void ScexFn449(ScexState state)
                 var l1 = ptl[pxl--];
                 var r1 = ptr[pxr];
                 pxr += incr1;
-                e = true;
+                ipfnR = true;
                 bool l = !l1 | r1;
                 bool r;
                 var k = state.pcount0;
@@ -706,11 +706,11 @@ internal static void ScexFn449(ScexState state)
                     l1 = ptl[pxl--];
                     r1 = ptr[pxr];
                     pxr += incr1;
-                    e = true;
+                    ipfnR = true;
                     l = !l1 | r1;
                     l1 = l;
                     r1 = r;
-                    e = false;
+                    ipfnR = false;
                     l = l1 & r1;
                 } while (--k > 0);
                 ptz[pxz] = l;
@@ -747,14 +747,14 @@ internal static void ScexFn450(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 bool l = l1 <= r1;
                 bool r;
                 var k = state.pcount0;
@@ -763,11 +763,11 @@ internal static void ScexFn450(ScexState state)
                     r = l;
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = l1 <= r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -802,14 +802,14 @@ internal static void ScexFn451(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = l1 <= r1;
                 bool r;
                 var k = state.pcount0;
@@ -818,11 +818,11 @@ internal static void ScexFn451(ScexState state)
                     r = l;
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = l1 <= r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -860,7 +860,7 @@ internal static void ScexFn452(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.i;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
@@ -868,7 +868,7 @@ internal static void ScexFn452(ScexState state)
                 var l1 = ToInt(ptl[pxl--]);
                 var r1 = ptr[pxr];
                 pxr += incr1;
-                e = true;
+                ipfnR = true;
                 bool l = l1 <= r1;
                 bool r;
                 var k = state.pcount0;
@@ -878,11 +878,11 @@ internal static void ScexFn452(ScexState state)
                     l1 = ToInt(ptl[pxl--]);
                     r1 = ptr[pxr];
                     pxr += incr1;
-                    e = true;
+                    ipfnR = true;
                     l = l1 <= r1;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz] = l;
@@ -920,14 +920,14 @@ internal static void ScexFn453(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.d;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToDouble(ptl[pxl--]);
                 var r1 = ptr[pxr];
-                e = true;
+                ipfnR = true;
                 // A zero qctcomp result counts as true here, unlike the strict test in ScexFn444.
                 bool l = qctcomp(l1, r1, qct) <= 0;
                 bool r;
@@ -937,11 +937,11 @@ internal static void ScexFn453(ScexState state)
                     r = l;
                     l1 = ToDouble(ptl[pxl--]);
                     r1 = ptr[pxr];
-                    e = true;
+                    ipfnR = true;
                     l = qctcomp(l1, r1, qct) <= 0;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;
@@ -977,14 +977,14 @@ internal static void ScexFn454(ScexState state)
         var ptl = lfcs.b;
         var ptr = rfcs.d;
         var ptz = zfcs.b;
-        ref var e = ref state.ipfnR;
+        ref var ipfnR = ref state.ipfnR;
         for (var j = state.pcount2; j > 0; j--)
         {
             for (var i = state.pcount1; i > 0; i--)
             {
                 var l1 = ToDouble(ptl[pxl--]);
                 var r1 = ptr[pxr--];
-                e = true;
+                ipfnR = true;
                 bool l = qctcomp(l1, r1, qct) <= 0;
                 bool r;
                 var k = state.pcount0;
@@ -993,11 +993,11 @@ internal static void ScexFn454(ScexState state)
                     r = l;
                     l1 = ToDouble(ptl[pxl--]);
                     r1 = ptr[pxr--];
-                    e = true;
+                    ipfnR = true;
                     l = qctcomp(l1, r1, qct) <= 0;
                     var lb = l;
                     var rb = r;
-                    e = false;
+                    ipfnR = false;
                     l = lb & rb;
                 } while (--k > 0);
                 ptz[pxz--] = l;

@@ -42,7 +42,7 @@ namespace BrideTo.Scex
             // This is a ref, so every write lands in state.ipfnR at once. It is set before each
             // fetch and cleared after the fold, so it is false whenever a row result is stored and
             // the interrupt is checked.
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             // A zero or negative plane count skips all work, and the cursors are written back
             // unchanged.
@@ -61,7 +61,7 @@ namespace BrideTo.Scex
                             ld = ToDouble(lb[lpx]);
                             rd2 = rd[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (qctcomp(ld, rd2, ct)) != 0;
                             var pc0 = state.pcount0;
                             // This is a do-while, so the body runs before the count is tested. A
@@ -74,12 +74,12 @@ namespace BrideTo.Scex
                                 ld = ToDouble(lb[lpx]);
                                 rd2 = rd[rpx];
                                 rpx += rinc1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (qctcomp(ld, rd2, ct)) != 0;
                                 z = rt;
                                 lz = p1;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 // This is a running and: lz holds the result so far and p0 holds
                                 // the newest comparison. Comparisons 1,1,0,1 give 0. Once a row
                                 // turns false it stays false, but the rest of the run is still
@@ -133,7 +133,7 @@ namespace BrideTo.Scex
             var rb = rfcs.b;
             var zb = zfcs.b;
             bool z, lz, rz;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -150,7 +150,7 @@ namespace BrideTo.Scex
                             rpx -= 1;
                             // This is set before each element and never cleared in this kernel, so
                             // it stays true once the first element is read.
-                            redo = true;
+                            ipfnR = true;
                             z = (!lz & rz);
                             zb[zpx] = z;
                             zpx -= 1;
@@ -196,7 +196,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             bool z, lz, rz;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -210,7 +210,7 @@ namespace BrideTo.Scex
                             lz = lb[lpx];
                             rz = rb[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = !lz & rz;
                             var pc0 = state.pcount0;
                             // The body always runs at least once, so each row consumes pcount0
@@ -221,12 +221,12 @@ namespace BrideTo.Scex
                                 lz = lb[lpx];
                                 rz = rb[rpx];
                                 rpx -= 1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = !lz & rz;
                                 z = rt;
                                 p0 = z;
                                 lz = p1;
-                                redo = false;
+                                ipfnR = false;
                                 // p1 holds the result so far. A row is true only if left is clear
                                 // and every right element in the row is set.
                                 z = p0 & lz;
@@ -271,7 +271,7 @@ namespace BrideTo.Scex
             var rb = rfcs.b;
             var zb = zfcs.b;
             bool z, lz, rz;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -288,7 +288,7 @@ namespace BrideTo.Scex
                             // The right stride is independent of the left step. An inc1 of 1 reads
                             // every second right element.
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (!lz & rz);
                             zb[zpx] = z;
                             zpx += zinc1;
@@ -331,7 +331,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             bool z, lz, rz;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -345,7 +345,7 @@ namespace BrideTo.Scex
                             lz = lb[lpx];
                             rz = rb[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = !lz & rz;
                             var pc0 = state.pcount0;
                             // The body always runs once, so a row reads pcount0 plus one right
@@ -356,12 +356,12 @@ namespace BrideTo.Scex
                                 lz = lb[lpx];
                                 rz = rb[rpx];
                                 rpx += rinc1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = !lz & rz;
                                 z = rt;
                                 p0 = z;
                                 lz = p1;
-                                redo = false;
+                                ipfnR = false;
                                 // The row is true only when every comparison in it is true.
                                 z = p0 & lz;
                             } while (--pc0 > 0);
@@ -404,7 +404,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             int li, ri2;
             bool z;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -419,7 +419,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             ri2 = ri[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li < ri2);
                             zb[zpx] = z;
                             zpx -= 1;
@@ -463,7 +463,7 @@ namespace BrideTo.Scex
             bool z;
             int li, ri2;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -477,7 +477,7 @@ namespace BrideTo.Scex
                             li = ToInt(lb[lpx]);
                             ri2 = ri[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li < ri2);
                             // The body always runs once, so each row reads pcount0 plus one right
                             // elements.
@@ -488,11 +488,11 @@ namespace BrideTo.Scex
                                 li = ToInt(lb[lpx]);
                                 ri2 = ri[rpx];
                                 rpx -= 1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (li < ri2);
                                 z = rt;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 z = p0 & p1;
                             } while (--pc0 > 0);
                             zb[zpx] = z;
@@ -536,7 +536,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             int li, ri2;
             bool z;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -551,7 +551,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             ri2 = ri[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li < ri2);
                             zb[zpx] = z;
                             zpx += zinc1;
@@ -595,7 +595,7 @@ namespace BrideTo.Scex
             bool z;
             int li, ri2;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -609,7 +609,7 @@ namespace BrideTo.Scex
                             li = ToInt(lb[lpx]);
                             ri2 = ri[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li < ri2);
                             var pc0 = state.pcount0;
                             do
@@ -618,11 +618,11 @@ namespace BrideTo.Scex
                                 li = ToInt(lb[lpx]);
                                 ri2 = ri[rpx];
                                 rpx += rinc1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (li < ri2);
                                 z = rt;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 // p1 holds the result so far. A single false comparison makes the
                                 // row false.
                                 z = p0 & p1;
@@ -667,7 +667,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             double ld, rd2;
             bool z;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -682,7 +682,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             rd2 = rd[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (qctcomp(ld, rd2, ct)) < 0;
                             zb[zpx] = z;
                             zpx -= 1;
@@ -724,7 +724,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             bool z, lz, p1, p0;
             double ld, rd2;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -738,7 +738,7 @@ namespace BrideTo.Scex
                             ld = ToDouble(lb[lpx]);
                             rd2 = rd[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (qctcomp(ld, rd2, ct)) < 0;
                             // The body always runs once, so each row consumes pcount0 plus one
                             // right elements.
@@ -749,12 +749,12 @@ namespace BrideTo.Scex
                                 ld = ToDouble(lb[lpx]);
                                 rd2 = rd[rpx];
                                 rpx -= 1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (qctcomp(ld, rd2, ct)) < 0;
                                 z = rt;
                                 lz = p1;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 z = lz & p0;
                             } while (--pc0 > 0);
                             zb[zpx] = z;
@@ -798,7 +798,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             double ld, rd2;
             bool z;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -813,7 +813,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             rd2 = rd[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (qctcomp(ld, rd2, ct)) < 0;
                             zb[zpx] = z;
                             zpx += zinc1;
@@ -857,7 +857,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             double ld, rd2;
             bool z, lz, p0, p1;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -871,7 +871,7 @@ namespace BrideTo.Scex
                             ld = ToDouble(lb[lpx]);
                             rd2 = rd[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (qctcomp(ld, rd2, ct)) < 0;
                             // The body always runs once, so a row reads pcount0 plus one right
                             // elements spaced rinc1 apart.
@@ -882,12 +882,12 @@ namespace BrideTo.Scex
                                 ld = ToDouble(lb[lpx]);
                                 rd2 = rd[rpx];
                                 rpx += rinc1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (qctcomp(ld, rd2, ct)) < 0;
                                 z = rt;
                                 lz = p1;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 z = lz & p0;
                             } while (--pc0 > 0);
                             zb[zpx] = z;
@@ -928,7 +928,7 @@ namespace BrideTo.Scex
             var rb = rfcs.b;
             var zb = zfcs.b;
             bool z, lz, rz;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -943,7 +943,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             rz = rb[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (lz & !rz);
                             zb[zpx] = z;
                             zpx -= 1;
@@ -986,7 +986,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             bool z, lz, rz;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -1000,7 +1000,7 @@ namespace BrideTo.Scex
                             lz = lb[lpx];
                             rz = rb[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (lz & !rz);
                             // The body always runs once, so each row reads pcount0 plus one right
                             // elements.
@@ -1011,12 +1011,12 @@ namespace BrideTo.Scex
                                 lz = lb[lpx];
                                 rz = rb[rpx];
                                 rpx -= 1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (lz & !rz);
                                 z = rt;
                                 p0 = z;
                                 lz = p1;
-                                redo = false;
+                                ipfnR = false;
                                 z = p0 & lz;
                             } while (--pc0 > 0);
                             zb[zpx] = z;
@@ -1059,7 +1059,7 @@ namespace BrideTo.Scex
             var rb = rfcs.b;
             var zb = zfcs.b;
             bool z, lz, rz;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -1074,7 +1074,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             rz = rb[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (lz & !rz);
                             zb[zpx] = z;
                             zpx += zinc1;
@@ -1117,7 +1117,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             bool z, lz, rz;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -1131,7 +1131,7 @@ namespace BrideTo.Scex
                             lz = lb[lpx];
                             rz = rb[rpx];
                             rpx += rinc1;
-                            redo = true;
+                            ipfnR = true;
                             z = (lz & !rz);
                             // The body always runs once, so a row reads pcount0 plus one right
                             // elements spaced rinc1 apart.
@@ -1142,12 +1142,12 @@ namespace BrideTo.Scex
                                 lz = lb[lpx];
                                 rz = rb[rpx];
                                 rpx += rinc1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (lz & !rz);
                                 z = rt;
                                 p0 = z;
                                 lz = p1;
-                                redo = false;
+                                ipfnR = false;
                                 z = p0 & lz;
                             } while (--pc0 > 0);
                             zb[zpx] = z;
@@ -1189,7 +1189,7 @@ namespace BrideTo.Scex
             var zb = zfcs.b;
             int li, ri2;
             bool z;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -1204,7 +1204,7 @@ namespace BrideTo.Scex
                             lpx -= 1;
                             ri2 = ri[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li > ri2);
                             zb[zpx] = z;
                             zpx -= 1;
@@ -1246,7 +1246,7 @@ namespace BrideTo.Scex
             bool z;
             int li, ri2;
             bool p1, p0;
-            ref var redo = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             var pc2 = state.pcount2;
             if (pc2 > 0)
             {
@@ -1260,7 +1260,7 @@ namespace BrideTo.Scex
                             li = ToInt(lb[lpx]);
                             ri2 = ri[rpx];
                             rpx -= 1;
-                            redo = true;
+                            ipfnR = true;
                             z = (li > ri2);
                             // The body always runs once, so each row consumes pcount0 plus one
                             // right elements.
@@ -1271,11 +1271,11 @@ namespace BrideTo.Scex
                                 li = ToInt(lb[lpx]);
                                 ri2 = ri[rpx];
                                 rpx -= 1;
-                                redo = true;
+                                ipfnR = true;
                                 var rt = (li > ri2);
                                 z = rt;
                                 p0 = z;
-                                redo = false;
+                                ipfnR = false;
                                 z = p0 & p1;
                             } while (--pc0 > 0);
                             zb[zpx] = z;

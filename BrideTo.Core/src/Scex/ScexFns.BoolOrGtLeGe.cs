@@ -44,7 +44,7 @@ public partial class ScexFns
         int pc1, pc2;
         // ipfnR is aliased by reference so that each assignment inside the loop goes straight to
         // the state.
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         // A pcount2 or pcount1 of zero or less skips the loops entirely, and the pointers are
         // written back unchanged.
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
@@ -55,7 +55,7 @@ public partial class ScexFns
                 lp--;
                 rv = rd[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 // Comparison goes through ⎕CT, so a left 1 against a right of 1 minus a tiny
                 // amount counts as equal and gives 0, not 1.
                 lz = Num.qctcomp(lv, rv, ct) > 0;
@@ -105,7 +105,7 @@ public partial class ScexFns
         double lv, rv;
         bool lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -115,7 +115,7 @@ public partial class ScexFns
                 lv = Prim.ToDouble(lb[lp]);
                 rv = rd[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = Num.qctcomp(lv, rv, ct) > 0;
                 // The fold runs pcount0 times after the first pair, so each stored result ORs
                 // pcount0 + 1 comparisons; a pcount0 of zero or less still folds one more pair
@@ -129,11 +129,11 @@ public partial class ScexFns
                     lv = Prim.ToDouble(lb[lp]);
                     rv = rd[rp];
                     rp += rim1;
-                    sr = true;
+                    ipfnR = true;
                     lz = Num.qctcomp(lv, rv, ct) > 0;
                     // ipfnR is set before each comparison and cleared after it inside the fold, so
                     // it reads true only while a comparison is in progress.
-                    sr = false;
+                    ipfnR = false;
                     // Non-short-circuit OR, so every pair in the fold is read and the right
                     // pointer advances the same distance whatever the values are.
                     lz = lz | acc;
@@ -175,7 +175,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -186,7 +186,7 @@ public partial class ScexFns
                 lp--;
                 rv = rb[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // For booleans, l ≤ r is false only when l is 1 and r is 0, so it equals not-l OR
                 // r.
                 lz = !lv | rv;
@@ -225,7 +225,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -233,7 +233,7 @@ public partial class ScexFns
                 lv = lb[lp];
                 rv = rb[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // The reduction form keeps the same left element for the whole fold, as in the
                 // other reduction loops.
                 lz = !lv | rv;
@@ -244,9 +244,9 @@ public partial class ScexFns
                     lv = lb[lp];
                     rv = rb[rp];
                     rp--;
-                    sr = true;
+                    ipfnR = true;
                     lz = !lv | rv;
-                    sr = false;
+                    ipfnR = false;
                     // Once acc is true, the rest of the fold cannot change the stored result,
                     // though every remaining pair is still read.
                     lz = lz | acc;
@@ -288,7 +288,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -297,7 +297,7 @@ public partial class ScexFns
                 lp--;
                 rv = rb[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = !lv | rv;
                 zb[zp] = lz;
                 zp += zim1;
@@ -336,7 +336,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -344,7 +344,7 @@ public partial class ScexFns
                 lv = lb[lp];
                 rv = rb[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 // As in the other reduction forms, only the right pointer moves per pair, by rim1.
                 lz = !lv | rv;
                 pc0 = state.pcount0;
@@ -354,9 +354,9 @@ public partial class ScexFns
                     lv = lb[lp];
                     rv = rb[rp];
                     rp += rim1;
-                    sr = true;
+                    ipfnR = true;
                     lz = !lv | rv;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -396,7 +396,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         int lv, rv, pc1, pc2;
         bool lz;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -407,7 +407,7 @@ public partial class ScexFns
                 lp--;
                 rv = ri[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // Integer comparison is exact, so ⎕CT is not read in the Int32 loops.
                 lz = lv <= rv;
                 zb[zp] = lz;
@@ -445,7 +445,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         int lv, rv, pc0, pc1, pc2;
         bool lz, acc;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -453,7 +453,7 @@ public partial class ScexFns
                 lv = Prim.ToInt(lb[lp]);
                 rv = ri[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // A negative right value makes the comparison false for both left values, and any
                 // right value of 1 or more makes it true for both.
                 lz = lv <= rv;
@@ -464,9 +464,9 @@ public partial class ScexFns
                     lv = Prim.ToInt(lb[lp]);
                     rv = ri[rp];
                     rp--;
-                    sr = true;
+                    ipfnR = true;
                     lz = lv <= rv;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -506,7 +506,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         int lv, rv, pc1, pc2;
         bool lz;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -515,7 +515,7 @@ public partial class ScexFns
                 lp--;
                 rv = ri[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = lv <= rv;
                 zb[zp] = lz;
                 zp += zim1;
@@ -554,7 +554,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         int lv, rv, pc0, pc1, pc2;
         bool lz, acc;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -562,7 +562,7 @@ public partial class ScexFns
                 lv = Prim.ToInt(lb[lp]);
                 rv = ri[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = lv <= rv;
                 pc0 = state.pcount0;
                 do
@@ -571,9 +571,9 @@ public partial class ScexFns
                     lv = Prim.ToInt(lb[lp]);
                     rv = ri[rp];
                     rp += rim1;
-                    sr = true;
+                    ipfnR = true;
                     lz = lv <= rv;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -615,7 +615,7 @@ public partial class ScexFns
         double lv, rv;
         bool lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -624,7 +624,7 @@ public partial class ScexFns
                 lp--;
                 rv = rd[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // qctcomp returning zero within tolerance makes ≤ true, so a 1 against
                 // 0.99999999999999 yields 1.
                 lz = Num.qctcomp(lv, rv, ct) <= 0;
@@ -665,7 +665,7 @@ public partial class ScexFns
         double lv, rv;
         bool lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -673,7 +673,7 @@ public partial class ScexFns
                 lv = Prim.ToDouble(lb[lp]);
                 rv = rd[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // Each first pair seeds the fold with a tolerant comparison, and each later pair
                 // is ORed into it.
                 lz = Num.qctcomp(lv, rv, ct) <= 0;
@@ -684,9 +684,9 @@ public partial class ScexFns
                     lv = Prim.ToDouble(lb[lp]);
                     rv = rd[rp];
                     rp--;
-                    sr = true;
+                    ipfnR = true;
                     lz = Num.qctcomp(lv, rv, ct) <= 0;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -728,7 +728,7 @@ public partial class ScexFns
         double lv, rv;
         bool lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -737,7 +737,7 @@ public partial class ScexFns
                 lp--;
                 rv = rd[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = Num.qctcomp(lv, rv, ct) <= 0;
                 zb[zp] = lz;
                 zp += zim1;
@@ -778,7 +778,7 @@ public partial class ScexFns
         double lv, rv;
         bool lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -786,7 +786,7 @@ public partial class ScexFns
                 lv = Prim.ToDouble(lb[lp]);
                 rv = rd[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = Num.qctcomp(lv, rv, ct) <= 0;
                 pc0 = state.pcount0;
                 do
@@ -795,9 +795,9 @@ public partial class ScexFns
                     lv = Prim.ToDouble(lb[lp]);
                     rv = rd[rp];
                     rp += rim1;
-                    sr = true;
+                    ipfnR = true;
                     lz = Num.qctcomp(lv, rv, ct) <= 0;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -837,7 +837,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -846,7 +846,7 @@ public partial class ScexFns
                 lp--;
                 rv = rb[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // For booleans, l ≥ r is false only when l is 0 and r is 1, so it equals l OR
                 // not-r.
                 lz = lv | !rv;
@@ -885,7 +885,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -893,7 +893,7 @@ public partial class ScexFns
                 lv = lb[lp];
                 rv = rb[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // Same fold as the ≤ forms, with the operand roles swapped in the boolean formula.
                 lz = lv | !rv;
                 pc0 = state.pcount0;
@@ -903,11 +903,11 @@ public partial class ScexFns
                     lv = lb[lp];
                     rv = rb[rp];
                     rp--;
-                    sr = true;
+                    ipfnR = true;
                     // The left value is read again on each pass, but lp is unchanged, so it stays
                     // the same element.
                     lz = lv | !rv;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -947,7 +947,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz;
         int pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -956,7 +956,7 @@ public partial class ScexFns
                 lp--;
                 rv = rb[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = lv | !rv;
                 zb[zp] = lz;
                 zp += zim1;
@@ -995,7 +995,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         bool lv, rv, lz, acc;
         int pc0, pc1, pc2;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -1003,7 +1003,7 @@ public partial class ScexFns
                 lv = lb[lp];
                 rv = rb[rp];
                 rp += rim1;
-                sr = true;
+                ipfnR = true;
                 lz = lv | !rv;
                 pc0 = state.pcount0;
                 do
@@ -1012,9 +1012,9 @@ public partial class ScexFns
                     lv = lb[lp];
                     rv = rb[rp];
                     rp += rim1;
-                    sr = true;
+                    ipfnR = true;
                     lz = lv | !rv;
-                    sr = false;
+                    ipfnR = false;
                     lz = lz | acc;
                 } while (--pc0 > 0);
                 zb[zp] = lz;
@@ -1054,7 +1054,7 @@ public partial class ScexFns
         var zb = zfcs.b;
         int lv, rv, pc1, pc2;
         bool lz;
-        ref bool sr = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         for (pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (pc1 = state.pcount1; pc1 > 0; pc1--)
@@ -1065,7 +1065,7 @@ public partial class ScexFns
                 lp--;
                 rv = ri[rp];
                 rp--;
-                sr = true;
+                ipfnR = true;
                 // A right value below 0 makes ≥ true for both left values, and one above 1 makes
                 // it false for both.
                 lz = lv >= rv;

@@ -45,7 +45,7 @@ public partial class ScexFns
         int rr;
         int rt;
 
-        ref bool igi = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
         pcount2 = state.pcount2;
         // A zero or negative outer count writes nothing and leaves the stored pointers as they
         // were.
@@ -66,7 +66,7 @@ public partial class ScexFns
                     pxl--;
                     rr = dr[pxr];
                     pxr = pxr + inc1r;
-                    igi = true;
+                    ipfnR = true;
                     rb = rlc <= rr;
                     rt = state.pcount0;
 
@@ -80,11 +80,11 @@ public partial class ScexFns
                         pxl--;
                         rr = dr[pxr];
                         pxr = pxr + inc1r;
-                        igi = true;
+                        ipfnR = true;
                         rb = rlc <= rr;
                         // The flag is set before each comparison and cleared only after the last
                         // comparison of a run has been made.
-                        igi = false;
+                        ipfnR = false;
                         // Or-reduction: once any pair in the run gives true, the result flag stays
                         // true for the rest of the run.
                         rb = rb | rc;
@@ -130,7 +130,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -141,9 +141,9 @@ public partial class ScexFns
             do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr];
                 // qctcomp compares within the tolerance qct, so the test is true when the left
                 // value is below the right value or within that tolerance of it.
-                igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
+                ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
                 do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr];
-                    igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; igi=false; rb=rb|rc;
+                    ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 // Each result flag steps the result pointer back by one.
                 dz[pxz]=rb; pxz--;
@@ -169,7 +169,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -178,9 +178,9 @@ public partial class ScexFns
             // Both operand pointers step back by one, so left and right elements are paired one to
             // one within a run.
             do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr--;
-                igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
+                ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
                 do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr--;
-                    igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; igi=false; rb=rb|rc;
+                    ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -205,7 +205,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -214,9 +214,9 @@ public partial class ScexFns
             // The right and result pointers step by inc1 + 1, while the left pointer always steps
             // back by one.
             do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r;
-                igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
+                ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; rt=state.pcount0;
                 do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r;
-                    igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; igi=false; rb=rb|rc;
+                    ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)<=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz += inc1z;
 
@@ -241,7 +241,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; bool rlc; bool rb; bool rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -249,8 +249,8 @@ public partial class ScexFns
         {
             // For flags, left >= right equals left or not right; with left false and right true it
             // gives false, and true in the other three cases.
-            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; igi=true; rb=rlc|!rr; rt=state.pcount0;
-                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; igi=true; rb=rlc|!rr; igi=false; rb=rb|rc;
+            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; ipfnR=true; rb=rlc|!rr; rt=state.pcount0;
+                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; ipfnR=true; rb=rlc|!rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
             if(apl.DATTN()) return; pxr += inc2r;
@@ -272,14 +272,14 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; bool rlc; bool rb; bool rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
-            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr--; igi=true; rb=rlc|!rr; rt=state.pcount0;
-                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr--; igi=true; rb=rlc|!rr; igi=false; rb=rb|rc;
+            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr--; ipfnR=true; rb=rlc|!rr; rt=state.pcount0;
+                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr--; ipfnR=true; rb=rlc|!rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
             if(apl.DATTN()) return; pxr += inc2r;
@@ -301,14 +301,14 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; bool rlc; bool rb; bool rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
-            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr += inc1r; igi=true; rb=rlc|!rr; rt=state.pcount0;
-                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr += inc1r; igi=true; rb=rlc|!rr; igi=false; rb=rb|rc;
+            do{ rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr += inc1r; ipfnR=true; rb=rlc|!rr; rt=state.pcount0;
+                do{ rc=rb; rlc=dl[pxl]; pxl--; rr=dr[pxr]; pxr += inc1r; ipfnR=true; rb=rlc|!rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz += inc1z;
             if(apl.DATTN()) return; pxr += inc2r;
@@ -330,7 +330,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; int[] dr=rfcs.i; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; int rlc; bool rb; int rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -338,8 +338,8 @@ public partial class ScexFns
         {
             // The left flag is widened to 0 or 1, so any right value of 1 or less gives true and
             // any value above 1 gives false.
-            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; igi=true; rb=rlc>=rr; rt=state.pcount0;
-                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; igi=true; rb=rlc>=rr; igi=false; rb=rb|rc;
+            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; ipfnR=true; rb=rlc>=rr; rt=state.pcount0;
+                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; ipfnR=true; rb=rlc>=rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -365,14 +365,14 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; int[] dr=rfcs.i; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; int rlc; bool rb; int rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
-            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr--; igi=true; rb=rlc>=rr; rt=state.pcount0;
-                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr--; igi=true; rb=rlc>=rr; igi=false; rb=rb|rc;
+            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr--; ipfnR=true; rb=rlc>=rr; rt=state.pcount0;
+                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr--; ipfnR=true; rb=rlc>=rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -395,14 +395,14 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; int[] dr=rfcs.i; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; int rlc; bool rb; int rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
-            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r; igi=true; rb=rlc>=rr; rt=state.pcount0;
-                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r; igi=true; rb=rlc>=rr; igi=false; rb=rb|rc;
+            do{ rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r; ipfnR=true; rb=rlc>=rr; rt=state.pcount0;
+                do{ rc=rb; rlc=ToInt(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r; ipfnR=true; rb=rlc>=rr; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz += inc1z;
 
@@ -427,7 +427,7 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
@@ -435,8 +435,8 @@ public partial class ScexFns
         {
             // With a tolerant >= a left flag of 1 is taken as not below a right value a little
             // over 1 when the two fall within the tolerance qct.
-            do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
-                do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; igi=false; rb=rb|rc;
+            do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
+                do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -461,16 +461,16 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
             do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr--;
-                igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
+                ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
                 do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr--;
-                    igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; igi=false; rb=rb|rc;
+                    ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -493,16 +493,16 @@ public partial class ScexFns
     BoolArray dl=lfcs.b; double[] dr=rfcs.d; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; double rlc; bool rb; double rr; int rt;
 
-    ref bool igi=ref state.ipfnR; pcount2=state.pcount2;
+    ref bool ipfnR=ref state.ipfnR; pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
     do{ pcount1=state.pcount1;
         if (pcount1>0)
         {
             do{ rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r;
-                igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
+                ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; rt=state.pcount0;
                 do{ rc=rb; rlc=ToDouble(dl[pxl]); pxl--; rr=dr[pxr]; pxr += inc1r;
-                    igi=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; igi=false; rb=rb|rc;
+                    ipfnR=true; rb=BrideTo.Data.Num.qctcomp(rlc,rr,qct)>=0; ipfnR=false; rb=rb|rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz += inc1z;
 
@@ -529,7 +529,7 @@ public partial class ScexFns
     // gives one flag.
     int pcount1; int pcount2; int rlc; int rrc; bool rb;
 
-    ref bool igi=ref state.ipfnR;
+    ref bool ipfnR=ref state.ipfnR;
     pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
@@ -538,7 +538,7 @@ public partial class ScexFns
         {
             // The left integer is compared with the right flag widened to 0 or 1, so only a left
             // value of 0 or 1 can ever match.
-            do{ rlc=dl[pxl]; pxl--; rrc=ToInt(dr[pxr]); pxr--; igi=true; rb=rlc==rrc;
+            do{ rlc=dl[pxl]; pxl--; rrc=ToInt(dr[pxr]); pxr--; ipfnR=true; rb=rlc==rrc;
                 dz[pxz]=rb; pxz--;
 
             if(apl.DATTN()) return; pxr += inc2r;
@@ -562,7 +562,7 @@ public partial class ScexFns
     int[] dl=lfcs.i; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; int rlc; bool rb; int rr; int rt;
 
-    ref bool igi=ref state.ipfnR;
+    ref bool ipfnR=ref state.ipfnR;
     pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
@@ -571,10 +571,10 @@ public partial class ScexFns
         {
             // The left pointer is not moved inside a run, so one left integer is compared with
             // every right flag of the run.
-            do{ rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr--; igi=true; rb=rlc==rr; rt=state.pcount0;
+            do{ rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr--; ipfnR=true; rb=rlc==rr; rt=state.pcount0;
                 // And-reduction: the result is true only when every pair in the run is equal; one
                 // mismatch makes it false for the rest of the run.
-                do{ rc=rb; rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr--; igi=true; rb=rlc==rr; igi=false; rb=rb&rc;
+                do{ rc=rb; rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr--; ipfnR=true; rb=rlc==rr; ipfnR=false; rb=rb&rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz--;
 
@@ -601,7 +601,7 @@ public partial class ScexFns
     int[] dl=lfcs.i; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; int rlc; int rrc; bool rb;
 
-    ref bool igi=ref state.ipfnR;
+    ref bool ipfnR=ref state.ipfnR;
     pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
@@ -610,7 +610,7 @@ public partial class ScexFns
         {
             // Without a reduction, the right pointer step is inc1 + 1 and the result step is also
             // inc1 + 1, so the two are laid out alike.
-            do{ rlc=dl[pxl]; pxl--; rrc=ToInt(dr[pxr]); pxr += inc1r; igi=true; rb=rlc==rrc;
+            do{ rlc=dl[pxl]; pxl--; rrc=ToInt(dr[pxr]); pxr += inc1r; ipfnR=true; rb=rlc==rrc;
                 dz[pxz]=rb; pxz += inc1z;
 
             if(apl.DATTN()) return; pxr += inc2r;
@@ -634,7 +634,7 @@ public partial class ScexFns
     int[] dl=lfcs.i; BoolArray dr=rfcs.b; BoolArray dz=zfcs.b;
     int pcount1; int pcount2; bool rc; int rlc; bool rb; int rr; int rt;
 
-    ref bool igi=ref state.ipfnR;
+    ref bool ipfnR=ref state.ipfnR;
     pcount2=state.pcount2;
     if (pcount2<=0) { return; }
 
@@ -643,8 +643,8 @@ public partial class ScexFns
         {
             // As in the other and-reduced form, the left element stays fixed during the run while
             // the right pointer steps by inc1 + 1.
-            do{ rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr += inc1r; igi=true; rb=rlc==rr; rt=state.pcount0;
-                do{ rc=rb; rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr += inc1r; igi=true; rb=rlc==rr; igi=false; rb=rb&rc;
+            do{ rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr += inc1r; ipfnR=true; rb=rlc==rr; rt=state.pcount0;
+                do{ rc=rb; rlc=dl[pxl]; rr=ToInt(dr[pxr]); pxr += inc1r; ipfnR=true; rb=rlc==rr; ipfnR=false; rb=rb&rc;
                 } while(--rt>0);
                 dz[pxz]=rb; pxz += inc1z;
 

@@ -35,7 +35,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             // The +1 is folded in once here. With rfcs.inc1 = 0 and inc2 = 2, the right cursor
             // moves 1 + 2 = 3 per element.
@@ -59,7 +59,7 @@ namespace BrideTo.Scex
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
                     // Written through to state.ipfnR. After a normal run it is true if at least
                     // one element was read, and unchanged if none was.
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval != rval;
                     // Stored before the interrupt test, so an interrupted run still has every
                     // result up to this element written.
@@ -108,7 +108,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -123,7 +123,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]);
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval != rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -138,13 +138,13 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx1]);
                             rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval != rval);
                             r = lval2;
                             t = q;	// x1
                             // Cleared after every combine step, so a finished reduction leaves
                             // state.ipfnR false. The read for the next result sets it true again.
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r & t;	// &/x2,x1
                         } while (--p > 0);
                     }
@@ -192,7 +192,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -205,7 +205,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]); lpx3--;
                     rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval == rval;
                     zb2[zpx3] = zval; zpx3--;
                     // An interrupt leaves the three px fields at their entry values, because the
@@ -252,7 +252,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -265,7 +265,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]);
                     rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval == rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -277,11 +277,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx3]);
                             rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval == rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             // The run is not cut short once the value is true. Every comparison
                             // still reads and advances the right cursor, so cursor positions never
                             // depend on the data.
@@ -329,7 +329,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             // With rfcs.inc1 = -2 the per-element step is -1 before inc2 is added.
             rinc1 = rfcs.inc1 + 1;
@@ -345,7 +345,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]); lpx1--;
                     rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval == rval;
                     zb2[zpx3] = zval; zpx3 += zinc1;
                     if (apl.DATTN()) return;
@@ -388,7 +388,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             // With rfcs.inc1 = 0, pcount0 = 1 and inc2 = 3, each result moves the right cursor 2 *
             // 1 + 3 = 5.
@@ -405,7 +405,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]);
                     rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval == rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -415,11 +415,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx1]);
                             rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval == rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -466,7 +466,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -479,7 +479,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]);
                     rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval == rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -489,11 +489,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx3]);
                             rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval == rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -538,7 +538,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -551,7 +551,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]); lpx3--;
                     rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval == rval;
                     zb2[zpx3] = zval; zpx3--;
                     if (apl.DATTN()) return;
@@ -592,7 +592,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -607,7 +607,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]); lpx1--;
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval == rval;
                     zb2[zpx3] = zval; zpx3 += zinc1;
                     if (apl.DATTN()) return;
@@ -650,7 +650,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -665,7 +665,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]);
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval == rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -675,11 +675,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx1]);
                             rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval == rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -724,7 +724,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -737,7 +737,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]); lpx3--;
                     rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval != rval;
                     zb2[zpx3] = zval; zpx3--;
                     if (apl.DATTN()) return;
@@ -780,7 +780,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -793,7 +793,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]);
                     rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval != rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -803,11 +803,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx3]);
                             rval = Prim.Z2I(rn2[rpx1]); rpx1--;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval != rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -852,7 +852,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -867,7 +867,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]); lpx1--;
                     rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval != rval;
                     zb2[zpx3] = zval; zpx3 += zinc1;
                     if (apl.DATTN()) return;
@@ -909,7 +909,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -924,7 +924,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]);
                     rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval != rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -934,11 +934,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx1]);
                             rval = Prim.Z2I(rn2[rpx3]); rpx3 += rinc1;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval != rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -984,7 +984,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -997,7 +997,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]);
                     rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval != rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -1007,11 +1007,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx3]);
                             rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval != rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -1056,7 +1056,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -1069,7 +1069,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx3]); lpx3--;
                     rval = Prim.C2I(rc2[rpx3]); rpx3--;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval != rval;
                     zb2[zpx3] = zval; zpx3--;
                     if (apl.DATTN()) return;
@@ -1111,7 +1111,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -1126,7 +1126,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]); lpx1--;
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval != rval;
                     zb2[zpx3] = zval; zpx3 += zinc1;
                     if (apl.DATTN()) return;
@@ -1169,7 +1169,7 @@ namespace BrideTo.Scex
             bool lval2;
 
             int r44;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc1 = rfcs.inc1 + 1;
             zinc1 = zfcs.inc1 + 1;
@@ -1184,7 +1184,7 @@ namespace BrideTo.Scex
                 {
                     lval = Prim.C2I(lc2[lpx1]);
                     rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                    rpxave = true;
+                    ipfnR = true;
                     lval2 = (lval != rval);
                     {
                         int p; bool q; bool r; bool t;
@@ -1194,11 +1194,11 @@ namespace BrideTo.Scex
                             q = lval2;
                             lval = Prim.C2I(lc2[lpx1]);
                             rval = Prim.C2I(rc2[rpx3]); rpx3 += rinc1;
-                            rpxave = true;
+                            ipfnR = true;
                             lval2 = (lval != rval);
                             r = lval2;
                             t = q;	// x1
-                            rpxave = false;
+                            ipfnR = false;
                             lval2 = r | t;	// /x2,x1
                         } while (--p > 0);
                     }
@@ -1243,7 +1243,7 @@ namespace BrideTo.Scex
 
             int l11;
             int r11;
-            ref bool rpxave = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
 
             rinc2 = rfcs.inc2;
             zinc2 = zfcs.inc2;
@@ -1258,7 +1258,7 @@ namespace BrideTo.Scex
                     rval = Prim.Z2I(rz2[rpx3]); rpx3--;
                     // Set once per element. On a normal run with any element read, state.ipfnR
                     // ends true.
-                    rpxave = true;
+                    ipfnR = true;
                     zval = lval == rval;
                     zb2[zpx3] = zval; zpx3--;
                     if (apl.DATTN()) return;

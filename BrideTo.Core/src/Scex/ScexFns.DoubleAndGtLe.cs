@@ -37,7 +37,7 @@ namespace BrideTo.Scex
             int kr, cr1, frr0;
             // This is a ref to the state field, not a copy, so each write below is visible through
             // state at once.
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             // A zero or negative outer count skips all work, but the positions are still written
             // back unchanged.
@@ -47,7 +47,7 @@ namespace BrideTo.Scex
                     // The first comparison of each run seeds the AND before the inner loop starts.
                     // The left position p0 is not stepped here, so one left element meets every
                     // right element of the run.
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     // The inner loop is a do-while, so it runs at least once even when pcount0 is
                     // 0. Each reduced cell therefore reads pcount0 + 1 right elements; for
@@ -56,11 +56,11 @@ namespace BrideTo.Scex
                     do {
                         // The previous result is kept in gt before the next comparison overwrites
                         // le.
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                         // The flag is true around each comparison and false after the AND is
                         // folded in. A cell is true only if every comparison in its run was true.
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2--;
                     // The interrupt check runs after each output cell is stored. On return the px
@@ -110,14 +110,14 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
                     // p0 is stepped once per cell, unlike in the reductions, where it stays fixed
                     // for a whole run.
-                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     b[p2] = gt;           p2 += inc1_2;
                     // An interrupt here leaves fcs positions at their entry values, while some
@@ -157,22 +157,22 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
                     // The seed comparison is taken outside the do-while, so the reduction never
                     // starts from an assumed true.
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                         // The & is non-short-circuit, so every comparison in the run is made even
                         // after one has failed.
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     // The target steps by its own inc1 + 1, independent of the right array's step.
                     b[p2] = le;           p2 += inc1_2;
@@ -208,7 +208,7 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
@@ -216,7 +216,7 @@ namespace BrideTo.Scex
                     // All three positions are stepped by one before the row step is added. A row
                     // of pcount1 cells therefore moves each position pcount1 places before inc2
                     // applies.
-                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1--;    r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1--;    ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     b[p2] = gt;           p2--;
                     if (apl.DATTN()) return;
@@ -252,20 +252,20 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    r = true;
+                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                         // le carries the running AND into the next pass and is the value stored
                         // once the run ends.
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2--;
                     if (apl.DATTN()) return;
@@ -302,12 +302,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1 += inc1_1;   ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     b[p2] = gt;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -345,18 +345,18 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1 += inc1_1;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1 += inc1_1;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1 += inc1_1;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) > 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -392,12 +392,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(b1[p1]); p1--;    r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(b1[p1]); p1--;    ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b2[p2] = gt;           p2--;
                     if (apl.DATTN()) return;
@@ -433,20 +433,20 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
                     // The seed reads one bit and steps p1 down by one. The inner loop then reads
                     // pcount0 more bits.
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1--;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1--;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1--;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1--;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b2[p2] = le;           p2--;
                     if (apl.DATTN()) return;
@@ -483,12 +483,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b2[p2] = gt;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -526,18 +526,18 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(b1[p1]); p1 += inc1_1;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b2[p2] = le;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -571,12 +571,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1--;    r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1--;    ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b[p2] = gt;           p2--;
                     if (apl.DATTN()) return;
@@ -611,19 +611,19 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     // pcount0 is re-read for every output cell, so each run has the same length.
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1--;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2--;
                     if (apl.DATTN()) return;
@@ -660,12 +660,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b[p2] = gt;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -703,18 +703,18 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = Prim.ToDouble(dat1[p1]); p1 += inc1_1;   ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2 += inc1_2;
                     if (apl.DATTN()) return;
@@ -748,12 +748,12 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1--;    r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1--;    ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b[p2] = gt;           p2--;
                     if (apl.DATTN()) return;
@@ -789,18 +789,18 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool le, gt;
             int kr, cr1, frr0;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
-                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    r = true;
+                    cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    ipfnR = true;
                     le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     frr0 = state.pcount0;
                     do {
-                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    r = true;
+                        gt = le;        cmpl = dat0[p0];    cmpr = dat1[p1];    p1--;    ipfnR = true;
                         le = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
-                        tr = le;        r = false;  le = tr & gt;
+                        tr = le;        ipfnR = false;  le = tr & gt;
                     } while(--frr0 > 0);
                     b[p2] = le;           p2--;
                     if (apl.DATTN()) return;
@@ -837,14 +837,14 @@ namespace BrideTo.Scex
             double cmpl; double cmpr;
             bool gt;
             int kr, cr1;
-            ref bool r = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             kr = state.pcount2;
             if (kr>0) do {
                 cr1 = state.pcount1;
                 if (cr1>0) do {
                     // The left array always moves by one here, whatever the right array's stride,
                     // so the two may advance at different rates within a row.
-                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1 += inc1_1;   r = true;
+                    cmpl = dat0[p0];    p0--;       cmpr = dat1[p1];    p1 += inc1_1;   ipfnR = true;
                     gt = Num.qctcomp (cmpl, cmpr, curCT) <= 0;
                     b[p2] = gt;           p2 += inc1_2;
                     if (apl.DATTN()) return;

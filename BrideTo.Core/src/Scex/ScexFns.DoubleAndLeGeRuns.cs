@@ -50,7 +50,7 @@ namespace BrideTo.Scex
             // This is a ref, so each assignment writes straight into state.ipfnR. It is true while
             // qctcomp runs and false once the AND is formed. If qctcomp throws, state.ipfnR is
             // left true.
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             // A zero or negative pcount2 skips all work, but the cursor fields are still rewritten
             // with their unchanged values.
             if ((fl = state.pcount2) > 0) do
@@ -64,7 +64,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ToDouble(ar[qx]);
-                    ipr = true;
+                    ipfnR = true;
                     // Tolerant left ≤ right: a qctcomp result of zero or below counts as true.
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     // pcount0 is not guarded. The do-while runs at least once, so a cell always
@@ -79,13 +79,13 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ToDouble(ar[qx]);
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
                         // The inner loop always ends after this assignment, so state.ipfnR is
                         // false whenever a cell is stored.
-                        ipr = false;
+                        ipfnR = false;
                         // Both operands are already computed. A false running value does not end
                         // the run early: every left element of the run is still read and px still
                         // reaches the next cell's start.
@@ -145,7 +145,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -156,7 +156,7 @@ namespace BrideTo.Scex
                     // Moves in step with --px so each left element meets its own right element;
                     // dropping either decrement breaks the pairing.
                     --qx;
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     dl = state.pcount0;
                     do
@@ -166,11 +166,11 @@ namespace BrideTo.Scex
                         --px;
                         v1 = ToDouble(ar[qx]);
                         --qx;
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -222,7 +222,7 @@ namespace BrideTo.Scex
             double Bv;
             bool D0, E0;
             int Hz, Iz, Jz;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((Jz = state.pcount2) > 0) do
             {
                 if ((Iz = state.pcount1) > 0) do
@@ -233,7 +233,7 @@ namespace BrideTo.Scex
                     // The right cursor advances after every read, including this first one, so the
                     // fold reads pcount0 + 1 right elements at this stride.
                     qx += inc10;
-                    ipr = true;
+                    ipfnR = true;
                     E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                     Hz = state.pcount0;
                     do
@@ -243,11 +243,11 @@ namespace BrideTo.Scex
                         --px;
                         Bv = ToDouble(ar[qx]);
                         qx += inc10;
-                        ipr = true;
+                        ipfnR = true;
                         E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                         y = E0;
                         G = D0;
-                        ipr = false;
+                        ipfnR = false;
                         E0 = y & G;
                     } while (--Hz > 0);
                     az[zx] = E0;
@@ -292,7 +292,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -300,7 +300,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ToDouble(ar[qx]);
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     dl = state.pcount0;
                     do
@@ -309,11 +309,11 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ToDouble(ar[qx]);
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -357,7 +357,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -366,7 +366,7 @@ namespace BrideTo.Scex
                     --px;
                     v1 = ToDouble(ar[qx]);
                     --qx;
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     dl = state.pcount0;
                     do
@@ -376,11 +376,11 @@ namespace BrideTo.Scex
                         --px;
                         v1 = ToDouble(ar[qx]);
                         --qx;
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -426,7 +426,7 @@ namespace BrideTo.Scex
             double Bv;
             bool D0, E0;
             int Hz, Iz, Jz;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((Jz = state.pcount2) > 0) do
             {
                 if ((Iz = state.pcount1) > 0) do
@@ -435,7 +435,7 @@ namespace BrideTo.Scex
                     --px;
                     Bv = ToDouble(ar[qx]);
                     qx += inc10;
-                    ipr = true;
+                    ipfnR = true;
                     E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                     Hz = state.pcount0;
                     do
@@ -445,11 +445,11 @@ namespace BrideTo.Scex
                         --px;
                         Bv = ToDouble(ar[qx]);
                         qx += inc10;
-                        ipr = true;
+                        ipfnR = true;
                         E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                         y = E0;
                         G = D0;
-                        ipr = false;
+                        ipfnR = false;
                         E0 = y & G;
                     } while (--Hz > 0);
                     az[zx] = E0;
@@ -493,7 +493,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -501,7 +501,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ar[qx];
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     dl = state.pcount0;
                     do
@@ -510,11 +510,11 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ar[qx];
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -558,7 +558,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -567,7 +567,7 @@ namespace BrideTo.Scex
                     --px;
                     v1 = ar[qx];
                     --qx;
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                     dl = state.pcount0;
                     do
@@ -577,11 +577,11 @@ namespace BrideTo.Scex
                         --px;
                         v1 = ar[qx];
                         --qx;
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) <= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -627,7 +627,7 @@ namespace BrideTo.Scex
             double Bv;
             bool D0, E0;
             int Hz, Iz, Jz;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((Jz = state.pcount2) > 0) do
             {
                 if ((Iz = state.pcount1) > 0) do
@@ -636,7 +636,7 @@ namespace BrideTo.Scex
                     --px;
                     Bv = ar[qx];
                     qx += inc10;
-                    ipr = true;
+                    ipfnR = true;
                     E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                     Hz = state.pcount0;
                     do
@@ -646,11 +646,11 @@ namespace BrideTo.Scex
                         --px;
                         Bv = ar[qx];
                         qx += inc10;
-                        ipr = true;
+                        ipfnR = true;
                         E0 = Num.qctcomp(zv, Bv, QuadCT) <= 0;
                         y = E0;
                         G = D0;
-                        ipr = false;
+                        ipfnR = false;
                         E0 = y & G;
                     } while (--Hz > 0);
                     az[zx] = E0;
@@ -694,7 +694,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -702,7 +702,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ToDouble(ar[qx]);
-                    ipr = true;
+                    ipfnR = true;
                     // A qctcomp result of zero or above counts as true. A zero result passes both
                     // this test and the ≤ test of the other kernels.
                     u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
@@ -713,11 +713,11 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ToDouble(ar[qx]);
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -762,7 +762,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -771,7 +771,7 @@ namespace BrideTo.Scex
                     --px;
                     v1 = ToDouble(ar[qx]);
                     --qx;
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                     dl = state.pcount0;
                     do
@@ -781,11 +781,11 @@ namespace BrideTo.Scex
                         --px;
                         v1 = ToDouble(ar[qx]);
                         --qx;
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -832,7 +832,7 @@ namespace BrideTo.Scex
             double Bv;
             bool D0, E0;
             int Hz, Iz, Jz;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((Jz = state.pcount2) > 0) do
             {
                 if ((Iz = state.pcount1) > 0) do
@@ -841,7 +841,7 @@ namespace BrideTo.Scex
                     --px;
                     Bv = ToDouble(ar[qx]);
                     qx += inc10;
-                    ipr = true;
+                    ipfnR = true;
                     E0 = Num.qctcomp(zv, Bv, QuadCT) >= 0;
                     Hz = state.pcount0;
                     do
@@ -851,11 +851,11 @@ namespace BrideTo.Scex
                         --px;
                         Bv = ToDouble(ar[qx]);
                         qx += inc10;
-                        ipr = true;
+                        ipfnR = true;
                         E0 = Num.qctcomp(zv, Bv, QuadCT) >= 0;
                         y = E0;
                         G = D0;
-                        ipr = false;
+                        ipfnR = false;
                         E0 = y & G;
                     } while (--Hz > 0);
                     az[zx] = E0;
@@ -899,7 +899,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -907,7 +907,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ToDouble(ar[qx]);
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                     dl = state.pcount0;
                     do
@@ -916,11 +916,11 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ToDouble(ar[qx]);
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -965,7 +965,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -974,7 +974,7 @@ namespace BrideTo.Scex
                     --px;
                     v1 = ToDouble(ar[qx]);
                     --qx;
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                     dl = state.pcount0;
                     do
@@ -984,11 +984,11 @@ namespace BrideTo.Scex
                         --px;
                         v1 = ToDouble(ar[qx]);
                         --qx;
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;
@@ -1035,7 +1035,7 @@ namespace BrideTo.Scex
             double Bv;
             bool D0, E0;
             int Hz, Iz, Jz;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((Jz = state.pcount2) > 0) do
             {
                 if ((Iz = state.pcount1) > 0) do
@@ -1044,7 +1044,7 @@ namespace BrideTo.Scex
                     --px;
                     Bv = ToDouble(ar[qx]);
                     qx += inc10;
-                    ipr = true;
+                    ipfnR = true;
                     E0 = Num.qctcomp(zv, Bv, QuadCT) >= 0;
                     Hz = state.pcount0;
                     do
@@ -1054,11 +1054,11 @@ namespace BrideTo.Scex
                         --px;
                         Bv = ToDouble(ar[qx]);
                         qx += inc10;
-                        ipr = true;
+                        ipfnR = true;
                         E0 = Num.qctcomp(zv, Bv, QuadCT) >= 0;
                         y = E0;
                         G = D0;
-                        ipr = false;
+                        ipfnR = false;
                         E0 = y & G;
                     } while (--Hz > 0);
                     az[zx] = E0;
@@ -1103,7 +1103,7 @@ namespace BrideTo.Scex
             double x1;
             bool t0, u0;
             int dl, el, fl;
-            ref var ipr = ref state.ipfnR;
+            ref var ipfnR = ref state.ipfnR;
             if ((fl = state.pcount2) > 0) do
             {
                 if ((el = state.pcount1) > 0) do
@@ -1111,7 +1111,7 @@ namespace BrideTo.Scex
                     x1 = al[px];
                     --px;
                     v1 = ar[qx];
-                    ipr = true;
+                    ipfnR = true;
                     u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                     dl = state.pcount0;
                     do
@@ -1120,11 +1120,11 @@ namespace BrideTo.Scex
                         x1 = al[px];
                         --px;
                         v1 = ar[qx];
-                        ipr = true;
+                        ipfnR = true;
                         u0 = Num.qctcomp(x1, v1, QuadCT) >= 0;
                         R1 = u0;
                         B1 = t0;
-                        ipr = false;
+                        ipfnR = false;
                         u0 = R1 & B1;
                     } while (--dl > 0);
                     az[zx] = u0;

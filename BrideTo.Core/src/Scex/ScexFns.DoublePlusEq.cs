@@ -42,10 +42,10 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            // The ref makes r an alias of state.ipfnR, so every assignment to r writes the state
+            // The ref makes ipfnR an alias of state.ipfnR, so every assignment to ipfnR writes the state
             // field directly. It is raised before each comparison and lowered after each tally
             // step.
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             // With pcount2 at zero or below, no element is touched and the cursors are stored back
             // unchanged.
             i2 = state.pcount2;
@@ -65,7 +65,7 @@ namespace BrideTo.Scex
                     // The r index does not move inside a group, so one r value is compared with
                     // every m value in the group. It moves by rfcinc2 only after the group ends.
                     d2 = rD [rfcx];
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -76,7 +76,7 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mI [mfcx--];
                         d2 = rD [rfcx];
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
                         // Running tally: n2 holds the matches counted so far in this group and n1
@@ -84,7 +84,7 @@ namespace BrideTo.Scex
                         // With pcount0 = 2 and match results 1, 0, 1 the tally goes 1, 1, 2, and 2
                         // is stored. Because of checked, a tally that overflows throws instead of
                         // wrapping.
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     // z is filled backward, one count per group.
                     zI[zfcx--] = retn;
@@ -137,7 +137,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -149,7 +149,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mI [mfcx--];
                     d2 = rD [rfcx--];
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -157,10 +157,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mI [mfcx--];
                         d2 = rD [rfcx--];
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -212,7 +212,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -227,7 +227,7 @@ namespace BrideTo.Scex
                     // The cursor advances after the read, so the first pair uses r's entry
                     // position.
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -236,10 +236,10 @@ namespace BrideTo.Scex
                         d1 = mI [mfcx--];
                         d2 = rD [rfcx];
                         rfcx += rfcinc1;
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     // Stored at the current z position first; z then moves by its stride.
                     zI[zfcx] = retn;
@@ -286,7 +286,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -300,7 +300,7 @@ namespace BrideTo.Scex
                     d2 = Prim.ToDouble(rB [rfcx--]);
                     // In the boolean kernels ipfnR is raised before each comparison and is not
                     // lowered afterwards.
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -349,7 +349,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -363,7 +363,7 @@ namespace BrideTo.Scex
                     // element until the outer step applies mfcinc3.
                     d1 = mD [mfcx];
                     d2 = Prim.ToDouble(rB [rfcx--]);
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -371,10 +371,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mD [mfcx];
                         d2 = Prim.ToDouble(rB [rfcx--]);
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -420,7 +420,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -433,7 +433,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx--];
                     d2 = Prim.ToDouble(rB [rfcx]);
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -483,7 +483,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -496,7 +496,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx];
                     d2 = Prim.ToDouble(rB [rfcx]);
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -505,10 +505,10 @@ namespace BrideTo.Scex
                         d1 = mD [mfcx];
                         d2 = Prim.ToDouble(rB [rfcx]);
                         rfcx += rfcinc1;
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -553,7 +553,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -565,7 +565,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx--];
                     d2 = rI [rfcx--];
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -611,7 +611,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -623,7 +623,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx];
                     d2 = rI [rfcx--];
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -631,10 +631,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mD [mfcx];
                         d2 = rI [rfcx--];
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -681,7 +681,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -694,7 +694,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx--];
                     d2 = rI [rfcx];
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -744,7 +744,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -757,7 +757,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx];
                     d2 = rI [rfcx];
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -766,10 +766,10 @@ namespace BrideTo.Scex
                         d1 = mD [mfcx];
                         d2 = rI [rfcx];
                         rfcx += rfcinc1;
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -814,7 +814,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -826,7 +826,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx--];
                     d2 = rD [rfcx--];
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -872,7 +872,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -884,7 +884,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx];
                     d2 = rD [rfcx--];
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -892,10 +892,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mD [mfcx];
                         d2 = rD [rfcx--];
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			if (__EvalSE.DATTN())
@@ -942,7 +942,7 @@ namespace BrideTo.Scex
             double d1, d2;
             bool retn;
             int i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -955,7 +955,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx--];
                     d2 = rD [rfcx];
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     retn = Num.qctcomp(d1, d2, QuadCT) == 0;
                     zB[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -1005,7 +1005,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -1018,7 +1018,7 @@ namespace BrideTo.Scex
                     d1 = mD [mfcx];
                     d2 = rD [rfcx];
                     rfcx += rfcinc1;
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -1027,10 +1027,10 @@ namespace BrideTo.Scex
                         d1 = mD [mfcx];
                         d2 = rD [rfcx];
                         rfcx += rfcinc1;
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx] = retn;
                     zfcx += zfcinc1;
@@ -1078,7 +1078,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -1090,7 +1090,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx--];
                     d2 = Prim.ToDouble(rB [rfcx]);
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -1098,10 +1098,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mD [mfcx--];
                         d2 = Prim.ToDouble(rB [rfcx]);
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			// Returning here leaves mfcs, rfcs and zfcs with their entry positions.
@@ -1149,7 +1149,7 @@ namespace BrideTo.Scex
             int n1, n2;
             bool cb;
             int i0, i1, i2;
-            ref bool r  = ref state.ipfnR;
+            ref bool ipfnR  = ref state.ipfnR;
             i2 = state.pcount2;
             if (i2 > 0)
                 {
@@ -1161,7 +1161,7 @@ namespace BrideTo.Scex
                 do {
                     d1 = mD [mfcx--];
                     d2 = Prim.ToDouble(rB [rfcx--]);
-                    r = true;
+                    ipfnR = true;
                     cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                     n1 = Prim.ToInt(cb);
                     i0 = state.pcount0;
@@ -1169,10 +1169,10 @@ namespace BrideTo.Scex
                         n2 = n1;
                         d1 = mD [mfcx--];
                         d2 = Prim.ToDouble(rB [rfcx--]);
-                        r = true;
+                        ipfnR = true;
                         cb = Num.qctcomp(d1, d2, QuadCT) == 0;
                         n1 = Prim.ToInt(cb);
-                        retn = checked(n1 + n2); n1 = retn; r = false;
+                        retn = checked(n1 + n2); n1 = retn; ipfnR = false;
                     } while (--i0 > 0);
                     zI[zfcx--] = retn;
 			if (__EvalSE.DATTN())

@@ -32,10 +32,10 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          // setip is a reference into state.ipfnR, so each write is seen by the caller at once. It
+          // ipfnR is a reference into state.ipfnR, so each write is seen by the caller at once. It
           // is true while a multiply runs and false while an add runs, so if Num.Check or checked
           // arithmetic throws, the caller can tell which of the two steps failed.
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
@@ -44,7 +44,7 @@ namespace BrideTo.Scex
               // The first product seeds the running sum outside the do-while, so a cell always
               // holds at least one product even when pcount0 is zero or less. Example: pcount0 = 2
               // gives three products, l*r0 + l*r1 + l*r2.
-              l = ld[px1];  r = Prim.ToDouble(ri[px2]);  setip = true;  z = Num.Check (l * r);
+              l = ld[px1];  r = Prim.ToDouble(ri[px2]);  ipfnR = true;  z = Num.Check (l * r);
               px2 += rinc;
 
               count0 = state.pcount0;
@@ -52,11 +52,11 @@ namespace BrideTo.Scex
               {
                 // zcz4 keeps the sum so far, because z is overwritten by the next product before
                 // the add on the following line.
-                zcz4 = z;  l = ld[px1];  r = Prim.ToDouble(ri[px2]);  setip = true;  z = Num.Check (l * r);
+                zcz4 = z;  l = ld[px1];  r = Prim.ToDouble(ri[px2]);  ipfnR = true;  z = Num.Check (l * r);
                 px2 += rinc;
                 // The add is written as new product plus old sum; the order matters only for
                 // floating-point rounding, not for which values take part.
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz] = z;  pz += zinc;
@@ -94,7 +94,7 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z;
           int count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
@@ -102,7 +102,7 @@ namespace BrideTo.Scex
             // step of -1.
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rd[px2--];  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = rd[px2--];  ipfnR = true;  z = Num.Check (l * r);
               zd[pz--] = z;
 
               if (apl.DATTN())  return;
@@ -134,19 +134,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1];  r = rd[px2];  px2--;  setip = true;  z = Num.Check (l * r);
+              l = ld[px1];  r = rd[px2];  px2--;  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1];  r = rd[px2];  px2--;  setip = true;  z = Num.Check (l * r);
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                zcz4 = z;  l = ld[px1];  r = rd[px2];  px2--;  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -184,13 +184,13 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z;
           int count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rd[px2];  px2 += rinc;  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = rd[px2];  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
               zd[pz] = z;
               pz += zinc;
 
@@ -225,19 +225,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1];  r = rd[px2];  px2 += rinc;  setip = true;  z = Num.Check (l * r);
+              l = ld[px1];  r = rd[px2];  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1];  r = rd[px2];  px2 += rinc;  setip = true;  z = Num.Check (l * r);
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                zcz4 = z;  l = ld[px1];  r = rd[px2];  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz] = z;  pz += zinc;
@@ -273,7 +273,7 @@ namespace BrideTo.Scex
           double l, z, zcz4;
           bool r;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
@@ -281,15 +281,15 @@ namespace BrideTo.Scex
             {
               // The left pointer moves down on every read, including the seed read, so one cell
               // uses pcount0+1 left elements while the right element stays fixed.
-              l = ld[px1--];  r = rb[px2];  setip = true;  z = r ? l : 0.0;
+              l = ld[px1--];  r = rb[px2];  ipfnR = true;  z = r ? l : 0.0;
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rb[px2];  setip = true;  z = r ? l : 0.0;
+                zcz4 = z;  l = ld[px1--];  r = rb[px2];  ipfnR = true;  z = r ? l : 0.0;
                 // z is first set to the old sum and then replaced by the checked total, so it must
                 // not be read between these two steps.
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -324,19 +324,19 @@ namespace BrideTo.Scex
           double l, z, zcz4;
           bool r;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rb[px2];  px2--;  setip = true;  z = r ? l : 0.0;
+              l = ld[px1--];  r = rb[px2];  px2--;  ipfnR = true;  z = r ? l : 0.0;
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rb[px2];  px2--;  setip = true;  z = r ? l : 0.0;
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                zcz4 = z;  l = ld[px1--];  r = rb[px2];  px2--;  ipfnR = true;  z = r ? l : 0.0;
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -373,19 +373,19 @@ namespace BrideTo.Scex
           double l, z, zcz4;
           bool r;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rb[px2];  px2 += rinc;  setip = true;  z = r ? l : 0.0;
+              l = ld[px1--];  r = rb[px2];  px2 += rinc;  ipfnR = true;  z = r ? l : 0.0;
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rb[px2];  px2 += rinc;  setip = true;  z = r ? l : 0.0;
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                zcz4 = z;  l = ld[px1--];  r = rb[px2];  px2 += rinc;  ipfnR = true;  z = r ? l : 0.0;
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz] = z;  pz += zinc;
@@ -419,19 +419,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble (ri[px2]);  setip = true;  z = Num.Check (l * r);
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble (ri[px2]);  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -464,19 +464,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2--; setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2--; ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2--; setip = true;  z = Num.Check (l * r);
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2--; ipfnR = true;  z = Num.Check (l * r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -511,19 +511,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2 += rinc;  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2 += rinc;  setip = true;  z = Num.Check (l * r);
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                zcz4 = z;  l = ld[px1--];  r = Prim.ToDouble(ri[px2]);  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz] = z;  pz += zinc;
@@ -557,19 +557,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rd[px2];  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = rd[px2];  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rd[px2];  setip = true;  z = Num.Check (l * r);
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                zcz4 = z;  l = ld[px1--];  r = rd[px2];  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -602,19 +602,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rd[px2--];  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = rd[px2--];  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rd[px2--];  setip = true;  z = Num.Check (l * r);
-                l = z;  z = zcz4;  setip = false;  z = Num.Check (l + z);
+                zcz4 = z;  l = ld[px1--];  r = rd[px2--];  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  z = zcz4;  ipfnR = false;  z = Num.Check (l + z);
               } while (--count0 > 0);
 
               zd[pz--] = z;
@@ -649,19 +649,19 @@ namespace BrideTo.Scex
           double[] zd = zfcs.d;
           double l, r, z, zcz4;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = ld[px1--];  r = rd[px2];  px2 += rinc;  setip = true;  z = Num.Check (l * r);
+              l = ld[px1--];  r = rd[px2];  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
 
               count0 = state.pcount0;
               do
               {
-                zcz4 = z;  l = ld[px1--];  r = rd[px2];  px2 += rinc;  setip = true;  z = Num.Check (l * r);
-                l = z;  r = zcz4;  setip = false;  z = Num.Check (l + r);
+                zcz4 = z;  l = ld[px1--];  r = rd[px2];  px2 += rinc;  ipfnR = true;  z = Num.Check (l * r);
+                l = z;  r = zcz4;  ipfnR = false;  z = Num.Check (l + r);
               } while (--count0 > 0);
 
               zd[pz] = z;  pz += zinc;
@@ -674,7 +674,7 @@ namespace BrideTo.Scex
         }
 
         /// <summary>
-        /// Boolean equality per element with no reduction. No arithmetic can fail here, but setip
+        /// Boolean equality per element with no reduction. No arithmetic can fail here, but ipfnR
         /// is still set to true for each comparison.
         /// </summary>
         internal static void ScexFn71(ScexState state)
@@ -695,13 +695,13 @@ namespace BrideTo.Scex
           BoolArray zb = zfcs.b;
           bool l, r, z;
           int count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = lb[px1--];  r = rb[px2--];  setip = true;  z = l == r;
+              l = lb[px1--];  r = rb[px2--];  ipfnR = true;  z = l == r;
               zb[pz--] = z;
 
               if (apl.DATTN())  return;
@@ -734,23 +734,23 @@ namespace BrideTo.Scex
           bool l, r, z;
           int z1, z2;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = lb[px1];  r = rb[px2];  px2--;  setip = true;  z = l == r;
+              l = lb[px1];  r = rb[px2];  px2--;  ipfnR = true;  z = l == r;
               z1 = Prim.ToInt(z);
 
               count0 = state.pcount0;
               do
               {
-                z2 = z1;  l = lb[px1];  r = rb[px2];  px2--;  setip = true;  z = l == r;
+                z2 = z1;  l = lb[px1];  r = rb[px2];  px2--;  ipfnR = true;  z = l == r;
                 z1 = Prim.ToInt(z);
                 // checked makes an int overflow throw instead of wrapping. Since each step adds at
                 // most one, it can only trip when a cell has more than int.MaxValue comparisons.
-                setip = false;  z1 = checked(z1 + z2);
+                ipfnR = false;  z1 = checked(z1 + z2);
               } while (--count0 > 0);
 
               zi[pz--] = z1;
@@ -786,13 +786,13 @@ namespace BrideTo.Scex
           BoolArray zb = zfcs.b;
           bool l, r, z;
           int count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = lb[px1--];  r = rb[px2];  px2 += rinc;  setip = true;  z = l == r;
+              l = lb[px1--];  r = rb[px2];  px2 += rinc;  ipfnR = true;  z = l == r;
               zb[pz] = z;
               pz += zinc;
 
@@ -828,21 +828,21 @@ namespace BrideTo.Scex
           bool l, r, z;
           int z1, z2;
           int count0, count1, count2;
-          ref bool setip = ref state.ipfnR;
+          ref bool ipfnR = ref state.ipfnR;
 
           for (count2 = state.pcount2; count2 > 0; count2--, px1 += linc3, px2 += rinc3, pz += zinc2)
           {
             for (count1 = state.pcount1; count1 > 0; count1--, px2 += rinc2)
             {
-              l = lb[px1];  r = rb[px2];  px2 += rinc;  setip = true;  z = l == r;
+              l = lb[px1];  r = rb[px2];  px2 += rinc;  ipfnR = true;  z = l == r;
               z1 = Prim.ToInt(z);
 
               count0 = state.pcount0;
               do
               {
-                z2 = z1;  l = lb[px1];  r = rb[px2];  px2 += rinc;  setip = true;  z = l == r;
+                z2 = z1;  l = lb[px1];  r = rb[px2];  px2 += rinc;  ipfnR = true;  z = l == r;
                 z1 = Prim.ToInt(z);
-                setip = false;  z1 = checked(z1 + z2);
+                ipfnR = false;  z1 = checked(z1 + z2);
               } while (--count0 > 0);
 
               zi[pz] = z1;  pz += zinc;

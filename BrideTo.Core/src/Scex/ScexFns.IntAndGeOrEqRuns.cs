@@ -40,10 +40,10 @@ public partial class ScexFns
 
         Boolean ltemp1;
 
-        // iR is a ref to state.ipfnR, so each assignment lands in state at once rather than at the
+        // ipfnR is a ref to state.ipfnR, so each assignment lands in state at once rather than at the
         // write-back. It is set before every comparison and cleared after every fold, and it is
         // false whenever a result is stored.
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         // There are pcount2 × pcount1 runs, and each stores one zb element. With pcount2 = 2 and
         // pcount1 = 5, ten results are written. If either count is 0 or less, nothing is read or
@@ -55,7 +55,7 @@ public partial class ScexFns
                 // The first pair of each run seeds the fold, and the loop below joins each further
                 // pair to it. s2px does not move inside the run, so one right value meets every
                 // left element of the run.
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 // A do-while runs its body at least once. So each run reads pcount0 + 1 pairs when
                 // pcount0 is 1 or more, and still two pairs when it is 0 or less. With pcount0 = 3
@@ -65,10 +65,10 @@ public partial class ScexFns
                     // The left pointer only moves down by one, so each run is read from its
                     // highest index to its lowest and folded right to left. AND gives the same
                     // result in either order.
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     // Both operands were computed before this line, so the short circuit in &&
                     // never skips a read or a pointer step.
                     temp2 = ltemp1 && ltemp0;
@@ -130,20 +130,20 @@ public partial class ScexFns
 
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -198,20 +198,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 // The result position also uses its own stride, zinc1, rather than -1.
@@ -263,20 +263,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -326,20 +326,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -394,20 +394,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; iR = true; temp2 = temp3 >= temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; ipfnR = true; temp2 = temp3 >= temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; iR = true; temp2 = temp3 >= temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; ipfnR = true; temp2 = temp3 >= temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx += zinc1;
@@ -460,7 +460,7 @@ public partial class ScexFns
 
         Boolean ltemp1;
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
@@ -468,14 +468,14 @@ public partial class ScexFns
             {
                 // A qctcomp result of zero or above counts as greater-or-equal within the
                 // tolerance.
-                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -527,20 +527,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -596,20 +596,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px += s2inc1; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px += s2inc1; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px += s2inc1; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
+                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px += s2inc1; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) >= 0;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 && ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx += zinc1;
@@ -659,7 +659,7 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
@@ -667,14 +667,14 @@ public partial class ScexFns
             {
                 // Prim.ToInt turns the true/false element into a whole number so that == compares
                 // two ints.
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     // OR, like AND, does not depend on order, so the backward walk gives the same
                     // result as a forward one.
                     temp2 = ltemp1 || ltemp0;
@@ -725,20 +725,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px--; ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -792,21 +792,21 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
 
-                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = Prim.ToInt(r1b[s2px]); s2px += s2inc1; ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx += zinc1;
@@ -856,21 +856,21 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
                 // Whole numbers compare exactly, so no tolerance is involved.
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -920,20 +920,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px--; ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -987,21 +987,21 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
 
-                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; iR = true; temp2 = temp3 == temp4;
+                temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; ipfnR = true; temp2 = temp3 == temp4;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; iR = true; temp2 = temp3 == temp4;
+                    ltemp0 = temp2; temp3 = l1i[s1px]; s1px--; temp4 = r1i[s2px]; s2px += s2inc1; ipfnR = true; temp2 = temp3 == temp4;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx += zinc1;
@@ -1052,7 +1052,7 @@ public partial class ScexFns
 
         Boolean ltemp1;
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
@@ -1060,14 +1060,14 @@ public partial class ScexFns
             {
                 // Two values are equal within the tolerance only when qctcomp returns exactly
                 // zero.
-                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
+                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
+                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;
@@ -1119,20 +1119,20 @@ public partial class ScexFns
         Boolean ltemp1;
 
 
-        ref bool iR = ref state.ipfnR;
+        ref bool ipfnR = ref state.ipfnR;
 
         for (int pc2 = state.pcount2; pc2 > 0; pc2--)
         {
             for (int pc1 = state.pcount1; pc1 > 0; pc1--)
             {
-                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
+                temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
                 int pc0 = state.pcount0;
                 do
                 {
-                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; iR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
+                    ltemp0 = temp2; temp3 = Prim.ToDouble(l1i[s1px]); s1px--; temp4 = r1d[s2px]; s2px--; ipfnR = true; temp2 = Num.qctcomp(temp3, temp4, QuadCT) == 0;
                     ltemp1 = temp2;
 
-                    iR = false;
+                    ipfnR = false;
                     temp2 = ltemp1 || ltemp0;
                 } while (--pc0 > 0);
                 zb[zpx] = temp2; zpx--;

@@ -28,10 +28,10 @@ namespace BrideTo.Scex
             var pr = rf.b;
             int[] od2 = of.i;
             int mulv; bool ib; int cOff, accv, ccnt, grow, psize;
-            // ovrf aliases state.ipfnR, so every write here is seen by the caller. It is set true
+            // ipfnR aliases state.ipfnR, so every write here is seen by the caller. It is set true
             // before the product and false before the sum. If a checked step throws, it shows
             // whether a product (true) or a sum (false) was in progress.
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             // pcount2 and pcount1 are read as counts of rows and of result items per row. A value
             // of zero or less writes nothing and only stores the unchanged offsets back.
             grow = state.pcount2;
@@ -43,19 +43,19 @@ namespace BrideTo.Scex
                     // The pairwise step runs pcount0+1 times in all: two terms here and on the
                     // next line, then pcount0-1 more in the loop. With pcount0 = 3 that is 2 + 2 =
                     // 4 terms. Two terms are always read, even when pcount0 is 0 or 1.
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0; ccnt = state.pcount0;
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0; ccnt = state.pcount0;
                     accv = cOff;
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0;
-                    // Clearing ovrf before the add lets an overflow here be told apart from one in
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0;
+                    // Clearing ipfnR before the add lets an overflow here be told apart from one in
                     // the product above.
-                    ovrf = false; cOff = checked(cOff + accv);
+                    ipfnR = false; cOff = checked(cOff + accv);
                     // The pre-decrement makes this loop run pcount0-1 times, not pcount0. Moving
                     // the decrement would change how many terms are summed.
                     while (--ccnt > 0)
                     {
                         accv = cOff;
-                        mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0;
-                        ovrf = false; cOff = checked(cOff + accv);
+                        mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0;
+                        ipfnR = false; cOff = checked(cOff + accv);
                     }
                     od2[oOfs] = cOff; --oOfs;
                     // This return skips the write-back of px below. After an interrupt, lf.px,
@@ -105,22 +105,22 @@ namespace BrideTo.Scex
             var pr = rf.b;
             int[] od2 = of.i;
             int mulv; bool ib; int cOff, accv, ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0; ccnt = state.pcount0;
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0; ccnt = state.pcount0;
                     accv = cOff;
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0;
-                    ovrf = false; cOff = checked(cOff + accv);
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0;
+                    ipfnR = false; cOff = checked(cOff + accv);
                     while (--ccnt > 0)
                     {
                         accv = cOff;
-                        mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0;
-                        ovrf = false; cOff = checked(cOff + accv);
+                        mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0;
+                        ipfnR = false; cOff = checked(cOff + accv);
                     }
                     od2[oOfs] = cOff; oOfs += oi1;
                     if (apl.DATTN()) return;
@@ -158,7 +158,7 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             int[] od3 = of.i;
             int mulv, rv2, accv, ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
@@ -166,18 +166,18 @@ namespace BrideTo.Scex
                 while (psize > 0)
                 {
                     // checked makes int overflow in the product throw OverflowException instead of
-                    // wrapping. The ovrf value left set tells the caller which step failed.
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
+                    // wrapping. The ipfnR value left set tells the caller which step failed.
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = checked(mulv * rv2);
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = checked(mulv * rv2);
                     // A checked add makes an overflowing running sum throw rather than wrap. For
                     // example, int.MaxValue + 1 throws.
-                    ovrf = false; rv2 = checked(rv2 + accv);
+                    ipfnR = false; rv2 = checked(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = checked(mulv * rv2);
-                        ovrf = false; rv2 = checked(rv2 + accv);
+                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = checked(mulv * rv2);
+                        ipfnR = false; rv2 = checked(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -210,7 +210,7 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
@@ -219,15 +219,15 @@ namespace BrideTo.Scex
                 {
                     // The conversion happens before the multiply, so the product is formed in
                     // double and never as an int product.
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -264,22 +264,22 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             int[] od3 = of.i;
             int mulv, rv2, accv, ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = checked(mulv * rv2);
-                    ovrf = false; rv2 = checked(rv2 + accv);
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = checked(mulv * rv2);
+                    ipfnR = false; rv2 = checked(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = checked(mulv * rv2);
-                        ovrf = false; rv2 = checked(rv2 + accv);
+                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = checked(mulv * rv2);
+                        ipfnR = false; rv2 = checked(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -316,22 +316,22 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -371,22 +371,22 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             int[] od3 = of.i;
             int mulv, rv2, accv, ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = checked(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = checked(mulv * rv2);
-                    ovrf = false; rv2 = checked(rv2 + accv);
+                    mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = checked(mulv * rv2);
+                    ipfnR = false; rv2 = checked(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = checked(mulv * rv2);
-                        ovrf = false; rv2 = checked(rv2 + accv);
+                        mulv = od[lOfs]; --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = checked(mulv * rv2);
+                        ipfnR = false; rv2 = checked(rv2 + accv);
                     }
                     od3[oOfs] = rv2; oOfs += oi1;
                     if (apl.DATTN()) return;
@@ -425,22 +425,22 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; oOfs += oi1;
                     if (apl.DATTN()) return;
@@ -477,22 +477,22 @@ namespace BrideTo.Scex
             double[] od2 = rf.d;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -529,22 +529,22 @@ namespace BrideTo.Scex
             double[] od2 = rf.d;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -583,22 +583,22 @@ namespace BrideTo.Scex
             double[] od2 = rf.d;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = Prim.ToDouble(od[lOfs]); --lOfs; rv2 = od2[rOfs]; rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; oOfs += oi1;
                     if (apl.DATTN()) return;
@@ -636,7 +636,7 @@ namespace BrideTo.Scex
             var pr = rf.b;
             double[] od2 = of.d;
             double mulv; bool ib; double cOff; int grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
@@ -644,8 +644,8 @@ namespace BrideTo.Scex
                 while (psize > 0)
                 {
                     // Selecting by the bool replaces the multiply, so no overflow check is
-                    // applied. ovrf is still set true as in the other kernels.
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0.0;
+                    // applied. ipfnR is still set true as in the other kernels.
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0.0;
                     od2[oOfs] = cOff; --oOfs;
                     if (apl.DATTN()) return;
                     rOfs += ri2;
@@ -682,7 +682,7 @@ namespace BrideTo.Scex
             var pr = rf.b;
             double[] od2 = of.d;
             double mulv, accv; bool ib; double cOff; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
@@ -691,17 +691,17 @@ namespace BrideTo.Scex
                 {
                     // lOfs is deliberately not decremented, which keeps the left item fixed; only
                     // li3 moves it between rows.
-                    mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0.0; ccnt = state.pcount0;
+                    mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0.0; ccnt = state.pcount0;
                     accv = cOff;
-                    mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0.0;
+                    mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0.0;
                     // Num.Check is applied to each partial sum, so the sum is checked at every
                     // step and not only at the end.
-                    ovrf = false; cOff = Num.Check(cOff + accv);
+                    ipfnR = false; cOff = Num.Check(cOff + accv);
                     while (--ccnt > 0)
                     {
                         accv = cOff;
-                        mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ovrf = true; cOff = ib ? mulv : 0.0;
-                        ovrf = false; cOff = Num.Check(cOff + accv);
+                        mulv = od[lOfs]; ib = pr[rOfs]; --rOfs; ipfnR = true; cOff = ib ? mulv : 0.0;
+                        ipfnR = false; cOff = Num.Check(cOff + accv);
                     }
                     od2[oOfs] = cOff; --oOfs;
                     if (apl.DATTN()) return;
@@ -740,14 +740,14 @@ namespace BrideTo.Scex
             var pr = rf.b;
             double[] od2 = of.d;
             double mulv; bool ib; double cOff; int grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0.0;
+                    mulv = od[lOfs]; --lOfs; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0.0;
                     od2[oOfs] = cOff; oOfs += oi1;
                     if (apl.DATTN()) return;
                     rOfs += ri2;
@@ -785,22 +785,22 @@ namespace BrideTo.Scex
             var pr = rf.b;
             double[] od2 = of.d;
             double mulv, accv; bool ib; double cOff; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0.0; ccnt = state.pcount0;
+                    mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0.0; ccnt = state.pcount0;
                     accv = cOff;
-                    mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0.0;
-                    ovrf = false; cOff = Num.Check(cOff + accv);
+                    mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0.0;
+                    ipfnR = false; cOff = Num.Check(cOff + accv);
                     while (--ccnt > 0)
                     {
                         accv = cOff;
-                        mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ovrf = true; cOff = ib ? mulv : 0.0;
-                        ovrf = false; cOff = Num.Check(cOff + accv);
+                        mulv = od[lOfs]; ib = pr[rOfs]; rOfs += ri1; ipfnR = true; cOff = ib ? mulv : 0.0;
+                        ipfnR = false; cOff = Num.Check(cOff + accv);
                     }
                     od2[oOfs] = cOff; oOfs += oi1;
                     if (apl.DATTN()) return;
@@ -837,14 +837,14 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2; int grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
+                    mulv = od[lOfs]; --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
                     rOfs += ri2;
@@ -880,7 +880,7 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2, accv; int ccnt, grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
@@ -889,15 +889,15 @@ namespace BrideTo.Scex
                 {
                     // lOfs is not decremented here, so every term in this sum uses the same left
                     // item.
-                    mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
+                    mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2); ccnt = state.pcount0;
                     accv = rv2;
-                    mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                    ovrf = false; rv2 = Num.Check(rv2 + accv);
+                    mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                    ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     while (--ccnt > 0)
                     {
                         accv = rv2;
-                        mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ovrf = true; rv2 = Num.Check(mulv * rv2);
-                        ovrf = false; rv2 = Num.Check(rv2 + accv);
+                        mulv = od[lOfs]; rv2 = Prim.ToDouble(od2[rOfs]); --rOfs; ipfnR = true; rv2 = Num.Check(mulv * rv2);
+                        ipfnR = false; rv2 = Num.Check(rv2 + accv);
                     }
                     od3[oOfs] = rv2; --oOfs;
                     if (apl.DATTN()) return;
@@ -936,14 +936,14 @@ namespace BrideTo.Scex
             int[] od2 = rf.i;
             double[] od3 = of.d;
             double mulv, rv2; int grow, psize;
-            ref bool ovrf = ref state.ipfnR;
+            ref bool ipfnR = ref state.ipfnR;
             grow = state.pcount2;
             while (grow > 0)
             {
                 psize = state.pcount1;
                 while (psize > 0)
                 {
-                    mulv = od[lOfs]; --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ovrf = true; rv2 = Num.Check(mulv * rv2);
+                    mulv = od[lOfs]; --lOfs; rv2 = Prim.ToDouble(od2[rOfs]); rOfs += ri1; ipfnR = true; rv2 = Num.Check(mulv * rv2);
                     od3[oOfs] = rv2; oOfs += oi1;
                     if (apl.DATTN()) return;
                     rOfs += ri2;

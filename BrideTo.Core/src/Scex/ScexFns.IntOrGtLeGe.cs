@@ -35,7 +35,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       // Both loops count down. A pcount2 or pcount1 of zero or less skips the body, and the
       // cursors are written back unchanged.
@@ -48,7 +48,7 @@ namespace BrideTo.Scex {
           // rp moves rpnc = inc1+1 here and rpnr below, which is inc1+1+inc2 per element. With
           // inc1=0, inc2=2 and rp starting at 0, the right items read are 0, 3 and 6.
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           // The left integer is widened to double and compared through qctcomp with the workspace
           // tolerance qct, not with a raw double compare.
           val=Data.Num.qctcomp(vl,vr,qct)>0;
@@ -99,7 +99,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -109,7 +109,7 @@ namespace BrideTo.Scex {
           vl=ToDouble(li[lp]);
           vr=rd[rp];
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=Data.Num.qctcomp(vl,vr,qct)>0;
           // The exit test sits at the bottom, so this loop runs at least once whatever pcount0
           // holds. A run therefore covers 1 + max(pcount0,1) comparisons: pcount0=3 or-folds four
@@ -119,14 +119,14 @@ namespace BrideTo.Scex {
             vl=ToDouble(li[lp]);
             vr=rd[rp];
             rp+=rpnc;
-            lpfnR=true;
+            ipfnR=true;
             val=Data.Num.qctcomp(vl,vr,qct)>0;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
             // ipfnR is written through the ref. A plain compare sets it true and each fold step
             // sets it false, so it ends false whenever at least one run was folded.
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -167,7 +167,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -180,7 +180,7 @@ namespace BrideTo.Scex {
           // The -1 here plus rpnr below nets rpnr-1 per element. With rpnr=0 the right items are
           // read backwards one by one.
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           zb[zp]=val;
           zp-=1;
@@ -222,7 +222,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -230,7 +230,7 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ToInt(rib[rp]);
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           // This loop always runs at least once, so a run is never shorter than two right items.
           for (i=state.pcount0;;) {
@@ -238,12 +238,12 @@ namespace BrideTo.Scex {
             vl=li[lp];
             vr=ToInt(rib[rp]);
             rp-=1;
-            lpfnR=true;
+            ipfnR=true;
             val=vl<=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -286,7 +286,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -295,7 +295,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ToInt(rib[rp]);
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           zb[zp]=val;
           zp+=zpnc;
@@ -338,7 +338,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -346,19 +346,19 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ToInt(rib[rp]);
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=li[lp];
             vr=ToInt(rib[rp]);
             rp+=rpnc;
-            lpfnR=true;
+            ipfnR=true;
             val=vl<=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -399,7 +399,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -408,7 +408,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ri[rp];
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           zb[zp]=val;
           zp-=1;
@@ -449,7 +449,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -457,19 +457,19 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ri[rp];
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=li[lp];
             vr=ri[rp];
             rp-=1;
-            lpfnR=true;
+            ipfnR=true;
             val=vl<=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -512,7 +512,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -521,7 +521,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ri[rp];
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           zb[zp]=val;
           zp+=zpnc;
@@ -564,7 +564,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -572,19 +572,19 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ri[rp];
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl<=vr;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=li[lp];
             vr=ri[rp];
             rp+=rpnc;
-            lpfnR=true;
+            ipfnR=true;
             val=vl<=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -627,7 +627,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -636,7 +636,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=rd[rp];
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           // "<=0" is the exact complement of the ">0" test in ScexFn637. Any pair is true in
           // exactly one of the two.
           val=Data.Num.qctcomp(vl,vr,qct)<=0;
@@ -680,7 +680,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -688,19 +688,19 @@ namespace BrideTo.Scex {
           vl=ToDouble(li[lp]);
           vr=rd[rp];
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=Data.Num.qctcomp(vl,vr,qct)<=0;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=ToDouble(li[lp]);
             vr=rd[rp];
             rp-=1;
-            lpfnR=true;
+            ipfnR=true;
             val=Data.Num.qctcomp(vl,vr,qct)<=0;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -745,7 +745,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -754,7 +754,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=rd[rp];
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=Data.Num.qctcomp(vl,vr,qct)<=0;
           zb[zp]=val;
           zp+=zpnc;
@@ -799,7 +799,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -807,19 +807,19 @@ namespace BrideTo.Scex {
           vl=ToDouble(li[lp]);
           vr=rd[rp];
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=Data.Num.qctcomp(vl,vr,qct)<=0;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=ToDouble(li[lp]);
             vr=rd[rp];
             rp+=rpnc;
-            lpfnR=true;
+            ipfnR=true;
             val=Data.Num.qctcomp(vl,vr,qct)<=0;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -860,7 +860,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -869,7 +869,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ToInt(rib[rp]);
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl>=vr;
           zb[zp]=val;
           zp-=1;
@@ -911,7 +911,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -919,19 +919,19 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ToInt(rib[rp]);
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl>=vr;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=li[lp];
             vr=ToInt(rib[rp]);
             rp-=1;
-            lpfnR=true;
+            ipfnR=true;
             val=vl>=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -974,7 +974,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -983,7 +983,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ToInt(rib[rp]);
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl>=vr;
           zb[zp]=val;
           zp+=zpnc;
@@ -1026,7 +1026,7 @@ namespace BrideTo.Scex {
       bool val,vrl;
       int i,j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -1034,19 +1034,19 @@ namespace BrideTo.Scex {
           vl=li[lp];
           vr=ToInt(rib[rp]);
           rp+=rpnc;
-          lpfnR=true;
+          ipfnR=true;
           val=vl>=vr;
           for (i=state.pcount0;;) {
             vrl=val;
             vl=li[lp];
             vr=ToInt(rib[rp]);
             rp+=rpnc;
-            lpfnR=true;
+            ipfnR=true;
             val=vl>=vr;
             vlt=val;
             vrt=vrl;
             val=vlt|vrt;
-            lpfnR=false;
+            ipfnR=false;
             i-=1;
             if (i<=0) break;
           }
@@ -1087,7 +1087,7 @@ namespace BrideTo.Scex {
       bool val;
       int j;
       int rcIdx;
-      ref var lpfnR=ref state.ipfnR;
+      ref var ipfnR=ref state.ipfnR;
       rcIdx=state.pcount2;
       for (;rcIdx>0;rcIdx--) {
         j=state.pcount1;
@@ -1096,7 +1096,7 @@ namespace BrideTo.Scex {
           lp-=1;
           vr=ri[rp];
           rp-=1;
-          lpfnR=true;
+          ipfnR=true;
           val=vl>=vr;
           zb[zp]=val;
           zp-=1;
