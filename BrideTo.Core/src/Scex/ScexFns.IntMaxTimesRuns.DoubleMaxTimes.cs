@@ -27,8 +27,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			int launder;
-
 			// The walk is three counters deep: pcount2 outer blocks, pcount1 results per block,
 			// and pcount0 elements folded into each result. Positions are local copies and are
 			// written back only at the end.
@@ -88,14 +86,10 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res   = vara ? ravel : 0;
 
-							launder   = res;
-							int item1 = lastResult;
-
 							// body
 							state.ipfnR = false;
-							int item2 = launder;
 							// Strict greater-than keeps the earlier value on a tie.
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -139,8 +133,6 @@ namespace BrideTo.Scex
 			int lfInc;
 			int rfInc;
 			int rzInc;
-
-			int launder;
 
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
@@ -190,13 +182,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res = vara ? ravel : 0;
 
-							launder   = res;
-							int item1 = lastResult;
-
 							// body
 							state.ipfnR = false;
-							int item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -238,8 +226,6 @@ namespace BrideTo.Scex
 			int lfInc;
 			int rfInc;
 			int rzInc;
-
-			int launder;
 
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
@@ -298,13 +284,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res   = vara ? ravel : 0;
 
-							launder   = res;
-							int item1 = lastResult;
-
 							// body
 							state.ipfnR = false;
-							int item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -450,8 +432,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -496,15 +476,11 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res      = Num.Check(ravel0 * ravel1);
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							// For doubles, a NaN in item2 fails the greater-than test, so the
+							// For doubles, a NaN in res fails the greater-than test, so the
 							// earlier value is kept.
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -646,8 +622,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -694,13 +668,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res      = Num.Check(ravel0 * ravel1);
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							double item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -849,8 +819,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -901,13 +869,9 @@ namespace BrideTo.Scex
 							res      = Num.Check(ravel0 * ravel1);
 							px1+= rfInc ;
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -949,8 +913,6 @@ namespace BrideTo.Scex
 			int lfInc;
 			int rfInc;
 			int rzInc;
-
-			double launder;
 
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
@@ -998,13 +960,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res      = Num.Check(ravel0 * ravel1);
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -1046,8 +1004,6 @@ namespace BrideTo.Scex
 			int lfInc;
 			int rfInc;
 			int rzInc;
-
-			double launder;
 
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
@@ -1097,13 +1053,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res      = Num.Check(ravel0 * ravel1);
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -1145,8 +1097,6 @@ namespace BrideTo.Scex
 			int lfInc;
 			int rfInc;
 			int rzInc;
-
-			double launder;
 
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
@@ -1200,13 +1150,9 @@ namespace BrideTo.Scex
 							res      = Num.Check(ravel0 * ravel1);
 							px1+= rfInc ;
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -1324,8 +1270,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -1375,13 +1319,9 @@ namespace BrideTo.Scex
 							// the 0.0 used above.
 							res      = (ravel1) ? ravel0 : 0;
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false; // RdMAX
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -1502,8 +1442,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -1553,13 +1491,9 @@ namespace BrideTo.Scex
 							state.ipfnR = true;
 							res      = ravel1 ? ravel0 : 0.0;
 
-							launder   = res;
-							double item1 = lastResult;
-
 							// body
 							state.ipfnR = false;
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
@@ -1673,8 +1607,6 @@ namespace BrideTo.Scex
 			int rfInc;
 			int rzInc;
 
-			double launder;
-
 			int px0        = lfcs.px;
 			int px1        = rfcs.px;
 			int pz         = rzfcs.px;
@@ -1720,13 +1652,10 @@ namespace BrideTo.Scex
 							// The double left item is multiplied by the converted right item.
 							// Num.Check is applied to each product before the max.
 							res      = Num.Check(ravel0	* ravel1);
-							launder   = res;
-							double item1 = lastResult;
 
 							// body
 							state.ipfnR = false;
-							var item2 = launder;
-							res       = item2 > item1 ? item2 : item1;
+							res       = res > lastResult ? res : lastResult;
 
 							if (--ctr > 0)
 								goto LOOP1;
