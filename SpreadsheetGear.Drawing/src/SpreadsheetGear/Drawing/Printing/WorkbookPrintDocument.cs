@@ -105,7 +105,7 @@ namespace SpreadsheetGear.Drawing.Printing
 						// Get the page settings for the graphics object.
 						if (i > 0)
 						{
-							// Fix for issue 4049 - Printing ignores/uses third paging variations 
+							// Without the clone, printing ignores or uses third paging variations
 							// at random.
 							if (i == 1)
 								pageSettings = (PageSettings)pageSettings.Clone();
@@ -400,8 +400,8 @@ namespace SpreadsheetGear.Drawing.Printing
 					// is not queried otherwise.
 					if (existingPaperSize.Kind != paperSize)
 					{
-						// Fix for issue 3624 - Printing to C:\Temp folder with default printer 
-						// fails with error.
+						// Without this search, printing to the C:\Temp folder with the default printer
+						// fails with an error.
 						System.Drawing.Printing.PrinterSettings.PaperSizeCollection paperSizes = this.PrinterSettings.PaperSizes;
 						// The last entry with a matching kind wins; if none matches, the paper is
 						// left unchanged.
