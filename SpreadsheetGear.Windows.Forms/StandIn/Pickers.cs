@@ -5,16 +5,16 @@ using SpreadsheetGear;
 using Icon = SpreadsheetGear.Icon;
 
 /// <summary>The colour picker's cells (automatic, none and the palette swatches) and its selection.</summary>
-internal class 籰 : 麂<糉>
+internal class ColorPickerLayout : 麂<ColorPickerItem>
 {
 	private System.Drawing.Color selectedColor;
 	private IColors colors;
 	private bool automatic;
 	private bool none;
 
-	internal 籰(麂<糉>.IRenderContextProvider provider) : base(provider) { }
+	internal ColorPickerLayout(麂<ColorPickerItem>.IRenderContextProvider provider) : base(provider) { }
 
-	internal override List<糉> 淖() => default;
+	internal override List<ColorPickerItem> 淖() => default;
 	internal override int 溈(int index, bool horizontal, bool forward) => default;
 	internal override System.Drawing.Size 港(舀 metrics) => default;
 
@@ -28,12 +28,12 @@ internal class 籰 : 麂<糉>
 	internal void vj(bool value) => none = value;
 
 	/// <summary>The cell's index in the palette.</summary>
-	internal static int vm(糉 item) => item.Index();
-	internal static string vl(糉 item) => default;
+	internal static int vm(ColorPickerItem item) => item.Index();
+	internal static string vl(ColorPickerItem item) => default;
 	/// <summary>Whether the cell is the Automatic cell.</summary>
-	internal static bool vn(糉 item) => default;
+	internal static bool vn(ColorPickerItem item) => default;
 	/// <summary>Whether the cell is the None cell.</summary>
-	internal static bool vj(糉 item) => default;
+	internal static bool vj(ColorPickerItem item) => default;
 }
 
 /// <summary>One arrowhead-size cell of the arrowhead-size grid.</summary>

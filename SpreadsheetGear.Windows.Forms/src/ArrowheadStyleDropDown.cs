@@ -1,11 +1,11 @@
 /// <summary>
 /// Combo-style control that hosts the arrowhead style picker and forwards its properties.
 /// </summary>
-internal partial class 瘮 : 鸩<盠>
+internal partial class ArrowheadStyleDropDown : 鸩<ArrowheadStyleItem>
 {
-  private 痕 picker;
+  private ArrowheadStyleGrid picker;
 
-  public 瘮()
+  public ArrowheadStyleDropDown()
   {
   }
 
@@ -18,10 +18,10 @@ internal partial class 瘮 : 鸩<盠>
     return preferredSize;
   }
 
-  internal override 鷐<盠> 洤() => this.picker = new 痕();
+  internal override 鷐<ArrowheadStyleItem> 洤() => this.picker = new ArrowheadStyleGrid();
 
   [System.Runtime.CompilerServices.SpecialName]
-  internal 痕 Picker() => this.picker;
+  internal ArrowheadStyleGrid Picker() => this.picker;
 
   [System.Runtime.CompilerServices.SpecialName]
   internal SpreadsheetGear.Color Color() => this.Picker().Color();

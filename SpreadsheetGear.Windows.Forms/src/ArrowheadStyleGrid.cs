@@ -2,15 +2,15 @@
 /// Drop-down content for the arrowhead style grid; color and worksheet changes are passed on to the
 /// grid and repaint.
 /// </summary>
-internal partial class 痕 : 鷐<盠>
+internal partial class ArrowheadStyleGrid : 鷐<ArrowheadStyleItem>
 {
-  private 皇 grid;
+  private ArrowheadStyleLayout grid;
 
-  public 痕()
+  public ArrowheadStyleGrid()
   {
   }
 
-  internal override 麂<盠> 泋() => this.grid = new 皇(this);
+  internal override 麂<ArrowheadStyleItem> 泋() => this.grid = new ArrowheadStyleLayout(this);
 
   [System.Runtime.CompilerServices.SpecialName]
   internal SpreadsheetGear.Color Color() => this.grid.Color();
@@ -40,19 +40,19 @@ internal partial class 痕 : 鷐<盠>
   [System.Runtime.CompilerServices.SpecialName]
   internal SpreadsheetGear.Shapes.ArrowheadStyle HeadStyle()
   {
-    盠 item = this.SelectedStyleItem();
+    ArrowheadStyleItem item = this.SelectedStyleItem();
     // No selection is reported as None, which is also the first grid option.
     return item == null ? SpreadsheetGear.Shapes.ArrowheadStyle.None : item.Style();
   }
 
   [System.Runtime.CompilerServices.SpecialName]
-  internal void HeadStyle(SpreadsheetGear.Shapes.ArrowheadStyle value) => this.SetHoveredWhere(new System.Predicate<盠>(new 痕.StyleMatcher()
+  internal void HeadStyle(SpreadsheetGear.Shapes.ArrowheadStyle value) => this.SetHoveredWhere(new System.Predicate<ArrowheadStyleItem>(new ArrowheadStyleGrid.StyleMatcher()
   {
     Style = value
   }.Matches));
 
   [System.Runtime.CompilerServices.SpecialName]
-  private 盠 SelectedStyleItem() => this.GetSelectedItem();
+  private ArrowheadStyleItem SelectedStyleItem() => this.GetSelectedItem();
 
   private sealed class StyleMatcher
   {
@@ -62,6 +62,6 @@ internal partial class 痕 : 鷐<盠>
     {
     }
 
-    internal bool Matches(盠 item) => item.Style() == this.Style;
+    internal bool Matches(ArrowheadStyleItem item) => item.Style() == this.Style;
   }
 }

@@ -1,12 +1,12 @@
 /// <summary>
 /// One arrowhead style cell; draws a horizontal sample line ending in its style.
 /// </summary>
-internal class 盠 : 黛
+internal class ArrowheadStyleItem : 黛
 {
-  private 皇 grid;
+  private ArrowheadStyleLayout grid;
   private SpreadsheetGear.Shapes.ArrowheadStyle style;
 
-  public 盠(皇 grid, int index, SpreadsheetGear.Shapes.ArrowheadStyle style)
+  public ArrowheadStyleItem(ArrowheadStyleLayout grid, int index, SpreadsheetGear.Shapes.ArrowheadStyle style)
     : base(index)
   {
     this.grid = grid;

@@ -1,14 +1,14 @@
 /// <summary>
 /// Grid model for the six arrowhead-style cells, three columns by two rows.
 /// </summary>
-internal class 皇 : 麂<盠>
+internal class ArrowheadStyleLayout : 麂<ArrowheadStyleItem>
 {
   private const int RowCount = 2;
   private const int ColumnCount = 3;
   private SpreadsheetGear.IWorksheet worksheet;
   private SpreadsheetGear.Color color = SpreadsheetGear.SystemColors.WindowText;
 
-  internal 皇(麂<盠>.IRenderContextProvider provider)
+  internal ArrowheadStyleLayout(麂<ArrowheadStyleItem>.IRenderContextProvider provider)
     : base(provider)
   {
   }
@@ -20,11 +20,11 @@ internal class 皇 : 麂<盠>
     return base.浽(graphics, metrics);
   }
 
-  internal override System.Collections.Generic.List<盠> 淖()
+  internal override System.Collections.Generic.List<ArrowheadStyleItem> 淖()
   {
     // Six styles fill two rows of three; the item index is the position in that grid.
     int capacity = 6;
-    System.Collections.Generic.List<盠> items = new System.Collections.Generic.List<盠>(capacity);
+    System.Collections.Generic.List<ArrowheadStyleItem> items = new System.Collections.Generic.List<ArrowheadStyleItem>(capacity);
     for (int index = 0; index < capacity; ++index)
     {
       SpreadsheetGear.Shapes.ArrowheadStyle arrowheadStyle;
@@ -50,7 +50,7 @@ internal class 皇 : 麂<盠>
           arrowheadStyle = SpreadsheetGear.Shapes.ArrowheadStyle.Oval;
           break;
       }
-      items.Add(new 盠(this, index, arrowheadStyle));
+      items.Add(new ArrowheadStyleItem(this, index, arrowheadStyle));
     }
     return items;
   }

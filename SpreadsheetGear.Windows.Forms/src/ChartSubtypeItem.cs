@@ -8,13 +8,13 @@ using SpreadsheetGear.Shapes;
 /// Gallery cell that draws a live sample chart for one chart subtype; the bitmap is built on first
 /// paint and cached until the layout or disposal clears it.
 /// </summary>
-internal class 筥 : 黛
+internal class ChartSubtypeItem : 黛
 {
-    private 笌 owner;
+    private ChartSubtypeLayout owner;
     private System.Drawing.Image image;
     private const int ImageMargin = 2;
 
-    internal 筥(笌 owner, int index)
+    internal ChartSubtypeItem(ChartSubtypeLayout owner, int index)
       : base(index)
     {
       this.owner = owner;

@@ -6,11 +6,11 @@ using SpreadsheetGear.Charts;
 /// Chart subtype gallery; the selected family sets how many cells there are, how they lay out, and
 /// which ChartType each index maps to.
 /// </summary>
-internal class 笌 : 麂<筥>
+internal class ChartSubtypeLayout : 麂<ChartSubtypeItem>
     {
       private 纆 family = 纆.Column;
 
-      internal 笌(麂<筥>.IRenderContextProvider provider)
+      internal ChartSubtypeLayout(麂<ChartSubtypeItem>.IRenderContextProvider provider)
         : base(provider)
       {
       }
@@ -102,11 +102,11 @@ internal class 笌 : 麂<筥>
         }
       }
 
-      internal override List<筥> 淖()
+      internal override List<ChartSubtypeItem> 淖()
       {
-        List<筥> items = new List<筥>(this.ItemCount2);
+        List<ChartSubtypeItem> items = new List<ChartSubtypeItem>(this.ItemCount2);
         for (int index = 0; index < this.ItemCount2; ++index)
-          items.Add(new 筥(this, index));
+          items.Add(new ChartSubtypeItem(this, index));
         return items;
       }
 

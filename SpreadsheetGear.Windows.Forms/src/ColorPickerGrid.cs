@@ -2,18 +2,18 @@ using System;
 using System.Drawing;
 
 /// <summary>
-/// Color picker gallery whose state is kept in its 籰 item collection, which is created by 泋.
+/// Color picker gallery whose state is kept in its ColorPickerLayout item collection, which is created by 泋.
 /// </summary>
-internal partial class 箾 :鷐<糉>
+internal partial class ColorPickerGrid :鷐<ColorPickerItem>
 {
-    private 籰 colorItems;
+    private ColorPickerLayout colorItems;
 
-    public 箾()
+    public ColorPickerGrid()
     {
       
     }
 
-    internal override 麂<糉> 泋() => (麂<糉>) (this.colorItems = new 籰(this));
+    internal override 麂<ColorPickerItem> 泋() => (麂<ColorPickerItem>) (this.colorItems = new ColorPickerLayout(this));
 
     internal Color SelectedColor
     {
@@ -38,7 +38,7 @@ internal partial class 箾 :鷐<糉>
     {
       get
       {
-        糉 selectedItem = this.SelectedItem;
+        ColorPickerItem selectedItem = this.SelectedItem;
         if (selectedItem == null)
           return Color.Empty;
         return selectedItem.ItemColor;
@@ -49,7 +49,7 @@ internal partial class 箾 :鷐<糉>
     {
       get
       {
-        糉 selectedItem = this.SelectedItem;
+        ColorPickerItem selectedItem = this.SelectedItem;
         // -100 marks "no selection" and cannot be any item's index.
         if (selectedItem == null)
           return -100;
@@ -57,7 +57,7 @@ internal partial class 箾 :鷐<糉>
       }
       // Selecting by index highlights the first item whose Index2 matches; an unmatched value
       // selects nothing.
-      set => this.SetHoveredWhere((Predicate<糉>) (item => item.Index2 == value));
+      set => this.SetHoveredWhere((Predicate<ColorPickerItem>) (item => item.Index2 == value));
     }
 
     internal bool IsAutomaticSelected
@@ -72,5 +72,5 @@ internal partial class 箾 :鷐<糉>
       set => this.colorItems.vj(value);
     }
 
-    private 糉 SelectedItem => this.GetSelectedItem();
+    private ColorPickerItem SelectedItem => this.GetSelectedItem();
 }

@@ -4,11 +4,11 @@ using System.Drawing;
 /// One picker cell: either the Automatic cell, the None cell, or a palette swatch filled with
 /// ItemColor.
 /// </summary>
-internal class 糉 :黛
+internal class ColorPickerItem :黛
 {
     private Color color = Color.Empty;
 
-    internal 糉(int index)
+    internal ColorPickerItem(int index)
       : base(index)
     {
       
@@ -20,9 +20,9 @@ internal class 糉 :黛
       set => this.color = value;
     }
 
-    internal int Index2 => 籰.vm(this);
+    internal int Index2 => ColorPickerLayout.vm(this);
 
-    internal override string 满() => 籰.vl(this);
+    internal override string 满() => ColorPickerLayout.vl(this);
 
     /// <summary>
     /// Returns false for every color cell.
@@ -31,7 +31,7 @@ internal class 糉 :黛
 
     internal override void 漺(議 context, Graphics graphics, 舀 renderInfo, Rectangle bounds, bool showLabel, bool highlighted)
     {
-      if (籰.vn(this))
+      if (ColorPickerLayout.vn(this))
       {
         if (showLabel)
         {
@@ -45,7 +45,7 @@ internal class 糉 :黛
           艙.aac(graphics, renderInfo, FontStyle.Bold, bounds, "A", highlighted, -1);
         }
       }
-      else if (籰.vj(this))
+      else if (ColorPickerLayout.vj(this))
       {
         if (showLabel)
         {
