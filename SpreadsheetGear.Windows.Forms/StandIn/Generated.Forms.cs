@@ -73,17 +73,17 @@ internal class ItemListVirtualComboBox<T0> : global::System.Windows.Forms.Contro
 	internal T0 GetSelectedItem() => default;
 	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
 }
-internal class 鷐<T0> : global::System.Windows.Forms.Control, global::麂<T0>.IRenderContextProvider where T0 : global::黛
+internal class 鷐<T0> : global::System.Windows.Forms.Control, global::PickerGridLayout<T0>.IRenderContextProvider where T0 : global::PickerGridCell
 {
 	public 鷐() { }
-	internal virtual global::麂<T0> 泋() => default;
+	internal virtual global::PickerGridLayout<T0> 泋() => default;
 	internal T0 GetSelectedItem() => default;
 	internal void InvalidateAll() { }
 	internal void InvalidateDropDown() { }
 	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
-	global::舀 global::麂<T0>.IRenderContextProvider.CreateContext() => default;
+	global::舀 global::PickerGridLayout<T0>.IRenderContextProvider.CreateContext() => default;
 }
-internal class 鸩<T0> : global::System.Windows.Forms.Control where T0 : global::黛
+internal class 鸩<T0> : global::System.Windows.Forms.Control where T0 : global::PickerGridCell
 {
 	public 鸩() { }
 	internal virtual T0 肜() => default;
@@ -798,7 +798,7 @@ partial class WorkbookViewToolTips {
 partial class WorkbookWindow { 
 	public static implicit operator global::SpreadsheetGear.WorkbookWindowBase(global::WorkbookWindow value) => default;
 } 
-partial class 黛 { 
+partial class PickerGridCell { 
 	internal virtual string Text { get; set; }
 } 
 namespace RENNOTIA.Windows.Forms
@@ -964,10 +964,10 @@ public interface IWorkbookDesignerHost
 }
 namespace SpreadsheetGear.Themes
 {
-// The picker grid 麂 under the names the colour palette uses: each of its steps hands on to the grid's own.
-internal class GeneralGrid<T0> : global::麂<T0> where T0 : global::黛
+// The picker grid PickerGridLayout under the names the colour palette uses: each of its steps hands on to the grid's own.
+internal class GeneralGrid<T0> : global::PickerGridLayout<T0> where T0 : global::PickerGridCell
 {
-	public GeneralGrid(global::麂<T0>.IRenderContextProvider provider) : base(provider) { }
+	public GeneralGrid(global::PickerGridLayout<T0>.IRenderContextProvider provider) : base(provider) { }
 	internal virtual global::System.Collections.Generic.List<T0> GenerateSwatches() => default;
 	internal virtual global::System.Drawing.Size GetSwatchLayouts(global::SpreadsheetGear.RenderContext context) => default;
 	internal virtual int AdjustSelectedSwatchIndex(int index, bool reverse, bool wrap) => default;

@@ -5,14 +5,14 @@ using SpreadsheetGear;
 using Icon = SpreadsheetGear.Icon;
 
 /// <summary>The colour picker's cells (automatic, none and the palette swatches) and its selection.</summary>
-internal class ColorPickerLayout : 麂<ColorPickerItem>
+internal class ColorPickerLayout : PickerGridLayout<ColorPickerItem>
 {
 	private System.Drawing.Color selectedColor;
 	private IColors colors;
 	private bool automatic;
 	private bool none;
 
-	internal ColorPickerLayout(麂<ColorPickerItem>.IRenderContextProvider provider) : base(provider) { }
+	internal ColorPickerLayout(PickerGridLayout<ColorPickerItem>.IRenderContextProvider provider) : base(provider) { }
 
 	internal override List<ColorPickerItem> 淖() => default;
 	internal override int 溈(int index, bool horizontal, bool forward) => default;
@@ -37,7 +37,7 @@ internal class ColorPickerLayout : 麂<ColorPickerItem>
 }
 
 /// <summary>One arrowhead-size cell of the arrowhead-size grid.</summary>
-internal class 畼 : 黛
+internal class 畼 : PickerGridCell
 {
 	private 産 grid;
 	private 㸵 size;
@@ -53,11 +53,11 @@ internal class 畼 : 黛
 }
 
 /// <summary>The icon-set list's cells, drawn from the worksheet's workbook icon sets.</summary>
-internal class 郳 : 麂<IconSetItem>
+internal class 郳 : PickerGridLayout<IconSetItem>
 {
 	private IWorksheet worksheet;
 
-	internal 郳(麂<IconSetItem>.IRenderContextProvider provider) : base(provider) { }
+	internal 郳(PickerGridLayout<IconSetItem>.IRenderContextProvider provider) : base(provider) { }
 
 	internal override List<IconSetItem> 淖() => default;
 	internal override int 溈(int index, bool horizontal, bool forward) => default;

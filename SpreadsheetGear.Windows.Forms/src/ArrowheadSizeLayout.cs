@@ -3,9 +3,9 @@
 /// built by 淖.
 /// </summary>
 internal class 産
-: 麂<畼>
+: PickerGridLayout<畼>
 {
-  internal 産(麂<畼>.IRenderContextProvider provider)
+  internal 産(PickerGridLayout<畼>.IRenderContextProvider provider)
     : base(provider)
   {
   }

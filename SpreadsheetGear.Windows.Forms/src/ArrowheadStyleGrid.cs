@@ -10,7 +10,7 @@ internal partial class ArrowheadStyleGrid : 鷐<ArrowheadStyleItem>
   {
   }
 
-  internal override 麂<ArrowheadStyleItem> 泋() => this.grid = new ArrowheadStyleLayout(this);
+  internal override PickerGridLayout<ArrowheadStyleItem> 泋() => this.grid = new ArrowheadStyleLayout(this);
 
   [System.Runtime.CompilerServices.SpecialName]
   internal SpreadsheetGear.Color Color() => this.grid.Color();

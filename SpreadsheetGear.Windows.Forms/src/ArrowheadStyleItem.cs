@@ -1,7 +1,7 @@
 /// <summary>
 /// One arrowhead style cell; draws a horizontal sample line ending in its style.
 /// </summary>
-internal class ArrowheadStyleItem : 黛
+internal class ArrowheadStyleItem : PickerGridCell
 {
   private ArrowheadStyleLayout grid;
   private SpreadsheetGear.Shapes.ArrowheadStyle style;

@@ -1,14 +1,14 @@
 /// <summary>
 /// Grid model for the six arrowhead-style cells, three columns by two rows.
 /// </summary>
-internal class ArrowheadStyleLayout : 麂<ArrowheadStyleItem>
+internal class ArrowheadStyleLayout : PickerGridLayout<ArrowheadStyleItem>
 {
   private const int RowCount = 2;
   private const int ColumnCount = 3;
   private SpreadsheetGear.IWorksheet worksheet;
   private SpreadsheetGear.Color color = SpreadsheetGear.SystemColors.WindowText;
 
-  internal ArrowheadStyleLayout(麂<ArrowheadStyleItem>.IRenderContextProvider provider)
+  internal ArrowheadStyleLayout(PickerGridLayout<ArrowheadStyleItem>.IRenderContextProvider provider)
     : base(provider)
   {
   }

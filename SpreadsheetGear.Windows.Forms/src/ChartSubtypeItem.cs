@@ -8,7 +8,7 @@ using SpreadsheetGear.Shapes;
 /// Gallery cell that draws a live sample chart for one chart subtype; the bitmap is built on first
 /// paint and cached until the layout or disposal clears it.
 /// </summary>
-internal class ChartSubtypeItem : 黛
+internal class ChartSubtypeItem : PickerGridCell
 {
     private ChartSubtypeLayout owner;
     private System.Drawing.Image image;

@@ -6,11 +6,11 @@ using SpreadsheetGear.Charts;
 /// Chart subtype gallery; the selected family sets how many cells there are, how they lay out, and
 /// which ChartType each index maps to.
 /// </summary>
-internal class ChartSubtypeLayout : 麂<ChartSubtypeItem>
+internal class ChartSubtypeLayout : PickerGridLayout<ChartSubtypeItem>
     {
       private 纆 family = 纆.Column;
 
-      internal ChartSubtypeLayout(麂<ChartSubtypeItem>.IRenderContextProvider provider)
+      internal ChartSubtypeLayout(PickerGridLayout<ChartSubtypeItem>.IRenderContextProvider provider)
         : base(provider)
       {
       }

@@ -3,7 +3,7 @@ using ColorFormat = SpreadsheetGear.Shapes.ColorFormat;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal partial class ColorItem : 黛
+internal partial class ColorItem : PickerGridCell
 {
 	private ColorPalettePanel panel;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using SpreadsheetGear.Themes;
 using Colors = System.Drawing.Color;
-using GridItem = 黛;
+using GridItem = PickerGridCell;
 
 /// <summary>
 /// A color palette grid holding theme colors, their tints, standard colors

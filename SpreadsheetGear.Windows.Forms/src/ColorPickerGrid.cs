@@ -13,7 +13,7 @@ internal partial class ColorPickerGrid :鷐<ColorPickerItem>
       
     }
 
-    internal override 麂<ColorPickerItem> 泋() => (麂<ColorPickerItem>) (this.colorItems = new ColorPickerLayout(this));
+    internal override PickerGridLayout<ColorPickerItem> 泋() => (PickerGridLayout<ColorPickerItem>) (this.colorItems = new ColorPickerLayout(this));
 
     internal Color SelectedColor
     {

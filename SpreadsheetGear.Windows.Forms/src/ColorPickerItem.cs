@@ -4,7 +4,7 @@ using System.Drawing;
 /// One picker cell: either the Automatic cell, the None cell, or a palette swatch filled with
 /// ItemColor.
 /// </summary>
-internal class ColorPickerItem :黛
+internal class ColorPickerItem :PickerGridCell
 {
     private Color color = Color.Empty;
 

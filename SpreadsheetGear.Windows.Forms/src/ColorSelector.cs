@@ -10,7 +10,7 @@ internal partial class ColorSelector : 鷐<ColorItem>
 {
 	private ColorPalettePanel palettePanel;
 
-	internal override 麂<ColorItem> 泋()
+	internal override PickerGridLayout<ColorItem> 泋()
 	{
 		return palettePanel = new ColorPalettePanel(this);
 	}

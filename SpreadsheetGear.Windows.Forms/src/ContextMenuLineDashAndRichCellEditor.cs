@@ -130,7 +130,7 @@ internal class LineDashStyleList : 鷐<LineDashStyleItem> {
 
   public LineDashStyleList(){}
 
-  internal override 麂<LineDashStyleItem> 泋() {
+  internal override PickerGridLayout<LineDashStyleItem> 泋() {
     return items = new LineDashStyleItems(this);
   }
 
@@ -158,7 +158,7 @@ internal class LineDashStyleList : 鷐<LineDashStyleItem> {
   private LineDashStyleItem SelectedStyleItem() {return GetSelectedItem();}
 }
 
-internal partial class LineDashStyleItem : 黛 {
+internal partial class LineDashStyleItem : PickerGridCell {
   private LineDashStyleItems items;
   private LineDashStyle dashStyle;
 
@@ -255,12 +255,12 @@ internal partial class LineDashStylePicker : 鸩<LineDashStyleItem> {
   }
 }
 
-internal class LineDashStyleItems : 麂<LineDashStyleItem> {
+internal class LineDashStyleItems : PickerGridLayout<LineDashStyleItem> {
   private const int RowCount = 10;
   private const int ColumnCount = 1;
   private Color lineColor = SystemColors.WindowText;
 
-  internal LineDashStyleItems(麂<LineDashStyleItem>.IRenderContextProvider A_0) : base(A_0) {}
+  internal LineDashStyleItems(PickerGridLayout<LineDashStyleItem>.IRenderContextProvider A_0) : base(A_0) {}
 
   internal override List<LineDashStyleItem> 淖() {
     // The count and order must match RowCount and the names in 满. i becomes each item's index, and

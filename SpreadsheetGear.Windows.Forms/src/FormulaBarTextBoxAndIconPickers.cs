@@ -173,7 +173,7 @@ internal partial class IconList : 鷐<IconItem>
 	public IconList()
 	{
 	}
-	internal override 麂<IconItem> 泋()
+	internal override PickerGridLayout<IconItem> 泋()
 	{
 		return (layout = new IconListLayout(this));
 	}
@@ -217,7 +217,7 @@ internal partial class IconList : 鷐<IconItem>
 		}
 	}
 }
-internal partial class IconItem : 黛, ItemPainter.IPaintItem
+internal partial class IconItem : PickerGridCell, ItemPainter.IPaintItem
 {
 	internal IconItem(IconListLayout layout, int index, Icon icon)
 		: base(index)
@@ -304,7 +304,7 @@ internal partial class IconPalette : 鷐<IconPaletteItem>, 寂
 	public IconPalette()
 	{
 	}
-	internal override 麂<IconPaletteItem> 泋()
+	internal override PickerGridLayout<IconPaletteItem> 泋()
 	{
 		return (layout = new IconPaletteLayout(this));
 	}
@@ -378,7 +378,7 @@ internal partial class IconPalette : 鷐<IconPaletteItem>, 寂
 		}
 	}
 }
-internal partial class IconPaletteItem : 黛, ItemPainter.IPaintItem
+internal partial class IconPaletteItem : PickerGridCell, ItemPainter.IPaintItem
 {
 	internal IconPaletteItem(IconPaletteLayout layout, int index, Icon icon)
 		: base(index)
@@ -471,9 +471,9 @@ internal partial class IconComboBox : 鸩<IconItem>
 		Layout().SetSelectedIcon(icon);
 	}
 }
-internal partial class IconListLayout : 麂<IconItem>
+internal partial class IconListLayout : PickerGridLayout<IconItem>
 {
-	internal IconListLayout(麂<IconItem>.IRenderContextProvider provider)
+	internal IconListLayout(PickerGridLayout<IconItem>.IRenderContextProvider provider)
 		: base(provider)
 	{
 	}
@@ -619,9 +619,9 @@ internal partial class IconListLayout : 麂<IconItem>
 		return result;
 	}
 }
-internal partial class IconPaletteLayout : 麂<IconPaletteItem>
+internal partial class IconPaletteLayout : PickerGridLayout<IconPaletteItem>
 {
-	internal IconPaletteLayout(麂<IconPaletteItem>.IRenderContextProvider provider)
+	internal IconPaletteLayout(PickerGridLayout<IconPaletteItem>.IRenderContextProvider provider)
 		: base(provider)
 	{
 	}
@@ -723,7 +723,7 @@ internal partial class IconSetList : 鷐<IconSetItem>
 	public IconSetList()
 	{
 	}
-	internal override 麂<IconSetItem> 泋()
+	internal override PickerGridLayout<IconSetItem> 泋()
 	{
 		return (layout = new 郳(this));
 	}
@@ -764,7 +764,7 @@ internal partial class IconSetList : 鷐<IconSetItem>
 		}
 	}
 }
-internal partial class IconSetItem : 黛, ItemPainter.IPaintItem
+internal partial class IconSetItem : PickerGridCell, ItemPainter.IPaintItem
 {
 	internal IconSetItem(郳 layout, int index, IconSet iconSet)
 		: base(index)

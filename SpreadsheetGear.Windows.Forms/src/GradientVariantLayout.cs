@@ -1,7 +1,7 @@
 using 勅 = SpreadsheetGear.勅;
 using System.Collections.Generic;
 
-internal partial class GradientVariantLayout : 麂<GradientVariantThumbnail>
+internal partial class GradientVariantLayout : PickerGridLayout<GradientVariantThumbnail>
 {
 	private GradientVariantThumbnail previewThumbnail;
 
@@ -9,7 +9,7 @@ internal partial class GradientVariantLayout : 麂<GradientVariantThumbnail>
 
 	private 勅 workbook;
 
-	internal GradientVariantLayout(麂<GradientVariantThumbnail>.IRenderContextProvider P_0)
+	internal GradientVariantLayout(PickerGridLayout<GradientVariantThumbnail>.IRenderContextProvider P_0)
 		: base(P_0)
 	{
 		// Defaults to angle mode with kind 0 until Apply is called.

@@ -13,7 +13,7 @@ internal class GradientVariantPicker : 鷐<GradientVariantThumbnail>
 	{
 	}
 
-	internal override 麂<GradientVariantThumbnail> 泋()
+	internal override PickerGridLayout<GradientVariantThumbnail> 泋()
 	{
 		return layout = new GradientVariantLayout(this);
 	}

@@ -6,7 +6,7 @@ using SpreadsheetGear.Shapes;
 /// One cell in the gradient variant grid; its index picks an angle or an alignment, and the
 /// rendered bitmap is cached until the index or the gradient changes.
 /// </summary>
-internal class GradientVariantThumbnail : 黛
+internal class GradientVariantThumbnail : PickerGridCell
 {
 	private GradientVariantLayout layout;
 

@@ -12,7 +12,7 @@ internal partial class PatternGrid : 鷐<PatternItem>
   /// The layout is created here and cached for the colour, worksheet and pattern accessors, which
   /// read it without a null check.
   /// </summary>
-  internal override 麂<PatternItem> 泋()
+  internal override PickerGridLayout<PatternItem> 泋()
   {
     return this.layout = new PatternLayout(this);
   }

@@ -1,7 +1,7 @@
 using 罅 = RENNOTIA.Windows.Xaml.罅;
 using System.Drawing;
 
-internal class PatternItem : 黛
+internal class PatternItem : PickerGridCell
 {
   private PatternLayout parent;
   private SpreadsheetGear.Pattern pattern;

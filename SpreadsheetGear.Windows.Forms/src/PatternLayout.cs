@@ -2,9 +2,9 @@ using System.Drawing;
 using System.Collections.Generic;
 using Color = SpreadsheetGear.Color;
 
-internal class PatternLayout : 麂<PatternItem>
+internal class PatternLayout : PickerGridLayout<PatternItem>
 {
-  internal PatternLayout(麂<PatternItem>.IRenderContextProvider control)
+  internal PatternLayout(PickerGridLayout<PatternItem>.IRenderContextProvider control)
     : base(control)
   {
     this.foreColor = 蛫.__n8ef59e451053c3625cb5d1c4;

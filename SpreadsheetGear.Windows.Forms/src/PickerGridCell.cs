@@ -1,7 +1,7 @@
 /// <summary>
 /// Base for one cell in a picker grid, holding its index, state flags and bounds.
 /// </summary>
-internal abstract partial class 黛
+internal abstract partial class PickerGridCell
 {
   private int index;
   private bool selected;
@@ -20,7 +20,7 @@ internal abstract partial class 黛
   [System.Runtime.CompilerServices.SpecialName]
   internal abstract string 满();
 
-  internal 黛(int index) => this.index = index;
+  internal PickerGridCell(int index) => this.index = index;
 
   [System.Runtime.CompilerServices.SpecialName]
   internal virtual bool 痕() => true;

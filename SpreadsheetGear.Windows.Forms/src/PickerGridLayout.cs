@@ -2,9 +2,9 @@
 /// Base for a picker grid that owns its items, lays them out and paints them. Items exist from
 /// construction until 胵 clears them.
 /// </summary>
-internal abstract partial class 麂<T0> where T0 : 黛
+internal abstract partial class PickerGridLayout<T0> where T0 : PickerGridCell
 {
-  private 麂<T0>.IRenderContextProvider provider;
+  private PickerGridLayout<T0>.IRenderContextProvider provider;
   private System.Collections.Generic.List<T0> items;
   private System.Drawing.Size size;
 
@@ -14,7 +14,7 @@ internal abstract partial class 麂<T0> where T0 : 黛
 
   internal abstract System.Drawing.Size 港(舀 metrics);
 
-  internal 麂(麂<T0>.IRenderContextProvider provider)
+  internal PickerGridLayout(PickerGridLayout<T0>.IRenderContextProvider provider)
   {
     this.provider = provider;
     // Rebuilding here calls the abstract 淖 from the base constructor, so subclass field
@@ -35,7 +35,7 @@ internal abstract partial class 麂<T0> where T0 : 黛
   internal System.Collections.Generic.List<T0> GetItems() => this.items;
 
   [System.Runtime.CompilerServices.SpecialName]
-  internal 麂<T0>.IRenderContextProvider Provider() => this.provider;
+  internal PickerGridLayout<T0>.IRenderContextProvider Provider() => this.provider;
 
   /// <summary>
   /// Items are released before the provider is dropped; after this, size is no longer recomputed.

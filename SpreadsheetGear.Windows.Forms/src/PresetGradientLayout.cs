@@ -2,7 +2,7 @@ using 勅 = SpreadsheetGear.勅;
 using System.Collections.Generic;
 using SpreadsheetGear.Shapes;
 
-internal class PresetGradientLayout : 麂<PresetGradientThumbnail>
+internal class PresetGradientLayout : PickerGridLayout<PresetGradientThumbnail>
 {
 	private PresetGradientThumbnail previewThumbnail;
 
@@ -46,7 +46,7 @@ internal class PresetGradientLayout : 麂<PresetGradientThumbnail>
 		(PresetGradientType)21
 	};
 
-	internal PresetGradientLayout(麂<PresetGradientThumbnail>.IRenderContextProvider P_0)
+	internal PresetGradientLayout(PickerGridLayout<PresetGradientThumbnail>.IRenderContextProvider P_0)
 		: base(P_0)
 	{
 	}

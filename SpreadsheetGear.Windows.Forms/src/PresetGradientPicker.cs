@@ -12,7 +12,7 @@ internal class PresetGradientPicker : 鷐<PresetGradientThumbnail>
 	{
 	}
 
-	internal override 麂<PresetGradientThumbnail> 泋()
+	internal override PickerGridLayout<PresetGradientThumbnail> 泋()
 	{
 		return layout = new PresetGradientLayout(this);
 	}

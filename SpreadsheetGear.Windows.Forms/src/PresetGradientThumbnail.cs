@@ -5,7 +5,7 @@ using SpreadsheetGear.Shapes;
 /// <summary>
 /// One cell of the preset grid; the bitmap is rendered once and cached until the index changes.
 /// </summary>
-internal class PresetGradientThumbnail : 黛
+internal class PresetGradientThumbnail : PickerGridCell
 {
 	private PresetGradientLayout layout;
 
