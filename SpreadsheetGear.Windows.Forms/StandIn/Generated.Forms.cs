@@ -73,9 +73,9 @@ internal class ItemListVirtualComboBox<T0> : global::System.Windows.Forms.Contro
 	internal T0 GetSelectedItem() => default;
 	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
 }
-internal class 鷐<T0> : global::System.Windows.Forms.Control, global::PickerGridLayout<T0>.IRenderContextProvider where T0 : global::PickerGridCell
+internal class PickerGrid<T0> : global::System.Windows.Forms.Control, global::PickerGridLayout<T0>.IRenderContextProvider where T0 : global::PickerGridCell
 {
-	public 鷐() { }
+	public PickerGrid() { }
 	internal virtual global::PickerGridLayout<T0> 泋() => default;
 	internal T0 GetSelectedItem() => default;
 	internal void InvalidateAll() { }
@@ -83,12 +83,12 @@ internal class 鷐<T0> : global::System.Windows.Forms.Control, global::PickerGri
 	internal void SetHoveredWhere(global::System.Predicate<T0> match) { }
 	global::舀 global::PickerGridLayout<T0>.IRenderContextProvider.CreateContext() => default;
 }
-internal class 鸩<T0> : global::System.Windows.Forms.Control where T0 : global::PickerGridCell
+internal class PickerGridDropDown<T0> : global::System.Windows.Forms.Control where T0 : global::PickerGridCell
 {
-	public 鸩() { }
+	public PickerGridDropDown() { }
 	internal virtual T0 肜() => default;
 	internal virtual bool 腎() => default;
-	internal virtual global::鷐<T0> 洤() => default;
+	internal virtual global::PickerGrid<T0> 洤() => default;
 	internal virtual void 膧(global::System.Drawing.Graphics graphics, global::舀 style, global::System.Drawing.Rectangle rect, bool highlighted) { }
 }
 internal static class StandInExtensions_003

@@ -1,7 +1,7 @@
 /// <summary>
 /// Combo-style control that hosts the arrowhead style picker and forwards its properties.
 /// </summary>
-internal partial class ArrowheadStyleDropDown : 鸩<ArrowheadStyleItem>
+internal partial class ArrowheadStyleDropDown : PickerGridDropDown<ArrowheadStyleItem>
 {
   private ArrowheadStyleGrid picker;
 
@@ -18,7 +18,7 @@ internal partial class ArrowheadStyleDropDown : 鸩<ArrowheadStyleItem>
     return preferredSize;
   }
 
-  internal override 鷐<ArrowheadStyleItem> 洤() => this.picker = new ArrowheadStyleGrid();
+  internal override PickerGrid<ArrowheadStyleItem> 洤() => this.picker = new ArrowheadStyleGrid();
 
   [System.Runtime.CompilerServices.SpecialName]
   internal ArrowheadStyleGrid Picker() => this.picker;

@@ -2,7 +2,7 @@
 /// Drop-down content for the arrowhead style grid; color and worksheet changes are passed on to the
 /// grid and repaint.
 /// </summary>
-internal partial class ArrowheadStyleGrid : 鷐<ArrowheadStyleItem>
+internal partial class ArrowheadStyleGrid : PickerGrid<ArrowheadStyleItem>
 {
   private ArrowheadStyleLayout grid;
 

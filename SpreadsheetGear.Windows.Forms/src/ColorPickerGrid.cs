@@ -4,7 +4,7 @@ using System.Drawing;
 /// <summary>
 /// Color picker gallery whose state is kept in its ColorPickerLayout item collection, which is created by 泋.
 /// </summary>
-internal partial class ColorPickerGrid :鷐<ColorPickerItem>
+internal partial class ColorPickerGrid :PickerGrid<ColorPickerItem>
 {
     private ColorPickerLayout colorItems;
 

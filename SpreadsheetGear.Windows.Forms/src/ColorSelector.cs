@@ -6,7 +6,7 @@ using System;
 /// <summary>
 /// Drop-down color picker that keeps its palette panel, created when the panel factory runs.
 /// </summary>
-internal partial class ColorSelector : 鷐<ColorItem>
+internal partial class ColorSelector : PickerGrid<ColorItem>
 {
 	private ColorPalettePanel palettePanel;
 

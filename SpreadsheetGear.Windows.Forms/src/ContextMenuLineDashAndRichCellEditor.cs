@@ -125,7 +125,7 @@ internal interface IPaddingProvider {
   }
 }
 
-internal class LineDashStyleList : 鷐<LineDashStyleItem> {
+internal class LineDashStyleList : PickerGrid<LineDashStyleItem> {
   private LineDashStyleItems items;
 
   public LineDashStyleList(){}
@@ -226,12 +226,12 @@ internal partial class LineDashStyleItem : PickerGridCell {
   }
 }
 
-internal partial class LineDashStylePicker : 鸩<LineDashStyleItem> {
+internal partial class LineDashStylePicker : PickerGridDropDown<LineDashStyleItem> {
   private LineDashStyleList list;
 
   public LineDashStylePicker(){}
 
-  internal override 鷐<LineDashStyleItem> 洤() {
+  internal override PickerGrid<LineDashStyleItem> 洤() {
     return list = new LineDashStyleList();
   }
 

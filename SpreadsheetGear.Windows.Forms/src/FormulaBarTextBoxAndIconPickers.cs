@@ -168,7 +168,7 @@ internal partial class FormulaBarTextBox : TextBox, 崦, IFocusTarget
 		ApplyEditState(state);
 	}
 }
-internal partial class IconList : 鷐<IconItem>
+internal partial class IconList : PickerGrid<IconItem>
 {
 	public IconList()
 	{
@@ -299,7 +299,7 @@ internal partial class IconItem : PickerGridCell, ItemPainter.IPaintItem
 		return VAlign.Center;
 	}
 }
-internal partial class IconPalette : 鷐<IconPaletteItem>, 寂
+internal partial class IconPalette : PickerGrid<IconPaletteItem>, 寂
 {
 	public IconPalette()
 	{
@@ -434,7 +434,7 @@ internal partial class IconPaletteItem : PickerGridCell, ItemPainter.IPaintItem
 		return VAlign.Center;
 	}
 }
-internal partial class IconComboBox : 鸩<IconItem>
+internal partial class IconComboBox : PickerGridDropDown<IconItem>
 {
 	public IconComboBox()
 	{
@@ -443,7 +443,7 @@ internal partial class IconComboBox : 鸩<IconItem>
 	{
 		return true;
 	}
-	internal override 鷐<IconItem> 洤()
+	internal override PickerGrid<IconItem> 洤()
 	{
 		return (iconList = new IconList());
 	}
@@ -718,7 +718,7 @@ internal partial class IconPaletteLayout : PickerGridLayout<IconPaletteItem>
 		return index;
 	}
 }
-internal partial class IconSetList : 鷐<IconSetItem>
+internal partial class IconSetList : PickerGrid<IconSetItem>
 {
 	public IconSetList()
 	{
@@ -855,7 +855,7 @@ internal partial class IconSetItem : PickerGridCell, ItemPainter.IPaintItem
 		return VAlign.Center;
 	}
 }
-internal partial class IconSetComboBox : 鸩<IconSetItem>
+internal partial class IconSetComboBox : PickerGridDropDown<IconSetItem>
 {
 	public IconSetComboBox()
 	{
@@ -864,7 +864,7 @@ internal partial class IconSetComboBox : 鸩<IconSetItem>
 	{
 		return true;
 	}
-	internal override 鷐<IconSetItem> 洤()
+	internal override PickerGrid<IconSetItem> 洤()
 	{
 		return (iconSetList = new IconSetList());
 	}

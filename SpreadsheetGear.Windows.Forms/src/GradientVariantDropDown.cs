@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Drop-down wrapper around GradientVariantPicker; every call is passed on to the picker.
 /// </summary>
-internal class GradientVariantDropDown : 鸩<GradientVariantThumbnail>
+internal class GradientVariantDropDown : PickerGridDropDown<GradientVariantThumbnail>
 {
 	private GradientVariantPicker picker;
 
@@ -13,7 +13,7 @@ internal class GradientVariantDropDown : 鸩<GradientVariantThumbnail>
 	{
 	}
 
-	internal override 鷐<GradientVariantThumbnail> 洤()
+	internal override PickerGrid<GradientVariantThumbnail> 洤()
 	{
 		return picker = new GradientVariantPicker();
 	}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Grid picker of gradient direction thumbnails; the layout it creates decides how many thumbnails
 /// exist and what each one draws.
 /// </summary>
-internal class GradientVariantPicker : 鷐<GradientVariantThumbnail>
+internal class GradientVariantPicker : PickerGrid<GradientVariantThumbnail>
 {
 	private GradientVariantLayout layout;
 

@@ -5,12 +5,12 @@ using Color = SpreadsheetGear.Color;
 /// Drop-down wrapper that forwards colour, pattern and worksheet to the grid created by the base
 /// class.
 /// </summary>
-internal partial class PatternDropDown : 鸩<PatternItem>
+internal partial class PatternDropDown : PickerGridDropDown<PatternItem>
 {
   private PatternGrid grid;
   private bool selected;
 
-  internal override 鷐<PatternItem> 洤()
+  internal override PickerGrid<PatternItem> 洤()
   {
     return this.grid = new PatternGrid();
   }

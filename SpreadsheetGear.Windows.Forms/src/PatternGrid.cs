@@ -2,7 +2,7 @@ using System;
 using SpreadsheetGear;
 using Color = SpreadsheetGear.Color;
 
-internal partial class PatternGrid : 鷐<PatternItem>
+internal partial class PatternGrid : PickerGrid<PatternItem>
 {
   private PatternLayout layout;
 

@@ -5,7 +5,7 @@ using SpreadsheetGear.Shapes;
 /// <summary>
 /// Drop-down wrapper around PresetGradientPicker; calls are passed on to the picker.
 /// </summary>
-internal class PresetGradientDropDown : 鸩<PresetGradientThumbnail>
+internal class PresetGradientDropDown : PickerGridDropDown<PresetGradientThumbnail>
 {
 	private PresetGradientPicker picker;
 
@@ -13,7 +13,7 @@ internal class PresetGradientDropDown : 鸩<PresetGradientThumbnail>
 	{
 	}
 
-	internal override 鷐<PresetGradientThumbnail> 洤()
+	internal override PickerGrid<PresetGradientThumbnail> 洤()
 	{
 		return picker = new PresetGradientPicker();
 	}

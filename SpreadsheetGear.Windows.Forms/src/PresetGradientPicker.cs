@@ -4,7 +4,7 @@ using SpreadsheetGear.Shapes;
 /// <summary>
 /// Grid picker of the 24 preset gradients.
 /// </summary>
-internal class PresetGradientPicker : 鷐<PresetGradientThumbnail>
+internal class PresetGradientPicker : PickerGrid<PresetGradientThumbnail>
 {
 	private PresetGradientLayout layout;
 
