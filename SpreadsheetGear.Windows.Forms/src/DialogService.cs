@@ -15,36 +15,36 @@ internal partial class DialogService
   internal void SetUiManager(爂 uiManager) => this.uiManager = uiManager;
 
   /// <summary>
-  /// Each dialog and explorer type is passed once to 冭, in the static constructor, before any
+  /// Each dialog and explorer type is passed once to ComponentRegistry, in the static constructor, before any
   /// instance exists.
   /// </summary>
   static DialogService()
   {
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AboutDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AutoFilterCustomDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AutoFilterTop10Dialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (AutoShapeDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.ColumnWidthDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.DataSeriesDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.DeleteCellsDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.FindReplaceDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GoalSeekDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GotoDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GroupDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.InsertCellsDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.OptionsDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (PasswordDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.PasteSpecialDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.RowHeightDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.SheetProtectionDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.StandardWidthDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (rz));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.UngroupDialog));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.RangeExplorer));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.ChartExplorer));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.ShapeExplorer));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.SortExplorer));
-    冭.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.WorkbookExplorer));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AboutDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AutoFilterCustomDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.AutoFilterTop10Dialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (AutoShapeDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.ColumnWidthDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.DataSeriesDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.DeleteCellsDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.FindReplaceDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GoalSeekDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GotoDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.GroupDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.InsertCellsDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.OptionsDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (PasswordDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.PasteSpecialDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.RowHeightDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.SheetProtectionDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.StandardWidthDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (rz));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.UngroupDialog));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.RangeExplorer));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.ChartExplorer));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.ShapeExplorer));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (RENNOTIA.Windows.Forms.SortExplorer));
+    ComponentRegistry.__nbc987b8a2ef6c371173c3c4c(typeof (SpreadsheetGear.Windows.Forms.WorkbookExplorer));
   }
 
   /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in, written by hand from the callers: a component (a dialog of the WinForms part) that the UI manager's
-// registry 冭 creates, reuses, refreshes, closes and notifies. The dialogs implement it under their own member names;
+// registry ComponentRegistry creates, reuses, refreshes, closes and notifies. The dialogs implement it under their own member names;
 // the registry's calls name the same acts otherwise and are handed on to them here.
 internal interface 奓
 {

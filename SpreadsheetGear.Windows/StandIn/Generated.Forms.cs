@@ -48,7 +48,7 @@ partial class 僻 {
 	public dynamic Selection { get; set; }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
 } 
-partial class 冭 { 
+partial class ComponentRegistry { 
 	public dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
 } 

@@ -112,7 +112,7 @@ partial class WorksheetPane { partial class PaneList {
 partial class 兔 { 
 	public dynamic cos { get; set; }
 } 
-partial class 冭 { 
+partial class ComponentRegistry { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 } 
 partial class 分 { 

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-internal partial class 冭
+internal partial class ComponentRegistry
 {
     /// <summary>
     /// Shared by every registry instance and keyed by the short type name, so two types with the
@@ -16,7 +16,7 @@ internal partial class 冭
     private 爂 host;
     private List<奓> components;
 
-    internal 冭(爂 owner)
+    internal ComponentRegistry(爂 owner)
     {
         host = owner;
         components = new List<奓>();

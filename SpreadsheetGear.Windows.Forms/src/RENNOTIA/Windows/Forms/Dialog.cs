@@ -232,7 +232,7 @@ namespace RENNOTIA.Windows.Forms
         internal IRange ActiveCell { get { return ActiveValidator.佋(); } }
         internal 㞚 ActiveValidator { get { return CommandManager.ActiveValidator; } }
         internal CommandManager CommandManager { get { return UIManager.㙃(); } }
-        internal 冭 DialogManager { get { return UIManager.__n796d19cfee394d00c0e2d24e(); } }
+        internal ComponentRegistry DialogManager { get { return UIManager.__n796d19cfee394d00c0e2d24e(); } }
         internal Control ExceptionControl { get { return exceptionControl; } set { exceptionControl = value; } }
         internal virtual Control FocusControl { get { return null; } }
         internal bool Initializing { get { return initializing; } }
