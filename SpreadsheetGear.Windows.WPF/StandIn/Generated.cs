@@ -25,13 +25,13 @@ internal static class StandInExtensions_006
 	extension(global::System.Windows.Shapes.Rectangle self) { public dynamic Left { get => default; set { } } }
 	extension(global::System.Windows.Shapes.Rectangle self) { public dynamic Top { get => default; set { } } }
 }
-partial class 쌃 { 
+partial class WpfFontMetrics { 
 	public dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
 } 
-partial class 쎵 { 
+partial class WpfRenderer { 
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 } 
-partial class 쥅 { 
+partial class SheetElementLayout { 
 	public global::踸 踸 { get; set; }
 } 
 partial interface 됐 { 

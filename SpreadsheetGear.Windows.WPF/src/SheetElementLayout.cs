@@ -3,12 +3,12 @@
 /// the host draws directly, it paints them onto a DrawingContext; otherwise it positions and styles
 /// their WPF visuals.
 /// </summary>
-internal partial class 쥅 {
+internal partial class SheetElementLayout {
     private 쑧 host;
 
     private 뚌 textCache;
 
-    internal 쥅(쑧 owner) {
+    internal SheetElementLayout(쑧 owner) {
         host = owner;
         textCache = new 뚌();
     }
@@ -80,7 +80,7 @@ internal partial class 쥅 {
             return;
         }
 
-        쎵 formatter = (쎵)(object)((議)Host).__n31bf2dd0fe11c38dfb1669b9();
+        WpfRenderer formatter = (WpfRenderer)(object)((議)Host).__n31bf2dd0fe11c38dfb1669b9();
         셆.am format = formatter.tq(((閅)element).㞧());
         formatter.tq((閅)element, format);
     }

@@ -1,8 +1,8 @@
 using SpreadsheetGear;
 
-internal class 슪 : 삔 {
+internal class WpfBrushPaint : 삔 {
     private System.Windows.Media.Brush brush;
-    internal 슪(System.Windows.Media.Brush pntClr) {
+    internal WpfBrushPaint(System.Windows.Media.Brush pntClr) {
         brush = pntClr;
     }
     internal override System.Windows.Media.Brush 볁() {
@@ -12,10 +12,10 @@ internal class 슪 : 삔 {
         return 쉑.sw(this.볁());
     }
 }
-internal partial class 쌃 : 衏 {
+internal partial class WpfFontMetrics : 衏 {
     private 셆 metrics;
     internal readonly int tb;
-    internal 쌃(쎵 owner, 我 font) {
+    internal WpfFontMetrics(WpfRenderer owner, 我 font) {
         __nd3d5aef8d9089b9a45e08a37 = owner.__na51d692a2a39900fb89d01f7();
         string name = font.㓟();
         舍 style = 蛫.__nd3d5aef8d9089b9a45e08a37(font);
@@ -33,7 +33,7 @@ internal partial class 쌃 : 衏 {
     internal override void 藠() {
     }
 }
-internal partial class 쎵 : 詥 {
+internal partial class WpfRenderer : 詥 {
     private 셆.am fontList;
     private System.Windows.Controls.TextBlock textBlock;
     private System.Windows.Controls.TextBlock richTextBlock;
@@ -42,7 +42,7 @@ internal partial class 쎵 : 詥 {
     private System.Windows.Media.TextRenderingMode renderingMode;
     internal double tl;
     internal readonly int tm;
-    internal 쎵() : base(false) {
+    internal WpfRenderer() : base(false) {
         fontCache = new System.Collections.Generic.Dictionary<袨, 셆>();
         fontList = new 셆.am();
         fontCache = new System.Collections.Generic.Dictionary<袨, 셆>();
@@ -113,17 +113,17 @@ internal partial class 쎵 : 詥 {
         return 쉑.sw(kc);
     }
     internal 셆 tq(我 font) {
-        쌃 cached = font.㗪() as 쌃;
+        WpfFontMetrics cached = font.㗪() as WpfFontMetrics;
         if (cached != null) {
             // Cached metrics are reused only if the scale, the exact type and the stamp taken at
             // construction all still match this renderer. Otherwise the old entry gets 藠 and a
             // fresh one replaces it on the font.
-            if (cached.__nd3d5aef8d9089b9a45e08a37 == base.__na51d692a2a39900fb89d01f7() && cached.GetType() == typeof(쌃) && cached.tb == tm) {
+            if (cached.__nd3d5aef8d9089b9a45e08a37 == base.__na51d692a2a39900fb89d01f7() && cached.GetType() == typeof(WpfFontMetrics) && cached.tb == tm) {
                 return cached.tc();
             }
             cached.藠();
         }
-        쌃 created = new 쌃(this, font);
+        WpfFontMetrics created = new WpfFontMetrics(this, font);
         font.__nd3d5aef8d9089b9a45e08a37((衏)created);
         return created.tc();
     }
@@ -177,16 +177,16 @@ internal partial class 쎵 : 詥 {
         return 쓀.vf(graphic);
     }
     internal override 謗 麏() {
-        return 쐎.ud();
+        return WpfPathShape.ud();
     }
     internal override 謗 黨(SpreadsheetGear.Shapes.AutoShapeType autoShapeType) {
-        return 쐎.ud(autoShapeType);
+        return WpfPathShape.ud(autoShapeType);
     }
     internal override 謗 齁(SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) {
-        return 쐎.ud(autoShapeType, noText);
+        return WpfPathShape.ud(autoShapeType, noText);
     }
     internal override 謗 龚(SpreadsheetGear.Shapes.ShapeType type) {
-        return 쐎.ud(type);
+        return WpfPathShape.ud(type);
     }
     private static readonly 豻 sharedInstance;
     internal override 豻 __n6a5abaa672b663831646373f() {
@@ -535,7 +535,7 @@ internal partial class 쎵 : 詥 {
     /// <summary>
     /// The shared instance is created once per process, before first use.
     /// </summary>
-    static 쎵() {
+    static WpfRenderer() {
         sharedInstance = new 씙();
     }
     internal class ap {

@@ -4,7 +4,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using SpreadsheetGear.Shapes;
 
-internal class 쐎 : 謗
+internal class WpfPathShape : 謗
 {
 	private readonly Path path;
 
@@ -56,7 +56,7 @@ internal class 쐎 : 謗
 		}
 	}
 
-	internal 쐎(Path A_0)
+	internal WpfPathShape(Path A_0)
 	{
 		path = A_0;
 		// Caches whatever Data the path already holds, so bounds and hit tests work before any
@@ -282,6 +282,6 @@ internal class 쐎 : 謗
 
 	internal static 謗 ud(Path A_0)
 	{
-		return new 쐎(A_0);
+		return new WpfPathShape(A_0);
 	}
 }
