@@ -37,12 +37,12 @@ internal class ColorPickerLayout : PickerGridLayout<ColorPickerItem>
 }
 
 /// <summary>One arrowhead-size cell of the arrowhead-size grid.</summary>
-internal class 畼 : PickerGridCell
+internal class ArrowheadSizeCell : PickerGridCell
 {
-	private 産 grid;
+	private ArrowheadSizeLayout grid;
 	private 㸵 size;
 
-	internal 畼(産 grid, int index, 㸵 size) : base(index)
+	internal ArrowheadSizeCell(ArrowheadSizeLayout grid, int index, 㸵 size) : base(index)
 	{
 		this.grid = grid;
 		this.size = size;

@@ -2,10 +2,10 @@
 /// Grid model for the nine arrowhead-size cells, laid out three columns by three rows in the order
 /// built by 淖.
 /// </summary>
-internal class 産
-: PickerGridLayout<畼>
+internal class ArrowheadSizeLayout
+: PickerGridLayout<ArrowheadSizeCell>
 {
-  internal 産(PickerGridLayout<畼>.IRenderContextProvider provider)
+  internal ArrowheadSizeLayout(PickerGridLayout<ArrowheadSizeCell>.IRenderContextProvider provider)
     : base(provider)
   {
   }
@@ -19,12 +19,12 @@ internal class 産
     return base.浽(graphics, metrics);
   }
 
-  internal override System.Collections.Generic.List<畼> 淖()
+  internal override System.Collections.Generic.List<ArrowheadSizeCell> 淖()
   {
     // Nine sizes fill the three-by-three grid exactly, so list order is also row order: narrow,
     // medium, wide.
     int capacity = 9;
-    System.Collections.Generic.List<畼> items = new System.Collections.Generic.List<畼>(capacity);
+    System.Collections.Generic.List<ArrowheadSizeCell> items = new System.Collections.Generic.List<ArrowheadSizeCell>(capacity);
     for (int index = 0; index < capacity; ++index)
     {
       㸵 size;
@@ -60,7 +60,7 @@ internal class 産
           size = 㸵.WideLong;
           break;
       }
-      items.Add(new 畼(this, index, size));
+      items.Add(new ArrowheadSizeCell(this, index, size));
     }
     return items;
   }
