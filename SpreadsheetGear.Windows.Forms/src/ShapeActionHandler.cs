@@ -7,7 +7,7 @@ using SpreadsheetGear.Windows.Forms;
 /// <summary>
 /// Passes shape clicks on to the WorkbookView.
 /// </summary>
-internal class ShapeActionHandler : 曢
+internal class ShapeActionHandler : ShapeMouseHandler
 {
 	internal ShapeActionHandler(欎 P_0, 溈 P_1)
 		: base(P_0, P_1)

@@ -246,7 +246,7 @@ internal interface IEditorFactory
 }
 namespace SpreadsheetGear.Windows.Shapes
 {
-partial class 曢 { 
+partial class ShapeMouseHandler { 
 	public dynamic __nd3d5aef8d9089b9a45e08a37() => default;
 } 
 }

@@ -1125,11 +1125,11 @@ partial class Track {
 }
 namespace SpreadsheetGear.Windows.Shapes
 {
-partial class 曢 { 
+partial class ShapeMouseHandler { 
 	internal virtual bool 參() => default;
 	public dynamic eej() => default;
 	public dynamic eem(object p0, object p1) => default;
-	public static explicit operator global::SpreadsheetGear.Windows.Shapes.曢(global::攥 value) => default;
+	public static explicit operator global::SpreadsheetGear.Windows.Shapes.ShapeMouseHandler(global::攥 value) => default;
 } 
 }
 namespace SpreadsheetGear.Windows.UI.Commands

@@ -1,4 +1,4 @@
-using 曢 = SpreadsheetGear.Windows.Shapes.曢;
+using ShapeMouseHandler = SpreadsheetGear.Windows.Shapes.ShapeMouseHandler;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -80,8 +80,8 @@ internal abstract partial class 溈 : 墡
     internal 枔 getChartHandler() {
         return chartHandler as 枔;
     }
-    internal 曢 getShapeHandler() {
-        return (曢)shapeHandler;
+    internal ShapeMouseHandler getShapeHandler() {
+        return (ShapeMouseHandler)shapeHandler;
     }
     internal 骼.__nd3d5aef8d9089b9a45e08a37 getCurrentItem() {
         return fmr;

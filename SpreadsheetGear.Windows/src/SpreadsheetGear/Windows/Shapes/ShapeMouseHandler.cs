@@ -5,7 +5,7 @@ using SpreadsheetGear.Shapes;
 
 namespace SpreadsheetGear.Windows.Shapes
 {
-	internal abstract partial class 曢 : 暉
+	internal abstract partial class ShapeMouseHandler : 暉
 	{
 		private const ShapeType ActivatableShapeType = (ShapeType)4;
 
@@ -27,7 +27,7 @@ namespace SpreadsheetGear.Windows.Shapes
 
 		internal abstract Task 舀(ᡐ A_0, IShape A_1, bool A_2);
 
-		internal 曢(欎 A_0, 溈 A_1)
+		internal ShapeMouseHandler(欎 A_0, 溈 A_1)
 			: base(A_0, A_1)
 		{
 		}
@@ -365,7 +365,7 @@ namespace SpreadsheetGear.Windows.Shapes
 			}
 		}
 
-		internal abstract class InteractiveShape : 曢
+		internal abstract class InteractiveShape : ShapeMouseHandler
 		{
 			private bool unselectedOnPress;
 
