@@ -6,11 +6,11 @@ using System;
 /// <summary>
 /// Drop-down color picker that keeps its palette panel, created when the panel factory runs.
 /// </summary>
-internal partial class ColorSelector : 鷐<ColorItem>
+internal partial class ColorSelector : PickerGrid<ColorItem>
 {
 	private ColorPalettePanel palettePanel;
 
-	internal override 麂<ColorItem> 泋()
+	internal override PickerGridLayout<ColorItem> 泋()
 	{
 		return palettePanel = new ColorPalettePanel(this);
 	}

@@ -4,7 +4,7 @@ using SpreadsheetGear.Shapes;
 /// <summary>
 /// Grid picker of the 24 preset gradients.
 /// </summary>
-internal class PresetGradientPicker : 鷐<PresetGradientThumbnail>
+internal class PresetGradientPicker : PickerGrid<PresetGradientThumbnail>
 {
 	private PresetGradientLayout layout;
 
@@ -12,7 +12,7 @@ internal class PresetGradientPicker : 鷐<PresetGradientThumbnail>
 	{
 	}
 
-	internal override 麂<PresetGradientThumbnail> 泋()
+	internal override PickerGridLayout<PresetGradientThumbnail> 泋()
 	{
 		return layout = new PresetGradientLayout(this);
 	}
