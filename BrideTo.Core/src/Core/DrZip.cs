@@ -90,9 +90,9 @@ namespace BrideTo.Core
 
                 // A zero or negative product means 3 * Nelm overflowed int, so the estimate is
                 // clamped to the same upper bound used for every buffer size in this class.
-                if (result_size_estimate < 1 || result_size_estimate > 2146435071)
+                if (result_size_estimate < 1 || result_size_estimate > Aval.MaxNelm)
                 {
-                    result_size_estimate = 2146435071;
+                    result_size_estimate = Aval.MaxNelm;
                 }
             }
 
@@ -151,7 +151,7 @@ namespace BrideTo.Core
                 }
 
 
-                if (nelm < 0 || nelm > 2146435071)
+                if (nelm < 0 || nelm > Aval.MaxNelm)
                 {
                     DrZip.ZipError(-3);
                 }
@@ -301,9 +301,9 @@ namespace BrideTo.Core
                             long size_adjust = (locstream.total_out > result_size_estimate) ? locstream.total_out : result_size_estimate;
 
                             //estimate could make datapointer too big so bring it into bounds if necessary
-                            if (2146435071L < (locstream.total_out + size_adjust))
+                            if (Aval.MaxNelm < (locstream.total_out + size_adjust))
                             {
-                                size_adjust = 2146435071L - locstream.total_out;
+                                size_adjust = Aval.MaxNelm - locstream.total_out;
                                 if (size_adjust <= 0) LimitError.Throw();
                             }
 
@@ -485,7 +485,7 @@ namespace BrideTo.Core
 
             int hndrda = wrapl != 0 ? 4 : 0;
             int hndr = Wrapl. DrGetNelm(validptr);
-            if (hndr < 0 || hndr > 2146435071)
+            if (hndr < 0 || hndr > Aval.MaxNelm)
             {
                 DrZip.ZipError(-3);
             }
@@ -523,7 +523,7 @@ namespace BrideTo.Core
             // The output buffer is sized to the uncompressed length plus the worst-case growth of
             // deflate output (block framing and wrapper) and fixed room for the header.
             long deflate_bound = (long)header_length + ((actuallen + 7L) >> 3) + ((actuallen + 63L) >> 6) + 5 + 18;
-            outbuflen = (int)Math.Min(2146435071L, deflate_bound + Padding + hndrda + Overhead);
+            outbuflen = (int)Math.Min(Aval.MaxNelm, deflate_bound + Padding + hndrda + Overhead);
 
             if (level == 0)
             {
@@ -532,7 +532,7 @@ namespace BrideTo.Core
                 outbuflen += Overhead + 4;
             }
 
-            if (outbuflen > 2146435071) outbuflen = 2146435071;
+            if (outbuflen > Aval.MaxNelm) outbuflen = Aval.MaxNelm;
 
             byte[] outvalue = new byte[outbuflen];
             // Writes a single marker byte at offset 11 of the outer header.

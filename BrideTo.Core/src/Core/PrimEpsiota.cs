@@ -18,9 +18,9 @@ namespace BrideTo.Core
             if (opCode == '⍳' && leftAval.Rank != 1) RankError.Throw();
             int left = leftAval.Nelm;
             int right = rightAval.Nelm;
-            // The product caps at 2146435071 when it overflows Int32, so the threshold tests below
+            // The product caps at Aval.MaxNelm when it overflows Int32, so the threshold tests below
             // still see a large value.
-            try { n = checked(left * right); } catch { n = 2146435071L; }
+            try { n = checked(left * right); } catch { n = Aval.MaxNelm; }
             // nested, character, Unicode and string arguments go to the generic method
             var leftType = leftAval.Type;
             var rightType = rightAval.Type;
@@ -87,7 +87,7 @@ namespace BrideTo.Core
                          var nstorage = (long)lg << 2;
                          // Above this count the allocation is rejected as a limit error rather
                          // than attempted.
-                         if (nstorage > 2146435071L)
+                         if (nstorage > Aval.MaxNelm)
                          {
                              throw new LimitError();
                          }

@@ -143,7 +143,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
                   nZ = nZ + 1;
                   // The unsigned cast also catches a count that has wrapped negative, so one test
                   // covers both the limit and an int overflow.
-                  if ((uint)nZ > 0x7FEFFFFFu) throw new LimitError("");
+                  if ((uint)nZ > Aval.MaxNelm) throw new LimitError("");
                   tZ = WidestType(tZ, it);
                 }
               }
@@ -175,7 +175,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             nZ = nZ + pm.Nelm;
             // Same limit test as for scalar items. Casting to uint makes a wrapped negative count
             // fail too.
-            if ((uint)nZ > 0x7FEFFFFFu) throw new LimitError("");
+            if ((uint)nZ > Aval.MaxNelm) throw new LimitError("");
             tZ = WidestType(tZ, pm.Type);
           }
           break;
