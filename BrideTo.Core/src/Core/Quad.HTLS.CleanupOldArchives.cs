@@ -20,7 +20,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace BrideTo.Core  // File: Quad.cs
+namespace BrideTo.Core  // File: Quad.HTLS.CleanupOldArchives.cs
 {
 using A64Func = Func<Apl, Aval, Aval, Aval>;
 
