@@ -293,7 +293,7 @@ namespace BrideTo.Core
                 }
             }
         }
-        static void MarkMatchesInZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // widen bytes to chars
+        static void MarkCharMatchesInZc(ReadOnlySpan<byte> lvals, ReadOnlySpan<char> rvals, ref SsMarks a) // widen bytes to chars
         {
             // Up to 1024 chars are put on the stack; larger inputs use the heap so the stack does
             // not overflow.
@@ -301,7 +301,7 @@ namespace BrideTo.Core
             for (int i = 0; i < lvals.Length; i++) chars[i] = (char)lvals[i];
             MarkMatches(chars, rvals, ref a);
         }
-        static void MarkZcMatches(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // widen bytes to chars
+        static void MarkZcMatchesInChars(ReadOnlySpan<char> lvals, ReadOnlySpan<byte> rvals, ref SsMarks a) // widen bytes to chars
         {
             Span<char> chars = rvals.Length <= 1024 ? stackalloc char[rvals.Length] : new char[rvals.Length];
             for (int i = 0; i < rvals.Length; i++) chars[i] = (char)rvals[i];

@@ -140,7 +140,7 @@ internal partial class Quad
     }
 }
 
-/// <summary>The result bits the ⎕SS matchers (Quad.MarkMatches … MarkZcMatches) mark.</summary>
+/// <summary>The result bits the ⎕SS matchers (Quad.MarkMatches, MarkMatchesZc, MarkCharMatchesInZc, MarkZcMatchesInChars) mark.</summary>
 internal struct SsMarks
 {
     internal BoolArray zvals;

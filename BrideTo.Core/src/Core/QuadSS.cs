@@ -110,10 +110,10 @@ namespace BrideTo.Core
                             MarkMatchesZc(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
-                            MarkMatchesInZc(left.ZcValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
+                            MarkCharMatchesInZc(left.ZcValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
                         case DT.STRING:
-                            MarkMatchesInZc(left.ZcValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
+                            MarkCharMatchesInZc(left.ZcValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
                             throw new DomainError();
@@ -127,7 +127,7 @@ namespace BrideTo.Core
                     switch (right.Type)
                     {
                         case DT.CHARZ:
-                            MarkZcMatches(left.CharValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+                            MarkZcMatchesInChars(left.CharValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
                             MarkMatches(left.CharValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
@@ -147,7 +147,7 @@ namespace BrideTo.Core
                     switch (right.Type)
                     {
                         case DT.CHARZ:
-                            MarkZcMatches(left.StringValues[0].AsSpan(), right.ZcValues.AsSpan(), ref zvals);
+                            MarkZcMatchesInChars(left.StringValues[0].AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
                         case DT.CHAR:
                             MarkMatches(left.StringValues[0].AsSpan(), right.CharValues.AsSpan(), ref zvals);
