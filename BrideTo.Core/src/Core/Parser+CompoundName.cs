@@ -107,7 +107,7 @@ internal partial class Parser
   /// </summary>
   private static void SynAddSplit(int start, int end, Parser? parser, ref int startString)
   {
-    SynAddUpTo((SynType)3, start, parser, ref startString);
-    SynAddUpTo((SynType)23, end, parser, ref startString);
+    SynAddUpTo(SynType.String, start, parser, ref startString);
+    SynAddUpTo(SynType.Escape, end, parser, ref startString);
   }
 }
