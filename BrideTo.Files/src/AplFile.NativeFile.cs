@@ -28,7 +28,7 @@ namespace BrideTo.Files
             if (tienos == null) { return null; }
             Int32 n = tienos.Length;
             if (n < 1 || n > 2) { throw new LengthError("ChkNative: tienos.Length < 1 or > 2"); }
-            if (left.Type != DT.Text) { throw new DomainError("ChkNative: left.Type != Text"); }
+            if (left.Type != DT.Zc) { throw new DomainError("ChkNative: left.Type != Text"); }
             if (left.Rank > 1) { throw new RankError("ChkNative: left.Rank > 1"); }
             return MkName(left, 'n');
         }

@@ -135,22 +135,22 @@ public abstract class AplFile : IDisposable {
         var sb = new StringBuilder();
         int i;
         switch (av.Type) {
-            case DT.APLCHAR:
-            case DT.APLFLOAT:
-            case DT.CELL:
+            case DT.Char:
+            case DT.Zc:
+            case DT.String:
                 return pathcase ? av.GetString() : av.GetString().TrimEnd();
 
-            case DT.BOOL:
+            case DT.Bool:
                 // Each bit is appended as the digit 1 or 0, and the result is never trimmed.
                 foreach (var ch in av.BoolValues.UnpackAsInt()) sb.Append(ch);
                 return sb.ToString();
 
-            case DT.APLINT:
+            case DT.Int:
                 // Each integer is taken as a character code. Convert.ToChar throws
                 // OverflowException outside 0 to 65535.
                 foreach (var ch in av.IntValues) sb.Append(Convert.ToChar(ch));
                 return pathcase ? sb.ToString() : sb.ToString().TrimEnd();
-            case DT.APLFLT:
+            case DT.Double:
                 foreach (var ch in av.DoubleValues) {
                     var j = 0;
                     // Floats must be near-integers to be used as character codes. Anything else
@@ -163,25 +163,25 @@ public abstract class AplFile : IDisposable {
                 return pathcase ? sb.ToString() : sb.ToString().TrimEnd();
             // Items of a nested array are concatenated untrimmed, and only the joined result is
             // trimmed.
-            case DT.APLAV:
+            case DT.Aval:
                 var avArr = av.AvalValues;
 
                 for (i = 0; i < len; i++) {
                     var avscr = avArr[i];
                     switch (avscr.Type) {
-                        case DT.APLCHAR:
-                        case DT.APLFLOAT:
-                        case DT.CELL:
+                        case DT.Char:
+                        case DT.Zc:
+                        case DT.String:
                             sb.Append(avscr.GetString());
 
                             break;
-                        case DT.BOOL:
+                        case DT.Bool:
                             sb.Append(avscr.GetBool() ? '1' : '0');
                             break;
-                        case DT.APLINT:
+                        case DT.Int:
                             sb.Append(Convert.ToChar(avscr.GetInt()));
                             break;
-                        case DT.APLFLT:
+                        case DT.Double:
                             var j = 0;
                             if (!Num.isnearint(avscr.GetDouble(), out j))
                                 throw new DomainError();

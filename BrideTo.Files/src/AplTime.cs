@@ -172,8 +172,8 @@ public class AplTime {
             throw new RankError();
 
         int[] tinfo = null;
-        if (ts.Type == DT.APLFLT) tinfo = ts.AsInt();
-        else if (ts.Type == DT.APLINT) tinfo = ts.IntValues;
+        if (ts.Type == DT.Double) tinfo = ts.AsInt();
+        else if (ts.Type == DT.Int) tinfo = ts.IntValues;
         else throw new DomainError();
 
         var z = tinfo.Length;
@@ -245,8 +245,8 @@ public class AplTime {
             throw new RankError();
 
         int[] tinfo;
-        if (ts.Type == DT.APLFLT) tinfo = ts.AsInt();
-        else if (ts.Type == DT.APLINT) tinfo = ts.IntValues;
+        if (ts.Type == DT.Double) tinfo = ts.AsInt();
+        else if (ts.Type == DT.Int) tinfo = ts.IntValues;
         else throw new DomainError();
 
         var z = tinfo.Length;

@@ -405,7 +405,7 @@ public class ColossalFiles : AplFiles {
     if ( fileArgs.TieNo <= 0 ) 
       throw new DomainError();
     int[] rsk = [3, 9];
-    Aval ret = new Aval(DT.INT4, rsk);
+    Aval ret = new Aval(DT.Double, rsk);
     ColossalFile file = (ColossalFile)TieTable.GetFileByTieNumber(fileArgs.TieNo, true);
     file.Fmgr = this;
     try
@@ -512,7 +512,7 @@ public class ColossalFiles : AplFiles {
     if ( right.Rank > 1 ) 
       throw new RankError();
     int[] rightArrayValues;
-    if (right.Type != DT.INT2) {
+    if (right.Type != DT.Int) {
       rightArrayValues = right.AsInt();
     }
     else {
@@ -578,7 +578,7 @@ public class ColossalFiles : AplFiles {
       throw new LengthError();
     if ( fileArgs.TieNo <= 0 ) 
       throw new DomainError();
-    Aval ret = new Aval(DT.INT4, 9);
+    Aval ret = new Aval(DT.Double, 9);
     ColossalFile file = (ColossalFile)TieTable.GetFileByTieNumber(fileArgs.TieNo, true);
     file.Fmgr = this;
     try {
@@ -740,7 +740,7 @@ public class ColossalFiles : AplFiles {
         }
         // A scalar left argument with several components returns a vector: one field for each
         // component, in the order requested.
-        ret = new Aval(DT.INT4, queryCount);
+        ret = new Aval(DT.Double, queryCount);
         int outputIndex = 0;
         switch (readArgs[0] - quadio) {
         case 0:
@@ -816,7 +816,7 @@ public class ColossalFiles : AplFiles {
         }
       }
       if (!isComparisonByCount) {
-        ret = new Aval(DT.INT4, readArgCount);
+        ret = new Aval(DT.Double, readArgCount);
         if (displayNames) {
           systemTime = ConvertTime(dirEntries[0].Timestamp);
           ret.DoubleValues[0] = dirEntries[0].CompLen;
@@ -874,7 +874,7 @@ public class ColossalFiles : AplFiles {
       }
       else {
         // The result is a matrix of queryCount rows by readArgCount columns, filled row by row.
-        ret = new Aval(DT.INT4, queryCount, readArgCount);
+        ret = new Aval(DT.Double, queryCount, readArgCount);
         if (displayNames) {
           int outputIndex3 = 0;
           for (int compIndex = 0; compIndex < queryCount; compIndex++) {
@@ -1086,7 +1086,7 @@ public class ColossalFiles : AplFiles {
       throw new LengthError();
     if ( fileArgs.TieNo <= 0 ) 
       throw new DomainError();
-    Aval ret = new Aval( DT.INT4, 6 );
+    Aval ret = new Aval( DT.Double, 6 );
     ColossalFile file = (ColossalFile)TieTable.GetFileByTieNumber(fileArgs.TieNo, true);
     file.Fmgr = this;
     try {
@@ -1152,7 +1152,7 @@ public class ColossalFiles : AplFiles {
         throw new LengthError();
       }
       int[] leftArrayValues;
-      if (left.Type != DT.INT2) {
+      if (left.Type != DT.Int) {
         leftArrayValues = left.AsInt();
       }
       else {
@@ -1176,7 +1176,7 @@ public class ColossalFiles : AplFiles {
     if (right.Rank > 1) {
       throw new RankError();
     }
-    if (right.Type != DT.INT2) {
+    if (right.Type != DT.Int) {
       rightArrayValues = right.AsInt();
     }
     else {
@@ -1250,7 +1250,7 @@ public class ColossalFiles : AplFiles {
     ColossalFile file = (ColossalFile)TieTable.GetFileByTieNumber(fileArgs2.TieNo, true);
     int shareBits = 240 & file.OpenMode;
     bool isExclusive = shareBits == 16 || shareBits == 0;
-    Aval ret = new Aval( DT.INT2, 2 );
+    Aval ret = new Aval( DT.Int, 2 );
     ret.IntValues[0] = file.OpenMode;
     ret.IntValues[1] = (isExclusive ? 1 : 0);
     return ret;
@@ -1263,7 +1263,7 @@ public class ColossalFiles : AplFiles {
     if ( right.Rank > 1 ) 
       throw new RankError();
     int[] rightArrayValues;
-    if (right.Type != DT.INT2) {
+    if (right.Type != DT.Int) {
       rightArrayValues = right.AsInt();
     }
     else {

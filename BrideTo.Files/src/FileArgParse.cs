@@ -81,13 +81,13 @@ namespace BrideTo.Files
 
             // Boolean data is widened to int here because the loop below reads INT and BOOL
             // through the same int array.
-            if (arg.Type == DT.BOOL)
+            if (arg.Type == DT.Bool)
                 ia = arg.AsInt();
             switch (arg.Type)
             {
-                case DT.INT:
-                case DT.BOOL:
-                case DT.FLOAT:
+                case DT.Int:
+                case DT.Bool:
+                case DT.Double:
                     break;
                 default:
                     throw new DomainError("");
@@ -118,9 +118,9 @@ namespace BrideTo.Files
             fa.ArgCount = x;
             fa.FieldCount = count;
 
-            if (arg.Type == DT.INT)
+            if (arg.Type == DT.Int)
                 ia = arg.IntValues;
-            else if (arg.Type != DT.BOOL)
+            else if (arg.Type != DT.Bool)
                 da = arg.DoubleValues;
 
             i = 0;
@@ -131,12 +131,12 @@ namespace BrideTo.Files
             {
                 switch (arg.Type)
                 {
-                    case DT.INT:
-                    case DT.BOOL:
+                    case DT.Int:
+                    case DT.Bool:
                         val = ia[i];
                         break;
 
-                    case DT.FLOAT:
+                    case DT.Double:
 
                         // Component, start and dirsize floats must pass integralfloat with result
                         // 1, compcount with result 0; other fields must be near an int and are
@@ -300,14 +300,14 @@ namespace BrideTo.Files
             fa.Flags = 0;
             fa.Comps = null;
 
-            if (arg.Type == DT.BOOL)
+            if (arg.Type == DT.Bool)
                 ia = arg.AsInt();
             switch (arg.Type)
             {
-                case DT.INT:
-                case DT.BOOL:
-                case DT.FLOAT:
-                case DT.ARB:
+                case DT.Int:
+                case DT.Bool:
+                case DT.Double:
+                case DT.Aval:
                     break;
                 default:
                     throw new DomainError("");
@@ -336,9 +336,9 @@ namespace BrideTo.Files
             i = 0;
             // For ARB data neither ia nor da is set; each element is read through AvalValues
             // instead.
-            if (arg.Type == DT.INT)
+            if (arg.Type == DT.Int)
                 ia = arg.IntValues;
-            else if (arg.Type == DT.FLOAT)
+            else if (arg.Type == DT.Double)
                 da = arg.DoubleValues;
 
             i = j = 0;
@@ -349,12 +349,12 @@ namespace BrideTo.Files
             {
                 switch (arg.Type)
                 {
-                    case DT.INT:
-                    case DT.BOOL:
+                    case DT.Int:
+                    case DT.Bool:
                         values.Add(ia[i]);
                         break;
 
-                    case DT.FLOAT:
+                    case DT.Double:
 
                         switch (fileVals[i])
                         {
@@ -382,10 +382,10 @@ namespace BrideTo.Files
 
                     // Within a nested argument the tie number must be a scalar; a component may be
                     // a scalar or a non-empty vector, and any other field type is a domain error.
-                    case DT.ARB:
+                    case DT.Aval:
                         switch (arg.AvalValues[i].Type)
                         {
-                            case DT.BOOL:
+                            case DT.Bool:
                                 switch (fileVals[i])
                                 {
                                     case AplFileValue.APL_FILE_tieno:
@@ -419,7 +419,7 @@ namespace BrideTo.Files
                                 }
                                 break;
 
-                            case DT.INT:
+                            case DT.Int:
                                 switch (fileVals[i])
                                 {
                                     case AplFileValue.APL_FILE_tieno:
@@ -449,7 +449,7 @@ namespace BrideTo.Files
                                 }
                                 break;
 
-                            case DT.FLOAT:
+                            case DT.Double:
                                 switch (fileVals[i])
                                 {
                                     case AplFileValue.APL_FILE_tieno:
@@ -515,7 +515,7 @@ namespace BrideTo.Files
                     case AplFileValue.APL_FILE_comp:
                         // A flat argument holds one component per element, so the scalar path
                         // applies.
-                        if (arg.Type != DT.ARB)
+                        if (arg.Type != DT.Aval)
                         {
                             if (hi != 0)
                                 throw new DomainError();

@@ -59,13 +59,13 @@ namespace BrideTo.Files
         {
             switch (av.Type)
             {
-                case DT.B1:
+                case DT.Bool:
                     return av.BoolValues[idx] ? 1 : 0;
-                case DT.I4:
+                case DT.Int:
                     return av.IntValues[idx];
-                case DT.F8:
+                case DT.Double:
                     return Num.CheckInt(av.DoubleValues[idx]);
-                case DT.Nested:
+                case DT.Aval:
                     av = av.Pick(idx);
                     if (av.Nelm == 0 && av.Rank == 1) { return 0; }
                     if (av.Rank > 1) { throw new RankError(); }
@@ -83,13 +83,13 @@ namespace BrideTo.Files
         {
             switch (av.Type)
             {
-                case DT.B1:
+                case DT.Bool:
                     return av.BoolValues[idx] ? (uint)1 : 0;
-                case DT.I4:
+                case DT.Int:
                     return Num.CheckUInt(av.IntValues[idx]);
-                case DT.F8:
+                case DT.Double:
                     return Num.CheckUInt(av.DoubleValues[idx]);
-                case DT.Nested:
+                case DT.Aval:
                     av = av.Pick(idx);
                     if (av.Nelm == 0 && av.Rank == 1) { return 0; }
                     if (av.Rank > 1) { throw new RankError(); }
@@ -126,7 +126,7 @@ namespace BrideTo.Files
             Int32 fla = 1, libno;
             // A non-empty text argument names a path, not a library number. The library-number
             // prefix column is then suppressed.
-            if (right.Type == DT.Text && right.Nelm > 0) { fla = 0; }
+            if (right.Type == DT.Zc && right.Nelm > 0) { fla = 0; }
             List<String> ls = Lib(MkLib(right, out libno, aplLibraries, pathcase), type, pathcase);
             // The number prefix is shown only for a numbered library (libno >= 0), for a type
             // other than 'L', and when the list was built.
@@ -300,7 +300,7 @@ namespace BrideTo.Files
         static String MkLib(Aval arg, out Int32 num, AplLibraries aplLibraries, bool pathcase)
         {
             num = -1;
-            if (arg.Type == DT.Text)
+            if (arg.Type == DT.Zc)
             {
                 String s = arg.GetString();
                 if (!pathcase)
@@ -401,7 +401,7 @@ namespace BrideTo.Files
                 return format ? Aval.MakeCharMat(ls.Select(c => string.Format("{0,10} {1}", libno, c.PadRight(_prefixColWidth))), true) : Aval.MakeCharMat(ls.Select(c => c.ToString()), true);
             }
             else
-                return new Aval(DT.Text, new Int32[] { 0, 0 });
+                return new Aval(DT.Zc, new Int32[] { 0, 0 });
         }
 
         internal static Aval LibPath(Aval arg, AplLibraries aplLibraries, bool pathcase)

@@ -2413,7 +2413,7 @@ namespace BrideTo.Files
                     throw new DomainError();
 
                 // The matrix must have exactly 3 columns: user, access code and pass number.
-                bool1 = new Aval(DT.INT, new int[] {rows, cols}, mat);                
+                bool1 = new Aval(DT.Int, new int[] {rows, cols}, mat);                
                 
                  uint acmp = Acmp;
                  int ocsize;

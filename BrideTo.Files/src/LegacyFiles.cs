@@ -846,7 +846,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       f.FileHistory(out int u, out int ab, out int tc, out int g, out int h, out int cd);
       // The result is a 3x9 matrix: each row is one value followed by 8 timestamp fields from
       // FillTs. Rows are (u,ab), (tc,g) and (h,cd).
-      Aval v = new(DT.DOUBLE, [3, 9]);
+      Aval v = new(DT.Double, [3, 9]);
       double[] w = v.DoubleValues;
       int i = 0;
       w[i++] = u;
@@ -1021,7 +1021,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     if (a.Length != 0)
       return new Aval(a);
     else
-      return new Aval(DT.INT, 0);
+      return new Aval(DT.Int, 0);
   }
 
   /// <summary>
@@ -1042,7 +1042,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       if (r == 0)
       {
         // An empty access matrix keeps its column count, giving a 0 by c result.
-        return new Aval(DT.INT, [0, c]);
+        return new Aval(DT.Int, [0, c]);
       }
       int[] i = new int[r * c];
       int il = 0;
@@ -1053,7 +1053,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
           i[il++] = a[ir, ic];
         }
       }
-      return new Aval(DT.INT, [r, c], i);
+      return new Aval(DT.Int, [r, c], i);
     }
     catch (Exception e)
     {
@@ -1082,7 +1082,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       if (f.CompInfo(a[1], out int width, out int hi, out int cl) != 0)
       {
         // The 10 elements are the width, the high value and 8 timestamp fields filled from cl.
-        Aval z = new(DT.DOUBLE, 10);
+        Aval z = new(DT.Double, 10);
         double[] x = z.DoubleValues;
         int zi = 0;
         x[zi++] = width;
@@ -1289,7 +1289,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
   {
     int[] a = left.AsInt();
     // A boxed argument is cloned so that SetAccessMatrix cannot change the caller's array.
-    if (left.Type == DT.BOX)
+    if (left.Type == DT.Aval)
       a = (int[])a.Clone();
     int rows, cols;
     int r = left.Rank;
@@ -1530,9 +1530,9 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       return null;
 
     // library search -> strings
-    if (right.Type != DT.CHAR &&
-       right.Type != DT.INT &&
-       right.Type != DT.BOX)
+    if (right.Type != DT.Char &&
+       right.Type != DT.Int &&
+       right.Type != DT.Aval)
       return FileLib.LibPath(right, aplLibraries, AplSysState.PathCase);
 
     // library search -> nested vector
@@ -1748,7 +1748,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     if (a.Length != 0)
       return new Aval(a);
     else
-      return new Aval(DT.INT, 0);
+      return new Aval(DT.Int, 0);
   }
 
   /// <summary>

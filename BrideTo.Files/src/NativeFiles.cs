@@ -214,18 +214,18 @@ public class NativeFiles : AplFiles
         int nelm = left.Nelm;
         switch (left.Type)
         {
-            case DT.B1:
+            case DT.Bool:
                 // Bits are rounded up to whole bytes. For example, 13 bits needs 2 bytes and 16
                 // bits needs 2.
                 nBytes = (nelm >> 3) + ((nelm & 7) != 0 ? 1 : 0);
                 break;
-            case DT.INT4_CHAR:
+            case DT.Zc:
                 nBytes = nelm;
                 break;
-            case DT.INT4_INT:
+            case DT.Int:
                 nBytes = nelm * 4;
                 break;
-            case DT.FLOAT8:
+            case DT.Double:
                 nBytes = nelm * 8;
                 break;
             default:
@@ -251,16 +251,16 @@ public class NativeFiles : AplFiles
 
         switch (left.Type)
         {
-            case DT.B1:
+            case DT.Bool:
                 WriteBytes(left.BoolValues.PackedBytes, (int)nBytes);
                 break;
-            case DT.INT4_CHAR:
+            case DT.Zc:
                 WriteBytes(left.ZcValues, nelm);
                 break;
-            case DT.INT4_INT:
+            case DT.Int:
                 WriteSpan(MemoryMarshal.Cast<int, byte>(left.IntValues.AsSpan()));
                 break;
-            case DT.FLOAT8:
+            case DT.Double:
                 WriteSpan(MemoryMarshal.Cast<double, byte>(left.DoubleValues.AsSpan()));
                 break;
             default:
@@ -768,16 +768,16 @@ public class NativeFiles : AplFiles
         long nBytes;
         switch (left.Type)
         {
-            case DT.B1:
+            case DT.Bool:
                 nBytes = (nelm >> 3) + ((nelm & 7) != 0 ? 1 : 0);
                 break;
-            case DT.INT4_CHAR:
+            case DT.Zc:
                 nBytes = nelm;
                 break;
-            case DT.INT4_INT:
+            case DT.Int:
                 nBytes = nelm * 4;
                 break;
-            case DT.FLOAT8:
+            case DT.Double:
                 nBytes = nelm * 8;
                 break;
             default:
@@ -858,16 +858,16 @@ public class NativeFiles : AplFiles
 
         switch (left.Type)
         {
-            case DT.B1:
+            case DT.Bool:
                 WriteBytes(left.BoolValues.PackedBytes, (int)nBytes);
                 break;
-            case DT.INT4_CHAR:
+            case DT.Zc:
                 WriteBytes(left.ZcValues, (int)nBytes);
                 break;
-            case DT.INT4_INT:
+            case DT.Int:
                 WriteSpan(MemoryMarshal.Cast<int, byte>(left.IntValues.AsSpan()));
                 break;
-            case DT.FLOAT8:
+            case DT.Double:
                 WriteSpan(MemoryMarshal.Cast<double, byte>(left.DoubleValues.AsSpan()));
                 break;
             default:
@@ -903,7 +903,7 @@ public class NativeFiles : AplFiles
 
         long length = 0;
         // A float length is accepted only when Num.integralfloat reports it as integral.
-        if (left.Type == DT.FLOAT8)
+        if (left.Type == DT.Double)
         {
             if (1 != Num.integralfloat(left.GetDouble(), out length))
             {
