@@ -126,7 +126,7 @@ namespace AlbeTix.CpcTools
             try
             {
                 crossPlatformComponentInfo = new CrossPlatformComponentInfo();
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(0);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars("New Cpc Info successful", true);
                 AdjustExcludedComponents();
@@ -134,7 +134,7 @@ namespace AlbeTix.CpcTools
             }
             catch (Exception e)
             {
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(-1);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars(e.Message, true);
                 return res;
@@ -152,7 +152,7 @@ namespace AlbeTix.CpcTools
                 var cpciXml = File.ReadAllText(cpciFilename);
                 crossPlatformComponentInfo = CrossPlatformComponentInfo.DeSerializeFromXML(cpciXml);
                 crossPlatformComponentInfo.ApplySameAsOptionsAfterLoad();
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(0);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars("Load Cpc Info successful from: " + cpciFilename, true);
                 AdjustExcludedComponents();
@@ -160,7 +160,7 @@ namespace AlbeTix.CpcTools
             }
             catch (Exception e)
             {
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(-1);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars(e.Message, true);
                 return res;
@@ -180,14 +180,14 @@ namespace AlbeTix.CpcTools
             {
                 var cpcFileName = crossPlatformComponentInfo.CpcNameNoExt + ".dll";
                 CreateCpc(crossPlatformComponentInfo, out errCode, out errMsg, out logFilePath);
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(errCode);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars("Create CPC result: " + errMsg, true);
                 return (res, logFilePath);
             }
             catch (Exception e)
             {
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(-1);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars(e.Message, true);
                 return (res, logFilePath);
@@ -204,14 +204,14 @@ namespace AlbeTix.CpcTools
             {
                 var cpciXml = CrossPlatformComponentInfo.SerializeToXML((CrossPlatformComponentInfo)crossPlatformComponentInfo);
                 File.WriteAllText(wrteiFilename, cpciXml);
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(0);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars("Save Cpc Info successful to: " + wrteiFilename, true);
                 return res;
             }
             catch (Exception e)
             {
-                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.NST, 2);
+                var res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 2);
                 res.AvalValues[0] = new BrideTo.Data.Aval(-1);
                 res.AvalValues[1] = BrideTo.Data.Aval.MakeChars(e.Message, true);
                 return res;

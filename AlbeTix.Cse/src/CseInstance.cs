@@ -150,7 +150,7 @@ public partial class CseInstance
 
                 // Six slots: four name strings, the event data matrix at index 4, and the handler
                 // result at index 5.
-                var eventInfo = new Aval(DT.BOX, 2 + 4);
+                var eventInfo = new Aval(DT.Aval, 2 + 4);
                 eventInfo.UnPickChars(0, CseInstanceName);
                 eventInfo.UnPickChars(1, objName);
                 eventInfo.UnPickChars(2, evtName);
@@ -159,7 +159,7 @@ public partial class CseInstance
                 // rows and 2 columns, filled row-major, so the name for column j goes to index 2j
                 // and its value to 2j+1. For example, with n = 3 the value of column 2 lands at
                 // index 5.
-                var evtDataMatrix = new Aval(DT.BOX, evtData.GetLength(1), 2);
+                var evtDataMatrix = new Aval(DT.Aval, evtData.GetLength(1), 2);
                 for (var j = 0; j < evtData.GetLength(1); j++)
                 {
                     evtDataMatrix.UnPick(2*j, Aval.MakeChars(evtData[0, j].ToString()));
@@ -247,7 +247,7 @@ public partial class CseInstance
                 }
                 aplEventHandlerResult.SetShared();
 
-                var eventInfo = new Aval(DT.BOX, 2 + 2);
+                var eventInfo = new Aval(DT.Aval, 2 + 2);
                 eventInfo.UnPickChars(0, CseInstanceName);
                 eventInfo.UnPickChars(1, objName);
                 eventInfo.UnPickChars(2, evtName);

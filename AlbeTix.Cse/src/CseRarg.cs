@@ -57,13 +57,13 @@ namespace AlbeTix.Cse
 
             switch (rArg.Type)
             {
-                case DT.BOX:
+                case DT.Aval:
                     // Rarg: Text('CTOR', 1234, Namespace1', ..., 'NamespacesN') 
 
                     if (rArg.Rank == 0)
                     {
                         var scalarText = ((Aval)rArg.Pick(0));
-                        if ((scalarText.Type != DT.CHAR8) && (scalarText.Type != DT.CHAR) && (scalarText.Type != DT.CHAR32) && (scalarText.Type != DT.STRING))
+                        if ((scalarText.Type != DT.Zc) && (scalarText.Type != DT.Char) && (scalarText.Type != DT.Ucs) && (scalarText.Type != DT.String))
                         {
                             throw new CseError("Right argument: CSE action must be text data type");
                         }
@@ -83,7 +83,7 @@ namespace AlbeTix.Cse
                         // two action values.
                         var actionText = ((Aval)rArg.Pick(0));
 
-                        if ((actionText.Type != DT.CHAR8) && (actionText.Type != DT.CHAR) && (actionText.Type != DT.CHAR32) && (actionText.Type != DT.STRING))
+                        if ((actionText.Type != DT.Zc) && (actionText.Type != DT.Char) && (actionText.Type != DT.Ucs) && (actionText.Type != DT.String))
                         {
                             throw new CseError("Right argument: 1st element: CSE Action must be text data type");
                         }
@@ -91,7 +91,7 @@ namespace AlbeTix.Cse
                         CseRargActionText = actionText.GetString();
                         // For a vector of length 1 this creates an empty boxed vector rather than
                         // null, so later code must test the shape as well as null.
-                        CseRargActionValues = new Aval(DT.BOX, rArg.Shape[0] - 1);
+                        CseRargActionValues = new Aval(DT.Aval, rArg.Shape[0] - 1);
 
                         for (var i = 1; i < rArg.Shape[0]; i++)
                         {
@@ -101,14 +101,14 @@ namespace AlbeTix.Cse
                     {
                         break;
                     }
-                case DT.CHAR8:
-                case DT.CHAR:
-                case DT.CHAR32:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                     CseRargActionText = rArg.GetString();
                     CseRargActionValues = null;
                     break;
 
-                case DT.STRING:
+                case DT.String:
                     if (rArg.Rank == 0)
                     {
                         CseRargActionText = rArg.GetString();
@@ -174,7 +174,7 @@ namespace AlbeTix.Cse
                 var bTakeDefaultPortNumber = false;
                 CsePortNum = defaultPortNum;
 
-                if (CseRargActionValues == null || CseRargActionValues.Shape[0] == 0 || CseRargActionValues.Pick(CseRargActionValues.Shape[0] - 1).Type != DT.INT)
+                if (CseRargActionValues == null || CseRargActionValues.Shape[0] == 0 || CseRargActionValues.Pick(CseRargActionValues.Shape[0] - 1).Type != DT.Int)
                 {
                     CsePortNum = defaultPortNum;
                     bTakeDefaultPortNumber = true;
@@ -199,7 +199,7 @@ namespace AlbeTix.Cse
                         {
                             // A boxed item contributes each of its elements as a namespace, so
                             // nested lists of namespaces are flattened.
-                            if (CseRargActionValues.Pick(i).Type == DT.BOX)
+                            if (CseRargActionValues.Pick(i).Type == DT.Aval)
                             {
                                 for (var j = 0; j < CseRargActionValues.Pick(i).Nelm; j++)
                                 {

@@ -236,7 +236,7 @@ namespace AlbeTix.Cse
 
                             dictCseInstances.Remove(cseLeftArgText);
                         }
-                        return new Aval(DT.BOOLEAN, 0, 0); 
+                        return new Aval(DT.Bool, 0, 0); 
                     }
                     else
                     {
@@ -297,7 +297,7 @@ namespace AlbeTix.Cse
             if (leftArg != null)
             {
                 // Only text types are accepted, and a matrix is rejected as rank error.
-                if ((leftArg.Type != DT.CHAR) && (leftArg.Type != DT.STRING) && (leftArg.Type != DT.CHAR32) && (leftArg.Type != DT.CHAR8))
+                if ((leftArg.Type != DT.Char) && (leftArg.Type != DT.String) && (leftArg.Type != DT.Ucs) && (leftArg.Type != DT.Zc))
                 {
                     throw new DomainError($"CSE left argument");
                 }
@@ -367,11 +367,11 @@ namespace AlbeTix.Cse
             // No names gives an empty character vector instead of an empty boxed vector.
             if (hsMethodNames.Count() == 0)
             {
-                return new Aval(DT.CHAR, 0);
+                return new Aval(DT.Char, 0);
             }
             else
             {
-                var rv = new Aval(DT.BOX, hsMethodNames.Count());
+                var rv = new Aval(DT.Aval, hsMethodNames.Count());
 
                 for (var i = 0; i < hsMethodNames.Count(); i++)
                 {
@@ -453,7 +453,7 @@ namespace AlbeTix.Cse
 
             // With no instances the empty result still holds its prototype, an empty name.
             if (dictCseInstances.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars(""));
-            rv = new Aval(DT.BOX, dictCseInstances.Count());
+            rv = new Aval(DT.Aval, dictCseInstances.Count());
 
             List<string> lsInstances = dictCseInstances.Keys.ToList();
 
@@ -501,11 +501,11 @@ namespace AlbeTix.Cse
             // text char matrix: each row is converted
             // nested: each item is converted
 
-            Aval res = new Aval(DT.STRING, elt.Shape);
+            Aval res = new Aval(DT.String, elt.Shape);
 
             switch (elt.Type)
             {
-                case DT.BOOLEAN:
+                case DT.Bool:
                     var el = elt.BoolValues;
 
                     for (int i = 0; i < el.Length; i++)
@@ -514,7 +514,7 @@ namespace AlbeTix.Cse
                     }
                     break;
 
-                case DT.INT:
+                case DT.Int:
                     for (int i = 0; i < elt.IntValues.Length; i++)
                     {
                         // Convert.ToBoolean treats any non-zero number as true, so 2 or -0.5 both
@@ -523,14 +523,14 @@ namespace AlbeTix.Cse
                     }
                     break;
 
-                case DT.FLOAT:
+                case DT.Double:
                     for (int i = 0; i < elt.DoubleValues.Length; i++)
                     {
                         res.UnPickString(i, Convert.ToBoolean(elt.DoubleValues[i]) ? "true" : "false");
                     }
                     break;
 
-                case DT.STRING:
+                case DT.String:
                     for (int i = 0; i < elt.StringValues.Length; i++)
                     {
                         var strTmp = elt.StringValues[i].Trim().ToUpper();
@@ -540,8 +540,8 @@ namespace AlbeTix.Cse
                     }
                     break;
 
-                case DT.CHAR8:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     string strTmp2;
 
                     switch (elt.Rank)
@@ -553,7 +553,7 @@ namespace AlbeTix.Cse
                             break;
                         case 1:
                             strTmp2 = elt.GetString();
-                            res = new Aval(DT.STRING, new int[1]);
+                            res = new Aval(DT.String, new int[1]);
                             // A char vector is one word, so the result is a single string, not one
                             // per character.
                             res = new Aval("true" == strTmp2.Trim().ToLower() ? "true": "false");
@@ -563,7 +563,7 @@ namespace AlbeTix.Cse
                             // gives 3 results.
                             var eltSplit = host.SplitCharMatrix(elt);
 
-                            res = new Aval(DT.STRING, new int[] { eltSplit.Shape[0] });
+                            res = new Aval(DT.String, new int[] { eltSplit.Shape[0] });
                             for (int i = 0; i < eltSplit.Shape[0]; i++)
                             {
                                 strTmp2 = eltSplit.AvalValues[i].GetString();
@@ -575,7 +575,7 @@ namespace AlbeTix.Cse
                     }
                     break;
 
-                case DT.BOX:
+                case DT.Aval:
                     for (int i = 0; i < elt.AvalValues.Length; i++)
                     {
                         // Nested items are converted recursively, keeping the nesting of the

@@ -60,12 +60,12 @@ public class RNetTools : IRNetTools
         
         switch (right.Type)
         {
-            case DT.CHAR:
-            case DT.SIMPLE_NUM_ARR:
-            case DT.MIXED_NUM_ARR:
+            case DT.Char:
+            case DT.Zc:
+            case DT.Ucs:
                 action = right.GetString();
                 break;
-            case DT.SIMPLE_CHAR_ARR:
+            case DT.String:
                 if (right.Rank == 0)
                 {
                     
@@ -91,7 +91,7 @@ public class RNetTools : IRNetTools
                 }
                 break;
             
-            case DT.BOX_ARR:
+            case DT.Aval:
                 if (right.Rank == 0)
                 {
                     action = right.GetString();
@@ -105,7 +105,7 @@ public class RNetTools : IRNetTools
                     action = right.Pick(0).GetString();
                     // The nested form keeps each argument as its own boxed item, which lets data
                     // matrices and numbers reach the actions unchanged.
-                    rawArgs = new Aval(DT.BOX_ARR, right.Shape[0] - 1);
+                    rawArgs = new Aval(DT.Aval, right.Shape[0] - 1);
                     for (var vi = 1; vi < right.Shape[0]; vi++)
                     {
                         rawArgs.UnPick(vi - 1, right.Pick(vi));
@@ -603,7 +603,7 @@ public class RNetTools : IRNetTools
         Aval.Demote(col);
         switch (col.Type)
         {
-            case DT.CHAR or DT.SIMPLE_NUM_ARR or DT.MIXED_NUM_ARR or DT.SIMPLE_CHAR_ARR or DT.BOX_ARR:
+            case DT.Char or DT.Zc or DT.Ucs or DT.String or DT.Aval:
                 var arrStr = new string[col.Shape[0]];
                 for (var r = 0; r < col.Shape[0]; r++)
                 {
@@ -611,20 +611,20 @@ public class RNetTools : IRNetTools
                 }
                 dfCols[colN] = arrStr;
                 break;
-            case DT.INT_ARR:
+            case DT.Int:
                 dfCols[colN] = col.IntValues;
                 // An integer column that holds only 0s and 1s is treated as logical, so a count
                 // column such as 0 1 1 0 ends up as FALSE TRUE TRUE FALSE in R; an empty column
                 // also passes this test.
                 if (col.IntValues.All(i => i == 0 || i == 1)) logicalColumns.Add(colN);
                 break;
-            case DT.BOOL_ARR:
+            case DT.Bool:
                 // Booleans are unpacked into 0/1 integers and then always marked as logical, so R
                 // receives them as TRUE and FALSE.
                 dfCols[colN] = Array.ConvertAll(col.BoolValues.Unpack(), b => b ? 1 : 0);
                 logicalColumns.Add(colN);
                 break;
-            case DT.DOUBLE_ARR:
+            case DT.Double:
                 dfCols[colN] = col.DoubleValues;
                 if (col.DoubleValues.All(i => i == 0 || i == 1)) logicalColumns.Add(colN);
                 break;
@@ -904,7 +904,7 @@ public class RNetTools : IRNetTools
         aval = Prim.EnString(apl, aval);
         switch (aval.Type)
         {
-            case DT.SIMPLE_CHAR_ARR :
+            case DT.String :
                 switch (aval.Rank)
                 {
                     case 0 :
@@ -917,7 +917,7 @@ public class RNetTools : IRNetTools
                     default :
                         throw new DomainError("⎕RNET: Values: String: Rank "+ aval.Rank +" > 2");
                 }
-            case DT.INT_ARR :
+            case DT.Int :
                 switch (aval.Rank)
                 {
                     case 0 :
@@ -930,7 +930,7 @@ public class RNetTools : IRNetTools
                     default :
                         throw new DomainError("⎕RNET: Values: Integer: Rank "+ aval.Rank +" > 2");
                 }
-            case DT.DOUBLE_ARR :
+            case DT.Double :
                 switch (aval.Rank)
                 {
                     case 0 :
@@ -943,7 +943,7 @@ public class RNetTools : IRNetTools
                     default :
                         throw new DomainError("⎕RNET: Values: Double: Rank " + aval.Rank + " > 2");
                 }
-            case DT.BOOL_ARR :
+            case DT.Bool :
                 switch (aval.Rank)
                 {
                     case 0 :
@@ -956,7 +956,7 @@ public class RNetTools : IRNetTools
                     default :
                         throw new DomainError("⎕RNET: Values: Double: Rank " + aval.Rank + " > 2");
                 }
-            case DT.BOX_ARR :
+            case DT.Aval :
                 switch (aval.Rank)
                 {
                     case 0 : 

@@ -40,7 +40,7 @@ public class SqlTools : ISqlTools
         // The help check runs before the left argument is defaulted, so "?" or "HELP" works even
         // when no connection is given and SqlSelf is empty. "?" must match exactly; "HELP" ignores
         // case but not surrounding blanks.
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
+        if (avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -68,19 +68,19 @@ public class SqlTools : ISqlTools
         // domain error.
         switch(avRight.Type)
         {
-            case DT.CHARZ:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 // Rank 0 or 1 is allowed here, while a string below must be scalar.
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQL: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.STRING:
+            case DT.String:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQL: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.NESTED:
+            case DT.Aval:
                 switch (avRight.Rank)
                 {
                     // A nested scalar gives the action directly, with no type check on its
@@ -96,13 +96,13 @@ public class SqlTools : ISqlTools
                         // argument.
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.CHARZ:
-                            case DT.CHAR:
+                            case DT.Zc:
+                            case DT.Char:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.STRING:
+                            case DT.String:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -157,7 +157,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
+        if (avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -179,18 +179,18 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.CHARZ:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLDB2: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.STRING:
+            case DT.String:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLDB2: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.NESTED:
+            case DT.Aval:
                 switch (avRight.Rank)
                 {
                     case 0:
@@ -201,13 +201,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.CHARZ:
-                            case DT.CHAR:
+                            case DT.Zc:
+                            case DT.Char:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLDB2: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.STRING:
+                            case DT.String:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLDB2: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -259,7 +259,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
+        if (avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -281,18 +281,18 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.CHARZ:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLITE: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.STRING:
+            case DT.String:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLITE: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.NESTED:
+            case DT.Aval:
                 switch (avRight.Rank)
                 {
                     case 0:
@@ -303,13 +303,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.CHARZ:
-                            case DT.CHAR:
+                            case DT.Zc:
+                            case DT.Char:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.STRING:
+                            case DT.String:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -361,7 +361,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
+        if (avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -383,18 +383,18 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.CHARZ:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕SQLMY: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.STRING:
+            case DT.String:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕SQLMY: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.NESTED:
+            case DT.Aval:
                 switch (avRight.Rank)
                 {
                     case 0:
@@ -405,13 +405,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.CHARZ:
-                            case DT.CHAR:
+                            case DT.Zc:
+                            case DT.Char:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕SQLMy: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.STRING:
+                            case DT.String:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕SQLMY: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
@@ -463,7 +463,7 @@ public class SqlTools : ISqlTools
     {
         Apl apl = (Apl)oapl;
 
-        if (avRight.Type == DT.CHAR || avRight.Type == DT.STRING || avRight.Type == DT.CHARZ)
+        if (avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
         {
             if (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             {
@@ -485,18 +485,18 @@ public class SqlTools : ISqlTools
         Aval? bindValues = null;
         switch(avRight.Type)
         {
-            case DT.CHARZ:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕ODBC: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.STRING:
+            case DT.String:
                 if (avRight.Rank != 0)
                     throw new RankError("⎕ODBC: Right argument");
                 action = avRight.GetString();
                 break;
-            case DT.NESTED:
+            case DT.Aval:
                 switch (avRight.Rank)
                 {
                     case 0:
@@ -507,13 +507,13 @@ public class SqlTools : ISqlTools
                         bindValues = Prim.Take(apl, new Aval(1), avRight, false);
                         switch (avRight.Pick(0).Type)
                         {
-                            case DT.CHARZ:
-                            case DT.CHAR:
+                            case DT.Zc:
+                            case DT.Char:
                                 if (avRight.Pick(0).Rank > 1)
                                     throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();
                                 break;
-                            case DT.STRING:
+                            case DT.String:
                                 if (avRight.Pick(0).Rank != 0)
                                     throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                 action = avRight.Pick(0).GetString();

@@ -109,7 +109,7 @@ namespace AlbeTix.WreTools
 
         // Every public Wre call returns a two-item array: a code of 0 or -1, then a message.
         // Exceptions never escape.
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(0);
         returnVal.AvalValues[1] = MakeChars("New Wre Info successful", demote: true);
 
@@ -121,7 +121,7 @@ namespace AlbeTix.WreTools
       }
       catch (Exception ex)
       {
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(-1);
         returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
@@ -139,7 +139,7 @@ namespace AlbeTix.WreTools
         // The "same as" options are applied before the selection is synced.
         windowsRuntimeExecutableInfo.ApplySameAsOptionsAfterLoad();
 
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(0);
         returnVal.AvalValues[1] = MakeChars($"Load Wre Info successful from: {wrteiFilename}", demote: true);
 
@@ -149,7 +149,7 @@ namespace AlbeTix.WreTools
       }
       catch (Exception ex)
       {
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(-1);
         returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
@@ -168,14 +168,14 @@ namespace AlbeTix.WreTools
 
         CreateWre(windowsRuntimeExecutableInfo, out errCode, out errMsg, out logFilePath);
 
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(errCode);
         returnVal.AvalValues[1] = MakeChars($"Create WRE result: {errMsg}", demote: true);
         return (returnVal, logFilePath);
       }
       catch (Exception ex)
       {
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(-1);
         returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return (returnVal, logFilePath);
@@ -203,14 +203,14 @@ namespace AlbeTix.WreTools
 
         var exitCode = process.HasExited ? $"Exit code: {process.ExitCode}" : "";
 
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(0);
         returnVal.AvalValues[1] = MakeChars($"Ran WRE: {wrePath} with Exit Code: {exitCode}", demote: true);
         return returnVal;
       }
       catch (Exception ex)
       {
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(-1);
         returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;
@@ -225,14 +225,14 @@ namespace AlbeTix.WreTools
 
         File.WriteAllText(wrteiFilename, resultStr);
 
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(0);
         returnVal.AvalValues[1] = MakeChars($"Save Wre Info successful to: {wrteiFilename}", demote: true);
         return returnVal;
       }
       catch (Exception ex)
       {
-        var returnVal = new Aval(DT.APLARRAY, 2);
+        var returnVal = new Aval(DT.Aval, 2);
         returnVal.AvalValues[0] = new Aval(-1);
         returnVal.AvalValues[1] = MakeChars(ex.Message, demote: true);
         return returnVal;

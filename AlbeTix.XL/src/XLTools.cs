@@ -614,7 +614,7 @@ namespace AlbeTix.XL
 							// With APLDATETIME, an integer vector of length 3 to 7 is read as year,
 							// month, day, hour, minute, second, millisecond. Any other shape falls
 							// through to the ordinary type handling below.
-							if ((curCell.IsNum()) && (curCell.Rank == 1) && (curCell.Shape[0] <= 7) && (curCell.Shape[0] > 2) && (curCell.Type == DT.I32))
+							if ((curCell.IsNum()) && (curCell.Rank == 1) && (curCell.Shape[0] <= 7) && (curCell.Shape[0] > 2) && (curCell.Type == DT.Int))
 							{
 								var aplDT = DateTime.Now;
 								switch (curCell.Shape[0])
@@ -649,15 +649,15 @@ namespace AlbeTix.XL
 
 						switch (curCell.Type)
 						{
-							case DT.I16:
-							case DT.I32:
-							case DT.F64:
+							case DT.Bool:
+							case DT.Int:
+							case DT.Double:
 								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								rng[r, c].Value = curCell.GetDouble();
 								break;
-							case DT.CHAR:
-							case DT.C8:
-							case DT.C16:
+							case DT.Char:
+							case DT.Zc:
+							case DT.Ucs:
 								// A character vector, or a scalar, is one cell's text. A matrix is
 								// rejected.
 								if (curCell.Rank > 1) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
@@ -668,7 +668,7 @@ namespace AlbeTix.XL
 								}
 								rng[r, c].Value = useString;
 								break;
-							case DT.STRING:
+							case DT.String:
 								if (curCell.Rank > 0) return new Aval(0, Aval.MakeChars("⎕XL: FromAPL failed: RANK ERROR"));
 								var useStringBox = curCell.PickString(0);
 								if (CheckCellWrap(useStringBox))
@@ -1150,7 +1150,7 @@ namespace AlbeTix.XL
 
 				// Result is a boxed matrix shaped rows by columns. posTrack walks it in row-major
 				// order, matching the nesting of the two loops.
-				ret = new Aval(DT.APLBOX, inclRows.Length, inclCols.Length);
+				ret = new Aval(DT.Aval, inclRows.Length, inclCols.Length);
 				var posTrack = -1;
 				foreach (var i in inclRows)
 				{
@@ -1178,7 +1178,7 @@ namespace AlbeTix.XL
 										(thisRng.NumberFormatType == NumberFormatType.Time))
 									{
 										var dt = wBook.NumberToDateTime((double)thisRng.Value);
-										var aplDT = new Aval(DT.I32, new int[] { 7 });
+										var aplDT = new Aval(DT.Int, new int[] { 7 });
 										aplDT.UnPickInt(0, dt.Year);
 										aplDT.UnPickInt(1, dt.Month);
 										aplDT.UnPickInt(2, dt.Day);
@@ -1230,13 +1230,13 @@ namespace AlbeTix.XL
 				}
 				if (wsUsed == null)
 				{
-					ret = new Aval(DT.APLBOX, 1, 2);
+					ret = new Aval(DT.Aval, 1, 2);
 					ret.UnPick(0, new Aval(0));
 					ret.UnPick(1, Aval.MakeChars("⎕XL: ToAPL failed: Worksheet with name " + wsName + " not found."));
 					return ret;
 				}
 				var rngs = wsUsed.Cells;
-				ret = new Aval(DT.APLBOX, inclRows.Length, inclCols.Length);
+				ret = new Aval(DT.Aval, inclRows.Length, inclCols.Length);
 				var posTrack = -1;
 				foreach (var i in inclRows)
 				{
@@ -1264,7 +1264,7 @@ namespace AlbeTix.XL
 										(thisRng.NumberFormatType == NumberFormatType.Time))
 									{
 										var dt = wB.NumberToDateTime((double)thisRng.Value);
-										var aplDT = new Aval(DT.I32, new int[] { 7 });
+										var aplDT = new Aval(DT.Int, new int[] { 7 });
 										aplDT.UnPickInt(0, dt.Year);
 										aplDT.UnPickInt(1, dt.Month);
 										aplDT.UnPickInt(2, dt.Day);

@@ -285,7 +285,7 @@ namespace AlbeTix.SqlTools.Odbc
                 case "INSTANCES":
                     OdbcSharedMethods.ExceptionIfIsNotOdbcObject(isOdbcObject, odbcAction);
                     List<string> keys = dictOdbcInstances.Keys.ToList();
-                    aV = new Aval(DT.NESTED, new int[] { keys.Count });
+                    aV = new Aval(DT.Aval, new int[] { keys.Count });
                     for (int i = 0; i < keys.Count; i++)
                         aV.UnPick(i, Aval.MakeChars(keys[i]));
                     aV = Aval.Demote(aV);
@@ -413,12 +413,12 @@ namespace AlbeTix.SqlTools.Odbc
 
             switch (aval.Type)
             {
-                case DT.INTCHAR:
-                case DT.NOCHAR:
+                case DT.Zc:
+                case DT.Char:
                     if (aval.Rank > 1)
                         throw new RankError($"⎕ODBC: {errMsg}");
                     return aval.GetString();
-                case DT.SBOX:
+                case DT.String:
                     if (aval.Rank == 2)
                     {
                         if (ReferenceEquals(aval, GetDBNull()))
@@ -426,15 +426,15 @@ namespace AlbeTix.SqlTools.Odbc
                         throw new RankError($"⎕ODBC: {errMsg}");
                     }
                     return aval.GetString();
-                case DT.FLOAT:
+                case DT.Double:
                     if (aval.Rank > 0)
                         throw new RankError($"⎕ODBC: {errMsg}");
                     return aval.GetDouble();
-                case DT.INT:
+                case DT.Int:
                     if (aval.Rank > 0)
                         throw new RankError($"⎕ODBC: {errMsg}");
                     return aval.GetInt();
-                case DT.BOOL:
+                case DT.Bool:
                     if (aval.Rank > 0)
                         throw new RankError($"⎕ODBC: {errMsg}");
                     return aval.GetBool();
@@ -571,7 +571,7 @@ namespace AlbeTix.SqlTools.Odbc
 
         public static Aval GetAvalFromDataTable(DataTable dataTable, string schemaType)
         {
-            Aval aval = new Aval(DT.NESTED, new int[] { dataTable.Rows.Count, dataTable.Columns.Count });
+            Aval aval = new Aval(DT.Aval, new int[] { dataTable.Rows.Count, dataTable.Columns.Count });
 
             for (int r = 0; r < dataTable.Rows.Count; r++)
             {

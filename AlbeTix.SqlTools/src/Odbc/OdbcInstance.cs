@@ -340,11 +340,11 @@ namespace AlbeTix.SqlTools.Odbc
                 {
                     readers.Remove(rsKey);
                     reader.Close();
-                    res = new Aval(DT.CHAR, new int[] { 0, fieldCount });
+                    res = new Aval(DT.Char, new int[] { 0, fieldCount });
                 }
                 else if (reader.Read())
                 {
-                    res = new Aval(DT.CHAR, new int[] { 1, fieldCount });
+                    res = new Aval(DT.Char, new int[] { 1, fieldCount });
 
                     // ODBC get data from recordset - and you know what? They don't get it right. (Search web for DB.NULL in System.Data.Odbc.OdbcDataReader.GetValue)
                     for (int i = 0; i < fieldCount; i++)
@@ -360,7 +360,7 @@ namespace AlbeTix.SqlTools.Odbc
                 {
                     readers.Remove(rsKey);
                     reader.Close();
-                    res = new Aval(DT.CHAR, new int[] { 0, fieldCount });
+                    res = new Aval(DT.Char, new int[] { 0, fieldCount });
                 }
 
                 // Demote is applied to the result, empty or not.
@@ -399,7 +399,7 @@ namespace AlbeTix.SqlTools.Odbc
 
                 reader = (OdbcDataReader)readers[rsKey];
                 int fieldCount = reader.FieldCount;
-                result = new Aval(DT.CHAR, new int[] { 0, fieldCount });
+                result = new Aval(DT.Char, new int[] { 0, fieldCount });
                 if (!reader.HasRows)
                 {
                     readers.Remove(rsKey);
@@ -454,7 +454,7 @@ namespace AlbeTix.SqlTools.Odbc
                 reader = (OdbcDataReader)readers[rsKey];
                 int fieldCount = reader.FieldCount;
 
-                res = new Aval(DT.CHAR, new int[] { 0, fieldCount });
+                res = new Aval(DT.Char, new int[] { 0, fieldCount });
                 if (!reader.HasRows)
                 {
                     readers.Remove(rsKey);
@@ -510,7 +510,7 @@ namespace AlbeTix.SqlTools.Odbc
                 List<string> cols = dtSchema.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
 
                 Aval values = OdbcSharedMethods.GetAvalFromDataTable(dtSchema, schemaType);
-                Aval res = new Aval(DT.CHAR, 2);
+                Aval res = new Aval(DT.Char, 2);
                 res.UnPick(0, Aval.MakeCharMat(cols, true));
                 res.UnPick(1, values);
                 res.IpDemote();
@@ -889,7 +889,7 @@ namespace AlbeTix.SqlTools.Odbc
                     OdbcDataReader reader = myCommand.ExecuteReader();
                     _readcnt++;
                     readers["rs_" + _readcnt.ToString()] = reader;
-                    result = new Aval(DT.CHAR, new int[] { 1, 2 });
+                    result = new Aval(DT.Char, new int[] { 1, 2 });
                     result.UnPick(0, Aval.MakeChars("RcdNum"));
                     result.UnPick(1, new Aval(_readcnt));
                     // ODBC Ace stored procs should not return anything other than reader!
@@ -899,7 +899,7 @@ namespace AlbeTix.SqlTools.Odbc
                     // The return code is not used. Output values are read from the parameters once
                     // the call completes.
                     int rtnCode = myCommand.ExecuteNonQuery();
-                    result = new Aval(DT.CHAR, new int[] { outCount, 2 });
+                    result = new Aval(DT.Char, new int[] { outCount, 2 });
 
                     var outputOffset = 0;
 

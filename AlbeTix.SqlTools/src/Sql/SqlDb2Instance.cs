@@ -306,7 +306,7 @@ public class SqlDb2Instance
 				myReader.Close();
 				// The shape keeps the column count even with no rows, so a result with 3 columns
 				// and no rows comes back as a 0×3 array.
-				retval = new Aval(DT.APLCHAR,new int[]{0,width});
+				retval = new Aval(DT.Char,new int[]{0,width});
 				return retval;
 			}
 			else
@@ -315,7 +315,7 @@ public class SqlDb2Instance
 				{
 					// One record becomes a 1×width array, and each field is placed into it with
 					// UnPick at its column position.
-					retval = new Aval(DT.APLCHAR,new int[]{1,width});
+					retval = new Aval(DT.Char,new int[]{1,width});
 					IDataRecord record = myReader;
 					for(int i = 0; i < width; i++)
 					{
@@ -327,7 +327,7 @@ public class SqlDb2Instance
 				{
 				readers.Remove(key);
 				myReader.Close();	// close the reader
-				retval = new Aval(DT.APLCHAR,new int[]{0,width});
+				retval = new Aval(DT.Char,new int[]{0,width});
 				}
 			}
 			// Demote is applied to both the one-row and the zero-row result before it is returned
@@ -760,13 +760,13 @@ public class SqlDb2Instance
 			// is an empty 0×0 array.
 			if (returnNum == 0)
 			{
-				retval = new Aval(DT.APLCHAR, new int[2] { 0, 0 });
+				retval = new Aval(DT.Char, new int[2] { 0, 0 });
 			}
 			else
 			{
 				// The result has one row for each returned parameter, holding its name and then
 				// its value, so two output parameters give a 2×2 array.
-				retval = new Aval(DT.APLCHAR,new int[] { returnNum, 2 });
+				retval = new Aval(DT.Char,new int[] { returnNum, 2 });
 				ColumnDataTable = new object[returnNum,2];
 				int vals = 0;
 

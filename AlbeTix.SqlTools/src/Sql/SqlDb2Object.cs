@@ -308,7 +308,7 @@ namespace AlbeTix.SqlTools.Sql
                     List<string> lstOfInstanceNames = dictSqlDb2Instances.Keys.ToList();
                     // Builds a nested vector with one character vector per instance name. With no
                     // instances, the vector has length 0.
-                    res = new Aval(DT.C1, new int[] { lstOfInstanceNames.Count });
+                    res = new Aval(DT.Char, new int[] { lstOfInstanceNames.Count });
                     for (int i = 0; i < lstOfInstanceNames.Count; i++)
                     {
                         // Dictionary order is not guaranteed, so callers should not rely on the

@@ -703,10 +703,10 @@ namespace AlbeTix.SqlTools.Sql
                 // Now build a Nx2 nested vector of resulting output parameters.
 
                 if (noutparams == 0)
-                    return new Aval(DT.APLCHAR, 0, 0);
+                    return new Aval(DT.Char, 0, 0);
 
                 /// 02/07/16 Transform return types into proper Aval types.
-                var resultVect = new Aval(DT.APLCHAR, noutparams, 2);
+                var resultVect = new Aval(DT.Char, noutparams, 2);
                 object[,] _aplvalue = new object[noutparams, 2];
                 // Output and in-out parameters are collected in the order they were added, which
                 // follows the written parameter list, not the procedure's declaration order.
@@ -770,11 +770,11 @@ namespace AlbeTix.SqlTools.Sql
                 {
                     readers.Remove(readerKey);
                     rdr.Close();            // Close data base connection when not valid reader
-                    rdrDataItems = new Aval(DT.APLCHAR, 0, nElts);      // Return a nested empty vector
+                    rdrDataItems = new Aval(DT.Char, 0, nElts);      // Return a nested empty vector
                 }
                 else if (rdr.Read())  // Returns true if there was a row, or false if not
                 {
-                    rdrDataItems = new Aval(DT.APLCHAR, 1, nElts);
+                    rdrDataItems = new Aval(DT.Char, 1, nElts);
                     IDataRecord dataRecord = rdr;
                     for (int j = 0; j < nElts; j += 1)
                     {
@@ -787,7 +787,7 @@ namespace AlbeTix.SqlTools.Sql
                 {
                     readers.Remove(readerKey);
                     rdr.Close();
-                    rdrDataItems = new Aval(DT.APLCHAR, 0, nElts);      // Return a nested zilde 
+                    rdrDataItems = new Aval(DT.Char, 0, nElts);      // Return a nested zilde 
                 }
 
                 // Demote turns a one-row 1×n result into the record's vector and leaves empty

@@ -249,11 +249,11 @@ namespace AlbeTix.SqlTools.Sql
                     readers.Remove(rcdSetName);
                     reader.Close();
                     // A 0-row matrix with one column per field marks the end of the record set.
-                    aval = new Aval(DT.CHAR, 0, nRcdSets);
+                    aval = new Aval(DT.Char, 0, nRcdSets);
                 }
                 else if (reader.Read())
                 {
-                    aval = new Aval(DT.CHAR, 1, nRcdSets);
+                    aval = new Aval(DT.Char, 1, nRcdSets);
                     IDataRecord dr = reader;
                     for (int i = 0; i < nRcdSets; i++)
                     {
@@ -266,7 +266,7 @@ namespace AlbeTix.SqlTools.Sql
                 {
                     readers.Remove(rcdSetName);
                     reader.Close();
-                    aval = new Aval(DT.CHAR, 0, nRcdSets);
+                    aval = new Aval(DT.Char, 0, nRcdSets);
                 }
                 aval = Aval.Demote(aval);
                 return aval;
@@ -695,12 +695,12 @@ namespace AlbeTix.SqlTools.Sql
                 mySqlCommand.ExecuteNonQuery();
                 if (returnNum == 0)
                 {
-                    outaval = new Aval(DT.CHAR, 0, 0);
+                    outaval = new Aval(DT.Char, 0, 0);
                     return outaval; ;
                 }
                 // Two columns per returned parameter, name then value, e.g. two Out parameters
                 // give a 2×2 nested matrix.
-                outaval = new Aval(DT.CHAR, returnNum, 2);
+                outaval = new Aval(DT.Char, returnNum, 2);
                 int k = 0;
                 for (int i = 0; i < mySqlCommand.Parameters.Count; i++)
                 {

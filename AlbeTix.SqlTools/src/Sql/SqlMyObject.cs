@@ -242,7 +242,7 @@ public class SqlMyObject {
 			// The keys are copied first so their count can size the character vector, with one
 			// name per item.
 			List<string> instances = [.. dictSqlMyInstances.Keys];
-			rc = new Aval(DT.CHR, [instances.Count]);
+			rc = new Aval(DT.Char, [instances.Count]);
 			for (int i = 0; i < instances.Count; i++) {
 				rc.UnPick(i, Aval.MakeChars(instances[i], true));
 			}

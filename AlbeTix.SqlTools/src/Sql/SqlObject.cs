@@ -396,7 +396,7 @@ namespace AlbeTix.SqlTools.Sql
 
             // Builds a vector with one enclosed character vector per instance, in dictionary
             // enumeration order. An empty registry gives an empty vector.
-            aplArray = new Aval(DT.CHAR, [instanceNames.Count]);
+            aplArray = new Aval(DT.Char, [instanceNames.Count]);
             for (int i = 0; i < instanceNames.Count; i++)
             {
               aplArray.UnPick(i, Aval.MakeChars(instanceNames[i], true));

@@ -51,12 +51,12 @@ namespace AlbeTix.SqlTools.Sql
 
             switch (aval.Type)
             {
-                case DT.CHAR:
-                case DT.ZCHAR:
+                case DT.Char:
+                case DT.Zc:
                     if (aval.Rank > 1)
                         throw new RankError($"{strSqlType}: {errMsg}");
                     return aval.GetString();
-                case DT.SBOX:
+                case DT.String:
                     if (aval.Rank == 2)
                     {
                         if (ReferenceEquals(aval, GetDBNull()))
@@ -67,15 +67,15 @@ namespace AlbeTix.SqlTools.Sql
                     }
 
                     return aval.GetString();
-                case DT.DOUBLE:
+                case DT.Double:
                     if (aval.Rank > 0)
                         throw new RankError($"{strSqlType}: {errMsg}");
                     return aval.GetDouble();
-                case DT.INT:
+                case DT.Int:
                     if (aval.Rank > 0)
                         throw new RankError($"{strSqlType}: {errMsg}");
                     return aval.GetInt();
-                case DT.BOOL:
+                case DT.Bool:
                     if (aval.Rank > 0)
                         throw new RankError($"{strSqlType}: {errMsg}");
                     return aval.GetBool();
@@ -286,7 +286,7 @@ namespace AlbeTix.SqlTools.Sql
                 var nColumns = myrd.FieldCount;
 
                 // Start with an empty result set of rank 2 (multiple rows X nColumns)
-                var resultSet = new Aval(DT.NESTED, new []{0, nColumns});
+                var resultSet = new Aval(DT.Aval, new []{0, nColumns});
                 if (!myrd.Read())
                 {
                     // We've read all of the records in the result set - we're done.
@@ -345,7 +345,7 @@ namespace AlbeTix.SqlTools.Sql
                 var nColumns = myrd.FieldCount;
 
                 // Start with an empty result set of rank 2 (multiple rows X nColumns)
-                var resultSet = new Aval(DT.NESTED, new[] { 0, nColumns });
+                var resultSet = new Aval(DT.Aval, new[] { 0, nColumns });
                 while (myrd.Read())
                 {
                     // Each new row is filled with nColumns elements 

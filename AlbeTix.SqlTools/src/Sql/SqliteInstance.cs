@@ -257,14 +257,14 @@ namespace AlbeTix.SqlTools.Sql
                     reader.Close();
                     // An empty result is a 0-by-cols character array, so callers still see the
                     // column count. For example, a 3-column query with no rows gives shape 0 3.
-                    data = new Aval(DT.APLCHAR, 0, cols);
+                    data = new Aval(DT.Char, 0, cols);
                 }
                 else if (reader.Read())
                 {
                     // A single row comes back as a 1-by-cols array. Each cell is converted on its
                     // own, and any value that cannot be converted raises an error naming its
                     // element index.
-                    data = new Aval(DT.APLCHAR, 1, cols);
+                    data = new Aval(DT.Char, 1, cols);
                     IDataRecord drec = (IDataRecord)reader;
                     for (int i = 0; i < cols; i++)
                     {
@@ -277,7 +277,7 @@ namespace AlbeTix.SqlTools.Sql
                 {
                     readers.Remove(sRcdSetId);
                     reader.Close();
-                    data = new Aval(DT.APLCHAR, 0, cols);
+                    data = new Aval(DT.Char, 0, cols);
                 }
                 data = Aval.Demote(data);
                 return data;
@@ -668,13 +668,13 @@ namespace AlbeTix.SqlTools.Sql
                 myCommand.ExecuteNonQuery();
                 if (noutputs == 0)
                 {
-                    return new Aval(DT.APLCHAR, 0, 0);
+                    return new Aval(DT.Char, 0, 0);
                 }
                 else
                 {
                     // Each output fills one row: the name in column 0 and the value in column 1.
                     // Element k*2 is the name and k*2+1 is the value.
-                    z = new Aval(DT.APLCHAR, noutputs, 2);
+                    z = new Aval(DT.Char, noutputs, 2);
                 }
 
                 result = new object[noutputs, 2];

@@ -299,7 +299,7 @@ public class SqliteObject
                 List<string> instances = Enumerable.ToList(SqliteObject.dictSqliteInstances.Keys);
                 // One nested item per instance; Demote then gives the usual form of the result,
                 // and an empty registry gives an empty vector.
-                result = new Aval(DT.At, new int[] { instances.Count });
+                result = new Aval(DT.Aval, new int[] { instances.Count });
                 for (int i = 0; i < instances.Count; i++)
                 {
                     result.UnPick(i, Aval.MakeChars(instances[i], true));
