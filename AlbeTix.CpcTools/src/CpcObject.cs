@@ -48,7 +48,7 @@ namespace AlbeTix.CpcTools
             "Jint"
         };
         /// <summary>
-        /// The stand-ins of the packages that no registry serves, by package id: 011's Directory.Packages.props drops
+        /// The stand-ins of the packages that no registry serves, by package id: AlbeTix.Common's Directory.Packages.props drops
         /// those references, and the stand-ins come into the output beside the assemblies that use them.
         /// </summary>
         private static readonly Dictionary<string, string> StandInFiles = new()

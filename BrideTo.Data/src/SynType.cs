@@ -37,7 +37,7 @@ namespace BrideTo.Data {
       DiffDiffsCurr,
       DiffDiffsOrig,
       DiffRemoveOrig,
-      // Kinds the session's editors (036) test for: statement prefixes, pending and end marks, and
+      // Kinds the session's editors (AlbeTix.APL64WpfSession) test for: statement prefixes, pending and end marks, and
       // the token and name classes of their own colouring.
       PendingOK,
       End,
@@ -61,12 +61,12 @@ namespace BrideTo.Data {
       DataID = Var, Name = Var, IDNOUN = Var, LocalLHSID = LocVar, NameVariable = LocVar, FunctionLHSID = LocFn, NameDfn = LocFn, Parens = Selected,
       Undf = Undef, REMARK = Comment, LineComment = Comment, Stop = Comment, EOS = Diamond, Break = NewLine, NEWLINE = NewLine, ERROR = Error,
       Command = Cmd, CONTINUATION = Cont, UNI_ESCAPE = Escape, Unknown = NoType, Syntax = NoType, UNCLASSIFIED = NoType,
-      // The colour-entry names of the session options (002).
+      // The colour-entry names of the session options (AlbeTix.SessionConfigOpts).
       CE_BLANK = White, CONSTCH = Char, CE_ERRORP = Error, CE_COMM = Comment, CTLNAME = Key, CE_EXHC = CurFn, CE_EXTC = Diamond,
       CE_DIC_CUR_ADD = DiffAddedCurr, CE_DIC_CUR_DIF = DiffDiffsCurr, CE_DIC_ORI_DIF = DiffDiffsOrig, CE_DIC_ORI_REM = DiffRemoveOrig,
       CE_DEBUGC = Executing, DFRAME = Fn, CE_QARG = QVar, CE_CUST = Var, CE_LABC = Label, CE_CONT = Cont, CE_LUF = LocFn, CE_LQARG = LocQVar,
       CE_LVAR = LocVar, CE_HOTC = Selected, CONSTN = Num, FNNAME = Prim, FNSYS = QFn, CE_OUTC = Output, CONSTST = String, CE_ERRORC = Cmd, CE_ERRORV = Undef,
-      // The session editors' names (036).
+      // The session editors' names (AlbeTix.APL64WpfSession).
       EOL = NewLine, SyntaxError = Error, TknError = Error, VarName = Var, SysVar = QVar, Quad = QFn, TknLamp = Comment,
       SynUnResolved = Undef, SynSpaces = White, SynNothing = NoType, Unrecognized = NoType,
     }

@@ -22,7 +22,7 @@ registry.Register<IAplSysState>(AplSysStateReader.Read((Stream)null, out _));
 registry.Register<ISessionVisibility>(new FakeSessionVisibility());
 registry.Register<AlbeTix.Logger.ILoggerService>(new APL64.ClassLibraryServices.Fakes.LoggerService());
 registry.Register<BrideTo.Base.IOsInfo>(new APL64.ClassLibraryServices.Fakes.OsInfo());
-// 050's XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
+// AlbeTix.Core.Interfaces' XLToolsFake registers itself too: the real ⎕XL engine is registered last, as EngineFactory does.
 registry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
 
 Apl apl = new(registry)

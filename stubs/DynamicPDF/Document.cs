@@ -1,4 +1,4 @@
-// Stand-in for the PDF generation library (not served), written from its callers in 036's WinAbout.xaml.cs. Pages are
+// Stand-in for the PDF generation library (not served), written from its callers in AlbeTix.APL64WpfSession's WinAbout.xaml.cs. Pages are
 // laid out and written by PDFsharp. Coordinates are points from the top left of a page's content area, which lies
 // 50 points inside each edge (WinAbout's page-numbering label, right-aligned at x 0 to 512, spans a Letter page's
 // 612-point width less 2 × 50).

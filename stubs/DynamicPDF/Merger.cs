@@ -1,4 +1,4 @@
-// Stand-in for the PDF merging library (not served), written from its caller, 036's HelpDocHistElt.cs: an existing
+// Stand-in for the PDF merging library (not served), written from its caller, AlbeTix.APL64WpfSession's HelpDocHistElt.cs: an existing
 // PDF's outlines (bookmarks), read by PDFsharp.
 using PdfSharp.Pdf.IO;
 

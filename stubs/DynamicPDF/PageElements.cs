@@ -1,4 +1,4 @@
-// Stand-in for the PDF generation library (not served), written from its callers in 036's WinAbout.xaml.cs: labels
+// Stand-in for the PDF generation library (not served), written from its callers in AlbeTix.APL64WpfSession's WinAbout.xaml.cs: labels
 // and a table that flows over pages, drawn by PDFsharp.
 using PdfSharp.Drawing;
 using PdfSharp.UniversalAccessibility;

@@ -1,4 +1,4 @@
-// Stand-in for the R.NET library (not served): written from its callers, 055 BrideTo.Core's ⎕RNET and 019 AlbeTix.RNet.
+// Stand-in for the R.NET library (not served): written from its callers, BrideTo.Core's ⎕RNET and AlbeTix.RNet.
 namespace RDotNet.Internals;
 
 /// <summary>The kind of an R value; the numbers are R's own type codes.</summary>

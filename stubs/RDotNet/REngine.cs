@@ -1,4 +1,4 @@
-// Stand-in for the R.NET library (not served): written from its callers, 055 BrideTo.Core's ⎕RNET and 019 AlbeTix.RNet.
+// Stand-in for the R.NET library (not served): written from its callers, BrideTo.Core's ⎕RNET and AlbeTix.RNet.
 // The embedded R engine and the values made for it. R runs on one thread of its own, which the engine starts with R and
 // hands every call to R; values are copied into and out of R (RNative).
 using System.Collections;

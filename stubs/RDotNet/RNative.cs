@@ -1,4 +1,4 @@
-// Stand-in for the R.NET library (not served): written from its callers, 055 BrideTo.Core's ⎕RNET and 019 AlbeTix.RNet.
+// Stand-in for the R.NET library (not served): written from its callers, BrideTo.Core's ⎕RNET and AlbeTix.RNet.
 // R's C API in libR.so (R_HOME/lib/libR.so, Debian's r-base-core) and the copying of values into and out of R. Every
 // call here runs on the engine's R thread: R is embedded once per process and is not thread-safe.
 using System.Runtime.InteropServices;

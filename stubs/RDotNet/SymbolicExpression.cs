@@ -1,4 +1,4 @@
-// Stand-in for the R.NET library (not served): written from its callers, 055 BrideTo.Core's ⎕RNET and 019 AlbeTix.RNet.
+// Stand-in for the R.NET library (not served): written from its callers, BrideTo.Core's ⎕RNET and AlbeTix.RNet.
 // An R value held in .NET: its kind, its elements and its attributes (dim, names, class, row.names). The typed
 // classes are views that share the elements and attributes of the value they are made from, as R's matrices and
 // data frames are vectors and lists with attributes.

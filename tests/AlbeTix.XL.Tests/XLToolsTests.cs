@@ -6,7 +6,7 @@ using BrideTo.Data;
 namespace AlbeTix.XL.Tests;
 
 /// <summary>
-/// Runs ⎕XL jobs of 043's XLTools on temporary workbooks; BrideTo.Core.Tests' XlTests run the others through the
+/// Runs ⎕XL jobs of AlbeTix.XL's XLTools on temporary workbooks; BrideTo.Core.Tests' XlTests run the others through the
 /// interpreter. Every job answers (1 result) or (0 'message').
 /// </summary>
 public class XLToolsTests : IDisposable
@@ -14,8 +14,8 @@ public class XLToolsTests : IDisposable
     private static readonly IXLTools xl = Resolve();
     private readonly string dir = Directory.CreateTempSubdirectory("xl").FullName;
 
-    // As 052's EngineFactory does: the bootstrapper registers 043's assembly and IXLTools comes from the registry
-    // (its ServiceRegistry is internal to 018, hence the reflection).
+    // As APL64.ClassLibraryServices' EngineFactory does: the bootstrapper registers AlbeTix.XL's assembly and IXLTools comes from the registry
+    // (its ServiceRegistry is internal to AlbeTix.Modularity, hence the reflection).
     private static IXLTools Resolve()
     {
         var registry = (IServiceRegistry)Activator.CreateInstance(typeof(Bootstrapper).Assembly.GetType("AlbeTix.Modularity.ServiceRegistry")!, true);
