@@ -74,7 +74,7 @@ namespace BrideTo.Files
 
         internal static void DErr(Exception ex)
         {
-            throw new WsHostError("Open", (HostErrorNo)3003, ex);
+            throw new WsHostError("Open", HostErrorNo.DErr1, ex);
         }
     }
 }

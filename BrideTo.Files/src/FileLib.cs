@@ -185,7 +185,7 @@ namespace BrideTo.Files
                 catch(Exception ex)
                 {
                     if (ex is DirectoryNotFoundException) { throw new LibraryNotFoundError(); }
-                    else { throw new FxHostError("Directory.EnumerateDirectories", (HostErrorNo)4041, ex); }
+                    else { throw new FxHostError("Directory.EnumerateDirectories", HostErrorNo.FxLibErr2, ex); }
                 }
                 try
                 {
@@ -230,7 +230,7 @@ namespace BrideTo.Files
             catch (Exception ex)
             {
                 if (ex is DirectoryNotFoundException) { throw new LibraryNotFoundError(); }
-                else { throw new FxHostError("Directory.EnumerateFiles", (HostErrorNo)4040, ex); }
+                else { throw new FxHostError("Directory.EnumerateFiles", HostErrorNo.FxLibErr1, ex); }
             }
             foreach (var x in files)
             {
