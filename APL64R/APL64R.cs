@@ -107,8 +107,8 @@ namespace APL64R
             apl.SortLocals = args.aplEditorOptions.FnEdSortLocals;
             apl.WhiteSpaceLocals = args.aplEditorOptions.FnEdWhiteSpaceLocals;
             // UcmdInitialize is cleared after use, so the same system state does not trigger a second initialization.
-            apl.InitializeUcmdFiles(((PortableAplSysState)args.aplSysState).UcmdInitialize);
-            ((PortableAplSysState)args.aplSysState).UcmdInitialize = false;
+            apl.InitializeUcmdFiles(args.aplSysState.UcmdInitialize);
+            args.aplSysState.UcmdInitialize = false;
             apl.SysOpts[1].val = (int)apl.aplSysState.ComponentFileCommitSync;
         }
 

@@ -62,7 +62,7 @@ namespace AlbeTix.Cse
 
                     if (rArg.Rank == 0)
                     {
-                        var scalarText = ((Aval)rArg.Pick(0));
+                        var scalarText = rArg.Pick(0);
                         if ((scalarText.Type != DT.Zc) && (scalarText.Type != DT.Char) && (scalarText.Type != DT.Ucs) && (scalarText.Type != DT.String))
                         {
                             throw new CseError("Right argument: CSE action must be text data type");
