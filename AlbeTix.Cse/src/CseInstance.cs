@@ -238,7 +238,7 @@ public partial class CseInstance
                     // CallFunction below always receive a value.
                     if (aplEventHandlerResult == null)
                     {
-                        aplEventHandlerResult = Aval.Const(MC.AbsValue0);
+                        aplEventHandlerResult = Aval.Const(MC.MC0RHO0);
                     }
                 }
                 else

@@ -40,7 +40,7 @@ namespace AlbeTix.Cse
         /// <summary>
         /// CARG at the object level: The last cse action that has a left argument
         /// </summary>
-        public Aval CArg { get; set; } = Aval.Const(MC.EC);
+        public Aval CArg { get; set; } = Aval.Const(MC.MC0RHO0);
         public CseInstanceOptions DefaultCseInstanceOptions { get; set; } = new CseInstanceOptions();
 
         public CseTools()

@@ -967,7 +967,7 @@ public class ColossalFiles : AplFiles {
       file.LockAndLoad(true, 0, false);
       length = file.doflen(fileArgs.Comp);
       if (fileArgs.Comp == 0 && length == 0) 
-        return Aval.Const(MC.NULL);
+        return Aval.Const(MC.MC0RHO0);
       // A stored component is never shorter than 24 bytes, so a shorter length means the file is
       // damaged.
       if (length < 24) 

@@ -1562,7 +1562,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
   public Aval LIBS()
   {
     if (aplLibraries.AplLibraryColl.Count == 0)
-      return Aval.Const(MC.BLANK);
+      return Aval.Const(MC.MC00RHOC);
 
     List<string> sl = [];
     StringBuilder sb = new();

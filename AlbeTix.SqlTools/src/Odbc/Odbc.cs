@@ -522,7 +522,7 @@ namespace AlbeTix.SqlTools.Odbc
             Aval? aval = null;
             if (dataElt == null)
             {
-                aval = Aval.Const(MC.MC_NULL);
+                aval = Aval.Const(MC.MC0RHO0);
             }
             else
             {
@@ -539,7 +539,7 @@ namespace AlbeTix.SqlTools.Odbc
                 {
                     double dbl = Convert.ToDouble(dataElt);
                     if (double.IsNaN(dbl))
-                        aval = Aval.Const(MC.MC_NULL);
+                        aval = Aval.Const(MC.MC0RHO0);
                     else
                         aval = new Aval(dbl);
                 }

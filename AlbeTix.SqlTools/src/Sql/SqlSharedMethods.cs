@@ -19,7 +19,7 @@ namespace AlbeTix.SqlTools.Sql
 
         public static Aval GetDBNull()
         {
-            return Aval.Const(MC.INDEFINITE);
+            return Aval.Const(MC.MC_DBNULL);
         }
 
         public static string ReplaceChars(string command, char oldChar1, char newChar1, char oldChar2, char newChar2)
@@ -213,7 +213,7 @@ namespace AlbeTix.SqlTools.Sql
 
             if (dataElt == null)
             {
-                aplData = Aval.Const(MC.ZILDE);
+                aplData = Aval.Const(MC.MC0RHO0);
                 return Aval.Demote(aplData);
             }
 
@@ -235,7 +235,7 @@ namespace AlbeTix.SqlTools.Sql
             {
                 if (Double.IsNaN(Convert.ToDouble(dataElt)))
                 {
-                    aplData = Aval.Const(MC.ZILDE);
+                    aplData = Aval.Const(MC.MC0RHO0);
                 }
                 else
                 {
