@@ -1324,7 +1324,7 @@ namespace BrideTo.Data
     /// <summary>
     /// Product of count shape entries starting at offset, leaving out the one at index skip. An
     /// overflow saturates to int.MaxValue unless a zero was already multiplied in. Any product
-    /// above 2146435071 raises LimitError.
+    /// above Aval.MaxNelm raises LimitError.
     /// </summary>
     internal static int mulshape(int[] shape, int offset, int count, int skip = -1)
     {
@@ -1344,7 +1344,7 @@ namespace BrideTo.Data
         }
       }
 
-      if (p > 2146435071) { throw new  LimitError(""); }
+      if (p > Aval.MaxNelm) { throw new  LimitError(""); }
 
       return p;
     }
