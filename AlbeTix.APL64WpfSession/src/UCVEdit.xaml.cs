@@ -381,8 +381,8 @@ namespace AlbeTix.APL64WpfSession
                 aval = Aval.MakeChars("");
             }
 
-            isObjectText = aval.Type == DT.Ref || aval.Type == DT.cht32 || aval.Type == DT.cht8 ||
-                           aval.Type == DT.cht;
+            isObjectText = aval.Type == DT.String || aval.Type == DT.Ucs || aval.Type == DT.Zc ||
+                           aval.Type == DT.Char;
 
             // Only a simple value of rank 2 or less can be written as plain text.
             this.CanSaveAsTextFile = !aval.IsSimple || (aval.Rank > 2) ? false : true;
@@ -422,7 +422,7 @@ namespace AlbeTix.APL64WpfSession
             // cht8 or cht type.
             if (((PortableAplSysState)aplSysState).StripTrailingBlanks && !this.DeleteTrailingSpacesDone && aval.IsSimple && aval.Rank == 2)
             {
-                if (aval.Type == DT.cht8 || aval.Type == DT.cht)
+                if (aval.Type == DT.Zc || aval.Type == DT.Char)
                 {
                     aval = Quad.DTB(apl, null, aval);
                     this.DeleteTrailingSpacesDone = true;
@@ -1017,7 +1017,7 @@ namespace AlbeTix.APL64WpfSession
                 // Single Line or single Character
 
                 text = DecodeSpecialChars(text, 0, text.Length);
-                if (was.Type == DT.Ref)
+                if (was.Type == DT.String)
                 {
                     // allow pseudo type for a single character
                     return new Aval(text);
@@ -1045,7 +1045,7 @@ namespace AlbeTix.APL64WpfSession
                     return was;
                 }
 
-                return new Aval(DT.cht8, new int[] {1, 0});
+                return new Aval(DT.Zc, new int[] {1, 0});
             }
 
             var _lines = new List<string>();
@@ -1071,7 +1071,7 @@ namespace AlbeTix.APL64WpfSession
                 }
             }
 
-            return Aval.MakeChars(_lines.ToArray(), new int[] {_lines.Count, -1}, was.Type == DT.cht8);
+            return Aval.MakeChars(_lines.ToArray(), new int[] {_lines.Count, -1}, was.Type == DT.Zc);
         }
 
         /// <summary>
@@ -1606,22 +1606,22 @@ namespace AlbeTix.APL64WpfSession
         {
             switch (aval.Type)
             {
-                case DT.cht8:
+                case DT.Zc:
                     return " Char8 ";
-                case DT.cht:
+                case DT.Char:
                     return " Char ";
-                case DT.cht32:
+                case DT.Ucs:
                     return " Char32 ";
-                case DT.Ref:
+                case DT.String:
                     //single reference type (aval is pretend Reference type)
                     return " String ";
-                case DT.B1:
+                case DT.Bool:
                     return " Bool ";
-                case DT.integer:
+                case DT.Int:
                     return " Int ";
-                case DT.floatn:
+                case DT.Double:
                     return " Float ";
-                case DT.Nested:
+                case DT.Aval:
                     return aval.HasHet ? " Het " : " Nested ";
                 default:
                     return " ? ";

@@ -388,7 +388,7 @@ namespace AlbeTix.APL64WpfSession
                             // removed.
                             var comNode = synNodes.LastOrDefault(x => x.Position + lineoffset <= posclosetoco &&
                                 x.Type != SynType.PendingOK &&
-                                x.Type != SynType.SyntaxError && 
+                                x.Type != SynType.Error && 
                                 nTextEditor.Text.Substring(x.Position + lineoffset, x.Length)
                                 .Contains('⟃') && x.Length + lineoffset + x.Position >= posclosetoco);
                             if (comNode != null)
@@ -431,7 +431,7 @@ namespace AlbeTix.APL64WpfSession
                                 synNodes = synContext.GetSynNodes(loc.Line - 1, loc.Line - 1);
                                 var comNode = synNodes.FirstOrDefault(x => x.Position + lineoffset <= posclosetoco + co &&
                                     x.Type != SynType.PendingOK &&
-                                    x.Type != SynType.SyntaxError && 
+                                    x.Type != SynType.Error && 
                                     nTextEditor.Text.Substring(x.Position + lineoffset, x.Length)
                                     .Contains('⟃') && posclosetoco + co <= x.Length + x.Position + lineoffset);
                                 if (comNode != null)
@@ -617,7 +617,7 @@ namespace AlbeTix.APL64WpfSession
                                 break;
                             // A line whose nodes are all pending or error tokens has nothing valid
                             // to match, so the backward search stops there.
-                            if (synNodes.Count(x => x.Type != SynType.PendingOK && x.Type != SynType.SyntaxError) == 0)
+                            if (synNodes.Count(x => x.Type != SynType.PendingOK && x.Type != SynType.Error) == 0)
                                 break;
                             // An end marker is accepted only when it is the last character of a
                             // syntax node, meaning it closes that node.
@@ -654,7 +654,7 @@ namespace AlbeTix.APL64WpfSession
                                 // node's last character.
                                 var comNode = synNodes.FirstOrDefault(x => x.Position + lineoffset <= posclosetoco + co &&
                                     x.Type != SynType.PendingOK &&
-                                    x.Type != SynType.SyntaxError &&
+                                    x.Type != SynType.Error &&
                                  posclosetoco + co <= x.Length + x.Position + lineoffset);
                                 if (comNode != null)
                                 {
@@ -713,7 +713,7 @@ namespace AlbeTix.APL64WpfSession
                                         synNodes = synContext.GetSynNodes(selLine.LineNumber - 1, selLine.LineNumber - 1);
                                         while (index != -1)
                                         {
-                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.SyntaxError &&
+                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.Error &&
                                                 x.Position + selLine.Offset <= index + start && x.Position + selLine.Offset + x.Length >= index + start) != null)
                                             {
                                                 found2 = true;
@@ -743,7 +743,7 @@ namespace AlbeTix.APL64WpfSession
                                         synNodes = synContext.GetSynNodes(selLine.LineNumber - 1, selLine.LineNumber - 1);
                                         while (index != -1)
                                         {
-                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.SyntaxError &&
+                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.Error &&
                                                 x.Position + selLine.Offset <= index + start && x.Position + selLine.Offset + x.Length >= index + start) != null)
                                             {
                                                 found2 = true;
@@ -770,7 +770,7 @@ namespace AlbeTix.APL64WpfSession
                                         synNodes = synContext.GetSynNodes(selLine.LineNumber - 1, selLine.LineNumber - 1);
                                         while (index != -1)
                                         {
-                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.SyntaxError &&
+                                            if (synNodes.Find(x => x.Type != SynType.PendingOK && x.Type != SynType.Error &&
                                                 x.Position + selLine.Offset <= index + start && x.Position + selLine.Offset + x.Length >= index + start) != null)
                                             {
                                                 found2 = true;
@@ -824,7 +824,7 @@ namespace AlbeTix.APL64WpfSession
                                         synNodes = synContext.GetSynNodes(nLineNum - 1, nLineNum - 1);
                                         if (synNodes == null)
                                             break;
-                                        if (synNodes.FindLast(x => x.Type != SynType.PendingOK && x.Type != SynType.SyntaxError &&
+                                        if (synNodes.FindLast(x => x.Type != SynType.PendingOK && x.Type != SynType.Error &&
                                             x.Position + line.Offset <= docpos && x.Position + line.Offset + x.Length >= docpos) != null)
                                         {
                                             nTextEditor.Document.Remove(docpos, 1);

@@ -205,8 +205,8 @@ namespace AlbeTix.APL64WpfSession
             {
                 return false;
             }
-            if (synNode.Type == SynType.VarName ||
-                synNode.Type == SynType.SysVar ||
+            if (synNode.Type == SynType.Var ||
+                synNode.Type == SynType.QVar ||
                 synNode.Type == SynType.DynaVar ||
                 synNode.Type == SynType.StrandedFn ||
                 synNode.Type == SynType.DA ||

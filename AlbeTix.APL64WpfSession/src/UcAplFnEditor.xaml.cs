@@ -403,7 +403,7 @@ namespace AlbeTix.APL64WpfSession
                 stype = SynType.InlineCommentResultIndicator;
             }
 
-            if (sn.Type == SynType.EOL)
+            if (sn.Type == SynType.NewLine)
             {
               workingLineNumber++;
             }
@@ -411,7 +411,7 @@ namespace AlbeTix.APL64WpfSession
             {
               // Start from the Unrecognized colour. It is kept only when colouring in functions is
               // turned off.
-              AplColorSpec aplColorSpec = APLColorSet.GetAplColorSpecFromSynType(SynType.Unrecognized);
+              AplColorSpec aplColorSpec = APLColorSet.GetAplColorSpecFromSynType(SynType.NoType);
 
               if (APLColorSet.ColorInFunctions)
               {
@@ -525,7 +525,7 @@ namespace AlbeTix.APL64WpfSession
         }
         // An EOL node closes a line, so that line's error flag is set from what was seen on it,
         // then cleared for the next line.
-        if (sn.Type == SynType.EOL)
+        if (sn.Type == SynType.NewLine)
         {
           
           ToggleErrorFlag(workingLineNumber, lineHasErrors);
@@ -539,7 +539,7 @@ namespace AlbeTix.APL64WpfSession
           // own still gets its error flag updated.
           ToggleErrorFlag(workingLineNumber, lineHasErrors);
 
-          AplColorSpec aplColorSpec = APLColorSet.GetAplColorSpecFromSynType(SynType.Unrecognized);
+          AplColorSpec aplColorSpec = APLColorSet.GetAplColorSpecFromSynType(SynType.NoType);
 
 
           if (APLColorSet.ColorInFunctions)

@@ -136,21 +136,21 @@ namespace AlbeTix.APL64WpfSession
       // Only simple numeric scalars, character data of rank 0 or 1, and single strings are
       // editable; every other case cancels the edit before any text box is prepared.
       switch (WasAval.Type) {
-        case DT.NESTED:
+        case DT.Aval:
           e.Cancel = true;
           return;
-        case DT.NUM:
-        case DT.INT:
-        case DT.FLOAT:
+        case DT.Bool:
+        case DT.Int:
+        case DT.Double:
           if (WasAval.Rank > 0) {
             e.Cancel = true;
             return;
           }
           WasNum = true;
           break;
-        case DT.ZC:
-        case DT.CHAR:
-        case DT.UCS:
+        case DT.Zc:
+        case DT.Char:
+        case DT.Ucs:
           MaxLen = 0;
           // With MaxLen set to zero just above, any character value that holds at least one
           // element cancels the edit.
@@ -160,7 +160,7 @@ namespace AlbeTix.APL64WpfSession
           }
           WasText = UCVEdit.AvalToText(WasAval);
           break;
-        case DT.STRING:
+        case DT.String:
           MaxLen = 0;
           if (WasAval.Rank > 1 || WasAval.Nelm != 1 || WasAval.StringValues[0].Length > MaxLen) {
             e.Cancel = true;
@@ -254,7 +254,7 @@ namespace AlbeTix.APL64WpfSession
             newAval = new Aval(UCVEdit.DecodeSpecialChars(CurrentText, 0, CurrentText.Length));
           }
           else {
-            newAval = Aval.MakeChars(UCVEdit.DecodeSpecialChars(CurrentText, 0, CurrentText.Length), WasAval.Type == DT.ZC);
+            newAval = Aval.MakeChars(UCVEdit.DecodeSpecialChars(CurrentText, 0, CurrentText.Length), WasAval.Type == DT.Zc);
             if (WasScalar && newAval.Nelm == 1) {
               // A single character typed over a character scalar stays a scalar; longer text
               // becomes a vector.

@@ -39,7 +39,7 @@ namespace AlbeTix.APL64WpfSession
         copyFn(cs, cdest);
       }
 
-      if (target.Type == DT.NESTED) {
+      if (target.Type == DT.Aval) {
         // Picking items from a nested array may leave only simple items, so the result is demoted
         // to the simplest type that fits.
         target.IpDemote(); // May be all char/integers/doubles
@@ -108,7 +108,7 @@ namespace AlbeTix.APL64WpfSession
         copyFn(cs, cdest);
       }
 
-      if (target.Type == DT.NESTED) {
+      if (target.Type == DT.Aval) {
         target.IpDemote(); // May be all char/integers/doubles
       }
     }
@@ -128,23 +128,23 @@ namespace AlbeTix.APL64WpfSession
           return false;
 
       switch (a.Type) {
-        case DT.ZC:
+        case DT.Zc:
           return a.ZcValues.SequenceEqual(b.ZcValues);
-        case DT.CHAR:
+        case DT.Char:
           return a.CharValues.SequenceEqual(b.CharValues);
-        case DT.UCS:
+        case DT.Ucs:
           return a.UcsValues.SequenceEqual(b.UcsValues);
-        case DT.STRING:
+        case DT.String:
           return a.StringValues.SequenceEqual(b.StringValues);
-        case DT.NUM:
+        case DT.Bool:
           // Boolean data is packed, so it is compared with the primitive over Nelm elements and
           // not with a sequence compare.
           return Prim.IsMatchbb.Invoke(a.BoolValues, b.BoolValues, a.Nelm);
-        case DT.INT:
+        case DT.Int:
           return a.IntValues.SequenceEqual(b.IntValues);
-        case DT.FLOAT:
+        case DT.Double:
           return a.DoubleValues.SequenceEqual(b.DoubleValues);
-        case DT.NESTED:
+        case DT.Aval:
           var aa = a.AvalValues;
           var ab = b.AvalValues;
           int len = aa.Length;

@@ -103,7 +103,7 @@ public class VEditPlane
             var dt = Aval.Type;
             return dt switch
             {
-                DT.Zchar or DT.Aplchar => true,
+                DT.Zc or DT.Char => true,
                 _ => false,
             };
         }
@@ -563,15 +563,15 @@ public class VEditPlane
                 return VEditTypes.Int;
             case DT.Double: 
                 return VEditTypes.Double;
-            case DT.Zchar: 
+            case DT.Zc: 
                 return VEditTypes.Zc;
-            case DT.Aplchar: 
+            case DT.Char: 
                 return VEditTypes.Char;
-            case DT.Unicode: 
+            case DT.Ucs: 
                 return VEditTypes.Ucs;
             case DT.String: 
                 return VEditTypes.String;
-            case DT.Enclosed:
+            case DT.Aval:
                 var avalValue = Aval.Pick(ToIndex(row, col));
                 if (avalValue.Rank > 0)
                 {
@@ -580,14 +580,14 @@ public class VEditPlane
                 var dt = avalValue.Type;
                 return dt switch
                 {
-                    DT.Zchar => VEditTypes.Zc,
-                    DT.Aplchar => VEditTypes.Char,
-                    DT.Unicode => VEditTypes.Ucs,
+                    DT.Zc => VEditTypes.Zc,
+                    DT.Char => VEditTypes.Char,
+                    DT.Ucs => VEditTypes.Ucs,
                     DT.String => VEditTypes.String,
                     DT.Bool => VEditTypes.Bool,
                     DT.Int => VEditTypes.Int,
                     DT.Double => VEditTypes.Double,
-                    DT.Enclosed => VEditTypes.Aval,
+                    DT.Aval => VEditTypes.Aval,
                     _ => throw new System.IO.InvalidDataException($"Unexpected VEditPlane _value.Type = DT.{Aval.Type}"),
                 };
             default: throw new System.IO.InvalidDataException($"Unexpected VEditPlane _value.Type = DT.{Aval.Type}");

@@ -268,15 +268,15 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
           var avalCell = aval.Pick(n);
           switch (avalCell.Type) {
             case DT.Int: // APL integer number
-            case DT.Flt: // APL float number
-            case DT.Cpx: // APL complex number
+            case DT.Double: // APL float number
+            case DT.Bool: // APL complex number
               // Complex numbers are written through GetDouble, so only what that method returns is
               // stored in the cell.
               cells[i, j].Value = avalCell.GetDouble();
               break;
-            case DT.Chr: // APL char
-            case DT.ChrCon:
-            case DT.ChrVar: {
+            case DT.Char: // APL char
+            case DT.Zc:
+            case DT.Ucs: {
               var s = avalCell.GetString();
               if (CheckCellWrap(s)) {
                 cells[i, j].Style.WrapText = true;
@@ -284,7 +284,7 @@ public partial class WinEdSs : Window, INotifyPropertyChanged {
               cells[i, j].Value = s;
               break;
             }
-            case DT.Nest: {
+            case DT.Aval: {
               // For a nested item, only the string for its first item is shown in the cell.
               var s = avalCell.PickString(0); // reduce nested to char and format
               if (CheckCellWrap(s)) {

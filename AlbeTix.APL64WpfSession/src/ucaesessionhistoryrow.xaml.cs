@@ -628,7 +628,7 @@ namespace AlbeTix.APL64WpfSession
                             {
                                 SynNode synNode = APLSynNodesPartitioned[linenumber - 1].SynNodesLine[cn];
                                 SynType synType = synNode.Type;
-                                if (synNode.HasError) synType = SynType.SynUnResolved;
+                                if (synNode.HasError) synType = SynType.Undef;
                                 // A node position is relative to its partition, so the partition's
                                 // own start offset is subtracted and the document line offset
                                 // added. Example: Position 12, SynNodesLineOffset 10, line offset
@@ -643,7 +643,7 @@ namespace AlbeTix.APL64WpfSession
                                     // Only when the first node is spaces does it widen leftward to
                                     // cover the indent. Example: position 48 and length 2 with
                                     // adjustment 6 become position 42 and length 8.
-                                    if (synType == SynType.SynSpaces)
+                                    if (synType == SynType.White)
                                     {
                                         position -= indentAdjLineOffset;
                                         length += indentAdjLineOffset;
@@ -653,7 +653,7 @@ namespace AlbeTix.APL64WpfSession
 
                                 // SynNothing nodes get no colour, so the default editor foreground
                                 // shows through.
-                                if (synType != SynType.SynNothing)
+                                if (synType != SynType.NoType)
                                 {
                                     var synColor = APLColorSet.GetAplColorSpecFromSynType(synType);
                                     AplDocColorizerTransformer.ChangeLinePart(

@@ -1178,7 +1178,7 @@ namespace AlbeTix.APL64WpfSession
                     }
                     else
                     {
-                        colorspec = APLColorSet.GetAPLNoColorColorSet().GetAplColorSpecFromSynType(SynType.Quad);
+                        colorspec = APLColorSet.GetAPLNoColorColorSet().GetAplColorSpecFromSynType(SynType.QFn);
 
                         AplDocColorizerTransformer.ChangeLinePart(
                             offset, // startOffset

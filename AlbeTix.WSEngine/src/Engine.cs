@@ -241,7 +241,7 @@ namespace AlbeTix.WSEngine
             {
                 // Index order matters: FOFI mode reads element 1 as the result slot and element 2
                 // as the event type.
-                Aval AsyncEventResult = new Aval(DT.NestedC, 4);
+                Aval AsyncEventResult = new Aval(DT.Aval, 4);
                 AsyncEventResult.UnPick(0, Aval.MakeChars(instanceName));
 
                 // A null context is sent as an empty character vector, so element 1 always holds a
@@ -286,7 +286,7 @@ namespace AlbeTix.WSEngine
                         AsyncEventResult.UnPick(2, Aval.MakeChars(eventType = "CompleteWithoutResult"));
                         // When there is no result, the payload is the constant Dqm0 rather than
                         // null, so element 3 is never empty.
-                        AsyncEventResult.UnPick(3, Aval.Const(MC.Dqm0));
+                        AsyncEventResult.UnPick(3, Aval.Const(MC.MC0RHO0));
                     }
                 }
                 else
@@ -303,7 +303,7 @@ namespace AlbeTix.WSEngine
                 {
                     if (complete)
                     {
-                        Aval wseResult = new Aval(DT.NestedC, 4);
+                        Aval wseResult = new Aval(DT.Aval, 4);
                         wseResult.UnPick(0, AsyncEventResult.Pick(0));
                         wseResult.UnPick(1, AsyncEventResult.Pick(1));
                         wseResult.UnPick(2, AsyncEventResult.Pick(2));
@@ -506,7 +506,7 @@ namespace AlbeTix.WSEngine
         {
             // Returns (hasError message). A 0 only means the handler was queued on the server, not
             // that it finished.
-            Aval r1 = new Aval(DT.NestedC, [2]);
+            Aval r1 = new Aval(DT.Aval, [2]);
 
             // Without a handler name set through MsgSvrEh, no message can be delivered, so an
             // error pair is returned.

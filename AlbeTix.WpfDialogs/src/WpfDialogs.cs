@@ -74,8 +74,8 @@ namespace AlbeTix.WpfDialogs
                             {
                                 // The option matrix must be either character or nested. A numeric
                                 // matrix raises a domain error before the dialog is shown.
-                                case DT.CHAR:
-                                case DT.NESTED:
+                                case DT.Char:
+                                case DT.Aval:
                                     for (int i = 0; i < avRight.Shape[0]; i++)
                                     {
                                         // Rows are read in row-major order: the name of row i sits
@@ -186,8 +186,8 @@ namespace AlbeTix.WpfDialogs
                         {
                             switch (avRight.Type)
                             {
-                                case DT.CHAR:
-                                case DT.NESTED:
+                                case DT.Char:
+                                case DT.Aval:
                                     for (int i = 0; i < avRight.Shape[0]; i++)
                                     {
                                         var p = avRight.Pick(i * avRight.Shape[1]).GetString();
@@ -250,8 +250,8 @@ namespace AlbeTix.WpfDialogs
                         {
                             switch (avRight.Type)
                             {
-                                case DT.CHAR:
-                                case DT.NESTED:
+                                case DT.Char:
+                                case DT.Aval:
                                     for (int i = 0; i < avRight.Shape[0]; i++)
                                     {
                                         var p = avRight.Pick(i * avRight.Shape[1]).GetString();

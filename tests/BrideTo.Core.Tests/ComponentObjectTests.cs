@@ -194,7 +194,7 @@ public class ComponentObjectTests
         Assert.Equal(log.Opened, Quad.LOG(apl, S("?"), S("")).GetString());
         Assert.Equal(".Log\\Debug\\Debug-*.log", Quad.LOG(apl, S("config"), V("LogFileName", "x.log")).GetString());
         Assert.Equal("x.log", Quad.LOG(apl, S("Config"), S("LogFileName")).GetString());
-        string file = Quad.LOG(apl, V(V("Append", 1, 0), Aval.Const(MC.MC_NOUN_0)), S("e")).GetString();
+        string file = Quad.LOG(apl, V(V("Append", 1, 0), Aval.Const(MC.MCZERO)), S("e")).GetString();
         Assert.EndsWith("x.log", log.Opened);
         Assert.Equal(log.Opened, file);
         Assert.EndsWith("###\re", log.Lines[^1]);

@@ -29,7 +29,7 @@ public class RNetTests
         Quad.RNET(apl, null, V("Evaluate", "w <- cumsum(v) * 1.5"));
         Assert.Equal([1.5, 4.5, 9, 15], Quad.RNET(apl, null, V("GetSymbol", "w")).DoubleValues);
 
-        var table = new Aval(DT.MIXED, 3, 3);
+        var table = new Aval(DT.Aval, 3, 3);
         object[] cells = ["", "n", "s", "r1", 1.5, "x", "r2", 2.25, "yz"];
         for (int i = 0; i < cells.Length; i++) table.UnPick(i, cells[i] is string s ? Aval.MakeChars(s) : new Aval((double)cells[i]));
         Quad.RNET(apl, null, V("CdfNm", "df", table, new Aval(true), new Aval(true), new Aval(false)));

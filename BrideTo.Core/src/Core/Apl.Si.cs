@@ -291,7 +291,7 @@ public partial class Apl
     {
         int stmt = CatchStmt();
         // An error an inner :Try's :Catch left uncaught (E203) keeps the ⎕DM of where it happened.
-        if (Abend != E.E203)
+        if (Abend != E.UNCAUGHT)
             RecordException(exception);
         Abend = E.NOERROR;
         AbendException = null;

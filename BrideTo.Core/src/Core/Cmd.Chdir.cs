@@ -24,7 +24,7 @@ namespace BrideTo.Core
         {
             // Passing the display constant with no drive only queries the current directory, so
             // prevDir is the directory before any change.
-            string prevDir = Quad.CHDIR(Apl, null, Aval.Const(MC.MCVDisplayW)).GetString();
+            string prevDir = Quad.CHDIR(Apl, null, Aval.Const(MC.MC0RHOC)).GetString();
 
             string dir = Args.ToString();
             if (dir.Length == 0)
@@ -50,7 +50,7 @@ namespace BrideTo.Core
                 else if (driveChar == '\\' && prevDir[1] == '\\')
                 {
                     // current working directory is "//blah/.."
-                    chdirDrive1 = Aval.Const(MC.MCVDisplayW);
+                    chdirDrive1 = Aval.Const(MC.MC0RHOC);
                 }
                 // Keeps everything after the first three characters, e.g. "C:/work/ws" gives
                 // "work/ws", so a failed change can be rolled back to the old drive plus path.
@@ -74,7 +74,7 @@ namespace BrideTo.Core
                 else if (driveChar == '\\' && dir[1] == '\\')
                 {
                     // target directory is "//blah/.."
-                    chdirDrive2 = Aval.Const(MC.MCVDisplayW);
+                    chdirDrive2 = Aval.Const(MC.MC0RHOC);
                 }
 
             }
@@ -93,14 +93,14 @@ namespace BrideTo.Core
             catch
             {
                 Quad.CHDIR(Apl, chdirDrive1, chdirDir1);
-                Quad.CHDIR(Apl, null, Aval.Const(MC.MCVDisplayW));
+                Quad.CHDIR(Apl, null, Aval.Const(MC.MC0RHOC));
                 throw;
             }
 
             //
             // get the new current directory
             //
-            string currentDir2 = Quad.CHDIR(Apl, null, Aval.Const(MC.MCVDisplayW)).GetString();
+            string currentDir2 = Quad.CHDIR(Apl, null, Aval.Const(MC.MC0RHOC)).GetString();
             // The directory reported by the change is compared with a fresh query; equal values
             // print IS, otherwise both are shown as WAS and NOW.
             if (currentDir == currentDir2)

@@ -307,7 +307,7 @@ namespace BrideTo.Core
 
                                 // AddRef is needed here because the EachState owns the result
                                 // until it is handed back to the stack.
-                                ests.z = x = new Aval(DT.APLNESTED, ests.Shape).AddRef();
+                                ests.z = x = new Aval(DT.Aval, ests.Shape).AddRef();
                             }
                             x.UnPick(ests.Index, z);
                         }

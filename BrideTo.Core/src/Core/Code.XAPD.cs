@@ -44,14 +44,14 @@ internal partial class Code
                     // sets a bit wherever the left item equals the right character, so no general
                     // search table is built.
                     if (right.Nelm == 1
-                        && left.Type == DT.CHAR8
-                        && right.Type == DT.CHAR8)
+                        && left.Type == DT.Zc
+                        && right.Type == DT.Zc)
                     {
                         var leftValues = left.ZcValues;
                         var rightValue = right.ZcValues[0];
                         // The result takes the left argument's shape with boolean type; positions
                         // never set by the writer stay zero.
-                        var aval       = left.MakeLike(DT.BOOL);
+                        var aval       = left.MakeLike(DT.Bool);
                         var writer     = new BoolWriter(aval.BoolValues);
 
                         for (var i = 0; i < leftValues.Length; i++)

@@ -35,7 +35,7 @@ internal partial class Code
                 Aval pdefn = sym.GetAval(apl);
                 // The shortcut needs a boolean vector mask.
                 if (pdefn != null
-                    && pdefn.Type == DT.BOOL
+                    && pdefn.Type == DT.Bool
                     && pdefn.Rank == 1)
                 {
                     Aval omega = apl.Peek();

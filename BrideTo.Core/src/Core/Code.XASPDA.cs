@@ -159,7 +159,7 @@ internal partial class Code
                 sixX.sixGCell.Collapse();
                 sixX.sixGFrame.Collapse();
 
-                if (aOmega.Type > DT.APLNEST || aAlpha.Type > DT.APLNEST)
+                if (aOmega.Type > DT.Aval || aAlpha.Type > DT.Aval)
                 {
                     throw new NonceError("");
                 }
@@ -169,7 +169,7 @@ internal partial class Code
                 DT scalarType;
                 // An empty nested result takes its type from the lesser argument's first item, so
                 // the result keeps a usable prototype.
-                if (sixgmain.Nelm == 0 && DT.APLNEST == preType)
+                if (sixgmain.Nelm == 0 && DT.Aval == preType)
                 {
                     scalarType = sixX.aLesser.Pick(0).Type;
                 }
@@ -180,7 +180,7 @@ internal partial class Code
 
                 sixX.aExpanded = aGreater.MakeLike(scalarType);
 
-                if (sixgmain.Nelm == 0 && DT.APLNEST == scalarType)
+                if (sixgmain.Nelm == 0 && DT.Aval == scalarType)
                 {
                     sixX.aExpanded.SetProto(sixX.aLesser.GetProto());
                 }

@@ -25,7 +25,7 @@ namespace BrideTo.Core
                         // For simple arrays, any non-blank text fails with that text as the
                         // message, so a numeric value also fails when its string form is
                         // non-empty.
-                        case DT.CHAR or DT.BIT or DT.INT or DT.FLOAT:
+                        case DT.Char or DT.Bool or DT.Int or DT.Double:
                             var msg = _a.GetString().Trim();
                             if (msg.Length > 0)
                                 throw new AssertionFailure(msg);

@@ -11,7 +11,7 @@ internal partial class Code
         /// </summary>
         internal override void Exec(Apl apl)
         {
-            apl.Abend         = E.E203;
+            apl.Abend         = E.UNCAUGHT;
             apl.ExRunning     = apl.ExChanged = false;
         }
 

@@ -14,7 +14,7 @@ internal partial class Code
         /// </summary>
         internal override void Exec(Apl apl)
         {
-            apl.Push(Aval.Const(MC.BLEAN0));
+            apl.Push(Aval.Const(MC.MCZERO));
         }
 
         public override string ToString() => "XCSFALSE : Push 0 onto value stack";

@@ -15,7 +15,7 @@ internal partial class Code
         /// </summary>
         internal override void Exec(Apl apl)
         {
-            apl.Push(Aval.Const(MC.BLEAN1));
+            apl.Push(Aval.Const(MC.MCONE));
             System.Diagnostics.Debug.Assert(apl.NextCode?.X == X.XCSFALSE,
                 "XCSTRUE expected apl.NextCode.X == X.XCSFALSE");
             apl.CurrCode = apl.NextCode;

@@ -78,7 +78,7 @@ internal partial class Code
             ////
             //// Create result Aval for generalized inner product
             ////
-            cp.z = new Aval(DT.APA,cp.zshape).AddRef();
+            cp.z = new Aval(DT.String,cp.zshape).AddRef();
             // znelm is the loop bound for k: one function call per result cell.
             cp.znelm = cp.z.Nelm;
 

@@ -39,7 +39,7 @@ internal partial class Code
             if (z == null) {
                 resume = false;
                 apl.Replace(rp,
-                            new Aval(DT.IDX)
+                            new Aval(DT.Other)
                             {
                                 Values = z = new OuterProductState()
                             });
@@ -130,7 +130,7 @@ internal partial class Code
                             if (z.IndexRes > 0)
                                 throw new ValueError(
                                     $"First iteration did not return a value but iteration {apl.QuadIO + z.IndexRes} did");
-                            z.z = new Aval(DT.APA, z.Shape!).AddRef(); // Allocate the result
+                            z.z = new Aval(DT.String, z.Shape!).AddRef(); // Allocate the result
                         }
                         z.z.UnPick(z.IndexRes, result);
                     } else {

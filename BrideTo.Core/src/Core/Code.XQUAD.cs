@@ -20,7 +20,7 @@ internal partial class Code
 			if (apl.IsRunTime)
 				throw new RuntimeError($"Quad input not supported on runtime system");
 			// showp[0] is "Quad Input" msg, so that won't be used
-			var showp = new Aval(DT.CHAR, 2);
+			var showp = new Aval(DT.Char, 2);
 			showp.UnPick(0, new Aval("Quad Input"));
 			showp.UnPick(1, new Aval(apl.QuadQuoteQuadInputPrompt));
 
@@ -29,7 +29,7 @@ internal partial class Code
 			// The prompt is used only once; it is cleared so the next input does not reuse it.
 			apl.QuadQuoteQuadInputPrompt = "";
 
-			var lineInput = new Aval(DT.NESTED, 2);
+			var lineInput = new Aval(DT.Aval, 2);
 			lineInput.UnPick(0, showp.Pick(1));
 			lineInput.UnPick(1, rho2.Pick(0));
 

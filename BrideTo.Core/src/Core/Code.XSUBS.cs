@@ -23,7 +23,7 @@ partial class Code
                 }
                 else
                 {
-                    root = new Aval(DT.NESTED, Jns).AddRef();
+                    root = new Aval(DT.Aval, Jns).AddRef();
                     AvalArray a = root.AvalValues;
                     for (int i = 0; i < Jns; i++)
                     {

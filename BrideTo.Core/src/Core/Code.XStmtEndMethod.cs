@@ -32,7 +32,7 @@ partial class Code
                 {
                     // For a tuple result, any result name that has no value leaves its slot in the
                     // nested array unset.
-                    result = new Aval(DT.NESTED, mdef.ResCount).AddRef();
+                    result = new Aval(DT.Aval, mdef.ResCount).AddRef();
                     AvalArray a = result.AvalValues;
                     int i = 0;
                     foreach (HeaderToken token in mdef.ResTokens)

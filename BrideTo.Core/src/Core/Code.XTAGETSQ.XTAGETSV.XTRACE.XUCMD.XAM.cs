@@ -171,7 +171,7 @@ internal partial class Code
             {
                 // Only character data or a reference is accepted; other types give a domain error
                 // before the command runs.
-                if (arg.Type != DT.CHAR && arg.Type != DT.CHAR16 && arg.Type != DT.REF)
+                if (arg.Type != DT.Char && arg.Type != DT.Char && arg.Type != DT.Zc)
                     DomainError.Throw();
                 Ucmd(apl, arg.GetChars(), true);
             }

@@ -383,7 +383,7 @@ namespace BrideTo.Core
                 {   // when x is a matrix
                     zShape[zOp++] = topRows;
                 }
-                z = new Aval(DT.INT, zShape);       // NDIV, NMOD and NLOG will always be INT
+                z = new Aval(DT.Int, zShape);       // NDIV, NMOD and NLOG will always be INT
                 System.Diagnostics.Debug.Assert(zn == z.Nelm, "mdivfill expected zn == z.Nelm");
                 apl.Replace(z);
             }
@@ -511,7 +511,7 @@ namespace BrideTo.Core
         {
             // An empty boolean slice still moves one item from index 0 when the input has no
             // elements; a nonempty boolean input asked for zero items is not supported.
-            if (n == 0 && m.In.Type == DT.BOOL)
+            if (n == 0 && m.In.Type == DT.Bool)
             {
                 if (m.In.Nelm == 0)
                 {
@@ -573,7 +573,7 @@ namespace BrideTo.Core
                     // XREDGL removes that placeholder.
                     apl.PushOther(a);
                     // z holds one boolean per pair of leading and trailing positions, n0 times n2.
-                    a.z = redalloc(arg1, axis, a.n0 * a.n2, DT.BOOL);
+                    a.z = redalloc(arg1, axis, a.n0 * a.n2, DT.Bool);
                     apl.Push(null);     // removed by XREDGL
                 }
             }

@@ -1634,7 +1634,7 @@ namespace BrideTo.Core {
           res = ParseHeaderToken(src, ref i, /*canHaveDefault:*/false);
         }
       }
-      if( res==null || res.Type != DT.Unk ) {
+      if( res==null || res.Type != DT.None ) {
         throw new DefnError();
       }
       if( src[i] == '(' ) {
@@ -1756,15 +1756,15 @@ namespace BrideTo.Core {
 
     internal static DT ParseTypeName(ref string name) {
       switch( name.ToLowerInvariant().Trim() ) {
-      case "char": name = "char"; return DT.CHAR;
-      case "string": name = "string"; return DT.STRING;
-      case "bool": name = "bool"; return DT.BOOL;
-      case "int": name = "int"; return DT.INT;
-      case "double": name = "double"; return DT.FLOAT;
-      case "object": name = "object"; return DT.OBJECT;
+      case "char": name = "char"; return DT.Char;
+      case "string": name = "string"; return DT.String;
+      case "bool": name = "bool"; return DT.Bool;
+      case "int": name = "int"; return DT.Int;
+      case "double": name = "double"; return DT.Double;
+      case "object": name = "object"; return DT.Other;
       // An empty type name means an untyped symbol. It is the only result that method headers
       // accept as a result token.
-      case "": return DT.SYM;
+      case "": return DT.Zc;
       default: throw new DefnError();
       }
     }

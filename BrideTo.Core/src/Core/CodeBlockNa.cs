@@ -140,7 +140,7 @@ namespace BrideTo.Core
         {
             if (NaStx32 is null)
             {
-                if (Apl.StartA32().QuadCall(Q32.QNAdef, NaName, NaDef) is Aval av && av.Type == DT.INT && av.Rank == 0 && av.IntValues[0] != 0)
+                if (Apl.StartA32().QuadCall(Q32.QNAdef, NaName, NaDef) is Aval av && av.Type == DT.Int && av.Rank == 0 && av.IntValues[0] != 0)
                 {
                     NaStx32 = av;
                     return true;

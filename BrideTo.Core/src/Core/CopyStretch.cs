@@ -17,7 +17,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.BOOL && src.Type == DT.BOOL);
+    Debug.Assert(tgt.Type == DT.Bool && src.Type == DT.Bool);
     BoolArray tva = tgt.BoolValues;
     BoolArray sva = src.BoolValues;
     while (n > 0)
@@ -31,7 +31,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.DOUBLE && src.Type == DT.BOOL);
+    Debug.Assert(tgt.Type == DT.Double && src.Type == DT.Bool);
     double[] tva = tgt.DoubleValues;
     BoolArray sva = src.BoolValues;
     while (n > 0)
@@ -46,7 +46,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.BOOL);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Bool);
     AvalArray tva = tgt.AvalValues;
     BoolArray sva = src.BoolValues;
     while (n > 0)
@@ -62,7 +62,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.INT && src.Type == DT.BOOL);
+    Debug.Assert(tgt.Type == DT.Int && src.Type == DT.Bool);
     int[] tva = tgt.IntValues;
     BoolArray sva = src.BoolValues;
     while (n > 0)
@@ -76,7 +76,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.ZC && src.Type == DT.ZC);
+    Debug.Assert(tgt.Type == DT.Zc && src.Type == DT.Zc);
     byte[] tva = tgt.ZcValues;
     byte[] sva = src.ZcValues;
     while (n > 0)
@@ -90,7 +90,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.CHAR && src.Type == DT.ZC);
+    Debug.Assert(tgt.Type == DT.Char && src.Type == DT.Zc);
     char[] tva = tgt.CharValues;
     byte[] sva = src.ZcValues;
     while (n > 0)
@@ -104,7 +104,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.UCS && src.Type == DT.ZC);
+    Debug.Assert(tgt.Type == DT.Ucs && src.Type == DT.Zc);
     uint[] tva = tgt.UcsValues;
     byte[] sva = src.ZcValues;
     while (n > 0)
@@ -118,7 +118,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.ZC);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Zc);
     AvalArray tva = tgt.AvalValues;
     byte[] sva = src.ZcValues;
     while (n > 0)
@@ -132,7 +132,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.CHAR && src.Type == DT.CHAR);
+    Debug.Assert(tgt.Type == DT.Char && src.Type == DT.Char);
     char[] tva = tgt.CharValues;
     char[] sva = src.CharValues;
     while (n > 0)
@@ -146,7 +146,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.UCS && src.Type == DT.CHAR);
+    Debug.Assert(tgt.Type == DT.Ucs && src.Type == DT.Char);
     uint[] tva = tgt.UcsValues;
     char[] sva = src.CharValues;
     while (n > 0)
@@ -160,7 +160,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.CHAR);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Char);
     AvalArray tva = tgt.AvalValues;
     char[] sva = src.CharValues;
     while (n > 0)
@@ -174,7 +174,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.STRING && src.Type == DT.STRING);
+    Debug.Assert(tgt.Type == DT.String && src.Type == DT.String);
     string[] tva = tgt.StringValues;
     string[] sva = src.StringValues;
     while (n > 0)
@@ -188,7 +188,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.STRING);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.String);
     AvalArray tva = tgt.AvalValues;
     string[] sva = src.StringValues;
     while (n > 0)
@@ -202,7 +202,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.DOUBLE && src.Type == DT.DOUBLE);
+    Debug.Assert(tgt.Type == DT.Double && src.Type == DT.Double);
     double[] tva = tgt.DoubleValues;
     double[] sva = src.DoubleValues;
     while (n > 0)
@@ -216,7 +216,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.DOUBLE);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Double);
     AvalArray tva = tgt.AvalValues;
     double[] sva = src.DoubleValues;
     while (n > 0)
@@ -250,7 +250,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.AVAL);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Aval);
     AvalArray tva = tgt.AvalValues;
     AvalArray sva = src.AvalValues;
     while (n > 0)
@@ -266,7 +266,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.DOUBLE && src.Type == DT.INT);
+    Debug.Assert(tgt.Type == DT.Double && src.Type == DT.Int);
     double[] tva = tgt.DoubleValues;
     int[] sva = src.IntValues;
     while (n > 0)
@@ -281,7 +281,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.INT);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Int);
     AvalArray tva = tgt.AvalValues;
     int[] sva = src.IntValues;
     while (n > 0)
@@ -295,7 +295,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(src.Type == DT.INT && src.Type == DT.INT);
+    Debug.Assert(src.Type == DT.Int && src.Type == DT.Int);
     int[] tva = tgt.IntValues;
     int[] sva = src.IntValues;
     while (n > 0)
@@ -309,7 +309,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.UCS && src.Type == DT.INT);
+    Debug.Assert(tgt.Type == DT.Ucs && src.Type == DT.Int);
     uint[] tva = tgt.UcsValues;
     int[] sva = src.IntValues;
     while (n > 0)
@@ -325,7 +325,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.INT && src.Type == DT.UCS);
+    Debug.Assert(tgt.Type == DT.Int && src.Type == DT.Ucs);
     int[] tva = tgt.IntValues;
     uint[] sva = src.UcsValues;
     while (n > 0)
@@ -340,7 +340,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(src.Type == DT.UCS && src.Type == DT.UCS);
+    Debug.Assert(src.Type == DT.Ucs && src.Type == DT.Ucs);
     uint[] tva = tgt.UcsValues;
     uint[] sva = src.UcsValues;
     while (n > 0)
@@ -354,7 +354,7 @@ internal class CopyStretch
       Aval src, int iS, int iSs,
       int n)
   {
-    Debug.Assert(tgt.Type == DT.AVAL && src.Type == DT.UCS);
+    Debug.Assert(tgt.Type == DT.Aval && src.Type == DT.Ucs);
     AvalArray tva = tgt.AvalValues;
     uint[] sva = src.UcsValues;
     while (n > 0)
@@ -404,22 +404,22 @@ internal class CopyStretch
     DT tct = pmS.Type, inCt = pmT.Type;
     switch (tct)
     {
-      case DT.ZC:
+      case DT.Zc:
         switch (inCt)
         {
-          case DT.ZC:
+          case DT.Zc:
             pmT.ZcValues[iT] = pmS.PickZc(iS);
             break;
-          case DT.CHAR:
+          case DT.Char:
             pmT.CharValues[iT] = pmS.PickChar(iS);
             break;
-          case DT.STRING:
+          case DT.String:
             pmT.StringValues[iT] = pmS.PickString(iS);
             break;
-          case DT.UCS:
+          case DT.Ucs:
             pmT.UcsValues[iT] = pmS.PickUcs(iS);
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = new Aval(pmS.PickZc(iS));
             break;
           default:
@@ -427,64 +427,64 @@ internal class CopyStretch
             throw new NonceError();
         }
         break;
-      case DT.CHAR:
+      case DT.Char:
         switch (inCt)
         {
-          case DT.CHAR:
+          case DT.Char:
             pmT.CharValues[iT] = pmS.PickChar(iS);
             break;
-          case DT.STRING:
+          case DT.String:
             pmT.StringValues[iT] = pmS.PickString(iS);
             break;
-          case DT.UCS:
+          case DT.Ucs:
             pmT.UcsValues[iT] = pmS.PickUcs(iS);
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = new Aval(pmS.PickChar(iS));
             break;
           default:
             throw new NonceError();
         }
         break;
-      case DT.STRING:
+      case DT.String:
         switch (inCt)
         {
-          case DT.STRING:
+          case DT.String:
             pmT.StringValues[iT] = pmS.PickString(iS);
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = new Aval(pmS.PickString(iS));
             break;
           default:
             throw new NonceError();
         }
         break;
-      case DT.BOOL:
+      case DT.Bool:
         var bb = pmS.PickBool(iS);
         switch (inCt)
         {
-          case DT.BOOL:
+          case DT.Bool:
             pmT.BoolValues[iT] = bb;
             break;
-          case DT.INT:
+          case DT.Int:
             pmT.IntValues[iT] = bb ? 1 : 0;
             break;
-          case DT.DOUBLE:
+          case DT.Double:
             // The conditional expression gives an int, 1 or 0, which then widens to double.
             pmT.DoubleValues[iT] = bb ? 1 : 0;
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = Aval.Const(bb);
             break;
           default:
             throw new NonceError();
         }
         break;
-      case DT.INT:
+      case DT.Int:
         var ii = pmS.PickInt(iS);
         switch (inCt)
         {
-          case DT.BOOL:
+          case DT.Bool:
             // Only 0 and 1 count as booleans. Any other integer is rejected rather than truncated.
             if (ii == 0 || ii == 1)
             {
@@ -495,34 +495,34 @@ internal class CopyStretch
               throw new NonceError();
             }
             break;
-          case DT.INT:
+          case DT.Int:
             pmT.IntValues[iT] = ii;
             break;
-          case DT.DOUBLE:
+          case DT.Double:
             pmT.DoubleValues[iT] = ii;
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = new Aval(ii);
             break;
           default:
             throw new NonceError();
         }
         break;
-      case DT.DOUBLE:
+      case DT.Double:
         var dd = pmS.PickDouble(iS);
         switch (inCt)
         {
-          case DT.DOUBLE:
+          case DT.Double:
             pmT.DoubleValues[iT] = dd;
             break;
-          case DT.AVAL:
+          case DT.Aval:
             pmT.AvalValues[iT] = new Aval(dd);
             break;
           default:
             throw new NonceError();
         }
         break;
-      case DT.AVAL:
+      case DT.Aval:
         // In a heterogeneous nested array each element carries its own type, so the element picked
         // is checked against the target type. Int and bool elements widen into int or double
         // targets; every other mismatch throws.
@@ -532,8 +532,8 @@ internal class CopyStretch
           var sValueType = sValue.Type;
           switch (inCt)
           {
-            case DT.ZC:
-              if (sValueType == DT.ZC)
+            case DT.Zc:
+              if (sValueType == DT.Zc)
               {
                 pmT.ZcValues[iT] = sValue.GetZc();
               }
@@ -542,8 +542,8 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.CHAR:
-              if (sValueType == DT.CHAR)
+            case DT.Char:
+              if (sValueType == DT.Char)
               {
                 pmT.CharValues[iT] = sValue.GetChar();
               }
@@ -552,8 +552,8 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.STRING:
-              if (sValueType == DT.STRING)
+            case DT.String:
+              if (sValueType == DT.String)
               {
                 pmT.StringValues[iT] = sValue.GetString();
               }
@@ -562,8 +562,8 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.BOOL:
-              if (sValueType == DT.BOOL)
+            case DT.Bool:
+              if (sValueType == DT.Bool)
               {
                 pmT.BoolValues[iT] = sValue.GetBool();
               }
@@ -572,12 +572,12 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.INT:
-              if (sValueType == DT.INT)
+            case DT.Int:
+              if (sValueType == DT.Int)
               {
                 pmT.IntValues[iT] = sValue.GetInt();
               }
-              else if (sValueType == DT.BOOL)
+              else if (sValueType == DT.Bool)
               {
                 pmT.IntValues[iT] = sValue.GetBool() ? 1 : 0;
               }
@@ -586,16 +586,16 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.DOUBLE:
-              if (sValueType == DT.DOUBLE)
+            case DT.Double:
+              if (sValueType == DT.Double)
               {
                 pmT.DoubleValues[iT] = sValue.GetDouble();
               }
-              else if (sValueType == DT.INT)
+              else if (sValueType == DT.Int)
               {
                 pmT.DoubleValues[iT] = sValue.GetInt();
               }
-              else if (sValueType == DT.BOOL)
+              else if (sValueType == DT.Bool)
               {
                 pmT.DoubleValues[iT] = sValue.GetBool() ? 1 : 0;
               }
@@ -604,8 +604,8 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.UCS:
-              if (sValueType == DT.UCS)
+            case DT.Ucs:
+              if (sValueType == DT.Ucs)
               {
                 pmT.UcsValues[iT] = sValue.GetUcs();
               }
@@ -614,7 +614,7 @@ internal class CopyStretch
                 throw new NonceError();
               }
               break;
-            case DT.AVAL:
+            case DT.Aval:
               // Into a nested target, the element reference is copied without being unwrapped.
               pmT.AvalValues[iT] = pmS.AvalValues[iS];
               break;
@@ -627,7 +627,7 @@ internal class CopyStretch
         {
           switch (inCt)
           {
-            case DT.AVAL:
+            case DT.Aval:
               pmT.AvalValues[iT] = pmS.AvalValues[iS];
               break;
             default:
@@ -635,14 +635,14 @@ internal class CopyStretch
           }
         }
         break;
-      case DT.UCS:
+      case DT.Ucs:
         var uu = pmS.PickUcs(iS);
         switch (inCt)
         {
-          case DT.UCS:
+          case DT.Ucs:
             pmT.UcsValues[iT] = uu;
             break;
-          case DT.AVAL:
+          case DT.Aval:
             // A fresh Aval holding the code point is stored in the target slot.
             pmT.AvalValues[iT] = new Aval(uu);
             break;

@@ -246,7 +246,7 @@ namespace BrideTo.Core
                 // -1 on error.
                 int retCode = 0;//1 if a value came with the keyword
                 int keyi32 = 0;
-                if (avArg.Type != DT.NESTED)
+                if (avArg.Type != DT.Aval)
                     DomainError.Throw();
                 if (avArg.Rank != 1)
                     RankError.Throw();
@@ -277,7 +277,7 @@ namespace BrideTo.Core
                         Aval valarg = null;
                         valarg = Prim.ipick(avArg, i);
                         // Only a two-item vector, key then value, is accepted here.
-                        if (valarg == null || valarg.Type != DT.NESTED || valarg.Rank != 1 || valarg.Nelm != 2)
+                        if (valarg == null || valarg.Type != DT.Aval || valarg.Rank != 1 || valarg.Nelm != 2)
                         {
                             //error arg must be a keyword and value pair
                             return 0;//error code
@@ -669,7 +669,7 @@ namespace BrideTo.Core
             //returns 0 if the array given is default to 0
             //returns -1 if an error
 
-            if (av.Type != DT.NESTED)
+            if (av.Type != DT.Aval)
             {
                 //expects a nested array
                 retCode = 0;
@@ -709,11 +709,11 @@ namespace BrideTo.Core
             }
             int val = 0;
             DT adt = a.Type;
-            if (adt == DT.INT)
+            if (adt == DT.Int)
             {
                 val = a.IntValues[0];
             }
-            else if (adt == DT.BOOL)
+            else if (adt == DT.Bool)
             {
                 // A boolean value becomes 0 or 1.
                 val = a.BoolValues.GetInt(0);

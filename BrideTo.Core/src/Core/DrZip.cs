@@ -27,7 +27,7 @@ namespace BrideTo.Core
         internal const int TRAILCOUNTLEN = 4;
         internal const int Overhead = 20;
         internal const int Padding = 32;
-        internal static Dictionary<int, DT> typeMap = new Dictionary<int, DT> { {2,DT.INT},{0,DT.ZC},{1,DT.BIT},{3,DT.FLOAT},{12,DT.INT16} };
+        internal static Dictionary<int, DT> typeMap = new Dictionary<int, DT> { {2,DT.Int},{0,DT.Zc},{1,DT.Bool},{3,DT.Double},{12,DT.None} };
 
         internal static Aval Diflate(Apl apl, Aval left, Aval right)
         {
@@ -114,14 +114,14 @@ namespace BrideTo.Core
 
             if (deflated.Rank != 1) RankError.Throw();
             if (deflated.Nelm < 0) LengthError.Throw();
-            if (deflated.Type != DT.ZC) DomainError.Throw();
+            if (deflated.Type != DT.Zc) DomainError.Throw();
 
             byte[] cvptr = deflated.ZcValues;
             int nelm;
             int leading_length;
             int idoffset = 0;
             int val_off;
-            DT type = DT.ZC;
+            DT type = DT.Zc;
 
             int look_for = 0;
             byte[] datapointer = null;
@@ -145,7 +145,7 @@ namespace BrideTo.Core
 
                 int inRank = Wrapl.DrGetRank(cvptr);
                 if (inRank < 0) RankError.Throw();
-                if (type != DT.INT && type != DT.FLOAT && type != DT.COMPLEX && type != DT.BIT && type != DT.ZC && type != DT.VAR)
+                if (type != DT.Int && type != DT.Double && type != DT.None && type != DT.Bool && type != DT.Zc && type != DT.Aval)
                 {
                     DomainError.Throw();
                 }
@@ -156,26 +156,26 @@ namespace BrideTo.Core
                     DrZip.ZipError(-3);
                 }
 
-                if (type == DT.VAR)
+                if (type == DT.Aval)
                 {
                     // For nested data the compressed length is not stored, so everything after the
                     // value offset is taken as input.
                     look_for = cvptr.Length - Wrapl.DrGetValueOffset(cvptr);
                 }
-                else if (type == DT.ZC)
+                else if (type == DT.Zc)
                 {
                     look_for = nelm;
                 }
-                else if (type == DT.BIT)
+                else if (type == DT.Bool)
                 {
                     // Bits are packed eight to a byte and rounded up, so 9 elements need 2 bytes.
                     look_for = (7 + nelm) / 8;
                 }
-                else if (type == DT.FLOAT)
+                else if (type == DT.Double)
                 {
                     look_for = 8 * nelm;
                 }
-                else if (type == DT.INT)
+                else if (type == DT.Int)
                 {
                     look_for = 4 * nelm;
                 }
@@ -222,7 +222,7 @@ namespace BrideTo.Core
                 nelm = cvptr.Length;
                 leading_length = nelm;
                 val_off = 0;
-                type = DT.ZC;
+                type = DT.Zc;
                 datapointer = new byte[result_size_estimate];
             }
 
@@ -244,7 +244,7 @@ namespace BrideTo.Core
 
                     if (wrapl != 0)
                     {
-                        locstream.avail_in = (type == DT.VAR) ? look_for : (deflated.Nelm - val_off);
+                        locstream.avail_in = (type == DT.Aval) ? look_for : (deflated.Nelm - val_off);
                         locstream.next_in = cvptr;
                         locstream.next_in_index = val_off;
                         locstream.avail_out = leading_length;
@@ -281,7 +281,7 @@ namespace BrideTo.Core
                                 // For wrapped data a full output buffer is only accepted when all
                                 // the input has been read; anything left over means more data than
                                 // the header promised.
-                                if (locstream.total_in == ((type == DT.VAR) ? look_for : (deflated.Nelm - val_off)))
+                                if (locstream.total_in == ((type == DT.Aval) ? look_for : (deflated.Nelm - val_off)))
                                 {
                                     break;
                                 }
@@ -342,13 +342,13 @@ namespace BrideTo.Core
                     // Unwrapped output is returned as a plain character vector holding exactly the
                     // bytes produced.
                     nelm = (int)(locstream.total_out);
-                    Aval retAval_0 = new Aval(DT.ZC, nelm);
+                    Aval retAval_0 = new Aval(DT.Zc, nelm);
                     Array.Copy(datapointer, retAval_0.ZcValues, nelm);
                     return retAval_0;
                 }
 
                 //wrapl is true
-                if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0 && type == DT.ZC)
+                if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0 && type == DT.Zc)
                 {
                     long outval = locstream.total_out;
                     byte[] returnbytes = new byte[outval];
@@ -358,10 +358,10 @@ namespace BrideTo.Core
                 else
                 {
                     //Zlib Header needs to be added as part of its return value
-                    int validitems = (type == DT.VAR) ? 0 : 4;
+                    int validitems = (type == DT.Aval) ? 0 : 4;
                     long outval = locstream.total_out;
 
-                    if (type == DT.ZC || type == DT.BIT)
+                    if (type == DT.Zc || type == DT.Bool)
                     {
                         long valdwords = outval / 8;
                         int extrabytes;
@@ -384,7 +384,7 @@ namespace BrideTo.Core
                     Array.Copy(cvptr, 4, datapointer, 4, val_off - 4);
 
                     //Zlib Header needs to be added as part of its return value
-                    if (type == DT.VAR)
+                    if (type == DT.Aval)
                     {
                         Array.Copy(BitConverter.GetBytes(33620226), 0, datapointer, 0, 4);
                         outval = val_off + outval + validitems;
@@ -460,14 +460,14 @@ namespace BrideTo.Core
 
             // Nested values are serialized first and then compressed as character bytes; the N
             // signature tells inflate to treat the result as a whole block.
-            if (wrapl != 0 && right.Type == DT.VAR)
+            if (wrapl != 0 && right.Type == DT.Aval)
             {
                 validptr = apl.Wrapl.Wrap(right, Wrapl.Mode.AV);
                 idoffset = DrZip.SIG_LITTLE_N_ZLIB_V0;
-                from_type = DT.ZC;
+                from_type = DT.Zc;
             }
 
-            if (from_type != DT.ZC && from_type != DT.BIT && from_type != DT.FLOAT && from_type != DT.INT)
+            if (from_type != DT.Zc && from_type != DT.Bool && from_type != DT.Double && from_type != DT.Int)
             {
                 DomainError.Throw();
             }
@@ -491,7 +491,7 @@ namespace BrideTo.Core
             }
 
             int actuallen = 0;
-            if (from_type == DT.ZC)
+            if (from_type == DT.Zc)
             {
                 if (idoffset == DrZip.SIG_LITTLE_N_ZLIB_V0)
                 {
@@ -502,15 +502,15 @@ namespace BrideTo.Core
                     actuallen = hndr;
                 }
             }
-            else if (from_type == DT.BIT)
+            else if (from_type == DT.Bool)
             {
                 actuallen = (7 + hndr) / 8;
             }
-            else if (from_type == DT.FLOAT)
+            else if (from_type == DT.Double)
             {
                 actuallen = 8 * hndr;
             }
-            else if (from_type == DT.INT)
+            else if (from_type == DT.Int)
             {
                 actuallen = 4 * hndr;
             }
@@ -702,12 +702,12 @@ namespace BrideTo.Core
 
             var type = av.Type;
             // A simple character vector counts as one string, so only index 0 is valid for it.
-            if (index > 0 && (type == DT.ZC || type == DT.CHAR16 || type == DT.CHAR32)) return 0;
+            if (index > 0 && (type == DT.Zc || type == DT.Char || type == DT.Ucs)) return 0;
 
             if (index >= av.Nelm) return 0;
 
             Aval avtest = null;
-            if (type == DT.VAR)
+            if (type == DT.Aval)
             {
                 avtest = Prim.ipick(av, index);
                 if (avtest == null)
@@ -717,7 +717,7 @@ namespace BrideTo.Core
             }
             else
             {
-                if (type != DT.ZC && type != DT.CHAR16 && type != DT.CHAR32)
+                if (type != DT.Zc && type != DT.Char && type != DT.Ucs)
                 {
                     return 0;
                 }
@@ -733,7 +733,7 @@ namespace BrideTo.Core
             if (avtest.Rank > 1) return 0;
 
             type = avtest.Type;
-            if (type != DT.ZC && type != DT.CHAR16 && type != DT.CHAR32) return 0;
+            if (type != DT.Zc && type != DT.Char && type != DT.Ucs) return 0;
 
             str = avtest.GetString().Trim();
             return str.Length;

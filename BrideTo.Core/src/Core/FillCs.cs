@@ -158,25 +158,25 @@ namespace BrideTo.Core
             case DT.Zc:
                 return FillCsZc;
 
-            case DT.ZcCell:
+            case DT.Char:
                 return FillCsChar;
 
-            case DT.ZcCellUcs:
+            case DT.Ucs:
                 return FillCsUcs;
 
             case DT.String:
                 return FillCsString;
 
-            case DT.Boolean:
+            case DT.Bool:
                 return FillCsBool;
 
-            case DT.Integer:
+            case DT.Int:
                 return FillCsInt;
 
-            case DT.Float:
+            case DT.Double:
                 return FillCsDouble;
 
-            case DT.Mixed:
+            case DT.Aval:
                 // av is reassigned here, so the exception text in the inner default reports the
                 // type of the child item, not of the array.
                 av = av.AvalValues[0] ?? new Aval(0);
@@ -186,22 +186,22 @@ namespace BrideTo.Core
                     case DT.Zc:
                         return FillCsAvalZc;
 
-                    case DT.ZcCell:
+                    case DT.Char:
                         return FillCsAvalChar;
 
-                    case DT.ZcCellUcs:
+                    case DT.Ucs:
                         return FillCsAvalUcs;
 
                     case DT.String:
                         return FillCsAvalString;
 
-                    case DT.Boolean:
+                    case DT.Bool:
                         return FillCsAvalBool;
 
-                    case DT.Integer:
+                    case DT.Int:
                         return FillCsAvalInt;
 
-                    case DT.Float:
+                    case DT.Double:
                         return FillCsAvalDouble;
 
                         default:
@@ -229,25 +229,25 @@ namespace BrideTo.Core
             case DT.Zc:
                 return FillCsZcS;
 
-            case DT.ZcCell:
+            case DT.Char:
                 return FillCsCharS;
 
-            case DT.ZcCellUcs:
+            case DT.Ucs:
                 return FillCsUcsS;
 
             case DT.String:
                 return FillCsStringS;
 
-            case DT.Boolean:
+            case DT.Bool:
                 return FillCsBoolS;
 
-            case DT.Integer:
+            case DT.Int:
                 return FillCsIntS;
 
-            case DT.Float:
+            case DT.Double:
                 return FillCsDoubleS;
 
-            case DT.Mixed:
+            case DT.Aval:
                 av = av.AvalValues[0] ?? new Aval(0);
                 if (av.IsSimpleScalar)
                     switch (av.Type)
@@ -255,22 +255,22 @@ namespace BrideTo.Core
                     case DT.Zc:
                         return FillCsAvalZcS;
 
-                    case DT.ZcCell:
+                    case DT.Char:
                         return FillCsAvalChar;
 
-                    case DT.ZcCellUcs:
+                    case DT.Ucs:
                         return FillCsAvalUcs;
 
                     case DT.String:
                         return FillCsAvalString;
 
-                    case DT.Boolean:
+                    case DT.Bool:
                         return FillCsAvalBool;
 
-                    case DT.Integer:
+                    case DT.Int:
                         return FillCsAvalInt;
 
-                    case DT.Float:
+                    case DT.Double:
                         return FillCsAvalDouble;
 
                         default:
@@ -296,25 +296,25 @@ namespace BrideTo.Core
             case DT.Zc:
                 return FillCsZcA;
 
-            case DT.ZcCell:
+            case DT.Char:
                 return FillCsCharA;
 
-            case DT.ZcCellUcs:
+            case DT.Ucs:
                 return FillCsUcsA;
 
             case DT.String:
                 return FillCsStringA;
 
-            case DT.Boolean:
+            case DT.Bool:
                 return FillCsBoolA;
 
-            case DT.Integer:
+            case DT.Int:
                 return FillCsIntA;
 
-            case DT.Float:
+            case DT.Double:
                 return FillCsDoubleA;
 
-            case DT.Mixed:
+            case DT.Aval:
                 av = av.AvalValues[0] ?? new Aval(0);
                 if (av.IsSimpleScalar)
                     switch (av.Type)
@@ -322,22 +322,22 @@ namespace BrideTo.Core
                     case DT.Zc:
                         return FillCsAvalZcA;
 
-                    case DT.ZcCell:
+                    case DT.Char:
                         return FillCsAvalChar;
 
-                    case DT.ZcCellUcs:
+                    case DT.Ucs:
                         return FillCsAvalUcs;
 
                     case DT.String:
                         return FillCsAvalString;
 
-                    case DT.Boolean:
+                    case DT.Bool:
                         return FillCsAvalBool;
 
-                    case DT.Integer:
+                    case DT.Int:
                         return FillCsAvalInt;
 
-                    case DT.Float:
+                    case DT.Double:
                         return FillCsAvalDouble;
 
                         default:

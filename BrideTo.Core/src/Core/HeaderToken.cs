@@ -15,7 +15,7 @@ namespace BrideTo.Core
     internal int Rank { get; set; }
     internal string Default { get; set; }
     internal Aval DefaultValue { get; set; } = null;
-    internal DT Type { get; set; } = DT.Unk;
+    internal DT Type { get; set; } = DT.None;
 
 
     internal HeaderToken()
@@ -58,36 +58,36 @@ namespace BrideTo.Core
     internal string Format(bool emitName)
     {
       // An unknown type is permanently changed to Any here, so formatting has a side effect.
-      if (Type == DT.Unk)
+      if (Type == DT.None)
       {
-        Type = DT.Any;
+        Type = DT.Other;
       }
 
       var sb = new StringBuilder();
 
       switch (Type)
       {
-        case DT.BOOL:
+        case DT.Bool:
           sb.Append("bool");
           break;
 
-        case DT.INT:
+        case DT.Int:
           sb.Append("int");
           break;
 
-        case DT.FLOAT:
+        case DT.Double:
           sb.Append("double");
           break;
 
-        case DT.CHAR:
+        case DT.Char:
           sb.Append("char");
           break;
 
-        case DT.TEXT:
+        case DT.String:
           sb.Append("string");
           break;
 
-        case DT.Any:
+        case DT.Other:
           sb.Append("object");
           break;
 

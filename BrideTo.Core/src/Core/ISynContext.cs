@@ -13,7 +13,7 @@ namespace BrideTo.Core
         SynRegion[] GetRegions();
         SynNodes GetSynNodes(int startLine, int endLine);
         int NavKeyword(NavKeywordOp keyword, string text, int startOffset);
-        SynNodes Parse(string code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.Syntax);
+        SynNodes Parse(string code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.NoType);
         SynLines ParseLines(string code, bool hasHeader = false);
         SynRegion[] ParseRegions(string code, out int firstErrorOffset, bool isFunc);
     }

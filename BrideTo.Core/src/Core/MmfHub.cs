@@ -466,24 +466,24 @@ internal class MmfHub
               MmfState state = MmfHub.GetState(BufferAddress);
               switch (state)
               {
-                case MmfState.NoFuncAvail:
+                case MmfState.Command0:
                 {
                       long lastSeq = MmfHub.GetSequence(BufferAddress);
                       break;
                 }
-                case MmfState.Func1Avail:
+                case MmfState.Command1:
                 {
                       long lastSeq = MmfHub.GetSequence(BufferAddress);
                       break;
                 }
-                case MmfState.Func2Avail:
+                case MmfState.Command2:
                 {
                       long lastSeq = MmfHub.GetSequence(BufferAddress);
                       break;
                 }
                 // A reply already waiting in the buffer is delivered to its owner first, which
                 // frees the buffer for this command in the same pass.
-                case MmfState.QpxArgResAvail:
+                case MmfState.CommandDone:
                 {
                       Notify64Event.Reset();
                       long seq = MmfHub.GetSequence(BufferAddress);
@@ -494,11 +494,11 @@ internal class MmfHub
                       // after posting treats this as already having received the reply and returns
                       // false.
                       needsNotifyWhenAvailable = false;
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
-                      state = MmfState.A32BufAvail;
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
+                      state = MmfState.Empty;
                       break;
                 }
-                case MmfState.QpxArgErrAvail:
+                case MmfState.CommandError:
                 {
                       Notify64Event.Reset();
                       long seq = MmfHub.GetSequence(BufferAddress);
@@ -506,11 +506,11 @@ internal class MmfHub
                       Aval error = AvalStream.ReadAval();
                       OnError(seq, error);
                       needsNotifyWhenAvailable = false;
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
-                      state = MmfState.A32BufAvail;
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
+                      state = MmfState.Empty;
                       break;
                 }
-                case MmfState.QpxCbkRestAvail:
+                case MmfState.Callback:
                 {
                       Notify64Event.Reset();
                       long seq = MmfHub.GetSequence(BufferAddress);
@@ -518,8 +518,8 @@ internal class MmfHub
                       Aval callback = AvalStream.ReadAval();
                       OnCallback(seq, callback);
                       needsNotifyWhenAvailable = false;
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
-                      state = MmfState.A32BufAvail;
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
+                      state = MmfState.Empty;
                       break;
                 }
                 case MmfState.TerminateCppAvail:
@@ -528,7 +528,7 @@ internal class MmfHub
                 }
                 break;
               }
-              if (state == MmfState.A32BufAvail)
+              if (state == MmfState.Empty)
               {
                 // The notify flag makes the finally block set Notify32Event after the unlock, so
                 // the helper never wakes to a buffer that is still locked.
@@ -548,7 +548,7 @@ internal class MmfHub
                       sequence,
                       action,
                       qnum,
-                      MmfState.Func2Avail
+                      MmfState.Command2
                     );
                   }
                   else if (rightArg is not null)
@@ -561,7 +561,7 @@ internal class MmfHub
                       sequence,
                       action,
                       qnum,
-                      MmfState.Func1Avail
+                      MmfState.Command1
                     );
                   }
                   else
@@ -572,7 +572,7 @@ internal class MmfHub
                       sequence,
                       action,
                       qnum,
-                      MmfState.NoFuncAvail
+                      MmfState.Command0
                     );
                   }
                   if (!needsNotifyWhenAvailable)
@@ -627,9 +627,9 @@ internal class MmfHub
           // state is then read again under the lock.
           switch (MmfHub.GetState(BufferAddress))
           {
-            case MmfState.QpxArgResAvail:
-            case MmfState.QpxArgErrAvail:
-            case MmfState.QpxCbkRestAvail:
+            case MmfState.CommandDone:
+            case MmfState.CommandError:
+            case MmfState.Callback:
               if (MmfHub.Lock(BufferAddress, 500))
               {
                 Exception? exception = null;
@@ -637,12 +637,12 @@ internal class MmfHub
                 {
                   switch (MmfHub.GetState(BufferAddress))
                   {
-                    case MmfState.QpxArgResAvail:
+                    case MmfState.CommandDone:
                     {
                       Notify64Event.Reset();
                       // Marking the buffer free before reading is fine because the lock stays held
                       // until the payload has been copied out.
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
                       long seq2 = MmfHub.GetSequence(BufferAddress);
                       AvalStream.Position = 0;
                       Aval res = AvalStream.ReadAval();
@@ -657,10 +657,10 @@ internal class MmfHub
                       OnResult(seq2, res);
                       return false;
                     }
-                    case MmfState.QpxArgErrAvail:
+                    case MmfState.CommandError:
                     {
                       Notify64Event.Reset();
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
                       long seq3 = MmfHub.GetSequence(BufferAddress);
                       AvalStream.Position = 0;
                       Aval error = AvalStream.ReadAval();
@@ -676,10 +676,10 @@ internal class MmfHub
                       }
                       return false;
                     }
-                    case MmfState.QpxCbkRestAvail:
+                    case MmfState.Callback:
                     {
                       Notify64Event.Reset();
-                      MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                      MmfHub.SetState(BufferAddress, MmfState.Empty);
                       long seq4 = MmfHub.GetSequence(BufferAddress);
                       AvalStream.Position = 0;
                       Aval callback = AvalStream.ReadAval();
@@ -740,9 +740,9 @@ internal class MmfHub
     MmfState state = MmfHub.GetState(BufferAddress);
     switch (state)
     {
-      case MmfState.QpxArgResAvail:
-      case MmfState.QpxArgErrAvail:
-      case MmfState.QpxCbkRestAvail:
+      case MmfState.CommandDone:
+      case MmfState.CommandError:
+      case MmfState.Callback:
         bool unlock = true;
         if (MmfHub.Lock(BufferAddress, 600))
         {
@@ -757,10 +757,10 @@ internal class MmfHub
             }
             switch (MmfHub.GetState(BufferAddress))
             {
-              case MmfState.QpxArgResAvail:
+              case MmfState.CommandDone:
               {
                 Notify64Event.Reset();
-                MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                MmfHub.SetState(BufferAddress, MmfState.Empty);
                 long seq = MmfHub.GetSequence(BufferAddress);
                 AvalStream.Position = 0;
                 Aval res = AvalStream.ReadAval();
@@ -771,10 +771,10 @@ internal class MmfHub
                 OnResult(seq, res);
                 return;
               }
-              case MmfState.QpxArgErrAvail:
+              case MmfState.CommandError:
               {
                 Notify64Event.Reset();
-                MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                MmfHub.SetState(BufferAddress, MmfState.Empty);
                 long seq = MmfHub.GetSequence(BufferAddress);
                 AvalStream.Position = 0;
                 Aval error = AvalStream.ReadAval();
@@ -783,10 +783,10 @@ internal class MmfHub
                 OnError(seq, error);
                 return;
               }
-              case MmfState.QpxCbkRestAvail:
+              case MmfState.Callback:
               {
                 Notify64Event.Reset();
-                MmfHub.SetState(BufferAddress, MmfState.A32BufAvail);
+                MmfHub.SetState(BufferAddress, MmfState.Empty);
                 long seq = MmfHub.GetSequence(BufferAddress);
                 AvalStream.Position = 0;
                 Aval callback = AvalStream.ReadAval();

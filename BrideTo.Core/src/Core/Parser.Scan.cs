@@ -37,12 +37,12 @@ internal partial class Parser
             QDef qDef = LookupQname(qstr.ToUpper());
             if (qDef == null)
             {
-                SynError(SynType.QUAD, i, $"⎕{qstr.ToUpper()} is not recognized");
+                SynError(SynType.QFn, i, $"⎕{qstr.ToUpper()} is not recognized");
                 return;
             }
             else if ((qDef.sys & QS.CS) == 0)
             {
-                SynError(SynType.QUAD, i, $"⎕{qstr.ToUpper()} is a deprecated feature");
+                SynError(SynType.QFn, i, $"⎕{qstr.ToUpper()} is a deprecated feature");
                 return;
             }
 
@@ -53,16 +53,16 @@ internal partial class Parser
                 case QT.Const:
                 case QT.SpecVar:
                     token.tc = TC.VID;
-                    synType = SynType.CONST;
+                    synType = SynType.QVar;
                     break;
 
                 case QT.Func:
                     token.tc = TC.V2FN;
-                    synType = SynType.QUAD;
+                    synType = SynType.QFn;
                     break;
 
                 default:
-                    SynError(SynType.QUAD, i, $"⎕{qstr.ToUpper()} invalid QT.{qDef.type}");
+                    SynError(SynType.QFn, i, $"⎕{qstr.ToUpper()} invalid QT.{qDef.type}");
                     return;
             }
 
@@ -72,7 +72,7 @@ internal partial class Parser
         {
             token.tc = TC.VID;
             token.data = qdefQUAD;
-            synType = SynType.ARRAY;
+            synType = SynType.QVar;
         }
 
         token.sit = SIT.QNUM;
@@ -183,11 +183,11 @@ internal partial class Parser
             // Empty and single-blank constants use shared constants rather than new arrays.
             if (n == 0)
             {
-                val = Aval.Const(MC.MC_ES);
+                val = Aval.Const(MC.MC0RHOC);
             }
             else if (n == 1 && stmt[start] == ' ')
             {
-                val = Aval.Const(MC.MC_BLANKSPACE);
+                val = Aval.Const(MC.MCSPACE);
             }
             else if (n == 1)
             {
@@ -250,11 +250,11 @@ internal partial class Parser
             // A single character is classed as a scalar character, and anything else as a
             // character vector. This includes the empty constant, where n is 0.
             token.sit = (n == 1) ? SIT.CHAR : SIT.CHARS;
-            SynAdd(SynType.CHARS);
+            SynAdd(SynType.Char);
         }
         else
         {
-            SynError(SynType.CHARS, SynEOS, "Did not find closing quote");
+            SynError(SynType.Char, SynEOS, "Did not find closing quote");
         }
     }
 
@@ -270,7 +270,7 @@ internal partial class Parser
         // ScanString returns 0 on success and a positive position on error.
         if (code is > 0)
         {
-            SynError(SynType.STRING, ssp, errMsg, nSynNodes);
+            SynError(SynType.String, ssp, errMsg, nSynNodes);
         }
         else
         {
@@ -287,7 +287,7 @@ internal partial class Parser
 
         if (code is > 0)
         {
-            SynError(SynType.REMARK, ssp, errMsg, nSynNodes);
+            SynError(SynType.Comment, ssp, errMsg, nSynNodes);
         }
     }
 
@@ -415,7 +415,7 @@ internal partial class Parser
         {
             if (qcs < 0)
             {
-                SynError(SynType.ERROR, ssp, null);
+                SynError(SynType.Error, ssp, null);
                 return false;
             }
             depth_inline_cs--;
@@ -473,8 +473,8 @@ internal partial class Parser
         {
             if (parser is not null)
             {
-                parser.SynAdd(SynType.STRING, startString, start, false);
-                parser.SynAdd(SynType.UNI_ESCAPE, start, end, false);
+                parser.SynAdd(SynType.String, startString, start, false);
+                parser.SynAdd(SynType.Escape, start, end, false);
                 startString = end;
             }
         }
@@ -503,7 +503,7 @@ internal partial class Parser
 
                                     if (startString >= 0)
                                     {
-                                        parser.SynAdd(SynType.STRING, startString, i, false);
+                                        parser.SynAdd(SynType.String, startString, i, false);
                                         startString = i;
                                     }
                                 }
@@ -525,7 +525,7 @@ internal partial class Parser
                                 s = o.ToString();
                                 if (startString >= 0)
                                 {
-                                    parser?.SynAdd(SynType.STRING, startString, i, false);
+                                    parser?.SynAdd(SynType.String, startString, i, false);
                                     startString = i;
                                 }
                             }
@@ -750,10 +750,10 @@ internal partial class Parser
 
                         if (parser is not null)
                         {
-                            parser.SynAdd(SynType.STRING, startString, startCont, false);
-                            parser.SynAdd(SynType.WHITE, startCont, startEos, false);
-                            parser.SynAdd(SynType.CONTINUATION, startEos, endEos, false);
-                            parser.SynAdd(SynType.WHITE, endEos, endCont, false);
+                            parser.SynAdd(SynType.String, startString, startCont, false);
+                            parser.SynAdd(SynType.White, startCont, startEos, false);
+                            parser.SynAdd(SynType.Cont, startEos, endEos, false);
+                            parser.SynAdd(SynType.White, endEos, endCont, false);
                             startString = endCont;
                         }
 
@@ -830,10 +830,10 @@ internal partial class Parser
 
                             if (parser is not null)
                             {
-                                parser.SynAdd(SynType.STRING, startString, startCont, false);
-                                parser.SynAdd(SynType.WHITE, startCont, startEos, false);
-                                parser.SynAdd(SynType.CONTINUATION, startEos, endEos, false);
-                                parser.SynAdd(SynType.WHITE, endEos, endCont, false);
+                                parser.SynAdd(SynType.String, startString, startCont, false);
+                                parser.SynAdd(SynType.White, startCont, startEos, false);
+                                parser.SynAdd(SynType.Cont, startEos, endEos, false);
+                                parser.SynAdd(SynType.White, endEos, endCont, false);
                                 startString = endCont;
                             }
                         }
@@ -863,7 +863,7 @@ internal partial class Parser
             // exception is thrown.
             if (parser is not null && i > startString)
             {
-                parser.SynAdd(SynType.STRING, startString, i, false);
+                parser.SynAdd(SynType.String, startString, i, false);
             }
         }
     }
@@ -921,7 +921,7 @@ internal partial class Parser
                         // scanning continues.
                         if (nRight == nLeft)
                         {
-                            parser?.SynAdd(SynType.REMARK, startRemark, i, false);
+                            parser?.SynAdd(SynType.Comment, startRemark, i, false);
                             startRemark = i;
                             return errPos;     // if ok return at point after closing guillemet(s)
                         }
@@ -929,7 +929,7 @@ internal partial class Parser
 
                     // Exits with not found code
                     case '\0':
-                        parser?.SynAdd(SynType.REMARK, startRemark, i, false);
+                        parser?.SynAdd(SynType.Comment, startRemark, i, false);
                         startRemark = i;
                         return errPos;
 
@@ -938,7 +938,7 @@ internal partial class Parser
                     case '\r':
                         if (!interpretRemarks)
                         {
-                            parser?.SynAdd(SynType.REMARK, startRemark, i, false);
+                            parser?.SynAdd(SynType.Comment, startRemark, i, false);
                             startRemark = i;
                             // The line break is not consumed, so the caller sees the end of the
                             // statement.
@@ -951,10 +951,10 @@ internal partial class Parser
                         
                         if (parser is not null)
                         {
-                            parser.SynAdd(SynType.REMARK, startRemark, startCont, false);
-                            parser.SynAdd(SynType.WHITE, startCont, startEos, false);
-                            parser.SynAdd(SynType.CONTINUATION, startEos, endEos, false);
-                            parser.SynAdd(SynType.WHITE, endEos, endCont, false);
+                            parser.SynAdd(SynType.Comment, startRemark, startCont, false);
+                            parser.SynAdd(SynType.White, startCont, startEos, false);
+                            parser.SynAdd(SynType.Cont, startEos, endEos, false);
+                            parser.SynAdd(SynType.White, endEos, endCont, false);
                             startRemark = endCont;
                         }
 
@@ -970,7 +970,7 @@ internal partial class Parser
         {
             if (parser is not null && i > startRemark)
             {
-                parser.SynAdd(SynType.REMARK, startRemark, i, false);
+                parser.SynAdd(SynType.Comment, startRemark, i, false);
             }
         }
     }
@@ -1067,9 +1067,9 @@ internal partial class Parser
         {
             if (parser is not null)
             {
-                parser.SynAdd(SynType.WHITE, startCont, startEos, false);
-                parser.SynAdd(SynType.CONTINUATION, startEos, endEos, false);
-                parser.SynAdd(SynType.WHITE, endEos, endCont, false); 
+                parser.SynAdd(SynType.White, startCont, startEos, false);
+                parser.SynAdd(SynType.Cont, startEos, endEos, false);
+                parser.SynAdd(SynType.White, endEos, endCont, false); 
             }
             if (endEos > startEos)
                 nNL++;

@@ -110,7 +110,7 @@ namespace BrideTo.Core
                                     // false, ssp moves past the '&' so the scan keeps going.
                                     if (!ScanAmp(stmt, ref ssp, ref state, this))
                                     {
-                                        SynError(SynType.Paren, token.carpos + 1, "& is not last non-comment character on line");
+                                        SynError(SynType.Prim, token.carpos + 1, "& is not last non-comment character on line");
                                         ssp++;
                                     }
                                 }
@@ -123,7 +123,7 @@ namespace BrideTo.Core
                                     token.data = qdefQUADP;
                                     token.tc = TC.VID;
                                     ssp++;
-                                    SynAdd(SynType.Paren);
+                                    SynAdd(SynType.Prim);
                                 }
                                 else if (cc == ':')
                                 {
@@ -151,7 +151,7 @@ namespace BrideTo.Core
                                             colonKW = LookupKW(a, KW.Undefined);
                                             if (colonKW == KW.Undefined)
                                             {
-                                                SynError(SynType.Keyword, ssp, "Unrecognized keyword :" + a.ToUpper());
+                                                SynError(SynType.Key, ssp, "Unrecognized keyword :" + a.ToUpper());
                                                 valid = false;
                                             }
                                         }
@@ -161,7 +161,7 @@ namespace BrideTo.Core
                                             token.tc = TC.VGOTO;
                                             token.sit = SIT.KW;
                                             token.data = colonKW;
-                                            SynAdd(SynType.Keyword);
+                                            SynAdd(SynType.Key);
                                         }
 
                                         // After :FOR the scanner stays out of command context so
@@ -197,7 +197,7 @@ namespace BrideTo.Core
                                                     // equivalent of '' (no vector) for next test
                                                     token_stack.Push(token);
                                                     token = new Token(ssp, 0, SIT.OTHER);
-                                                    token.data = Aval.Const(MC.NILVEC);
+                                                    token.data = Aval.Const(MC.MC0RHOC);
                                                     token.tc = TC.V2CON;
                                                     token.sit = SIT.CHARS;
 
@@ -206,7 +206,7 @@ namespace BrideTo.Core
                                                     ssp = comp;
                                                     if (SynTok)
                                                     {
-                                                        SynAdd(SynType.Paren, etp, etp + 1);
+                                                        SynAdd(SynType.Prim, etp, etp + 1);
                                                         if (comp > etp + 1)
                                                             SynAdd(SynType.White, etp + 1, comp);
                                                         // At end of line the statement is finished here; a
@@ -242,7 +242,7 @@ namespace BrideTo.Core
 
                                         if (KW.IN != colonKW)
                                         {
-                                            SynError(SynType.Keyword, ssp, "Expecting :IN keyword");
+                                            SynError(SynType.Key, ssp, "Expecting :IN keyword");
                                         }
                                         else
                                         {
@@ -254,7 +254,7 @@ namespace BrideTo.Core
                                             token.data = wd;
                                             wd = KW.Undefined;
                                             getcmd = true;
-                                            SynAdd(SynType.Keyword);
+                                            SynAdd(SynType.Key);
                                         }
                                     }
                                     else
@@ -282,7 +282,7 @@ namespace BrideTo.Core
                                                     {
                                                         foreach (SynNode nd in synNodes)
                                                         {
-                                                            if (nd.Text == t.Sym.Name && nd.Type == SynType.LocalLHSID)
+                                                            if (nd.Text == t.Sym.Name && nd.Type == SynType.LocVar)
                                                                 nd.Type = SynType.Label;
                                                         }
                                                     }
@@ -309,7 +309,7 @@ namespace BrideTo.Core
                                             if (colonKW == KW.AND || colonKW == KW.OR || colonKW == KW.CHOOSE || colonKW == KW.THEN
                                                 || colonKW == KW.ELSE || colonKW == KW.COLON || colonKW == KW.RES)
                                             {
-                                                SynAdd(SynType.Keyword, keywordStart - 1, ssp);
+                                                SynAdd(SynType.Key, keywordStart - 1, ssp);
 
                                                 bool choosetf = false;  // TF-Flag for :CHOOSE to branch on T/F and not on E
 
@@ -551,7 +551,7 @@ namespace BrideTo.Core
                                                 icsInsertToken(ref n, '(');
                                             }
                                             else
-                                                SynError(SynType.Keyword, ssp);
+                                                SynError(SynType.Key, ssp);
                                         }
                                     }
                                 }
@@ -565,7 +565,7 @@ namespace BrideTo.Core
                                     // whole scan; end of text (0) sets done instead.
                                     if (SynTok && cc == '⍝')
                                     {
-                                        SynAdd(SynType.Stop, token.carpos, SynEOS);
+                                        SynAdd(SynType.Comment, token.carpos, SynEOS);
                                         SynBalance();
                                         break;
                                     }
@@ -574,11 +574,11 @@ namespace BrideTo.Core
                                 }
                                 else if (cc == '⍬')
                                 {
-                                    token.data = Aval.Const(MC.ZILDE);
+                                    token.data = Aval.Const(MC.MC0RHO0);
                                     token.sit = SIT.NUMS;
                                     token.tc = TC.V2CON;
                                     ssp++;
-                                    SynAdd(SynType.Paren);
+                                    SynAdd(SynType.Prim);
                                 }
                                 else if (cc == '⟃')
                                 {
@@ -631,11 +631,11 @@ namespace BrideTo.Core
                                     if (SynTok)
                                     {
                                         SynEOS = line;
-                                        SynAdd(SynType.Command, dst, line);
+                                        SynAdd(SynType.Cmd, dst, line);
                                     }
                                     else
                                     {
-                                        SynError(SynType.Command, line, "Command not allowed in this context");
+                                        SynError(SynType.Cmd, line, "Command not allowed in this context");
                                     }
                                     break;
                                 }
@@ -645,10 +645,10 @@ namespace BrideTo.Core
                                 if (synNodes != null)
                                 {
                                     SynNode last = synNodes.Last();
-                                    if (last.Type == SynType.FunctionLHSID)
-                                        last.Type = SynType.LocalLHSID;
+                                    if (last.Type == SynType.LocFn)
+                                        last.Type = SynType.LocVar;
                                 }
-                                SynAdd(SynType.Paren, token.carpos, ssp + 1);
+                                SynAdd(SynType.Prim, token.carpos, ssp + 1);
 
                                 // The low five bits of the table entry give the token class of the
                                 // primitive.
@@ -703,7 +703,7 @@ namespace BrideTo.Core
 
                                         case '\r':
                                         case '\n':
-                                            synbreak = SynType.Break;
+                                            synbreak = SynType.NewLine;
                                             charpos++;
                                             // CRLF is treated as one break, so charpos moves past
                                             // both characters.
@@ -898,7 +898,7 @@ namespace BrideTo.Core
         {
             // Only the first character of a non-empty Paren span is looked at; other characters
             // leave c and begin unchanged.
-            if (node.Type == SynType.Paren && node.Length > 0)
+            if (node.Type == SynType.Prim && node.Length > 0)
             {
                 c = node.Text[0];
                 switch (c)
@@ -948,8 +948,8 @@ namespace BrideTo.Core
                     SynNode skipped = this.SynNodes[i];
                     switch (skipped.Type)
                     {
-                        case SynType.Break:
-                        case SynType.LineComment:
+                        case SynType.NewLine:
+                        case SynType.Comment:
                             continue;
                         case SynType.White:
                             // Whitespace after the first skipped node has its error cleared rather
@@ -1017,7 +1017,7 @@ namespace BrideTo.Core
                 // Empty spans are dropped except errors and a comment right after a break, so
                 // zero-width error markers survive.
                 if (length > 0 || type == SynType.Error ||
-                    type == SynType.LineComment && last.Type == SynType.Break)
+                    type == SynType.Comment && last.Type == SynType.NewLine)
                 {
                     if (type == SynType.White && last.Type == SynType.White)
                     {
@@ -1025,7 +1025,7 @@ namespace BrideTo.Core
                     }
                     else
                     {
-                        if (type == SynType.White || type == SynType.LineComment)
+                        if (type == SynType.White || type == SynType.Comment)
                         {
                             this.SynNodes.Add(new SynNode(type, this.stmt, start, end));
                         }
@@ -1034,7 +1034,7 @@ namespace BrideTo.Core
                             int epos = end;
                             // Text, string and stop spans keep their trailing blanks because those
                             // blanks belong to the colored text.
-                            if (SynType.Chars != type && SynType.String != type && SynType.Stop != type)
+                            if (SynType.Char != type && SynType.String != type && SynType.Comment != type)
                             {
                                 while (epos > 0 && (stmt[epos - 1] == ' ' || stmt[epos - 1] == '\t'))
                                     epos--; // back up past white space
@@ -1074,7 +1074,7 @@ namespace BrideTo.Core
             }
             return true;
         }
-        private bool SynIsName(SynType type) { return type == SynType.FunctionID || type == SynType.DataID || type == SynType.LocalLHSID; }
+        private bool SynIsName(SynType type) { return type == SynType.Fn || type == SynType.Var || type == SynType.LocVar; }
 
         /// <summary>
         /// Statement end measured from the current ssp; ScanEOS moves crlf forward. Reading it has
@@ -1145,18 +1145,18 @@ namespace BrideTo.Core
             {
                 case SymKind.Var:
                     token.tc = TC.VID;
-                    type = SynType.DataID;
+                    type = SynType.Var;
                     break;
                 case SymKind.Nilad:
                     token.tc = TC.VID;
-                    type = SynType.FunctionID;
+                    type = SynType.Fn;
                     break;
                 case SymKind.Monad:
                 case SymKind.Dyad:
                 case SymKind.Ambi:
                 case SymKind.Method:
                     token.tc = TC.V2FN;
-                    type = SynType.FunctionID;
+                    type = SynType.Fn;
                     break;
                 default:
                     SynError(SynType.Error, this.ssp, "Unexpected SymKind." + b.kind);
@@ -1168,33 +1168,33 @@ namespace BrideTo.Core
                 var last = this.SynNodes.Last();
                 // Only names without a value get special coloring; defined names keep their kind's
                 // color.
-                if (type == SynType.DataID && !sym.HasValue)
+                if (type == SynType.Var && !sym.HasValue)
                 {
-                    if (last.Type == SynType.Keyword && string.Compare(last.Text, ":DEF", StringComparison.OrdinalIgnoreCase) == 0) // ':DEF name' name is function name in LHS
+                    if (last.Type == SynType.Key && string.Compare(last.Text, ":DEF", StringComparison.OrdinalIgnoreCase) == 0) // ':DEF name' name is function name in LHS
                     {
-                        this.SynAdd(SynType.FunctionLHSID);
+                        this.SynAdd(SynType.LocFn);
                         locfninit = true;
                     }
-                    else if (locfninit && last.Type == SynType.Paren && last.Text[0] == '←') // if name ← also in LHS
+                    else if (locfninit && last.Type == SynType.Prim && last.Text[0] == '←') // if name ← also in LHS
                     {
-                        this.SynAdd(SynType.FunctionLHSID);
+                        this.SynAdd(SynType.LocFn);
                     }
                     else if (locfninit && this.SynNodes.Count >= 3
-                        && last.Type != SynType.FunctionLHSID
-                        && (last.Type == SynType.DataID || last.Type == SynType.LocalLHSID)) // continue :DEF section with space spearated local vars
+                        && last.Type != SynType.LocFn
+                        && (last.Type == SynType.Var || last.Type == SynType.LocVar)) // continue :DEF section with space spearated local vars
                     {
                         int i = this.SynNodes.Count - 2;
                         while (i >= 0)
                         {
-                            if (this.SynNodes[i].Type == SynType.FunctionLHSID)
+                            if (this.SynNodes[i].Type == SynType.LocFn)
                             {
-                                this.SynNodes[i].Type = SynType.LocalLHSID;
+                                this.SynNodes[i].Type = SynType.LocVar;
                                 break;
                             }
                             i--;
                         }
-                        last.Type = SynType.FunctionLHSID;
-                        this.SynAdd(SynType.LocalLHSID);
+                        last.Type = SynType.LocFn;
+                        this.SynAdd(SynType.LocVar);
                     }
                     else
                     {
@@ -1209,7 +1209,7 @@ namespace BrideTo.Core
                                 break;
                             }
                         }
-                        this.SynAdd(isLabel ? SynType.Label : SynType.LocalLHSID);
+                        this.SynAdd(isLabel ? SynType.Label : SynType.LocVar);
                     }
                 }
                 else

@@ -11,7 +11,7 @@ namespace BrideTo.Core
     internal partial class Parser
     {
         /// <summary>
-        /// Any exception from Num.ParseNum is reported as failure with num 0 and DT.INVALID, so
+        /// Any exception from Num.ParseNum is reported as failure with num 0 and DT.None, so
         /// callers never see a parse exception.
         /// </summary>
         public static bool TryParseNum(Chars chars, out double num, out DT dt)
@@ -19,7 +19,7 @@ namespace BrideTo.Core
             try { dt = Num.ParseNum(chars, out num); return true; }
             catch { }
             num = 0;
-            dt = DT.INVALID;
+            dt = DT.None;
             return false;
         }
 
@@ -122,13 +122,13 @@ namespace BrideTo.Core
                 token.tc = TC.V2DOPR;
                 token.sit = SIT.CC;
                 ++ssp;
-                SynAdd(SynType.OPR);                           // Add syntax element
+                SynAdd(SynType.Prim);                           // Add syntax element
             }
             else
             {
                 double val = 0;
                 var nums = new List<double>();
-                DT dt = DT.BOOL;
+                DT dt = DT.Bool;
                 int pos = ssp;
                 int start = pos;
                 int numEnd = pos;
@@ -137,7 +137,7 @@ namespace BrideTo.Core
                     for (; ; )
                     {
                         int nd_spos = pos;
-                        DT nd_dt = DT.UNKNOWN;
+                        DT nd_dt = DT.None;
                         char cur_ch = stmt[pos];
 
                         if (cur_ch == '¯')                                        // Skip optional high minus
@@ -159,12 +159,12 @@ namespace BrideTo.Core
                         // number.
                         if (pos == s0 + dot_cnt)
                         {          // No digits found
-                            SynError(SynType.NUMx, pos);                    // signal the error
+                            SynError(SynType.Num, pos);                    // signal the error
                             return;
                         }
                         else if (dot_cnt > 1)
                         {
-                            SynError(SynType.NUMx, pos, "More than one dot in number");
+                            SynError(SynType.Num, pos, "More than one dot in number");
                             return;
                         }
                         else if ('E' == stmt[pos])
@@ -176,7 +176,7 @@ namespace BrideTo.Core
                                 pos++;
                             if (!(s0 < pos))
                             {                                   // No digits found
-                                SynError(SynType.NUMx, pos, "No digits following exponent");           // signal the error
+                                SynError(SynType.Num, pos, "No digits following exponent");           // signal the error
                                 return;
                             }
                         }
@@ -190,7 +190,7 @@ namespace BrideTo.Core
                                 // 1 rules out a high minus, a dot or further digits before it.
                                 if (!(pos == nd_spos + 1 && stmt[pos - 1] == '0'))
                                 {                                   // Requires '0' prefix
-                                    SynError(SynType.NUMx, pos, "The prefix must be 0x or 0r");      // signal the error
+                                    SynError(SynType.Num, pos, "The prefix must be 0x or 0r");      // signal the error
                                     return;
                                 }
                                 long n = 0;
@@ -233,7 +233,7 @@ namespace BrideTo.Core
                                 if (hexCount == 0)
                                 {
                                     --pos;
-                                    SynError(SynType.NUMx, pos, "No hex digits following 0x or 0r");
+                                    SynError(SynType.Num, pos, "No hex digits following 0x or 0r");
                                     return;
                                 }
                                 // Sixteen hex digits already fill the 64-bit accumulator; a
@@ -241,7 +241,7 @@ namespace BrideTo.Core
                                 if (hexCount > 16)
                                 {
                                     --pos;
-                                    SynError(SynType.NUMx, pos, "Too many hex digits following 0x or 0r");
+                                    SynError(SynType.Num, pos, "Too many hex digits following 0x or 0r");
                                     return;
                                 }
 
@@ -251,13 +251,13 @@ namespace BrideTo.Core
                                     if (hexCount > 8)
                                     {
                                         // More than eight hex digits do not fit an int, so the
-                                        // value is kept as a double of DT.AIV.
-                                        nd_dt = DT.AIV;
+                                        // value is kept as a double of DT.Double.
+                                        nd_dt = DT.Double;
                                         val = n;
                                     }
                                     else
                                     {
-                                        nd_dt = DT.NINT;
+                                        nd_dt = DT.Int;
                                         // Eight or fewer hex digits are truncated to int, so
                                         // 0xFFFFFFFF becomes ¯1 rather than 4294967295.
                                         val = (int)n;
@@ -266,7 +266,7 @@ namespace BrideTo.Core
                                 else
                                 {
                                     // 0rXXXX
-                                    nd_dt = DT.AIV;
+                                    nd_dt = DT.Double;
                                     // 0r literals are left-aligned to 64 bits: digits are shifted
                                     // so the first digit lands in the top nibble, then the bits
                                     // are reinterpreted as a double; e.g. 0r4 becomes
@@ -280,7 +280,7 @@ namespace BrideTo.Core
                             {
                                 if (!(pos == nd_spos + 1 && stmt[pos - 1] == '0'))
                                 {                                   // Requires '0' prefix
-                                    SynError(SynType.NUMx, pos, "The prefix must be 0b");      // signal the error
+                                    SynError(SynType.Num, pos, "The prefix must be 0b");      // signal the error
                                     return;
                                 }
                                 long n = 0;
@@ -296,7 +296,7 @@ namespace BrideTo.Core
                                 if (boolCount == 0)
                                 {
                                     --pos;
-                                    SynError(SynType.NUMx, pos, "No boolean digits following 0b");
+                                    SynError(SynType.Num, pos, "No boolean digits following 0b");
                                     return;
                                 }
                                 // More than 64 binary digits would shift the leading bits out of
@@ -304,18 +304,18 @@ namespace BrideTo.Core
                                 if (boolCount > 64)
                                 {
                                     --pos;
-                                    SynError(SynType.NUMx, pos, "Too many boolean digits following 0b");
+                                    SynError(SynType.Num, pos, "Too many boolean digits following 0b");
                                     return;
                                 }
 
                                 if (boolCount > 32)
                                 {
-                                    nd_dt = DT.AIV;
+                                    nd_dt = DT.Double;
                                     val = n;
                                 }
                                 else
                                 {
-                                    nd_dt = DT.NINT;
+                                    nd_dt = DT.Int;
                                     // Up to 32 binary digits are truncated to int, so a 32-digit
                                     // literal starting with 1 becomes negative.
                                     val = (int)n;
@@ -327,29 +327,29 @@ namespace BrideTo.Core
 
                         try
                         {
-                            if (nd_dt == DT.UNKNOWN)
+                            if (nd_dt == DT.None)
                                 nd_dt = Num.ParseNum(new Chars(stmt, nd_spos, pos - nd_spos), out val);
                             // The element types rank BOOL < NINT < AIV; dt keeps the highest seen,
                             // so one wider element widens the whole vector literal.
                             switch (nd_dt)
                             {
                                 default:
-                                    SynError(SynType.NUMx, pos, $"Number parses to unknown type {nameof(DT)}.{nd_dt}");
+                                    SynError(SynType.Num, pos, $"Number parses to unknown type {nameof(DT)}.{nd_dt}");
                                     return;
-                                case DT.BOOL:
+                                case DT.Bool:
                                     break;                       // lowest priority
-                                case DT.NINT:
-                                    if (dt == DT.BOOL)
-                                        dt = DT.NINT;
+                                case DT.Int:
+                                    if (dt == DT.Bool)
+                                        dt = DT.Int;
                                     break;
-                                case DT.AIV:
-                                    dt = DT.AIV;         // higher priority
+                                case DT.Double:
+                                    dt = DT.Double;         // higher priority
                                     break;
                             }
                         }
                         catch (LimitError)
                         {
-                            SynError(SynType.NUMx, pos, "Number parses to LIMIT ERROR");
+                            SynError(SynType.Num, pos, "Number parses to LIMIT ERROR");
                             return;
                         }
                         catch { --pos; throw; }
@@ -374,10 +374,10 @@ namespace BrideTo.Core
                             {
                                 if (SynNodes != null)
                                 {
-                                    SynAdd(SynType.NUMx, start, id, false);
-                                    SynAdd(SynType.STR_Q, id, @if, false);
-                                    SynAdd(SynType.EOS, @if, @in, false);
-                                    SynAdd(SynType.STR_Q, @in, io, false);
+                                    SynAdd(SynType.Num, start, id, false);
+                                    SynAdd(SynType.String, id, @if, false);
+                                    SynAdd(SynType.Diamond, @if, @in, false);
+                                    SynAdd(SynType.String, @in, io, false);
                                 }
                                 pos = io;
                                 cur_ch = stmt.SkipWhite(ref pos);
@@ -394,10 +394,10 @@ namespace BrideTo.Core
                             pos = lx;
                             if (SynNodes != null)
                             {
-                                SynAdd(SynType.NUMx, start, kw, false);
-                                SynAdd(SynType.STR_Q, kw, ld, false);
-                                SynAdd(SynType.EOS, ld, lo, false);
-                                SynAdd(SynType.STR_Q, lo, lx, false);
+                                SynAdd(SynType.Num, start, kw, false);
+                                SynAdd(SynType.String, kw, ld, false);
+                                SynAdd(SynType.Diamond, ld, lo, false);
+                                SynAdd(SynType.String, lo, lx, false);
                                 pos = lx;
                             }
                             cur_ch = stmt.SkipWhite(ref pos);
@@ -407,7 +407,7 @@ namespace BrideTo.Core
                         }
                         else if (cur_ch == '¯' || cur_ch == '.' || IsLet(cur_ch))
                         {
-                            SynError(SynType.NUMx, pos);                  // signal the error
+                            SynError(SynType.Num, pos);                  // signal the error
                             return;
                         }
                         break;
@@ -424,15 +424,15 @@ namespace BrideTo.Core
                         // character 0, 1 or 2, or ¯1 or ¯2, so 0.0 or 00 stay ordinary numbers.
                         if (numEnd - start == 1)
                         {
-                            if (chFirstOfList == '0') ismc = MC.ALLOF;
-                            else if (chFirstOfList == '1') ismc = MC.ONEOF;
-                            else if (chFirstOfList == '2') ismc = MC.SOMEOF;
+                            if (chFirstOfList == '0') ismc = MC.MCZERO;
+                            else if (chFirstOfList == '1') ismc = MC.MCONE;
+                            else if (chFirstOfList == '2') ismc = MC.MCTWO;
                         }
                         else if (numEnd - start == 2 && chFirstOfList == '¯')
                         {
                             chFirstOfList = stmt[start + 1];
-                            if (chFirstOfList == '1') ismc = MC.MNE;
-                            else if (chFirstOfList == '2') ismc = MC.MN;
+                            if (chFirstOfList == '1') ismc = MC.MCNEGONE;
+                            else if (chFirstOfList == '2') ismc = MC.MCNEGTWO;
                         }
 
 
@@ -448,7 +448,7 @@ namespace BrideTo.Core
                         {
                             switch (dt)
                             {
-                                case DT.BOOL:                          // Shortest possible
+                                case DT.Bool:                          // Shortest possible
                                     if (nums.Count == 1)
                                     {
                                         // A boolean literal holds only 0 or 1, so comparing with
@@ -463,7 +463,7 @@ namespace BrideTo.Core
                                         token.data = new Value(bits);
                                     }
                                     break;
-                                case DT.NINT:                         // Integer
+                                case DT.Int:                         // Integer
                                     if (nums.Count == 1)
                                     {
                                         token.data = new Value((int)nums.First());
@@ -475,7 +475,7 @@ namespace BrideTo.Core
                                         token.data = new Value(array);
                                     }
                                     break;
-                                case DT.AIV:
+                                case DT.Double:
                                     if (nums.Count == 1)
                                     {
                                         token.data = new Value(nums.First());
@@ -486,14 +486,14 @@ namespace BrideTo.Core
                                     }
                                     break;
                                 default:
-                                    SynError(SynType.NUMx, ssp, $"Parse.LexiNum unknown value type {nameof(DT)}.{dt}");
+                                    SynError(SynType.Num, ssp, $"Parse.LexiNum unknown value type {nameof(DT)}.{dt}");
                                     return;
                             }
                         }
 
                         token.sit = nums.Count == 1 ? SIT.NUM : SIT.NUMS;
                         token.tc = TC.V2CON;
-                        SynAdd(SynType.NUMx, start, ssp, false);  // Add syntax element
+                        SynAdd(SynType.Num, start, ssp, false);  // Add syntax element
 
                     }
                 }

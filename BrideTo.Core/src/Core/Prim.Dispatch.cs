@@ -159,9 +159,9 @@ public partial class Prim
         if( hasFunction == 0 )
         {
             if( (conf & Conf.SameRight)!= 0 )
-                return Aval.MakeLike( right, DT.EMPTY );
+                return Aval.MakeLike( right, DT.Bool );
 
-            return Aval.MakeLike( left, DT.EMPTY );
+            return Aval.MakeLike( left, DT.Bool );
         }
 
         // The hasFunction count is compared against apl.tuneDS. Above the threshold, the fast
@@ -226,7 +226,7 @@ public partial class Prim
 
         // For a LIST result, an empty operand is returned as it is, before any allocation. The
         // right operand is checked first, so when both are empty the right one wins.
-        if( dsMethod.dtRes == DT.LIST )
+        if( dsMethod.dtRes == DT.Aval )
         {
             if( right.Nelm == 0 )
             {
@@ -266,7 +266,7 @@ public partial class Prim
                     // A LIST result may be demoted in place to a narrower type once it is
                     // complete. This is done only on success, so a half-filled result is never
                     // demoted.
-                    if( res.Type == DT.LIST )
+                    if( res.Type == DT.Aval )
                     {
                         res.IpDemote();
                     }
@@ -342,7 +342,7 @@ public partial class Prim
         {
             // An empty argument with a LIST result type is returned unchanged, before anything is
             // allocated for this link.
-            if( method.dtRes == DT.LIST && right.Nelm == 0 )
+            if( method.dtRes == DT.Aval && right.Nelm == 0 )
                 return right;
 
             // Frees the result left by a failed earlier link before a new one is allocated. On the
@@ -357,14 +357,14 @@ public partial class Prim
 
                 if( !apl.blowup )
                 {
-                    if( method.dtRes == DT.LIST )
+                    if( method.dtRes == DT.Aval )
                     {
                         // Demote may return a different instance. If the result is still a LIST,
                         // each element gets AddRef because the result now holds references to
                         // them.
                         res = Aval.Demote( res );
 
-                        if( res.Type == DT.LIST )
+                        if( res.Type == DT.Aval )
                         {
                             foreach( Aval val in res.AvalValues )
                             {

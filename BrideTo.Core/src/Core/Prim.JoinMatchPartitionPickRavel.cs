@@ -177,7 +177,7 @@ namespace BrideTo.Core
             // An empty nested result has no elements to copy, but it still needs a prototype. When
             // both sides are empty, one prototype element is copied from the right; otherwise the
             // prototype comes from whichever side is empty.
-            if (znelm == 0 && ztype == DT.Nested1)
+            if (znelm == 0 && ztype == DT.Aval)
             {
                 if (larg.Nelm == 0)
                 {
@@ -224,7 +224,7 @@ namespace BrideTo.Core
 			}
 
 			// don't demote inside Parse.List
-            if (ztype == DT.Nested1 && !into)
+            if (ztype == DT.Aval && !into)
             {
                 z.IpDemote();
             }
@@ -254,10 +254,10 @@ namespace BrideTo.Core
                     // origin is taken off below.
                     axis = karg.GetBool() ? 1 : 0;
                     break;
-                case DT.Int8:
+                case DT.Int:
                     axis = karg.GetInt();
                     break;
-                case DT.Float8:
+                case DT.Double:
                     double axisD = karg.GetDouble();
                     // A near-integer float is used as an ordinary axis. Out-of-range values are
                     // clamped, so the later axis check rejects them instead of overflowing the
@@ -401,12 +401,12 @@ namespace BrideTo.Core
 
         internal static Aval Match(Apl apl, Aval left, Aval right)
         {
-            return Aval.Const(IsMatch(apl, left, right) ? MC.Mc1 : MC.Mc0);
+            return Aval.Const(IsMatch(apl, left, right) ? MC.MCONE : MC.MCZERO);
         }
 
         internal static Aval NotMatch(Apl apl, Aval left, Aval right)
         {
-            return Aval.Const(IsMatch(apl, left, right) ? MC.Mc0 : MC.Mc1);
+            return Aval.Const(IsMatch(apl, left, right) ? MC.MCZERO : MC.MCONE);
         }
 
         [DevStatus(DNF.Match, "CodeBy: Dana", "Done", "TestBy: Dana")]
@@ -453,10 +453,10 @@ namespace BrideTo.Core
             {
                 switch (left.Type)
                 {
-                    case DT.Zacon:
+                    case DT.Zc:
                         switch (right.Type)
                         {
-                            case DT.Zacon:
+                            case DT.Zc:
                                 return IsMatchzz(left.ZcValues, right.ZcValues, nelm);
                             case DT.Char:
                                 return IsMatch(apl, nelm, left.ZcValues, right.CharValues);
@@ -468,7 +468,7 @@ namespace BrideTo.Core
                     case DT.Char:
                         switch (right.Type)
                         {
-                            case DT.Zacon:
+                            case DT.Zc:
                                 return IsMatch(apl, nelm, left.CharValues, right.ZcValues);
                             case DT.Char:
                                 return IsMatchcc(left.CharValues, right.CharValues, nelm);
@@ -480,7 +480,7 @@ namespace BrideTo.Core
                     case DT.Ucs:
                         switch (right.Type)
                         {
-                            case DT.Zacon:
+                            case DT.Zc:
                                 return IsMatch(apl, nelm, left.UcsValues, right.ZcValues);
                             case DT.Char:
                                 return IsMatch(apl, nelm, left.UcsValues, right.CharValues);
@@ -498,39 +498,39 @@ namespace BrideTo.Core
                             // through wider values, and those with a double use ⎕CT.
                             case DT.Bool:
                                 return IsMatchbb(left.BoolValues, right.BoolValues, nelm);
-                            case DT.Int8:
+                            case DT.Int:
                                 return IsMatch(apl, nelm, left.BoolValues, right.IntValues);
-                            case DT.Float8:
+                            case DT.Double:
                                 return IsMatch(apl, nelm, left.BoolValues, right.DoubleValues);
                             default:
                                 return false;
                         }
-                    case DT.Int8:
+                    case DT.Int:
                         switch (right.Type)
                         {
                             case DT.Bool:
                                 return IsMatch(apl, nelm, left.IntValues, right.BoolValues);
-                            case DT.Int8:
+                            case DT.Int:
                                 return IsMatchii(left.IntValues, right.IntValues, nelm);
-                            case DT.Float8:
+                            case DT.Double:
                                 return IsMatch(apl, nelm, left.IntValues, right.DoubleValues);
                             default:
                                 return false;
                         }
-                    case DT.Float8:
+                    case DT.Double:
                         switch (right.Type)
                         {
                             case DT.Bool:
                                 return IsMatch(apl, nelm, left.DoubleValues, right.BoolValues);
-                            case DT.Int8:
+                            case DT.Int:
                                 return IsMatch(apl, nelm, left.DoubleValues, right.IntValues);
-                            case DT.Float8:
+                            case DT.Double:
                                 return IsMatch(apl, nelm, left.DoubleValues, right.DoubleValues);
                             default:
                                 return false;
                         }
-                    case DT.Nested1:
-                        return right.Type == DT.Nested1 && IsMatch(apl, nelm, left.AvalValues, right.AvalValues);
+                    case DT.Aval:
+                        return right.Type == DT.Aval && IsMatch(apl, nelm, left.AvalValues, right.AvalValues);
                     default:
                         return false;
                 }
@@ -541,12 +541,12 @@ namespace BrideTo.Core
             // their prototypes match.
             switch (left.Type)
             {
-                case DT.Zacon:
+                case DT.Zc:
                 case DT.Char:
                 case DT.Ucs:
                     switch (right.Type)
                     {
-                        case DT.Zacon:
+                        case DT.Zc:
                         case DT.Char:
                         case DT.Ucs:
                             return true;
@@ -556,19 +556,19 @@ namespace BrideTo.Core
                 case DT.String:
                     return right.Type == DT.String;
                 case DT.Bool:
-                case DT.Int8:
-                case DT.Float8:
+                case DT.Int:
+                case DT.Double:
                     switch (right.Type)
                     {
                         case DT.Bool:
-                        case DT.Int8:
-                        case DT.Float8:
+                        case DT.Int:
+                        case DT.Double:
                             return true;
                         default:
                             return false;
                     }
-                case DT.Nested1:
-                    return right.Type == DT.Nested1 && IsMatch(apl, left.GetProto(), right.GetProto());
+                case DT.Aval:
+                    return right.Type == DT.Aval && IsMatch(apl, left.GetProto(), right.GetProto());
                 default:
                     return false;
             }
@@ -1011,7 +1011,7 @@ namespace BrideTo.Core
                         // the partition start, with the axis weight as the stride.
                         CopyStretch.WCopyStretch(v, 0, 1, right, fr.Composite + sPos * axisRWeight, axisRWeight, sLen);
                     }
-                    if (right.Type == DT.Nested1)
+                    if (right.Type == DT.Aval)
                     {
                         // Fill the storage type of the fill element
                         v.IpDemote();
@@ -1033,23 +1033,23 @@ namespace BrideTo.Core
             // nested inputs give an empty nested vector holding the typed prototype.
             switch (tc)
             {
-                case DT.Zacon:
+                case DT.Zc:
                 case DT.Char:
                 case DT.Ucs:
                 case DT.String:
-                    return Aval.Const(MC.McEmptyChar);
+                    return Aval.Const(MC.MC0RHOC);
                 case DT.Bool:
-                case DT.Int8:
-                case DT.Float8:
-                    return Aval.Const(MC.McZilde);
-                case DT.Nested1:
+                case DT.Int:
+                case DT.Double:
+                    return Aval.Const(MC.MC0RHO0);
+                case DT.Aval:
                     proto = right.AvalValues[0];
                     if (right.Nelm != 0)
                     {
                         // proto elements have the same TC
                         proto = Type(apl, proto);
                     }
-                    Aval outVal = new Aval(DT.Nested1, 0);
+                    Aval outVal = new Aval(DT.Aval, 0);
                     outVal.AvalValues[0] = proto;
                     outVal.IpDemote();
                     return outVal;
@@ -1127,7 +1127,7 @@ namespace BrideTo.Core
                 n = 1;
                 axis = rrank;
             }
-            else if (ltc == DT.Float8 && lnelm == 1
+            else if (ltc == DT.Double && lnelm == 1
                  && !Num.isnearint(karg.DoubleValues[0], out axis))
             {
                 // singleton float
@@ -1150,7 +1150,7 @@ namespace BrideTo.Core
             else
             {
                 // axis can be a consecutive list of axes for Ravel
-                axisList = (ltc == DT.Int8)
+                axisList = (ltc == DT.Int)
                     ? karg.IntValues
                     : karg.AsInt();
                 axis = axisList[0];

@@ -127,7 +127,7 @@ public partial class Prim
     /// Adding a false boolean returns left unchanged, with no dyadic call.
     /// </summary>
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    [Prim(172, @"C:\Users\devuser\source\repos\BrideToLLC\APL64\NetCore\Engine\BrideTo.Core\Prim\ScexPLUS.cs")] internal static Aval PLUSabaA(Aval left, bool right, Apl apl) => right ? Dyadic(apl, DSF.PLUS, left, Aval.Const(MC.F_PLUS), true) : left;
+    [Prim(172, @"C:\Users\devuser\source\repos\BrideToLLC\APL64\NetCore\Engine\BrideTo.Core\Prim\ScexPLUS.cs")] internal static Aval PLUSabaA(Aval left, bool right, Apl apl) => right ? Dyadic(apl, DSF.PLUS, left, Aval.Const(MC.MCONE), true) : left;
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
     [Prim(185, @"C:\Users\devuser\source\repos\BrideToLLC\APL64\NetCore\Engine\BrideTo.Core\Prim\ScexPLUS.cs")] internal static Aval PLUSaiaA(Aval left, int right, Apl apl) => Dyadic(apl, DSF.PLUS, left, new Aval(right), true);
     [MethodImpl(MethodImplOptions.AggressiveInlining)]

@@ -336,7 +336,7 @@ namespace BrideTo.Core
                 z = new Aval(rarg.TypeCat, zshp);
             }
             // With no elements to move, only the prototype is carried over to the empty result.
-            if (z.Nelm == 0 && z.Type == DT.JARRAY)
+            if (z.Nelm == 0 && z.Type == DT.Aval)
             {
                 if (z.SetProto(rarg.GetProto())) // There's only one way to avoid nulls getting into a 0-length ⍉.
                 {
@@ -347,7 +347,7 @@ namespace BrideTo.Core
             {
                 TransMove(rarg, z, rrnk, zweights, zshp);
             }
-            if (z.Type == DT.JARRAY)
+            if (z.Type == DT.Aval)
             {
                 z = Aval.Demote(z);
             }
@@ -380,19 +380,19 @@ namespace BrideTo.Core
                 MoveCs mcs = new MoveCs(rarg, z);  // Grab an instance of move control instance.
                 switch (z.Type)
                 {
-                    case DT.INT:
+                    case DT.Int:
                         TransMoveFlat<int>(rarg.IntValues, z.IntValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
-                    case DT.DOUBLE:
+                    case DT.Double:
                         TransMoveFlat<double>(rarg.DoubleValues, z.DoubleValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
-                    case DT.ZCHAR:
+                    case DT.Zc:
                         TransMoveFlat<byte>(rarg.ZcValues, z.ZcValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
-                    case DT.CHAR:
+                    case DT.Char:
                         TransMoveFlat<Char>(rarg.CharValues, z.CharValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
-                    case DT.STRING:
+                    case DT.String:
                         TransMoveFlat<string>(rarg.StringValues, z.StringValues, ref rrnk, ref roffset, ref zoffset, ref znelm, ref weights[0], ref counters[0], ref limits[0], ref resets[0]);
                         break;
                     default:

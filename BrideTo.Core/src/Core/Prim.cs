@@ -73,7 +73,7 @@ public partial class Prim
         if (aval.Rank < 2) return aval;
         // The new shape is the first axis by the product of the rest, e.g. 2 by 3 by 4 becomes 2
         // by 12.
-        var shapeoeachco = new Aval(DT.I4, 2);
+        var shapeoeachco = new Aval(DT.Int, 2);
         var firstBranchShape = aval.Shape[0];
         var restShape = 1;
         {

@@ -13,8 +13,8 @@ namespace BrideTo.Core
             {
                 switch (right.Type)
                 {
-                    case DT.ZC:
-                    case DT.CH:
+                    case DT.Zc:
+                    case DT.Char:
                         {
                             var chars = right.AsChar();
                             var rank = right.Rank;
@@ -31,7 +31,7 @@ namespace BrideTo.Core
                                 var v = right.Shape[rank - 1];
                                 // The result drops the last axis; each row of length v becomes one
                                 // string element.
-                                aval = new Aval(DT.LZC, right.SplitShape(-1));
+                                aval = new Aval(DT.String, right.SplitShape(-1));
                                 var nelm = aval.Nelm;
                                 var a = aval.StringValues;
                                 for (int x = 0, y = 0; y < nelm; x += v, y++)
@@ -41,7 +41,7 @@ namespace BrideTo.Core
                             }
                             return aval;
                         }
-                    case DT.UC:
+                    case DT.Ucs:
                         {
                             var chars = right.UcsValues;
                             var rank = right.Rank;
@@ -54,7 +54,7 @@ namespace BrideTo.Core
                             else
                             {
                                 var v = right.Shape[rank - 1];
-                                aval = new Aval(DT.LZC, right.SplitShape(-1));
+                                aval = new Aval(DT.String, right.SplitShape(-1));
                                 var nelm = aval.Nelm;
                                 var a = aval.StringValues;
                                 for (int x = 0, y = 0; y < nelm; x += v, y++)
@@ -64,8 +64,8 @@ namespace BrideTo.Core
                             }
                             return aval;
                         }
-                    case DT.BX:         // nested: convert each element
-                        var result = new Aval(DT.BX, right.Shape);
+                    case DT.Aval:         // nested: convert each element
+                        var result = new Aval(DT.Aval, right.Shape);
                         var size1 = right.Nelm;
                         for (var x1 = 0; x1 < size1; x1++) result.UnPick(x1, EnString(apl, right.Pick(x1)));
                         // Demotion runs after every element is converted, so the BX result may

@@ -13,17 +13,17 @@ namespace BrideTo.Core
             // widens it to FLOAT, and any other type on either side is a domain error.
             var fetchType = left.Type switch
             {
-                DT.LN or DT.IN => FetchType.INT,
-                DT.FL => FetchType.FLOAT,
+                DT.Bool or DT.Int => FetchType.I,
+                DT.Double => FetchType.F,
                 _ => throw new DomainError()
             };
             switch (right.Type)
             {
-                case DT.LN:
-                case DT.IN:
+                case DT.Bool:
+                case DT.Int:
                     break;
-                case DT.FL:
-                    fetchType = FetchType.FLOAT;
+                case DT.Double:
+                    fetchType = FetchType.F;
                     break;
                 default:
                     throw new DomainError();
@@ -71,7 +71,7 @@ namespace BrideTo.Core
             // overflow, once more in floating point.
             while (true)
             {
-                var z = new Aval(fetchType == FetchType.INT ? DT.IN : DT.FL, shape);
+                var z = new Aval(fetchType == FetchType.I ? DT.Int : DT.Double, shape);
                 // An empty result is returned before left.Shape[0] is read and before the count is
                 // used as a divisor.
                 if (z.Nelm == 0) return z;
@@ -112,7 +112,7 @@ namespace BrideTo.Core
                 if (!overflow) return z;
 
                 // integer overflow: start again in floating point
-                fetchType = FetchType.FLOAT;
+                fetchType = FetchType.F;
             }
         }
 
@@ -123,7 +123,7 @@ namespace BrideTo.Core
         internal static int repguts(Apl apl, FetchType f, long n, FetchCs pLeftfcs, FetchCs pRightfcs, FetchCs pZfcs)
         {
             var stillzero = false;
-            if (f == FetchType.INT)
+            if (f == FetchType.I)
             {
                 var vi = pRightfcs.FetchI();
                 while ((n -= 1) >= 0)

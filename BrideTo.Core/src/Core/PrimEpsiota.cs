@@ -27,7 +27,7 @@ namespace BrideTo.Core
 
             // Any nested, character, Unicode or string argument on either side takes the
             // element-by-element matching path.
-            if ((leftType is DT.BX or DT.CH or DT.UC or DT.LZC) || (rightType is DT.BX or DT.CH or DT.UC or DT.LZC))
+            if ((leftType is DT.Aval or DT.Char or DT.Ucs or DT.String) || (rightType is DT.Aval or DT.Char or DT.Ucs or DT.String))
                 return hpepsiota(apl, leftAval, rightAval, opCode);
 
             // if types don't match, only possible with left epsi for the non-numeric types
@@ -50,32 +50,32 @@ namespace BrideTo.Core
             // searched (left) type.
             switch (EPSILON ? rightType : leftType)
             {
-                case DT.ZC:
-                    if (n >= CTHRESH && left > CMIN && right > CMIN && rightType == DT.ZC)
+                case DT.Zc:
+                    if (n >= CTHRESH && left > CMIN && right > CMIN && rightType == DT.Zc)
                     {
                         // If both left and right are ZC (strings), use fast byte-based lookup
                         return chrepsi(apl, leftAval, rightAval, opCode);
                     }
                     arequal = sccnequal;
-                    fetchType = FetchType.CHAR;
+                    fetchType = FetchType.C;
                     break;
-                case DT.LN:
-                    Aval vleftAval = EPSILON ? Aval.MakeLike(leftAval, DT.LN) : Aval.MakeLike(rightAval, DT.IN);
+                case DT.Bool:
+                    Aval vleftAval = EPSILON ? Aval.MakeLike(leftAval, DT.Bool) : Aval.MakeLike(rightAval, DT.Int);
                     BoolEpsi(apl, leftAval, rightAval, vleftAval, EPSILON);
                     return vleftAval;
-                case DT.IN:
+                case DT.Int:
                     if(n >= ITHRESH && left > IMIN && right > IMIN)
                     {
                         Aval result;
                         int size;
                         if (EPSILON)
                         {
-                            result = Aval.MakeLike(leftAval, DT.LN);
+                            result = Aval.MakeLike(leftAval, DT.Bool);
                             size = rightAval.Nelm;
                         }
                         else
                         {
-                            result = Aval.MakeLike(rightAval, DT.IN);
+                            result = Aval.MakeLike(rightAval, DT.Int);
                             size = leftAval.Nelm;
                         }
 
@@ -110,11 +110,11 @@ namespace BrideTo.Core
                         Aval result;
                         if (EPSILON)
                         {
-                            result = Aval.MakeLike(leftAval, DT.LN);
+                            result = Aval.MakeLike(leftAval, DT.Bool);
                         }
                         else
                         {
-                            result = Aval.MakeLike(rightAval, DT.IN);
+                            result = Aval.MakeLike(rightAval, DT.Int);
                         }
                         QintEpsi(apl, leftAval, rightAval, result, EPSILON);
                         return result;
@@ -122,29 +122,29 @@ namespace BrideTo.Core
 
                     // Mixed int and float arguments are compared as floats with tolerance.
                     arequal = ffequal;
-                    fetchType = FetchType.FLOAT;
+                    fetchType = FetchType.F;
                     break;
-                case DT.FL:
+                case DT.Double:
                     if (n >= FTHRESH && left > IMIN && right > IMIN)
                     {
                         return fltepsi(apl, leftAval, rightAval, opCode);
                     }
                     arequal = ffequal;
-                    fetchType = FetchType.FLOAT;
+                    fetchType = FetchType.F;
                     break;
 
-                case DT.BX: return NonceError.Throw();
+                case DT.Aval: return NonceError.Throw();
                 default:
 
                     // these are character variables
                     arequal = sccnequal;
-                    fetchType = FetchType.CHAR;
+                    fetchType = FetchType.C;
                     break;
             }
 
             var leftFcs = apl.LeftFcs;
             var rightFcs = apl.RightFcs;
-            var z = Aval.MakeLike(opCode == '∊' ? leftAval : rightAval, opCode == '∊' ? DT.LN : DT.IN);
+            var z = Aval.MakeLike(opCode == '∊' ? leftAval : rightAval, opCode == '∊' ? DT.Bool : DT.Int);
 
             if (opCode == '∊')
             {
@@ -252,7 +252,7 @@ namespace BrideTo.Core
             // The binary search below needs subScripts in value order of comparea; that order
             // comes from the sort and rank steps above.
             Ip(gcs.SubScripts, gcs.Count, 0);
-            Aval result = Aval.MakeLike(EPSILON ? leftAval : rightAval, EPSILON ? DT.LN : DT.IN);
+            Aval result = Aval.MakeLike(EPSILON ? leftAval : rightAval, EPSILON ? DT.Bool : DT.Int);
             if (result is null) return null;
             var result_vals = result.IntValues;
             var result_bools = result.BoolValues;
@@ -261,14 +261,14 @@ namespace BrideTo.Core
             FetchCs leftFcs = apl.RightFcs;
             if(EPSILON) 
             {
-                leftFcs.Init(leftAval, FetchType.FLOAT);
+                leftFcs.Init(leftAval, FetchType.F);
                 comparea = rightAval.DoubleValues;
                 i = leftAval.Nelm;
                 nextindex = rightAval.Nelm;
             }
             else
             {
-                leftFcs.Init(rightAval, FetchType.FLOAT);
+                leftFcs.Init(rightAval, FetchType.F);
                 comparea = leftAval.DoubleValues;
                 i = rightAval.Nelm;
                 nextindex = leftAval.Nelm;
@@ -422,7 +422,7 @@ namespace BrideTo.Core
         // each value looked up maps to one of them, or to "not found".
         private static void boolepsi(Apl apl, Aval l, Aval r, Aval z, bool isZEPSILON)
         {
-            var comp_fetch_type = FetchType.INT;
+            var comp_fetch_type = FetchType.I;
             int first0;
             int first1;
             int i;
@@ -440,9 +440,9 @@ namespace BrideTo.Core
                 rNelm = l.Nelm;
                 switch (l.Type)
                 {
-                    case DT.LN: comp_fetch_type = FetchType.BOOLEAN; break;
-                    case DT.IN: comp_fetch_type = FetchType.INT; break;
-                    case DT.FL: comp_fetch_type = FetchType.FLOAT; break;
+                    case DT.Bool: comp_fetch_type = FetchType.N; break;
+                    case DT.Int: comp_fetch_type = FetchType.I; break;
+                    case DT.Double: comp_fetch_type = FetchType.F; break;
                 }
             }
             else
@@ -455,9 +455,9 @@ namespace BrideTo.Core
                 rNelm = r.Nelm;
                 switch (r.Type)
                 {
-                    case DT.LN: comp_fetch_type = FetchType.BOOLEAN; break;
-                    case DT.IN: comp_fetch_type = FetchType.INT; break;
-                    case DT.FL: comp_fetch_type = FetchType.FLOAT; break;
+                    case DT.Bool: comp_fetch_type = FetchType.N; break;
+                    case DT.Int: comp_fetch_type = FetchType.I; break;
+                    case DT.Double: comp_fetch_type = FetchType.F; break;
                 }
             }
             quadIO = apl.QuadIO;
@@ -501,7 +501,7 @@ namespace BrideTo.Core
         private static int nextindex(FetchCs rightfcs, FetchType type, int first0, int first1, double ct)
         {
             rightfcs.Fetch();
-            if(type == FetchType.FLOAT)
+            if(type == FetchType.F)
             {
                 // Floats count as 0 or 1 only within comparison tolerance; any other value is
                 // never a member.
@@ -526,7 +526,7 @@ namespace BrideTo.Core
             bool opEpsilon = op == '∊';
 
             // Create output array shaped like the argument being looked up
-            Aval A = Aval.MakeLike(opEpsilon ? l : r, opEpsilon ? DT.LN : DT.IN);
+            Aval A = Aval.MakeLike(opEpsilon ? l : r, opEpsilon ? DT.Bool : DT.Int);
             var B = A.BoolValues;
             var C = A.IntValues;
 
@@ -585,7 +585,7 @@ namespace BrideTo.Core
             Aval result;
             int quadIO = apl.QuadIO;
 
-            result = Aval.MakeLike(rightAval, DT.IN);
+            result = Aval.MakeLike(rightAval, DT.Int);
             if (result is null) return null;
             int k = quadIO+leftAval.Shape[0];
             j = 0;
@@ -596,7 +596,7 @@ namespace BrideTo.Core
 
         private static Aval enomatch(Aval leftAval)
         {
-            Aval result = Aval.MakeLike(leftAval, DT.LN);
+            Aval result = Aval.MakeLike(leftAval, DT.Bool);
             var bitbuff = result.BoolValues;
             // All bits are cleared explicitly, so every element is false.
             bitbuff.PackedBytes.AsSpan().Fill((byte)0);
@@ -656,14 +656,14 @@ namespace BrideTo.Core
             {
                 leftaval = l;
                 rightaval = r;
-                interim = MakeLike(l, DT.LN);
+                interim = MakeLike(l, DT.Bool);
                 bres = interim.BoolValues;
             }
             else
             {
                 leftaval = r;
                 rightaval = l;
-                interim = MakeLike(r, DT.IN);
+                interim = MakeLike(r, DT.Int);
                 ires = interim.IntValues;
 
             }
@@ -765,13 +765,13 @@ namespace BrideTo.Core
             // create result
             if (opEpsilon)
             {
-                ufa = Aval.MakeLike(l, DT.LN);
+                ufa = Aval.MakeLike(l, DT.Bool);
                 resbool = ufa.BoolValues;
                 resint = emptyInts;
             }
             else
             {
-                ufa = Aval.MakeLike(r, DT.IN);
+                ufa = Aval.MakeLike(r, DT.Int);
                 resbool = emptyBools;
                 resint = ufa.IntValues;
             }

@@ -21,7 +21,7 @@ public partial class Prim
             {
                 // Character matrices other than C2X are ravelled so their rows join into one line
                 // of text.
-                if (right.IsChar() && right.Type != DT.C2X)
+                if (right.IsChar() && right.Type != DT.String)
                 {
                     right = Ravel(apl, right);
                 }

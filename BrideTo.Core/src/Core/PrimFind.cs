@@ -16,7 +16,7 @@ public partial class Prim
 
         // The Boolean result always has right's shape, so an empty right returns an empty mask at
         // once.
-        var bools = MakeLike(right, DT.B1);
+        var bools = MakeLike(right, DT.Bool);
         if (nelm == 0)
         {
             return bools;
@@ -162,14 +162,14 @@ public partial class Prim
         AvalArray right_avals = null!;
         switch (comt)
         {
-            case DT.ZC3: left_zcvals = left.ZcValues; right_zcvals = right.ZcValues; break;
-            case DT.C1: left_cvals = left.CharValues; right_cvals = right.CharValues; break;
-            case DT.UC2: left_uvals = left.UcsValues; right_uvals = right.UcsValues; break;
-            case DT.C2X: left_svals = left.StringValues; right_svals = right.StringValues; break;
-            case DT.B1: left_bvals = left.BoolValues; right_bvals = right.BoolValues; break;
-            case DT.I4: left_ivals = left.IntValues; right_ivals = right.IntValues; break;
-            case DT.F8: left_fvals = left.DoubleValues; right_fvals = right.DoubleValues; break;
-            case DT.Nested: left_avals = left.AvalValues; right_avals = right.AvalValues; break;
+            case DT.Zc: left_zcvals = left.ZcValues; right_zcvals = right.ZcValues; break;
+            case DT.Char: left_cvals = left.CharValues; right_cvals = right.CharValues; break;
+            case DT.Ucs: left_uvals = left.UcsValues; right_uvals = right.UcsValues; break;
+            case DT.String: left_svals = left.StringValues; right_svals = right.StringValues; break;
+            case DT.Bool: left_bvals = left.BoolValues; right_bvals = right.BoolValues; break;
+            case DT.Int: left_ivals = left.IntValues; right_ivals = right.IntValues; break;
+            case DT.Double: left_fvals = left.DoubleValues; right_fvals = right.DoubleValues; break;
+            case DT.Aval: left_avals = left.AvalValues; right_avals = right.AvalValues; break;
             default:
                 Free(scr);
                 throw new NonceError();
@@ -193,36 +193,36 @@ public partial class Prim
                 tt = weights_ravel + OdoMw(scr, s_zcounters, s_result, s_weights, rrank);
                 switch (comt)
                 {
-                    case DT.ZC3:
+                    case DT.Zc:
                         if (left_zcvals[i] != right_zcvals[tt])
                             match = false;
                         break;
-                    case DT.C1:
+                    case DT.Char:
                         if (left_cvals[i] != right_cvals[tt])
                             match = false;
                         break;
-                    case DT.C2X:
+                    case DT.String:
                         if (left_svals[i] != right_svals[tt])
                             match = false;
                         break;
-                    case DT.UC2:
+                    case DT.Ucs:
                         if (left_uvals[i] != right_uvals[tt])
                             match = false;
                         break;
-                    case DT.B1:
+                    case DT.Bool:
                         if (left_bvals[i] != right_bvals[tt])
                             match = false;
                         break;
-                    case DT.I4:
+                    case DT.Int:
                         if (left_ivals[i] != right_ivals[tt])
                             match = false;
                         break;
-                    case DT.F8:
+                    case DT.Double:
                         // Floats compare within the comparison tolerance, not exactly.
                         if (Num.qctcomp(left_fvals[i], right_fvals[tt], apl.QuadCT) != 0)
                             match = false;
                         break;
-                    case DT.Nested:
+                    case DT.Aval:
                         Aval? elm1 = left_avals[i];
                         Aval? elm2 = right_avals[tt];
                         if (elm1 is null || elm2 is null)

@@ -26,7 +26,7 @@ public partial class Prim
 
         // Character matrices are split into rows and graded by string sort, with left as an
         // optional collation.
-        if (type == DT.C1)
+        if (type == DT.Char)
         {
             if (right.Rank > 2)
             {
@@ -35,13 +35,13 @@ public partial class Prim
 
             // A character vector becomes a one-column matrix, so each character is graded as its
             // own row.
-            if (right.Rank == 1) right = new Aval(DT.C1, right.Shape[0], 1)
+            if (right.Rank == 1) right = new Aval(DT.Char, right.Shape[0], 1)
             {
                 CharValues = right.CharValues
             };
 
             right = EnString(apl, Quad.SPLIT(apl, null, right));
-            var pair = new Aval(DT.Nested, 3);
+            var pair = new Aval(DT.Aval, 3);
             pair.UnPick(0, new Aval("SortIndex"));
             pair.UnPick(1, new Aval(vdir));
             pair.UnPick(2, left ?? (left = new Aval("")));
@@ -49,9 +49,9 @@ public partial class Prim
             // Quad.STRING gives a lone row's index as a scalar; a grade is a vector.
             return resultCStringArray.Rank == 0 ? new Aval(new[] { resultCStringArray.GetInt() }) : resultCStringArray;
         }
-        else if (type == DT.C2X)
+        else if (type == DT.String)
         {
-            var pair = new Aval(DT.Nested, 3);
+            var pair = new Aval(DT.Aval, 3);
             pair.UnPick(0, new Aval("SortIndex"));
             pair.UnPick(1, new Aval(vdir));
             pair.UnPick(2, left ?? (left = new Aval("")));
@@ -63,13 +63,13 @@ public partial class Prim
         if (left is not null)
         {
             var lefttype = left.Type;
-            if (lefttype == DT.C1 || lefttype == DT.C2X)
+            if (lefttype == DT.Char || lefttype == DT.String)
             {
                 throw new NonceError();
             }
 
             // A left argument is only accepted as a ZC3 collation table against ZC3 data.
-            if (lefttype != DT.ZC3 || type != DT.ZC3)
+            if (lefttype != DT.Zc || type != DT.Zc)
             {
                 throw new DomainError();
             }
@@ -88,21 +88,21 @@ public partial class Prim
             gg.Cgrade = 0;
             switch (right.Type)
             {
-                case DT.Nested: throw new DomainError();
-                case DT.ZC3:
+                case DT.Aval: throw new DomainError();
+                case DT.Zc:
                     // With no left argument, ZC3 data is graded through a default collation
                     // constant.
-                    left = Const(MC.IBEAM);   // use collation to sort
+                    left = Const(MC.MCQAV);   // use collation to sort
                     gg.Cgrade = 1;
                     if (BuildRM(left,
                     gg
                     ) == 0) return null;
                     break;
-                case DT.I4: break;
-                case DT.F8: break;         // built-in
-                case DT.B1:                    // for speed
+                case DT.Int: break;
+                case DT.Double: break;         // built-in
+                case DT.Bool:                    // for speed
                     // Booleans are widened to integers so they can take the integer paths.
-                    right = Coercion.Coerce(apl, right, DT.I4, ConvFlag.ERR);
+                    right = Coercion.Coerce(apl, right, DT.Int, ConvFlag.ERR);
                     break;
                 default:
                     throw new NonceError();
@@ -130,14 +130,14 @@ public partial class Prim
 
         #region I4
         // Integer vectors use a cached native routine when one binds, otherwise the radix grade.
-        if (right.Type == DT.I4 && right.Rank == 1)
+        if (right.Type == DT.Int && right.Rank == 1)
         {
             if (right.Rank == 1)
             {
-                var monNativeMethod = NativeMethodLookup(DT.I4, op);
+                var monNativeMethod = NativeMethodLookup(DT.Int, op);
                 if (monNativeMethod is not null)
                 {
-                    Aval monResult = new Aval(DT.I4, gg.Count);
+                    Aval monResult = new Aval(DT.Int, gg.Count);
                     monNativeMethod.method(apl, right.IntValues, monResult.IntValues);
                     return monResult;
                 }
@@ -148,17 +148,17 @@ public partial class Prim
 
         switch (right.Type)
         {
-            case DT.I4:
+            case DT.Int:
                 gg.IntVals = right.IntValues;
                 if (op == ASC) gg.CompFn = gg.IvComp;
                 else gg.CompFn = gg.IvCompn;
                 break;
-            case DT.F8:
+            case DT.Double:
                 gg.DoubleVals = right.DoubleValues;
                 if (op == ASC) gg.CompFn = gg.FvComp;
                 else gg.CompFn = gg.FvCompn;
                 break;
-            case DT.ZC3:
+            case DT.Zc:
                 gg.ZcVals = right.ZcValues;
                 if (op == ASC) gg.CompFn = gg.CvComp;
                 else gg.CompFn = gg.CvCompn;
@@ -166,7 +166,7 @@ public partial class Prim
             default: throw new NonceError();
         }
 
-        var z = new Aval(DT.I4, gg.Count);
+        var z = new Aval(DT.Int, gg.Count);
         gg.SubScripts = z.IntValues;
         int y = 0;
         int x = 0;

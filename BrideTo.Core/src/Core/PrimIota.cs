@@ -20,7 +20,7 @@ public partial class Prim
         // An empty argument yields the scalar empty-vector result as a single item.
         if (right.Nelm == 0)
         {
-            return new Aval(Const(MC.SINGLETON));
+            return new Aval(Const(MC.MC0RHO0));
         }
 
         int[] counts = right.AsInt();
@@ -29,7 +29,7 @@ public partial class Prim
         {
             int count = counts[0];
 
-            var result = new Aval(DT.I4, count);
+            var result = new Aval(DT.Int, count);
             // Small counts fill inline; larger ones use the miota delegate.
             if (count < 125)
             {
@@ -50,7 +50,7 @@ public partial class Prim
             if (nelm == 0)
             {
                 // An empty grid keeps a prototype of rank zeros.
-                resultNested.SetProto(new Aval(DT.I4, rank));
+                resultNested.SetProto(new Aval(DT.Int, rank));
                 return resultNested;
             }
             AvalArray avms = resultNested.AvalValues;

@@ -83,12 +83,12 @@ namespace BrideTo.Core
             // lRank holds the element count of the left argument, not its rank.
             int lRank = left.Nelm;
 
-            if (DT.BOOL == left.Type) {  // no need to change type
-            } else if (DT.INT == left.Type && !expand) {
+            if (DT.Bool == left.Type) {  // no need to change type
+            } else if (DT.Int == left.Type && !expand) {
             } else {
                 // Expand needs 0/1 values and replicate needs integers. FUZZERR makes a value that
                 // cannot be converted within fuzz an error, so it is never truncated.
-                rest = (expand ? DT.BOOL : DT.INT);
+                rest = (expand ? DT.Bool : DT.Int);
                 left = Coercion.Coerce(apl, left, rest, ConvFlag.FUZZERR);
             }
             int rRank = right.Rank;
@@ -165,7 +165,7 @@ namespace BrideTo.Core
             sumPositive = 0;
             countNegative = 0;
             sumNegative = 0;
-            if (DT.BOOL == rest)  /* left.type */
+            if (DT.Bool == rest)  /* left.type */
             {
                 sumPositive = SumBits(left.BoolValues);
                 // An all-ones mask that matches the axis length copies nothing, so right is
@@ -262,7 +262,7 @@ namespace BrideTo.Core
 
             copy1.count = prod2;
 
-            if (DT.BOOL == rest)  /* left.type */
+            if (DT.Bool == rest)  /* left.type */
             {
                 BoolCs bs1 = new BoolCs(left.BoolValues);
 
@@ -362,7 +362,7 @@ namespace BrideTo.Core
             } else {  // left is INT
                 int[] rset = left.IntValues;
 
-                Debug.Assert(rest == DT.INT);
+                Debug.Assert(rest == DT.Int);
                 while (0 < prod1--) {
                     int ix = 0;  // left linear
                     int rx = copy1.x;  // right linear
@@ -400,7 +400,7 @@ namespace BrideTo.Core
             }
 
             // Update demote status:
-            if (rType == DT.AVAL) {
+            if (rType == DT.Aval) {
                 // A nested result may hold only simple items, and IpDemote can then change it to a
                 // simpler storage type.
                 z.IpDemote();
@@ -437,7 +437,7 @@ namespace BrideTo.Core
 
             // An empty nested result still needs a prototype, taken from r, so that fill and later
             // operations see the right item type.
-            if (zNelm == 0 && rType == DT.AVAL && z.SetProto(r.GetProto())) {
+            if (zNelm == 0 && rType == DT.Aval && z.SetProto(r.GetProto())) {
                 z.IpDemote();
             }
 

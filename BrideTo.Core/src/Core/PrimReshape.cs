@@ -66,7 +66,7 @@ namespace BrideTo.Core
             Aval z = new Aval(type, newShape);
 
             switch (type) {
-                case DT.ZC: {
+                case DT.Zc: {
                         byte[] rset, zset;
                         rset = right.ZcValues;
                         zset = z.ZcValues;
@@ -82,7 +82,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.CHAR: {
+                case DT.Char: {
                         char[] rset, zset;
                         rset = right.CharValues;
                         zset = z.CharValues;
@@ -95,7 +95,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.UCS: {
+                case DT.Ucs: {
                         uint[] rset, zset;
                         rset = right.UcsValues;
                         zset = z.UcsValues;
@@ -108,7 +108,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.STRING: {
+                case DT.String: {
                         string[] rset, zset;
                         rset = right.StringValues;
                         zset = z.StringValues;
@@ -121,7 +121,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.BOOL:
+                case DT.Bool:
                     {
                         // rNelm is read again from right because, when the result is smaller, the
                         // shared code above cut it down to newNelm. BoolCs.Reshape is told the
@@ -141,7 +141,7 @@ namespace BrideTo.Core
                         break;
                     }
 
-                case DT.INT: {
+                case DT.Int: {
                         int[] rset, zset;
                         rset = right.IntValues;
                         zset = z.IntValues;
@@ -154,7 +154,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.DOUBLE: {
+                case DT.Double: {
                         double[] rset, zset;
                         rset = right.DoubleValues;
                         zset = z.DoubleValues;
@@ -167,7 +167,7 @@ namespace BrideTo.Core
                         }
                     }
                     break;
-                case DT.AVAL: {
+                case DT.Aval: {
                         AvalArray rset, zset;
                         rset = right.AvalValues;
                         zset = z.AvalValues;

@@ -89,7 +89,7 @@ namespace BrideTo.Core
         }
       }
 
-      if (z.Type == DT.AVAL) {
+      if (z.Type == DT.Aval) {
         z.IpDemote();
       }
 
@@ -111,7 +111,7 @@ namespace BrideTo.Core
       int j;
 
       switch (z.Type) {
-        case DT.ZC: {
+        case DT.Zc: {
             byte[] rset, zset;
             rset = r.ZcValues;
             zset = z.ZcValues;
@@ -130,7 +130,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.CHAR:
+        case DT.Char:
           {
             char[] rset, zset;
             rset = r.CharValues;
@@ -146,7 +146,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.UCS: {
+        case DT.Ucs: {
             uint[] rset, zset;
             rset = r.UcsValues;
             zset = z.UcsValues;
@@ -161,7 +161,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.STRING: {
+        case DT.String: {
             string[] rset, zset;
             rset = r.StringValues;
             zset = z.StringValues;
@@ -176,7 +176,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.BOOL:
+        case DT.Bool:
             // Bits are reversed inside packed bytes. Each row is reversed on its own, with
             // k/coordlen rows in total.
             ReverseBits(
@@ -185,7 +185,7 @@ namespace BrideTo.Core
                 coordlen, 
                 coordlen > 0 ? k / coordlen : 0);
             break;
-        case DT.INT: {
+        case DT.Int: {
             int[] rset, zset;
             rset = r.IntValues;
             zset = z.IntValues;
@@ -200,7 +200,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.DOUBLE: {
+        case DT.Double: {
             double[] rset, zset;
             rset = r.DoubleValues;
             zset = z.DoubleValues;
@@ -215,7 +215,7 @@ namespace BrideTo.Core
             }
           }
           break;
-        case DT.AVAL: {
+        case DT.Aval: {
             AvalArray rset, zset;
             rset = r.AvalValues;
             zset = z.AvalValues;

@@ -128,11 +128,11 @@ namespace BrideTo.Core
             // so we can increment along later axes.
             if(lnelm > 1)
             {
-                wFcs.Init(larg, FetchType.InvertCellFrame, 0, pqs, 1 - lnelm, 0);
+                wFcs.Init(larg, FetchType.I, 0, pqs, 1 - lnelm, 0);
             }
             else
             {
-                wFcs.Init(larg, FetchType.InvertCellFrame, 0, 0, 0, 0);
+                wFcs.Init(larg, FetchType.I, 0, 0, 0, 0);
             }
 
             int q2 = lnelm / pqs;

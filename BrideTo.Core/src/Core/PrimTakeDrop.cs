@@ -156,7 +156,7 @@ namespace BrideTo.Core
             // argument before the result is demoted.
             if(tkn == 0) // is the result empty?
             {
-                if(typ == DT.LEFTARROW)
+                if(typ == DT.Aval)
                 {
                     if(rslt.SetProto(rarg.GetProto()))
                     {
@@ -166,7 +166,7 @@ namespace BrideTo.Core
                 return rslt;
             }
             TakeCopy(cs, cspn, rarg, rslt, fillCell);
-            if(typ == DT.LEFTARROW)
+            if(typ == DT.Aval)
             {
                 rslt = Aval.Demote(rslt);
             }

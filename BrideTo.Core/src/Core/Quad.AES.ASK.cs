@@ -153,7 +153,7 @@ namespace BrideTo.Core
         internal static Aval A(Apl apl)
         {
             // Return the APL char set for the current ⎕AV & ⎕AVU
-            return Aval.Const(MC.MC_AVU);
+            return Aval.Const(MC.MC_QA);
         }
 
         /// <summary>
@@ -181,12 +181,12 @@ namespace BrideTo.Core
                 case 1:
                     switch (avRight.Type)
                     {
-                        case DT.BYTE1:
-                        case DT.CHAR:
+                        case DT.Zc:
+                        case DT.Char:
                             actionWord = avRight.GetString();
                             break;
-                        case DT.ZT:
-                        case DT.APLNESTEDBOX:
+                        case DT.String:
+                        case DT.Aval:
                             actionWord = avRight.Pick(0).GetString();
                             break;
                         default:
@@ -226,7 +226,7 @@ namespace BrideTo.Core
                         rijndael.GenerateKey();
                         rijndael.GenerateIV();
 
-                        result = new(DT.APLNESTEDBOX, 2);
+                        result = new(DT.Aval, 2);
                         result.UnPick(0, new Aval(rijndael.Key));
                         result.UnPick(1, new Aval(rijndael.IV));
                     }
@@ -236,7 +236,7 @@ namespace BrideTo.Core
                     {
                         if (avRight.Rank != 1) throw new RankError("⎕AES: right argument");
                         if (avRight.Shape[0] != 3) throw new LengthError("⎕AES: right argument");
-                        if (avRight.Pick(1).Type != DT.APLNESTEDBOX) throw new DomainError("⎕AES: (key iv)");
+                        if (avRight.Pick(1).Type != DT.Aval) throw new DomainError("⎕AES: (key iv)");
                         if (avRight.Pick(1).Rank != 1) throw new RankError("⎕AES: (key iv)");
                         if (avRight.Pick(1).Shape[0] != 2) throw new LengthError("⎕AES: (key iv)");
 
@@ -282,7 +282,7 @@ namespace BrideTo.Core
                     {
                         if (avRight.Rank != 1) throw new RankError("⎕AES: right argument");
                         if (avRight.Shape[0] != 3) throw new LengthError("⎕AES: right argument");
-                        if (avRight.Pick(1).Type != DT.APLNESTEDBOX) throw new DomainError("⎕AES: (key iv)");
+                        if (avRight.Pick(1).Type != DT.Aval) throw new DomainError("⎕AES: (key iv)");
                         if (avRight.Pick(1).Rank != 1) throw new RankError("⎕AES: (key iv)");
                         if (avRight.Pick(1).Shape[0] != 2) throw new LengthError("⎕AES: (key iv)");
 
@@ -296,7 +296,7 @@ namespace BrideTo.Core
 
                         // Only a byte-typed third item is accepted, so a plain numeric vector
                         // holding the same values is rejected.
-                        if (avRight.Pick(2).Type != DT.BYTE1) throw new DomainError("⎕AES: srcBytes");
+                        if (avRight.Pick(2).Type != DT.Zc) throw new DomainError("⎕AES: srcBytes");
                         bytes = avRight.Pick(2).ZcValues;
                         if (bytes is null || bytes.Length == 0) throw new LengthError("⎕AES: right argument: srcBytes");
                         var encrypted = bytes;
@@ -353,7 +353,7 @@ namespace BrideTo.Core
         [DevStatus(Q.AL, "CodeBy: Sam", "Done", "CheckBy: Lee", "TestBy: Kim", priority: 9)]
         internal static Aval AL(Apl apl)
         {
-            return Aval.Const(MC.MC_AVALPHA);
+            return Aval.Const(MC.MC_QAL);
         }
 
         /// <summary>
@@ -368,7 +368,7 @@ namespace BrideTo.Core
 
             // Nested or non-vector values are flattened to one character vector, so ⎕ALX always
             // stores a simple string.
-            if (av.Rank != 1 || av.Type == DT.ZT)
+            if (av.Rank != 1 || av.Type == DT.String)
             {
                 // Make string
                 string s = av.GetString();
@@ -426,12 +426,12 @@ namespace BrideTo.Core
             string defaultResponse = "";
             switch (left.Type)
             {
-                case DT.BYTE1:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     responseSample = left.GetString();
                     break;
 
-                case DT.ZT:
+                case DT.String:
                     switch (left.Rank)
                     {
                         case 0: responseSample = left.GetString(); break;
@@ -442,7 +442,7 @@ namespace BrideTo.Core
                     }
                     break;
 
-                case DT.APLNESTEDBOX:
+                case DT.Aval:
                     switch (left.Rank)
                     {
                         case 0: responseSample = left.GetString(); break;
@@ -474,7 +474,7 @@ namespace BrideTo.Core
             string expr = right.GetString();
             // The result always has two items. Item 0 ends up holding the final text, and during
             // the loop it holds the retry flag.
-            Aval res = new(DT.APLNESTEDBOX, 2);   // this function always returns a two element nested vector to report success/failure
+            Aval res = new(DT.Aval, 2);   // this function always returns a two element nested vector to report success/failure
             do
             {
                 // A Quad Input source is kept as is; every other source is marked as ⎕ASKEX for

@@ -181,10 +181,10 @@ namespace BrideTo.Core
     {
       switch (right.Type)
       {
-        case DT.Zc: case DT.Num: case DT.Char: case DT.String:
+        case DT.Zc: case DT.Ucs: case DT.Char: case DT.String:
           return right;
 
-        case DT.Nested:       // Nothing to do - no copy is okay
+        case DT.Aval:       // Nothing to do - no copy is okay
           AvalArray nested = right.AvalValues;
           Aval[] inVals = nested.UnsafeValues;
           int nDims = right.Nelm;
@@ -196,7 +196,7 @@ namespace BrideTo.Core
             var demoted = DEMOTE(apl, null, val);
             if (val != demoted)
             {  // THEN we need to build the output here...
-              Aval o1 = right.MakeLike(DT.Nested);
+              Aval o1 = right.MakeLike(DT.Aval);
               AvalArray outVals = o1.AvalValues;
               for (var k = 0; k < i; k++)
                 outVals[k] = inVals[k];

@@ -61,18 +61,18 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
       DT ta = right.Type;
       switch (ta)
       {
-        case DT.ZCHAR:
-        case DT.CHAR:
-        case DT.UCHAR:
-        case DT.STRING:
-        case DT.BOOL:
-        case DT.INT:
-        case DT.FLT:
+        case DT.Zc:
+        case DT.Char:
+        case DT.Ucs:
+        case DT.String:
+        case DT.Bool:
+        case DT.Int:
+        case DT.Double:
           // A simple vector is already its own enlist and is returned unchanged.
           if (right.Rank == 1) return right;
           break;
 
-        case DT.AVAL:
+        case DT.Aval:
           // A one-item nested array that holds a simple vector returns that vector directly.
           if (right.HasNested && right.Nelm == 1)
           {
@@ -82,13 +82,13 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
               var it = item.Type;
               switch (it)
               {
-                case DT.ZCHAR:
-                case DT.CHAR:
-                case DT.UCHAR:
-                case DT.STRING:
-                case DT.BOOL:
-                case DT.INT:
-                case DT.FLT:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
+                case DT.String:
+                case DT.Bool:
+                case DT.Int:
+                case DT.Double:
                   return item;
               }
             }
@@ -96,8 +96,8 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
           break;
       }
 
-      DT tZ = DT.UNK;
-      DT tPro = DT.UNK;
+      DT tZ = DT.None;
+      DT tPro = DT.None;
       int nZ = 0; // max result nelm 
       // Above zero while walking the prototype of an empty nested array. There only the prototype
       // type is taken, and nothing counts toward the result length.
@@ -124,7 +124,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
     {
       switch (pm.Type)
       {
-        case DT.AVAL:
+        case DT.Aval:
           if (pm.HasHet)
           {
             for (int i = 0; i < pm.Nelm; i++)
@@ -137,7 +137,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
               else
               {
                 var it = item.Type;
-                if (tP == DT.UNK) tP = it;
+                if (tP == DT.None) tP = it;
                 if (iInProto == 0)
                 {
                   nZ = nZ + 1;
@@ -158,7 +158,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
                 ProcessAval(pm.Pick(i), ref nZ, ref tZ, ref tP, ref iInProto);
               }
             }
-            else if (tP == DT.UNK)
+            else if (tP == DT.None)
             {
               // An empty nested array has no items to count, so its prototype is visited only to
               // learn tP. The depth counter keeps those elements out of nZ.
@@ -169,7 +169,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
           }
           break;
         default:
-          if (tP == DT.UNK) tP = pm.Type;
+          if (tP == DT.None) tP = pm.Type;
           if (iInProto == 0 && 0 < pm.Nelm)
           {
             nZ = nZ + pm.Nelm;
@@ -186,7 +186,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
     {
       switch (pm.Type)
       {
-        case DT.AVAL:
+        case DT.Aval:
           if (pm.HasHet)
           {
             for (int i = 0; i < pm.Nelm; i++)
@@ -237,13 +237,13 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
     internal static DT WidestType(DT tX, DT tY)
     {
       // UNK acts as the identity, so the first real type seeds the join.
-      if (tX == DT.UNK) return tY;
-      else if (tY == DT.UNK) return tX;
+      if (tX == DT.None) return tY;
+      else if (tY == DT.None) return tX;
       else
       {
         DT ta = tX;
         DT tb = tY;
-        if (ta > DT.AVAL || tb > DT.AVAL)
+        if (ta > DT.Aval || tb > DT.Aval)
         {
           throw new NonceError("");
         }
@@ -259,7 +259,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
 
       var aNames = apl.ParseNames(avRight, ParseNameFlags.Throw);
       // With no names given, the MC_DOMAIN constant is returned.
-      if (aNames.Count == 0) return Aval.Const(MC.MC_DOMAIN);
+      if (aNames.Count == 0) return Aval.Const(MC.MC00RHOC);
 
       List<string> nots = null;
 
@@ -274,7 +274,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
 
       // When every name was erased, the MC_VALENCE constant is returned. Otherwise a matrix of the
       // names that could not be erased is returned.
-      if (nots == null) return Aval.Const(MC.MC_VALENCE);
+      if (nots == null) return Aval.Const(MC.MC00RHOC);
       return Aval.MakeCharMat(nots.ToArray());
     }
 
@@ -336,13 +336,13 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
 
           switch (arg.Type)
           {
-            case DT.ZCHAR:
-            case DT.CHAR:
-            case DT.UCHAR:
+            case DT.Zc:
+            case DT.Char:
+            case DT.Ucs:
               lpszErrorMsg = arg.GetString();
               break;
 
-            case DT.STRING:
+            case DT.String:
               // A string-typed argument must hold exactly one string. An empty string signals
               // nothing.
               if (n != 1) throw new LengthError("");
@@ -420,7 +420,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
                 else
                 {
                   Debug.Assert(si.Flags.HasFlag(SiFlags.SFEXTRN));
-                  apl.Abend = E.ERR_NONE;
+                  apl.Abend = E.NOERROR;
                   apl.AxResume(ResumeReason.AXR_ERROR, iEC, arg, null);
                   apl.ExRunning = false;
                   throw new StackManipulationException();
@@ -450,7 +450,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
               {
                 if (apl.BranchTo(EsAllow.denyPushES, false, 0, arg))
                 {
-                  apl.Abend = E.ERR_NONE; // overrule pending abend and redirect to Finally block
+                  apl.Abend = E.NOERROR; // overrule pending abend and redirect to Finally block
                   apl.ExRunning = true;
                   throw new StackManipulationException();
                 }
@@ -506,13 +506,13 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
       ta = right.Type;
       n = right.Rank;
       // Character text must be a scalar or a vector, and a STRING value must be a scalar.
-      if (((ta == DT.ZCHAR || ta == DT.CHAR) && n > 1) || (ta == DT.STRING && n > 0)) throw new RankError("");
-      if (ta is not (DT.ZCHAR or DT.CHAR or DT.STRING)) throw new DomainError("");
+      if (((ta == DT.Zc || ta == DT.Char) && n > 1) || (ta == DT.String && n > 0)) throw new RankError("");
+      if (ta is not (DT.Zc or DT.Char or DT.String)) throw new DomainError("");
 
       switch (ta)
       {
-        case DT.CHAR:
-        case DT.ZCHAR:
+        case DT.Char:
+        case DT.Zc:
           return Seval(apl, right);
 
         default:
@@ -542,7 +542,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
       var nZ = protoBearer.Nelm;
       // An empty nested or mixed prototype still gets one slot, so that one item is parsed to act
       // as its prototype.
-      if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
+      if (nZ == 0 && tZ == DT.Aval) nZ = 1;
       var stack = new Stack<SavedState>();
 
       while (true)
@@ -560,10 +560,10 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             int neg = 0;
             if (ScanNum(apl, agetChars, ref src, ref r, ref neg, false, false) == 0) throw new SyntaxError("");
             // Emergency conversion to float if integer would overflow
-            if (tZ == DT.INT && (r < -2147483648.0 || r > 2147483647.0))
+            if (tZ == DT.Int && (r < -2147483648.0 || r > 2147483647.0))
             {
-              var floatProto = protoBearer.MakeLike(DT.FLT);
-              tZ = DT.FLT;
+              var floatProto = protoBearer.MakeLike(DT.Double);
+              tZ = DT.Double;
               global::System.Array.Copy(protoBearer.IntValues, floatProto.DoubleValues, dst);
               protoBearer = floatProto;
             }
@@ -572,16 +572,16 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             {
               switch (tZ)
               {
-                case DT.BOOL:
+                case DT.Bool:
                   protoBearer.BoolValues[dst] = r != 0.0;
                   break;
-                case DT.INT:
+                case DT.Int:
                   protoBearer.IntValues[dst] = (int)r;
                   break;
-                case DT.FLT:
+                case DT.Double:
                   protoBearer.DoubleValues[dst] = r;
                   break;
-                case DT.AVAL:
+                case DT.Aval:
                   // Non-negative numbers are stored as integers, and 0 and 1 reuse the shared
                   // boolean scalars. Others are stored as floats.
                   if (neg >= 0)
@@ -613,14 +613,14 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             if (!CountString(agetChars, ref src, arglen, ref nString, ref noZcs)) throw new SyntaxError("");
             switch (tZ)
             {
-              case DT.ZCHAR:
+              case DT.Zc:
                 // The string holds characters that do not fit the narrow form, so the result is
                 // widened to CHAR and the same string is handled by the CHAR branch.
                 if (!noZcs)
                 {
-                  protoBearer = Aval.MakeLike(protoBearer, DT.CHAR);
-                  tZ = DT.CHAR;
-                  goto case DT.CHAR;
+                  protoBearer = Aval.MakeLike(protoBearer, DT.Char);
+                  tZ = DT.Char;
+                  goto case DT.Char;
                 }
                 // Copies no more than the room left in the result.
                 if (nString > nZ - dst) nString = nZ - dst;
@@ -635,13 +635,13 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
                 dst += nString;
                 break;
 
-              case DT.CHAR:
+              case DT.Char:
                 if (nString > nZ - dst) nString = nZ - dst;
                 CopyString(agetChars.CharData, prv, protoBearer.CharValues, dst, nString);
                 dst += nString;
                 break;
 
-              case DT.AVAL:
+              case DT.Aval:
                 if (dst < nZ)
                 {
                   if (nString == 1)
@@ -714,7 +714,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
               dst = 0;
               tZ = protoBearer.Type;
               nZ = protoBearer.Nelm;
-              if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
+              if (nZ == 0 && tZ == DT.Aval) nZ = 1;
             }
             else
             {
@@ -735,7 +735,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             if (!CountEnString(agetChars, ref src, arglen, ref nString)) throw new SyntaxError("");
             switch (tZ)
             {
-              case DT.AVAL:
+              case DT.Aval:
                 if (dst < nZ)
                 {
                   var result = "";
@@ -749,7 +749,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
                 }
                 break;
 
-              case DT.STRING:
+              case DT.String:
                 var result2 = "";
                 int errorCode2 = 0;
                 string? errorReport2 = null;
@@ -779,7 +779,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
         }
 
         // An empty nested result has its single parsed item taken as its prototype.
-        if (protoBearer.Nelm == 0 && tZ == DT.AVAL)
+        if (protoBearer.Nelm == 0 && tZ == DT.Aval)
         {
           var pro = protoBearer.Pick(0);
           if (protoBearer.SetProto(pro))
@@ -804,11 +804,11 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
           cix = sState.End;
           tZ = protoBearer.Type;
           nZ = protoBearer.Nelm;
-          if (nZ == 0 && tZ == DT.AVAL) nZ = 1;
+          if (nZ == 0 && tZ == DT.Aval) nZ = 1;
           stack.Pop();
           switch (tZ)
           {
-            case DT.AVAL:
+            case DT.Aval:
               protoBearer.AvalValues[dst++] = sItem;
               break;
 

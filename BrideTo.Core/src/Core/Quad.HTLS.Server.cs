@@ -738,7 +738,7 @@ internal partial class Quad
         catch (Exception x)
         {
             var message = x.Message;
-            if (apl.Abend != E.None && !string.IsNullOrEmpty(apl.AbendMessage))
+            if (apl.Abend != E.NOERROR && !string.IsNullOrEmpty(apl.AbendMessage))
                 message = $"{apl.Abend}: {apl.AbendMessage}";
             HTLS_Log("⎕HTLS: Unexpected exception attempting client-requested action");
             return new HtlOutputData

@@ -140,14 +140,14 @@ namespace BrideTo.Core
         {
             switch (av.Type)
             {
-                case DT.CHAR:
-                case DT.BOOL:
-                case DT.INT:
-                case DT.FLOAT:
-                case DT.CPX:
-                case DT.STRING:
-                case DT.NOSH:
-                case DT.REF:
+                case DT.Char:
+                case DT.Bool:
+                case DT.Int:
+                case DT.Double:
+                case DT.Ucs:
+                case DT.String:
+                case DT.Aval:
+                case DT.Zc:
                     apl.QuadXSO = av.Clone();
                     return;
             }
@@ -173,12 +173,12 @@ namespace BrideTo.Core
                     switch (avRight.Type)
                     {
                         case DT.Zc:
-                        case DT.CHAR:
+                        case DT.Char:
                             action = avRight.GetString();
                             break;
 
-                        case DT.STRING:
-                        case DT.NOSH:
+                        case DT.String:
+                        case DT.Aval:
                             // For a string or nested vector only item 0 names the action. Each
                             // case then reads its own operands from item 1 onward.
                             action = avRight.Pick(0).GetString();
@@ -209,7 +209,7 @@ namespace BrideTo.Core
                         string destinationArchiveFileName = avLeft.GetString();
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         // Four items are required. A fifth item is optional and defaults the
                         // overwrite flag to 0.
                         if (avRight.Shape[0] < 4) throw new LengthError();
@@ -266,7 +266,7 @@ namespace BrideTo.Core
                         //          [2] : string[]   : destFileName
                         //          [3] : boolean    : default=0  Add 1 to overWrite
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         // Exactly four items are required: the action, the entry path, the
                         // destination file and the overwrite flag.
                         if (avRight.Shape[0] != 4) throw new LengthError();
@@ -309,7 +309,7 @@ namespace BrideTo.Core
                         if (!File.Exists(archivefileName)) throw new DomainError($"{archivefileName} does not exist");
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         if (avRight.Shape[0] != 4) throw new LengthError();
 
                         // Items 1 and 2 must each be a non-empty string vector. The two are paired
@@ -358,7 +358,7 @@ namespace BrideTo.Core
                         //          [1] : string     : destinationDirectoryName
                         //          [2] : boolean       : Add 1 if OverWrite
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         if (avRight.Shape[0] != 3) throw new LengthError();
 
                         string destinationDirectoryName = avRight.Pick(1).GetString();
@@ -390,7 +390,7 @@ namespace BrideTo.Core
                         // RightArg [0] : string     : "FileProperties"
                         //          [1] : string     : Path to file in Zip file archive
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         // Exactly two items are required: the action and the path of the entry
                         // inside the archive.
                         if (avRight.Shape[0] != 2) throw new LengthError();
@@ -400,7 +400,7 @@ namespace BrideTo.Core
                         try
                         {
                             // compressedSize (double) , crc32, externalAttributes, FullName (charvector), LastWriteTime (int 0,0,0,0,0,0,0), length (double), Name (charvector)
-                            Aval properties = new Aval(DT.NOSH, 7);
+                            Aval properties = new Aval(DT.Aval, 7);
 
                             // The archive is opened read-only because this case only reads entry
                             // metadata.
@@ -502,7 +502,7 @@ namespace BrideTo.Core
                         string archiveFileName = avLeft.GetString();
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         if (avRight.Shape[0] != 4) throw new LengthError();
 
                         string zippedFilePath = avRight.Pick(1).GetString();
@@ -543,7 +543,7 @@ namespace BrideTo.Core
                         string archiveFileName = avLeft.GetString();
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         if (avRight.Shape[0] != 4) throw new LengthError();
 
                         string[] sZippedFilePath = GetStringVector(avRight.Pick(1));
@@ -618,7 +618,7 @@ namespace BrideTo.Core
                         if (!File.Exists(archiveFileName)) throw new DomainError($"{archiveFileName} does not exist");
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         // Exactly two items are required: the action and the path of the entry to
                         // remove.
                         if (avRight.Shape[0] != 2) throw new LengthError();
@@ -649,7 +649,7 @@ namespace BrideTo.Core
                         if (!File.Exists(archiveFileName)) throw new DomainError($"{archiveFileName} does not exist");
 
                         if (avRight.Rank != 1) throw new RankError();
-                        if (avRight.Type != DT.NOSH) throw new DomainError();
+                        if (avRight.Type != DT.Aval) throw new DomainError();
                         if (avRight.Shape[0] != 2) throw new LengthError();
 
                         // The path list must be a non-empty string vector. Paths are removed in
@@ -689,7 +689,7 @@ namespace BrideTo.Core
         /// </summary>
         private static string[] GetStringVector(Aval aval)
         {
-            if (aval.Type != DT.STRING) throw new DomainError();
+            if (aval.Type != DT.String) throw new DomainError();
             if (aval.Rank != 1) throw new RankError();
             if (aval.Shape[0] == 0) throw new LengthError();
 

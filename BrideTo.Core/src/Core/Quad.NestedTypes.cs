@@ -40,15 +40,15 @@ namespace BrideTo.Core {
                 {
                     switch (type)
                     {
-                        case DT.Zchars:
+                        case DT.Zc:
                             // Only end - start chars are copied, but indexWrite moves a full
                             // nCols, so a short row keeps whatever the matrix already holds past
                             // its end; e.g. nCols 10 and a 4-char row leave 6 cells untouched.
                             Array.Copy(charsArg.ZcsData, start, avRes.ZcValues, indexWrite, end - start);
                             indexWrite += nCols;
                             break;
-                        case DT.Chars:
-                        case DT.Chars4:
+                        case DT.Char:
+                        case DT.Ucs:
                             Array.Copy(charsArg.CharData, start, avRes.CharValues, indexWrite, end - start);
                             indexWrite += nCols;
                             break;
@@ -62,12 +62,12 @@ namespace BrideTo.Core {
                     {
                         switch (type)
                         {
-                            case DT.Zchars:
+                            case DT.Zc:
                                 Array.Copy(linebreakChars.ZcsData, 0, zcRes, indexWrite, linebreakLen);
                                 indexWrite += linebreakLen;
                                 break;
-                            case DT.Chars:
-                            case DT.Chars4:
+                            case DT.Char:
+                            case DT.Ucs:
                                 Array.Copy(linebreakChars.CharData, 0, charRes, indexWrite, linebreakLen);
                                 indexWrite += linebreakLen;
                                 break;
@@ -81,12 +81,12 @@ namespace BrideTo.Core {
 
                     switch (type)
                     {
-                        case DT.Zchars:
+                        case DT.Zc:
                             Array.Copy(charsArg.ZcsData, start, zcRes, indexWrite, end - start);
                             indexWrite += end - start;
                             break;
-                        case DT.Chars:
-                        case DT.Chars4:
+                        case DT.Char:
+                        case DT.Ucs:
                             Array.Copy(charsArg.CharData, start, charRes, indexWrite, end - start);
                             indexWrite += end - start;
                             break;
@@ -96,14 +96,14 @@ namespace BrideTo.Core {
                 {
                     switch (type)
                     {
-                        case DT.Zchars:
+                        case DT.Zc:
                             // Each nested element must already have room for end - start chars;
                             // indexWrite counts elements here, not chars.
                             Aval avRow = avRes.AvalValues[indexWrite++];
                             Array.Copy(charsArg.ZcsData, start, avRow.ZcValues, 0, end - start);
                             break;
-                        case DT.Chars:
-                        case DT.Chars4:
+                        case DT.Char:
+                        case DT.Ucs:
                             Aval aRow = avRes.AvalValues[indexWrite++];
                             Array.Copy(charsArg.CharData, start, aRow.CharValues, 0, end - start);
                             break;
@@ -136,12 +136,12 @@ namespace BrideTo.Core {
                     {
                         switch (type)
                         {
-                            case DT.Zchars:
+                            case DT.Zc:
                                 Array.Copy(linebreakChars.ZcsData, 0, zcRes, indexWrite, linebreakLen);
                                 indexWrite += linebreakLen;
                                 break;
-                            case DT.Chars:
-                            case DT.Chars4:
+                            case DT.Char:
+                            case DT.Ucs:
                                 Array.Copy(linebreakChars.CharData, 0, charRes, indexWrite, linebreakLen);
                                 indexWrite += linebreakLen;
                                 break;
@@ -161,18 +161,18 @@ namespace BrideTo.Core {
                     Aval av = avs[start];
                     // Items that are neither simple scalars nor one of the char types stop the run
                     // here.
-                    if ((!av.IsSimple || !av.IsSimpleScalar) && av.Type is not (DT.Zchars or DT.Chars or DT.Chars4))
+                    if ((!av.IsSimple || !av.IsSimpleScalar) && av.Type is not (DT.Zc or DT.Char or DT.Ucs))
                         throw new SystemError("This should only be called for sequence of het chars");
 
                     if (mode == Mode.CharMatrix)
                     {
                         switch (type)
                         {
-                            case DT.Zchars:
+                            case DT.Zc:
                                 avRes.ZcValues[indexWrite++] = avs[start].GetZc();
                                 break;
-                            case DT.Chars:
-                            case DT.Chars4:
+                            case DT.Char:
+                            case DT.Ucs:
                                 avRes.CharValues[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
@@ -181,11 +181,11 @@ namespace BrideTo.Core {
                     {
                         switch (type)
                         {
-                            case DT.Zchars:
+                            case DT.Zc:
                                 zcRes[indexWrite++] = avs[start].GetZc();
                                 break;
-                            case DT.Chars:
-                            case DT.Chars4:
+                            case DT.Char:
+                            case DT.Ucs:
                                 charRes[indexWrite++] = avs[start].GetChar();
                                 break;
                         }
@@ -194,14 +194,14 @@ namespace BrideTo.Core {
                     {
                         switch (type)
                         {
-                            case DT.Zchars:
+                            case DT.Zc:
                                 // indexWrite stays fixed while this line fills; it moves on only
                                 // after the loop.
                                 Aval avZcRow = avRes.AvalValues[indexWrite];
                                 avZcRow.ZcValues[j++] = avs[start].GetZc();
                                 break;
-                            case DT.Chars:
-                            case DT.Chars4:
+                            case DT.Char:
+                            case DT.Ucs:
                                 Aval avCharRow = avRes.AvalValues[indexWrite];
                                 avCharRow.CharValues[j++] = avs[start].GetChar();
                                 break;
@@ -223,7 +223,7 @@ namespace BrideTo.Core {
                 if (mode == Mode.NestedCharVector)
                 {
                     // Each char type steps to the next nested element once per line here.
-                    if (type == DT.Zchars || type == DT.Chars || type == DT.Chars4) indexWrite++;
+                    if (type == DT.Zc || type == DT.Char || type == DT.Ucs) indexWrite++;
                 }
             }
 
@@ -317,7 +317,7 @@ namespace BrideTo.Core {
                 // The map holds 4 slots but only 0 to 2 are filled; DeSerializeFromXML reads back
                 // by the same positions, so the order client id, action, args must match on both
                 // sides.
-                Aval nh = new(DT.Map, 4);
+                Aval nh = new(DT.Aval, 4);
                 // A null client id is written as an empty string, so a round trip gives back an
                 // empty string, not null.
                 nh.AvalValues[0] = new Aval(HtlInputData.htlClientId ?? string.Empty);
@@ -375,7 +375,7 @@ namespace BrideTo.Core {
             {
                 // As with the input data, the map holds 4 slots with 0 to 2 filled: error flag,
                 // message, result, in that order.
-                Aval nh = new(DT.Map, 4);
+                Aval nh = new(DT.Aval, 4);
 
                 nh.AvalValues[0] = new Aval(HtlOutputData.htlHasError);
                 nh.AvalValues[1] = new Aval(HtlOutputData.htlErrMsg);
@@ -423,13 +423,13 @@ namespace BrideTo.Core {
                 // before reading index 2.
                 if (htlOutputData.htlResult is null)
                 {
-                    output = new Aval(DT.Map, 2);
+                    output = new Aval(DT.Aval, 2);
                     output.AvalValues[0] = new Aval(htlOutputData.htlHasError);
                     output.AvalValues[1] = Aval.MakeChars(htlOutputData.htlErrMsg!);
                 }
                 else
                 {
-                    output = new Aval(DT.Map, 3);
+                    output = new Aval(DT.Aval, 3);
                     output.AvalValues[0] = new Aval(htlOutputData.htlHasError);
                     output.AvalValues[1] = Aval.MakeChars(htlOutputData.htlErrMsg!);
                     output.AvalValues[2] = htlOutputData.htlResult;

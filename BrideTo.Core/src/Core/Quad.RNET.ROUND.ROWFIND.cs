@@ -236,7 +236,7 @@ namespace BrideTo.Core {
             aval = Prim.EnString(apl, aval);
 
             switch (aval.Type) { 
-                    case DT.STRING:
+                    case DT.String:
                         switch (aval.Rank) {
                             case 0:
                         
@@ -256,7 +256,7 @@ namespace BrideTo.Core {
                                 throw new DataException.DomainError($"⎕RNET: Values: String: Rank {aval.Rank} > 2");
                         }
                         break;
-                    case DT.INT:
+                    case DT.Int:
                         switch (aval.Rank) {
                             case 0:
                                 ret = engine.CreateInteger(aval.IntValues[0]);
@@ -272,7 +272,7 @@ namespace BrideTo.Core {
                                 throw new DataException.DomainError($"⎕RNET: Values: Integer: Rank {aval.Rank} > 2");
                         }
                         break;
-                    case DT.DBL:
+                    case DT.Double:
                         switch (aval.Rank) {
                             case 0:
                                 ret = engine.CreateNumeric(aval.DoubleValues[0]);
@@ -288,7 +288,7 @@ namespace BrideTo.Core {
                                 throw new DataException.DomainError($"⎕RNET: Values: Double: Rank {aval.Rank} > 2");
                         }
                         break;
-                    case DT.BIT:
+                    case DT.Bool:
                         switch (aval.Rank) {
                             case 0:
                                 ret = engine.CreateLogical(aval.AsBool()[0]);
@@ -304,7 +304,7 @@ namespace BrideTo.Core {
                                 throw new DataException.DomainError($"⎕RNET: Values: Double: Rank {aval.Rank} > 2");
                         }
                         break;
-                    case DT.NESTED:
+                    case DT.Aval:
                         switch (aval.Rank) {
                             case 0:
                                 // A nested scalar is unwrapped by converting its single enclosed
@@ -379,8 +379,8 @@ namespace BrideTo.Core {
                 }
             }
             switch (avRight.Type) {
-                case DT.DBL:
-                    var res = new Aval(DT.DBL, avRight.Shape);
+                case DT.Double:
+                    var res = new Aval(DT.Double, avRight.Shape);
                     for (int i = 0; i < avRight.DoubleValues.Length; i++) {
                         // Each element is rounded on its own, for example 2.345 with 2 digits
                         // gives 2.34 or 2.35 depending on the midpoint mode chosen.
@@ -417,7 +417,7 @@ namespace BrideTo.Core {
               ? throw new DataException.ValenceError("") // valence
               : !avLeft.IsSimple || !avRight.IsSimple
               ? throw new DataException.DomainError("")
-              : avLeft.Type is DT.ZCHAR && avRight.Type is DT.ZCHAR ? ROWFINDZC_Optimized(apl, avLeft, avRight) : avLeft.IsCharOrZc() && avRight.IsCharOrZc() ? ROWFINDCHAR_Optimized(apl, avLeft, avRight) : avLeft.Type is DT.STRING && avRight.Type is DT.STRING ? ROWFINDSTRING_Optimized(apl, avLeft, avRight) : avLeft.Type is DT.BIT && avRight.Type is DT.BIT ? ROWFINDBOOL(apl, avLeft, avRight) : (avLeft.Type is DT.INT || avLeft.Type is DT.BIT) && (avRight.Type is DT.INT || avRight.Type is DT.BIT) ? ROWFINDINT(apl, avLeft, avRight) : (avLeft.Type is DT.DBL || avLeft.Type is DT.INT || avLeft.Type is DT.BIT) && (avRight.Type is DT.DBL || avRight.Type is DT.INT || avRight.Type is DT.BIT) ? ROWFINDDOUBLE(apl, avLeft, avRight) : throw new DataException.DomainError("");
+              : avLeft.Type is DT.Zc && avRight.Type is DT.Zc ? ROWFINDZC_Optimized(apl, avLeft, avRight) : avLeft.IsCharOrZc() && avRight.IsCharOrZc() ? ROWFINDCHAR_Optimized(apl, avLeft, avRight) : avLeft.Type is DT.String && avRight.Type is DT.String ? ROWFINDSTRING_Optimized(apl, avLeft, avRight) : avLeft.Type is DT.Bool && avRight.Type is DT.Bool ? ROWFINDBOOL(apl, avLeft, avRight) : (avLeft.Type is DT.Int || avLeft.Type is DT.Bool) && (avRight.Type is DT.Int || avRight.Type is DT.Bool) ? ROWFINDINT(apl, avLeft, avRight) : (avLeft.Type is DT.Double || avLeft.Type is DT.Int || avLeft.Type is DT.Bool) && (avRight.Type is DT.Double || avRight.Type is DT.Int || avRight.Type is DT.Bool) ? ROWFINDDOUBLE(apl, avLeft, avRight) : throw new DataException.DomainError("");
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace BrideTo.Core {
             // the column count. ZCHAR bytes are mapped to chars before the string is built.
             var s = aval.Shape;
             var cols = s[1];
-            if (aval.Type == DT.ZCHAR) {
+            if (aval.Type == DT.Zc) {
                 var matV = aval.ZcValues;
                 var rowZV = new byte[cols];
                 Array.Copy(matV, rowN * cols, rowZV, 0, cols);
@@ -471,7 +471,7 @@ namespace BrideTo.Core {
         private static int[] GetIntMatRow(Aval aval, int rowN) {
             var intVec = new List<int>();
             for (int i = 0; i < aval.Shape[1]; i++) {
-                if (aval.Type == DT.INT)
+                if (aval.Type == DT.Int)
                     intVec.Add(aval.IntValues[i + rowN * aval.Shape[1]]);
                 else
                     intVec.Add(aval.Pick(i + rowN * aval.Shape[1]).GetBool() ? 1 : 0);
@@ -507,19 +507,19 @@ namespace BrideTo.Core {
             var doubleValues = new double[aval.Shape[0]];
             var res = new Aval(new double[aval.Shape[0]]);
             switch (aval.Type) {
-                case DT.BIT:
+                case DT.Bool:
                     for (int i = 0; i < doubleValues.Length; i++) {
                         doubleValues[i] = aval.Pick(i).GetBool() ? 1 : 0;
                     }
                     res.DoubleValues = doubleValues;
                     break;
-                case DT.INT:
+                case DT.Int:
                     for (int i = 0; i < doubleValues.Length; i++) {
                         doubleValues[i] = aval.Pick(i).GetInt();
                     }
                     res.DoubleValues = doubleValues;
                     break;
-                case DT.DBL:
+                case DT.Double:
                     res.DoubleValues = aval.DoubleValues;
                     break;
                 default:
@@ -533,13 +533,13 @@ namespace BrideTo.Core {
             Aval doubleArr;
             for (int i = 0; i < aval.Shape[1]; i++) {
                 switch (aval.Type) {
-                    case DT.DBL:
+                    case DT.Double:
                         doubleVec.Add(aval.DoubleValues[i + rowN * aval.Shape[1]]);
                         break;
-                    case DT.INT:
+                    case DT.Int:
                         doubleVec.Add(aval.IntValues[i + rowN * aval.Shape[1]]);
                         break;
-                    case DT.BIT:
+                    case DT.Bool:
                         doubleVec.Add(aval.Pick(i + rowN * aval.Shape[1]).GetBool() ? 1 : 0);
                         break;
                 }

@@ -19,7 +19,7 @@ namespace BrideTo.Core
             // argument also supplies a process name, taken from its first item.
             switch ( left.Type )
             {
-                case DT.CLASS:
+                case DT.String:
 
                     switch ( left.Rank )
                     {
@@ -38,8 +38,8 @@ namespace BrideTo.Core
 
                     break;
 
-                case DT.ZC:
-                case DT.APLCHAR:
+                case DT.Zc:
+                case DT.Char:
 
                     // A character scalar or vector gives exactly one prompt; each matrix row
                     // becomes one prompt.
@@ -75,7 +75,7 @@ namespace BrideTo.Core
 
                     break;
 
-                case DT.ARRAY:
+                case DT.Aval:
 
                     switch ( left.Rank )
                     {
@@ -92,8 +92,8 @@ namespace BrideTo.Core
 
                             switch ( left.Pick(1).Type )
                             {
-                                case DT.ZC:
-                                case DT.APLCHAR:
+                                case DT.Zc:
+                                case DT.Char:
 
                                     switch ( left.Pick(1).Rank )
                                     {
@@ -126,12 +126,12 @@ namespace BrideTo.Core
 
                                     break;
 
-                                case DT.CLASS:
+                                case DT.String:
                                     // Each element of the second item becomes its own prompt.
                                     inArgsArray = left.Pick(1).StringValues;
                                     break;
 
-                                case DT.ARRAY:
+                                case DT.Aval:
 
                                     switch ( left.Pick(1).Rank )
                                     {

@@ -25,12 +25,12 @@ namespace BrideTo.Core
 
             switch ( left.Type )
             {
-                case DT.ZC:
-                case DT.APLCHAR:
+                case DT.Zc:
+                case DT.Char:
                     userMessage = left.GetString();
                     break;
 
-                case DT.CLASS:
+                case DT.String:
                     switch ( left.Rank )
                     {
                         case 0:
@@ -50,7 +50,7 @@ namespace BrideTo.Core
 
                     break;
 
-                case DT.ARRAY:
+                case DT.Aval:
                     switch ( left.Rank )
                     {
                         case 0:
@@ -82,7 +82,7 @@ namespace BrideTo.Core
                     var sb = new StringBuilder();
                     switch ( right.Type )
                     {
-                        case DT.BOOL:
+                        case DT.Bool:
                             for ( int i = 0; i < right.Nelm; i++ )
                             {
                                 sb.Append(' ');
@@ -90,7 +90,7 @@ namespace BrideTo.Core
                             }
                             break;
 
-                        case DT.INT:
+                        case DT.Int:
                             for ( int i = 0; i < right.Nelm; i++ )
                             {
                                 sb.Append(' ');
@@ -98,7 +98,7 @@ namespace BrideTo.Core
                             }
                             break;
 
-                        case DT.FLOAT:
+                        case DT.Double:
                             for ( int i = 0; i < right.Nelm; i++ )
                             {
                                 sb.Append(' ');

@@ -34,7 +34,7 @@ namespace BrideTo.Core
             }
 
             // if right nelm == 0, we don't care about the contents.
-            if ( right.Nelm > 0 && right.Type is not (DT.ZC or DT.APLCHAR or DT.CLASS) )
+            if ( right.Nelm > 0 && right.Type is not (DT.Zc or DT.Char or DT.String) )
             {
                 throw new DomainError();
             }
@@ -65,10 +65,10 @@ namespace BrideTo.Core
             Chars names;
             switch ( right.Type )
             {
-                case DT.ZC:
+                case DT.Zc:
                     names = new Chars(right.ZcValues);
                     break;
-                case DT.APLCHAR:
+                case DT.Char:
                     names = new Chars(right.CharValues);
                     break;
                 case not DT.String when right.Nelm == 0:
@@ -90,8 +90,8 @@ namespace BrideTo.Core
             }
 
             var res = rank == 2
-                ? new Aval(DT.INT, rows, outCols)
-                : new Aval(DT.INT, outCols);
+                ? new Aval(DT.Int, rows, outCols)
+                : new Aval(DT.Int, outCols);
             var vals = res.IntValues;
 
             int c0 = 0, out0 = 0;

@@ -19,12 +19,12 @@ namespace BrideTo.Core
                 case 1:
                     switch ( avRight.Type )
                     {
-                        case DT.ZC:
-                        case DT.APLCHAR:
+                        case DT.Zc:
+                        case DT.Char:
                             sAction = avRight.GetString();
                             break;
-                        case DT.CLASS:
-                        case DT.ARRAY:
+                        case DT.String:
+                        case DT.Aval:
                             sAction = avRight.Pick(0).GetString();
                             break;
                         default:
@@ -43,9 +43,9 @@ namespace BrideTo.Core
                     // level.
                     if ( avRight.Rank != 1 ) throw new RankError();
 
-                    if ( avRight.Type != DT.ARRAY ) throw new DomainError();
+                    if ( avRight.Type != DT.Aval ) throw new DomainError();
                     if ( avRight.Shape[0] != 3 ) throw new LengthError();
-                    if ( avRight.Pick(1).Type != DT.ZC ) throw new DomainError("⎕BROTLI: src value must be a byte[] array");
+                    if ( avRight.Pick(1).Type != DT.Zc ) throw new DomainError("⎕BROTLI: src value must be a byte[] array");
 
                     byte[] dataAr = avRight.Pick(1).ZcValues;
                     int intCompressMethodType = avRight.Pick(2).GetInt();
@@ -70,7 +70,7 @@ namespace BrideTo.Core
                                     // destination before this would give a truncated result.
                                     compBrotliStream.Dispose();
                                     if ( destMemoryStream.Length > int.MaxValue ) throw new DomainError($"⎕BROTLI: Compress failed: Result length is greather than Int32.MaxValue: {int.MinValue}");
-                                    avResult = new Aval(DT.ZC, (int)destMemoryStream.Length);
+                                    avResult = new Aval(DT.Zc, (int)destMemoryStream.Length);
                                     avResult.ZcValues = destMemoryStream.ToArray();
                                 }
                                 catch ( Exception ex )
@@ -88,10 +88,10 @@ namespace BrideTo.Core
                 case "DECOMPRESS":
                     if ( avRight.Rank != 1 ) throw new RankError();
 
-                    if ( avRight.Type != DT.ARRAY ) throw new DomainError();
+                    if ( avRight.Type != DT.Aval ) throw new DomainError();
                     // Decompress needs a 2-item nested vector: action and byte source.
                     if ( avRight.Shape[0] != 2 ) throw new LengthError();
-                    if ( avRight.Pick(1).Type != DT.ZC ) throw new DomainError("⎕BROTLI: src value must be a byte[] array");
+                    if ( avRight.Pick(1).Type != DT.Zc ) throw new DomainError("⎕BROTLI: src value must be a byte[] array");
 
                     // Source byte[] array
                     byte[] bytesAr = avRight.Pick(1).ZcValues;
@@ -110,7 +110,7 @@ namespace BrideTo.Core
                                 {
                                     decompBrotliStream.CopyTo(destMemoryStream);
                                     if ( destMemoryStream.Length > int.MaxValue ) throw new DomainError($"⎕BROTLI: Decompress failed: Result length is greather than Int32.MaxValue: {int.MinValue}");
-                                    avDecompResult = new Aval(DT.ZC, (int)destMemoryStream.Length);
+                                    avDecompResult = new Aval(DT.Zc, (int)destMemoryStream.Length);
                                     avDecompResult.ZcValues = destMemoryStream.ToArray();
                                 }
                             }

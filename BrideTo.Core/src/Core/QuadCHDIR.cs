@@ -24,7 +24,7 @@ namespace BrideTo.Core
         {
             // An empty argument passes whatever its type. Otherwise only character types are
             // accepted.
-            if (avRight.Type != DT.CHAR && avRight.Type != DT.C2 && avRight.Type != DT.C4 && avRight.Nelm != 0)
+            if (avRight.Type != DT.Char && avRight.Type != DT.Zc && avRight.Type != DT.Ucs && avRight.Nelm != 0)
             {
                 throw new DomainError();
             }
@@ -54,9 +54,9 @@ namespace BrideTo.Core
 
             if (avLeft != null)
             {
-                if (avLeft.Type != DT.CHAR
-                    && avLeft.Type != DT.C2
-                    && avLeft.Type != DT.C4
+                if (avLeft.Type != DT.Char
+                    && avLeft.Type != DT.Zc
+                    && avLeft.Type != DT.Ucs
                     && avLeft.Nelm != 0)
                 {
                     throw new DomainError();
@@ -175,7 +175,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory3, ex);
+                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr1, ex);
                 }
 
                 // With PathCase off, drive keys are stored in upper case. Every later lookup
@@ -201,7 +201,7 @@ namespace BrideTo.Core
                         }
                         catch (Exception ex)
                         {
-                            throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.Dir_GetCurrentDirectory2, ex);
+                            throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.QChdirErr2, ex);
                         }
 
                         tpath = lpath;
@@ -227,7 +227,7 @@ namespace BrideTo.Core
                         }
                         catch (Exception ex)
                         {
-                            throw new HostError("DriveInfo of " + lChar, HostErrorNo.DriveInfo, ex);
+                            throw new HostError("DriveInfo of " + lChar, HostErrorNo.QChdirErr3, ex);
                         }
 
                         apl.CurDirs[lChar] = new Dir(driveInfo.RootDirectory.Name, false);
@@ -247,7 +247,7 @@ namespace BrideTo.Core
                     }
                     catch (Exception ex)
                     {
-                        throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory1, ex);
+                        throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr4, ex);
                     }
                 }
             }
@@ -269,7 +269,7 @@ namespace BrideTo.Core
                         }
                         catch (Exception ex)
                         {
-                            throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.Dir_GetCurrentDirectory3, ex);
+                            throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.QChdirErr5, ex);
                         }
 
                         // Reads the drive's own current directory without changing the process
@@ -300,7 +300,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.Dir_GetCurrentDirectory4, ex);
+                    throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.QChdirErr6, ex);
                 }
 
                 var npath = avRight.GetString();
@@ -331,7 +331,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory4, ex);
+                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr7, ex);
                 }
 
                 try
@@ -345,7 +345,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.Dir_GetCurrentDirectory6, ex);
+                    throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.QChdirErr8, ex);
                 }
 
                 // The first time a different drive is entered, the default drive's directory is
@@ -376,7 +376,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Path.GetPathRoot", HostErrorNo.Path_Root, ex);
+                    throw new HostError("Path.GetPathRoot", HostErrorNo.QChdirErr9, ex);
                 }
 
                 // If the saved directory lies on another drive than the target, the process
@@ -396,7 +396,7 @@ namespace BrideTo.Core
                     }
                     catch (Exception ex)
                     {
-                        throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory6, ex);
+                        throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr10, ex);
                     }
                 }
 
@@ -418,7 +418,7 @@ namespace BrideTo.Core
                 }
                 catch (Exception ex)
                 {
-                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory5, ex);
+                    throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr11, ex);
                 }
                 
 
@@ -481,7 +481,7 @@ namespace BrideTo.Core
             }
             catch (Exception ex)
             {
-                throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory7, ex);
+                throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr12, ex);
             }
 
             var newPath = "";
@@ -491,7 +491,7 @@ namespace BrideTo.Core
             }
             catch (Exception ex)
             {
-                throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.Dir_GetCurrentDirectory7, ex);
+                throw new HostError("Directory.GetCurrentDirectory", HostErrorNo.QChdirErr17, ex);
             }
                 
 
@@ -501,7 +501,7 @@ namespace BrideTo.Core
             }
             catch (Exception ex)
             {
-                throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.Dir_SetCurrentDirectory6, ex);
+                throw new HostError("Directory.SetCurrentDirectory", HostErrorNo.QChdirErr10, ex);
             }
 
             return newPath;
@@ -553,7 +553,7 @@ namespace BrideTo.Core
                     }
                 }
 
-                arg = le == 0 ? new Aval(DT.BOOL, 0) : new Aval(tfPath.ToCharArray());
+                arg = le == 0 ? new Aval(DT.Bool, 0) : new Aval(tfPath.ToCharArray());
             }
         }
     }

@@ -42,7 +42,7 @@ namespace BrideTo.Core
             else
             {
                 var lt = left.Type;
-                if (lt < DT.BOOL || lt > DT.C4)
+                if (lt < DT.Bool || lt > DT.Ucs)
                 {
                     DomainError.Throw();
                 }
@@ -93,7 +93,7 @@ namespace BrideTo.Core
                 () => DosCmd(right.GetString(), type, admin, apl, cancellationToken),
                 () => cancellationSource.Cancel()
             );
-            return Aval.Const(MC.MC_INT);
+            return Aval.Const(MC.MCZERO);
         }
 
         /// <summary>
@@ -168,7 +168,7 @@ namespace BrideTo.Core
             }
             catch (Exception ex)
             {
-                throw new HostError("Process.Start", HostErrorNo.CmdProcessStart, ex);
+                throw new HostError("Process.Start", HostErrorNo.QCmdErr1, ex);
             }
 
             // The loop polls every millisecond until the process exits, stops responding, or is

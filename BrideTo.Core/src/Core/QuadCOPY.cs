@@ -60,7 +60,7 @@ namespace BrideTo.Core
             if (left != null)
             {
                 sb.Append("; ");
-                var options = Quad.CV(apl, Aval.Const(MC.MC_REF_DICT), left);
+                var options = Quad.CV(apl, Aval.Const(MC.MC0RHO0), left);
                 sb.Append(options.GetString());
             }
 

@@ -204,7 +204,7 @@ namespace BrideTo.Core
 					{
 						//Previous item stands alone, so the array is nested
 						nelm = 2;
-						type = DT.Nested;
+						type = DT.Aval;
 						separated = false;
 					}
 					else
@@ -261,20 +261,20 @@ namespace BrideTo.Core
 						if (separated)
 						{
 							nelm = 2;
-							type = DT.Nested;
+							type = DT.Aval;
 							separated = false;
 						}
 						else
 						{
 							nelm++;
 							if (countI != 1)
-								type = DT.Nested;
+								type = DT.Aval;
 						}
 					}
 					else
 					{
 						nelm++;
-						type = DT.Nested;
+						type = DT.Aval;
 					}
 				}
 				//Enclosed item with ⊂
@@ -283,7 +283,7 @@ namespace BrideTo.Core
 					if (type != DT.None)
 						throw new BrideTo.Data.SyntaxError("");
 					nelm = 1;
-					type = DT.Nested;
+					type = DT.Aval;
 					curA = plenA;
 				}
 				//Reshaped arrays with ⍴
@@ -365,13 +365,13 @@ namespace BrideTo.Core
 					if (separated)
 					{
 						nelm = 2;
-						type = DT.Nested;
+						type = DT.Aval;
 						separated = false;
 					}
 					else
 					{
 						nelm++;
-						type = DT.Nested;
+						type = DT.Aval;
 					}
 					int curAZ = plenA;
 					// Skips the whole parenthesised item; nesting inside it does not change this
@@ -400,20 +400,20 @@ namespace BrideTo.Core
 						if (separated)
 						{
 							nelm = 2;
-							type = DT.Nested;
+							type = DT.Aval;
 							separated = false;
 						}
 						else
 						{
 							nelm++;
 							if (countE != 1)
-								type = DT.Nested;
+								type = DT.Aval;
 						}
 					}
 					else
 					{
 						nelm++;
-						type = DT.Nested;
+						type = DT.Aval;
 					}
 				}
 				else

@@ -48,13 +48,13 @@ namespace BrideTo.Core
             // Higher ranks are rejected.
             switch (avLeft.Type)
             {
-                case DT.CHAR:
-                case DT.VARCHAR:
+                case DT.Char:
+                case DT.Zc:
                     if (avLeft.Rank > 1) throw new RankError("");
                     actionName = avLeft.GetString();
                     break;
 
-                case DT.STRING:
+                case DT.String:
                     if (avLeft.Rank > 0) throw new RankError("");
                     actionName = avLeft.StringValues[0];
                     break;
@@ -85,7 +85,7 @@ namespace BrideTo.Core
                 // Validation runs in a fixed order: part 1, then the uncommitted-edit check, then
                 // part 2. The first failure stops the action.
                 case "CREATE":
-                    av = new Aval(DT.NESTED, 2);
+                    av = new Aval(DT.Aval, 2);
                     string cpcRetMsg;
                     var cpcTup = apl.ValidateCpcInfoPart1(apl.cpcObject);
                     cpcRetMsg = cpcTup.cpcRetMsg;
@@ -404,7 +404,7 @@ namespace BrideTo.Core
             // 4 - Overwrite
 
             if (addnlAppFiles.Count == 0) return Aval.MakeEmpty([0, 5], Aval.MakeChars("")); // an empty list holds its prototype, an empty path
-            Aval av = new(DT.NESTED, [addnlAppFiles.Count, 5]);
+            Aval av = new(DT.Aval, [addnlAppFiles.Count, 5]);
 
             for (int i = 0; i < addnlAppFiles.Count; i++)
             {

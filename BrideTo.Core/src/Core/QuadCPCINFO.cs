@@ -27,7 +27,7 @@ namespace BrideTo.Core
         )]
         static internal Aval CPCINFO(Apl apl)
         {
-            Aval ret = new(DT.NESTED, [1]);
+            Aval ret = new(DT.Aval, [1]);
             ret.UnPick(0, new(apl.cpcInfo.IsCpc));
             // Demotion may simplify the nested one-item vector to a simpler type.
             ret.IpDemote();

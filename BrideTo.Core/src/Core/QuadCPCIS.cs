@@ -170,7 +170,7 @@ namespace BrideTo.Core
         {
             string[] srcLines;
             if (aval.Rank != 2) throw new RankError("");
-            if (!(aval.Type == DT.CHAR || aval.Type == DT.GLYPH || aval.Type == DT.VARCHAR)) throw new DomainError("");
+            if (!(aval.Type == DT.Char || aval.Type == DT.Ucs || aval.Type == DT.Zc)) throw new DomainError("");
             srcLines = Prim.EnString(apl, aval).StringValues;
             if (srcLines == null || srcLines.Length == 0) throw new LengthError("");
             return srcLines;

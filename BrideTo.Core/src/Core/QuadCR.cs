@@ -23,7 +23,7 @@ namespace BrideTo.Core
             SymDef symDef = sym != null ? apl.SymDefAtScope(sym, scope) : null;
             if (symDef == null)
             {
-                return Aval.Const(MC.EMPTY_CHARACTER_VECTOR);
+                return Aval.Const(MC.MC0RHOC);
             }
 
             try
@@ -31,7 +31,7 @@ namespace BrideTo.Core
                 CodeBlock codeBlock = symDef.GetCodeBlock();
                 if (codeBlock.IsLocked)
                 {
-                    return Aval.Const(MC.EMPTY_CHARACTER_VECTOR);
+                    return Aval.Const(MC.MC0RHOC);
                 }
 
                 string[] lines = codeBlock.GetLines();
@@ -39,7 +39,7 @@ namespace BrideTo.Core
             }
             catch (TypeCheckError)
             {
-                return Aval.Const(MC.EMPTY_CHARACTER_VECTOR);
+                return Aval.Const(MC.MC0RHOC);
             }
         }
     }

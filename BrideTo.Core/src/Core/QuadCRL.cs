@@ -36,9 +36,9 @@ namespace BrideTo.Core
             {
                 default:
                     throw new DomainError("");
-                case DT.CHAR:
-                case DT.VARCHAR:
-                case DT.STRING:
+                case DT.Char:
+                case DT.Zc:
+                case DT.String:
                     break;
             }
 
@@ -49,7 +49,7 @@ namespace BrideTo.Core
             SymDef symDef = sym != null ? apl.SymDefAtScope(sym, scope) : null;
             if (symDef == null)
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             while (ix < p && Parser.IsWhite(chars[ix]))
@@ -59,7 +59,7 @@ namespace BrideTo.Core
 
             if (ix >= p || chars[ix] != '[')
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             ix++;
@@ -70,7 +70,7 @@ namespace BrideTo.Core
 
             if (ix >= p || !Parser.IsDig(chars[ix]))
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             int lineNo = 0;
@@ -88,7 +88,7 @@ namespace BrideTo.Core
 
             if (ix >= p || chars[ix] != ']')
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             ix++;
@@ -100,7 +100,7 @@ namespace BrideTo.Core
             // Trailing text after ']' makes the whole reference invalid.
             if (ix != p)
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             try
@@ -110,17 +110,17 @@ namespace BrideTo.Core
                     CodeBlock codeBlock = symDef.GetCodeBlock();
                     if (codeBlock.IsLocked)
                     {
-                        return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                        return Aval.Const(MC.MC0RHO0);
                     }
 
                     return CrlGuts(codeBlock, lineNo, crl);
                 }
 
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
             catch (TypeCheckError)
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
         }
 
@@ -134,7 +134,7 @@ namespace BrideTo.Core
             int count = lines.Length;
             if (lineNo < 0 || lineNo >= count)
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             string text = lines[lineNo];
@@ -165,7 +165,7 @@ namespace BrideTo.Core
             // with no such comment gives an empty numeric vector.
             if (pos + 1 >= length || text[pos + 1] != '∇')
             {
-                return Aval.Const(MC.EMPTY_NUMERIC_VECTOR);
+                return Aval.Const(MC.MC0RHO0);
             }
 
             return Aval.MakeChars(text.Substring(pos, length - pos));

@@ -21,7 +21,7 @@ namespace BrideTo.Core
         static internal Aval CRLF(Apl apl)
         {
             // Returns the shared carriage-return/line-feed text constant.
-            return Aval.Const(MC.TEXT_CARRIAGE_RETURN_LINE_FEED);
+            return Aval.Const(MC.MCCRLF);
         }
     }
 }

@@ -62,9 +62,9 @@ namespace BrideTo.Core
             // Only a nested result is passed on; any other type, or no environment at all, returns
             // null.
             var av = apl.CWQuadPrimArgs(Q.CWSUB);
-            if (av is null || av.Type != DT.NESTED)
+            if (av is null || av.Type != DT.Aval)
                 return null;
-            Aval nested = new Aval(DT.NESTED, av.Nelm);
+            Aval nested = new Aval(DT.Aval, av.Nelm);
             var avValues = av.AvalValues;
             var nestedValues = nested.AvalValues;
             // Null slots become the text "null", so the result always has the same element count

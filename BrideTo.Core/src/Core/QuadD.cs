@@ -16,7 +16,7 @@ namespace BrideTo.Core
         [DevStatus(Q.D, "CodeBy: Casey", "Done", "CheckBy: Alex", "TestBy: Dana")]
         internal static Aval D(Apl apl)
         {
-            return Aval.Const(MC.D);            
+            return Aval.Const(MC.MC_QD);            
         }    
     }
 }

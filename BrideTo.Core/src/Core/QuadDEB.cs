@@ -23,8 +23,8 @@ namespace BrideTo.Core
             
             switch (avRight.Type)
             {
-                case DT.STR:   // returns STR
-                    Aval ret = new Aval(DT.STR, avRight.Shape);
+                case DT.String:   // returns STR
+                    Aval ret = new Aval(DT.String, avRight.Shape);
                     for (int i = 0; i < avRight.StringValues.Length; i++)
                     {
                         string s = avRight.StringValues[i];
@@ -34,7 +34,7 @@ namespace BrideTo.Core
                             ret.StringValues[i] = new string(DebCharVector(xsChar, s.ToCharArray()));
                     }
                     return ret;
-                case DT.ZC: 
+                case DT.Zc: 
                     // A ZC array holds only single-byte chars, so a delete char above 255 can
                     // never match; the argument is returned as is.
                     if(xsChar > 255)
@@ -58,10 +58,10 @@ namespace BrideTo.Core
                             // Columns are removed for the whole matrix, so all rows keep the same
                             // length.
                             var (newCols, zcMat) = DebZcRank2Mat((byte)xsChar, avRight.ZcValues, avRight.Shape[0], avRight.Shape[1]);
-                            return new Aval(DT.ZC, new int[] { avRight.Shape[0], newCols }, zcMat);
+                            return new Aval(DT.Zc, new int[] { avRight.Shape[0], newCols }, zcMat);
                         }
                     }
-                case DT.CHAR:
+                case DT.Char:
                     if (avRight.Rank > 2)
                         RankError.Throw();
                     // Optimizing directly on underlying char array rather than using BitSet for readability.
@@ -80,15 +80,15 @@ namespace BrideTo.Core
                         if (avRight.Shape[1] == 1)
                             return avRight;
                         var (newCols, charMat) = DebCharRank2Mat(xsChar, avRight.CharValues, avRight.Shape[0], avRight.Shape[1]);
-                        Aval ra = new Aval(DT.CHAR, new int[] { avRight.Shape[0], newCols }, charMat);
+                        Aval ra = new Aval(DT.Char, new int[] { avRight.Shape[0], newCols }, charMat);
                         return Aval.DemoteCharToZc(ra);
                     }                
-                case DT.NESTED:
-                    Aval nested = new Aval(DT.NESTED, avRight.Shape);
+                case DT.Aval:
+                    Aval nested = new Aval(DT.Aval, avRight.Shape);
                     for (int i = 0; i < avRight.AvalValues.Length; i++)
                         nested.AvalValues[i] = DEB(apl, avLeft, avRight.AvalValues[i]);                    
                     return nested;                
-                case DT.PROT:
+                case DT.Ucs:
                 default:
                     // Other types, prototypes included, are returned unchanged.
                     return avRight; //fn wise returns right arg
@@ -108,7 +108,7 @@ namespace BrideTo.Core
                 return ' ';
             switch (avLeft.Type)
             {
-                case DT.CHAR or DT.ZC:
+                case DT.Char or DT.Zc:
                 {
                     if (avLeft.Rank > 1)
                         throw new RankError("⎕DEB: Left Arg (Char/Zc): Rank > 1");
@@ -119,7 +119,7 @@ namespace BrideTo.Core
                         throw new LengthError("⎕DEB: Left Arg: #Elts > 1");
                     return c[0];
                 }
-                case DT.STR:
+                case DT.String:
                 {
                     if (avLeft.Rank > 0)
                         throw new RankError("⎕DEB: Left Arg (String): Rank > 0");

@@ -20,8 +20,8 @@ namespace BrideTo.Core
         internal static Aval DEF(Apl apl, Aval avLeft, Aval avRight)
         {
             // check for DCEAS serialized JSON or XML
-            if (avRight.Type == DT.STR && avRight.Rank == 0 || 
-                (avRight.Type == DT.ZC || avRight.Type == DT.CHAR || avRight.Type == DT.PROT)
+            if (avRight.Type == DT.String && avRight.Rank == 0 || 
+                (avRight.Type == DT.Zc || avRight.Type == DT.Char || avRight.Type == DT.Ucs)
                     && (avRight.Rank == 0 || avRight.Rank == 1))
             {
                 DceasInfo dceasInfo = null;
@@ -134,12 +134,12 @@ namespace BrideTo.Core
             // Only a char vector or a string scalar whose first non-blank char is ∇ or ⍫ is
             // scanned line by line; every other argument goes through its character
             // representation.
-            if (avArg.Type != DT.CHAR && avArg.Type != DT.ZC && avArg.Type != DT.STR)
+            if (avArg.Type != DT.Char && avArg.Type != DT.Zc && avArg.Type != DT.String)
             {
                 badargument = true;
             }
-            else if (!(avArg.Type == DT.STR || avArg.Rank == 1)
-                || (avArg.Type == DT.STR && avArg.Rank > 0))
+            else if (!(avArg.Type == DT.String || avArg.Rank == 1)
+                || (avArg.Type == DT.String && avArg.Rank > 0))
             {
                 badargument = true;
             }
@@ -181,7 +181,7 @@ namespace BrideTo.Core
             int rows = avArg.Rank;
             if (rows > 2)
                 RankError.Throw();
-            if (avArg.Type != DT.STR && rows == 0)
+            if (avArg.Type != DT.String && rows == 0)
             {
                 avErr = DefErr(2, apl.QuadIO);
                 return String.Empty;
@@ -205,14 +205,14 @@ namespace BrideTo.Core
                 matinp = false;
             switch (avArg.Type)
             {                
-                case DT.CHAR:
-                case DT.ZC:
-                case DT.STR: break;
+                case DT.Char:
+                case DT.Zc:
+                case DT.String: break;
                 default:
                     DomainError.Throw();
                     break;
             }
-            int m = avArg.Type == DT.STR ? avArg.GetString().Length : avArg.Nelm;
+            int m = avArg.Type == DT.String ? avArg.GetString().Length : avArg.Nelm;
             n = m;
             var arg = avArg.GetChars();
 

@@ -18,9 +18,9 @@ namespace BrideTo.Core
                 throw new RankError();
             switch (right.Type)
             {
-                case DT.CHAR:
-                case DT.ZC:
-                case DT.STR:
+                case DT.Char:
+                case DT.Zc:
+                case DT.String:
                     break;
                 default:
                     throw new DomainError();
@@ -40,13 +40,13 @@ namespace BrideTo.Core
                     {
                         c = p.Def.GetCodeBlock();
                         if (c.IsLocked)
-                            return Aval.Const(MC.APLOBJ);
+                            return Aval.Const(MC.MC0RHOC);
                     }
                     catch(TypeCheckError)
                     {
                         // A name whose definition is not a code block is treated like a locked
                         // function: nothing is done.
-                        return Aval.Const(MC.APLOBJ);
+                        return Aval.Const(MC.MC0RHOC);
                     }
                     
                     DceasInfo srcDceasInfo = null;
@@ -102,7 +102,7 @@ namespace BrideTo.Core
                     }
                 }
             }
-            return Aval.Const(MC.APLOBJ);
+            return Aval.Const(MC.MC0RHOC);
         }
 
         internal static Aval Defld(Apl apl, CodeBlock block, Chars name, int index, ref DceasInfo srcDceasInfo)
@@ -111,7 +111,7 @@ namespace BrideTo.Core
             // ld := linedeletions
             ld = ScanLineNumbers(name, index);
             if (ld == null) 
-                return Aval.Const(MC.APLOBJ);
+                return Aval.Const(MC.MC0RHOC);
             //now proceed to count lines in current block
             string[] lines = block.GetLines();
             int nlines = lines.Length;

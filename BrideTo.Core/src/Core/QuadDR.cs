@@ -28,14 +28,14 @@ namespace BrideTo.Core
       Aval? avRes;
       if (avLeft != null)            // DYADIC                                X←(KL KR) ⎕DR R
       {
-        if (avLeft.Type == DT.ZCHAR
-        ||  avLeft.Type == DT.CHAR
-        ||  avLeft.Type == DT.STRING)
+        if (avLeft.Type == DT.Zc
+        ||  avLeft.Type == DT.Char
+        ||  avLeft.Type == DT.String)
         {
           // A text left argument must be a character vector or a scalar STRING; any other rank
           // falls through to RankError.
-          if ((avLeft.Type == DT.ZCHAR || avLeft.Type == DT.CHAR) && avLeft.Rank == 1
-          ||  avLeft.Type == DT.STRING && avLeft.Rank == 0)
+          if ((avLeft.Type == DT.Zc || avLeft.Type == DT.Char) && avLeft.Rank == 1
+          ||  avLeft.Type == DT.String && avLeft.Rank == 0)
           {
             var arg = avLeft.GetChars().ToString();
             if (arg == "MD5"    || arg == "md5"   )
@@ -98,7 +98,7 @@ namespace BrideTo.Core
 
             if (arg == "UNWRAPL"|| arg == "unwrapl")
             {
-              if (avRight.Type != DT.ZCHAR || avRight.Rank != 1)
+              if (avRight.Type != DT.Zc || avRight.Rank != 1)
               {
                 throw new DomainError();
               }
@@ -194,7 +194,7 @@ namespace BrideTo.Core
           RankError.Throw();
         }
 
-        if (avLeft.Type == DT.NESTED)
+        if (avLeft.Type == DT.Aval)
         {
           avRes = DrZip.Diflate(apl, avLeft, avRight);
         }
@@ -210,16 +210,16 @@ namespace BrideTo.Core
         int fetchType;
         switch (avRight.Type)
         {
-          case DT.BOOLEAN: fetchType = 11; break;
-          case DT.ZCHAR:   fetchType = 82; break;
-          case DT.CHAR: fetchType = 162; break;
-          case DT.UCS: fetchType = 322; break;
-          case DT.STRING: fetchType = 164; break;
-          case DT.INTEGER: fetchType = 323; break;
-          case DT.FLOAT: fetchType = 645; break;
+          case DT.Bool: fetchType = 11; break;
+          case DT.Zc:   fetchType = 82; break;
+          case DT.Char: fetchType = 162; break;
+          case DT.Ucs: fetchType = 322; break;
+          case DT.String: fetchType = 164; break;
+          case DT.Int: fetchType = 323; break;
+          case DT.Double: fetchType = 645; break;
           // A nested type reports 326 when the value is nested and 807 otherwise, matching the two
           // nested fetch codes in QdrDyad.
-          case DT.NESTED: fetchType = avRight.IsNested ? 326 : 807; break;
+          case DT.Aval: fetchType = avRight.IsNested ? 326 : 807; break;
           default: throw new DTError();
         }
 
@@ -247,12 +247,12 @@ namespace BrideTo.Core
       // get the bytes of the values of the array
       switch (av.Type)
       {
-        case DT.BOOLEAN:
+        case DT.Bool:
           // Booleans are packed into bits before hashing, so the digest depends on the packed
           // form, not one byte per item.
           sourceBytes = hashAlg.ComputeHash(CompactBool(av.BoolValues));
           break;
-        case DT.INTEGER:
+        case DT.Int:
           size = 4;
           bytes0 = new byte[av.Nelm * size];
           for (int i = 0; i < nChars; i++)
@@ -262,7 +262,7 @@ namespace BrideTo.Core
           }
           sourceBytes = hashAlg.ComputeHash(bytes0);
           break;
-        case DT.FLOAT:
+        case DT.Double:
           size = 8;
           bytes0 = new byte[av.Nelm * size];
           for (int i = 0; i < nChars; i++)
@@ -272,11 +272,11 @@ namespace BrideTo.Core
           }
           sourceBytes = hashAlg.ComputeHash(bytes0);
           break;
-        case DT.ZCHAR:
+        case DT.Zc:
           bytes0 = Array.ConvertAll(av.ZcValues, s => s);
           sourceBytes = hashAlg.ComputeHash(bytes0);
           break;
-        case DT.CHAR:
+        case DT.Char:
           size = 2;
           bytes0 = new byte[av.Nelm * size];
           for (int i = 0; i < nChars; i++)
@@ -288,7 +288,7 @@ namespace BrideTo.Core
           break;
         // STRING is hashed as 2 bytes per UTF-16 code unit, like CHAR, so equal text in either
         // type gives the same digest.
-        case DT.STRING:
+        case DT.String:
           size = 2;
           string text = av.GetString();
           int textLength = text.Length;
@@ -308,7 +308,7 @@ namespace BrideTo.Core
       // 8 items if grouped four bytes per item.
       uint[] result = ArrayConverter.GetIntArrayFromByteArray(sourceBytes);
 
-      return new Aval(DT.INTEGER, new int[] { result.Length }, result);
+      return new Aval(DT.Int, new int[] { result.Length }, result);
     }
 
     private static string AvalToXml(Aval arg)       // private function to put an Aval.Values as xml text in a string
@@ -342,7 +342,7 @@ namespace BrideTo.Core
 
     static Aval QdrTest(Aval arg)
     {
-      if (arg.Type != DT.FLOAT) throw new DomainError();
+      if (arg.Type != DT.Double) throw new DomainError();
 
       double[] doubs = arg.DoubleValues;
 
@@ -361,7 +361,7 @@ namespace BrideTo.Core
         Array.Reverse(buf, 0, 8);
       }
 
-      Aval avTest = new Aval(DT.INTEGER, 2);
+      Aval avTest = new Aval(DT.Int, 2);
       int[] ints = avTest.IntValues;
 
       ints[0] = BitConverter.ToInt32(buf, 0);
@@ -427,14 +427,14 @@ namespace BrideTo.Core
       DT avType;
       switch (fvType)
       {
-        case 11: avType = DT.BOOLEAN; if (avRightType == DT.BOOLEAN) sameType = true; break;
-        case 82: avType = DT.ZCHAR; if (avRightType == DT.ZCHAR) sameType = true; break;
-        case 162: avType = DT.CHAR; if (avRightType == DT.CHAR) sameType = true; break;
-        case 322: avType = DT.UCS; if (avRightType == DT.UCS) sameType = true; break;
-        case 164: avType = DT.STRING; if (avRightType == DT.STRING) sameType = true; break;
-        case 323: avType = DT.INTEGER; if (avRightType == DT.INTEGER) sameType = true; break;
-        case 645: avType = DT.FLOAT; if (avRightType == DT.FLOAT) sameType = true; break;
-        case 163: avType = DT.ZCHAR; if (lnel == 3) break; throw new DomainError();
+        case 11: avType = DT.Bool; if (avRightType == DT.Bool) sameType = true; break;
+        case 82: avType = DT.Zc; if (avRightType == DT.Zc) sameType = true; break;
+        case 162: avType = DT.Char; if (avRightType == DT.Char) sameType = true; break;
+        case 322: avType = DT.Ucs; if (avRightType == DT.Ucs) sameType = true; break;
+        case 164: avType = DT.String; if (avRightType == DT.String) sameType = true; break;
+        case 323: avType = DT.Int; if (avRightType == DT.Int) sameType = true; break;
+        case 645: avType = DT.Double; if (avRightType == DT.Double) sameType = true; break;
+        case 163: avType = DT.Zc; if (lnel == 3) break; throw new DomainError();
         default: throw new DomainError();
       }
 
@@ -449,7 +449,7 @@ namespace BrideTo.Core
       {
         // Only a single-element STRING can be reinterpreted; longer string arrays raise
         // NonceError.
-        if (right.Type == DT.STRING && right.Nelm > 1)
+        if (right.Type == DT.String && right.Nelm > 1)
         {
           throw new NonceError();
         }            
@@ -472,7 +472,7 @@ namespace BrideTo.Core
         int bytNelm = 0;                            // no of bytes of the array
         // STRING results are built as a scalar, so rank is forced to 0 for them and dims stays
         // empty.
-        int rank = avType == DT.STRING ? 0 : right.Rank;   // string arrays are decomposed into single elements in DR
+        int rank = avType == DT.String ? 0 : right.Rank;   // string arrays are decomposed into single elements in DR
         if (right.Nelm == 0)
         {
           bytNelm = 0;
@@ -481,7 +481,7 @@ namespace BrideTo.Core
         {
           if (rank == 0)
           {
-            bytNelm = avType == DT.STRING ? 1 : lastDimLen;
+            bytNelm = avType == DT.String ? 1 : lastDimLen;
           } else 
           {
             // Every row is converted alike, so the item count is rows times the new last-axis
@@ -492,10 +492,10 @@ namespace BrideTo.Core
 
         // A scalar right argument still yields a vector, so rank is raised to at least 1 for
         // non-STRING results.
-        if (avType != DT.STRING) rank = rank != 0 ? rank : 1;
+        if (avType != DT.String) rank = rank != 0 ? rank : 1;
 
-        int[] dims = avType == DT.STRING ? new int[] { } : new int[rank];
-        if (avType != DT.STRING)
+        int[] dims = avType == DT.String ? new int[] { } : new int[rank];
+        if (avType != DT.String)
         {
           int[] shape = right.Shape;
           for (int i = 0; i < shape.Length; i++)
@@ -527,7 +527,7 @@ namespace BrideTo.Core
           {
             avArr[i] = (lnel == 3 && i == (rank - 1)) ? dims[i] / 2 : dims[i];  // need to stay ints for sgnif ident, so can't be done while storing above
           }
-          dimsLen = new Aval(DT.BOOLEAN, avArr);
+          dimsLen = new Aval(DT.Bool, avArr);
         }
 
         if (lnel == 1)
@@ -555,14 +555,14 @@ namespace BrideTo.Core
           // representation differs and is not nested; otherwise the loop below reads right
           // directly.
           if (lnel >= 2 &&
-              right.Type != DT.NESTED &&
+              right.Type != DT.Aval &&
               DTtoDR[right.Type] != fetchType &&
               fetchType != 326 &&
               fetchType != 807)
           {
             // store the x in a new var separate from the conversion y in the box
-            int[] dims2 = avType == DT.STRING ? new int[] { } : new int[rank];
-            if (avType != DT.STRING)
+            int[] dims2 = avType == DT.String ? new int[] { } : new int[rank];
+            if (avType != DT.String)
             {
               int[] shape = right.Shape;
               for (int i = 0; i < shape.Length; i++)
@@ -574,14 +574,14 @@ namespace BrideTo.Core
 
             switch (fetchType)
             {
-              case 11: avConvert = new Aval(DT.BOOLEAN, dims2); QdrAsBool(avConvert, right); break;
-              case 82: avConvert = new Aval(DT.ZCHAR, dims2); QdrAsZc(avConvert, right); break;
-              case 162: avConvert = new Aval(DT.CHAR, dims2); QdrAsChar(avConvert, right); break;
-              case 322: avConvert = new Aval(DT.UCS, dims2); QdrAsUcs(avConvert, right); break;
-              case 164: avConvert = new Aval(DT.STRING, dims2); QdrAsString(avConvert, right, lastDimLen); break;
-              case 323: avConvert = new Aval(DT.INTEGER, dims2); QdrAsInt(avConvert, right); break;
-              case 645: avConvert = new Aval(DT.FLOAT, dims2); QdrAsDouble(avConvert, right); foreach (var dub in avConvert.DoubleValues) { if (double.IsInfinity(dub) || double.IsNaN(dub)) { throw new DomainError(); } }; break;
-              case 163: avConvert = new Aval(DT.INTEGER, dims2); QdrAsShort(avConvert, right); break;
+              case 11: avConvert = new Aval(DT.Bool, dims2); QdrAsBool(avConvert, right); break;
+              case 82: avConvert = new Aval(DT.Zc, dims2); QdrAsZc(avConvert, right); break;
+              case 162: avConvert = new Aval(DT.Char, dims2); QdrAsChar(avConvert, right); break;
+              case 322: avConvert = new Aval(DT.Ucs, dims2); QdrAsUcs(avConvert, right); break;
+              case 164: avConvert = new Aval(DT.String, dims2); QdrAsString(avConvert, right, lastDimLen); break;
+              case 323: avConvert = new Aval(DT.Int, dims2); QdrAsInt(avConvert, right); break;
+              case 645: avConvert = new Aval(DT.Double, dims2); QdrAsDouble(avConvert, right); foreach (var dub in avConvert.DoubleValues) { if (double.IsInfinity(dub) || double.IsNaN(dub)) { throw new DomainError(); } }; break;
+              case 163: avConvert = new Aval(DT.Int, dims2); QdrAsShort(avConvert, right); break;
               default: throw new DomainError();
             }
           }
@@ -639,13 +639,13 @@ namespace BrideTo.Core
                 Aval x = right.Pick(i);
                 switch (x.Type)
                 {
-                  case DT.BOOLEAN: ix = x.GetBool() ? 1 : 0; hasDouble = 0; break;
-                  case DT.ZCHAR: ix = x.GetZc(); hasDouble = 0; break;
-                  case DT.CHAR: ix = x.GetChar(); hasDouble = 0; break;
-                  case DT.UCS: ix = (int)x.GetUcs(); hasDouble = 0; break;
-                  case DT.INTEGER: ix = x.GetInt(); hasDouble = 0; break;
-                  case DT.FLOAT: wdex = x.GetDouble(); hasDouble = 1; break;
-                  case DT.NESTED:
+                  case DT.Bool: ix = x.GetBool() ? 1 : 0; hasDouble = 0; break;
+                  case DT.Zc: ix = x.GetZc(); hasDouble = 0; break;
+                  case DT.Char: ix = x.GetChar(); hasDouble = 0; break;
+                  case DT.Ucs: ix = (int)x.GetUcs(); hasDouble = 0; break;
+                  case DT.Int: ix = x.GetInt(); hasDouble = 0; break;
+                  case DT.Double: wdex = x.GetDouble(); hasDouble = 1; break;
+                  case DT.Aval:
                     avRight = apl.Wrapl.Wrap(x, Wrapl.Mode.COMPACT);
                     avP = Wrapl.DrGetValueOffset(avRight);
                     ix = BitConverter.ToInt32(avRight, avP);
@@ -781,7 +781,7 @@ namespace BrideTo.Core
       if (rank == 0)
       {
         // A scalar STRING counts its characters; every other scalar counts as one item.
-        nChars = av.Type == DT.STRING ? av.Pick(0).GetString().Length : 1; 
+        nChars = av.Type == DT.String ? av.Pick(0).GetString().Length : 1; 
       }    
       else
       {
@@ -791,16 +791,16 @@ namespace BrideTo.Core
       int z2bits = 0;
       switch (av.Type)
       {
-        case DT.ZCHAR: z2bits = 8; break;
-        case DT.CHAR: z2bits = 16; break;
-        case DT.UCS: z2bits = 32; break;
-        case DT.STRING: z2bits = 16; break;
-        case DT.BOOLEAN: z2bits = 1; break;
-        case DT.INTEGER: z2bits = 32; break;
-        case DT.FLOAT: z2bits = 64; break;
+        case DT.Zc: z2bits = 8; break;
+        case DT.Char: z2bits = 16; break;
+        case DT.Ucs: z2bits = 32; break;
+        case DT.String: z2bits = 16; break;
+        case DT.Bool: z2bits = 1; break;
+        case DT.Int: z2bits = 32; break;
+        case DT.Double: z2bits = 64; break;
         // A nested value is sized as 80 bits per item when it holds heterogeneous items, otherwise
         // 32.
-        case DT.NESTED: z2bits = av.HasHet ? 80 : 32; break;
+        case DT.Aval: z2bits = av.HasHet ? 80 : 32; break;
       }
 
       // Splits the last axis into whole groups of div source items plus a remainder; with
@@ -834,16 +834,16 @@ namespace BrideTo.Core
     private static void QdrAsZc(Aval dest, Aval src)
     {
       switch (src.Type)
-      {       // convert to ZCHAR, DT.ZCHAR to DT.ZCHAR copy
-        case DT.ZCHAR: Array.Copy(src.ZcValues, dest.ZcValues, src.Nelm); break;
+      {       // convert to ZCHAR, DT.Zc to DT.Zc copy
+        case DT.Zc: Array.Copy(src.ZcValues, dest.ZcValues, src.Nelm); break;
         // These reinterpret the raw memory of the source, so results follow the machine's byte
         // order; dest must be sized for at least the source's byte count.
-        case DT.CHAR: MemoryMarshal.Cast<char, byte>(src.CharValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
-        case DT.STRING: MemoryMarshal.Cast<char, byte>(src.Pick(0).GetString().AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
-        case DT.UCS: MemoryMarshal.Cast<uint, byte>(src.UcsValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
-        case DT.BOOLEAN: CopyBoolToSpan(dest.ZcValues, src.BoolValues); break;
-        case DT.INTEGER: MemoryMarshal.Cast<int, byte>(src.IntValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
-        case DT.FLOAT: MemoryMarshal.Cast<double, byte>(src.DoubleValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.Char: MemoryMarshal.Cast<char, byte>(src.CharValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.String: MemoryMarshal.Cast<char, byte>(src.Pick(0).GetString().AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.Ucs: MemoryMarshal.Cast<uint, byte>(src.UcsValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.Bool: CopyBoolToSpan(dest.ZcValues, src.BoolValues); break;
+        case DT.Int: MemoryMarshal.Cast<int, byte>(src.IntValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
+        case DT.Double: MemoryMarshal.Cast<double, byte>(src.DoubleValues.AsSpan()).CopyTo(dest.ZcValues.AsSpan()); break;
         default: throw new NonceError();
       }
     }
@@ -852,17 +852,17 @@ namespace BrideTo.Core
     {
       switch (src.Type)
       {        // convert to *** CHAR *** 
-        case DT.ZCHAR: MemoryMarshal.Cast<byte, char>(src.ZcValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
-        case DT.CHAR: Array.Copy(src.CharValues, dest.CharValues, src.Nelm); break;
-        case DT.STRING:    // strings are translated to a char[] 
+        case DT.Zc: MemoryMarshal.Cast<byte, char>(src.ZcValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
+        case DT.Char: Array.Copy(src.CharValues, dest.CharValues, src.Nelm); break;
+        case DT.String:    // strings are translated to a char[] 
           char[] tmp = src.Pick(0).GetString().ToCharArray();
           // Only the first string element is used, and exactly dest.Nelm characters are copied
           // from it.
           Array.Copy(tmp, dest.CharValues, dest.Nelm); break;
-        case DT.UCS: MemoryMarshal.Cast<uint, char>(src.UcsValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
-        case DT.BOOLEAN: CopyBoolToSpan(MemoryMarshal.Cast<char, byte>(dest.CharValues.AsSpan()), src.BoolValues); break;
-        case DT.INTEGER: MemoryMarshal.Cast<int, char>(src.IntValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
-        case DT.FLOAT: MemoryMarshal.Cast<double, char>(src.DoubleValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
+        case DT.Ucs: MemoryMarshal.Cast<uint, char>(src.UcsValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
+        case DT.Bool: CopyBoolToSpan(MemoryMarshal.Cast<char, byte>(dest.CharValues.AsSpan()), src.BoolValues); break;
+        case DT.Int: MemoryMarshal.Cast<int, char>(src.IntValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
+        case DT.Double: MemoryMarshal.Cast<double, char>(src.DoubleValues.AsSpan()).CopyTo(dest.CharValues.AsSpan()); break;
         default: throw new NonceError();
       }
     }
@@ -875,12 +875,12 @@ namespace BrideTo.Core
 
       switch (src.Type)
       {        // convert to *** STRING ** 
-        case DT.ZCHAR: MemoryMarshal.Cast<byte, char>(src.ZcValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
-        case DT.CHAR: Array.Copy(src.CharValues, tmp, src.Nelm); break;
-        case DT.UCS: MemoryMarshal.Cast<uint, char>(src.UcsValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
-        case DT.BOOLEAN: CopyBoolToSpan(MemoryMarshal.Cast<char, byte>(tmp.AsSpan()), src.BoolValues); break;
-        case DT.INTEGER: MemoryMarshal.Cast<int, char>(src.IntValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
-        case DT.FLOAT: MemoryMarshal.Cast<double, char>(src.DoubleValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
+        case DT.Zc: MemoryMarshal.Cast<byte, char>(src.ZcValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
+        case DT.Char: Array.Copy(src.CharValues, tmp, src.Nelm); break;
+        case DT.Ucs: MemoryMarshal.Cast<uint, char>(src.UcsValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
+        case DT.Bool: CopyBoolToSpan(MemoryMarshal.Cast<char, byte>(tmp.AsSpan()), src.BoolValues); break;
+        case DT.Int: MemoryMarshal.Cast<int, char>(src.IntValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
+        case DT.Double: MemoryMarshal.Cast<double, char>(src.DoubleValues.AsSpan()).CopyTo(tmp.AsSpan()); break;
         default: throw new NonceError();
       }
 

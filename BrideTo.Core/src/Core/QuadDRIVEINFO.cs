@@ -27,12 +27,12 @@ namespace BrideTo.Core
                     // DriveInfo, which fails for every action except HELP.
                     switch (avRight.Type)
                     {
-                        case DT.CH:
-                        case DT.ZC:
-                        case DT.JOT:
+                        case DT.Char:
+                        case DT.Zc:
+                        case DT.String:
                             action = avRight.GetString();
                             break;
-                        case DT.BX:
+                        case DT.Aval:
                             action = avRight.Pick(0).GetString();
                             driveLetter = avRight.Pick(1).GetString();
                             break;

@@ -14,13 +14,13 @@ namespace BrideTo.Core
             var name = "";
             switch (right.Type)
             {
-                case DT.CH:
-                case DT.ZC:
+                case DT.Char:
+                case DT.Zc:
                     if (right.Rank > 1)
                         throw new RankError();
                     name = right.GetString();
                     break;
-                case DT.JOT:
+                case DT.String:
                     if (right.Rank > 0)
                         throw new RankError();
                     name = right.StringValues[0];

@@ -28,7 +28,7 @@ namespace BrideTo.Core
 
             switch (arg.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     ReadOnlySpan<byte> src = arg.ZcValues;
                     var delims = table.ZcValues;
                     Aval result;
@@ -41,7 +41,7 @@ namespace BrideTo.Core
                             (indent, width) = delims.Length == 1
                                 ? ScanDTB<byte>(src, 1, nCols, delims[0])
                                 : ScanDTB<byte>(src, 1, nCols, delims);
-                            result = new Aval(DT.ZC, width);
+                            result = new Aval(DT.Zc, width);
                             CopyRows<byte>(result.ZcValues, 1, nCols, indent, width, src);
                             return result;
                         case 2:
@@ -50,13 +50,13 @@ namespace BrideTo.Core
                             (indent, width) = delims.Length == 1
                                 ? ScanDTB<byte>(src, nRows, nCols, delims[0])
                                 : ScanDTB<byte>(src, nRows, nCols, delims);
-                            result = new Aval(DT.ZC, new[] { nRows, width });
+                            result = new Aval(DT.Zc, new[] { nRows, width });
                             CopyRows<byte>(result.ZcValues, nRows, nCols, indent, width, src);
                             return result;
                         default:
                             throw new RankError();
                     }
-                case DT.CH:
+                case DT.Char:
                     ReadOnlySpan<char> srcText = arg.CharValues;
                     var delimsText = table.CharValues;
                     Aval textResult;
@@ -68,7 +68,7 @@ namespace BrideTo.Core
                             (indent, width) = delimsText.Length == 1
                                 ? ScanDTB<char>(srcText, 1, nCols, delimsText[0])
                                 : ScanDTB<char>(srcText, 1, nCols, delimsText);
-                            textResult = new Aval(DT.CH, new[] { width });
+                            textResult = new Aval(DT.Char, new[] { width });
                             CopyRows<char>(textResult.CharValues, 1, nCols, indent, width, srcText);
                             break;
                         case 2:
@@ -77,7 +77,7 @@ namespace BrideTo.Core
                             (indent, width) = delimsText.Length == 1
                                 ? ScanDTB<char>(srcText, nRows, nCols, delimsText[0])
                                 : ScanDTB<char>(srcText, nRows, nCols, delimsText);
-                            textResult = new Aval(DT.CH, new[] { nRows, width });
+                            textResult = new Aval(DT.Char, new[] { nRows, width });
                             CopyRows<char>(textResult.CharValues, nRows, nCols, indent, width, srcText);
                             break;
                         default:
@@ -85,7 +85,7 @@ namespace BrideTo.Core
                     }
                     // A char result is demoted to the narrower text type where its characters fit.
                     return textResult.DemoteCharToZc();
-                case DT.JOT:
+                case DT.String:
                     if (arg.Rank > 0)
                         throw new RankError("⎕DLB: Right argument: Type String: Rank > 0");
                     // The string scalar type trims each string on its own with the table's

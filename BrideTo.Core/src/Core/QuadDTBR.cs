@@ -15,8 +15,8 @@ namespace BrideTo.Core
             // Removes trailing rows that are entirely blank; the row width is not changed.
             switch (avRight.Type)
             {
-                case DT.ZC:
-                case DT.CH:
+                case DT.Zc:
+                case DT.Char:
                     switch (avRight.Rank)
                     {
                         case 0:
@@ -53,7 +53,7 @@ namespace BrideTo.Core
                         default:
                             throw new DomainError("⎕DTBR: Right Arg (String): Rank > 2");
                     }
-                case DT.JOT:
+                case DT.String:
                     switch (avRight.Rank)
                     {
                         case 0: return avRight;

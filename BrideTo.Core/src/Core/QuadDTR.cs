@@ -11,7 +11,7 @@ namespace BrideTo.Core
         [DevStatus(Q.DTR, "CodeBy: Lee", "Done")]
         internal static Aval DTR(Apl apl, Aval left, Aval right) {
             Aval result = Prim.Transpose(apl,left, right);
-            if (result.Type == DT.BX) {
+            if (result.Type == DT.Aval) {
                 int loopCount = result.Nelm;
                 if (loopCount == 0)
                     loopCount++;

@@ -8,7 +8,7 @@ namespace BrideTo.Core
         internal static Aval DYADIC(Apl apl)
         {
             // Returns 1 when the calling function was called with two arguments, and 0 otherwise.
-            return Aval.Const(GetCallingValence(apl.Si) == 2 ? MC.ONE : MC.ZERO);
+            return Aval.Const(GetCallingValence(apl.Si) == 2 ? MC.MCONE : MC.MCZERO);
         }
     }
 }

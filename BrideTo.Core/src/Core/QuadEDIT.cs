@@ -50,10 +50,10 @@ namespace BrideTo.Core
             switch (avRight.Type)
             {
 
-            case DT.CHAR1:  // simple char scalar (server frame) or char vector (newer clients)
-            case DT.CHAR2:
-            case DT.CHAR4:
-            case DT.ZC:     // a char vector of one-byte chars
+            case DT.String:  // simple char scalar (server frame) or char vector (newer clients)
+            case DT.Char:
+            case DT.Ucs:
+            case DT.Zc:     // a char vector of one-byte chars
 
                 // simple character vector, or ⎕SE SubmitResult
 
@@ -65,7 +65,7 @@ namespace BrideTo.Core
 
                 break;
 
-            case DT.APLNESTEDBOX:  // nested vector
+            case DT.Aval:  // nested vector
 
                 // vector of string, used in a function editor,
                 // containing exactly two elements: spanData (string) and selRowCol (pair of ints)
@@ -90,7 +90,7 @@ namespace BrideTo.Core
                 {
                 // PickInt truncates row and column to integers even when the pair arrives as
                 // floats, and they are then stored back into doubles for the caret array.
-                case DT.BIT  : case DT.INT  : case DT.FLT  : caretRow = avRtRC.PickInt(0);
+                case DT.Bool  : case DT.Int  : case DT.Double  : caretRow = avRtRC.PickInt(0);
                                                               caretCol = avRtRC.PickInt(1);  break;
 
                 default      : throw new DomainError("⎕EDIT: Right Argument: 2nd Element: Caret Row & Column specification");
@@ -108,7 +108,7 @@ namespace BrideTo.Core
                     // Only numeric or nested specifications are accepted; a Boolean vector is
                     // rejected, so the maximized flag must arrive inside an integer, float or
                     // nested vector.
-                    case DT.INT : case DT.FLT : case DT.APLNESTEDBOX:
+                    case DT.Int : case DT.Double : case DT.Aval:
 
                                   // Supplying the third element is what makes the editor modal;
                                   // without it, size, position and maximized stay at zero and
@@ -182,7 +182,7 @@ namespace BrideTo.Core
             if (avLeft == null)  {
                 // Monadic use accepts only a character scalar or vector; anything else raises a
                 // bare domain error.
-                if (avRight.IsCharOrZc() || avRight.Type == DT.CHAR4) {
+                if (avRight.IsCharOrZc() || avRight.Type == DT.Ucs) {
                     if (avRight.Rank == 0 || avRight.Rank == 1) {
                         string param = avRight.GetString();
                         if (param.Equals("Help", StringComparison.InvariantCultureIgnoreCase)
@@ -220,16 +220,16 @@ namespace BrideTo.Core
             else
                 throw new DomainError("⎕EDITEVENTS: Left argument");
             // process ⎕EDITEVENTS right
-            if (avRight.Type != DT.APLNESTEDBOX) throw new DomainError("⎕EDITEVENTS: Right argument");
+            if (avRight.Type != DT.Aval) throw new DomainError("⎕EDITEVENTS: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕EDITEVENTS: Right argument");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3)
                 throw new LengthError("⎕EDITEVENTS: Right argument");
 
             switch (avRight.Pick(0).Type) {
-                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
+                case DT.String: case DT.Char: case DT.Zc:
                     edevType = avRight.Pick(0).GetString();
                     break;
-                case DT.CHAR4:
+                case DT.Ucs:
                     // A CHAR4 element must be a single string scalar so that GetString yields
                     // exactly one event name.
                     if (avRight.Pick(0).Rank != 0)
@@ -246,10 +246,10 @@ namespace BrideTo.Core
                 throw new DomainError("⎕EDITEVENTS: Right argument: 1st element");
 
             switch (avRight.Pick(1).Type) {
-                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
+                case DT.String: case DT.Char: case DT.Zc:
                     edTarg = avRight.Pick(1).GetString();
                     break;
-                case DT.CHAR4:
+                case DT.Ucs:
                     if (avRight.Pick(1).Rank != 0)
                         throw new RankError("⎕EDITEVENTS: Right argument: 2nd element");
                     edTarg = avRight.Pick(1).GetString();
@@ -276,12 +276,12 @@ namespace BrideTo.Core
             if (apl.IsRunTime) throw new DomainError("⎕EDITINFO: Not available in runtime");
             String action = "", type = "";
             switch (right.Type) {
-                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
+                case DT.String: case DT.Char: case DT.Zc:
                     if(right.Rank != 0 && right.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                     action = right.GetString();
                     type = "";
                     break;
-                case DT.CHAR4:
+                case DT.Ucs:
                     switch (right.Rank) {
                         case 0:
                             action = right.GetString();
@@ -306,25 +306,25 @@ namespace BrideTo.Core
                             throw new RankError("⎕EDITINFO: Right argument");
                     }
                     break;
-                case DT.APLNESTEDBOX:
+                case DT.Aval:
                     if (right.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                     switch (right.Shape[0]) {
                         case 1:
                             switch (right.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: action = right.AvalValues[0].GetString(); break;
-                                case DT.CHAR4: action = right.AvalValues[0].GetString(); break;
+                                case DT.String: case DT.Char: case DT.Zc: action = right.AvalValues[0].GetString(); break;
+                                case DT.Ucs: action = right.AvalValues[0].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
                             break;
                         case 2:
                             switch (right.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: action = right.AvalValues[0].GetString(); break;
-                                case DT.CHAR4: action = right.AvalValues[0].GetString(); break;
+                                case DT.String: case DT.Char: case DT.Zc: action = right.AvalValues[0].GetString(); break;
+                                case DT.Ucs: action = right.AvalValues[0].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
                             switch (right.AvalValues[1].Type) {
-                                case DT.CHAR1: case DT.CHAR2: case DT.ZC: type = right.AvalValues[1].GetString(); break;
-                                case DT.CHAR4: type = right.AvalValues[1].GetString(); break;
+                                case DT.String: case DT.Char: case DT.Zc: type = right.AvalValues[1].GetString(); break;
+                                case DT.Ucs: type = right.AvalValues[1].GetString(); break;
                                 default: throw new DomainError("⎕EDITINFO: Right argument");
                             }
                             break;
@@ -381,7 +381,7 @@ namespace BrideTo.Core
                     int count = subsList.Count;
                     // The result has one row per subscription and three columns: handler text,
                     // event type and handler type; with no subscriptions it is a 0-by-3 matrix.
-                    Aval resultList = new Aval(DT.ZC, new int[] { count, 3 });
+                    Aval resultList = new Aval(DT.Zc, new int[] { count, 3 });
                     for (int i = 0; i < count; i++) {
                         Core.EditEvents.EditEventSubscription sub = subsList[i];
                         // Cells are filled in row-major order, so row i starts at flat index 3×i;
@@ -412,15 +412,15 @@ namespace BrideTo.Core
                     // SetFnText needs a three-element nested left argument: the new text, a caret
                     // or selection vector, and a Boolean passed on to EditInfoSet.
                     switch (left.Type) {
-                        case DT.APLNESTEDBOX:
+                        case DT.Aval:
                             if(left.Rank != 1) throw new RankError("⎕EDITINFO: Right argument");
                             if (left.Shape[0] != 3) throw new LengthError("⎕EDITINFO: Left argument");
                             switch (left.AvalValues[0].Type) {
-                                case DT.CHAR1: case DT.CHAR2: case DT.ZC:
+                                case DT.String: case DT.Char: case DT.Zc:
                                     if(left.AvalValues[0].Rank > 1) throw new DomainError("⎕EDITINFO: Left argument: 1st element");
                                     fnText = left.AvalValues[0].GetString();
                                     break;
-                                case DT.CHAR4:
+                                case DT.Ucs:
                                     if(left.AvalValues[0].Rank > 0) throw new DomainError("⎕EDITINFO: Left argument: 1st element");
                                     fnText = left.AvalValues[0].GetString();
                                     break;
@@ -437,7 +437,7 @@ namespace BrideTo.Core
                     // number is converted to an int by Num.getis.
                     if(left.AvalValues[1].Shape[0] != 2 && left.AvalValues[1].Shape[0] != 4) throw new LengthError("⎕EDITINFO: Left argument: 2nd element");
                     switch (left.AvalValues[1].Type) {
-                        case DT.BIT: case DT.INT: case DT.FLT:
+                        case DT.Bool: case DT.Int: case DT.Double:
                             for (int i = 0; i < left.AvalValues[1].Nelm; i++) {
                                 caret.Add(Num.getis(left.AvalValues[1].Pick(i)));
                             }
@@ -534,9 +534,9 @@ namespace BrideTo.Core
                     {
                         switch (subArray.Type)
                         {
-                            case DT.CHAR1:
-                            case DT.CHAR2:
-                            case DT.CHAR3:
+                            case DT.String:
+                            case DT.Char:
+                            case DT.Zc:
                                 if (subArray.Rank > 1)
                                 {
                                     result = true;
@@ -566,7 +566,7 @@ namespace BrideTo.Core
         internal static void ELX(Apl apl, Aval av)
         {
             av.CheckChars();
-            if (av.Rank != 1 || av.Type == DT.CHAR4)
+            if (av.Rank != 1 || av.Type == DT.Ucs)
             {
                 string s = av.GetString();
                 av = Aval.MakeChars(s);
@@ -594,7 +594,7 @@ namespace BrideTo.Core
 
             switch (right.Type)
             {
-            case DT.CHAR1: case DT.CHAR2: case DT.ZC:
+            case DT.String: case DT.Char: case DT.Zc:
 
                 if (right.Rank > 1) throw new RankError(""); 
 
@@ -603,7 +603,7 @@ namespace BrideTo.Core
                 return EMBRCS_ProcessStringArg(apl, action);
 
 
-            case DT.CHAR4:  // single string answer
+            case DT.Ucs:  // single string answer
 
                 if (right.Rank > 0) throw new RankError(""); 
 
@@ -612,7 +612,7 @@ namespace BrideTo.Core
                 return EMBRCS_ProcessStringArg(apl, action);
 
 
-            case DT.APLNESTEDBOX: // vector of strings: action, resource name, destination path, overwrite flag
+            case DT.Aval: // vector of strings: action, resource name, destination path, overwrite flag
 
                 if (right.Rank != 1) throw new RankError(""); 
 

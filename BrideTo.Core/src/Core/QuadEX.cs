@@ -16,7 +16,7 @@ namespace BrideTo.Core
 			List<Sym> syms = apl.ParseNames(avRight);
 			if (syms.Count == 0)
 				//All NOOP, return 0
-				return BrideTo.Data.Aval.Const(MC.Boolean0);
+				return BrideTo.Data.Aval.Const(MC.MCZERO);
 			//Since never track further actions in table, must always reserve an element for each name.
 			BrideTo.Data.Aval avRes = new BrideTo.Data.Aval(DT.Bool, syms.Count);
 			BrideTo.Data.BoolArray data = avRes.BoolValues;

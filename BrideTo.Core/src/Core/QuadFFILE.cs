@@ -21,7 +21,7 @@ partial class Quad
     {
         var fields = ViFiSub(right);
         // When no fields are counted, the result is a float 0 and the input is not scanned.
-        return fields == 0 ? new Aval(DT.FLOAT, 0) : FiSub(apl, right.GetChars(), fields, false);
+        return fields == 0 ? new Aval(DT.Double, 0) : FiSub(apl, right.GetChars(), fields, false);
     }
 
     internal static int ViFiSub(Aval right)
@@ -38,8 +38,8 @@ partial class Quad
             switch (right.Type)
             {
                 case DT.Zc:
-                case DT.CHAR:
-                case DT.CHAR1:
+                case DT.Char:
+                case DT.String:
                     fields = FldCount(right.GetString());
                     break;
                 default:
@@ -64,9 +64,9 @@ partial class Quad
         int ip = 0;
         double np = 0;
         int isp = 0;
-        DT type = DT.BIT;
+        DT type = DT.Bool;
         int k = 0;
-        Aval v = new(DT.FLOAT, count);
+        Aval v = new(DT.Double, count);
         double[] vectorData = v.DoubleValues;
 
         while ((count = count - 1) >= 0)
@@ -81,22 +81,22 @@ partial class Quad
             {
                 switch (type)
                 {
-                    case DT.BIT:
+                    case DT.Bool:
                         // isp is the exponent that ScanNum reports. Anything other than a plain 0
                         // or 1 with exponent 0 moves the type up to INT and is checked again
                         // there.
                         if (np != 0 && np != 1 || isp != 0)
                         {
-                            type = DT.INT;
-                            goto case DT.INT;
+                            type = DT.Int;
+                            goto case DT.Int;
                         }
                         break;
 
-                    case DT.INT:
+                    case DT.Int:
                         // A negative exponent means the number is fractional, and a value outside
                         // the int range is also kept as FLOAT.
                         if (isp < 0 || np > (double)int.MaxValue || np < (double)int.MinValue)
-                            type = DT.FLOAT;
+                            type = DT.Double;
                         break;
                 }
 
@@ -104,7 +104,7 @@ partial class Quad
             }
             else
             {
-                if (apl.Abend == E.NONE)
+                if (apl.Abend == E.NOERROR)
                 {
                     vectorData[k++] = 0.0;
 
@@ -118,7 +118,7 @@ partial class Quad
             }
         }
 
-        if (type != DT.FLOAT)
+        if (type != DT.Double)
         {
             v = Coercion.Coerce(apl, v, type, ConvFlag.NOERR);
         }

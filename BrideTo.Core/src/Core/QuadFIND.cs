@@ -35,7 +35,7 @@ partial class Quad
 
         // A nested left argument is (data displacement) or (data start end). A nested left of any
         // other length is a LENGTH ERROR.
-        if (left.Type == DT.NESTED)
+        if (left.Type == DT.Aval)
         {
             switch (left.Nelm)
             {
@@ -82,7 +82,7 @@ partial class Quad
 
         // A nested right argument is (pattern (mode [repeat])) or (pattern mode repeat). A plain
         // right argument keeps mode 0 and repeat 0.
-        if (right.Type == DT.NESTED)
+        if (right.Type == DT.Aval)
         {
             int rightMode;
             switch (right.Nelm)
@@ -199,8 +199,8 @@ partial class Quad
             lChar = lType switch
             {
                 DT.Zc => left.AsChar(),
-                DT.CHAR => left.CharValues,
-                DT.CHAR1 => left.GetString(),
+                DT.Char => left.CharValues,
+                DT.String => left.GetString(),
                 _ => throw new DomainError(),
             };
             lCount = lChar.Length;
@@ -228,8 +228,8 @@ partial class Quad
                             rChar = right.AsChar();
                             lChar = lType switch
                             {
-                                DT.CHAR => left.CharValues,
-                                DT.CHAR1 => left.GetString(),
+                                DT.Char => left.CharValues,
+                                DT.String => left.GetString(),
                                 _ => throw new DomainError(),
                             };
                             lCount = lChar.Length;
@@ -238,18 +238,18 @@ partial class Quad
                     }
                     break;
 
-                case DT.CHAR:
-                case DT.CHAR1:
+                case DT.Char:
+                case DT.String:
                     {
                         byteFlag = false;
-                        rChar = rType == DT.CHAR ? right.CharValues : right.GetString();
+                        rChar = rType == DT.Char ? right.CharValues : right.GetString();
                         rCount = rChar.Length;
 
                         lChar = lType switch
                         {
                             DT.Zc => left.AsChar(),
-                            DT.CHAR => left.CharValues,
-                            DT.CHAR1 => left.GetString(),
+                            DT.Char => left.CharValues,
+                            DT.String => left.GetString(),
                             _ => throw new DomainError(),
                         };
                         lCount = lChar.Length;

@@ -39,23 +39,23 @@ partial class Quad
         switch (avRight.Pick(2).Type)
         {
             case DT.Zc:
-            case DT.CHAR:
+            case DT.Char:
 
                 if (avRight.Pick(2).Rank > 1)
                     throw new RankError("⎕FINDINFILES: ignoreCase argument:");
 
                 ignoreCase = Convert.ToBoolean(avRight.PickString(2));
                 break;
-            case DT.CHAR1:
+            case DT.String:
 
                 if (avRight.Pick(2).Rank > 0)
                     throw new RankError("⎕FINDINFILES: ignoreCase argument:");
 
                 ignoreCase = Convert.ToBoolean(avRight.PickString(2));
                 break;
-            case DT.BIT:
-            case DT.INT:
-            case DT.FLOAT:
+            case DT.Bool:
+            case DT.Int:
+            case DT.Double:
                 ignoreCase = avRight.PickBool(2);
                 break;
             default:
@@ -68,23 +68,23 @@ partial class Quad
         switch (avRight.Pick(3).Type)
         {
             case DT.Zc:
-            case DT.CHAR:
+            case DT.Char:
 
                 if (avRight.Pick(3).Rank > 1)
                     throw new RankError("⎕FINDINFILES: ignoreSubdirectories argument:");
 
                 ignoreSubdirectories = Convert.ToBoolean(avRight.PickString(3));
                 break;
-            case DT.CHAR1:
+            case DT.String:
 
                 if (avRight.Pick(3).Rank > 0)
                     throw new RankError("⎕FINDINFILES: ignoreSubdirectories argument:");
 
                 ignoreSubdirectories = Convert.ToBoolean(avRight.PickString(3));
                 break;
-            case DT.BIT:
-            case DT.INT:
-            case DT.FLOAT:
+            case DT.Bool:
+            case DT.Int:
+            case DT.Double:
                 ignoreSubdirectories = avRight.PickBool(3);
                 break;
             default:
@@ -104,13 +104,13 @@ partial class Quad
             {
                 // Single wildcard character vector
                 case DT.Zc:
-                case DT.CHAR:
+                case DT.Char:
                     if (avRight.Pick(4).Rank != 1)
                         throw new RankError("⎕FINDINFILES: Right argument: File type wild card(s)");
                     fileTypeWildcards.Add(avRight.PickString(4));
                     break;
 
-                case DT.CHAR1:
+                case DT.String:
                     switch (avRight.Pick(4).Rank)
                     {
                         case 0:
@@ -125,7 +125,7 @@ partial class Quad
                     }
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
 
                     // Vector of character vector wildcard.
 
@@ -138,11 +138,11 @@ partial class Quad
                         switch (inner.Type)
                         {
                             case DT.Zc:
-                            case DT.CHAR:
+                            case DT.Char:
                                 fileTypeWildcards.Add(inner.GetString());
                                 // Both cases add the wildcard and move on to the next inner value.
                                 continue;
-                            case DT.CHAR1:
+                            case DT.String:
                                 fileTypeWildcards.Add(inner.GetString());
                                 break;
                             default:

@@ -32,7 +32,7 @@ partial class Quad
                 default:
                     // Reaching any other frame type first means no defined function is running,
                     // and 0 is returned.
-                    return Aval.Const(MC.IntegerZero);
+                    return Aval.Const(MC.MCZERO);
             };
         }
     }

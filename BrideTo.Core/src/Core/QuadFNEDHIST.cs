@@ -124,7 +124,7 @@ namespace BrideTo.Core
                 }
                 // Three columns, with row 0 holding the headers; the cell for row r, column c sits
                 // at flat index r*3+c.
-                ret = new Aval(DT.NESTED, new int[] { 1 + info.listDceas.Count, 3 });
+                ret = new Aval(DT.Aval, new int[] { 1 + info.listDceas.Count, 3 });
                 ret.UnPick(0, new Aval("Offset".ToCharArray()));
                 ret.UnPick(1, new Aval("Removed_Text".ToCharArray()));
                 ret.UnPick(2, new Aval("Inserted_Text".ToCharArray()));

@@ -62,7 +62,7 @@ namespace BrideTo.Core
                     action = right.PickString(0);
                     switch (right.Type)
                     {
-                        case DT.NESTED:
+                        case DT.Aval:
                             // Only scalars and vectors are accepted; a matrix argument gives a
                             // RANK ERROR.
                             if (right.Rank > 1) throw new RankError("");
@@ -83,7 +83,7 @@ namespace BrideTo.Core
                                 }
                             }
                             break;
-                        case DT.CHAR:
+                        case DT.Char:
                             if (right.Rank > 1) throw new RankError("");
                             if (right.Nelm > 1)
                             {

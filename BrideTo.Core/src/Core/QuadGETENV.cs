@@ -66,7 +66,7 @@ namespace BrideTo.Core
             if (avLeft == null)
                 throw new ValenceError("⎕STRING: Sort: left argument");
 
-            if (avLeft.Type != DT.STRING)
+            if (avLeft.Type != DT.String)
                 throw new DomainError("⎕STRING: Sort: left argument");
 
             ListStringLists = [];
@@ -115,14 +115,14 @@ namespace BrideTo.Core
             // A character right argument carries no flags, so the defaults stand.
             switch (avRight.Type)
             {
-                case DT.NChar:
-                case DT.CHAR:
-                case DT.WChar:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                     // Do nothing and go with defaults
                     break;
 
-                case DT.STRING:
-                case DT.NESTED:
+                case DT.String:
+                case DT.Aval:
                     switch (avRight.Rank)
                     {
                         case 0:
@@ -178,7 +178,7 @@ namespace BrideTo.Core
             if (aval.Rank < 2)
                 return aval;
 
-            Aval avShape = new(DT.INT, new int[] { 2 });
+            Aval avShape = new(DT.Int, new int[] { 2 });
             avShape.UnPick(0, new Aval(aval.Shape[0]));
             int cols = 1;
             for (int d = 1; d < aval.Shape.Length; d++)

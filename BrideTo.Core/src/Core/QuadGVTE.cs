@@ -16,7 +16,7 @@ namespace BrideTo.Core
             }
             // The result is always a three-item vector. It stays all empty strings when the text
             // is blank or no value tip is found.
-            Aval ret = new Aval(DT.NESTED, 3);
+            Aval ret = new Aval(DT.Aval, 3);
             ret.UnPick(0, Aval.MakeChars(""));//First Try empty string for the type part.
             ret.UnPick(1, Aval.MakeChars(""));
             ret.UnPick(2, Aval.MakeChars(""));

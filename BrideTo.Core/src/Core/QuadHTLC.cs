@@ -64,19 +64,19 @@ namespace BrideTo.Core
             string action = string.Empty;
             switch (avRight.Type)
             {
-                case DT.BOOL:
-                case DT.INT:
-                case DT.DBL:
-                case DT.ZC: case DT.CHAR: case DT.UCS:
+                case DT.Bool:
+                case DT.Int:
+                case DT.Double:
+                case DT.Zc: case DT.Char: case DT.Ucs:
                     // A bare numeric right argument still gets turned into a string, so it can
                     // only match an action name by its text form, and otherwise it falls through
                     // to the unknown-action error.
                     action = avRight.GetString();
                     break;
-                case DT.STRING:
+                case DT.String:
                     action = avRight.StringValues[0];
                     break;
-                case DT.APLBOX:
+                case DT.Aval:
                     // A box argument must be a vector with at least one item; its first item names
                     // the action and later items are the action's own arguments.
                     if (avRight.Rank != 1) throw new RankError(string.Empty);
@@ -111,7 +111,7 @@ namespace BrideTo.Core
                 // This captures the old timeout before any change, so a set returns the previous
                 // value in milliseconds, and a query with no new value returns the current one.
                 double to = HTL_httpClient.Timeout.TotalMilliseconds;
-                if (avRight.Type == DT.APLBOX)
+                if (avRight.Type == DT.Aval)
                 {
                     if (avRight.Shape[0] != 2) throw new LengthError(string.Empty);
                     var timeoutValue = avRight.Pick(1).GetInt();
@@ -172,16 +172,16 @@ namespace BrideTo.Core
                     switch (avRight.Shape[0])
                     {
                         case 2:
-                            htlcInputARGS = new Aval(DT.APLBOX, 1);
+                            htlcInputARGS = new Aval(DT.Aval, 1);
                             htlcInputARGS.AvalValues[0] = new Aval(fName);
                             break;
                         case 3:
-                            htlcInputARGS = new Aval(DT.APLBOX, 2);
+                            htlcInputARGS = new Aval(DT.Aval, 2);
                             htlcInputARGS.AvalValues[0] = new Aval(fName);
                             htlcInputARGS.AvalValues[1] = avRight.Pick(2);
                             break;
                         case 4:
-                            htlcInputARGS = new Aval(DT.APLBOX, 3);
+                            htlcInputARGS = new Aval(DT.Aval, 3);
                             htlcInputARGS.AvalValues[0] = new Aval(fName);
                             htlcInputARGS.AvalValues[1] = avRight.Pick(2);
                             htlcInputARGS.AvalValues[2] = avRight.Pick(3);
@@ -219,7 +219,7 @@ namespace BrideTo.Core
                     switch (avRight.Shape[0])
                     {
                         case 5:
-                            htlcInputARGSasync = new Aval(DT.APLBOX, 4);
+                            htlcInputARGSasync = new Aval(DT.Aval, 4);
                             // Doc is built with MakeChars while the other names use the Aval
                             // string constructor, so the remote side may get them in different
                             // forms.
@@ -229,7 +229,7 @@ namespace BrideTo.Core
                             htlcInputARGSasync.AvalValues[3] = new Aval(resRight);
                             break;
                         case 6:
-                            htlcInputARGSasync = new Aval(DT.APLBOX, 5);
+                            htlcInputARGSasync = new Aval(DT.Aval, 5);
                             htlcInputARGSasync.AvalValues[0] = Aval.MakeChars(docName);
                             htlcInputARGSasync.AvalValues[1] = new Aval(funcToCall);
                             htlcInputARGSasync.AvalValues[2] = new Aval(resLeft);
@@ -237,7 +237,7 @@ namespace BrideTo.Core
                             htlcInputARGSasync.AvalValues[4] = avRight.Pick(5);
                             break;
                         case 7:
-                            htlcInputARGSasync = new Aval(DT.APLBOX, 6);
+                            htlcInputARGSasync = new Aval(DT.Aval, 6);
                             htlcInputARGSasync.AvalValues[0] = Aval.MakeChars(docName);
                             htlcInputARGSasync.AvalValues[1] = new Aval(funcToCall);
                             htlcInputARGSasync.AvalValues[2] = new Aval(resLeft);
@@ -269,7 +269,7 @@ namespace BrideTo.Core
                     if (action == "SYSCOMMAND" && execStr[0] != ')')
                         execStr = ")" + execStr.TrimStart(); // must start with ) char
 
-                    Aval htlcInputEXEC = new Aval(DT.APLBOX, 1);
+                    Aval htlcInputEXEC = new Aval(DT.Aval, 1);
                     htlcInputEXEC.AvalValues[0] = new Aval(execStr);
                     HtlInputData htlInputExec = new HtlInputData()
                     {
@@ -320,28 +320,28 @@ namespace BrideTo.Core
                     bool closeIfUrlInUse = false;
                     switch (avRight.Type)
                     {
-                        case DT.CHAR:
+                        case DT.Char:
                             if (avRight.StringValues.Length > 1)
                                 argsExtra = $" WSTOLOAD=\"{avRight.StringValues[1]}\"";
                             break;
-                        case DT.BOOL:
-                        case DT.INT:
-                        case DT.DBL:
+                        case DT.Bool:
+                        case DT.Int:
+                        case DT.Double:
                             break;
-                        case DT.APLBOX:
+                        case DT.Aval:
                             // In a box argument the boolean 'close if in use' flag and the
                             // workspace path can come in either order; the type of item 1 decides
                             // which is which. Any other item count passes no extras.
                             switch (avRight.Shape[0])
                             {
                                 case 2:
-                                    if (avRight.Pick(1).Type == DT.BOOL)
+                                    if (avRight.Pick(1).Type == DT.Bool)
                                         closeIfUrlInUse = avRight.Pick(1).GetBool();
                                     else
                                         argsExtra = $" WSTOLOAD=\"{avRight.Pick(1).GetString()}\"";
                                     break;
                                 case 3:
-                                    if (avRight.Pick(1).Type == DT.BOOL)
+                                    if (avRight.Pick(1).Type == DT.Bool)
                                     {
                                         closeIfUrlInUse = avRight.Pick(1).GetBool();
                                         argsExtra = $" WSTOLOAD=\"{avRight.Pick(2).GetString()}\"";
@@ -404,7 +404,7 @@ namespace BrideTo.Core
                     var wsPath = avRight.Pick(1).GetString().Trim();
                     if (string.IsNullOrWhiteSpace(wsPath)) throw new DomainError($"⎕HTLC: {action}: Workspace path cannot be empty");
 
-                    Aval htlcInputLoadWS = new Aval(DT.APLBOX, 2);
+                    Aval htlcInputLoadWS = new Aval(DT.Aval, 2);
                     // LoadWS is sent to the server as a SysCall of ⎕Load with the path, not as an
                     // action of its own.
                     htlcInputLoadWS.AvalValues[0] = new Aval("⎕Load");

@@ -29,11 +29,11 @@ namespace BrideTo.Core
             string action = string.Empty;
             switch (avRight.Type)
             {
-                case DT.STRING: action = avRight.StringValues[0]; break;
-                case DT.ZC: case DT.CHAR2: case DT.UCS:
-                case DT.INT64:
-                case DT.FLOAT: action = avRight.GetString(); break;
-                case DT.NESTED:
+                case DT.String: action = avRight.StringValues[0]; break;
+                case DT.Zc: case DT.Char: case DT.Ucs:
+                case DT.Int:
+                case DT.Double: action = avRight.GetString(); break;
+                case DT.Aval:
                     if (avRight.Rank != 1) throw new RankError();
                     if (avRight.Shape[0] == 0) throw new LengthError();
                     action = avRight.Pick(0).GetString(); break;
@@ -61,7 +61,7 @@ namespace BrideTo.Core
                     if (argCount != 2 && argCount != 4) throw new LengthError("⎕HTLS: Listen requires either 2 arguments ('Listen' url) or 4 arguments ('Listen' url certPath certPassword)");
                     List<string> urls = new List<string>();
                     Aval urlArg = avRight.Pick(1);
-                    if (urlArg.Type == DT.NESTED && urlArg.Rank == 1)
+                    if (urlArg.Type == DT.Aval && urlArg.Rank == 1)
                     {
                         // Empty entries are skipped. A list made only of empties ends in the "at
                         // least one URL" error.
@@ -231,11 +231,11 @@ namespace BrideTo.Core
                     if (avRight.Rank > 1) throw new RankError("⎕HTLS: PAUSE");
                     switch (avRight.Type)
                     {
-                        case DT.ZC: case DT.CHAR2: case DT.UCS:
-                        case DT.INT64:
-                        case DT.FLOAT: break;
-                        case DT.STRING:
-                        case DT.NESTED:
+                        case DT.Zc: case DT.Char: case DT.Ucs:
+                        case DT.Int:
+                        case DT.Double: break;
+                        case DT.String:
+                        case DT.Aval:
                             if (avRight.Shape[0] > 1)
                             {
                                 for (int i = 1; i < avRight.Shape[0]; i++)
@@ -384,11 +384,11 @@ namespace BrideTo.Core
                     if (avRight.Rank > 1) throw new RankError("⎕HTLS: RESUME");
                     switch (avRight.Type)
                     {
-                        case DT.ZC: case DT.CHAR2: case DT.UCS:
-                        case DT.INT64:
-                        case DT.FLOAT: break;
-                        case DT.STRING:
-                        case DT.NESTED:
+                        case DT.Zc: case DT.Char: case DT.Ucs:
+                        case DT.Int:
+                        case DT.Double: break;
+                        case DT.String:
+                        case DT.Aval:
                             // Same layout as PAUSE: element 0 is the action and URLs start at
                             // element 1. With none given, every URL configured by LISTEN is
                             // resumed.
@@ -546,7 +546,7 @@ namespace BrideTo.Core
                         Aval activeMat = Aval.MakeCharMat(activeUrls, true);
 
                         // Create vector of 2 elements: configured URLs and active URLs
-                        Aval urlInfoVector = new Aval(DT.NESTED, 2);
+                        Aval urlInfoVector = new Aval(DT.Aval, 2);
                         urlInfoVector.AvalValues[0] = configuredMat; // All configured URLs
                         urlInfoVector.AvalValues[1] = activeMat;     // Currently active URLs
 
@@ -689,7 +689,7 @@ namespace BrideTo.Core
                 case "LOGFILEOPTIONS":
                     {
                         // Build the current log file configuration vector
-                        Aval currentLogConfig = new Aval(DT.NESTED, 4);
+                        Aval currentLogConfig = new Aval(DT.Aval, 4);
                         // This vector holds the settings as they were before this call. If the new
                         // settings fail to clear the log, the old settings are what gets returned.
                         currentLogConfig.AvalValues[0] = Aval.MakeChars(HTLS_logPath ?? string.Empty, true);
@@ -700,7 +700,7 @@ namespace BrideTo.Core
                         currentLogConfig.AvalValues[3] = new Aval(HTLS_logIncludeHeader ? 1 : 0);
 
                         // If an argument was supplied, configure the log file instead of just querying
-                        if (avRight.Type == DT.NESTED)
+                        if (avRight.Type == DT.Aval)
                         {
                             // Validate the argument is a rank 1 4-element vector
                             if (avRight.Rank != 1) throw new RankError("⎕HTLS: LogFileOptions requires a rank 1 argument (vector of 4 elements)");

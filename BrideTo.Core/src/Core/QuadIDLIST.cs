@@ -19,13 +19,13 @@ partial class Quad
 		if (left != null)
 		{
 			if (left.Rank > 1) throw new RankError();
-			if (left.Rank == 1 && left.Nelm == 0) return Aval.Const(MC.EmptyCharMatrix);
+			if (left.Rank == 1 && left.Nelm == 0) return Aval.Const(MC.MC00RHOC);
 
 			switch (left.Type)
 			{
-				case DT.C1:
-				case DT.C2:
-				case DT.C4:
+				case DT.Char:
+				case DT.Zc:
+				case DT.Ucs:
 					break;
 				default:
 					// A numeric left argument is a scope rather than a name filter, so it is
@@ -52,7 +52,7 @@ partial class Quad
 			int cnt = right.Nelm;
 			// The class mask must be a single element, and an empty vector yields an empty matrix.
 			if (cnt > 1) throw new LengthError();
-			if (cnt == 0) return Aval.Const(MC.EmptyCharMatrix);
+			if (cnt == 0) return Aval.Const(MC.MC00RHOC);
 		}
 
 		var w3 = right.AsInt();

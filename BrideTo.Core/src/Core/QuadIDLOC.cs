@@ -31,9 +31,9 @@ partial class Quad
 		int nsyms = syms.Count;
 		switch (right.Type)
 		{
-			case DT.C1:
-			case DT.C2:
-			case DT.C4:
+			case DT.Char:
+			case DT.Zc:
+			case DT.Ucs:
 				break;
 			default:
 				// A non-character right argument is accepted only when empty, and then it means no
@@ -44,13 +44,13 @@ partial class Quad
 		if (nsyms == 0) // IDLOC(names(char array or string))=NUL results to empty integer array
 		{
 			// With no names the result is an empty 0-by-il matrix.
-			return new Aval(DT.I4, new int[] { 0, il });
+			return new Aval(DT.Int, new int[] { 0, il });
 		}
 		// The row and column product is checked before allocating. A negative value means the
 		// multiply overflowed.
 		int nsymsil = Num.wmulle(nsyms, il);
 		if (nsymsil < 0) return null;
-		Aval res = new Aval(DT.I4, new int[] { nsyms, il });
+		Aval res = new Aval(DT.Int, new int[] { nsyms, il });
 		int[] ir = res.IntValues;
 		int idx = 0, i;
 		// FILL LOCAL LEVELS

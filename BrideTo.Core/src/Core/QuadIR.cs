@@ -33,7 +33,7 @@ partial class Quad
 			}
 			catch (AplError)
 			{
-				return Aval.Const(MC.Zero);
+				return Aval.Const(MC.MCZERO);
 			}
 			// The execute cache is turned off while compiling, then restored in the finally block
 			// even on error.
@@ -58,7 +58,7 @@ partial class Quad
 		catch (TypeCheckError)
 		{
 			// Function is not defined or is niladic
-			return Aval.Const(MC.Zero);
+			return Aval.Const(MC.MCZERO);
 		}
 
 		List<int> lineList = null;
@@ -80,7 +80,7 @@ partial class Quad
 		if (cb == null || cb.ErrorStatementIndex >= 0)
 		{
 			// Function is not defined or has compiler error
-			return Aval.Const(MC.Zero);
+			return Aval.Const(MC.MCZERO);
 		}
 
 		// Format and Wsfmt function cb

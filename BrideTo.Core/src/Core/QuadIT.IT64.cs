@@ -36,7 +36,7 @@ internal partial class Quad
 			if (right.Nelm < 1) throw new LengthError();
 			if (right.IsChar())
 			{
-				if (right.Type == DT.SymChar)
+				if (right.Type == DT.String)
 				{
 					a = right.PickString(0);
 					// A one-element symbol vector is a bare command, so it carries no argument.
@@ -108,7 +108,7 @@ internal partial class Quad
 					}
 				}
 				// Rows come in name and doc pairs, so Count/2 gives the rows of an N by 2 matrix.
-				Aval av = new(DT.SymChar, [rows.Count / 2,2], Aval.EnPool(rows));
+				Aval av = new(DT.String, [rows.Count / 2,2], Aval.EnPool(rows));
 				return Prim.DeString(apl, av);
 			}
 		}
@@ -185,7 +185,7 @@ internal partial class Quad
 		}
 		else if (name == "DamageType")
 		{
-			aval.Type = DT.Undefined;
+			aval.Type = DT.None;
 		}
 		else
 		{

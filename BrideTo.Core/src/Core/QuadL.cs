@@ -8,6 +8,6 @@ partial class Quad
     internal static Aval L(Apl apl)
     {
         // Always returns the constant boolean one; there are no arguments.
-        return Aval.Const(MC.BoolOne);
+        return Aval.Const(MC.MCONE);
     }
 }

@@ -46,10 +46,10 @@ partial class Quad
 		{
 			// Types not handled here fall through and return the argument unchanged.
 			default:
-			case DT.Undefined:
+			case DT.None:
 				break;
-			case DT.SymChar:
-				Aval sym = new(DT.SymChar, avRight.Shape);
+			case DT.String:
+				Aval sym = new(DT.String, avRight.Shape);
 				for (var i = 0; i < avRight.StringValues!.Length; i++)
 				{
 					sym.StringValues![i] = avRight.StringValues[i].ToLowerInvariant();
@@ -62,13 +62,13 @@ partial class Quad
 				// Lower-cased text is demoted back to the compact char form where possible.
 				return chr.DemoteCharToZc();
 
-			case DT.LogChar:
+			case DT.Zc:
 				Aval zc = new(DT.Char, avRight.Shape);
 				zc.CharValues = new string(avRight.AsChar()).ToLowerInvariant().ToCharArray();
 				return zc.DemoteCharToZc();
 
-			case DT.Nested:
-				Aval nested = new(DT.Nested, avRight.Shape);
+			case DT.Aval:
+				Aval nested = new(DT.Aval, avRight.Shape);
 				var ntable = nested.AvalValues!;
 				for (var i = 0; i < avRight.AvalValues!.Length; i++)
 				{
@@ -77,11 +77,11 @@ partial class Quad
 				}
 				return nested;
 
-			case DT.Float:
+			case DT.Double:
 			case DT.Int:
-			case DT.Rational:
-			case DT.ZChar:
-			case DT.OBSOLETE_Bool:
+			case DT.Other:
+			case DT.Ucs:
+			case DT.Bool:
 				break;
 		}
 		return avRight;
@@ -117,8 +117,8 @@ partial class Quad
 		var shape = avRight.Shape;
 		switch (avRight.Type)
 		{
-			case DT.SymChar:
-				clone = new Aval(DT.SymChar, shape);
+			case DT.String:
+				clone = new Aval(DT.String, shape);
 				for (var i = 0; i < clone.StringValues!.Length; i++)
 					clone.StringValues![i] = LjustString(avRight.StringValues![i]);
 				break;
@@ -144,7 +144,7 @@ partial class Quad
 						throw new RankError();
 				}
 				break;
-			case DT.LogChar:
+			case DT.Zc:
 				switch (avRight.Rank)
 				{
 					case 0: break;
@@ -165,7 +165,7 @@ partial class Quad
 						throw new RankError();
 				}
 				break;
-			case DT.Nested:
+			case DT.Aval:
 				Aval nested = clone;
 				var ntable = nested.AvalValues!;
 				for (var i = 0; i < ntable.Length; i++)
@@ -176,9 +176,9 @@ partial class Quad
 				return nested;
 			// Not strings; return clone.
 			case DT.Int:
-			case DT.Float:
-			case DT.Rational:
-			case DT.Undefined:
+			case DT.Double:
+			case DT.Other:
+			case DT.None:
 			default:
 				break;
 		}

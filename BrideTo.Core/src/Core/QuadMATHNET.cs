@@ -79,10 +79,10 @@ namespace BrideTo.Core
 	        var adt = avRight.Type;
 	        // A plain character argument carries only the action name, so actionArg stays null;
 	        // every action except Help then raises a length error.
-	        if (adt == DT.ZC || adt == DT.CHAR || adt == DT.STRING) {
+	        if (adt == DT.Zc || adt == DT.Char || adt == DT.String) {
                 action = avRight.GetString();
             }
-	        else if (adt == DT.NESTED)
+	        else if (adt == DT.Aval)
 	        {
 		        // For a nested argument, item 0 names the action and item 1 is its argument; any
 		        // further items are ignored.
@@ -297,7 +297,7 @@ namespace BrideTo.Core
             bool checkForSquareMatrix = true, string optionalSuffix = "")
         {
             DenseMatrix cleanMatrix;
-            if (aval.Type is DT.BOOL or DT.INT or DT.FLOAT)
+            if (aval.Type is DT.Bool or DT.Int or DT.Double)
             {
                 // Scalars become 1×1 matrices and vectors become n×1 columns; rank 3 or higher is
                 // rejected.
@@ -352,7 +352,7 @@ namespace BrideTo.Core
                     throw new DomainError(errMsg);
                 hasErr = true;
             }
-            var v = new Aval(DT.FLOAT, [d.RowCount, d.ColumnCount]);
+            var v = new Aval(DT.Double, [d.RowCount, d.ColumnCount]);
             v.DoubleValues = result2;
             v.IpDemote();
             return v;
@@ -407,26 +407,26 @@ namespace BrideTo.Core
             // gives one or more delimiter characters.
             var leftArg = avLeft == null ? new[]{' '} : avLeft.Type switch
             {
-                <= DT.CHAR32 => avLeft.Rank > 1 ? throw new RankError("⎕MATRIFY: Left Arg: Char/Zc: Rank > 1") : avLeft.AsChar(),
-                DT.STRING => avLeft.GetString().ToCharArray(),
+                <= DT.Ucs => avLeft.Rank > 1 ? throw new RankError("⎕MATRIFY: Left Arg: Char/Zc: Rank > 1") : avLeft.AsChar(),
+                DT.String => avLeft.GetString().ToCharArray(),
                 _ => throw new DomainError("⎕MATRIFY: Left Arg: Type")
             };
             // Text that is already a matrix, or any non-character value, is returned unchanged;
             // only character vectors and scalars are split.
             switch (avRight.Type)
             {
-                case DT.STRING:
+                case DT.String:
                     if (avRight.Rank > 0)
                         return avRight;
                     break;
-                case <= DT.CHAR32:
+                case <= DT.Ucs:
                     if (avRight.Rank > 1)
                         return avRight;
                     break;
-                case DT.NESTED:
+                case DT.Aval:
                     // Nested items are processed one at a time with the same delimiters, keeping
                     // the outer shape.
-                    var result = new Aval(DT.NESTED,avRight.Shape);
+                    var result = new Aval(DT.Aval,avRight.Shape);
                     for (int i = 0; i < avRight.AvalValues!.Length; i++)
                     {
                         result.AvalValues[i] = MATRIFY(apl, avLeft, avRight.AvalValues[i]);
@@ -469,13 +469,13 @@ namespace BrideTo.Core
 
             if (avRight.Rank != 2)
                 throw new RankError("⎕MATTOSS: Right Arg: Rank ≠ 2");
-            if (avRight.Type is not DT.CHAR and not DT.ZC)
+            if (avRight.Type is not DT.Char and not DT.Zc)
                 throw new DomainError("⎕MATTOSS: Right Arg: Type");
             int x = avRight.Shape[0], y = avRight.Shape[1];
             // A 0×0 matrix yields an empty vector; a matrix with rows but no columns still
             // produces one delimiter per row.
             if (x == 0 && y == 0)
-                return new Aval(DT.ZC, new int[1]);
+                return new Aval(DT.Zc, new int[1]);
             char[] arr = avRight.AsChar();
             List<char> list = new List<char>();
 
@@ -502,7 +502,7 @@ namespace BrideTo.Core
                     list.AddRange(arr[start..end]);
             }
 
-            Aval result = new Aval(DT.CHAR, list.Count);
+            Aval result = new Aval(DT.Char, list.Count);
             result.CharValues = list.ToArray();
             return result.DemoteCharToZc();
         }
@@ -558,8 +558,8 @@ namespace BrideTo.Core
         {
             switch (right.Type)
             {
-                case <= DT.STRING: return QuadMf1Char(apl, right);
-                case DT.BOOL or DT.INT or DT.FLOAT: return QuadMf1Num(apl, right);
+                case <= DT.String: return QuadMf1Char(apl, right);
+                case DT.Bool or DT.Int or DT.Double: return QuadMf1Num(apl, right);
                 default: throw new DomainError("");
             }
         }
@@ -578,14 +578,14 @@ namespace BrideTo.Core
             Sym sym = names[0];
             if (!sym.HasCode)
             {
-                return new Aval(DT.FLOAT, 0, len);
+                return new Aval(DT.Double, 0, len);
             }
 
             CodeBlock cb = sym.GetCodeBlock();
             MonEntry[]? mons = cb?.MonEntries;
             if (mons is null)
             {
-                return new Aval(DT.FLOAT, 0, len);
+                return new Aval(DT.Double, 0, len);
             }
 
             int lines = cb.LineCount;

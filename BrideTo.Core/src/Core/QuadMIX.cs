@@ -19,7 +19,7 @@ internal partial class Quad {
         // A heterogeneous nested vector passes through unchanged once every item is a simple
         // scalar or a non-empty nested item; a simple non-scalar item cannot be mixed here.
         switch (right.Type) {
-        case DT.BOX:
+        case DT.Aval:
             if (!right.HasHet) break;
             int nItems = right.Nelm;
             for (int item = 0; item < nItems; ++item) {
@@ -30,7 +30,7 @@ internal partial class Quad {
             }
             return right;
         default:
-            if (right.Type < DT.BOX) // simple types
+            if (right.Type < DT.Aval) // simple types
                 return right;
             break;
         }
@@ -93,7 +93,7 @@ internal partial class Quad {
 
         // An empty result of boxes takes its type from the prototype, or else from the first item,
         // before the result is allocated.
-        if ((totItms == 0) && (hiTyp == DT.BOX)) { // You'd think the Demote() function down below would have handled this problem, but the DT.BOX lets the issue past Demote()
+        if ((totItms == 0) && (hiTyp == DT.Aval)) { // You'd think the Demote() function down below would have handled this problem, but the DT.Aval lets the issue past Demote()
             if (right.Nelm == 0) // Empty result with prototype, e.g. (⍴0 ⍴⊂0)Mix (0 0⍴⊂0 1⍴⊂0 2⍴⊂0)
                 hiTyp = right.Pick(0).Type; // Use the prototype in the empty container
             else
@@ -128,7 +128,7 @@ internal partial class Quad {
         // An empty result has no items to copy, so the prototype from the empty container decides
         // its content.
         if (result.Nelm == 0) { // If the result is empty, call SetProto to pull the prototype from the empty container
-            if (result.Type == DT.BOX) {
+            if (result.Type == DT.Aval) {
                 if (result.SetProto(right.GetProto())) {
                     result = Aval.Demote(result);
                 }

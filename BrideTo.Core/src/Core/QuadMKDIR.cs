@@ -19,14 +19,14 @@ internal partial class Quad {
         }
 
         // Only character data or a string can name a path.
-        if (avRight.Type != DT.CHAR8 &&
-            avRight.Type != DT.CHAR && 
-            avRight.Type != DT.NSTR) {
+        if (avRight.Type != DT.Zc &&
+            avRight.Type != DT.Char && 
+            avRight.Type != DT.String) {
             throw new DomainError(); 
         }
 
         // Length is capped at 1040 characters before the blanks are trimmed.
-        if ( avRight.Type != DT.NSTR &&
+        if ( avRight.Type != DT.String &&
              avRight.Nelm > 1040 ||
              avRight.GetString().Length > 1040) {
             throw new LengthError();
@@ -47,7 +47,7 @@ internal partial class Quad {
             }
             catch (Exception exception) {
                 // Any host failure is rewrapped as a HostError that keeps the original exception.
-                throw new HostError("Directory.CreateDirectory", HostErrorNo.HostCallIOException, exception,
+                throw new HostError("Directory.CreateDirectory", HostErrorNo.QMkdirErr1, exception,
                     "HOST ERROR");
             }
         }

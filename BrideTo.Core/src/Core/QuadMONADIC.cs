@@ -8,6 +8,6 @@ internal partial class Quad {
     internal static Aval MONADIC(Apl apl) {
         // The answer is monadic only when the calling valence is 1; every other valence is
         // reported as ambiguous.
-        return (GetCallingValence(apl.Si) == 1 ? Aval.Const(MC.ACV_MONADIC) : Aval.Const(MC.ACV_AMBIGUOUS));
+        return (GetCallingValence(apl.Si) == 1 ? Aval.Const(MC.MCONE) : Aval.Const(MC.MCZERO));
     }
 } //.MONADIC

@@ -18,7 +18,7 @@ internal partial class Quad {
         else {
             // Without a host the frame is flagged SFDAM and 0 is returned.
             apl.Si.Flags |= SiFlags.SFDAM;
-            return Aval.Const(MC.ACV_0);          // Assuming 32 bit dll is hosted in the native environment
+            return Aval.Const(MC.MCZERO);          // Assuming 32 bit dll is hosted in the native environment
         }
     } // NARG
     internal static void NARG(Apl apl, Aval av) {

@@ -14,7 +14,7 @@ internal partial class Quad {
 
         if (avLeft != null) {
             switch (avLeft.Type) {
-            case DT.NSTR:
+            case DT.String:
                 if(avLeft.Rank != 0)
                     throw new RankError("⎕NBLENGTH: Left Arg");
                 str = avLeft.GetString();
@@ -22,8 +22,8 @@ internal partial class Quad {
                     throw new LengthError("⎕NBLENGTH: Left Arg");
                 chTrail = str[0];
                 break;
-            case DT.CHAR8:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avLeft.Rank != 0)
                     throw new RankError("⎕NBLENGTH: Left Arg");
                 chTrail = avLeft.GetChar();
@@ -34,11 +34,11 @@ internal partial class Quad {
         }
         // A string right argument skips the rank check.
         switch (avRight.Type) { // verify that the right side has rank < 2
-            case DT.NSTR:
+            case DT.String:
                 str = avRight.GetString();
                 break;
-            case DT.CHAR8:
-            case DT.CHAR:
+            case DT.Zc:
+            case DT.Char:
                 if (avRight.Rank > 1)
                     throw new RankError("⎕NBLENGTH: Right Arg (Char): Rank > 1");
                 str = new string(avRight.AsChar());

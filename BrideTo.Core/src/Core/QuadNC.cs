@@ -34,10 +34,10 @@ internal partial class Quad {
         var names = apl.ParseNames(avRight, ParseNameFlags.AllowQuad);
         // No names yields scalar 0, not an empty vector.
         if (names.Count == 0) {
-            return Aval.Const(MC.ACV_0);
+            return Aval.Const(MC.MCZERO);
         }
 
-        var result = new Aval(DT.INT, names.Count);
+        var result = new Aval(DT.Int, names.Count);
         var resultValues = result.IntValues;
         int i = 0;
         foreach (Sym sym in names) {

@@ -17,7 +17,7 @@ internal partial class Quad {
         }
         else {
             apl.Si.Flags |= SiFlags.SFDAM;
-            return Aval.Const(MC.ACV_1);
+            return Aval.Const(MC.MCONE);
         }
     } // NEVENT
     internal static void NEVENT(Apl apl, Aval av) {

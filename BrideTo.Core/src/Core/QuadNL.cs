@@ -20,9 +20,9 @@ internal partial class Quad {
             // A character left argument filters names through ChkLarg; a numeric one is a scope
             // and filters nothing.
             switch (avLeft.Type) {
-            case DT.CHAR8:
-            case DT.CHAR:
-            case DT.NSTR:
+            case DT.Zc:
+            case DT.Char:
+            case DT.String:
                 break;
             default:
                 scope = ParseScope(apl, avLeft);

@@ -20,7 +20,7 @@ internal partial class Quad {
         }
         else {
             apl.Si.Flags |= SiFlags.SFDAM;
-            return Aval.Const(MC.ACV_1);      //.Assuming 32 bit dll is hosted in the native environment
+            return Aval.Const(MC.MCONE);      //.Assuming 32 bit dll is hosted in the native environment
         }
     } // NSELF
     internal static void NSELF(Apl apl, Aval av) {
@@ -33,6 +33,6 @@ internal partial class Quad {
     /// This overload with no arguments always returns 0.
     /// </summary>
     internal static Aval NSELF() {
-        return Aval.Const(MC.ACV_0);
+        return Aval.Const(MC.MCZERO);
     }
 }

@@ -6,7 +6,7 @@ namespace BrideTo.Core {
 
         [DevStatus(Q.ODBC, "CodeBy: Sam", null, null, null, null, null, null, null, null, 10)]
         internal static Aval ODBC(Apl apl, Aval avLeft, Aval avRight) {
-            if ((avRight.Type == DT.A || avRight.Type == DT.B || avRight.Type == DT.MIX) && (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP")))
+            if ((avRight.Type == DT.Zc || avRight.Type == DT.Char || avRight.Type == DT.String) && (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP")))
             {
                 return apl.odbcObject.GetOdbcDocSummary();
             } else {
@@ -28,18 +28,18 @@ namespace BrideTo.Core {
                 // vector whose first item is the action and whose items after the first pass on
                 // as extra arguments.
                 switch (avRight.Type) {
-                    case DT.A:
-                    case DT.B:
+                    case DT.Zc:
+                    case DT.Char:
                         if (avRight.Rank > 1)
                             throw new RankError("⎕ODBC: Right argument");
                         cmd = avRight.GetString();
                         break;
-                    case DT.MIX:
+                    case DT.String:
                         if (avRight.Rank != 0)
                             throw new RankError("⎕ODBC: Right argument");
                         cmd = avRight.GetString();
                         break;
-                    case DT.NESTED:
+                    case DT.Aval:
                         switch (avRight.Rank) {
                             case 0:
                                 cmd = avRight.GetString();
@@ -49,13 +49,13 @@ namespace BrideTo.Core {
                                 // for a three-item vector holds the last two items.
                                 extraArgs = Prim.Take(apl, new Aval(1), avRight, false);
                                 switch (avRight.Pick(0).Type) {
-                                    case DT.A:
-                                    case DT.B:
+                                    case DT.Zc:
+                                    case DT.Char:
                                         if (avRight.Pick(0).Rank > 1)
                                             throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                         cmd = avRight.Pick(0).GetString();
                                         break;
-                                    case DT.MIX:
+                                    case DT.String:
                                         if (avRight.Pick(0).Rank != 0)
                                             throw new RankError("⎕ODBC: Right argument: 1st element: Action");
                                         cmd = avRight.Pick(0).GetString();

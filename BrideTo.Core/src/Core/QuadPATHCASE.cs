@@ -13,7 +13,7 @@ namespace BrideTo.Core {
         internal static void PATHCASE(Apl apl, Aval av) {
             switch (av.Type) {
                 // Only a Boolean is accepted; 0 or 1 held as integers is a domain error.
-                case DT.BOOL:
+                case DT.Bool:
                     apl.aplSysState.PathCase = av.GetBool();
                     break;
                 default:

@@ -25,12 +25,12 @@ namespace BrideTo.Core {
                 case 0:
                 case 1:
                     switch (avRight.Type) {
-                        case DT.A:
-                        case DT.B:
-                        case DT.MIX:
+                        case DT.Zc:
+                        case DT.Char:
+                        case DT.String:
                             cmd = avRight.GetString();
                             break;
-                        case DT.NESTED:
+                        case DT.Aval:
                             // For a nested right argument the first item is the command, and
                             // extraArgs holds the items after it.
                             cmd = avRight.Pick(0).GetString();

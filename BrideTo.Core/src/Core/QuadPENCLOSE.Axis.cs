@@ -30,7 +30,7 @@ namespace BrideTo.Core
             }
 
             // Non-boolean left is converted to bits before counting partitions.
-            if (left.Type != DT.BOOL)
+            if (left.Type != DT.Bool)
                 left = new Aval(left.AsBool());
 
             DT rightType = right.Type;
@@ -102,7 +102,7 @@ namespace BrideTo.Core
             z = 0;
             // An empty nested right has no cells to copy, so its prototype is carried over
             // directly.
-            origemptyN = rightType == DT.NESTED && right.HasNested && (right.Nelm == 0);
+            origemptyN = rightType == DT.Aval && right.HasNested && (right.Nelm == 0);
             while ((--ones) >= 0)
             {
                 k = j;
@@ -131,7 +131,7 @@ namespace BrideTo.Core
                 {
                     Prim.TakeCopy(tcs, rightNeeds, right, isect, null);
                 }
-                if (isect.Type == DT.NESTED)
+                if (isect.Type == DT.Aval)
                 {
                     isect.IpDemote();
                 }

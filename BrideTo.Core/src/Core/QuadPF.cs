@@ -17,7 +17,7 @@ namespace BrideTo.Core
             if (apl.IsRunTime)
                 throw new DomainError("⎕PF: Not available in APL64 runtime");
 
-            if (right.Type == DT.INT1 || right.Type == DT.BOOL)
+            if (right.Type == DT.Int || right.Type == DT.Bool)
             {
                 int keyNum = right.GetInt();
                 Aval ret=null;
@@ -25,13 +25,13 @@ namespace BrideTo.Core
                 if (keyNum == 0)
                 {
                     if (apl.pfDefns.pfDefnsList.Count == 0)
-                        ret = new Aval(DT.NESTED, new int[] { 0, 3 });
+                        ret = new Aval(DT.Aval, new int[] { 0, 3 });
                     else
                     {
-                        ret = new Aval(DT.NESTED, new int[] { 0, 3 });
+                        ret = new Aval(DT.Aval, new int[] { 0, 3 });
                         for (int i = 0; i < apl.pfDefns.pfDefnsList.Count; i++)
                         {
-                            Aval scalarElement = new Aval(DT.NESTED, new int[] { 3 });
+                            Aval scalarElement = new Aval(DT.Aval, new int[] { 3 });
                             scalarElement.AvalValues[0] = new Aval(apl.pfDefns.pfDefnsList[i].pfKeyNum);
                             scalarElement.AvalValues[1] = new Aval(apl.pfDefns.pfDefnsList[i].pfAction);
                             scalarElement.AvalValues[2] = new Aval(apl.pfDefns.pfDefnsList[i].pfKeyActionOption == PfKeyActionOption.NotRedefinable ? 0 : 1);
@@ -46,15 +46,15 @@ namespace BrideTo.Core
                     IPfDefn oldDefn = apl.pfDefns.pfDefnsList.FirstOrDefault(elt => elt.pfKeyNum == Math.Abs(keyNum) );
                     if(oldDefn!=null)
                     {
-                        Aval scalarElement = new Aval(DT.NESTED, new int[] { 3 });
+                        Aval scalarElement = new Aval(DT.Aval, new int[] { 3 });
                         scalarElement.AvalValues[0] = new Aval(oldDefn.pfKeyNum);
                         scalarElement.AvalValues[1] = new Aval(oldDefn.pfAction);
                         scalarElement.AvalValues[2] = new Aval(oldDefn.pfKeyActionOption == PfKeyActionOption.NotRedefinable ? 0 : 1);
-                        ret = new Aval(DT.NESTED, new int[] { 0, 3 });
+                        ret = new Aval(DT.Aval, new int[] { 0, 3 });
                         ret = OVER(apl, ret, scalarElement);
                     }
                     else
-                        ret = new Aval(DT.NESTED, new int[] { 0, 3 });
+                        ret = new Aval(DT.Aval, new int[] { 0, 3 });
                 }
                 else
                 {
@@ -64,13 +64,13 @@ namespace BrideTo.Core
                     if(index < apl.pfDefns.pfDefnsList.Count)
                         apl.pfDefns.pfDefnsList.RemoveAt( index );
 
-                    ret = Aval.Const(MC.ZILDE);
+                    ret = Aval.Const(MC.MC0RHO0);
                 }
                     
                 ret.IpDemote();
                 return ret;
             }
-            else if (right.Type == DT.NESTED)
+            else if (right.Type == DT.Aval)
             {
                 if (right.Rank != 1)
                     throw new RankError();
@@ -95,7 +95,7 @@ namespace BrideTo.Core
                 newDefn.pfKeyActionOption = isRedefinable ? PfKeyActionOption.Redefinable : PfKeyActionOption.NotRedefinable;
 
                 apl.pfDefns.pfDefnsList.Add(newDefn);
-                return Aval.Const(MC.ZILDE);
+                return Aval.Const(MC.MC0RHO0);
             }
             else
                 throw new DomainError();

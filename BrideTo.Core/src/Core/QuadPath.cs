@@ -268,9 +268,9 @@ namespace BrideTo.Core {
         static void ValidateStringZcChar(Aval aval, string errPrefix) {
             // Only checks the type; rank is checked by the caller through GetOneString.
             switch (aval.Type) {
-                case DT.MIX:
-                case DT.A:
-                case DT.B:
+                case DT.String:
+                case DT.Zc:
+                case DT.Char:
                     return;
                 default:
                     throw new DomainError($"{errPrefix}: Type not String/Zc/Char");
@@ -278,13 +278,13 @@ namespace BrideTo.Core {
         }
         static string GetOneString(Aval aval, string errPrefix) {
             switch (aval.Type) {
-                case DT.MIX:
+                case DT.String:
                     // A strong string must be a scalar; its one string is taken.
                     if (aval.Rank > 0) throw new RankError($"{errPrefix} (String): Rank > 0");
                     return aval.StringValues[0];
 
-                case DT.A:
-                case DT.B:
+                case DT.Zc:
+                case DT.Char:
                     if (aval.Rank > 1) throw new RankError($"{errPrefix} (Zc/Char): Rank > 1");
                     return new string(aval.ConvertToChar().CharValues);
             }
@@ -298,19 +298,19 @@ namespace BrideTo.Core {
         /// </summary>
         static string[] GetStrings(Aval aval, string errPrefix) {
             switch (aval.Type) {
-                case DT.NESTED:
+                case DT.Aval:
                     if (aval.Rank != 1) throw new RankError($"{errPrefix}");
                     var list = new List<string>();
                     foreach (var item in aval.AvalValues) {
                         switch (item.Type) {
-                            case DT.MIX: // string or scalar zc
+                            case DT.String: // string or scalar zc
                                 if (item.Rank != 0)
                                     throw new RankError($"{errPrefix}");
                                 list.Add(item.StringValues[0]);
                                 break;
 
-                            case DT.A:
-                            case DT.B: // scalar or vector char
+                            case DT.Zc:
+                            case DT.Char: // scalar or vector char
                                 if (item.Rank > 1)
                                     throw new RankError($"{errPrefix}");
                                 list.Add(new string(item.ConvertToChar().CharValues));
@@ -322,12 +322,12 @@ namespace BrideTo.Core {
                     }
                     return list.ToArray();
 
-                case DT.MIX: // strong string vector
+                case DT.String: // strong string vector
                     if (aval.Rank > 1) throw new RankError($"{errPrefix} (String): Rank > 1");
                     return aval.StringValues; // multiple strings are allowed
 
-                case DT.A:
-                case DT.B:
+                case DT.Zc:
+                case DT.Char:
                     if (aval.Rank > 1) throw new RankError($"{errPrefix} (String): Rank > 1");
                     return new[] { new string(aval.ConvertToChar().CharValues) }; // one string
             }

@@ -16,7 +16,7 @@ namespace BrideTo.Core
 
                 if (apl.IsRunTime)
                     throw new RuntimeError("Quote-Quad input not supported in runtime system");
-                av = new Aval(DT.CL1, 2);
+                av = new Aval(DT.String, 2);
                 av.UnPick(0, new Aval("Quote-Quad Input"));
                 av.UnPick(1, new Aval(apl.QuadQuoteQuadInputPrompt));
 
@@ -25,7 +25,7 @@ namespace BrideTo.Core
                 // The prompt is used once and cleared after each read.
                 apl.QuadQuoteQuadInputPrompt = string.Empty;
 
-                avRetn = new Aval(DT.NST, 2);
+                avRetn = new Aval(DT.Aval, 2);
                 avRetn.UnPick(0, av.Pick(1));
                 avRetn.UnPick(1, sInput != null ? Aval.MakeChars(sInput) : null);
                 return Aval.Demote(avRetn);

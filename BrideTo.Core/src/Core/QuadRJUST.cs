@@ -16,13 +16,13 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CL1:
-                    avRetn = new Aval(DT.CL1, rgDims);
+                case DT.String:
+                    avRetn = new Aval(DT.String, rgDims);
                     for (int i = 0; i < avRetn.StringValues!.Length; ++i)
                         avRetn.StringValues[i] = RjustString(avRight.StringValues![i]);
                     break;
 
-                case DT.CHAR:
+                case DT.Char:
                 {
                     switch (avRight.Rank)
                     {
@@ -56,7 +56,7 @@ namespace BrideTo.Core
                     break;
                 }
 
-                case DT.ZC8:
+                case DT.Zc:
                 {
                     switch (avRight.Rank)
                     {
@@ -88,7 +88,7 @@ namespace BrideTo.Core
                     break;
                 }
 
-                case DT.NST:
+                case DT.Aval:
                     for (int i = 0; i < avRetn.AvalValues!.Length; ++i)
                         avRetn.AvalValues[i] = RJUST(apl, avLeft, avRetn.AvalValues[i]);
                     break;

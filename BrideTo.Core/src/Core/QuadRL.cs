@@ -69,7 +69,7 @@ namespace BrideTo.Core
 
                 Array.Copy(gState, 0, saveValueFinal, hashAlg.Length + saveValue1.Length, gState.Length);
 
-                genResult = new Aval(DT.NST, 3);
+                genResult = new Aval(DT.Aval, 3);
                 AvalArray genResultItems = genResult.AvalValues!;
                 genResultItems[0] = new Aval(apl.PseudorandomGen.GenType);
                 genResultItems[1] = new Aval(saveValueFinal);
@@ -111,11 +111,11 @@ namespace BrideTo.Core
                 if (nelm is < 1 or > 3)
                     throw new LengthError("");
 
-                if (arrType != DT.NST)
+                if (arrType != DT.Aval)
                 {
                     switch (arrType)
                     {
-                        case DT.BL:
+                        case DT.Bool:
                         {
                             BoolArray bA = av.BoolValues;
                             gen = bA.GetInt(0);
@@ -128,7 +128,7 @@ namespace BrideTo.Core
                             break;
                         }
 
-                        case DT.INT:
+                        case DT.Int:
                         {
                             int[] iA = av.IntValues;
                             if (!IsValidRNGAlg(iA[0]))
@@ -148,7 +148,7 @@ namespace BrideTo.Core
                             break;
                         }
 
-                        case DT.FLT:
+                        case DT.Double:
                         {
                             double[] dA = av.DoubleValues;
                             if (!Num.isnearint(dA[0], out gen) || !IsValidRNGAlg(gen))
@@ -193,19 +193,19 @@ namespace BrideTo.Core
                     Aval avRAStat = av.AvalValues![0];
                     arrType = avRAStat.Type;
 
-                    if (arrType == DT.BL)
+                    if (arrType == DT.Bool)
                     {
                         gen = avRAStat.GetBool() ? 1 : 0;
                         if (!IsValidRNGAlg(gen))
                             throw new DomainError("");
                     }
-                    else if (arrType == DT.INT)
+                    else if (arrType == DT.Int)
                     {
                         gen = avRAStat.GetInt();
                         if (!IsValidRNGAlg(gen))
                             throw new DomainError("");
                     }
-                    else if (arrType == DT.FLT)
+                    else if (arrType == DT.Double)
                     {
                         if (!Num.isnearint(avRAStat.GetDouble(), out gen) || !IsValidRNGAlg(gen))
                             throw new DomainError("");
@@ -222,19 +222,19 @@ namespace BrideTo.Core
 
                         switch (avDiscard.Type)
                         {
-                            case DT.BL:
+                            case DT.Bool:
                                 // A Boolean discard is 0 or 1 and so never exceeds MaxDiscard
                                 // checks that other types need.
                                 discard = avDiscard.GetBool() ? 1 : 0;
                                 break;
 
-                            case DT.INT:
+                            case DT.Int:
                                 discard = avDiscard.GetInt();
                                 if (!IsValidDiscardVal(discard, apl.aplSysState.MaxDiscard))
                                     throw new DomainError("");
                                 break;
 
-                            case DT.FLT:
+                            case DT.Double:
                                 long lDvin = 0;
                                 if (Num.integralfloat(avDiscard.GetDouble(), out lDvin) == 0 || !IsValidDiscardVal(lDvin, apl.aplSysState.MaxDiscard))
                                     throw new DomainError("");
@@ -251,14 +251,14 @@ namespace BrideTo.Core
 
                     if (avSeed.Rank == 0 )
                     {
-                        if (arrType == DT.ZC8)
+                        if (arrType == DT.Zc)
                         {
                             byte ZC8seed = avSeed.GetZc();
                             byte[] uSeed = [ZC8seed];
                             apl.PseudorandomGen.GenType = gen;
                             apl.PseudorandomGen.SetGenSeed(uSeed, discard);
                         }
-                        else if (arrType == DT.BL)
+                        else if (arrType == DT.Bool)
                         {
                             uint boolSeed = (uint)(avSeed.GetBool() ? 1 : 0);
                             // A Boolean seed of 0 cannot seed the MLCG, whose seeds start at 1.
@@ -267,7 +267,7 @@ namespace BrideTo.Core
                             apl.PseudorandomGen.GenType = gen;
                             apl.PseudorandomGen.SetGenSeed(boolSeed, discard);
                         }
-                        else if (arrType == DT.INT)
+                        else if (arrType == DT.Int)
                         {
                             seed = avSeed.GetInt();
                             if (gen == 0)
@@ -278,7 +278,7 @@ namespace BrideTo.Core
                             apl.PseudorandomGen.GenType = gen;
                             apl.PseudorandomGen.SetGenSeed((uint)seed, discard);
                         }
-                        else if (arrType == DT.FLT)
+                        else if (arrType == DT.Double)
                         {
                             double dSeed = avSeed.GetDouble();
                             if (gen == 0)
@@ -320,13 +320,13 @@ namespace BrideTo.Core
 
                             switch (avSeed.Type)
                             {
-                                case DT.ZC8:
+                                case DT.Zc:
                                     apl.PseudorandomGen.GenType = gen;
                                     // Each byte widens to one uint of seed state.
                                     apl.PseudorandomGen.SetGenSeed(Array.ConvertAll(avSeed.ZcValues, s => s), discard);
                                     break;
 
-                                case DT.BL:
+                                case DT.Bool:
                                     // Booleans are packed to bytes first; the sbyte cast
                                     // sign-extends, so a byte of 0x80 becomes 0xFFFFFF80.
                                     byte[] compactedBytes = CompactBool(avSeed.BoolValues);
@@ -334,17 +334,17 @@ namespace BrideTo.Core
                                     apl.PseudorandomGen.SetGenSeed(Array.ConvertAll(compactedBytes, s => (unchecked((uint)(sbyte)s))), discard);
                                     break;
 
-                                case DT.INT:
+                                case DT.Int:
                                     apl.PseudorandomGen.GenType = gen;
                                     apl.PseudorandomGen.SetGenSeed(Array.ConvertAll(avSeed.IntValues, s => (uint)s), discard);
                                     break;
 
-                                case DT.FLT:
+                                case DT.Double:
                                     apl.PseudorandomGen.GenType = gen;
                                     apl.PseudorandomGen.SetGenSeed(Array.ConvertAll(avSeed.DoubleValues, s => (uint)s), discard);
                                     break;
 
-                                case DT.UCS4:
+                                case DT.Ucs:
                                     // A descriptor as produced by the niladic RL; its uints are
                                     // taken back to bytes so the stored hash can be checked.
                                     byte[] uSaveValueBytes = ArrayConverter.GetByteArrayFromIntArray(avSeed.UcsValues);
@@ -391,7 +391,7 @@ namespace BrideTo.Core
                     {
                         throw new RankError("");
                     }
-                }                   // else (arrType == DT.NST)
+                }                   // else (arrType == DT.Aval)
             }                       // else
         }
 

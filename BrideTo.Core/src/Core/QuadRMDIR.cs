@@ -13,14 +13,14 @@ namespace BrideTo.Core
                 throw new RankError("");
             }
 
-            if (avRight.Type != DT.CHAR && avRight.Type != DT.ZC8 && avRight.Type != DT.CL1)
+            if (avRight.Type != DT.Char && avRight.Type != DT.Zc && avRight.Type != DT.String)
             {
                 throw new DomainError("");
             }
 
             // Path length is limited to 1040, counted in elements for text arrays and in
             // characters for CL1.
-            if (avRight.Type != DT.CL1 && avRight.Nelm is > 1040 || avRight.GetString().Length is > 1040)
+            if (avRight.Type != DT.String && avRight.Nelm is > 1040 || avRight.GetString().Length is > 1040)
             {
                 throw new LengthError("");
             }
@@ -40,7 +40,7 @@ namespace BrideTo.Core
             catch (Exception ex)
             {
                 // ex is IOException or UnauthorizedAccessException
-                throw new HostError("Directory.Delete", HostErrorNo.operationFailed, ex, "HOST ERROR");
+                throw new HostError("Directory.Delete", HostErrorNo.QRmdirErr1, ex, "HOST ERROR");
             }
             return null;
         }

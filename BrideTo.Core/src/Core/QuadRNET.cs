@@ -32,14 +32,14 @@ namespace BrideTo.Core
 
             switch (right.Type)
             {
-                case DT.ZC:
-                case DT.CHAR2:
-                case DT.CHAR4:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                     arg1 = right.GetString();
                     break;
                 // For a string vector every item is read as a string, so the action's values
                 // arrive as text.
-                case DT.STRING:
+                case DT.String:
                     if (right.Rank == 0) arg1 = right.GetString();
                     else
                     {
@@ -57,13 +57,13 @@ namespace BrideTo.Core
 
                 // A mixed vector keeps its remaining items as they are, so numbers and matrices
                 // reach the action unchanged.
-                case DT.MIXED:
+                case DT.Aval:
                     if (right.Rank == 0) arg1 = right.GetString();
                     else
                     {
                         if (right.Shape[0] == 0) throw new Data.LengthError("Right argument invalid: Insufficient elements");
                         arg1 = right.Pick(0).GetString();
-                        cmdArg2 = new Aval(DT.MIXED, right.Shape[0] - 1);
+                        cmdArg2 = new Aval(DT.Aval, right.Shape[0] - 1);
                         for (int i = 1; i < right.Shape[0]; i++)
                         {
                             cmdArg2.UnPick(i - 1, right.Pick(i));
@@ -529,11 +529,11 @@ namespace BrideTo.Core
             Aval.Demote(tempCol);
             switch (tempCol.Type)
             {
-                case DT.ZC:
-                case DT.CHAR2:
-                case DT.CHAR4:
-                case DT.NESTED:
-                case DT.STRING:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
+                case DT.Aval:
+                case DT.String:
                     var trows = new string[tempCol.Shape[0]];
                     for (int r = 0; r < tempCol.Shape[0]; r++)
                     {
@@ -543,21 +543,21 @@ namespace BrideTo.Core
                     dfCols[colN] = trows;
                     break;
 
-                case DT.INT:
+                case DT.Int:
                     dfCols[colN] = tempCol.IntValues;
                     // An integer column whose values are all 0 or 1 is treated as logical as well.
                     // All() is true on an empty column, so an empty column is flagged too.
                     if (tempCol.IntValues.All(i => i == 0 || i == 1)) logicalColumns.Add(colN);
                     break;
 
-                case DT.BOOL:
+                case DT.Bool:
                     // Booleans go to R as 0/1 integers and are always marked for conversion to
                     // logical.
                     dfCols[colN] = Array.ConvertAll(tempCol.BoolValues.Unpack().ToArray(), b => b ? 1 : 0);
                     logicalColumns.Add(colN);
                     break;
 
-                case DT.FLOAT:
+                case DT.Double:
                     dfCols[colN] = tempCol.DoubleValues;
                     if (tempCol.DoubleValues.All(i => i == 0 || i == 1)) logicalColumns.Add(colN);
                     break;

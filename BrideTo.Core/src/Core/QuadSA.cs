@@ -582,7 +582,7 @@ namespace BrideTo.Core
 
                     case 2:
                     if (avRight.Shape[1] != avLeft.Shape[0]) throw new LengthError("");
-                    result = new Aval(DT.INT, new int[] { avRight.Shape[0] });
+                    result = new Aval(DT.Int, new int[] { avRight.Shape[0] });
                     Aval leftVec = GetDoubleVecFromBoolOrIntOrDoubleVec(avLeft);
                     for (int row = 0; row < avRight.Shape[0]; row++)
                     {
@@ -803,7 +803,7 @@ namespace BrideTo.Core
 
             if (av.Rank != 1) throw new RankError("");
 
-            if (av.Type != DT.CHAR && av.Type != DT.JCHAR) throw new DomainError("");
+            if (av.Type != DT.Char && av.Type != DT.Zc) throw new DomainError("");
 
             int length = av.Nelm;
 

@@ -19,13 +19,13 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
                         throw new LengthError($"⎕SCOM: Right argument: portName bytesToWrite(Int32[])");
                     portName = avRight.PickString(0);
-                    if (avRight.Pick(1).Type != DT.INT)
+                    if (avRight.Pick(1).Type != DT.Int)
                         throw new DomainError($"⎕SCOM: Right argument: bytesToWrite: Must be Int32[]");
                     if (avRight.Pick(1).Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument: bytesToWrite: Must be Int32[]");
@@ -73,7 +73,7 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHAR:
+                case DT.Char:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -85,7 +85,7 @@ namespace BrideTo.Core
                     charsToWrite = avRight.PickString(1).ToCharArray();
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -123,7 +123,7 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHAR:
+                case DT.Char:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -132,7 +132,7 @@ namespace BrideTo.Core
                     stringToWrite = avRight.PickString(1);
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -167,7 +167,7 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHAR:
+                case DT.Char:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -176,7 +176,7 @@ namespace BrideTo.Core
                     stringToWrite = avRight.PickString(1);
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1)
                         throw new RankError($"⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2)
@@ -236,9 +236,9 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.ZC:
-                case DT.ZOM:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Ucs:
+                case DT.Char:
                     portName = avRight.GetString().ToUpperInvariant().Trim();
                     break;
 

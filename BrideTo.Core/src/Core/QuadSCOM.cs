@@ -29,14 +29,14 @@ using System.Text;
             // Any other type is rejected before dispatch.
             switch (avLeft.Type)
             {
-                case DT.CHAR0:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     if (avLeft.Rank > 1)
                         throw new RankError("⎕SCOM: Left argument: Action");
                     action = avLeft.GetString();
                     break;
 
-                case DT.STRING:
+                case DT.String:
                     if (avLeft.Rank != 0)
                         throw new RankError("⎕SCOM: Left argument: Action");
                     action = avLeft.GetString();
@@ -55,11 +55,11 @@ using System.Text;
                 string functionName = string.Empty;
                 switch (avRight.Type)
                 {
-                    case DT.CHAR0:
-                    case DT.CHAR:
+                    case DT.Zc:
+                    case DT.Char:
                         break;
 
-                    case DT.STRING:
+                    case DT.String:
                         if (avRight.Rank != 0) throw new DomainError("'?'⎕SCOM: Right Argument");
                         break;
 
@@ -134,9 +134,9 @@ using System.Text;
             // portName and bool queries the state and also sets it.
             switch (avRight.Type)
             {
-                case DT.CHAR0:
-                case DT.CHAR1:
-                case DT.CHAR2:
+                case DT.Zc:
+                case DT.String:
+                case DT.Char:
                     portName = avRight.GetString();
                     setState = false;
                     break;
@@ -144,14 +144,14 @@ using System.Text;
                 // Right Argument: portName (string) bool
                 // If right argument bool present then set break on/off
                 // before returning break state
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument");
                     switch (avRight.Pick(0).Type)
                     {
-                        case DT.CHAR0:
-                        case DT.CHAR1:
-                        case DT.CHAR2:
+                        case DT.Zc:
+                        case DT.String:
+                        case DT.Char:
                             portName = avRight.Pick(0).GetString();
                             break;
 
@@ -317,7 +317,7 @@ using System.Text;
             // A nested result of one text vector per port is built first. IpDemote then reduces it
             // in place to the interpreter's simpler form.
             if (configs.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars("")); // an empty list holds its prototype, an empty name
-            Aval avResult = new Aval(DT.NESTED, new[] { configs.Count });
+            Aval avResult = new Aval(DT.Aval, new[] { configs.Count });
             for (int i = 0; i < configs.Count; i++)
             {
                 avResult.UnPick(i, new Aval(configs[i].ToCharArray()));
@@ -331,7 +331,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ConfigurePort(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED)
+            if (avRight.Type != DT.Aval)
             {
                 throw new DomainError("⎕SCOM: Right argument");
             }
@@ -470,7 +470,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval DataReceivedEvent(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.Aval) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
@@ -571,7 +571,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ErrorReceivedEvent(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.Aval) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 3) throw new LengthError("⎕SCOM: Right argument");
 
@@ -669,7 +669,7 @@ using System.Text;
                 portNames = portNames.Where(e => e.StartsWith(portName, true, System.Globalization.CultureInfo.InvariantCulture)).ToList();
 
             if (portNames.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars("")); // an empty list holds its prototype, an empty name
-            avResult = new Aval(DT.NESTED, new[] { portNames.Count });
+            avResult = new Aval(DT.Aval, new[] { portNames.Count });
             for (int i = 0; i < portNames.Count; i++)
             {
                 avResult.UnPick(i, new Aval(portNames[i].ToCharArray()));
@@ -703,7 +703,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ReadBytes(Apl apl, Aval avRight) 
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.Aval) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕SCOM: Right argument: Length must be 4: PortName Buffer(Int32[]) Offset(Int32) Count(Int32)");
 
@@ -714,8 +714,8 @@ using System.Text;
             {
                 // The buffer is a numeric vector whose current values are returned wherever no
                 // bytes are read. This lets scripts reuse one buffer across calls.
-                case DT.INT32: bfrArrayAval = avRight.Pick(1).AsInt(); break;
-                case DT.BINARY: bfrArrayAval = avRight.Pick(1).AsInt(); break;
+                case DT.Int: bfrArrayAval = avRight.Pick(1).AsInt(); break;
+                case DT.Bool: bfrArrayAval = avRight.Pick(1).AsInt(); break;
                 default: throw new DomainError("⎕SCOM: Right argument: Buffer");
             }
             int bfrSize = bfrArrayAval.Count();
@@ -771,7 +771,7 @@ using System.Text;
         // <param name="avRight">Right argument passed into function</param>
         private static Aval ReadChars(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError("⎕SCOM: Right argument");
+            if (avRight.Type != DT.Aval) throw new DomainError("⎕SCOM: Right argument");
             if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕SCOM: Right argument: Length must be 4: PortName Buffer(char[]) Offset(Int32) Count(Int32)");
 
@@ -850,14 +850,14 @@ using System.Text;
             // be vectors of length 2.
             switch (avRight.Type)
             {
-                case DT.STRING:
+                case DT.String:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument: portName readToString");
                     portName = avRight.PickString(0);
                     readToString = avRight.PickString(1);
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
                     if (avRight.Rank != 1) throw new RankError("⎕SCOM: Right argument");
                     if (avRight.Shape[0] != 2) throw new LengthError("⎕SCOM: Right argument: portName readToString");
                     portName = avRight.PickString(0);

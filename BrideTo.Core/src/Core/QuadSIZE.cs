@@ -12,7 +12,7 @@ namespace BrideTo.Core
             int scope = ParseScope(apl, avLeft);
             List<Sym> lSym = apl.ParseNames(avRight, ParseNameFlags.Throw);
 
-            Aval avRes = new Aval(DT.CSI, lSym.Count);
+            Aval avRes = new Aval(DT.Double, lSym.Count);
             double[] dbl = avRes.DoubleValues;
             bool is32 = true;
             int i = 0;
@@ -78,7 +78,7 @@ namespace BrideTo.Core
 
             if (is32)
             {
-                avRes = new Aval(DT.INT, avRes.Shape, avRes.Cast(DT.INT));
+                avRes = new Aval(DT.Int, avRes.Shape, avRes.Cast(DT.Int));
             }
             return avRes;
         }

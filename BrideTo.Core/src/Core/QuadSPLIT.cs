@@ -81,7 +81,7 @@ namespace BrideTo.Core
                         toCs.Move(hic, d++);
                         hic += loc;
                     }
-                    if (dt == DT.NESTED)
+                    if (dt == DT.Aval)
                         w.IpDemote();
                     zseva[zi++] = w;
                     rdx++;

@@ -12,7 +12,7 @@ namespace BrideTo.Core
             // Quad SQL right argument: 
             // - just '?' character for documentation
             // - just 'HELP' characters for documentation
-            if ((avRight.Type == DT.CHAR || avRight.Type == DT.ZOM || avRight.Type == DT.ZC) &&
+            if ((avRight.Type == DT.Char || avRight.Type == DT.Ucs || avRight.Type == DT.Zc) &&
                 (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP")))
                 return apl.sqlObject.GetSqlDocSummary();
 
@@ -37,19 +37,19 @@ namespace BrideTo.Core
 
                 switch (avRight.Type)
                 {
-                    case DT.CHAR:
+                    case DT.Char:
                         if (avRight.Rank != 0)
                             throw new RankError("⎕SQL: Right argument");
                         operation = avRight.GetString();
                         break;
 
-                    case DT.ZC: case DT.ZOM:
+                    case DT.Zc: case DT.Ucs:
                         if (avRight.Rank > 1)
                             throw new RankError("⎕SQL: Right argument");
                         operation = avRight.GetString();
                         break;
 
-                    case DT.NESTED:
+                    case DT.Aval:
                         switch (avRight.Rank)
                         {
                             case 0:
@@ -62,13 +62,13 @@ namespace BrideTo.Core
                                 parms = Prim.Take(apl, new Aval(1), avRight, false);
                                 switch (avRight.Pick(0).Type)
                                 {
-                                    case DT.ZC: case DT.ZOM:
+                                    case DT.Zc: case DT.Ucs:
                                         if (avRight.Pick(0).Rank > 1)
                                             throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                         operation = avRight.Pick(0).GetString();
                                         break;
 
-                                    case DT.CHAR:
+                                    case DT.Char:
                                         if (avRight.Pick(0).Rank != 0)
                                             throw new RankError("⎕SQL: Right argument: 1st element: Action");
                                         operation = avRight.Pick(0).GetString();

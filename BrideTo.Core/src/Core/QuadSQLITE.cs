@@ -15,9 +15,9 @@ namespace BrideTo.Core
             // Here we are checking for a request for help.
             if (
                 (
-                    avRight.Type == DT.CHAR
-                    || avRight.Type == DT.STRING
-                    || avRight.Type == DT.CHARZ
+                    avRight.Type == DT.Char
+                    || avRight.Type == DT.String
+                    || avRight.Type == DT.Zc
                 )
                 && (avRight.GetString().Equals("?") || avRight.GetString().ToUpper().Equals("HELP"))
             )
@@ -42,21 +42,21 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHARZ:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
 
                     if (avRight.Rank > 1)
                         throw new RankError("⎕SQLITE: Right argument");
                     cmd = avRight.GetString();
 
                     break;
-                case DT.STRING:
+                case DT.String:
                     if (avRight.Rank != 0)
                         throw new RankError("⎕SQLITE: Right argument");
                     cmd = avRight.GetString();
                     break;
 
-                case DT.NESTED:
+                case DT.Aval:
 
                     switch (avRight.Rank)
                     {
@@ -69,13 +69,13 @@ namespace BrideTo.Core
                             actionClause = Prim.Take(apl, new Aval(1), avRight, false);
                             switch (avRight.Pick(0).Type)
                             {
-                                case DT.CHARZ:
-                                case DT.CHAR:
+                                case DT.Zc:
+                                case DT.Char:
                                     if (avRight.Pick(0).Rank > 1)
                                         throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                     cmd = avRight.Pick(0).GetString();
                                     break;
-                                case DT.STRING:
+                                case DT.String:
                                     if (avRight.Pick(0).Rank != 0)
                                         throw new RankError("⎕SQLITE: Right argument: 1st element: Action");
                                     cmd = avRight.Pick(0).GetString();

@@ -19,9 +19,9 @@ namespace BrideTo.Core
         [DevStatus(Q.SS, "CodeBy: Sam", "Done", "CodeBy: Alex")]
         internal static Aval SS(Apl apl, Aval left, Aval right)
         {
-            if (left.Type == DT.CHARZ)
+            if (left.Type == DT.Zc)
             {
-                if (right.Type == DT.CHARZ || right.Nelm == 0)
+                if (right.Type == DT.Zc || right.Nelm == 0)
                     return SSZc(apl, left, right);
                 else
                     return SSExtended(apl, left, right);
@@ -46,14 +46,14 @@ namespace BrideTo.Core
             DT dt = left.Type;
             switch (dt)
             {
-                case DT.CHARZ:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     // Text must be a vector or scalar. A higher-rank array is accepted only when
                     // it holds exactly one element.
                     if (left.Rank > 1 && ln != 1)
                         throw new RankError();
                     break;
-                case DT.STRING:
+                case DT.String:
                     if (left.Rank > 0 && ln != 1)
                         throw new RankError();
                     ln = left.StringValues[0].Length;
@@ -67,12 +67,12 @@ namespace BrideTo.Core
             dt = right.Type;
             switch (dt)
             {
-                case DT.CHARZ:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     if (right.Rank > 1 && rn != 1)
                         throw new RankError();
                     break;
-                case DT.STRING:
+                case DT.String:
                     if (right.Rank > 0 && rn != 1)
                         throw new RankError();
                     rn = right.StringValues[0].Length;
@@ -85,7 +85,7 @@ namespace BrideTo.Core
                     break;
             }
 
-            Aval result = new Aval(DT.BOOL, ln);
+            Aval result = new Aval(DT.Bool, ln);
             var zvals = new SsMarks { zvals = result.BoolValues };
             // An empty pattern matches everywhere, giving all 1s. Otherwise the result starts at
             // all 0s and only the matchers set bits. For example, with left length 5 and an empty
@@ -103,16 +103,16 @@ namespace BrideTo.Core
             {
                 #region zc
 
-                case DT.CHARZ:
+                case DT.Zc:
                     switch (right.Type)
                     {
-                        case DT.CHARZ:
+                        case DT.Zc:
                             MarkMatchesZc(left.ZcValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
-                        case DT.CHAR:
+                        case DT.Char:
                             MarkCharMatchesInZc(left.ZcValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
-                        case DT.STRING:
+                        case DT.String:
                             MarkCharMatchesInZc(left.ZcValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
@@ -123,16 +123,16 @@ namespace BrideTo.Core
                 #endregion
                 #region cc
 
-                case DT.CHAR:
+                case DT.Char:
                     switch (right.Type)
                     {
-                        case DT.CHARZ:
+                        case DT.Zc:
                             MarkZcMatchesInChars(left.CharValues.AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
-                        case DT.CHAR:
+                        case DT.Char:
                             MarkMatches(left.CharValues.AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
-                        case DT.STRING:
+                        case DT.String:
                             MarkMatches(left.CharValues.AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
@@ -143,16 +143,16 @@ namespace BrideTo.Core
                 #endregion
                 #region Is
 
-                case DT.STRING:
+                case DT.String:
                     switch (right.Type)
                     {
-                        case DT.CHARZ:
+                        case DT.Zc:
                             MarkZcMatchesInChars(left.StringValues[0].AsSpan(), right.ZcValues.AsSpan(), ref zvals);
                             break;
-                        case DT.CHAR:
+                        case DT.Char:
                             MarkMatches(left.StringValues[0].AsSpan(), right.CharValues.AsSpan(), ref zvals);
                             break;
-                        case DT.STRING:
+                        case DT.String:
                             MarkMatches(left.StringValues[0].AsSpan(), right.StringValues[0].AsSpan(), ref zvals);
                             break;
                         default:
@@ -182,7 +182,7 @@ namespace BrideTo.Core
             if ((left.Rank > 1 && ln != 1) || (right.Rank > 1 && rn != 1))
                 throw new RankError();
 
-            Aval result = new Aval(DT.BOOL, ln);
+            Aval result = new Aval(DT.Bool, ln);
             var zvals = new SsZcMarks { zvals = result.BoolValues };
             zvals.zvals.Fill(rn == 0);
 

@@ -199,7 +199,7 @@ namespace BrideTo.Core
             // The variable is rebuilt with its original delimiter. It keeps STRING type if it had
             // it, and becomes a char vector otherwise.
             varString = delim + string.Join(delim, varValues);
-            if (avToChange.Type == DT.STRING)
+            if (avToChange.Type == DT.String)
                 avToChange = new Aval(varString);
             else
                 avToChange = Aval.MakeChars(varString);

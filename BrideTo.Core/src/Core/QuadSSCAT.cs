@@ -20,12 +20,12 @@ namespace BrideTo.Core
 
             switch (avLeft.Type)
             {
-                case DT.CHAR:
-                case DT.CHARZ:
+                case DT.Char:
+                case DT.Zc:
                     if (avLeft.Rank > 1) throw new RankError("⎕SSCAT: Left Arg (Char/Zc): Rank > 1");
                     leftDelims = avLeft.GetString();
                     break;
-                case DT.STRING:
+                case DT.String:
                     if (avLeft.Rank > 0) throw new RankError("⎕SSCAT: Left Arg (String): Rank > 0");
                     leftDelims = avLeft.StringValues[0];
                     break;
@@ -39,12 +39,12 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHAR:
-                case DT.CHARZ:
+                case DT.Char:
+                case DT.Zc:
                     if (avRight.Rank > 1) throw new RankError("⎕SSCAT: Right Arg (Char/Zc): Rank > 1");
                     rightString = avRight.GetString();
                     break;
-                case DT.STRING:
+                case DT.String:
                     rightString = avRight.GetString();
                     break;
                 default:
@@ -61,7 +61,7 @@ namespace BrideTo.Core
             // Every occurrence of the right delimiter is replaced, not just the leading one.
             ret.Append(rightString.Replace(adjustedRightString, delim));
 
-            return avLeft.Type == DT.STRING ?
+            return avLeft.Type == DT.String ?
                 new Aval(ret.ToString()) :
                 Aval.MakeChars(ret.ToString());
         }

@@ -21,7 +21,7 @@ namespace BrideTo.Core
             if (leftBool.Length == 1)
             {
                 if (leftBool[0]) return avRight;
-                return avRight.Type == DT.STRING ? new Aval("") : Aval.MakeChars("");
+                return avRight.Type == DT.String ? new Aval("") : Aval.MakeChars("");
             }
 
             string rightString, delim;
@@ -30,12 +30,12 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.CHAR:
-                case DT.CHARZ:
+                case DT.Char:
+                case DT.Zc:
                     if (avRight.Rank > 1) throw new RankError("⎕SSCOMPRESS: Right Arg (Char/Zc): Rank > 1");
                     rightString = avRight.GetString();
                     break;
-                case DT.STRING:
+                case DT.String:
                     rightString = avRight.GetString();
                     break;
                 default:
@@ -60,7 +60,7 @@ namespace BrideTo.Core
                 }
             }
 
-            return avRight.Type == DT.STRING ?
+            return avRight.Type == DT.String ?
                 new Aval(ret.ToString()) :
                 Aval.MakeChars(ret.ToString());
         }

@@ -24,12 +24,12 @@ namespace BrideTo.Core
          if( avLeft == null ) sL = " ";
          else switch( avLeft.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avLeft.Rank > 1 ) throw new RankError("⎕SSDEB: Left Arg (Char/Zc): Rank > 1");
             sL = avLeft.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avLeft.Rank > 0 ) throw new RankError("⎕SSDEB: Left Arg (String): Rank > 0");
             sL = avLeft.StringValues[ 0 ];
             break;
@@ -46,12 +46,12 @@ namespace BrideTo.Core
          string s;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSDEB: Right Arg (Char/Zc): Rank > 1");
             s = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             s = avRight.GetString();
             break;
          default:
@@ -76,7 +76,7 @@ namespace BrideTo.Core
          }
          // The result keeps the kind of the right argument: a string stays a string, and
          // characters come back as a character vector.
-         if( avRight.Type == DT.APLSTRING )
+         if( avRight.Type == DT.String )
             return new Aval(sb.ToString());
          return Aval.MakeChars(sb.ToString(), true);
       }

@@ -23,14 +23,14 @@ namespace BrideTo.Core
          if( avLeft == null ) sL = " ";
          else switch( avLeft.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             // Every character of the left argument is used as a trim character, because no length
             // limit is checked here.
             if( avLeft.Rank > 1 ) throw new RankError("⎕SSDLB: Left Arg (Char/Zc): Rank > 1");
             sL = avLeft.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avLeft.Rank > 0 ) throw new RankError("⎕SSDLB: Left Arg (String): Rank > 0");
             sL = avLeft.StringValues[ 0 ];
             break;
@@ -44,12 +44,12 @@ namespace BrideTo.Core
          string s;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSDLB: Right Arg (Char/Zc): Rank > 1");
             s = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             s = avRight.GetString();
             break;
          default:
@@ -71,7 +71,7 @@ namespace BrideTo.Core
             // TrimStart removes any run of the given characters from the front of the field only.
             sb.Append(str.TrimStart(sL.ToCharArray()));
          }
-         if( avRight.Type == DT.APLSTRING )
+         if( avRight.Type == DT.String )
             return new Aval(sb.ToString());
          return Aval.MakeChars(sb.ToString(), true);
       }

@@ -23,14 +23,14 @@ namespace BrideTo.Core
          if( avLeft == null ) sL = " ";
          else switch( avLeft.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             // Every character of the left argument is a trim character, because there is no length
             // limit here.
             if( avLeft.Rank > 1 ) throw new RankError("⎕SSDLTB: Left Arg (Char/Zc): Rank > 1");
             sL = avLeft.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avLeft.Rank > 0 ) throw new RankError("⎕SSDLTB: Left Arg (String): Rank > 0");
             sL = avLeft.StringValues[ 0 ];
             break;
@@ -44,12 +44,12 @@ namespace BrideTo.Core
          string s;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSDLTB: Right Arg (Char/Zc): Rank > 1");
             s = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             s = avRight.GetString();
             break;
          default:
@@ -71,7 +71,7 @@ namespace BrideTo.Core
             // Trim works on both ends of each field. Text inside the field is left untouched.
             sb.Append(str.Trim(sL.ToCharArray()));
          }
-         if( avRight.Type == DT.APLSTRING )
+         if( avRight.Type == DT.String )
             return new Aval(sb.ToString());
          return Aval.MakeChars(sb.ToString(), true);
       }

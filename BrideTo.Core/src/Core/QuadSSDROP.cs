@@ -25,11 +25,11 @@ namespace BrideTo.Core
          string s;
          switch( avLeft.Type )
          {
-         case DT.APLINT32:
-         case DT.APLBOOL:
+         case DT.Int:
+         case DT.Bool:
             lArg = avLeft.GetInt();
             break;
-         case DT.APLDOUBLE: // from Execute()
+         case DT.Double: // from Execute()
             // A double count is floored with ⎕CT tolerance, so a value within tolerance of an
             // integer counts as that integer.
             lArg = Prim.FLOORdiT(avLeft.DoubleValues[ 0 ], apl.QuadCT);
@@ -41,13 +41,13 @@ namespace BrideTo.Core
          if( lArg == 0 ) return avRight;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSDROP: Right Arg (Char/Zc): Rank > 1");
             s = avRight.GetString();
             string rval = SSDROPSUB1(lArg, s);
             return Aval.MakeChars(rval, true);
-         case DT.APLSTRING:
+         case DT.String:
             s = avRight.GetString();
             return new Aval(SSDROPSUB1(lArg, s));
          default:

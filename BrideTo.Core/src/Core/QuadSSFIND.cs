@@ -25,12 +25,12 @@ namespace BrideTo.Core
          string lArg;
          switch( avLeft.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avLeft.Rank > 1 ) throw new RankError("⎕SSFIND: Left Arg (Char/Zc): Rank > 1");
             lArg = avLeft.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avLeft.Rank > 0 ) throw new RankError("⎕SSFIND: Left Arg (String): Rank > 0");
             lArg = avLeft.StringValues[ 0 ];
             break;
@@ -42,12 +42,12 @@ namespace BrideTo.Core
          string rArg;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSFIND: Right Arg (Char/Zc): Rank > 1");
             rArg = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             rArg = avRight.GetString();
             break;
          default:

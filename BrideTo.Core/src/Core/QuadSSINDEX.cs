@@ -26,12 +26,12 @@ namespace BrideTo.Core
          string sL;
          switch( avLeft.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avLeft.Rank > 1 ) throw new RankError("⎕SSINDEX: Left Arg (Char/Zc): Rank > 1");
             sL = avLeft.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avLeft.Rank > 0 ) throw new RankError("⎕SSINDEX: Left Arg (String): Rank > 0");
             sL = avLeft.StringValues[ 0 ];
             break;
@@ -65,7 +65,7 @@ namespace BrideTo.Core
             sb.Append(arrstr[ n ]);
          }
          string s = sb.ToString();
-         if( avLeft.Type == DT.APLSTRING )
+         if( avLeft.Type == DT.String )
             return new Aval(s);
          return Aval.MakeChars(s, true);
       }

@@ -23,12 +23,12 @@ namespace BrideTo.Core
          string sRight;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSLEN: Right Arg (Char/Zc): Rank > 1");
             sRight = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             sRight = avRight.GetString();
             break;
          default:

@@ -19,12 +19,12 @@ namespace BrideTo.Core
          string sR;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSSHAPE: Right Arg (Char/Zc): Rank > 1");
             sR = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             sR = avRight.GetString();
             break;
          default:

@@ -20,11 +20,11 @@ namespace BrideTo.Core
          string s;
          switch( avLeft.Type )
          {
-         case DT.APLINT32:
-         case DT.APLBOOL:
+         case DT.Int:
+         case DT.Bool:
             lArg = avLeft.GetInt();
             break;
-         case DT.APLDOUBLE: // from Execute()
+         case DT.Double: // from Execute()
             // A double count is floored with ⎕CT tolerance.
             lArg = Prim.FLOORdiT(avLeft.DoubleValues[ 0 ], apl.QuadCT);
             break;
@@ -34,15 +34,15 @@ namespace BrideTo.Core
 
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSTAKE: Right Arg (Char/Zc): Rank > 1");
             // A take of zero gives an empty result of the same kind as the right argument.
-            if( lArg == 0 ) return Aval.Const(MC.NILQUOTE);
+            if( lArg == 0 ) return Aval.Const(MC.MC0RHOC);
             s = avRight.GetString();
 
             return Aval.MakeChars(SSTAKESUB1(lArg, s), true);
-         case DT.APLSTRING:
+         case DT.String:
             if( lArg == 0 ) return new Aval("");
             s = avRight.GetString();
             return new Aval(SSTAKESUB1(lArg, s));

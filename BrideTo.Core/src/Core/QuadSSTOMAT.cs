@@ -21,19 +21,19 @@ namespace BrideTo.Core
       {
          switch( avRight.Type )
          {
-         case DT.APLZC:
-         case DT.APLCHAR:
-         case DT.APLWCHAR:
+         case DT.Zc:
+         case DT.Char:
+         case DT.Ucs:
             // A character matrix or higher-rank array is returned as is.
             if( avRight.Rank > 1 ) return avRight;
             break;
-         case DT.APLSTRING:
+         case DT.String:
             if( avRight.Rank > 0 ) return avRight;
             break;
-         case DT.APLNEST:
+         case DT.Aval:
             // Each item is converted in place within the same shape, so the nest keeps its
             // structure.
-            var av = new Aval(DT.APLNEST, avRight.Shape);
+            var av = new Aval(DT.Aval, avRight.Shape);
             for( int i = 0; i < avRight.AvalValues.Length; i++ )
             {
                av.AvalValues[ i ] = SSTOMAT(apl, avLeft, avRight.AvalValues[ i ]);
@@ -50,9 +50,9 @@ namespace BrideTo.Core
          case 0:
             // An empty argument gives a 0 by 0 matrix, and a lone delimiter gives one row of width
             // 0.
-            return new Aval(DT.APLZC, new int[] { 0, 0 });
+            return new Aval(DT.Zc, new int[] { 0, 0 });
          case 1:
-            return new Aval(DT.APLZC, new int[] { 1, 0 });
+            return new Aval(DT.Zc, new int[] { 1, 0 });
          }
          // Execute the primitive
          string[] arr = SplitSpan(sr.AsSpan(1), sr[ 0 ]);

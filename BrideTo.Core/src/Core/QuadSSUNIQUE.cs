@@ -24,12 +24,12 @@ namespace BrideTo.Core
          string s;
          switch( avRight.Type )
          {
-         case DT.APLCHAR:
-         case DT.APLZC:
+         case DT.Char:
+         case DT.Zc:
             if( avRight.Rank > 1 ) throw new RankError("⎕SSUNIQUE: Right Arg (Char/Zc): Rank > 1");
             s = avRight.GetString();
             break;
-         case DT.APLSTRING:
+         case DT.String:
             s = avRight.GetString();
             break;
          default:
@@ -39,7 +39,7 @@ namespace BrideTo.Core
          {
          case 0:
             // An empty argument has no fields, so it gives the zero constant.
-            return Aval.Const(MC.ZERO);
+            return Aval.Const(MC.MCZERO);
          case 1:
             // A lone delimiter holds one empty field, which is unique.
             return new Aval(new[] { true });

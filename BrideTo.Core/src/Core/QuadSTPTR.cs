@@ -14,7 +14,7 @@ internal partial class Quad
     // An empty name list answers 1 instead of an empty vector.
     if (namesCt == 0)
     {
-      return Aval.Const(MC.ONE);
+      return Aval.Const(MC.MCONE);
     }
 
     List<int> stptrList = [];

@@ -27,16 +27,16 @@ internal partial class Quad
         string cAction = string.Empty;
         switch(avRight.Type)
         {
-            case DT.CHAR:
-            case DT.UNICODE:
-            case DT.CHARMAT:
+            case DT.Char:
+            case DT.Ucs:
+            case DT.Zc:
                 // A character argument is the action name itself, so only actions that need no
                 // further elements can be called this way. Upper-casing with the invariant culture
                 // makes action names case-insensitive without depending on the current culture.
                 cAction = avRight.GetString().ToUpperInvariant();
                 break;  
-            case DT.STRING:
-            case DT.BOX:
+            case DT.String:
+            case DT.Aval:
                 // For a nested or string vector, the first element names the action and the
                 // remaining elements are its parameters. Every Pick(n) below counts from 0,
                 // including the action name, whatever the index origin is.
@@ -144,15 +144,15 @@ internal partial class Quad
                         // of them is appended after the left argument in order.
                         switch (avRight.Pick(1).Type)
                         {
-                            case DT.STRING: 
+                            case DT.String: 
                                 t4HostStringList.AddRange(avRight.Pick(1).StringValues);
                                 break;
-                            case DT.CHAR: 
-                            case DT.UNICODE: 
-                            case DT.CHARMAT: 
+                            case DT.Char: 
+                            case DT.Ucs: 
+                            case DT.Zc: 
                                 t4HostStringList.Add(avRight.Pick(1).GetString());
                                 break;
-                            case DT.BOX:
+                            case DT.Aval:
                                 foreach (var v in avRight.Pick(1).AvalValues)
                                 {
                                     t4HostStringList.Add(v.GetString());
@@ -197,14 +197,14 @@ internal partial class Quad
                 // Only the type of the second element is checked. Any extra elements are ignored.
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         // A character needle is searched ordinally, while a string needle uses
                         // ordinal comparison as string.Contains defines it.
                         avResult= Aval.Const(cLeftArg.Contains(avRight.PickChar(1)));                  
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         avResult= Aval.Const(cLeftArg.Contains(avRight.PickString(1)));                  
                     break;
                     default:
@@ -224,14 +224,14 @@ internal partial class Quad
                     {
                         switch (avRight.Pick(1).Type)
                         {
-                            case DT.CHAR:
-                            case DT.UNICODE:
-                            case DT.CHARMAT:
+                            case DT.Char:
+                            case DT.Ucs:
+                            case DT.Zc:
                                 // The single-character overload compares ordinally, while the
                                 // string overload uses the current culture.
                                 avResult = Aval.Const(cLeftArg.EndsWith(avRight.PickChar(1)));
                                 break;
-                            case DT.STRING:  
+                            case DT.String:  
                                 avResult = Aval.Const(cLeftArg.EndsWith(avRight.PickString(1)));
                                 break;
                             default:
@@ -243,7 +243,7 @@ internal partial class Quad
                     {
                         switch (avRight.Pick(1).Type)
                         {
-                            case DT.STRING:
+                            case DT.String:
                                 // Only a string suffix accepts the ignore-case flag. A
                                 // single-character suffix with three elements is a DomainError.
                                 avResult = Aval.Const(cLeftArg.EndsWith(avRight.PickString(1),
@@ -298,7 +298,7 @@ internal partial class Quad
                 // host's globalization data.
                 var cltuure = System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.AllCultures);
 
-                avResult = new Aval(DT.BOX, new int[1] { 3 });
+                avResult = new Aval(DT.Aval, new int[1] { 3 });
 
                 avResult.UnPick(0, new Aval("English Name".ToCharArray()));
                 avResult.UnPick(1, new Aval("languageCode-CountryCode".ToCharArray()));
@@ -310,7 +310,7 @@ internal partial class Quad
                 for (int i = 0; i < cltuure.Length; i++)
                 {
                     var culture = cltuure[i];
-                    var z = new Aval(DT.BOX, new int[1] { 3 });
+                    var z = new Aval(DT.Aval, new int[1] { 3 });
                     z.UnPick(0, new Aval(culture.EnglishName.ToCharArray()));
                     z.UnPick(1, new Aval(culture.Name.ToCharArray()));
                     z.UnPick(2, new Aval(culture.DisplayName.ToCharArray()));
@@ -346,12 +346,12 @@ internal partial class Quad
                 string cRightArg;
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg = avRight.PickChar(1).ToString();
                         break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg = avRight.PickString(1);
                     break;
                     default:
@@ -393,12 +393,12 @@ internal partial class Quad
 
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg = avRight.Pick(1).GetString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg = avRight.PickString(1);
                     break;
                     default:
@@ -478,16 +478,16 @@ internal partial class Quad
                 List<string> t4HostStringList = new List<string> { };
                 switch (avLeft.Type)
                 {
-                        case DT.STRING:
+                        case DT.String:
                         t4HostStringList.AddRange(avLeft.StringValues);
                         break;  
 
-                    case DT.CHAR:  
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:  
+                    case DT.Ucs:
+                    case DT.Zc:
                         t4HostStringList.Add(avLeft.GetString());
                         break;  
-                    case DT.BOX:
+                    case DT.Aval:
                         foreach (Aval rr in avLeft.AvalValues)
                         {
                             t4HostStringList.Add(rr.GetString());
@@ -501,12 +501,12 @@ internal partial class Quad
                 var dStart = 0;
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg1 = avRight.PickString(1);
                     break;
                     default:
@@ -544,12 +544,12 @@ internal partial class Quad
                 var cRightArg1 = string.Empty;
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg1 = avRight.PickString(1);
                     break;
                     default:
@@ -584,12 +584,12 @@ internal partial class Quad
 
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg1 = avRight.Pick(1).GetString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg1 = avRight.PickString(1);
                     break;
                     default:
@@ -725,12 +725,12 @@ internal partial class Quad
                 // An empty search string makes string.Replace throw an ArgumentException.
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg1 = avRight.PickChar(1).ToString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg1 = avRight.PickString(1);
                     break;
                     default:
@@ -739,12 +739,12 @@ internal partial class Quad
                 var cRightArg2 = string.Empty;
                 switch(avRight.Pick(2).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         cRightArg2 = avRight.PickChar(2).ToString();
                     break;
-                    case DT.STRING:
+                    case DT.String:
                         cRightArg2 = avRight.PickString(2);
                     break;
                     default:
@@ -867,9 +867,9 @@ internal partial class Quad
                 StringSplitOptions options;
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         // A scalar character is one single-character separator. A character vector
                         // is a single multi-character separator, not a set of separate characters.
                         switch (avRight.Pick(1).Rank)
@@ -884,7 +884,7 @@ internal partial class Quad
                                 throw new RankError("⎕STRING: Right Argument: 2nd elt");
                         } // switch (avRight.Pick(1).Rank)
                     break;  
-                    case DT.STRING:
+                    case DT.String:
                         switch (avRight.Pick(1).Rank)
                         {
                             case 0:
@@ -938,15 +938,15 @@ internal partial class Quad
                     {
                         switch (avRight.Pick(1).Type)
                         {
-                            case DT.CHAR:
-                            case DT.UNICODE:  
-                            case DT.CHARMAT:
+                            case DT.Char:
+                            case DT.Ucs:  
+                            case DT.Zc:
                                 // Two elements give a culture-sensitive test for a string but an
                                 // ordinal test for a single character, following the .NET
                                 // overloads.
                                 avResult =  Aval.Const(cLeftArg.StartsWith(avRight.PickChar(1)));                                
                                 break;  
-                            case DT.STRING:
+                            case DT.String:
                                 avResult = Aval.Const(cLeftArg.StartsWith(avRight.PickString(1)));                            
                                 break;  
                             default:
@@ -960,9 +960,9 @@ internal partial class Quad
                         // ignore-case together with the invariant culture.
                         switch (avRight.Pick(2).Type)
                         {
-                            case DT.BOOL:  
-                            case DT.INT:  
-                            case DT.FLOAT:  
+                            case DT.Bool:  
+                            case DT.Int:  
+                            case DT.Double:  
                                 avResult = Aval.Const(cLeftArg.StartsWith(avRight.PickString(1),
                                                             avRight.PickBool(2),
                                                             System.Globalization.CultureInfo.InvariantCulture));
@@ -997,9 +997,9 @@ internal partial class Quad
                 if (avRight.Pick(1).Nelm > 1) throw new LengthError("⎕STRING: Right Argument: 2nd elt");
                 switch(avRight.Pick(1).Type)
                 {
-                    case DT.BOOL: 
-                    case DT.INT:
-                    case DT.FLOAT:
+                    case DT.Bool: 
+                    case DT.Int:
+                    case DT.Double:
                         dStart = avRight.PickInt(1) - apl.QuadIO;
                     break;
                     default:
@@ -1015,9 +1015,9 @@ internal partial class Quad
                     if (avRight.Pick(2).Nelm > 1) throw new LengthError("⎕STRING: Right Argument: 3rd elt");
                     switch(avRight.Pick(2).Type)
                     {
-                        case DT.BOOL: 
-                        case DT.INT: 
-                        case DT.FLOAT: 
+                        case DT.Bool: 
+                        case DT.Int: 
+                        case DT.Double: 
                             dLength = avRight.PickInt(2);
                         break;  
                         default:
@@ -1038,13 +1038,13 @@ internal partial class Quad
 
                 switch(avRight.Type)
                 {
-                    case DT.CHAR:
-                    case DT.UNICODE:
-                    case DT.CHARMAT:
+                    case DT.Char:
+                    case DT.Ucs:
+                    case DT.Zc:
                         avResult = new Aval(cLeftArg.ToCharArray());
                     break;
-                    case DT.STRING:
-                    case DT.BOX:
+                    case DT.String:
+                    case DT.Aval:
                         switch(avRight.Shape[0])
                         {
                             // A one-element right argument (just the action name) returns the
@@ -1085,7 +1085,7 @@ internal partial class Quad
                 // Because of operator precedence, a boxed argument of any length, or a two-element
                 // string vector, selects the culture form, where the second element names the
                 // culture.
-                if (avRight.Type == DT.BOX || avRight.Type == DT.STRING && avRight.Rank == 1 && avRight.Shape[0] == 2)
+                if (avRight.Type == DT.Aval || avRight.Type == DT.String && avRight.Rank == 1 && avRight.Shape[0] == 2)
                 {
                     // with culture 
                     var culture = avRight.Pick(1).GetString();
@@ -1108,7 +1108,7 @@ internal partial class Quad
                     avResult = new Aval(
                         cLeftArg.ToLower()
                                         );
-                } // if (avRight.Type == DT.BOX || avRight.Type == DT.STRING && avRight.Rank == 1 && avRight.Shape[0] == 2)
+                } // if (avRight.Type == DT.Aval || avRight.Type == DT.String && avRight.Rank == 1 && avRight.Shape[0] == 2)
                 break;
             } // TOLOWER
             case "TOLOWERINVARIANT":
@@ -1124,7 +1124,7 @@ internal partial class Quad
                 var cLeftArg = avLeft.GetString();
 
                 // The same culture selection as TOLOWER applies here.
-                if (avRight.Type == DT.BOX || avRight.Type == DT.STRING && avRight.Rank == 1 && avRight.Shape[0] == 2)
+                if (avRight.Type == DT.Aval || avRight.Type == DT.String && avRight.Rank == 1 && avRight.Shape[0] == 2)
                 {
                     // with culture 
                     var culture = avRight.Pick(1).GetString();
@@ -1145,7 +1145,7 @@ internal partial class Quad
                     avResult = new Aval(
                         cLeftArg.ToUpper()
                                         );
-                } // if (avRight.Type == DT.BOX || avRight.Type == DT.STRING && avRight.Rank == 1 && avRight.Shape[0] == 2)
+                } // if (avRight.Type == DT.Aval || avRight.Type == DT.String && avRight.Rank == 1 && avRight.Shape[0] == 2)
                 break;
             } // TOUPPER
             case "TOUPPERINVARIANT":
@@ -1170,9 +1170,9 @@ internal partial class Quad
                 {
                     switch (avRight.Pick(1).Type)
                     {
-                        case DT.CHAR:
-                        case DT.UNICODE:
-                        case DT.CHARMAT:
+                        case DT.Char:
+                        case DT.Ucs:
+                        case DT.Zc:
                             switch (avRight.Pick(1).Rank)
                             {
                                 case 0:
@@ -1209,9 +1209,9 @@ internal partial class Quad
                 {
                     switch (avRight.Pick(1).Type)
                     {
-                        case DT.CHAR:
-                        case DT.UNICODE:
-                        case DT.CHARMAT:
+                        case DT.Char:
+                        case DT.Ucs:
+                        case DT.Zc:
                             switch (avRight.Pick(1).Rank)
                             {
                                 case 0:
@@ -1244,9 +1244,9 @@ internal partial class Quad
                     {
                         switch (avRight.Pick(1).Type)
                         {
-                            case DT.CHAR: 
-                            case DT.UNICODE: 
-                            case DT.CHARMAT:
+                            case DT.Char: 
+                            case DT.Ucs: 
+                            case DT.Zc:
                                 switch (avRight.Pick(1).Rank)
                                 {
                                     case 0:

@@ -24,7 +24,7 @@ namespace BrideTo.Core
             List<Aval> avEnvNames = [];
             List<Aval> avEnvValues = [];
 
-            Aval av = new(DT.NESTED, new int[] { 10 });
+            Aval av = new(DT.Aval, new int[] { 10 });
             AvalArray aa = av.AvalValues;
             aa[1] = Aval.MakeChars(Environment.Version.ToString());
             aa[2] = Aval.MakeChars(Environment.CommandLine);
@@ -36,7 +36,7 @@ namespace BrideTo.Core
             }
             // The matrix has one row per environment variable and is filled row-major, so row i
             // holds name then value.
-            aa[3] = new Aval(DT.NESTED, new int[] { avEnvNames.Count, 2 });
+            aa[3] = new Aval(DT.Aval, new int[] { avEnvNames.Count, 2 });
             for (int i = 0; i < avEnvNames.Count; i++)
             {
                 aa[3].UnPick(2 * i, avEnvNames[i]);

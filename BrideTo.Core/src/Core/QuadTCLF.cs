@@ -12,7 +12,7 @@ namespace BrideTo.Core
         internal static Aval TCLF(Apl apl)
         {
             // Returns the shared constant from MC rather than building a new value.
-            return Aval.Const(MC.C1_LF);
+            return Aval.Const(MC.MCQTCLF);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace BrideTo.Core
         internal static Aval TCNUL(Apl apl)
         {
             // Returns the shared constant from MC rather than building a new value.
-            return Aval.Const(MC.C1_NUL);
+            return Aval.Const(MC.MCQTCNUL);
         }
     }
 }

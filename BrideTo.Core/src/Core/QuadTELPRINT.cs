@@ -22,7 +22,7 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.STRING:
+                case DT.String:
                     if (avRight.Rank != 1)
                         throw new RankError("⎕TELPRINT: Right Arg: String: Rank ≠ 1");
 
@@ -31,9 +31,9 @@ namespace BrideTo.Core
                     maxLength = vals.Select(l => l.Length).DefaultIfEmpty(0).Max();
                     break;
 
-                case DT.NChar:
-                case DT.CHAR:
-                case DT.WChar:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                     if (avRight.Rank != 2)
                         throw new RankError("⎕TELPRINT: Right Arg: Char: Rank ≠ 2");
 
@@ -82,7 +82,7 @@ namespace BrideTo.Core
                 // Rows are padded to the widest one so they form a rectangular matrix.
                 vs.AddRange((vsn[r].Length < maxLen) ? vsn[r].PadRight(maxLen).ToCharArray() : vsn[r].ToCharArray());
             }
-            Aval avOut = new(DT.CHAR, [nR, maxLen], Aval.EnPool(vs));
+            Aval avOut = new(DT.Char, [nR, maxLen], Aval.EnPool(vs));
             // The result is a character matrix of nR rows by maxLen columns.
             return avOut.DemoteCharToZc();
         }

@@ -18,15 +18,15 @@ namespace BrideTo.Core
             string leftValue;
             switch (avLeft.Type)
             {
-                case DT.NChar:
-                case DT.CHAR:
+                case DT.Zc:
+                case DT.Char:
                     if (avLeft.Rank != 1)
                         throw new RankError("⎕TEXTREPL: Left Argument: Char type: Rank ≠ 1");
 
                     leftValue = avLeft.GetString();
                     break;
 
-                case DT.STRING:
+                case DT.String:
                     if (avLeft.Rank != 0)
                         throw new RankError("⎕TEXTREPL: Left Argument: String type: Rank ≠ 0");
                     leftValue = avLeft.StringValues[0];
@@ -65,7 +65,7 @@ namespace BrideTo.Core
                 switch (avRight.Type)
                 {
                     // ISO:  STRING (1.2 string types)
-                    case DT.STRING:
+                    case DT.String:
                         if (avRight.Rank > 0)
                             throw new RankError("⎕TEXTREPL: Right Argument: String type: Rank > 0");
                         // Process the string scalar
@@ -77,23 +77,23 @@ namespace BrideTo.Core
                         break;
 
                     // ISO 'CHAR'
-                    case DT.NChar:
-                    case DT.CHAR:
-                    case DT.WChar:
+                    case DT.Zc:
+                    case DT.Char:
+                    case DT.Ucs:
                         if (avRight.Rank > 1)
                             throw new RankError("⎕TEXTREPL: Right Argument: Char Type: Rank > 1");
                         // Process the Right Argument char vector
                         // Process avRight as CHAR
                         string char0v = avRight.GetString();
                         // Release the Right Argument
-                        avRight = Aval.Const(MC.C1_NUL);
+                        avRight = Aval.Const(MC.MCQTCNUL);
                         // Process the Left Argument pairs to do the replacements
                         char0v = TextReplPreventOverlap(repChar, targetPairs, char0v);
                         avOut = Aval.MakeChars(char0v);
                         break;
 
                     // Ext: Nested
-                    case DT.NESTED:
+                    case DT.Aval:
                         // Check input shape
                         if (avRight.Rank != 1)
                             throw new RankError("");
@@ -120,7 +120,7 @@ namespace BrideTo.Core
 
                         // The result keeps the first item's kind, either a string scalar or a
                         // character vector.
-                        if (avRight.Pick(0).Type == DT.STRING)
+                        if (avRight.Pick(0).Type == DT.String)
                             avOut = new Aval(rargStr);
                         else
                             avOut = Aval.MakeChars(rargStr);

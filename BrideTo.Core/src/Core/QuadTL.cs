@@ -14,13 +14,13 @@ namespace BrideTo.Core
         {
             if (apl.QuadTl == null || apl.QuadTl.Length == 0)
             {
-                return new Aval(DT.INT, [0, 2]);
+                return new Aval(DT.Int, [0, 2]);
             }
             else
             {
                 int nRows = apl.QuadTl.Length / 2;
                 Debug.Assert(nRows * 2 == apl.QuadTl.Length);
-                return new Aval(DT.INT, [nRows, 2], apl.QuadTl.Clone());
+                return new Aval(DT.Int, [nRows, 2], apl.QuadTl.Clone());
             }
         }
 

@@ -25,9 +25,9 @@ internal partial class Quad
 
         switch (avLeft.Type)
         {
-            case DT.ZC:
-            case DT.AC:
-            case DT.SC:
+            case DT.Zc:
+            case DT.Char:
+            case DT.String:
                 leftStr = avLeft.GetString();
                 break;
 
@@ -42,9 +42,9 @@ internal partial class Quad
 
         switch (avRight.Type)
         {
-            case DT.AC:
-            case DT.SC:
-            case DT.ZC:
+            case DT.Char:
+            case DT.String:
+            case DT.Zc:
                 rightStr = avRight.GetString();
                 break;
 
@@ -81,7 +81,7 @@ internal partial class Quad
 
         // Only a string-typed right argument keeps its string form; every other character type is
         // rebuilt and demoted.
-        if (avRight.Type == DT.SC)
+        if (avRight.Type == DT.String)
             return new Aval(new string(charArray));
         else
             return new Aval(charArray).DemoteCharToZc();

@@ -15,29 +15,29 @@ namespace BrideTo.Core
         {
             switch (src.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     MemoryMarshal.Cast<byte, uint>(src.ZcValues).CopyTo(dest.UcsValues);
                     break;
-                case DT.CH:
+                case DT.Char:
                     MemoryMarshal.Cast<char, uint>(src.CharValues).CopyTo(dest.UcsValues);
                     break;
-                case DT.JOT:
+                case DT.String:
                     // A string scalar is copied as its UTF-16 chars, so two chars fill one 32-bit
                     // code point; an odd char count leaves the last one out of the cast.
                     MemoryMarshal.Cast<char, uint>(src.Pick(0).GetString().ToCharArray()).CopyTo(dest.UcsValues);
                     break;
-                case DT.UCS:
+                case DT.Ucs:
                     Array.Copy(src.UcsValues, dest.UcsValues, src.Nelm);
                     break;
-                case DT.BL:
+                case DT.Bool:
                     // Boolean source bits go in packed form, so dest receives the packed bytes and
                     // not one code point per bit.
                     CopyBoolToSpan(MemoryMarshal.Cast<uint, byte>(dest.UcsValues.AsSpan()), src.BoolValues);
                     break;
-                case DT.IN:
+                case DT.Int:
                     MemoryMarshal.Cast<int, uint>(src.IntValues).CopyTo(dest.UcsValues);
                     break;
-                case DT.FL:
+                case DT.Double:
                     MemoryMarshal.Cast<double, uint>(src.DoubleValues).CopyTo(dest.UcsValues);
                     break;
                 default:
@@ -53,27 +53,27 @@ namespace BrideTo.Core
         {
             switch (src.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     CopySpanToBool(src.ZcValues, dest.BoolValues);
                     break;
-                case DT.CH:
+                case DT.Char:
                     CopySpanToBool(MemoryMarshal.Cast<char, byte>(src.CharValues), dest.BoolValues);
                     break;
-                case DT.JOT:
+                case DT.String:
                     CopySpanToBool(MemoryMarshal.Cast<char, byte>(src.Pick(0).GetString().ToCharArray()), dest.BoolValues);
                     break;
-                case DT.UCS:
+                case DT.Ucs:
                     CopySpanToBool(MemoryMarshal.Cast<uint, byte>(src.UcsValues), dest.BoolValues);
                     break;
-                case DT.BL:
+                case DT.Bool:
                     // Packed bytes are copied whole, so any padding bits in the last byte are
                     // copied too.
                     Array.Copy(src.BoolValues.PackedBytes, dest.BoolValues.PackedBytes, src.BoolValues.PackedBytes.Length);
                     break;
-                case DT.IN:
+                case DT.Int:
                     CopySpanToBool(MemoryMarshal.Cast<int, byte>(src.IntValues), dest.BoolValues);
                     break;
-                case DT.FL:
+                case DT.Double:
                     CopySpanToBool(MemoryMarshal.Cast<double, byte>(src.DoubleValues), dest.BoolValues);
                     break;
                 default:
@@ -85,25 +85,25 @@ namespace BrideTo.Core
         {
             switch (src.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     MemoryMarshal.Cast<byte, int>(src.ZcValues).CopyTo(dest.IntValues);
                     break;
-                case DT.CH:
+                case DT.Char:
                     MemoryMarshal.Cast<char, int>(src.CharValues).CopyTo(dest.IntValues);
                     break;
-                case DT.JOT:
+                case DT.String:
                     MemoryMarshal.Cast<char, int>(src.Pick(0).GetString().ToCharArray()).CopyTo(dest.IntValues);
                     break;
-                case DT.UCS:
+                case DT.Ucs:
                     MemoryMarshal.Cast<uint, int>(src.UcsValues).CopyTo(dest.IntValues);
                     break;
-                case DT.BL:
+                case DT.Bool:
                     CopyBoolToSpan(MemoryMarshal.Cast<int, byte>(dest.IntValues.AsSpan()), src.BoolValues);
                     break;
-                case DT.IN:
+                case DT.Int:
                     Array.Copy(src.IntValues, dest.IntValues, src.Nelm);
                     break;
-                case DT.FL:
+                case DT.Double:
                     MemoryMarshal.Cast<double, int>(src.DoubleValues).CopyTo(dest.IntValues);
                     break;
                 default:
@@ -121,25 +121,25 @@ namespace BrideTo.Core
 
             switch (src.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     MemoryMarshal.Cast<byte, short>(src.ZcValues).CopyTo(data);
                     break;
-                case DT.CH:
+                case DT.Char:
                     MemoryMarshal.Cast<char, short>(src.CharValues).CopyTo(data);
                     break;
-                case DT.JOT:
+                case DT.String:
                     MemoryMarshal.Cast<char, short>(src.Pick(0).GetString().ToCharArray()).CopyTo(data);
                     break;
-                case DT.UCS:
+                case DT.Ucs:
                     MemoryMarshal.Cast<uint, short>(src.UcsValues).CopyTo(data);
                     break;
-                case DT.BL:
+                case DT.Bool:
                     CopyBoolToSpan(MemoryMarshal.Cast<short, byte>(data.AsSpan()), src.BoolValues);
                     break;
-                case DT.IN:
+                case DT.Int:
                     MemoryMarshal.Cast<int, short>(src.IntValues).CopyTo(data);
                     break;
-                case DT.FL:
+                case DT.Double:
                     MemoryMarshal.Cast<double, short>(src.DoubleValues).CopyTo(data);
                     break;
                 default:
@@ -157,25 +157,25 @@ namespace BrideTo.Core
         {
             switch (src.Type)
             {
-                case DT.ZC:
+                case DT.Zc:
                     MemoryMarshal.Cast<byte, double>(src.ZcValues).CopyTo(dest.DoubleValues);
                     break;
-                case DT.CH:
+                case DT.Char:
                     MemoryMarshal.Cast<char, double>(src.CharValues).CopyTo(dest.DoubleValues);
                     break;
-                case DT.JOT:
+                case DT.String:
                     MemoryMarshal.Cast<char, double>(src.Pick(0).GetString().ToCharArray()).CopyTo(dest.DoubleValues);
                     break;
-                case DT.UCS:
+                case DT.Ucs:
                     MemoryMarshal.Cast<uint, double>(src.UcsValues).CopyTo(dest.DoubleValues);
                     break;
-                case DT.BL:
+                case DT.Bool:
                     CopyBoolToSpan(MemoryMarshal.Cast<double, byte>(dest.DoubleValues.AsSpan()), src.BoolValues);
                     break;
-                case DT.IN:
+                case DT.Int:
                     MemoryMarshal.Cast<int, double>(src.IntValues).CopyTo(dest.DoubleValues);
                     break;
-                case DT.FL:
+                case DT.Double:
                     Array.Copy(src.DoubleValues, dest.DoubleValues, src.Nelm);
                     break;
                 default:
@@ -207,13 +207,13 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval icfFloatToInt64(Aval arg)
         {
-            if (arg.Type != DT.FL)
+            if (arg.Type != DT.Double)
                 throw new DomainError();
             if (arg.Rank > 1)
                 throw new RankError();
 
             int n = arg.Nelm;
-            Aval val_bits = new Aval(DT.IN, new int[] { 2 * n });
+            Aval val_bits = new Aval(DT.Int, new int[] { 2 * n });
 
             double[] fp = arg.DoubleValues;
             long temp = 0;
@@ -238,7 +238,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval icfInt64ToFloat(Aval arg)
         {
-            if (arg.Type != DT.IN)
+            if (arg.Type != DT.Int)
                 throw new DomainError();
             if (arg.Rank > 1)
                 throw new RankError();
@@ -249,7 +249,7 @@ namespace BrideTo.Core
                 throw new LengthError();
 
             int res_n = n / 2;                                   // result nelm
-            Aval res = new Aval(DT.FL, new int[] { res_n });     // result Aval
+            Aval res = new Aval(DT.Double, new int[] { res_n });     // result Aval
 
             int[] ip = arg.IntValues;
             double[] fp = res.DoubleValues;

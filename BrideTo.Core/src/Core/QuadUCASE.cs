@@ -19,32 +19,32 @@ internal partial class Quad
 
 		switch (avRight.Type)
 		{
-			case DT.SC:
-				Aval result0 = new Aval(DT.SC, avRight.Shape);
+			case DT.String:
+				Aval result0 = new Aval(DT.String, avRight.Shape);
 				for (int i = 0; i < avRight.StringValues.Length; i++)
 				{
 					result0.StringValues[i] = avRight.StringValues[i].ToUpperInvariant();
 				}
 				return result0;
 
-			case DT.AC:
-				Aval result1 = new Aval(DT.AC, avRight.Shape);
+			case DT.Char:
+				Aval result1 = new Aval(DT.Char, avRight.Shape);
 				// Upper-casing is culture-invariant. This assumes the upper-cased text keeps its
 				// length, so the character count still fits the shape.
 				result1.CharValues = new string(avRight.CharValues).ToUpperInvariant().ToCharArray();
 
 				return result1.DemoteCharToZc();
 
-			case DT.ZC:
-				Aval result3 = new Aval(DT.AC, avRight.Shape);
+			case DT.Zc:
+				Aval result3 = new Aval(DT.Char, avRight.Shape);
 				result3.CharValues = new string(avRight.AsChar()).ToUpperInvariant().ToCharArray();
 
 				return result3.DemoteCharToZc();
 
 			// Nested arrays are upper-cased element by element through recursion, and the shape is
 			// kept.
-			case DT.NEST:
-				Aval resultA = new Aval(DT.NEST, avRight.Shape);
+			case DT.Aval:
+				Aval resultA = new Aval(DT.Aval, avRight.Shape);
 			
 				AvalArray results = resultA.AvalValues;
 	

@@ -21,7 +21,7 @@ internal partial class Quad
 	{
 		if (avLeft != null)
 		{
-			if (avRight.Type == DT.SC)
+			if (avRight.Type == DT.String)
 			{
 				throw new NonceError("");
 			}
@@ -45,13 +45,13 @@ internal partial class Quad
 			{
 				switch (avLeft.Type)
 				{
-					case DT.ZC:
-					case DT.UCS:
+					case DT.Zc:
+					case DT.Ucs:
 						leftEncoding = ParseEncoding(avLeft);
 						rightEncoding = UcsEncoding.Encoding.X_AV_UCS;
 						break;
 
-					case DT.NEST:
+					case DT.Aval:
 						if (avLeft.HasHet)
 						{
 							throw new DomainError("");
@@ -122,7 +122,7 @@ internal partial class Quad
 		{
 			if (avRight.IsNum())
 			{
-				Aval result0 = new Aval(DT.UCS, avRight.Shape);
+				Aval result0 = new Aval(DT.Ucs, avRight.Shape);
 
 				uint[] resultValues = result0.UcsValues;
 
@@ -137,9 +137,9 @@ internal partial class Quad
 
 				return result0;
 			}
-			else if (avRight.Type == DT.UCS)
+			else if (avRight.Type == DT.Ucs)
 			{
-				Aval result0 = new Aval(DT.INT, avRight.Shape);
+				Aval result0 = new Aval(DT.Int, avRight.Shape);
 
 				int[] resultValues = result0.IntValues;
 
@@ -157,7 +157,7 @@ internal partial class Quad
 				// Other character types are turned into code points through UTF-32 in native byte
 				// order, which gives one int per code point. Surrogate pairs therefore count as
 				// one element.
-				if (avRight.Type == DT.SC && avRight.Rank > 0)
+				if (avRight.Type == DT.String && avRight.Rank > 0)
 				{
 					throw new NonceError("");
 				}
@@ -177,7 +177,7 @@ internal partial class Quad
 				enc.GetBytes(str, 0, str.Length, bytes, 0);
 
 				// Each code point is 4 bytes, so a 12-byte encoding gives 3 elements.
-				Aval result = new Aval(DT.INT, byte_count >> 2);
+				Aval result = new Aval(DT.Int, byte_count >> 2);
 
                 MemoryMarshal.Cast<byte, int>(bytes).CopyTo(result.IntValues);
 
@@ -202,7 +202,7 @@ internal partial class Quad
 
 		string name = "";
 
-		if (arg.Type == DT.UCS)
+		if (arg.Type == DT.Ucs)
 		{
 			StringBuilder sb = new StringBuilder();
 
@@ -335,7 +335,7 @@ internal partial class Quad
 
 			int count = converter.CountUcs4(ref converter);
 
-			ucs = new OldAval(DT.UCS, count);
+			ucs = new OldAval(DT.Ucs, count);
 
 			return converter.CopyToUcs4(ucs.UcsValues);
 		}
@@ -345,16 +345,16 @@ internal partial class Quad
 
 			switch (converter.GetAvalcode())
 			{
-				case DT.ZC:
-					encAval = new OldAval(DT.ZC, count);
+				case DT.Zc:
+					encAval = new OldAval(DT.Zc, count);
 					break;
 
-				case DT.UCS:
-					encAval = new OldAval(DT.UCS, count);
+				case DT.Ucs:
+					encAval = new OldAval(DT.Ucs, count);
 					break;
 
-				case DT.INT:
-					encAval = new OldAval(DT.INT, count);
+				case DT.Int:
+					encAval = new OldAval(DT.Int, count);
 					break;
 
 				default:

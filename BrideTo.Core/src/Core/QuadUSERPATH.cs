@@ -11,7 +11,7 @@ internal partial class Quad
 	{
 		// When no user path is set, the result is an empty character vector, not an error.
 		if (apl.aplSysState.UserPath == null)
-			return new Aval(DT.AC, 0);
+			return new Aval(DT.Char, 0);
 		else
 			return Aval.MakeChars(apl.aplSysState.UserPath);
 	}

@@ -92,7 +92,7 @@ internal partial class Quad
 		else
 		{	// decode
 			// Only a byte-typed ZC vector of rank 1 or less can be decoded.
-			if (right.Type != DT.ZC)
+			if (right.Type != DT.Zc)
 				throw new DomainError("");
 			if (right.Rank > 1)
 			{

@@ -24,11 +24,11 @@ internal partial class Quad
 		switch (right.Type)
 		{
 			// A plain character vector or matrix is taken as a bare name with no default.
-			case DT.ZC or DT.AC:
+			case DT.Zc or DT.Char:
 				hadScope = false;
 				namepart = right;
 				break;
-			case DT.SC:
+			case DT.String:
 				// get a single element of nested string/lament
 				int rank = right.Rank;
 				// A nested string with one element or fewer is taken as a bare name. Otherwise it
@@ -62,7 +62,7 @@ internal partial class Quad
 
 		switch (namepart.Type)
 		{
-			case DT.ZC or DT.AC or DT.SC:
+			case DT.Zc or DT.Char or DT.String:
 				break;
 			default:
 				throw new DomainError("");

@@ -14,10 +14,10 @@ internal partial class Quad
 
         if (num_items == 0)
         {
-            return new Aval(DT.BIT, 0);
+            return new Aval(DT.Bool, 0);
         }
 
-        Aval result = new Aval(DT.BIT, num_items);
+        Aval result = new Aval(DT.Bool, num_items);
 
         BoolArray results = result.BoolValues;
 

@@ -28,7 +28,7 @@ internal partial class Quad
                 s = right.PickString(0);
                 switch (right.Type)
                 {
-                    case DT.NESTED:
+                    case DT.Aval:
                         if (right.Rank > 1)
                             throw new RankError();
                         if (right.Nelm > 1)
@@ -49,7 +49,7 @@ internal partial class Quad
                             }
                         }
                         break;
-                    case DT.CHAR:
+                    case DT.Char:
                         if (right.Rank > 1)
                             throw new RankError();
                         if (right.Nelm > 1)
@@ -280,7 +280,7 @@ internal partial class Quad
 
                     object values = result.ToArray();
                     // Reshaped into a matrix with one row per setting and three columns.
-                    return new Aval(DT.NESTED, [result.Count / 3, 3], values);
+                    return new Aval(DT.Aval, [result.Count / 3, 3], values);
                 }
 
                 // Passing an argument to 'State' is rejected rather than applied.

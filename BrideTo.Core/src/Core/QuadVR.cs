@@ -36,7 +36,7 @@ internal partial class Quad
             case 1:
                 switch (avRight.Type)
                 {
-                    case DT.NESTED:
+                    case DT.Aval:
                         switch (avRight.Shape[0])
                         {
                             case 0:
@@ -54,18 +54,18 @@ internal partial class Quad
                                 throw new LengthError();
                         }
                         break;
-                    case DT.BOOL:
-                    case DT.INT:
-                    case DT.DBL:
+                    case DT.Bool:
+                    case DT.Int:
+                    case DT.Double:
                         vrFmt = Quad.VrFmt.Trad;
                         avFnName = avRight;
                         break;
-                    case DT.ZC:
-                    case DT.CHAR:
+                    case DT.Zc:
+                    case DT.Char:
                         vrFmt = Quad.VrFmt.Trad;
                         avFnName = avRight;
                         break;
-                    case DT.STRING:
+                    case DT.String:
                         switch (avRight.Shape[0])
                         {
                             case 0:
@@ -93,14 +93,14 @@ internal partial class Quad
         Sym sym = apl.ParseName(avFnName, ParseNameFlags.Normal);
         SymDef symDef = sym != null ? apl.SymDefAtScope(sym, scope) : null;
         if (symDef == null)
-            return Aval.Const(MC.Int1);
+            return Aval.Const(MC.MCONE);
 
         try
         {
             CodeBlock codeBlock = symDef.GetCodeBlock();
             // A locked definition also yields 1, so callers cannot tell locked from missing.
             if (codeBlock.IsLocked)
-                return Aval.Const(MC.Int1);
+                return Aval.Const(MC.MCONE);
 
             string[] fnLines = codeBlock.GetLines();
             int lines = fnLines.Length;
@@ -183,7 +183,7 @@ internal partial class Quad
         {
             // A type check failure while reading the definition is reported as 1, the same as for
             // a missing name.
-            return Aval.Const(MC.Int1);
+            return Aval.Const(MC.MCONE);
         }
     }
 

@@ -16,7 +16,7 @@ internal partial class Quad
             return apl32.QuadGet(Q32.QWARG);
 
         apl.Si.Flags |= SiFlags.SFDAM;
-        return Aval.Const(MC.Int0);
+        return Aval.Const(MC.MCZERO);
     }
 
     /// <summary>

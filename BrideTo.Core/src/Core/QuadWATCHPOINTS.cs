@@ -22,7 +22,7 @@ internal partial class Quad
         if ((apl.Watchpoints?.Count ?? 0) == 0)
         {
             Aval avReturnEmpty = new (DTX.IsNested, [0, 2]);
-            avReturnEmpty.AvalValues[0] = Aval.Const(MC.Int1);
+            avReturnEmpty.AvalValues[0] = Aval.Const(MC.MCONE);
             return avReturnEmpty;
         }
 

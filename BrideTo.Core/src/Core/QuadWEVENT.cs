@@ -16,7 +16,7 @@ internal partial class Quad
             return apl32.QuadGet(Q32.QWEVENT);
 
         apl.Si.Flags |= SiFlags.SFDAM;
-        return Aval.Const(MC.Int1);
+        return Aval.Const(MC.MCONE);
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ namespace BrideTo.Core
 
             switch (avRight.Type)
             {
-                case DT.BOOL:
+                case DT.Bool:
                 {
                     // The list comes from the interpreter's pool and is handed to the result Aval.
                     var resultIndices = apl.GetIntList();
@@ -54,29 +54,29 @@ namespace BrideTo.Core
 
                         switch (avLeft.Type)
                         {
-                            case DT.BOOL: {
+                            case DT.Bool: {
                                 A = avLeft.BoolValues[0];
                                 break;
                             }
-                            case DT.INT: {
+                            case DT.Int: {
                                 // A left value other than 0 or 1 cannot be compared as a bit. The
                                 // right side is widened to integers and the call is retried, so
                                 // that every element is reported.
                                 if (avLeft.IntValues[0] != 0 && avLeft.IntValues[0] != 1)
                                 {
-                                    return WHERE(apl, avLeft, avRight.MakeLike(DT.INT));
+                                    return WHERE(apl, avLeft, avRight.MakeLike(DT.Int));
                                 }
                                 A = avLeft.IntValues[0] != 0;
                                 break;
                             }
-                            case DT.FLT: {
+                            case DT.Double: {
                                 // Both tests use the interpreter's tolerant equality, so a value
                                 // within tolerance of 0 or 1 still counts as Boolean.
                                 var isZero = Prim.EQUALidbA(0, avLeft.DoubleValues[0], apl);
                                 var isOne = Prim.EQUALidbA(1, avLeft.DoubleValues[0], apl);
                                 if (!isZero && !isOne)
                                 {
-                                    return WHERE(apl, avLeft, avRight.MakeLike(DT.INT));
+                                    return WHERE(apl, avLeft, avRight.MakeLike(DT.Int));
                                 }
                                 A = isOne;
                                 break;
@@ -98,7 +98,7 @@ namespace BrideTo.Core
 
                     return new Aval(resultIndices);
                 }
-                case DT.INT:
+                case DT.Int:
                 {
                     int[] Z;
                     double RIA;
@@ -122,15 +122,15 @@ namespace BrideTo.Core
 
                         switch (avLeft.Type)
                         {
-                            case DT.INT: {
+                            case DT.Int: {
                                 RIA = avLeft.IntValues[0];
                                 break;
                             }
-                            case DT.BOOL: {
+                            case DT.Bool: {
                                 RIA = avLeft.BoolValues.GetInt(0);
                                 break;
                             }
-                            case DT.FLT: {
+                            case DT.Double: {
                                 RIA = avLeft.DoubleValues[0];
                                 fuzzyEqual = true;
                                 break;
@@ -163,7 +163,7 @@ namespace BrideTo.Core
 
                     return new Aval(Result);
                 }
-                case DT.FLT:
+                case DT.Double:
                 {
                     var Z = avRight.DoubleValues;
                     double RIA;
@@ -183,15 +183,15 @@ namespace BrideTo.Core
 
                         switch (avLeft.Type)
                         {
-                            case DT.INT: {
+                            case DT.Int: {
                                 RIA = avLeft.IntValues[0];
                                 break;
                             }
-                            case DT.BOOL: {
+                            case DT.Bool: {
                                 RIA = avLeft.BoolValues.GetInt(0);
                                 break;
                             }
-                            case DT.FLT: {
+                            case DT.Double: {
                                 RIA = avLeft.DoubleValues[0];
                                 break;
                             }

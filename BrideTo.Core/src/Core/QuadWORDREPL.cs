@@ -27,8 +27,8 @@ namespace BrideTo.Core
             string[] I = new string[] { };
             switch (avLeft.Type)
             {
-                case DT.CHAR:
-                case DT.CHAR8:
+                case DT.Char:
+                case DT.Zc:
                 {
                     if (avLeft.Rank != 1)
                         throw new RankError("⎕WORDREPL: Left Argument: Char type: Rank ≠ 1");
@@ -36,7 +36,7 @@ namespace BrideTo.Core
                     break;
                 }
                     
-                case DT.STRING:
+                case DT.String:
                 {
                     if (avLeft.Rank != 0)
                         throw new RankError("⎕WORDREPL: Left Argument: String type: Rank ≠ 0");
@@ -72,7 +72,7 @@ namespace BrideTo.Core
 
                 switch (avRight.Type)
                 {
-                    case DT.STRING:
+                    case DT.String:
                     {
                         if (avRight.Rank > 0)
                             throw new RankError("⎕WORDREPL: Right Argument: String type: Rank > 0");
@@ -81,9 +81,9 @@ namespace BrideTo.Core
                         break;
                     }
                     
-                    case DT.UCS:
-                    case DT.CHAR8:
-                    case DT.CHAR16:
+                    case DT.Ucs:
+                    case DT.Zc:
+                    case DT.Char:
                     {
                         if (avRight.Rank > 1)
                             throw new RankError("⎕WORDREPL: Right Argument: Char Type: Rank > 1");
@@ -92,7 +92,7 @@ namespace BrideTo.Core
                         break;
                     }
                     
-                    case DT.NESTED:
+                    case DT.Aval:
                     {
                         if (avRight.Rank != 1)
                             throw new RankError("");
@@ -108,7 +108,7 @@ namespace BrideTo.Core
 
                         // The result takes the same form as the input text, either a string scalar
                         // or a character vector.
-                        if (avRight.Pick(0).Type == DT.STRING)
+                        if (avRight.Pick(0).Type == DT.String)
                             Z = new Aval(y);
                         else
                             Z = Aval.MakeChars(y, true);

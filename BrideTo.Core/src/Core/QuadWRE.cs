@@ -31,13 +31,13 @@ namespace BrideTo.Core
             string action;
             switch (avLeft.Type)
             {
-                case DT.STRING:
+                case DT.String:
                     if (avLeft.Rank > 0)
                         throw new RankError("");
                     action = avLeft.StringValues[0];
                     break;
-                case DT.CHAR:
-                case DT.CHAR8:
+                case DT.Char:
+                case DT.Zc:
                     if (avLeft.Rank > 1)
                         throw new RankError("");
                     action = avLeft.GetString();
@@ -69,7 +69,7 @@ namespace BrideTo.Core
                 
                 case "CREATE":                    
                     // Failures return a pair of -1 and a message, instead of raising an error.
-                    Z = new Aval(DT.NESTED,2);
+                    Z = new Aval(DT.Aval,2);
                     
                     string message;
                     (message,apl.wreObject) = apl.ValidateWreInfoPart1(apl.wreObject);
@@ -108,7 +108,7 @@ namespace BrideTo.Core
                 
                 case "RUN":
                     // Right argument: 3-element vector.
-                    if(avRight.Type != DT.NESTED)
+                    if(avRight.Type != DT.Aval)
                         throw new DomainError("⎕WRE: Right argument");
                     if(avRight.Rank != 1)
                         throw new RankError("⎕WRE: Right argument");

@@ -41,7 +41,7 @@ namespace BrideTo.Core
         {
             // Elements are stored row-major, so item d1 occupies flat positions 5×d1 through
             // 5×d1+4; for example, row 2 fills positions 10 to 14.
-            var aplAddnAppFiles = new Aval(DT.IAV, addnlAppFiles.Count, 5);
+            var aplAddnAppFiles = new Aval(DT.Aval, addnlAppFiles.Count, 5);
             for (int d1 = 0; d1 < addnlAppFiles.Count; d1++)
             {
                 AddnlAppFile addnAppFile = addnlAppFiles[d1];
@@ -114,7 +114,7 @@ namespace BrideTo.Core
             if (apl.A32 is not APL32 pal)
             {
                 apl.Si.Flags |= SiFlags.SFDAM;
-                return Aval.Const(MC.IMC0);
+                return Aval.Const(MC.MCZERO);
             }
 
             return pal.QuadGet(Q32.QWRES);

@@ -19,7 +19,7 @@ namespace BrideTo.Core
         {
             // Returns a one-item vector holding the IsWse flag; IpDemote may reduce it to a simple
             // boolean vector.
-            var res = new Aval(DT.IAV, 1);
+            var res = new Aval(DT.Aval, 1);
             res.UnPick(0, new Aval(apl.wseInfo.IsWse));
             res.IpDemote();
             return res;

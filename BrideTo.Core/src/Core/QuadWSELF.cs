@@ -14,7 +14,7 @@ namespace BrideTo.Core
             if (apl.A32 is not APL32 pal)
             {
                 apl.Si.Flags |= SiFlags.SFDAM;
-                return Aval.Const(MC.IMC1);
+                return Aval.Const(MC.MCONE);
             }
 
             return pal.QuadGet(Q32.QWSELF);
@@ -35,7 +35,7 @@ namespace BrideTo.Core
         /// </summary>
         internal static Aval WSELF()
         {
-            return Aval.Const(MC.IMC1);
+            return Aval.Const(MC.MCONE);
         }
     }
 }

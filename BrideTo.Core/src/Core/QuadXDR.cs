@@ -58,7 +58,7 @@ namespace BrideTo.Core
             {
                 // One byte per element, 32 per line, limited to both the byte cap and the element
                 // count.
-                case DT.I1:
+                case DT.Zc:
                 {
                     byte[] source = right.ZcValues;
                     for (int i = 0; i < bytes && i < nelm; i++)
@@ -70,7 +70,7 @@ namespace BrideTo.Core
 
                     break;
                 }
-                case DT.CHAR:
+                case DT.Char:
                 {
                     // Byte cap is turned into a count of 2-byte chars, rounded up: 5 bytes gives 3
                     // chars. Chars are shown as raw UTF-16 code units, 16 per line.
@@ -85,7 +85,7 @@ namespace BrideTo.Core
 
                     break;
                 }
-                case DT.UCS:
+                case DT.Ucs:
                 {
                     // Four bytes per code point, rounded up: 5 bytes gives 2 elements, 8 per line.
                     bytes = (bytes + 3) / 4;
@@ -99,7 +99,7 @@ namespace BrideTo.Core
 
                     break;
                 }
-                case DT.BOOL:
+                case DT.Bool:
                 {
                     // Booleans are dumped from their packed bytes, so the limit is the byte array
                     // length, not nelm.
@@ -113,7 +113,7 @@ namespace BrideTo.Core
 
                     break;
                 }
-                case DT.INT:
+                case DT.Int:
                 {
                     int[] source = right.IntValues;
                     // Four-byte ints, rounded up the same way as UCS, 8 per line.
@@ -127,7 +127,7 @@ namespace BrideTo.Core
 
                     break;
                 }
-                case DT.DOUBLE:
+                case DT.Double:
                 {
                     // Doubles are reinterpreted as 64-bit integers to show their exact bit
                     // pattern, 4 per line; 9 bytes gives 2 elements.

@@ -16,7 +16,7 @@ namespace BrideTo.Core
             // Every handler in this file first requires a nested vector, then a rank of 1, then an
             // exact element count. The checks run in that order, so a simple vector gets a DOMAIN
             // ERROR before its length is ever checked.
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 6) throw new LengthError("⎕XL: Six elements required in right argument");
 
@@ -39,7 +39,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetA1AddrFromAbsR1C1Addr(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 3 && avRight.Shape[0] != 4) throw new LengthError("⎕XL: Three or four elements required in right argument");
 
@@ -59,7 +59,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetA1ColNameFromColNum(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3) throw new LengthError("⎕XL: Two or three elements required in right argument");
 
@@ -76,7 +76,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetR1C1AddrFromA1Addr(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2 && avRight.Shape[0] != 3) throw new LengthError("⎕XL: Two or three elements required in right argument");
 
@@ -93,7 +93,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetUsedRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 3 && avRight.Shape[0] != 4) throw new LengthError("⎕XL: Three or four elements required in right argument");
 
@@ -111,7 +111,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval GetWorksheetCount(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2) throw new LengthError("⎕XL: Two elements required in right argument");
 
@@ -122,7 +122,7 @@ namespace BrideTo.Core
 
         public static Aval GetWorksheetNames(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 2) throw new LengthError("⎕XL: Two elements required in right argument");
 
@@ -136,7 +136,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval RenameWorksheet(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 4) throw new LengthError("⎕XL: Four elements required in right argument");
 
@@ -153,7 +153,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToApl(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 9) throw new LengthError("⎕XL: Nine elements required in right argument.");
 
@@ -180,7 +180,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToAplFromRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 8) throw new LengthError("⎕XL: Eight elements required in right argument.");
 
@@ -202,7 +202,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval ToAplFromCsv(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 10) throw new LengthError("⎕XL: Ten elements required in right argument.");
 
@@ -232,7 +232,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval SaveWorksheetAsCsv(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 7) throw new LengthError("⎕XL: Seven elements required in right argument.");
 
@@ -252,7 +252,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval SortSelectedRange(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.NESTED) throw new DomainError();
+            if (avRight.Type != DT.Aval) throw new DomainError();
             if (avRight.Rank != 1) throw new RankError("⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 6) throw new LengthError("⎕XL: Six elements required in right argument.");
 
@@ -262,7 +262,7 @@ namespace BrideTo.Core
             var sortIsCaseSensitive = avRight.PickBool(4);
 
             // check type
-            if (avRight.Pick(5).Type != DT.CHAR16 && avRight.Pick(5).Type != DT.CHAR8) throw new DomainError(": sortLevelsInfo.");
+            if (avRight.Pick(5).Type != DT.Char && avRight.Pick(5).Type != DT.Zc) throw new DomainError(": sortLevelsInfo.");
             // check rank
             if (avRight.Pick( 5).Rank != 2) throw new RankError("⎕XL: sortLevelsInfo.");
             // check length
@@ -304,13 +304,13 @@ namespace BrideTo.Core
             List<int> tempVals = new List<int>();
             switch (vals.Type)
             {
-                case DT.SINT:
+                case DT.Int:
                 {
                         tempVals.AddRange(vals.IntValues);
                         break;
                 }
 
-                case DT.BOOL:
+                case DT.Bool:
                 {
                         var BoolAray = vals.BoolValues;
                         foreach (var val in BoolAray) tempVals.Add(val ? 1 : 0);
@@ -337,9 +337,9 @@ namespace BrideTo.Core
 
             switch (aval.Type)
             {
-                case DT.CHAR8:
-                case DT.CHAR16:
-                case DT.CHAR32:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                 {
                     switch (aval.Rank)
                     {
@@ -355,14 +355,14 @@ namespace BrideTo.Core
                     break;
                 }
 
-                case DT.STRING:
+                case DT.String:
                 {
                     if (aval.Rank > 2) throw new RankError();
                     tempVals.AddRange(aval.StringValues);
                     break;
                 }
 
-                case DT.NESTED:
+                case DT.Aval:
                 {
                     switch (aval.Rank)
                     {

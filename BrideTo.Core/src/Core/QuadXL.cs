@@ -27,12 +27,12 @@ namespace BrideTo.Core
             string func = string.Empty;
             switch (avRight.Type)
             {
-                case DT.CHAR:
-                case DT.UTF8:
-                case DT.I1:
+                case DT.Char:
+                case DT.Ucs:
+                case DT.Zc:
                     func = avRight.GetString();
                     break;
-                case DT.IAV:
+                case DT.Aval:
                     func = avRight.Pick(0).GetString();
                     break;
                 default:
@@ -145,7 +145,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval Autofit(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             // All five items are required: action, path, sheet, "COLS" or "ROWS", then the list of
             // columns or rows.
@@ -165,7 +165,7 @@ namespace BrideTo.Core
         /// <exception cref="LengthError"></exception>
         public static Aval AddWorksheet(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             // Layout is action, path, sheet name.
             if (avRight.Shape[0] != 3) throw new LengthError($"⎕XL: 3 elements required in right argument");
@@ -180,7 +180,7 @@ namespace BrideTo.Core
         /// <exception cref="LengthError"></exception>
         public static Aval CreateWorkbook(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             // Layout is action, path.
             if (avRight.Shape[0] != 2) throw new LengthError($"⎕XL: 2 elements required in right argument");
@@ -195,7 +195,7 @@ namespace BrideTo.Core
         public static Aval DeleteWorksheet(Apl apl, Aval avRight)
         {
 
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             // Layout is action, path, sheet name.
             if (avRight.Shape[0] != 3) throw new LengthError($"⎕XL: 3 elements required in right argument");
@@ -211,7 +211,7 @@ namespace BrideTo.Core
         /// <exception cref="RankError"></exception>
         public static Aval NumberFormatRanges(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 5) throw new LengthError($"⎕XL: 5 elements required in right argument");
             string excelPath = avRight.AvalValues[1].GetString();
@@ -228,7 +228,7 @@ namespace BrideTo.Core
         /// </summary>
         public static Aval FromApl(Apl apl, Aval avRight)
         {
-            if (avRight.Type != DT.IAV) throw new DomainError("");
+            if (avRight.Type != DT.Aval) throw new DomainError("");
             if (avRight.Rank != 1) throw new RankError($"⎕XL: Right argument must be a vector");
             if (avRight.Shape[0] != 7) throw new LengthError($"⎕XL: Seven elements required in right argument");
             string excelPath = avRight.AvalValues[1].GetString();

@@ -49,12 +49,12 @@ namespace BrideTo.Core
 					// type controls how the value is written as text.
 					switch (avRight.Pick(2).Type)
 					{
-						case DT.CHAR:
-						case DT.SYM:
-						case DT.INT8:
+						case DT.Char:
+						case DT.Zc:
+						case DT.Ucs:
 							attValue = avRight.Pick(2).GetString();
 							break;
-						case DT.INT32:
+						case DT.Int:
 							switch (avRight.Pick(2).Rank)
 							{
 								case 0:
@@ -75,10 +75,10 @@ namespace BrideTo.Core
 								default: throw new RankError("⎕XML: attValue: Int32: Rank");
 							}
 							break;
-						case DT.FLOAT64:
+						case DT.Double:
 							attValue = avRight.PickDouble(2);
 							break;
-						case DT.BOOL1:
+						case DT.Bool:
 							attValue = avRight.PickBool(2);
 							break;
 						default: throw new ArgumentError("⎕XML: attValue: Unsupported datatype");
@@ -121,7 +121,7 @@ namespace BrideTo.Core
 					if (avRight.Shape[0] == 3) guessType = avRight.PickBool(2);
 					try
 					{
-						var res = new Aval(DT.SYM, new int[] { 2 });
+						var res = new Aval(DT.Zc, new int[] { 2 });
 						res.UnPick(0, new Aval(xatt.Name.ToString()));
 						if (guessType)
 						{
@@ -384,7 +384,7 @@ namespace BrideTo.Core
 					{
 						try
 						{
-							resInfo = new Aval(DT.SYM, new int[] { apl.xmlObject.XmlItemDict.Count });
+							resInfo = new Aval(DT.Zc, new int[] { apl.xmlObject.XmlItemDict.Count });
 							// The keys are copied to a list so they can be indexed in step with
 							// the result's positions 0..Count-1.
 							List<string> keys = apl.xmlObject.XmlItemDict.Keys.ToList();
@@ -1432,7 +1432,7 @@ namespace BrideTo.Core
 					if (avRight.Shape[0] == 3) guessType_gev = avRight.PickBool(2);
 					try
 					{
-						var res_gev = new Aval(DT.SYM, new int[] { 2 });
+						var res_gev = new Aval(DT.Zc, new int[] { 2 });
 						res_gev.UnPick(0, new Aval(xelt_gev.Name.ToString()));
 						if (guessType_gev)
 						{
@@ -1817,12 +1817,12 @@ namespace BrideTo.Core
 					{
 						switch (avRight.Pick(3).Type)
 						{
-							case DT.CHAR:
-							case DT.SYM:
-							case DT.INT8:
+							case DT.Char:
+							case DT.Zc:
+							case DT.Ucs:
 								xAttValue = avRight.Pick(3).GetString();
 								break;
-							case DT.FLOAT64:
+							case DT.Double:
 								switch (avRight.Pick(3).Rank)
 								{
 									case 0:
@@ -1832,7 +1832,7 @@ namespace BrideTo.Core
 										throw new RankError("");
 								}
 								break;
-							case DT.INT32:
+							case DT.Int:
 								switch (avRight.Pick(3).Rank)
 								{
 									case 0:
@@ -1852,7 +1852,7 @@ namespace BrideTo.Core
 										throw new RankError("");
 								}
 								break;
-							case DT.BOOL1:
+							case DT.Bool:
 								xAttValue = avRight.Pick(3).GetBool();
 								break;
 							default: throw new DomainError("⎕XML: attVal data type not supported");
@@ -1891,12 +1891,12 @@ namespace BrideTo.Core
 					{
 						switch (avRight.Pick(3).Type)
 						{
-							case DT.CHAR:
-							case DT.SYM:
-							case DT.INT8:
+							case DT.Char:
+							case DT.Zc:
+							case DT.Ucs:
 								xChildEltVal_sets = avRight.Pick(3).GetString();
 								break;
-							case DT.FLOAT64:
+							case DT.Double:
 								switch (avRight.Pick(3).Rank)
 								{
 									case 0:
@@ -1906,7 +1906,7 @@ namespace BrideTo.Core
 										throw new RankError("");
 								}
 								break;
-							case DT.INT32:
+							case DT.Int:
 								switch (avRight.Pick(3).Rank)
 								{
 									case 0:
@@ -1923,7 +1923,7 @@ namespace BrideTo.Core
 										throw new RankError("");
 								}
 								break;
-							case DT.BOOL1:
+							case DT.Bool:
 								xChildEltVal_sets = avRight.Pick(3).GetBool();
 								break;
 							default: throw new DomainError("⎕XML: childEltVal data type not supported");
@@ -1959,12 +1959,12 @@ namespace BrideTo.Core
 					object? eltVal = null;
 					switch (avRight.Pick(2).Type)
 					{
-						case DT.CHAR:
-						case DT.SYM:
-						case DT.INT8:
+						case DT.Char:
+						case DT.Zc:
+						case DT.Ucs:
 							eltVal = avRight.Pick(2).GetString();
 							break;
-						case DT.FLOAT64:
+						case DT.Double:
 							switch (avRight.Pick(2).Rank)
 							{
 								case 0:
@@ -1974,7 +1974,7 @@ namespace BrideTo.Core
 									throw new RankError("");
 							}
 							break;
-						case DT.INT32:
+						case DT.Int:
 							switch (avRight.Pick(2).Rank)
 							{
 								case 0:
@@ -1991,7 +1991,7 @@ namespace BrideTo.Core
 									throw new RankError("");
 							}
 							break;
-						case DT.BOOL1:
+						case DT.Bool:
 							eltVal = avRight.Pick(2).GetBool();
 							break;
 						default: throw new DomainError("⎕XML: eltVal data type not supported");

@@ -1036,9 +1036,9 @@ namespace BrideTo.Core
                         if (aval == null) goto cannot;
                         switch (aval.Type)
                         {
-                            case DT.C1:
-                            case DT.C2:
-                            case DT.C4:
+                            case DT.Char:
+                            case DT.Zc:
+                            case DT.Ucs:
                                 if (aval.Rank > 2) goto nc;
                                 if (aval.Nelm > MaxFetch) goto tb;
                                 string str;
@@ -1053,7 +1053,7 @@ namespace BrideTo.Core
                                 }
                                 return FetchAux(str);
 
-                            case DT.APA:
+                            case DT.String:
                                 if (aval.Rank > 1) goto nc;
                                 // Only a single-element arithmetic progression is fetched, as the
                                 // text of its one value.
@@ -1062,9 +1062,9 @@ namespace BrideTo.Core
                                 if (aval.Nelm > MaxFetch) goto tb;
                                 return FetchAux(str);
 
-                            case DT.B1:
-                            case DT.I4:
-                            case DT.F8:
+                            case DT.Bool:
+                            case DT.Int:
+                            case DT.Double:
                                 if (aval.Rank > 2) goto nc;
                                 // Numeric arrays are checked at half the limit before formatting,
                                 // because the formatted text is usually wider than the element

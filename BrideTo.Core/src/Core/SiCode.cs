@@ -37,7 +37,7 @@ public class SiCode
         Nodes[0] = new SynNodes();
         foreach (SynNode node in syn.Parse(string.Join("\n", lines), StartIndex == 0))
         {
-            if (node.Type == SynType.NEWLINE)
+            if (node.Type == SynType.NewLine)
             {
                 start = node.End;
                 Nodes[++line] = new SynNodes();

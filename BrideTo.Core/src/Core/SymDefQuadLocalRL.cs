@@ -110,10 +110,10 @@ internal class SymDefQuadLocalRL : SymDef
 
             // The result is a three-item nested vector: generator type, the hash+parms+state
             // vector, and the increment.
-            Aval av = new Aval(DT.Nested, 3);
+            Aval av = new Aval(DT.Aval, 3);
             AvalArray elms = av.AvalValues!;
             elms[0] = new Aval(Value.GenType);
-            elms[1] = new Aval(DT.UInt32, new int[] { ia.Length }, ia);
+            elms[1] = new Aval(DT.Ucs, new int[] { ia.Length }, ia);
             elms[2] = new Aval(incr);
             return av;
         }

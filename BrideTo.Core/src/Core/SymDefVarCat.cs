@@ -40,8 +40,8 @@ internal class SymDefVarCat : SymDefVar
         // This code path handles the very frequent homogeneous simple vector cases,
         // where we can simply append the element values of rarg to the 
         // element values of the value already in the append vector.
-        if (value.Type == DT.Int32 && value.Rank == 1 &&
-            rarg.Type == DT.Int32 && rarg.Rank < 2)
+        if (value.Type == DT.Int && value.Rank == 1 &&
+            rarg.Type == DT.Int && rarg.Rank < 2)
         {
             var oldSize = value.Nelm;
             var rargSize = rarg.Nelm;
@@ -57,7 +57,7 @@ internal class SymDefVarCat : SymDefVar
                 var n = NextBufferSize(newSize);
                 value.Resize(n);
             }
-            // DT.Int32 values are held in IntValues (ZcValues is the byte array of DT.Zc).
+            // DT.Int values are held in IntValues (ZcValues is the byte array of DT.Zc).
             Array.Copy(rarg.IntValues!, 0, value.IntValues!, oldSize, rargSize);
             // Nelm and the vector's single dimension must stay equal; the capacity beyond them is
             // unused slack.
@@ -87,7 +87,7 @@ internal class SymDefVarCat : SymDefVar
                     //check for joinability
                     var newSize = Prim.JoinChk(value, rarg, dimindex, false);
                     // A zero size from JoinChk is accepted unless the join is nested.
-                    if (newSize > 0 || joinDt != DT.Nested)
+                    if (newSize > 0 || joinDt != DT.Aval)
                     {
                         // ⍪⌿ can only be called once and doesn't grow along the last axis.
                         // ⍪/ can be called multiple times and grows along the last axis.
@@ -117,7 +117,7 @@ internal class SymDefVarCat : SymDefVar
                                 shape[dimindex]++;
                             }
 
-                            if (joinDt == DT.Nested && oldSize == 0)
+                            if (joinDt == DT.Aval && oldSize == 0)
                             {
                                 // An empty nested buffer may hold a placeholder in slot 0; it is
                                 // cleared so the copy overwrites it without releasing it twice.
@@ -206,7 +206,7 @@ internal class SymDefVarCat : SymDefVar
     internal override Aval? GetAval(Apl apl)
     {
         _value!.Resize(_value.Nelm);
-        if (_value.Type == DT.Nested)
+        if (_value.Type == DT.Aval)
         {
             _value.IpDemote();
         }

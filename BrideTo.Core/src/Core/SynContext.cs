@@ -33,7 +33,7 @@ namespace BrideTo.Core
         /// Nodes are parsed before regions. ParseRegions resets firstErrorOffset to -1 or an error
         /// offset.
         /// </summary>
-        public SynNodes ParseSynNodesAndRegions(string code, out SynRegion[] synRegions, out int firstErrorOffset, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.Syntax)
+        public SynNodes ParseSynNodesAndRegions(string code, out SynRegion[] synRegions, out int firstErrorOffset, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.NoType)
         {
             firstErrorOffset = 0;
             SynNodes sn = Parse(code, hasHeader, prefixLength, prefixType);
@@ -41,12 +41,12 @@ namespace BrideTo.Core
             return sn;
         }
 
-        public SynNodes Parse(string code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.Syntax)
+        public SynNodes Parse(string code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.NoType)
         {
             return Parse(new Chars(code), hasHeader, prefixLength, prefixType);
         }
 
-        public SynNodes Parse(Chars code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.Syntax)
+        public SynNodes Parse(Chars code, bool hasHeader = false, int prefixLength = 0, SynType prefixType = SynType.NoType)
         {
             SynNodes sn = new SynNodes();
             int defErrorOffset = -1;
@@ -108,7 +108,7 @@ namespace BrideTo.Core
                 foreach (SynNode sm in sn)
                 {
                     if (IsColoringCancelled) throw new OperationCanceledException();
-                    if (sm.Type == SynType.EOS) break;
+                    if (sm.Type == SynType.Diamond) break;
                     if (sm.Type == SynType.Comment) continue;
                     // This condition is true for every node that starts at or after the error
                     // offset or that contains it. Those nodes are marked as errors up to the end
@@ -130,12 +130,12 @@ namespace BrideTo.Core
                     string text;
                     switch (sm.Type)
                     {
-                        case SynType.Unknown:
-                        case SynType.Name:
-                        case SynType.Locked:
+                        case SynType.NoType:
+                        case SynType.Var:
+                        case SynType.Fn:
                         case SynType.Label:
                             text = sm.Text;
-                            if (sm.Type == SynType.Unknown)
+                            if (sm.Type == SynType.NoType)
                             {
                                 // Unknown tokens are looked up in upper case, so they can match a
                                 // local in any case.
@@ -145,25 +145,25 @@ namespace BrideTo.Core
                             {
                                 switch (sm.Type)
                                 {
-                                    case SynType.Unknown:
-                                        sm.Type = SynType.Undf;
+                                    case SynType.NoType:
+                                        sm.Type = SynType.Undef;
                                         break;
-                                    case SynType.Name:
-                                    case SynType.Locked:
+                                    case SynType.Var:
+                                    case SynType.Fn:
                                     case SynType.Label:
                                         // The function's own name is colored as a function even
                                         // though it is in Locals.
                                         if (text == Name)
                                         {
-                                            sm.Type = SynType.NameFunction;
+                                            sm.Type = SynType.Fn;
                                         }
                                         else if (kind == SymKind.Var)
                                         {
-                                            sm.Type = SynType.NameVariable;
+                                            sm.Type = SynType.LocVar;
                                         }
                                         else
                                         {
-                                            sm.Type = SynType.NameDfn;
+                                            sm.Type = SynType.LocFn;
                                         }
                                         break;
                                 }
@@ -574,7 +574,7 @@ namespace BrideTo.Core
                         int j = 0;
                         for (; j < n; j++)
                         {
-                            if (sn[j].Type == SynType.EOS)
+                            if (sn[j].Type == SynType.Diamond)
                             {
                                 if (--l == 0)
                                 {
@@ -592,7 +592,7 @@ namespace BrideTo.Core
                     k = 0;
                     for (; k < c; k++)
                     {
-                        if (sn[k].Type == SynType.EOS)
+                        if (sn[k].Type == SynType.Diamond)
                         {
                             if (--m == 0)
                             {
@@ -613,12 +613,12 @@ namespace BrideTo.Core
                             string text;
                             switch (sm.Type)
                             {
-                                case SynType.Unknown:
-                                case SynType.Name:
-                                case SynType.Locked:
+                                case SynType.NoType:
+                                case SynType.Var:
+                                case SynType.Fn:
                                 case SynType.Label:
                                     text = sm.Text;
-                                    if (sm.Type == SynType.Unknown)
+                                    if (sm.Type == SynType.NoType)
                                     {
                                         text = text.ToUpperInvariant();
                                     }
@@ -626,23 +626,23 @@ namespace BrideTo.Core
                                     {
                                         switch (sm.Type)
                                         {
-                                            case SynType.Unknown:
-                                                sm.Type = SynType.Undf;
+                                            case SynType.NoType:
+                                                sm.Type = SynType.Undef;
                                                 break;
-                                            case SynType.Name:
-                                            case SynType.Locked:
+                                            case SynType.Var:
+                                            case SynType.Fn:
                                             case SynType.Label:
                                                 if (text == Name)
                                                 {
-                                                    sm.Type = SynType.NameFunction;
+                                                    sm.Type = SynType.Fn;
                                                 }
                                                 else if (kind == SymKind.Var)
                                                 {
-                                                    sm.Type = SynType.NameVariable;
+                                                    sm.Type = SynType.LocVar;
                                                 }
                                                 else
                                                 {
-                                                    sm.Type = SynType.NameDfn;
+                                                    sm.Type = SynType.LocFn;
                                                 }
                                                 break;
                                         }

@@ -36,7 +36,7 @@ namespace BrideTo.Core
             for (int i = 0; i < count; )
             {
                 SynNode node = nodes[i];      // get the node and its text
-                if (node.Type != SynType.PunctuationHighlight)
+                if (node.Type != SynType.Prim)
                 {
                     // With lookLeft, a cursor at the start of the token right after an unflagged
                     // '(' belongs to that paren, so this token is skipped and not treated as a
@@ -46,7 +46,7 @@ namespace BrideTo.Core
                         && i > 0
                         && nodes[i - 1].HasError == false
                         &&
-                        (nodes[i - 1].Type == SynType.PunctuationHighlight
+                        (nodes[i - 1].Type == SynType.Prim
                         && nodes[i - 1].Text[0] == '('))
                     {
                         i++;
@@ -135,7 +135,7 @@ namespace BrideTo.Core
                             // Retyping the '(' to Parens hides it from later backward searches,
                             // which only look at PunctuationHighlight. This is how a later ')'
                             // skips the closed inner pair.
-                            nodes[n].Type = SynType.Parens;
+                            nodes[n].Type = SynType.Selected;
                             i++;
                             continue;
                         }
@@ -155,7 +155,7 @@ namespace BrideTo.Core
                             if (unclosedLeft > 0)
                             { 
                                 unclosedLeft--; 
-                                nodes[n].Type = SynType.Parens;
+                                nodes[n].Type = SynType.Selected;
                                 i++;
                                 continue;
                             }
@@ -211,7 +211,7 @@ namespace BrideTo.Core
             for (int i = 0; i < count; )
             {
                 SynNode node = nodes[i];      // get the node and its text
-                if (node.Type != SynType.PunctuationHighlight)
+                if (node.Type != SynType.Prim)
                 {
                     // With lookLeft, a cursor right after an unflagged '[' counts as being on that
                     // bracket.
@@ -220,7 +220,7 @@ namespace BrideTo.Core
                         && i > 0
                         && nodes[i - 1].HasError == false
                         &&
-                        (nodes[i - 1].Type == SynType.PunctuationHighlight
+                        (nodes[i - 1].Type == SynType.Prim
                         && nodes[i - 1].Text[0] == '['))
                         {
                         i++;
@@ -302,7 +302,7 @@ namespace BrideTo.Core
 
                             // Retyping the matched '[' to Parens keeps nested pairs from pairing
                             // with it again.
-                            nodes[n].Type = SynType.Parens;
+                            nodes[n].Type = SynType.Selected;
                             i++;
                             continue;
                         }
@@ -321,7 +321,7 @@ namespace BrideTo.Core
                             if (unclosedLeft > 0)
                             {
                                 unclosedLeft--;
-                                nodes[n].Type = SynType.Parens;
+                                nodes[n].Type = SynType.Selected;
                                 i++;
                                 continue;
                             }
@@ -365,7 +365,7 @@ namespace BrideTo.Core
             while (j >= 0)
             {
                 SynNode node = nodes[j];
-                if (node.Type != SynType.PunctuationHighlight)
+                if (node.Type != SynType.Prim)
                 {
                     j--;
                     continue;
@@ -401,7 +401,7 @@ namespace BrideTo.Core
             while (j >= 0)
             {
                 SynNode node = nodes[j];
-                if (node.Type != SynType.PunctuationHighlight)
+                if (node.Type != SynType.Prim)
                 {
                     j--;
                     continue;

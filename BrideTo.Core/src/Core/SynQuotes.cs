@@ -32,7 +32,7 @@ namespace BrideTo.Core
                 // end is the offset of the last character; node.End is compared as the offset just
                 // past it.
                 int end = node.Position + node.Length - 1;
-                if (node.Type != SynType.IDNOUN)
+                if (node.Type != SynType.Var)
                 {
                     i++;
                     continue;
@@ -115,10 +115,10 @@ namespace BrideTo.Core
             {
                 SynNode node = nodes[i];      // get the node and its text
                 int end = node.Position + node.Length - 1;
-                if (node.Type != SynType.STRING)
+                if (node.Type != SynType.String)
                 {
                     // Without lookLeft, a cursor inside a CHINT2 token blocks any string match.
-                    if (node.Type == SynType.CHINT2
+                    if (node.Type == SynType.Char
                         && lookLeft == false  // not for intellisense
                         && pos >= node.Position
                         && pos < node.End)

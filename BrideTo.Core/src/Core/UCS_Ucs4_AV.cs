@@ -12,7 +12,7 @@ public class UCS_Ucs4_AV : UCS_Ucs
 
     public Type IntermediateType() => typeof(uint);
 
-    public DT AvalCode() => DT.UCS;
+    public DT AvalCode() => DT.Ucs;
 
     public int ValTypeSize() => 4;
 

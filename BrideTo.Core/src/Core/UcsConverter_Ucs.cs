@@ -97,7 +97,7 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
                 ++inIndex;
                 ++outIndex;
             }
-        else if (store.Type == DT.UCS)
+        else if (store.Type == DT.Ucs)
             while (inIndex < store.Nelm)
             {
                 bool flag = false;
@@ -159,7 +159,7 @@ internal class UcsConverter_Ucs<UcsType> : UcsConverter where UcsType : UCS_Ucs,
             untranslated = CopyToInt(pUcs);
         else if (store.Type == DT.Zc)
             untranslated = CopyToZc(pUcs);
-        else if (store.Type == DT.UCS)
+        else if (store.Type == DT.Ucs)
             untranslated = CopyToUcs(pUcs);
         return untranslated;
     }

@@ -62,7 +62,7 @@ namespace BrideTo.Core
 
             // For byte data each code unit spans ValTypeSize bytes, so a byte count that is not a
             // multiple of it cannot hold whole units, e.g. 5 bytes for 2-byte units.
-            if (typ == DT.DT_ZC
+            if (typ == DT.Zc
                     && uu.ValTypeSize() != 1)
             {
                 if ((av.Nelm % uu.ValTypeSize()) != 0)
@@ -89,14 +89,14 @@ namespace BrideTo.Core
             if (uu.Endian() == EndianType.EndianUnspecified)
             {
                 UInt32 v1 = 0, v2 = 0;
-                if (store.Type == DT.DT_ZC && store.Nelm >= 2)
+                if (store.Type == DT.Zc && store.Nelm >= 2)
                 {
                     // The first unit is read both in native order and byte-swapped so a mark in
                     // either order can be recognised.
                     v1 = BitConverter.ToUInt16(store.ZcValues, 0);
                     v2 = (ushort)new SwappedShort(store.ZcValues, 0);
                 }
-                else if (store.Type != DT.DT_ZC)
+                else if (store.Type != DT.Zc)
                     throw new NonceError("");
                 // A mark in native order is kept out of the count and the output by starting two
                 // bytes in.
@@ -127,11 +127,11 @@ namespace BrideTo.Core
                 if (uu.ValueType() == typeof(SwappedShort))
                 {
                     SwappedShort v;
-                    if (store.Type == DT.DT_ZC)
+                    if (store.Type == DT.Zc)
                     {
                         v = new SwappedShort(store.ZcValues, i);
                     }
-                    else if (store.Type == DT.DT_CHAR)
+                    else if (store.Type == DT.Char)
                     {
                         v = new SwappedShort(store.CharValues, i);
                     }
@@ -151,11 +151,11 @@ namespace BrideTo.Core
                             if (i < store.Nelm)
                             {
                                 SwappedShort x;
-                                if (store.Type == DT.DT_ZC)
+                                if (store.Type == DT.Zc)
                                 {
                                     x = new SwappedShort(store.ZcValues, i);
                                 }
-                                else if (store.Type == DT.DT_CHAR)
+                                else if (store.Type == DT.Char)
                                 {
                                     x = new SwappedShort(store.CharValues, i);
                                 }
@@ -171,11 +171,11 @@ namespace BrideTo.Core
                 else if (uu.ValueType() == typeof(UInt16))
                 {
                     UInt32 v;
-                    if (store.Type == DT.DT_ZC)
+                    if (store.Type == DT.Zc)
                     {
                         v = BitConverter.ToUInt16(store.ZcValues, i);
                     }
-                    else if (store.Type == DT.DT_CHAR)
+                    else if (store.Type == DT.Char)
                     {
                         byte[] b = { Chars.ToZc(store.CharValues[i]), Chars.ToZc(store.CharValues[i + 1]) };
                         v = BitConverter.ToUInt16(b, 0);
@@ -192,11 +192,11 @@ namespace BrideTo.Core
                             if (i < store.Nelm)
                             {
                                 UInt16 x = 0;
-                                if (store.Type == DT.DT_ZC)
+                                if (store.Type == DT.Zc)
                                 {
                                     x = BitConverter.ToUInt16(store.ZcValues, i);
                                 }
-                                else if (store.Type == DT.DT_CHAR)
+                                else if (store.Type == DT.Char)
                                 {
                                     byte[] b = { Chars.ToZc(store.CharValues[i]), Chars.ToZc(store.CharValues[i + 1]) };
                                     x = BitConverter.ToUInt16(b, 0);
@@ -237,11 +237,11 @@ namespace BrideTo.Core
                 while (i < store.Nelm)
                 {
                     SwappedShort v;
-                    if (store.Type == DT.DT_ZC)
+                    if (store.Type == DT.Zc)
                     {
                         v = new SwappedShort(store.ZcValues, i);
                     }
-                    else if (store.Type == DT.DT_CHAR)
+                    else if (store.Type == DT.Char)
                     {
                         v = new SwappedShort(store.CharValues, i);
                     }
@@ -268,11 +268,11 @@ namespace BrideTo.Core
                             else
                             {
                                 SwappedShort vx;
-                                if (store.Type == DT.DT_ZC)
+                                if (store.Type == DT.Zc)
                                 {
                                     vx = new SwappedShort(store.ZcValues, i);
                                 }
-                                else if (store.Type == DT.DT_CHAR)
+                                else if (store.Type == DT.Char)
                                 {
                                     vx = new SwappedShort(store.CharValues, i);
                                 }
@@ -308,11 +308,11 @@ namespace BrideTo.Core
                 while (i < store.Nelm)
                 {
                     UInt32 v;
-                    if (store.Type == DT.DT_ZC)
+                    if (store.Type == DT.Zc)
                     {
                         v = BitConverter.ToUInt16(store.ZcValues, i);
                     }
-                    else if (store.Type == DT.DT_CHAR)
+                    else if (store.Type == DT.Char)
                     {
                         byte[] b = { Chars.ToZc(store.CharValues[i]), Chars.ToZc(store.CharValues[i + 1]) };
                         v = BitConverter.ToUInt16(b, 0);
@@ -337,11 +337,11 @@ namespace BrideTo.Core
                             else
                             {
                                 UInt32 vx;
-                                if (store.Type == DT.DT_ZC)
+                                if (store.Type == DT.Zc)
                                 {
                                     vx = BitConverter.ToUInt16(store.ZcValues, i);
                                 }
-                                else if (store.Type == DT.DT_CHAR)
+                                else if (store.Type == DT.Char)
                                 {
                                     byte[] b = { Chars.ToZc(store.CharValues[i]), Chars.ToZc(store.CharValues[i + 1]) };
                                     vx = BitConverter.ToUInt16(b, 0);
@@ -414,7 +414,7 @@ namespace BrideTo.Core
             int iUnt = 0;
 
             // Only byte data can be filled; the store must already be sized by CountType.
-            if (store.Type == DT.DT_ZC)
+            if (store.Type == DT.Zc)
             {
                 iUnt = CopyToZc(pUcs);
             }
@@ -515,7 +515,7 @@ namespace BrideTo.Core
     public class UCS_Utf32 : UCS_Utf
     {
         public System.Type? ValueType() => typeof(Int32);
-        public DT AvalCode() => DT.DT_ZC;
+        public DT AvalCode() => DT.Zc;
         public int ValTypeSize() => 4;
         public UInt32 Untranslateable() => UcsTranslateTables.Untranslateable;
         public EndianType Endian() => EndianType.EndianUnspecified;
@@ -527,7 +527,7 @@ namespace BrideTo.Core
     public class UCS_Utf32LE : UCS_Utf
     {
         public System.Type? ValueType() => typeof(Int32);
-        public DT AvalCode() => DT.DT_ZC;
+        public DT AvalCode() => DT.Zc;
         public int ValTypeSize() => 4;
         public UInt32 Untranslateable() => UcsTranslateTables.Untranslateable;
         public EndianType Endian() => EndianType.EndianNative;
@@ -539,7 +539,7 @@ namespace BrideTo.Core
     public class UCS_Utf32BE : UCS_Utf
     {
         public System.Type? ValueType() => typeof(SwappedInt);
-        public DT AvalCode() => DT.DT_ZC;
+        public DT AvalCode() => DT.Zc;
         public int ValTypeSize() => 4;
         public UInt32 Untranslateable() => UcsTranslateTables.Untranslateable;
         public EndianType Endian() => EndianType.EndianSwapped;
@@ -597,7 +597,7 @@ namespace BrideTo.Core
             }
 
             // For byte data the length must be a whole number of four-byte units.
-            if (typ == DT.DT_ZC && uu.ValTypeSize() != 1 && (av.Nelm % uu.ValTypeSize()) != 0)
+            if (typ == DT.Zc && uu.ValTypeSize() != 1 && (av.Nelm % uu.ValTypeSize()) != 0)
             {
                     throw new BrideTo.Data.LengthError("");
                 }
@@ -618,14 +618,14 @@ namespace BrideTo.Core
             if (uu.Endian() == EndianType.EndianUnspecified)
             {
                 UInt32 v1 = 0, v2 = 0;
-                if (store.Type == DT.DT_ZC)
+                if (store.Type == DT.Zc)
                 {
                     // The first four-byte unit is read both in native order and byte-swapped so a
                     // mark in either order can be recognised.
                     v1 = store.Nelm >= 4 ? BitConverter.ToUInt32(store.ZcValues, 0) : 0;
                     v2 = BinaryPrimitives.ReverseEndianness(v1);
                 }
-                else if (store.Type == DT.DT_CHAR)
+                else if (store.Type == DT.Char)
                 {
                     v1 = Chars.ToZc(store.CharValues[0]);
                     v2 = (ushort)(SwappedShort)(ushort)Chars.ToZc(store.CharValues[0]);
@@ -649,7 +649,7 @@ namespace BrideTo.Core
             }
 
             // One four-byte unit is one code point; the mark, when present, is excluded from the count.
-            return (store.Type == DT.DT_ZC ? store.Nelm / 4 : store.Nelm) - (skipbom ? 1 : 0);
+            return (store.Type == DT.Zc ? store.Nelm / 4 : store.Nelm) - (skipbom ? 1 : 0);
         }
 
         /// <summary>
@@ -665,14 +665,14 @@ namespace BrideTo.Core
             // untranslateable here.
             int i = skipbom ? 1 : 0;
             int pi = 0;
-            while (i < (store.Type == DT.DT_ZC ? store.Nelm / 4 : store.Nelm))
+            while (i < (store.Type == DT.Zc ? store.Nelm / 4 : store.Nelm))
             {
-                if (store.Type == DT.DT_ZC)
+                if (store.Type == DT.Zc)
                 {
                     UInt32 u4 = BitConverter.ToUInt32(store.ZcValues, 4 * i++);
                     pUcs[pi++] = uu.ValueType() == typeof(SwappedInt) ? BinaryPrimitives.ReverseEndianness(u4) : u4;
                 }
-                else if (store.Type == DT.DT_CHAR)
+                else if (store.Type == DT.Char)
                 {
                     pUcs[pi++] = Chars.ToZc(store.CharValues[i++]);
                 }
@@ -706,7 +706,7 @@ namespace BrideTo.Core
             int iUnt = 0;
             int i = 0;
             int k = 0;
-            if (store.Type == DT.DT_INT)
+            if (store.Type == DT.Int)
             {
                 if (uu.Endian() == EndianType.EndianUnspecified)
                 {
@@ -719,7 +719,7 @@ namespace BrideTo.Core
                     store.IntValues[k++] = (int)pUcs[i++];
                 }
             }
-            else if (store.Type == DT.DT_ZC)
+            else if (store.Type == DT.Zc)
             {
                 if (uu.Endian() == EndianType.EndianUnspecified)
                 {

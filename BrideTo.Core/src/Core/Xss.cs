@@ -46,7 +46,7 @@ internal class Xss
         DT type = aSource.Type;
         // An empty selection from a nested array has no element to take a type from, so it is
         // rejected.
-        if ((0 == aEil.Nelm) && (DT.Avx == type))
+        if ((0 == aEil.Nelm) && (DT.Aval == type))
             throw new NonceError("", []);
         // The result takes the shape of the position list and the element type of the source.
         Aval z = aEil.MakeLike(type);
@@ -55,14 +55,14 @@ internal class Xss
         {
             // Positions below 1 take the fill value, one per type: blank for characters and bytes,
             // zero, false or empty string otherwise.
-            case DT.Bit: Gather(z.ZcValues, aSource.ZcValues, (byte)' ',     ref eil); break;
-            case DT.Chr: Gather(z.CharValues, aSource.CharValues, ' ',       ref eil); break;
+            case DT.Zc: Gather(z.ZcValues, aSource.ZcValues, (byte)' ',     ref eil); break;
+            case DT.Char: Gather(z.CharValues, aSource.CharValues, ' ',       ref eil); break;
             case DT.Ucs: Gather(z.UcsValues,  aSource.UcsValues, (uint)' ',  ref eil); break;
-            case DT.Str: Gather(z.StringValues, aSource.StringValues, "",    ref eil); break;
-            case DT.Boo: Gather(z.BoolValues, aSource.BoolValues, false,     ref eil); break;
+            case DT.String: Gather(z.StringValues, aSource.StringValues, "",    ref eil); break;
+            case DT.Bool: Gather(z.BoolValues, aSource.BoolValues, false,     ref eil); break;
             case DT.Int: Gather(z.IntValues, aSource.IntValues, (int)0,      ref eil); break;
-            case DT.Flt: Gather(z.DoubleValues, aSource.DoubleValues, (double)0, ref eil); break;
-            case DT.Avx:
+            case DT.Double: Gather(z.DoubleValues, aSource.DoubleValues, (double)0, ref eil); break;
+            case DT.Aval:
                 AvalArray aZavxV = z.AvalValues;
                 AvalArray aSavxV = aSource.AvalValues;
                 Aval? pro = null;
@@ -105,14 +105,14 @@ internal class Xss
         int[] eil = aEil.IntValues;
         switch (type)
         {
-            case DT.Bit: Scatter(aTarget.ZcValues, aSource.ZcValues, ref bConform, ref eil); break;
-            case DT.Chr: Scatter(aTarget.CharValues, aSource.CharValues, ref bConform, ref eil); break;
+            case DT.Zc: Scatter(aTarget.ZcValues, aSource.ZcValues, ref bConform, ref eil); break;
+            case DT.Char: Scatter(aTarget.CharValues, aSource.CharValues, ref bConform, ref eil); break;
             case DT.Ucs: Scatter(aTarget.UcsValues, aSource.UcsValues, ref bConform, ref eil); break;
-            case DT.Str: Scatter(aTarget.StringValues, aSource.StringValues, ref bConform, ref eil); break;
-            case DT.Boo: Scatter(aTarget.BoolValues, aSource.BoolValues, ref bConform, ref eil); break;
+            case DT.String: Scatter(aTarget.StringValues, aSource.StringValues, ref bConform, ref eil); break;
+            case DT.Bool: Scatter(aTarget.BoolValues, aSource.BoolValues, ref bConform, ref eil); break;
             case DT.Int: Scatter(aTarget.IntValues, aSource.IntValues, ref bConform, ref eil); break;
-            case DT.Flt: Scatter(aTarget.DoubleValues, aSource.DoubleValues, ref bConform, ref eil); break;
-            case DT.Avx:
+            case DT.Double: Scatter(aTarget.DoubleValues, aSource.DoubleValues, ref bConform, ref eil); break;
+            case DT.Aval:
                 AvalArray aZps = aTarget.AvalValues;
                 AvalArray aYps = aSource.AvalValues;
                 // In the conforming case the i-th replacement goes to the i-th position; otherwise

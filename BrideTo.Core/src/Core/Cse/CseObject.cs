@@ -165,7 +165,7 @@ namespace BrideTo.Core.Cse
                         }
                         // CLOSE always succeeds with an empty boolean vector, even when no
                         // instance of that name exists.
-                        return new Aval(DT.BOOL1, 0, 0);
+                        return new Aval(DT.Bool, 0, 0);
                     }
 
                     if (!dictCseInstances.ContainsKey(cseLeftArgText))
@@ -222,7 +222,7 @@ namespace BrideTo.Core.Cse
         {
             if (leftArg != null)
             {
-                if (!(leftArg.Type == DT.ZC || leftArg.Type == DT.APLCHAR || leftArg.Type == DT.APLUNICODE || leftArg.Type == DT.STRING))
+                if (!(leftArg.Type == DT.Zc || leftArg.Type == DT.Char || leftArg.Type == DT.Ucs || leftArg.Type == DT.String))
                     throw new DomainError("CSE left argument");
                 if (leftArg.Rank > 1) throw new RankError("CSE left argument");
             }
@@ -268,9 +268,9 @@ namespace BrideTo.Core.Cse
 
             // With no names an empty character vector is returned instead of an empty nested
             // vector.
-            if (csecsvList.Count() == 0) return new Aval(DT.APLUNICODE, 0);
+            if (csecsvList.Count() == 0) return new Aval(DT.Ucs, 0);
 
-            var res = new Aval(DT.APLNESTED, csecsvList.Count());
+            var res = new Aval(DT.Aval, csecsvList.Count());
             for (var cnt = 0; cnt < csecsvList.Count(); cnt++)
             {
                 res.UnPick(cnt, Aval.MakeChars(csecsvList[cnt].ToLowerInvariant()));
@@ -345,7 +345,7 @@ namespace BrideTo.Core.Cse
             // code.
             // With no instances the empty result still holds its prototype, an empty name.
             if (dictCseInstances.Count == 0) return Aval.MakeEmpty([0], Aval.MakeChars(""));
-            var res = new Aval(DT.APLNESTED, dictCseInstances.Count());
+            var res = new Aval(DT.Aval, dictCseInstances.Count());
             var instanceNames = dictCseInstances.Keys.ToList();
             for (var cnt = 0; cnt < instanceNames.Count(); cnt++)
                 res.UnPick(cnt, Aval.MakeChars(instanceNames[cnt]));
@@ -371,24 +371,24 @@ namespace BrideTo.Core.Cse
 
         private Aval CseObjectToBoolSub(Aval elt)
         {
-            Aval resValues = new Aval(DT.STRING, elt.Shape);
+            Aval resValues = new Aval(DT.String, elt.Shape);
             string text;
             switch (elt.Type)
             {
-                case DT.BOOL1:
+                case DT.Bool:
                     var bools = elt.BoolValues;
                     for (var cnt = 0; cnt < bools.Length; cnt++)
                         resValues.UnPickString(cnt, bools[cnt] ? "true" : "false");
                     break;
-                case DT.INT1:
+                case DT.Int:
                     for (var cnt = 0; cnt < elt.IntValues.Length; cnt++)
                         resValues.UnPickString(cnt, Convert.ToBoolean(elt.IntValues[cnt]) ? "true" : "false");
                     break;
-                case DT.FLT1:
+                case DT.Double:
                     for (var cnt = 0; cnt < elt.DoubleValues.Length; cnt++)
                         resValues.UnPickString(cnt, Convert.ToBoolean(elt.DoubleValues[cnt]) ? "true" : "false");
                     break;
-                case DT.STRING:
+                case DT.String:
                     for (var cnt = 0; cnt < elt.StringValues.Length; cnt++)
                     {
                         text = elt.StringValues[cnt].Trim().ToUpper();
@@ -397,8 +397,8 @@ namespace BrideTo.Core.Cse
                         resValues.UnPickString(cnt, text == "TRUE" ? "true" : "false");
                     }
                     break;
-                case DT.ZC:
-                case DT.APLUNICODE:
+                case DT.Zc:
+                case DT.Ucs:
                     switch (elt.Rank)
                     {
                         // A single character scalar can never spell "true", so it always gives
@@ -408,14 +408,14 @@ namespace BrideTo.Core.Cse
                             break;
                         case 1:
                             text = elt.GetString();
-                            resValues = new Aval(DT.STRING, new int[1]);
+                            resValues = new Aval(DT.String, new int[1]);
                             resValues = new Aval("true" == text.Trim().ToLower() ? "true" : "false");
                             break;
                         case 2:
                             // A character matrix is split into rows, each row giving one result;
                             // for example a 2-row matrix gives 2 strings.
                             var split = Quad.SPLIT(apl, null, elt);
-                            resValues = new Aval(DT.STRING, new int[] { split.Shape[0] });
+                            resValues = new Aval(DT.String, new int[] { split.Shape[0] });
                             for (var cnt = 0; cnt < split.Shape[0]; cnt++)
                             {
                                 text = split.AvalValues[cnt].GetString();
@@ -426,7 +426,7 @@ namespace BrideTo.Core.Cse
                             throw new RankError("");
                     }
                     break;
-                case DT.APLNESTED:
+                case DT.Aval:
                     for (var cnt = 0; cnt < elt.AvalValues.Length; cnt++)
                         resValues.UnPick(cnt, CseObjectToBoolSub(elt.AvalValues[cnt]));
                     break;

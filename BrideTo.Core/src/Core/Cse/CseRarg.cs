@@ -34,12 +34,12 @@ namespace BrideTo.Core.Cse
 
             switch (rArg.Type)
             {
-                case DT.APLNESTED:
+                case DT.Aval:
                     if (rArg.Rank == 0)
                     {
                         // single level unpack or single character string
-                        if (!(rArg.Type == DT.ZC || rArg.Type == DT.APLCHAR ||
-                              rArg.Type == DT.APLUNICODE || rArg.Type == DT.STRING))
+                        if (!(rArg.Type == DT.Zc || rArg.Type == DT.Char ||
+                              rArg.Type == DT.Ucs || rArg.Type == DT.String))
                         {
                             throw new CseError("Right argument: CSE action must be text data type");
                         }
@@ -57,8 +57,8 @@ namespace BrideTo.Core.Cse
                         }
 
                         var res1 = rArg.Pick(0);
-                        if (!(res1.Type == DT.ZC || res1.Type == DT.APLCHAR ||
-                              res1.Type == DT.APLUNICODE || res1.Type == DT.STRING))
+                        if (!(res1.Type == DT.Zc || res1.Type == DT.Char ||
+                              res1.Type == DT.Ucs || res1.Type == DT.String))
                         {
                             throw new CseError("Right argument: 1st element: CSE Action must be text data type");
                         }
@@ -66,19 +66,19 @@ namespace BrideTo.Core.Cse
                         CseRargActionText = res1.GetString();
                         // The first element is the action; the remaining elements become the
                         // action values, shifted down by one.
-                        CseRargActionValues = new Aval(DT.APLNESTED, rArg.Shape[0] - 1);
+                        CseRargActionValues = new Aval(DT.Aval, rArg.Shape[0] - 1);
                         for (var cnt = 1; cnt < rArg.Shape[0]; cnt++)
                             CseRargActionValues.UnPick(cnt - 1, rArg.Pick(cnt));
                     }
 
                     break;
-                case DT.ZC:
-                case DT.APLCHAR:
-                case DT.APLUNICODE:
+                case DT.Zc:
+                case DT.Char:
+                case DT.Ucs:
                     CseRargActionText = rArg.GetString();
                     CseRargActionValues = null;
                     break;
-                case DT.STRING:
+                case DT.String:
                     if (rArg.Rank == 0)
                     {
                         CseRargActionText = rArg.GetString();
@@ -145,7 +145,7 @@ namespace BrideTo.Core.Cse
 
                 // A trailing integer value is taken as the port; otherwise the default port is
                 // used.
-                if (CseRargActionValues == null || CseRargActionValues.Shape[0] == 0 || CseRargActionValues.Pick(CseRargActionValues.Shape[0] - 1).Type != DT.INT1)
+                if (CseRargActionValues == null || CseRargActionValues.Shape[0] == 0 || CseRargActionValues.Pick(CseRargActionValues.Shape[0] - 1).Type != DT.Int)
                 {
                     CsePortNum = defaultPortNum;
                     inclusiveFirstNamespace = true;
@@ -164,7 +164,7 @@ namespace BrideTo.Core.Cse
                     {
                         try
                         {
-                            if (CseRargActionValues.Pick(cnt).Type == DT.APLNESTED)
+                            if (CseRargActionValues.Pick(cnt).Type == DT.Aval)
                             {
                                 for (var subcnt = 0; subcnt < CseRargActionValues.Pick(cnt).Nelm; subcnt++)
                                 {

@@ -177,11 +177,11 @@ namespace BrideTo.Core
                     {
                         // The function name/command
                         string nfeFunction = string.Empty;
-                        if (avRight.Type == DT.NULL || avRight.Type == DT.CHAR || avRight.Type == DT.CHARVEC || avRight.Type == DT.ZC)
+                        if (avRight.Type == DT.Ucs || avRight.Type == DT.Char || avRight.Type == DT.String || avRight.Type == DT.Zc)
                         {
                             nfeFunction = avRight.GetString();
                         }
-                        else if (avRight.Type == DT.APLNESTEDBOX)
+                        else if (avRight.Type == DT.Aval)
                         {
                             // In a nested vector, item 0 is always the action name. Parameters
                             // start at Pick(1).
@@ -381,7 +381,7 @@ namespace BrideTo.Core
 
                                     // Only a nested right argument changes the encoding. A bare
                                     // "Encoding" just reports the current one.
-                                    if (avRight.Type == DT.APLNESTEDBOX)
+                                    if (avRight.Type == DT.Aval)
                                     {
                                         if (avRight.Rank != 1) throw new RankError("⎕NFE: Right Arg");
                                         if (avRight.Shape[0] != 2) throw new LengthError("⎕NFE: Right Arg");
@@ -661,7 +661,7 @@ namespace BrideTo.Core
 
                                         // A character-vector Aval with one string per line. An
                                         // empty file yields length 0.
-                                        Aval avString = new Aval(DT.CHARVEC, new int[] { lines.Length });
+                                        Aval avString = new Aval(DT.String, new int[] { lines.Length });
                                         avString.StringValues = lines;
                                         avString.DemoteCharToZc();
 
@@ -769,9 +769,9 @@ namespace BrideTo.Core
                                     int file_AttributesInt;
                                     // A scalar 0 or 1 may come in typed as boolean, so booleans
                                     // are accepted as 0 or 1.
-                                    if (avRight.Pick(2).Type == DT.BOOL)
+                                    if (avRight.Pick(2).Type == DT.Bool)
                                         file_AttributesInt = (avRight.PickBool(2)) ? 1 : 0;
-                                    else if (avRight.Pick(2).Type == DT.INT)
+                                    else if (avRight.Pick(2).Type == DT.Int)
                                         file_AttributesInt = avRight.PickInt(2);
                                     else
                                         throw new DomainError("⎕NFE: Right Arg: File Attributes (Int32)");
@@ -900,7 +900,7 @@ namespace BrideTo.Core
                                     // changes only when a nested argument supplies one.
                                     bool priorUsereplstr = usereplstr;
 
-                                    if (avRight.Type == DT.APLNESTEDBOX)
+                                    if (avRight.Type == DT.Aval)
                                     {
                                         if (avRight.Rank != 1) throw new RankError("⎕NFE: Right Arg");
                                         if (avRight.Shape[0] != 2) throw new LengthError("⎕NFE: Right Arg");
@@ -1012,7 +1012,7 @@ namespace BrideTo.Core
                                     if (avLeft.Rank != 1) throw new RankError("⎕NFE: Left Arg");
                                     // Only a character vector of strings is accepted, because
                                     // StringValues supplies the lines.
-                                    if (avLeft.Type != DT.CHARVEC) throw new DomainError("⎕NFE: Left Arg");
+                                    if (avLeft.Type != DT.String) throw new DomainError("⎕NFE: Left Arg");
                                     string[] lines = avLeft.StringValues;
 
                                     if (avRight.Rank != 1) throw new RankError("⎕NFE: Right Arg");
@@ -1025,7 +1025,7 @@ namespace BrideTo.Core
                                     string saction = string.Empty;
 
                                     byte[] charHexes = new byte[] { 32, 56 };
-                                    Aval offsets = new Aval(DT.INT, new int[] { 2 });
+                                    Aval offsets = new Aval(DT.Int, new int[] { 2 });
                                     for (int i = 0; i < charHexes.Length; i++)
                                     {
                                         offsets.IntValues[i] = charHexes[i];
@@ -1309,10 +1309,10 @@ namespace BrideTo.Core
                 int intValue;
                 switch (aval.Type)
                 {
-                    case DT.BOOL:
+                    case DT.Bool:
                         intValue = aval.GetBool() ? 1 : 0;
                         break;
-                    case DT.INT:
+                    case DT.Int:
                         intValue = aval.GetInt();
                         break;
                     default:

@@ -227,7 +227,7 @@ public class OdbcInstance
             {
                 readers.Remove(key);
                 dataReader.Close();
-                retVal = new Aval(DT.C2, 0, fieldCount);
+                retVal = new Aval(DT.Zc, 0, fieldCount);
             }
             else
             {
@@ -235,7 +235,7 @@ public class OdbcInstance
                 // closed and its id removed, and an empty 0-row matrix marks the end.
                 if (dataReader.Read())
                 {
-                    retVal = new Aval(DT.C2, 1, fieldCount);
+                    retVal = new Aval(DT.Zc, 1, fieldCount);
                     IDataRecord dataRecord = dataReader;
                     for (var i = 0; i < fieldCount; i++)
                     {
@@ -249,7 +249,7 @@ public class OdbcInstance
                 {
                     readers.Remove(key);
                     dataReader.Close();
-                    retVal = new Aval(DT.C2, 0, fieldCount);
+                    retVal = new Aval(DT.Zc, 0, fieldCount);
                 }
             }
 
@@ -278,7 +278,7 @@ public class OdbcInstance
             if (!readers.Contains(key)) throw new DomainError($"Invalid Record Set Id: {rcdSetId}");
             dataReader = (OdbcDataReader)readers[key]!;
             var fieldCount = dataReader.FieldCount;
-            retVal = new Aval(DT.C2, 0, fieldCount);
+            retVal = new Aval(DT.Zc, 0, fieldCount);
             if (!dataReader.HasRows)
             {
                 readers.Remove(key);
@@ -326,7 +326,7 @@ public class OdbcInstance
             if (!readers.Contains(key)) throw new DomainError($"Invalid Record Set Id: {rcdSetId}");
             dataReader = (OdbcDataReader)readers[key]!;
             var fieldCount = dataReader.FieldCount;
-            retVal = new Aval(DT.C2, 0, fieldCount);
+            retVal = new Aval(DT.Zc, 0, fieldCount);
             if (!dataReader.HasRows)
             {
                 readers.Remove(key);
@@ -378,7 +378,7 @@ public class OdbcInstance
             var columnNames = schema.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToList();
             var columnMat = Aval.MakeCharMat(columnNames);
             var adata = OdbcSharedMethods.GetAvalFromDataTable(schema, schemaType);
-            retval = new Aval(DT.C2, 2);
+            retval = new Aval(DT.Zc, 2);
             retval.UnPick(0, columnMat);
             retval.UnPick(1, adata);
             retval.IpDemote();
@@ -702,7 +702,7 @@ public class OdbcInstance
                 var dataReader = myCommand.ExecuteReader();
                 _readcnt++;
                 readers["rs_" + _readcnt.ToString()] = dataReader;
-                retval = new Aval(DT.C2, 1, 2);
+                retval = new Aval(DT.Zc, 1, 2);
                 retval.UnPick(0, Aval.MakeChars("RcdNum"));
                 retval.UnPick(1, new Aval(_readcnt));
             }
@@ -711,7 +711,7 @@ public class OdbcInstance
                 myCommand.ExecuteNonQuery();
                 // Each returning parameter fills one row: its name in column 0 and its value in
                 // column 1. j only advances for these parameters, so input-only ones leave no gap.
-                retval = new Aval(DT.C2, outCount, 2);
+                retval = new Aval(DT.Zc, outCount, 2);
                 for (int row = 0, j = 0; row < myCommand.Parameters.Count; row++)
                 {
                     var parm = myCommand.Parameters[row];

@@ -58,7 +58,7 @@ internal partial class PDistObject {
                     // With no instances, the result is an empty vector whose prototype is an
                     // enclosed empty char vector, so its type stays character.
                     if (instances.Count == 0)
-                        return Prim.Reshape(apl, new Aval(0), Prim.Enclose(apl, Aval.Const(MC.EmptyCharVector))).DemoteCharToZc();
+                        return Prim.Reshape(apl, new Aval(0), Prim.Enclose(apl, Aval.Const(MC.MC0RHOC))).DemoteCharToZc();
                     var fillArgs = new Aval(Aval.DT_NEST, instances.Count);
                     for (int i = 0; i < dictPDistInstances.Count; i++)
                         fillArgs.UnPick(i, Aval.MakeChars(instances[i]));

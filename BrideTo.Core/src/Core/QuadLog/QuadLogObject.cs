@@ -68,9 +68,9 @@ namespace BrideTo.Core.QuadLog {
 
          if (avLeft != null) {
             switch (avLeft.Type) {
-               case DT.CHAR:
-               case DT.NCHAR:
-               case DT.STRING:
+               case DT.Char:
+               case DT.Zc:
+               case DT.String:
                   // Spaces are removed and case ignored, so 'config', ' CONFIG ' and 'Con fig' all
                   // match.
                   switch (avLeft.GetString().ToUpper().Replace(" ", "")) {
@@ -109,7 +109,7 @@ namespace BrideTo.Core.QuadLog {
                l ::: 0, 1 or (action returnLogFileName closeLogFile)
                e ::: 0 or (action severity categoryId eventId)
                */
-               case DT.MIXED:
+               case DT.Aval:
                   // ⍺ must be a 2-element vector (file params, event params); the file params are
                   // parsed first, so an error in them leaves the event settings unchanged.
                   if (!(avLeft.Rank == 1)) throw new RankError();
@@ -208,7 +208,7 @@ namespace BrideTo.Core.QuadLog {
          //                                             NewLogSession = bool.2nd 
          //                                             CloseCurrLogFile = bool.3rd
          // Initialize for no file logging
-         if (avLeft0 == Aval.Const(MC.MC_NOUN_0)) {
+         if (avLeft0 == Aval.Const(MC.MCZERO)) {
             LogFileEntryAction = LogFileEntryActions.NA;
             ReturnCurrentLogFileName = false;
             CloseCurrentLogFile = false;
@@ -216,7 +216,7 @@ namespace BrideTo.Core.QuadLog {
          }
 
          // For append to immitate old action codes 0:no logging 1:log information to the log file
-         if (avLeft0 == Aval.Const(MC.MC_NOUN_1)) {
+         if (avLeft0 == Aval.Const(MC.MCONE)) {
             LogFileEntryAction = LogFileEntryActions.Append;
             ReturnCurrentLogFileName = false;
             CloseCurrentLogFile = false;
@@ -224,7 +224,7 @@ namespace BrideTo.Core.QuadLog {
          }
 
          // LogFileEntryAction ⎕log ⍵  First, validate the params
-         if (avLeft0.Type != DT.MIXED) throw new DomainError();
+         if (avLeft0.Type != DT.Aval) throw new DomainError();
          if (avLeft0.Rank != 1) throw new RankError();
          if (avLeft0.Shape[0] != 3) throw new LengthError();
          // Parse the first argument of ⍺, namely FileEntryAction
@@ -248,7 +248,7 @@ namespace BrideTo.Core.QuadLog {
          //                       EventCategoryId     = 3rd
          //                       EventId             = 4th
          // Initialize for no OS event logging
-         if (avLeft1 == Aval.Const(MC.MC_NOUN_0)) {
+         if (avLeft1 == Aval.Const(MC.MCZERO)) {
             EventLogEntryAction = EventLogEntryActions.NA;
             EventSeverityCode = EventSeverityCodes.Info;
             EventCategoryId = 0;
@@ -257,7 +257,7 @@ namespace BrideTo.Core.QuadLog {
          }
 
          // ⎕log ⍺ ⍵  First, validate the params
-         if (avLeft1.Type != DT.MIXED) throw new DomainError();
+         if (avLeft1.Type != DT.Aval) throw new DomainError();
          if (avLeft1.Rank != 1) throw new RankError();
          if (avLeft1.Shape[0] != 4) throw new LengthError();
          // Parse the first argument of ⍺, namely OsEventLogEntryAction
@@ -302,17 +302,17 @@ namespace BrideTo.Core.QuadLog {
          // or a mixed vector whose first two items are name and value. A null or empty value means
          // query only.
          switch (avRight.Type) {
-            case DT.MIXED:
+            case DT.Aval:
                // A mixed vector must have at least two items; items after the second are ignored.
                if (avRight.Rank != 1) throw new RankError();
                switch (avRight.Pick(0).Type) {
-                  case DT.STRING:
+                  case DT.String:
                      if (avRight.Pick(0).Rank > 1) throw new RankError();
                      propName = avRight.Pick(0).StringValues[0];
                      break;
 
-                  case DT.CHAR:
-                  case DT.NCHAR:
+                  case DT.Char:
+                  case DT.Zc:
                      if (avRight.Pick(0).Rank > 1) throw new RankError();
                      propName = avRight.Pick(0).GetString();
                      break;
@@ -321,14 +321,14 @@ namespace BrideTo.Core.QuadLog {
                      throw new DomainError();
                }
                switch (avRight.Pick(1).Type) {
-                  case DT.STRING:
+                  case DT.String:
                      if (avRight.Pick(1).Rank > 1) throw new RankError();
                      propValue = avRight.Pick(1).StringValues[0];
                      break;
 
                   
-                  case DT.CHAR:
-                  case DT.NCHAR:
+                  case DT.Char:
+                  case DT.Zc:
                      if (avRight.Pick(1).Rank > 1) throw new RankError();
                      propValue = avRight.Pick(1).GetString();
                      break;
@@ -338,7 +338,7 @@ namespace BrideTo.Core.QuadLog {
                }
                break;
 
-            case DT.STRING:
+            case DT.String:
                switch (avRight.Rank) {
                   case 0:
                      propName = avRight.StringValues[0];
@@ -356,8 +356,8 @@ namespace BrideTo.Core.QuadLog {
                }
                break;
 
-            case DT.CHAR:
-            case DT.NCHAR:
+            case DT.Char:
+            case DT.Zc:
                if (avRight.Rank > 1) throw new RankError();
                propName = avRight.GetString();
                propValue = null;
@@ -511,7 +511,7 @@ namespace BrideTo.Core.QuadLog {
 
                int end = ndx + nc;
                switch (data.Type) {
-                  case DT.NCHAR: {
+                  case DT.Zc: {
                         byte[] v = data.ZcValues;
                         // Trailing blanks are cut per row; an all-blank row becomes empty but its
                         // separator is still written.
@@ -524,7 +524,7 @@ namespace BrideTo.Core.QuadLog {
                      }
                      break;
 
-                  case DT.CHAR: {
+                  case DT.Char: {
                         var v = data.CharValues;
                         while (end > ndx && v[end - 1] == ' ') {
                            end--;
@@ -590,7 +590,7 @@ namespace BrideTo.Core.QuadLog {
                int end = ndx + nc;
                string text = null!;
                switch (data.Type) {
-                  case DT.NCHAR: {
+                  case DT.Zc: {
                         byte[] v = data.ZcValues;
                         while (end > ndx && v[end - 1] == 32) {
                            end--;
@@ -601,7 +601,7 @@ namespace BrideTo.Core.QuadLog {
                      }
                      break;
 
-                  case DT.CHAR: {
+                  case DT.Char: {
                         var v = data.CharValues;
                         while (end > ndx && v[end - 1] == ' ') {
                            end--;

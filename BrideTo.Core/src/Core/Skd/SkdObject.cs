@@ -40,7 +40,7 @@ namespace BrideTo.Core.Skd {
 		}
 		internal Aval GetSkdActionNames(Apl apl, string objectType, string actionType) {
 			List<string> names = GetSkdActionNamesAsList(objectType, actionType);
-			Aval ret = new(DT.MIXED, names.Count);
+			Aval ret = new(DT.Aval, names.Count);
 			for (int i = 0; i < names.Count; i++) {
 				ret.UnPick(i, Aval.MakeChars(names[i], true));
 			}
@@ -84,10 +84,10 @@ namespace BrideTo.Core.Skd {
 					case "INSTANCES":
 						skdKeys = dictSkdInstances.Keys.ToList();
 						if (skdKeys.Count == 0) 
-							retVal = Prim.Reshape(apl, new Aval(0), Prim.Enclose(apl, Aval.Const(MC.EmptyCharVector)))
+							retVal = Prim.Reshape(apl, new Aval(0), Prim.Enclose(apl, Aval.Const(MC.MC0RHOC)))
 								.DemoteCharToZc();
 						else {
-							Aval arr = new(DT.MIXED, skdKeys.Count);
+							Aval arr = new(DT.Aval, skdKeys.Count);
 							// skdKeys was taken from the same table just above, so both counts
 							// agree.
 							for(int i = 0; i < dictSkdInstances.Count; i++) {
@@ -188,11 +188,11 @@ namespace BrideTo.Core.Skd {
 							break;
 						case "CONTAINSKEYS":
 							switch (skdActionArgs.Pick(0).Type) {
-								case DT.ZILDE:
-								case DT.CHAR: 
+								case DT.Zc:
+								case DT.Char: 
 									skdKeys.Add(skdActionArgs.Pick(0).GetString());
 									break;
-								case DT.STRING:
+								case DT.String:
 									if (skdActionArgs.Pick(0).Rank == 0) {
 										// Reads the string from its first item, like the CHAR
 										// branch.
@@ -206,7 +206,7 @@ namespace BrideTo.Core.Skd {
 										break;
 									}
 									throw new RankError("⎕SKD: Right argument: Keys Vector");
-								case DT.MIXED:
+								case DT.Aval:
 									if (skdActionArgs.Pick(0).Rank != 1)
 										throw new RankError("⎕SKD: Right argument: Keys Vector");
 									for (int i = 0; i < skdActionArgs.Pick(0).Shape[0]; i++) {
@@ -316,7 +316,7 @@ namespace BrideTo.Core.Skd {
 								throw new LengthError("⎕SKD: Right argument: Must have four elements");
 							if (!AvalIsText(skdActionArgs.Pick(0)))
 								throw new DomainError("⎕SKD: Right argument: Elt #2: Filename must be text");
-							if (skdActionArgs.Pick(0).Type == DT.STRING && skdActionArgs.Pick(0).Rank != 0)
+							if (skdActionArgs.Pick(0).Type == DT.String && skdActionArgs.Pick(0).Rank != 0)
 								throw new RankError("⎕SKD: Right argument: Elt #2: Filename string: Mmust be a scalar");
 							if (AvalIsZcOrChar(skdActionArgs.Pick(0)) && skdActionArgs.Pick(0).Rank > 1)
 								throw new RankError("⎕SKD: Right argument: Elt #2: Filename char: Must be scalar or vector");
@@ -368,7 +368,7 @@ namespace BrideTo.Core.Skd {
 							if (skdActionArgs is not null)
 								throw new LengthError("⎕SKD: Right argument");
 							List<string> rKeys = skdInstance.DictSkdInstance.Keys.ToList();
-							outVal = new(DT.STRING, new int[] { skdInstance.DictSkdInstance.Count });
+							outVal = new(DT.String, new int[] { skdInstance.DictSkdInstance.Count });
 							for (int i = 0; i < rKeys.Count; i++) {
 								outVal.UnPickString(i, rKeys[i]);
 							}
@@ -388,12 +388,12 @@ namespace BrideTo.Core.Skd {
 							retVal = Aval.Const(skdInstance.DictSkdInstance.Remove(skdRarg));
 							break;
 						case "TOARRAY":
-							outVal = new(DT.MIXED, new int[] { skdInstance.DictSkdInstance.Count });
+							outVal = new(DT.Aval, new int[] { skdInstance.DictSkdInstance.Count });
 							// ElementAt on each pass rescans the dictionary from the start, so
 							// building the array grows quadratically with the entry count.
 							for (int i = 0; i < skdInstance.DictSkdInstance.Count; ++i) {
 								var pair = skdInstance.DictSkdInstance.ElementAt(i);
-								Aval outeach = new(DT.MIXED, new int[] { 2 });
+								Aval outeach = new(DT.Aval, new int[] { 2 });
 								outeach.UnPickString(0, pair.Key);
 								outeach.UnPick(1, pair.Value);
 								outeach.IpDemote();
@@ -413,7 +413,7 @@ namespace BrideTo.Core.Skd {
 								throw new DomainError("⎕SKD: Right argument: Elt #2");
 							if (AvalIsZcOrChar(skdActionArgs.Pick(0)) && skdActionArgs.Pick(0).Rank > 1)
 								throw new RankError("⎕SKD: Right argument: Elt #2");
-							if (skdActionArgs.Pick(0).Type == DT.STRING && skdActionArgs.Pick(0).Rank != 0)
+							if (skdActionArgs.Pick(0).Type == DT.String && skdActionArgs.Pick(0).Rank != 0)
 								throw new RankError("⎕SKD: Right argument: Elt #2");
 							fileName = skdActionArgs.Pick(0).GetString();
 
@@ -447,7 +447,7 @@ namespace BrideTo.Core.Skd {
 						case "TRYGETVALUE":
 							skdRarg = skdActionArgs.Pick(0).GetString();
 							tryRet = skdInstance.DictSkdInstance.TryGetValue(skdRarg, out skdDictVal);
-							outVal = new(DT.MIXED, new int[] { 2 });
+							outVal = new(DT.Aval, new int[] { 2 });
 							outVal.UnPickBool(0, tryRet);
 							if (tryRet) {
 								outVal.UnPick(1, skdDictVal);
@@ -456,11 +456,11 @@ namespace BrideTo.Core.Skd {
 							break;
 						case "TRYGETVALUES":
 							switch (skdActionArgs.Pick(0).Type) {
-								case DT.ZILDE:
-								case DT.CHAR:
+								case DT.Zc:
+								case DT.Char:
 									skdKeys.Add(skdActionArgs.Pick(0).GetString());
 									break;
-								case DT.STRING:
+								case DT.String:
 									if (skdActionArgs.Pick(0).Rank == 0) {
 										skdKeys.Add(skdActionArgs.Pick(0).GetString());
 										break;
@@ -472,7 +472,7 @@ namespace BrideTo.Core.Skd {
 										break;
 									}
 									throw new RankError("⎕SKD: Right argument: Keys Vector");
-								case DT.MIXED:
+								case DT.Aval:
 									if (skdActionArgs.Pick(0).Rank != 1)
 										throw new RankError("⎕SKD: Right argument: Keys Vector");
 									for (int i = 0; i < skdActionArgs.Pick(0).Shape[0]; i++) {
@@ -482,13 +482,13 @@ namespace BrideTo.Core.Skd {
 								default:
 									throw new DomainError("⎕SKD: Right argument: Keys Vector");
 							}
-							outVal = new(DT.MIXED, new int[] { skdKeys.Count });
+							outVal = new(DT.Aval, new int[] { skdKeys.Count });
 							for (int i = 0; i < skdKeys.Count; i++) {
 								skdRarg = skdKeys[i];
 								// Keys are looked up in the order given, duplicates included, so
 								// the result has one row per requested key.
 								tryRet = skdInstance.DictSkdInstance.TryGetValue(skdRarg, out skdDictVal);
-								Aval outeach = new(DT.MIXED, new int[] { 2 });
+								Aval outeach = new(DT.Aval, new int[] { 2 });
 								outeach.UnPickBool(0, tryRet);
 								if (tryRet) {
 									outeach.UnPick(1, skdDictVal);
@@ -514,7 +514,7 @@ namespace BrideTo.Core.Skd {
 						case "VALUES":
 							if (skdActionArgs is not null)
 								throw new LengthError("⎕SKD: Right argument");
-							outVal = new(DT.MIXED, skdInstance.DictSkdInstance.Count);
+							outVal = new(DT.Aval, skdInstance.DictSkdInstance.Count);
 							for (int i = 0; i < skdInstance.DictSkdInstance.Count; ++i) {
 								outVal.UnPick(i, skdInstance.DictSkdInstance.ElementAt(i).Value);
 							}
@@ -576,7 +576,7 @@ namespace BrideTo.Core.Skd {
 		#endregion
 
 		Aval KeyValuePairToAval(KeyValuePair<string,Aval> kvp) {
-			Aval av = new(DT.MIXED, 2);
+			Aval av = new(DT.Aval, 2);
 			av.UnPickString(0, kvp.Key);
 			av.UnPick(1, kvp.Value);
 			av.IpDemote();
@@ -609,10 +609,10 @@ namespace BrideTo.Core.Skd {
 				return Aval.MakeChars(s, true);
 		}
 		public bool AvalIsText(Aval aval) {
-			return (aval.Type == DT.ZILDE || aval.Type == DT.CHAR || aval.Type == DT.STRING);
+			return (aval.Type == DT.Zc || aval.Type == DT.Char || aval.Type == DT.String);
 		}
 		public bool AvalIsZcOrChar(Aval aval) { 
-			return (aval.Type == DT.ZILDE || aval.Type == DT.CHAR); 
+			return (aval.Type == DT.Zc || aval.Type == DT.Char); 
 		}
 		#region GetSkdDocElt() 
 		public Aval GetSkdDocElt(string skdLarg, string skdAction, bool isSkdObject) {

@@ -250,13 +250,13 @@ namespace BrideTo.Core.Sql
                     readers.Remove(key);
                     reader.Close();
 
-                    retval = new Aval(DT.NESTED, 0, nCols);
+                    retval = new Aval(DT.Aval, 0, nCols);
                 }
                 else
                 {
                     if (reader.Read())
                     {
-                        retval = new Aval(DT.NESTED, 1, nCols);
+                        retval = new Aval(DT.Aval, 1, nCols);
 
                         IDataRecord rec = (IDataRecord)reader;
                         for (int n = 0; n < nCols; n++)
@@ -270,7 +270,7 @@ namespace BrideTo.Core.Sql
                     {
                         readers.Remove(key);
                         reader.Close();
-                        retval = new Aval(DT.NESTED, 0, nCols);
+                        retval = new Aval(DT.Aval, 0, nCols);
                     }
                 }
 
@@ -656,10 +656,10 @@ namespace BrideTo.Core.Sql
                 int result = myCommand.ExecuteNonQuery();
 
                 if (returnNum == 0)
-                    retval = new Aval(DT.NESTED, 0, 0);
+                    retval = new Aval(DT.Aval, 0, 0);
                 else
                 {
-                    retval = new Aval(DT.NESTED, returnNum, 2);
+                    retval = new Aval(DT.Aval, returnNum, 2);
                     output = new object[returnNum, 2];
 
                     for (int i = 0, j = 0; i < myCommand.Parameters.Count; i++)

@@ -395,7 +395,7 @@ public class SqlDb2Object
 
                     // Builds a nested vector with one character vector per instance name. With no
                     // instances its length is 0, giving an empty vector.
-                    aVal = new Aval(DT.A, new int[] { instanceNameKeys.Count() });
+                    aVal = new Aval(DT.Zc, new int[] { instanceNameKeys.Count() });
                     for (int i = 0; i < instanceNameKeys.Count(); i++)
                     {
                         aVal.UnPick(i, Aval.MakeChars(instanceNameKeys[i], true));

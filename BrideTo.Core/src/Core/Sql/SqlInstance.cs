@@ -271,7 +271,7 @@ namespace BrideTo.Core.Sql
                     r.Close();
                     // A 0-by-fieldcount array signals the end of the data while still carrying the
                     // column count. For example, 5 columns gives shape 0 5.
-                    res = new Aval(DT.APLNESTED, new int[] { 0, fldCnt });
+                    res = new Aval(DT.Aval, new int[] { 0, fldCnt });
                 }
                 else
                 {
@@ -279,7 +279,7 @@ namespace BrideTo.Core.Sql
                     {
                         // Each call reads exactly one row as a 1-by-fieldcount nested array, which
                         // Demote then simplifies.
-                        res = new Aval(DT.APLNESTED, new int[] { 1, fldCnt });
+                        res = new Aval(DT.Aval, new int[] { 1, fldCnt });
                         IDataRecord vals = r;
                         for (int ctr = 0; ctr < fldCnt; ctr++)
                         {
@@ -292,7 +292,7 @@ namespace BrideTo.Core.Sql
                     {
                         readers.Remove(id);
                         r.Close();
-                        res = new Aval(DT.APLNESTED, new int[] { 0, fldCnt });
+                        res = new Aval(DT.Aval, new int[] { 0, fldCnt });
                     }
                 }
                 res = Aval.Demote(res);
@@ -766,12 +766,12 @@ namespace BrideTo.Core.Sql
                 int numfields = myCommand.ExecuteNonQuery();
 
                 // With no OUT or INOUT parameters the result is an empty 0-by-0 array.
-                if (outcount == 0) return new Aval(DT.APLNESTED, new int[] { 0, 0 });
+                if (outcount == 0) return new Aval(DT.Aval, new int[] { 0, 0 });
 
                 // The result is an outcount-by-2 array of name and value pairs, in the order the
                 // parameters were added. For example, two outputs give shape 2 2 with cells 0 to
                 // 3.
-                res = new Aval(DT.APLNESTED, new int[] { outcount, 2 });
+                res = new Aval(DT.Aval, new int[] { outcount, 2 });
 
                 output = new object[outcount, 2];
 

@@ -277,14 +277,14 @@ namespace BrideTo.Core.Sql
                 {
                     readers.Remove(key);
                     reader.Close();
-                    rset = new Aval(DT.APLCHAR, [0, cnt]);
+                    rset = new Aval(DT.Char, [0, cnt]);
                 }
                 else
                 {
                     bool fRead = reader.Read();
                     if (fRead)
                     {
-                        rset = new Aval(DT.APLCHAR, [1, cnt]);
+                        rset = new Aval(DT.Char, [1, cnt]);
                         for (int i = 0; i < cnt; i++)
                         {
                             IDataRecord rc = (IDataRecord)reader;
@@ -298,7 +298,7 @@ namespace BrideTo.Core.Sql
                     {
                         readers.Remove(key);
                         reader.Close();
-                        rset = new Aval(DT.APLCHAR, [0, cnt]);
+                        rset = new Aval(DT.Char, [0, cnt]);
                     }
                 }
 
@@ -760,12 +760,12 @@ namespace BrideTo.Core.Sql
                 int i = mySqlCommand.ExecuteNonQuery();
                 // When nothing comes back, an empty 0-by-0 result is returned.
                 if (retParamCtr == 0)
-                    return new Aval(DT.APLCHAR, 0, 0);
+                    return new Aval(DT.Char, 0, 0);
 
                 // The result is one row per returned parameter, holding its name and then its
                 // value. For example, two outputs give a 2-by-2 result filled at flat positions 0
                 // and 1, then 2 and 3.
-                ret = new Aval(DT.APLCHAR, retParamCtr, 2);
+                ret = new Aval(DT.Char, retParamCtr, 2);
                 rVals = new object[retParamCtr, 2];
                 for (int j = 0, k = 0; j < mySqlCommand.Parameters.Count; j++)
                 {

@@ -412,7 +412,7 @@ namespace BrideTo.Core.Sql
                         var teKeys = dictSqlMyInstances.Keys.ToList();
                         // Builds a vector with one slot per instance and puts each name in as a
                         // nested char vector. With no instances the vector has length zero.
-                        retValue = new Aval(DT.CHAR, [teKeys.Count]);
+                        retValue = new Aval(DT.Char, [teKeys.Count]);
 
                         for (var i = 0; i < teKeys.Count; ++i)
                         {

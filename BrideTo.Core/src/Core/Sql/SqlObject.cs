@@ -266,7 +266,7 @@ public class SqlObject {
 			List<string> sqlInstances = dictSqlInstances.Keys.ToList();
 			// Builds a string vector with one item per registered name, in the dictionary's
 			// enumeration order. With no instances its length is 0.
-			resultAval = new Aval(DT._Str, new[] { sqlInstances.Count });
+			resultAval = new Aval(DT.String, new[] { sqlInstances.Count });
             for (int sqlInstanceNdx = 0; sqlInstanceNdx < sqlInstances.Count; sqlInstanceNdx++) {
                 resultAval.UnPick(sqlInstanceNdx, Aval.MakeChars(sqlInstances[sqlInstanceNdx], true));
             }

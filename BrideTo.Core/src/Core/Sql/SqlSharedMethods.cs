@@ -18,7 +18,7 @@ namespace BrideTo.Core.Sql
 
         public static Aval GetDBNull()
         {
-            return Aval.Const(MC.MC_ARC_WA2);
+            return Aval.Const(MC.MC_DBNULL);
         }
 
         public static string ReplaceChars(string command, char oldChar1, char newChar1, char oldChar2, char newChar2)
@@ -55,13 +55,13 @@ namespace BrideTo.Core.Sql
             {
                 switch (aval.Type)
                 {
-                    case DT.ZC:
-                    case DT.CHAR:
+                    case DT.Zc:
+                    case DT.Char:
                         if (aval.Rank > 1) throw new RankError(str + ": " + errMsg);
                         dataElt = aval.GetString();
                         break;
 
-                    case DT.APLNULL:
+                    case DT.String:
                         if (aval.Rank != 2)
                         {
                             dataElt = aval.GetString();
@@ -76,17 +76,17 @@ namespace BrideTo.Core.Sql
                         }
                         break;
 
-                    case DT.FLOAT:
+                    case DT.Double:
                         if (aval.Rank > 0) throw new RankError(str + ": " + errMsg);
                         dataElt = aval.GetDouble();
                         break;
 
-                    case DT.INT:
+                    case DT.Int:
                         if (aval.Rank > 0) throw new RankError(str + ": " + errMsg);
                         dataElt = aval.GetInt();
                         break;
 
-                    case DT.BIT:
+                    case DT.Bool:
                         if (aval.Rank > 0) throw new RankError(str + ": " + errMsg);
                         dataElt = aval.GetBool();
                         break;
@@ -200,7 +200,7 @@ namespace BrideTo.Core.Sql
                 Type type = dataElt.GetType();
                 if (type == typeof(DBNull))
                 {
-                    result = Aval.Const(MC.MC_ARC_WA2);
+                    result = Aval.Const(MC.MC_DBNULL);
                 }
                 else if (type == typeof(int))
                 {
@@ -257,7 +257,7 @@ namespace BrideTo.Core.Sql
                 string rdrTag = "rs_" + rcdSetId;
                 int rcdLength = myrd.FieldCount;
                 // Create a 2D array with initial dim 0 x fieldCount as the shape.
-                Aval result = new Aval(DT.APLNULLSTRING, new int[] { 0, rcdLength });
+                Aval result = new Aval(DT.Aval, new int[] { 0, rcdLength });
                 // The null string is its prototype, so a result with no row keeps its shape.
                 result.SetProto(Aval.MakeEmpty(new int[1], Aval.ProtoZc));
 
@@ -327,7 +327,7 @@ namespace BrideTo.Core.Sql
                 string rdrTag = "rs_" + rcdSetId;
                 int rcdLength = myrd.FieldCount;
                 // Create a 2D array with initial dim 0 x fieldCount as the shape.
-                Aval result = new Aval(DT.APLNULLSTRING, new int[] { 0, rcdLength });
+                Aval result = new Aval(DT.Aval, new int[] { 0, rcdLength });
                 // The null string is its prototype, so a result with no row keeps its shape.
                 result.SetProto(Aval.MakeEmpty(new int[1], Aval.ProtoZc));
 

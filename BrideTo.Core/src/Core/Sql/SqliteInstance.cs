@@ -263,13 +263,13 @@ namespace BrideTo.Core.Sql
                 {
                     readers.Remove(key);
                     rs.Close();
-                    ab = new Aval(DT.CHAR, new int[] { 0, FieldCnt });
+                    ab = new Aval(DT.Char, new int[] { 0, FieldCnt });
                 }
                 else if (rs.Read())
                 {
                     // One row comes back as a 1-by-FieldCnt matrix. UnPick fills the cell at ravel
                     // index i with the converted field value.
-                    ab = new Aval(DT.CHAR, new int[] { 1, FieldCnt });
+                    ab = new Aval(DT.Char, new int[] { 1, FieldCnt });
 
                     IDataRecord r = rs;
                     for (int i = 0; i < FieldCnt; i++)
@@ -287,7 +287,7 @@ namespace BrideTo.Core.Sql
                     // same id is rejected as invalid.
                     readers.Remove(key);
                     rs.Close();
-                    ab = new Aval(DT.CHAR, new int[] { 0, FieldCnt });
+                    ab = new Aval(DT.Char, new int[] { 0, FieldCnt });
                 }
 
                 // Demote may narrow the character matrix to a simpler storage type once the cells
@@ -712,11 +712,11 @@ namespace BrideTo.Core.Sql
                 int nlines = myCommand.ExecuteNonQuery();
 
                 if (outputs == 0)
-                    return new Aval(DT.CHAR, new int[2]);
+                    return new Aval(DT.Char, new int[2]);
 
                 // The result is outputs-by-2: each row holds a parameter name and its value. Row n
                 // uses ravel cells 2n and 2n+1.
-                ab = new Aval(DT.CHAR, new int[] { outputs, 2 });
+                ab = new Aval(DT.Char, new int[] { outputs, 2 });
                 results = new object[outputs, 2];
 
                 // n counts only output rows while i walks all parameters, so input parameters

@@ -52,7 +52,7 @@ internal class WseObject
         // this must be a keyword
         switch (rightArg.Type)
         {
-            case DT.Text:
+            case DT.Zc:
             case DT.Char:
                 // Text may be a scalar or a vector, so only rank above 1 is rejected.
                 if (rightArg.Rank > 1) throw new RankError("WSE: Right argument");
@@ -63,7 +63,7 @@ internal class WseObject
                 if (rightArg.Rank != 0) throw new RankError("WSE: Right argument");
                 wseAction = rightArg.GetString();
                 break;
-            case DT.Nested:
+            case DT.Aval:
                 switch (rightArg.Rank)
                 {
                     // A nested scalar is read as a bare action name with no arguments, so
@@ -75,7 +75,7 @@ internal class WseObject
                     // element must be text.
                     case 1:
                         var parms = rightArg.Pick(0);
-                        if (!(parms.Type is DT.Text or DT.Text1 or DT.Text2 or DT.Char))
+                        if (!(parms.Type is DT.Zc or DT.Ucs or DT.String or DT.Char))
                         {
                             throw new DomainError("WSE Right argument: 1st element: WSE Action must be text data type");
                         }
@@ -84,7 +84,7 @@ internal class WseObject
                         // Arguments are the remaining elements shifted down by one; for 'SETVAR'
                         // 'X' 5 the argument vector is 'X' 5 with length 2. A one-element vector
                         // gives an empty, non-null argument vector.
-                        wseActionArgs = new Aval(DT.Nested, rightArg.Shape[0] - 1);
+                        wseActionArgs = new Aval(DT.Aval, rightArg.Shape[0] - 1);
                         for (int n = 1; n < rightArg.Shape[0]; n++)
                         {
                             wseActionArgs.UnPick(n - 1, rightArg.Pick(n));
@@ -168,7 +168,7 @@ internal class WseObject
                     // [4] fnArgs             vector of argument values for ⎕WSE function calls
                     // [5] overallTimeout     timeout for all calls to complete
 
-                    result = new Aval(DT.Nested, [2]);
+                    result = new Aval(DT.Aval, [2]);
 
                     // FOFI creates, then clears, every FOFI_ instance, so it cannot start while
                     // other asynchronous work is running.
@@ -201,11 +201,11 @@ internal class WseObject
                     {
                         // Every row is preset to "Not processed yet" with its index, so any row
                         // the handler never fills still reads as unprocessed.
-                        clientApl.wseInfo.FOFI_RESULT = new Aval(DT.Mixed, fnArgs.Length);
+                        clientApl.wseInfo.FOFI_RESULT = new Aval(DT.Aval, fnArgs.Length);
 
                         for (int n = 0; n < fnArgs.Length; n++)
                         {
-                            var nn = new Aval(DT.Nested, 4);
+                            var nn = new Aval(DT.Aval, 4);
                             nn.UnPick(0, Aval.MakeChars("Not processed yet"));
                             nn.UnPick(1, new Aval(n));
                             nn.UnPick(2, Aval.MakeChars("Not processed yet"));
@@ -254,7 +254,7 @@ internal class WseObject
                                 // still has one row per argument.
                                 for (var m = n; m < fnArgs.Length; m++)
                                 {
-                                    var nn = new Aval(DT.Nested, 4);
+                                    var nn = new Aval(DT.Aval, 4);
                                     nn.UnPick(0, Aval.MakeChars("No ⎕WSE Instance used"));
                                     nn.UnPick(1, new Aval(m));
                                     nn.UnPick(2, Aval.MakeChars("Cancelled"));
@@ -386,7 +386,7 @@ internal class WseObject
                     int count = names.Count;
                     // With no instances the empty result still holds its prototype, an empty name.
                     if (count == 0) { result = Aval.MakeEmpty([0], Aval.MakeChars("")); break; }
-                    result = new Aval(DT.Nested, [count]);
+                    result = new Aval(DT.Aval, [count]);
                     for (int n = 0; n < count; n++)
                     {
                         result.UnPick(n, Aval.MakeChars(names[n]));
@@ -618,7 +618,7 @@ internal class WseObject
     {
         if (leftArg is not null)
         {
-            if (leftArg.Type is not (DT.Char or DT.Text or DT.Text1 or DT.Text2))
+            if (leftArg.Type is not (DT.Char or DT.Zc or DT.Ucs or DT.String))
                 throw new DomainError("WSE left argument");
 
             if (leftArg.Rank > 1) throw new RankError("WSE left argument");
@@ -661,7 +661,7 @@ internal class WseObject
     private void AsyncFOFI_CleanUp()
     {
         clientApl.wseInfo.IsFOFI = false;
-        clientApl.wseInfo.FOFI_RESULT = Aval.Const(MC.MsgNothing);
+        clientApl.wseInfo.FOFI_RESULT = Aval.Const(MC.MC0RHO0);
         var names = _wseManager.GetInstances().ToList();
 
         foreach (string name in names)

@@ -103,7 +103,7 @@ namespace BrideTo.Core.Xml
 
             }
             // The result is a two-element nested vector holding the key and the type name.
-            Aval lv = new(DT.DT_NESTED, [2]);
+            Aval lv = new(DT.Aval, [2]);
             lv.UnPick(0, new Aval(keyXObj));
             lv.UnPick(1, new Aval(xol));
             lv.IpDemote();
