@@ -1,4 +1,0 @@
-using System.Runtime.CompilerServices;
-
-namespace BrideTo.Data {
-}

@@ -1,4 +1,0 @@
-  using System.Diagnostics.CodeAnalysis;
-
-namespace BrideTo.Data {
-}

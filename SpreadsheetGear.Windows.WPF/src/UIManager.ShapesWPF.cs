@@ -1,2 +1,0 @@
-using System.Windows;
-using System.Windows.Controls;
