@@ -1339,7 +1339,7 @@ namespace AlbeTix.APL64WpfSession
                         // line as erroneous.
                         if (node.IsFlagged && node.Flags.HasFlag(BrideTo.Core.SynFlags.Error))
                         {
-                            type = BrideTo.Data.SynType.TknError;
+                            type = BrideTo.Data.SynType.Error;
                             syntaxError = true;
                         }
                         // A Label node colours nothing. It writes the error state of the line so
@@ -1799,7 +1799,7 @@ namespace AlbeTix.APL64WpfSession
             var LineNo = Math.Max(1, SIL.Code.ExecIndex + (SIL.Code.StartIndex == 0 ? 1 : 0));
             // The caret is placed just after the lamp token when the line has one; otherwise it
             // goes to column 1. Position is 0-based and the column is 1-based, so the code adds 1.
-            var tkntype = SIL.Code.Nodes[LineNo - 1].FirstOrDefault(x => x.Type == BrideTo.Data.SynType.TknLamp);
+            var tkntype = SIL.Code.Nodes[LineNo - 1].FirstOrDefault(x => x.Type == BrideTo.Data.SynType.Comment);
 
             int CharNo = (tkntype != null ? tkntype.Position+1 :1);
 

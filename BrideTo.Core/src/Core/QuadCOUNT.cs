@@ -452,7 +452,7 @@ namespace BrideTo.Core
 				case BrideTo.Data.DT.Int: res = new BrideTo.Data.Aval(BrideTo.Data.DT.Int, shape2); break;
 				case BrideTo.Data.DT.Double: res = new BrideTo.Data.Aval(BrideTo.Data.DT.Double, shape2); break;
 				case BrideTo.Data.DT.String: res = new BrideTo.Data.Aval(BrideTo.Data.DT.String, shape2); break;
-				case BrideTo.Data.DT.Nested: res = new BrideTo.Data.Aval(BrideTo.Data.DT.Nested, shape2); break;
+				case BrideTo.Data.DT.Aval: res = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, shape2); break;
 				default: throw new BrideTo.Data.SyntaxError("");
 			}
 			pcurA = curAstart;
@@ -721,7 +721,7 @@ namespace BrideTo.Core
 							data[iR] = data[iS];
 						break;
 					}
-				case BrideTo.Data.DT.Nested:
+				case BrideTo.Data.DT.Aval:
 					{
 						BrideTo.Data.AvalArray data = res.AvalValues;
 						for (; iR < nelm; iR++, iS++)

@@ -153,14 +153,14 @@ namespace BrideTo.Core.Cse
                         exArg = BrideTo.Data.Aval.MakeChars(processArguments);
 
                     // Six slots. Slot 5 is filled only when exArg is not null.
-                    BrideTo.Data.Aval show4RArg = new BrideTo.Data.Aval(BrideTo.Data.DT.APL, 6);
+                    BrideTo.Data.Aval show4RArg = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 6);
                     show4RArg.UnPickChars(0, this.CseInstanceName);
                     show4RArg.UnPickChars(1, objName);
                     show4RArg.UnPickChars(2, evtName);
                     show4RArg.UnPickChars(3, evtKey);
 
                     // Create 4th-Right array: EvtData
-                    BrideTo.Data.Aval show5RArgAval = new BrideTo.Data.Aval(BrideTo.Data.DT.APL, evtData.GetLength(1), 2);
+                    BrideTo.Data.Aval show5RArgAval = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, evtData.GetLength(1), 2);
 
                     for (int j = 0; j < evtData.GetLength(1); j++)
                     {
@@ -229,7 +229,7 @@ namespace BrideTo.Core.Cse
                         // and the call below never see null.
                         if (exArg == null)
                         {
-                            exArg = BrideTo.Data.Aval.Const(BrideTo.Data.MC.Zilde);
+                            exArg = BrideTo.Data.Aval.Const(BrideTo.Data.MC.MC0RHO0);
                         }
                     }
                     else
@@ -241,7 +241,7 @@ namespace BrideTo.Core.Cse
 
                     // Four slots: instance name, object name, event name, and the converted event
                     // data. Slot 3 stays null when the host sent no data.
-                    BrideTo.Data.Aval show4RArg = new BrideTo.Data.Aval(BrideTo.Data.DT.APL, 4);
+                    BrideTo.Data.Aval show4RArg = new BrideTo.Data.Aval(BrideTo.Data.DT.Aval, 4);
                     show4RArg.UnPickChars(0, this.CseInstanceName);
                     show4RArg.UnPickChars(1, objName);
                     show4RArg.UnPickChars(2, evtName);
