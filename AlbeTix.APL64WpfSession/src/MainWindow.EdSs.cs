@@ -2,7 +2,7 @@ using BrideTo.Data;
 
 namespace AlbeTix.APL64WpfSession
 {
-    // The spreadsheet editor's part of the main window (WinEdSs, over 006's WorkbookView).
+    // The spreadsheet editor's part of the main window (WinEdSs, over SpreadsheetGear.Windows.WPF's WorkbookView).
     public partial class MainWindow
     {
         #region Spreadsheet editor

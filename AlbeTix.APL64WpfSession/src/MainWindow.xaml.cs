@@ -110,7 +110,7 @@ namespace AlbeTix.APL64WpfSession
                     typeof(AlbeTix.WSEngine.WseManager).Assembly,
                 ]);
             bootstrapper.RegisterPluginsAndFeatures(null);
-            // The fakes of 011 and 050 register themselves too: the real ones are registered last, as EngineFactory does.
+            // The fakes of AlbeTix.Common and AlbeTix.Core.Interfaces register themselves too: the real ones are registered last, as EngineFactory does.
             serviceRegistry.Register(builder => builder.RegisterType<AplSysState>().As<AlbeTix.Common.Session.IAplSysState>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.XL.XLTools>().As<AlbeTix.Core.Interfaces.IXLTools>().SingleInstance());
             serviceRegistry.Register(builder => builder.RegisterType<AlbeTix.Cse.CseTools>().As<AlbeTix.Core.Interfaces.ICseTools>().SingleInstance());

@@ -1,5 +1,5 @@
 // Stand-in (hand-written from this part's calls): the sheet, page-setup and insert commands the designer and the
-// option panels run. Where the shared layer (009) has the command, the name given here is that command, with its
+// option panels run. Where the shared layer (SpreadsheetGear.Windows) has the command, the name given here is that command, with its
 // arguments; the others stand as the stand-in's other engine commands do: their conversion to a command gives none.
 using SpreadsheetGear.Commands;
 using Implementation = SpreadsheetGear.Commands.Implementation.Command;

@@ -18,5 +18,5 @@ global using WindowContentType = global::SpreadsheetGear.Windows.Forms.LayoutPan
 global using ChartExplorerNode = global::ChartNodeBase;
 // The engine's color value: the palette pages name it ColorChoice.
 global using ColorChoice = global::峚;
-// A panel imports the namespace of the WPF view's print document (006), which this part does not reference.
+// A panel imports the namespace of the WPF view's print document (SpreadsheetGear.Windows.WPF), which this part does not reference.
 namespace SpreadsheetGear.Windows.Printing { }

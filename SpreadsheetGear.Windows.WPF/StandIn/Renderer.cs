@@ -1,5 +1,5 @@
 // Stand-in, written by hand: the engine's cell-text renderer base and its glyph span, which the absent engine holds and
-// which 006's WPF renderer derives from. The engine draws nothing here: the base keeps the font settings it is given.
+// which SpreadsheetGear.Windows.WPF's WPF renderer derives from. The engine draws nothing here: the base keeps the font settings it is given.
 #pragma warning disable
 namespace SpreadsheetGear.Drawing
 {

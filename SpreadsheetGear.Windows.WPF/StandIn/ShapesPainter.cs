@@ -1,4 +1,4 @@
-// Stand-in, written by hand: the engine's painter of one shape, which the absent engine holds; 006's WPF shape control
+// Stand-in, written by hand: the engine's painter of one shape, which the absent engine holds; SpreadsheetGear.Windows.WPF's WPF shape control
 // creates it, paints through it and disposes it. Without the engine it paints nothing.
 #pragma warning disable
 namespace SpreadsheetGear.Advanced.Shapes

@@ -1,4 +1,4 @@
-// Stand-in, written by hand: types 006's sources name that the absent engine and its WPF layer hold. They do no
+// Stand-in, written by hand: types SpreadsheetGear.Windows.WPF's sources name that the absent engine and its WPF layer hold. They do no
 // drawing or measuring: properties store what is set, methods do nothing or return default.
 #pragma warning disable
 namespace SpreadsheetGear.Builtin
@@ -42,7 +42,7 @@ partial class ControlsFactory : global::墡
 {
 }
 }
-// Members the fragments call on stand-in types of stubs/SpreadsheetGear and 009 in a shape those lack.
+// Members the fragments call on stand-in types of stubs/SpreadsheetGear and SpreadsheetGear.Windows in a shape those lack.
 internal static class StandInExtensions_006b
 {
 	extension(global::伾) { public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default; }
@@ -91,7 +91,7 @@ internal class Graphics : global::SpreadsheetGear.IGraphics, global::System.IDis
 	public void Dispose() { DrawingContext = null; }
 }
 }
-// Two types that only 006 uses, with the WPF brush these WPF brushes hand out.
+// Two types that only SpreadsheetGear.Windows.WPF uses, with the WPF brush these WPF brushes hand out.
 namespace SpreadsheetGear.Drawing
 {
 public class BrushInternalWindowsWpf
@@ -132,7 +132,7 @@ partial class CalculatingFillPath
 	internal CalculatingFillPath(global::System.Windows.Media.Brush brush, GradientInfo gradientInfo) { Brush = brush; AppliedGradientInfo = gradientInfo; }
 }
 }
-// Two types that only 006 uses, as the WPF elements the view finds among its visual children.
+// Two types that only SpreadsheetGear.Windows.WPF uses, as the WPF elements the view finds among its visual children.
 namespace SpreadsheetGear
 {
 public class HeaderPanel : global::System.Windows.Controls.Panel
@@ -151,7 +151,7 @@ public class ControlPresenter : global::System.Windows.Controls.ContentPresenter
 }
 namespace SpreadsheetGear.Windows.Wpf.Drawing
 {
-// The dash pattern of a line dash style, which the engine's pattern table holds (035's GeometryHelper reads it there too).
+// The dash pattern of a line dash style, which the engine's pattern table holds (SpreadsheetGear.Drawing's GeometryHelper reads it there too).
 internal static class DashStyles
 {
 	internal static float[] GetDashStyle(global::SpreadsheetGear.Shapes.LineDashStyle lineDashStyle) { return global::SpreadsheetGear.蛫.__nd3d5aef8d9089b9a45e08a37(lineDashStyle); }

@@ -1,5 +1,5 @@
 // Stand-in for the third-party WPF docking library (no package registry serves it), not the library itself:
-// only the members the theme parts and the session (036) call, written from those callers. The docking manager
+// only the members the theme parts and the session (AlbeTix.APL64WpfSession) call, written from those callers. The docking manager
 // is a plain control that shows its layout model: panels side by side, each pane as tabs.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stand-in for the third-party WPF toolkit library (no package registry serves it), not the library itself:
-// only the members the theme parts and the session (036: its code and its xctk: XAML) call, written from those
+// only the members the theme parts and the session (AlbeTix.APL64WpfSession: its code and its xctk: XAML) call, written from those
 // callers as plain working WPF controls.
 using System;
 using System.ComponentModel;

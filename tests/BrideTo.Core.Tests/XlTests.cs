@@ -23,7 +23,7 @@ public class XlTests : IDisposable
     public void Dispose() => Directory.Delete(_dir, true);
 
     /// <summary>
-    /// Starts the interpreter with ⎕XL's engine as 052's EngineFactory does: the bootstrapper registers 043's
+    /// Starts the interpreter with ⎕XL's engine as APL64.ClassLibraryServices's EngineFactory does: the bootstrapper registers AlbeTix.XL's
     /// assembly, the listed component type is registered last, and apl.XLTools is resolved from the registry.
     /// Runs the lines, '@' standing for the temp folder; gives the first line of each output.
     /// </summary>

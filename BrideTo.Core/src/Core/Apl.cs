@@ -11,7 +11,7 @@ using AlbeTix.Common;
 public partial class Apl
 {
     /// <summary>
-    /// The hosts (052 EngineFactory, 026 Engine) pass their service registry; 055 passes
+    /// The hosts (APL64.ClassLibraryServices EngineFactory, AlbeTix.WSEngine Engine) pass their service registry; BrideTo.Core passes
     /// ServiceLocator.Instance (SessToApl's syntax-colouring instance, the Scex generator).
     /// </summary>
     public Apl(IServiceLocator serviceLocator)

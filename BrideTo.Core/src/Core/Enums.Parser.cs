@@ -263,7 +263,7 @@ namespace BrideTo.Core
         Debug_Pend = 0x40,
         Debug_Exit = 0x80,
         NonDebugFlags = Stop | Trace | NoStop | RegClosed,
-        // The session editors' flags (036), kept only while editing.
+        // The session editors' flags (AlbeTix.APL64WpfSession), kept only while editing.
         Bookmark = 0x100, Break = 0x200, Error = 0x400, Exec = 0x800, Mod = 0x1000, RegionOpen = 0x2000,
         Folded = 0x4000, Hidden = 0x8000, LineCollapsed = 0x10000, HasLocalVariableSyntax = 0x20000, SynRegionCloseBefore = 0x40000,
     }
@@ -278,7 +278,7 @@ namespace BrideTo.Core
         Normal = 0,
         Throw = 0x1,
         AllowQuad = 0x2,
-        AssignOp = 0x4,     // the name is the target of an assignment (036's spreadsheet editor)
+        AssignOp = 0x4,     // the name is the target of an assignment (AlbeTix.APL64WpfSession's spreadsheet editor)
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ namespace BrideTo.Core
         Debug_Pend = 0x04,
         Debug_Exit = 0x08,
         Debug_SIDamage = 0x10,
-        // The session's (036) names, and the flags of its editors' margins.
+        // The session's (AlbeTix.APL64WpfSession) names, and the flags of its editors' margins.
         None = Debug_None, Null = Debug_None, Ht2 = Debug_Susp, Ht3 = Debug_Run, Ht4 = Debug_Pend, Ht5 = Debug_Exit, SiDamage = Debug_SIDamage,
         Ht6 = 0x20, Ht7 = 0x40, Ht8 = 0x80, Ht9 = 0x100,
         Bookmark = 0x200, BookMark = Bookmark, Break = 0x400, Breakpoint = Break, BreakPoint = Break,

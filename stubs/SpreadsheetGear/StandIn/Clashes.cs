@@ -5,7 +5,7 @@ public static class 딨Clashes
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(this global::딨 self, object p0, object p1) => default;
 }
 
-// Stand-in: 009 casts its formula entries to 鈋, 006 its text measurer and 035 its picture and button shapes; these
+// Stand-in: SpreadsheetGear.Windows casts its formula entries to 鈋, SpreadsheetGear.Windows.WPF its text measurer and SpreadsheetGear.Drawing its picture and button shapes; these
 // stand-in types have no common base, so 鈋 is an interface whose members do nothing or return default.
 internal interface 鈋
 {

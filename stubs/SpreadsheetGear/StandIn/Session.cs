@@ -1,4 +1,4 @@
-// Stand-in for the members the session's spreadsheet editor (036) uses, written from its calls: where the stand-in
+// Stand-in for the members the session's spreadsheet editor (AlbeTix.APL64WpfSession) uses, written from its calls: where the stand-in
 // holds the data they do the work over NPOI; the rest store what is set or give defaults.
 using System.Runtime.CompilerServices;
 

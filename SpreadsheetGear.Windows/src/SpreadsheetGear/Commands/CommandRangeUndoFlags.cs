@@ -67,7 +67,7 @@ namespace SpreadsheetGear.Commands
 		/// AutoFilter
 		/// </summary>
 		AutoFilters = 2048,
-		// The session's (036) names for the size part of the row and column information.
+		// The session's (AlbeTix.APL64WpfSession) names for the size part of the row and column information.
 		RowHeights = RowInfo,
 		ColumnWidths = ColumnInfo
 	}
