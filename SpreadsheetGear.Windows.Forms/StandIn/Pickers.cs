@@ -53,11 +53,11 @@ internal class ArrowheadSizeCell : PickerGridCell
 }
 
 /// <summary>The icon-set list's cells, drawn from the worksheet's workbook icon sets.</summary>
-internal class 郳 : PickerGridLayout<IconSetItem>
+internal class IconSetListLayout : PickerGridLayout<IconSetItem>
 {
 	private IWorksheet worksheet;
 
-	internal 郳(PickerGridLayout<IconSetItem>.IRenderContextProvider provider) : base(provider) { }
+	internal IconSetListLayout(PickerGridLayout<IconSetItem>.IRenderContextProvider provider) : base(provider) { }
 
 	internal override List<IconSetItem> 淖() => default;
 	internal override int 溈(int index, bool horizontal, bool forward) => default;
@@ -84,7 +84,7 @@ partial class IconPalette
 
 partial class IconSetList
 {
-	private 郳 layout;
+	private IconSetListLayout layout;
 	partial class IconSetMatch { internal IconSet TargetIconSet; }
 }
 
@@ -108,7 +108,7 @@ partial class IconPaletteItem
 
 partial class IconSetItem
 {
-	private 郳 owner;
+	private IconSetListLayout owner;
 	private IconSet iconSet;
 	private 鄀 bounds;
 }

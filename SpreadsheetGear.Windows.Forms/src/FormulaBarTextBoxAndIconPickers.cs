@@ -725,7 +725,7 @@ internal partial class IconSetList : PickerGrid<IconSetItem>
 	}
 	internal override PickerGridLayout<IconSetItem> 泋()
 	{
-		return (layout = new 郳(this));
+		return (layout = new IconSetListLayout(this));
 	}
 	internal IWorksheet Worksheet()
 	{
@@ -766,7 +766,7 @@ internal partial class IconSetList : PickerGrid<IconSetItem>
 }
 internal partial class IconSetItem : PickerGridCell, ItemPainter.IPaintItem
 {
-	internal IconSetItem(郳 layout, int index, IconSet iconSet)
+	internal IconSetItem(IconSetListLayout layout, int index, IconSet iconSet)
 		: base(index)
 	{
 		owner = layout;
