@@ -3,9 +3,9 @@
 #pragma warning disable
 
 // The engine's cell style base of ColorCellStyle; its hit test takes the Drawing part's shape job, so it lives here.
-internal class 烷
+internal class CellStyleBase
 {
-	internal 烷(廣 owner) { }
+	internal CellStyleBase(廣 owner) { }
 	internal virtual bool IsHidden() => default;
 	internal virtual double DefaultHeight() => default;
 	internal virtual 攥 CreateNextCell(bool last) => default;

@@ -1,7 +1,7 @@
 /// <summary>
 /// Color cell style with a fixed default height of 9 that is never hidden.
 /// </summary>
-internal class ColorCellStyle : 烷
+internal class ColorCellStyle : CellStyleBase
 {
 	internal ColorCellStyle(廣 owner)
 		: base(owner)
