@@ -980,22 +980,22 @@ internal class GeneralGrid<T0> : global::PickerGridLayout<T0> where T0 : global:
 }
 namespace SpreadsheetGear.Windows.Forms
 {
-internal class fo : global::PanelBase
+internal class AxisTitlePanel : global::PanelBase
 {
-	public fo() { }
-	public fo(object p0) { }
+	public AxisTitlePanel() { }
+	public AxisTitlePanel(object p0) { }
 	public virtual dynamic bso(object p0) => default;
 }
-internal class gl : global::PanelBase
+internal class ChartPageSetupMarginsPanel : global::PanelBase
 {
-	public gl() { }
-	public gl(object p0) { }
+	public ChartPageSetupMarginsPanel() { }
+	public ChartPageSetupMarginsPanel(object p0) { }
 	public virtual dynamic crt(object p0) => default;
 }
-internal class go : global::PanelBase
+internal class ExplorerChartTypePanel : global::PanelBase
 {
-	public go() { }
-	public go(object p0, object p1) { }
+	public ExplorerChartTypePanel() { }
+	public ExplorerChartTypePanel(object p0, object p1) { }
 	public virtual dynamic ccq(object p0) => default;
 }
 partial class ActiveTabChangingEventArgs { 

@@ -47,9 +47,9 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// type. The flag is fixed when the panel is first created, by whichever node creates it.
 		/// </summary>
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(go));
+			PanelBase panel = panels.FindPanel(typeof(ExplorerChartTypePanel));
 			if (panel == null) {
-				panel = new go(GetUIManager(), IsAllCategories());
+				panel = new ExplorerChartTypePanel(GetUIManager(), IsAllCategories());
 				panels.Add(panel);
 			}
 			葯(panel);
@@ -66,7 +66,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 			return base.藓();
 		}
 		internal override void 葯(PanelBase panel) {
-			((go)panel).ccq(awc);
+			((ExplorerChartTypePanel)panel).ccq(awc);
 		}
 		/// <summary>
 		/// Checks the flag first, because the Axes child exists only when that category is enabled.
@@ -297,16 +297,16 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		}
 		internal override string 蓈() { return "AxisTitle"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(fo));
+			PanelBase panel = panels.FindPanel(typeof(AxisTitlePanel));
 			if (panel == null) {
-				panel = new fo(GetUIManager());
+				panel = new AxisTitlePanel(GetUIManager());
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((fo)panel).bso(axisTitle);
+			((AxisTitlePanel)panel).bso(axisTitle);
 		}
 		void BuildAxisTitleChildren() {
 			base.Text = "Title";
@@ -540,16 +540,16 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		internal PageSetupMarginsNode(RENNOTIA.Windows.Forms.ExplorerBase explorer) : base(explorer) { InitializeNode(); }
 		internal override string 蓈() { return "PageSetupMargins"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(gl));
+			PanelBase panel = panels.FindPanel(typeof(ChartPageSetupMarginsPanel));
 			if (panel == null) {
-				panel = new gl(GetUIManager());
+				panel = new ChartPageSetupMarginsPanel(GetUIManager());
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((gl)panel).crt((SpreadsheetGear.IPrintable)ChartObject());
+			((ChartPageSetupMarginsPanel)panel).crt((SpreadsheetGear.IPrintable)ChartObject());
 		}
 		internal void InitializeNode() {
 			base.Text = "Margins";
@@ -820,18 +820,18 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		}
 		internal override string 蓈() { return "SeriesChartType"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(go));
+			PanelBase panel = panels.FindPanel(typeof(ExplorerChartTypePanel));
 			if (panel == null) {
 				// Creates the shared panel with the flag set to true, the same value the root
 				// passes when all categories are shown.
-				panel = new go(GetUIManager(), true);
+				panel = new ExplorerChartTypePanel(GetUIManager(), true);
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((go)panel).ccq(ayl);
+			((ExplorerChartTypePanel)panel).ccq(ayl);
 		}
 		void InitializeNode() {
 			base.Text = "Chart Type";
