@@ -156,8 +156,8 @@ internal class AxisGroup
 // The chart type models the chart explorer hands its type panel: one for the chart, one for a series of it.
 namespace 呵.__nd3d5aef8d9089b9a45e08a37
 {
-	internal class __nd3d5aef8d9089b9a45e08a37 { internal __nd3d5aef8d9089b9a45e08a37(object uiManager) { } }
-	internal class __nd4fe012e34da90638e4e5613 { internal __nd4fe012e34da90638e4e5613(object uiManager, object series) { } }
+	internal class ChartTypeModel { internal ChartTypeModel(object uiManager) { } }
+	internal class SeriesChartTypeModel { internal SeriesChartTypeModel(object uiManager, object series) { } }
 }
 
 namespace SpreadsheetGear

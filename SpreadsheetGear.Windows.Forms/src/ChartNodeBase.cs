@@ -32,7 +32,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		internal ChartRootNode(RENNOTIA.Windows.Forms.ExplorerBase explorer) : base(explorer) {
 			// The chart type model is built once per root and handed to the shared chart type
 			// panel each time the node is shown.
-			awc = new 呵.__nd3d5aef8d9089b9a45e08a37.__nd3d5aef8d9089b9a45e08a37(GetUIManager());
+			awc = new 呵.__nd3d5aef8d9089b9a45e08a37.ChartTypeModel(GetUIManager());
 			BuildChildren();
 		}
 		internal override string 蓈() { return "Chart"; }
@@ -815,7 +815,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// root node.
 		/// </summary>
 		internal SeriesChartTypeNode(RENNOTIA.Windows.Forms.ExplorerBase explorer, SpreadsheetGear.Charts.ISeries series) : base(explorer) {
-			ayl = new 呵.__nd3d5aef8d9089b9a45e08a37.__nd4fe012e34da90638e4e5613(GetUIManager(), series);
+			ayl = new 呵.__nd3d5aef8d9089b9a45e08a37.SeriesChartTypeModel(GetUIManager(), series);
 			InitializeNode();
 		}
 		internal override string 蓈() { return "SeriesChartType"; }
