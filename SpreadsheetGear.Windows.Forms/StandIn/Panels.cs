@@ -165,9 +165,9 @@ namespace SpreadsheetGear
 	// The save-as dialog's command: the Windows part's save-workbook command.
 	internal class 㩢
 	{
-		internal class __n8ef59e451053c3625cb5d1c4 : global::SpreadsheetGear.Commands.Implementation.Command.SaveWorkbook
+		internal class SaveWorkbookAsCommand : global::SpreadsheetGear.Commands.Implementation.Command.SaveWorkbook
 		{
-			internal __n8ef59e451053c3625cb5d1c4(IWorkbook workbook, FileFormat fileFormat, string fileName, bool keepOpenAfterSaveAs) : base(workbook, fileFormat, fileName, keepOpenAfterSaveAs) { }
+			internal SaveWorkbookAsCommand(IWorkbook workbook, FileFormat fileFormat, string fileName, bool keepOpenAfterSaveAs) : base(workbook, fileFormat, fileName, keepOpenAfterSaveAs) { }
 		}
 	}
 }

@@ -119,7 +119,7 @@ internal partial class DialogService
     FileFormat filterIndex = 伾.__nd3d5aef8d9089b9a45e08a37(((FileDialog) saveFileDialog).FilterIndex);
     string fileName = ((FileDialog) saveFileDialog).FileName;
     bool keepOpenAfterSaveAs = tag.__nd4fe012e34da90638e4e5613();
-    SpreadsheetGear.Commands.Command command = (SpreadsheetGear.Commands.Command) new 㩢.__n8ef59e451053c3625cb5d1c4(workbook1, filterIndex, fileName, keepOpenAfterSaveAs);
+    SpreadsheetGear.Commands.Command command = (SpreadsheetGear.Commands.Command) new 㩢.SaveWorkbookAsCommand(workbook1, filterIndex, fileName, keepOpenAfterSaveAs);
     if (!this.CommandManager.Execute(command))
       saveFileDialogCancelEventArgs.Cancel = true;
   }
