@@ -3,9 +3,9 @@
 #pragma warning disable
 
 // The engine's cell style base of ColorCellStyle; its hit test takes the Drawing part's shape job, so it lives here.
-internal class 烷
+internal class CellStyleBase
 {
-	internal 烷(廣 owner) { }
+	internal CellStyleBase(廣 owner) { }
 	internal virtual bool IsHidden() => default;
 	internal virtual double DefaultHeight() => default;
 	internal virtual 攥 CreateNextCell(bool last) => default;
@@ -156,8 +156,8 @@ internal class AxisGroup
 // The chart type models the chart explorer hands its type panel: one for the chart, one for a series of it.
 namespace 呵.__nd3d5aef8d9089b9a45e08a37
 {
-	internal class __nd3d5aef8d9089b9a45e08a37 { internal __nd3d5aef8d9089b9a45e08a37(object uiManager) { } }
-	internal class __nd4fe012e34da90638e4e5613 { internal __nd4fe012e34da90638e4e5613(object uiManager, object series) { } }
+	internal class ChartTypeModel { internal ChartTypeModel(object uiManager) { } }
+	internal class SeriesChartTypeModel { internal SeriesChartTypeModel(object uiManager, object series) { } }
 }
 
 namespace SpreadsheetGear
@@ -165,9 +165,9 @@ namespace SpreadsheetGear
 	// The save-as dialog's command: the Windows part's save-workbook command.
 	internal class 㩢
 	{
-		internal class __n8ef59e451053c3625cb5d1c4 : global::SpreadsheetGear.Commands.Implementation.Command.SaveWorkbook
+		internal class SaveWorkbookAsCommand : global::SpreadsheetGear.Commands.Implementation.Command.SaveWorkbook
 		{
-			internal __n8ef59e451053c3625cb5d1c4(IWorkbook workbook, FileFormat fileFormat, string fileName, bool keepOpenAfterSaveAs) : base(workbook, fileFormat, fileName, keepOpenAfterSaveAs) { }
+			internal SaveWorkbookAsCommand(IWorkbook workbook, FileFormat fileFormat, string fileName, bool keepOpenAfterSaveAs) : base(workbook, fileFormat, fileName, keepOpenAfterSaveAs) { }
 		}
 	}
 }

@@ -32,7 +32,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		internal ChartRootNode(RENNOTIA.Windows.Forms.ExplorerBase explorer) : base(explorer) {
 			// The chart type model is built once per root and handed to the shared chart type
 			// panel each time the node is shown.
-			awc = new 呵.__nd3d5aef8d9089b9a45e08a37.__nd3d5aef8d9089b9a45e08a37(GetUIManager());
+			awc = new 呵.__nd3d5aef8d9089b9a45e08a37.ChartTypeModel(GetUIManager());
 			BuildChildren();
 		}
 		internal override string 蓈() { return "Chart"; }
@@ -47,9 +47,9 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// type. The flag is fixed when the panel is first created, by whichever node creates it.
 		/// </summary>
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(go));
+			PanelBase panel = panels.FindPanel(typeof(ExplorerChartTypePanel));
 			if (panel == null) {
-				panel = new go(GetUIManager(), IsAllCategories());
+				panel = new ExplorerChartTypePanel(GetUIManager(), IsAllCategories());
 				panels.Add(panel);
 			}
 			葯(panel);
@@ -66,7 +66,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 			return base.藓();
 		}
 		internal override void 葯(PanelBase panel) {
-			((go)panel).ccq(awc);
+			((ExplorerChartTypePanel)panel).ccq(awc);
 		}
 		/// <summary>
 		/// Checks the flag first, because the Axes child exists only when that category is enabled.
@@ -297,16 +297,16 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		}
 		internal override string 蓈() { return "AxisTitle"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(fo));
+			PanelBase panel = panels.FindPanel(typeof(AxisTitlePanel));
 			if (panel == null) {
-				panel = new fo(GetUIManager());
+				panel = new AxisTitlePanel(GetUIManager());
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((fo)panel).bso(axisTitle);
+			((AxisTitlePanel)panel).bso(axisTitle);
 		}
 		void BuildAxisTitleChildren() {
 			base.Text = "Title";
@@ -540,16 +540,16 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		internal PageSetupMarginsNode(RENNOTIA.Windows.Forms.ExplorerBase explorer) : base(explorer) { InitializeNode(); }
 		internal override string 蓈() { return "PageSetupMargins"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(gl));
+			PanelBase panel = panels.FindPanel(typeof(ChartPageSetupMarginsPanel));
 			if (panel == null) {
-				panel = new gl(GetUIManager());
+				panel = new ChartPageSetupMarginsPanel(GetUIManager());
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((gl)panel).crt((SpreadsheetGear.IPrintable)ChartObject());
+			((ChartPageSetupMarginsPanel)panel).crt((SpreadsheetGear.IPrintable)ChartObject());
 		}
 		internal void InitializeNode() {
 			base.Text = "Margins";
@@ -815,23 +815,23 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// root node.
 		/// </summary>
 		internal SeriesChartTypeNode(RENNOTIA.Windows.Forms.ExplorerBase explorer, SpreadsheetGear.Charts.ISeries series) : base(explorer) {
-			ayl = new 呵.__nd3d5aef8d9089b9a45e08a37.__nd4fe012e34da90638e4e5613(GetUIManager(), series);
+			ayl = new 呵.__nd3d5aef8d9089b9a45e08a37.SeriesChartTypeModel(GetUIManager(), series);
 			InitializeNode();
 		}
 		internal override string 蓈() { return "SeriesChartType"; }
 		internal override PanelBase 蕺(鮺 panels) {
-			PanelBase panel = panels.FindPanel(typeof(go));
+			PanelBase panel = panels.FindPanel(typeof(ExplorerChartTypePanel));
 			if (panel == null) {
 				// Creates the shared panel with the flag set to true, the same value the root
 				// passes when all categories are shown.
-				panel = new go(GetUIManager(), true);
+				panel = new ExplorerChartTypePanel(GetUIManager(), true);
 				panels.Add(panel);
 			}
 			葯(panel);
 			return panel;
 		}
 		internal override void 葯(PanelBase panel) {
-			((go)panel).ccq(ayl);
+			((ExplorerChartTypePanel)panel).ccq(ayl);
 		}
 		void InitializeNode() {
 			base.Text = "Chart Type";
