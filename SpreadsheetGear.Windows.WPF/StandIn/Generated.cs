@@ -34,12 +34,12 @@ partial class WpfRenderer {
 partial class SheetElementLayout { 
 	public global::踸 踸 { get; set; }
 } 
-partial interface 됐 { 
+partial interface IContextMenu { 
 	bool IsOpen { get => default; set { } }
 	double HorizontalOffset { get => default; set { } }
 	double VerticalOffset { get => default; set { } }
 } 
-partial interface 둩 { 
+partial interface ITreeView { 
 	double Height { get => default; set { } }
 	double Width { get => default; set { } }
 } 
@@ -76,12 +76,12 @@ public class 삔 : global::翷
 namespace RENNOTIA.Windows.Xaml
 {
 partial class ContextMenu { 
-	bool global::됐.__nc2d5df78c1455fd4954029ed() => default;
-	double global::됐.__nb1fc52e581a17bb45e0b942f() => default;
-	double global::됐.__nc7445d8d9791d5c6b618d16d() => default;
-	void global::됐.__nb1fc52e581a17bb45e0b942f(double A_0) { }
-	void global::됐.__nc2d5df78c1455fd4954029ed(bool A_0) { }
-	void global::됐.__nc2d5df78c1455fd4954029ed(double A_0) { }
+	bool global::IContextMenu.__nc2d5df78c1455fd4954029ed() => default;
+	double global::IContextMenu.__nb1fc52e581a17bb45e0b942f() => default;
+	double global::IContextMenu.__nc7445d8d9791d5c6b618d16d() => default;
+	void global::IContextMenu.__nb1fc52e581a17bb45e0b942f(double A_0) { }
+	void global::IContextMenu.__nc2d5df78c1455fd4954029ed(bool A_0) { }
+	void global::IContextMenu.__nc2d5df78c1455fd4954029ed(double A_0) { }
 } 
 partial class MenuItem { 
 	internal virtual string Text { get; set; }
@@ -94,10 +94,10 @@ public class ey
 }
 } 
 partial class TreeView { 
-	double global::둩.__n21c46a61a5a1bff62d72788a() => default;
-	double global::둩.__n3acd49dc108b274cd968b1cf() => default;
-	void global::둩.__n21c46a61a5a1bff62d72788a(double A_0) { }
-	void global::둩.__n3acd49dc108b274cd968b1cf(double A_0) { }
+	double global::ITreeView.__n21c46a61a5a1bff62d72788a() => default;
+	double global::ITreeView.__n3acd49dc108b274cd968b1cf() => default;
+	void global::ITreeView.__n21c46a61a5a1bff62d72788a(double A_0) { }
+	void global::ITreeView.__n3acd49dc108b274cd968b1cf(double A_0) { }
 } 
 partial class TreeViewItem { partial class fb { 
 	public dynamic CheckBox { get; set; }
@@ -596,9 +596,9 @@ public class 녈
 	internal virtual void Init(global::뎷 formControl, global::SpreadsheetGear.ISheet sheet) { }
 	public virtual dynamic Init(object p0, object p1) => default;
 }
-public class 뱨
+public class DefaultResources
 {
-	public 뱨() { }
+	public DefaultResources() { }
 	public static dynamic pc { get; set; }
 	public static dynamic pd { get; set; }
 	public static dynamic pe { get; set; }
@@ -610,7 +610,7 @@ public class 뱨
 	public static dynamic pk { get; set; }
 	public static dynamic pl { get; set; }
 	public static dynamic pm { get; set; }
-	public static implicit operator global::System.Windows.Input.Cursor(global::SpreadsheetGear.Windows.Controls.뱨 value) => default;
+	public static implicit operator global::System.Windows.Input.Cursor(global::SpreadsheetGear.Windows.Controls.DefaultResources value) => default;
 }
 }
 namespace SpreadsheetGear.Windows.Controls.Formulas

@@ -159,7 +159,7 @@ internal static class DashStyles
 }
 // The engine's clipboard format names (its hidden strings), as SetData takes a format name. Without the engine none is
 // set.
-internal static class 㝁
+internal static class ClipboardFormatNames
 {
 	internal static string __nd3d5aef8d9089b9a45e08a37 { get; set; }
 	internal static string __nd4fe012e34da90638e4e5613 { get; set; }

@@ -1,8 +1,8 @@
 using System;
 using SpreadsheetGear.Shapes;
 
-partial class 뀽 : 婞 {
-  internal 뀽 (SpreadsheetGear.Windows.Controls.WorkbookView A_0) {
+partial class JIntegrationWPF : 婞 {
+  internal JIntegrationWPF (SpreadsheetGear.Windows.Controls.WorkbookView A_0) {
   gj = A_0;
   }
   void __nd3d5aef8d9089b9a45e08a37 (SpreadsheetGear.Shapes.FormControlType A_0, out double A_1, out double A_2) {

@@ -5,7 +5,7 @@ using System.Windows;
 /// <summary>
 /// Clipboard and print services backed by the WPF system clipboard.
 /// </summary>
-class 껙 : 壺 {
+class WpfPlatformServices : 壺 {
   [System.Runtime.CompilerServices.SpecialName]
   bool __nd3d5aef8d9089b9a45e08a37() { return true; }
   [System.Runtime.CompilerServices.SpecialName]
@@ -30,10 +30,10 @@ class 껙 : 壺 {
   object __nd4fe012e34da90638e4e5613(string A_0) { return 㑹.__nd3d5aef8d9089b9a45e08a37<object>((System.Threading.Tasks.Task<object>)((壺)this).__nc2d5df78c1455fd4954029ed(A_0)); }
   void __nd3d5aef8d9089b9a45e08a37(object A_0, string A_1, string A_2) {
   var dataObject = new System.Windows.DataObject();
-  dataObject.SetData(㝁.__nd3d5aef8d9089b9a45e08a37, A_0);
+  dataObject.SetData(ClipboardFormatNames.__nd3d5aef8d9089b9a45e08a37, A_0);
   // An empty text is skipped so other applications do not see blank text on the clipboard.
   if (A_1.Length != 0) dataObject.SetText(A_1);
-  dataObject.SetData(㝁.__nd4fe012e34da90638e4e5613, A_2);
+  dataObject.SetData(ClipboardFormatNames.__nd4fe012e34da90638e4e5613, A_2);
   // Replaces the whole clipboard content with the custom cell data and the text together.
   System.Windows.Clipboard.SetDataObject(dataObject);
   }

@@ -3,14 +3,14 @@ using System.Windows.Controls;
 
 namespace RENNOTIA.Windows.Xaml
 {
-	internal partial class ContextMenu : System.Windows.Controls.ContextMenu, 됐
+	internal partial class ContextMenu : System.Windows.Controls.ContextMenu, IContextMenu
 	{
-		bool 됐.IsOpen { get { return base.IsOpen; } set { base.IsOpen = value; } }
-		string 됐.Name { get { return base.Name; } set { base.Name = value; } }
-		double 됐.HorizontalOffset { get { return base.HorizontalOffset; } set { base.HorizontalOffset = value; } }
-		double 됐.VerticalOffset { get { return base.VerticalOffset; } set { base.VerticalOffset = value; } }
+		bool IContextMenu.IsOpen { get { return base.IsOpen; } set { base.IsOpen = value; } }
+		string IContextMenu.Name { get { return base.Name; } set { base.Name = value; } }
+		double IContextMenu.HorizontalOffset { get { return base.HorizontalOffset; } set { base.HorizontalOffset = value; } }
+		double IContextMenu.VerticalOffset { get { return base.VerticalOffset; } set { base.VerticalOffset = value; } }
 
-		void 됐.__nc2d5df78c1455fd4954029ed(RoutedEventHandler opened, RoutedEventHandler closed)
+		void IContextMenu.__nc2d5df78c1455fd4954029ed(RoutedEventHandler opened, RoutedEventHandler closed)
 		{
 			// Either handler may be null; only the non-null ones are attached.
 			if (opened != null)
@@ -19,17 +19,17 @@ namespace RENNOTIA.Windows.Xaml
 				base.Closed += closed;
 		}
 
-		void 됐.__nc2d5df78c1455fd4954029ed(object obj)
+		void IContextMenu.__nc2d5df78c1455fd4954029ed(object obj)
 		{
 			base.Items.Add(obj);
 		}
 		
-		void 됐.__nc2d5df78c1455fd4954029ed(尛[] items)
+		void IContextMenu.__nc2d5df78c1455fd4954029ed(尛[] items)
 		{
 			伾.__nd3d5aef8d9089b9a45e08a37(base.Items, items);
 		}
 
-		尛 됐.__nc2d5df78c1455fd4954029ed(䞘 type, RoutedEventHandler click)
+		尛 IContextMenu.__nc2d5df78c1455fd4954029ed(䞘 type, RoutedEventHandler click)
 		{
 			RENNOTIA.Windows.Xaml.MenuItem mi;
 
@@ -48,17 +48,17 @@ namespace RENNOTIA.Windows.Xaml
 			return mi;
 		}
 
-		尛 됐.__nb1fc52e581a17bb45e0b942f(object header)
+		尛 IContextMenu.__nb1fc52e581a17bb45e0b942f(object header)
 		{
 			return new RENNOTIA.Windows.Xaml.MenuItem.LabelMenuItem() {Header=header};
 		}
 
-		尛 됐.__nf948e5fa7573f70eb0bf311f()
+		尛 IContextMenu.__nf948e5fa7573f70eb0bf311f()
 		{
 			return new 뙿();
 		}
 
-		System.Windows.Size 됐.__n31bf2dd0fe11c38dfb1669b9()
+		System.Windows.Size IContextMenu.__n31bf2dd0fe11c38dfb1669b9()
 		{
 			// The menu is measured with unbounded space, so the size returned is the one its
 			// content wants.

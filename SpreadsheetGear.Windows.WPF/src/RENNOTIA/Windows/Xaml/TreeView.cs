@@ -3,17 +3,17 @@ using System.Windows.Controls;
 
 namespace RENNOTIA.Windows.Xaml
 {
-	internal partial class TreeView : System.Windows.Controls.TreeView, 둩
+	internal partial class TreeView : System.Windows.Controls.TreeView, ITreeView
 	{
-		double 둩.Height { get { return base.Height; } set { base.Height = value; } }
-		double 둩.Width { get { return base.Width; } set { base.Width = value; } }
+		double ITreeView.Height { get { return base.Height; } set { base.Height = value; } }
+		double ITreeView.Width { get { return base.Width; } set { base.Width = value; } }
 
-		void 둩.__n21c46a61a5a1bff62d72788a(巘[] items)
+		void ITreeView.__n21c46a61a5a1bff62d72788a(巘[] items)
 		{
 			伾.__nd3d5aef8d9089b9a45e08a37(base.Items, items);
 		}
 
-		巘 둩.__n21c46a61a5a1bff62d72788a(RoutedEventHandler check, RoutedEventHandler uncheck)
+		巘 ITreeView.__n21c46a61a5a1bff62d72788a(RoutedEventHandler check, RoutedEventHandler uncheck)
 		{
 			TreeViewItem.fb t = new TreeViewItem.fb();
 			// The check box raises Checked and Unchecked separately, so both handlers are needed
@@ -23,7 +23,7 @@ namespace RENNOTIA.Windows.Xaml
 			return t;
 		}
 
-		void 둩.__na51d692a2a39900fb89d01f7()
+		void ITreeView.__na51d692a2a39900fb89d01f7()
 		{
 			// Virtualizing lets the tree create item containers only for visible rows, which keeps
 			// long lists cheap.

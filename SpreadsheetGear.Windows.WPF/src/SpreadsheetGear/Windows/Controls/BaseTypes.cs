@@ -101,9 +101,9 @@ namespace SpreadsheetGear.Windows.Controls
         internal const string SelectedName = "Selected";
         internal const string UnselectedName = "Unselected";
 
-        internal static 됐 NewContextMenu() { return new RENNOTIA.Windows.Xaml.ContextMenu(); }
+        internal static IContextMenu NewContextMenu() { return new RENNOTIA.Windows.Xaml.ContextMenu(); }
 
-        internal static 둩 NewTreeView() { return new RENNOTIA.Windows.Xaml.TreeView(); }
+        internal static ITreeView NewTreeView() { return new RENNOTIA.Windows.Xaml.TreeView(); }
 
         internal static void UpdateItemsControlItems(string[] a, ItemCollection b)
         {
@@ -157,21 +157,21 @@ namespace SpreadsheetGear.Windows.Controls
                 case 䈈.SizeNS: d = Cursors.SizeNS; break;
                 case 䈈.SizeNWSE: d = Cursors.SizeNWSE; break;
                 case 䈈.SizeWE: d = Cursors.SizeWE; break;
-                // For the custom cursors, a cursor set on the WorkbookView wins, and the 뱨 value
+                // For the custom cursors, a cursor set on the WorkbookView wins, and the DefaultResources value
                 // is used only when that property is null.
-                case 䈈.AutoFill: d = A_0.AutoFillCursor; if (d == null) d = 뱨.pc; break;
-                case 䈈.Cell: d = A_0.CellCursor; if (d == null) d = 뱨.pd; break;
-                case 䈈.ColumnHeader: d = A_0.ColumnHeaderCursor; if (d == null) d = 뱨.pe; break;
-                case 䈈.ResizeColumn: d = A_0.ResizeColumnCursor; if (d == null) d = 뱨.pg; break;
-                case 䈈.ResizeRow: d = A_0.ResizeRowCursor; if (d == null) d = 뱨.ph; break;
-                case 䈈.RowHeader: d = A_0.RowHeaderCursor; if (d == null) d = 뱨.pf; break;
+                case 䈈.AutoFill: d = A_0.AutoFillCursor; if (d == null) d = DefaultResources.pc; break;
+                case 䈈.Cell: d = A_0.CellCursor; if (d == null) d = DefaultResources.pd; break;
+                case 䈈.ColumnHeader: d = A_0.ColumnHeaderCursor; if (d == null) d = DefaultResources.pe; break;
+                case 䈈.ResizeColumn: d = A_0.ResizeColumnCursor; if (d == null) d = DefaultResources.pg; break;
+                case 䈈.ResizeRow: d = A_0.ResizeRowCursor; if (d == null) d = DefaultResources.ph; break;
+                case 䈈.RowHeader: d = A_0.RowHeaderCursor; if (d == null) d = DefaultResources.pf; break;
                 case 䈈.SheetTab: d = A_0.SheetTabCursor; if (d == null) d = Cursors.Arrow; break;
                 case 䈈.SheetTabScrollButton: d = A_0.SheetTabScrollButtonCursor; if (d == null) d = Cursors.Arrow; break;
                 // The top left corner reuses the column header cursor setting but falls back to
                 // the cell default, not the column header default.
-                case 䈈.TopLeftCorner: d = A_0.ColumnHeaderCursor; if (d == null) d = 뱨.pd; break;
-                case 䈈.UnhideColumn: d = A_0.UnhideColumnCursor; if (d == null) d = 뱨.pi; break;
-                case 䈈.UnhideRow: d = A_0.UnhideRowCursor; if (d == null) d = 뱨.pj; break;
+                case 䈈.TopLeftCorner: d = A_0.ColumnHeaderCursor; if (d == null) d = DefaultResources.pd; break;
+                case 䈈.UnhideColumn: d = A_0.UnhideColumnCursor; if (d == null) d = DefaultResources.pi; break;
+                case 䈈.UnhideRow: d = A_0.UnhideRowCursor; if (d == null) d = DefaultResources.pj; break;
             }
             // Returns null for any 䈈 value not listed here.
             return d;

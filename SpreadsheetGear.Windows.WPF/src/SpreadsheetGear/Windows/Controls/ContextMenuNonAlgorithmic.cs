@@ -4,13 +4,13 @@ namespace SpreadsheetGear.Windows.Controls
 {
     internal class ContextMenuNonAlgorithmic : 偉
     {
-        private 됐 contextMenuStrip;
+        private IContextMenu contextMenuStrip;
 
         internal ContextMenuNonAlgorithmic(廣 A_0) : base(A_0)
         {
         }
 
-        internal 됐 ContextMenuStrip
+        internal IContextMenu ContextMenuStrip
         {
             get { return this.contextMenuStrip; }
             set { this.contextMenuStrip = value; }
@@ -40,18 +40,18 @@ namespace SpreadsheetGear.Windows.Controls
             {
                 e_.Name = A_2;
                 e_.Text = A_3;
-                // Cut, copy and paste are matched by their item names to set their 뱨 images, so
+                // Cut, copy and paste are matched by their item names to set their DefaultResources images, so
                 // renaming these items drops the image.
                 switch (A_2)
                 {
                     case "cutMenuItem":
-                        e_.__nbc0b6466571a030ee443aeda(뱨.pk);
+                        e_.__nbc0b6466571a030ee443aeda(DefaultResources.pk);
                         break;
                     case "copyMenuItem":
-                        e_.__nbc0b6466571a030ee443aeda(뱨.pl);
+                        e_.__nbc0b6466571a030ee443aeda(DefaultResources.pl);
                         break;
                     case "pasteMenuItem":
-                        e_.__nbc0b6466571a030ee443aeda(뱨.pm);
+                        e_.__nbc0b6466571a030ee443aeda(DefaultResources.pm);
                         break;
                 }
             }

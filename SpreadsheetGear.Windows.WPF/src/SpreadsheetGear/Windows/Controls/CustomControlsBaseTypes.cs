@@ -16,13 +16,13 @@ namespace SpreadsheetGear.Windows.Controls
     {
         private NamedButton cancelButton;
         private NamedButton okButton;
-        private 둩 treeView;
+        private ITreeView treeView;
         private 尛 dropDownItem;
         private bool updatingCheckBoxes;
 
         internal NamedButton CancelButton { get { return this.cancelButton; } set { this.cancelButton = value; } }
         internal NamedButton OkButton { get { return this.okButton; } set { this.okButton = value; } }
-        internal 둩 TreeView { get { return this.treeView; } set { this.treeView = value; } }
+        internal ITreeView TreeView { get { return this.treeView; } set { this.treeView = value; } }
         internal 尛 DropDownItem { get { return this.dropDownItem; } set { this.dropDownItem = value; } }
 
         internal 巘 AddCheckBoxNode(object A_0, string A_1, bool A_2)

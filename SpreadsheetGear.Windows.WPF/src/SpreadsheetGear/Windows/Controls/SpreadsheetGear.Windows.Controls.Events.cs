@@ -19,7 +19,7 @@ namespace SpreadsheetGear.Windows.Controls {
 /// Members over a list-style host: a flag, a name, two double values, item building and a measured
 /// size.
 /// </summary>
-internal partial interface 됐 {
+internal partial interface IContextMenu {
   [System.Runtime.CompilerServices.SpecialName]
   bool __nc2d5df78c1455fd4954029ed();
   [System.Runtime.CompilerServices.SpecialName]
@@ -46,7 +46,7 @@ internal partial interface 됐 {
 /// Members over a tree-style host: two double values, item filling, item creation with two
 /// handlers, and a parameterless action.
 /// </summary>
-internal partial interface 둩 {
+internal partial interface ITreeView {
   [System.Runtime.CompilerServices.SpecialName]
   double __n21c46a61a5a1bff62d72788a();
   [System.Runtime.CompilerServices.SpecialName]
