@@ -1,2 +1,2 @@
 // The paint step GradientBrushBase wraps in its transform (PaintWithRect, PaintWithTransform): its callers pass lambdas.
-internal delegate void 侤();
+internal delegate void PaintStep();

@@ -44,7 +44,7 @@ public class __nc4a40ea8fe35627476f7f8cb
 	public virtual dynamic ⲇ { get; set; }
 }
 } 
-partial class 롉 { 
+partial class TransformStateBase { 
 	internal virtual void 蘹() { }
 	public dynamic __n21c46a61a5a1bff62d72788a() => default;
 	public dynamic __n3acd49dc108b274cd968b1cf() => default;
@@ -53,7 +53,7 @@ partial class 롉 {
 	public dynamic __nc2d5df78c1455fd4954029ed() => default;
 	public dynamic __nd4fe012e34da90638e4e5613() => default;
 } 
-partial class 륔 { 
+partial class GdiRendererBase { 
 	internal virtual global::謗 麏() => default;
 	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
 	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool outline) => default;
@@ -62,7 +62,7 @@ partial class 륔 {
 	internal virtual global::谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
 	internal virtual global::豻 __n6a5abaa672b663831646373f() => default;
 	internal virtual global::躑 鰠() => default;
-	internal virtual global::랗 CreateText(global::袨 source, global::뛥 format, bool perGlyph) => default;
+	internal virtual global::TextRunBase CreateText(global::袨 source, global::뛥 format, bool perGlyph) => default;
 	internal virtual int GetArgb(global::SpreadsheetGear.Color.KnownColor knownColor) => default;
 	internal virtual void Flush(global::딨 value) { }
 	internal virtual void RenderShape(global::謗 path, global::鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) { }
@@ -127,9 +127,9 @@ public class 둶
 	public virtual dynamic __nbc987b8a2ef6c371173c3c4c { get; set; }
 	public virtual dynamic __nd4fe012e34da90638e4e5613 { get; set; }
 }
-public class 랗
+public class TextRunBase
 {
-	public 랗() { }
+	public TextRunBase() { }
 	internal virtual bool __n9733e5459979b2cefbe8145b() => default;
 	internal virtual void __n4cabc66ffe9963c04b98cfa1() { }
 	internal virtual void __nccbee46cde2f93869e565b3e(global::議 target, global::뗚 glyphs, ref global::딨.__nbc987b8a2ef6c371173c3c4c line, double left, double top, double height) { }
@@ -139,7 +139,7 @@ public class 랗
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(ref global::둶 p0) => default;
 	public virtual dynamic Ⱞ() => default;
 	public virtual dynamic Ⳡ() => default;
-	public 랗(object p0, object p1, object p2) { }
+	public TextRunBase(object p0, object p1, object p2) { }
 }
 namespace SpreadsheetGear
 {
@@ -226,7 +226,7 @@ namespace SpreadsheetGear.Printing
 }
 namespace SpreadsheetGear.Shapes
 {
-partial class 賔 { 
+partial class PictureShape { 
 	public dynamic __n21c46a61a5a1bff62d72788a() => default;
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 } 

@@ -452,7 +452,7 @@ internal partial class PathGradientAlternateFill : GradientBrushFiller {
   }
 }
 
-internal class TextRun : 랗 {
+internal class TextRun : TextRunBase {
   private System.Drawing.Font font;
   private readonly double ascent;
   private readonly bool drawPerGlyph;
@@ -571,12 +571,12 @@ internal class TextRun : 랗 {
   }
 }
 
-internal class GdiRenderer : 륔 {
+internal class GdiRenderer : GdiRendererBase {
   internal GdiRenderer()
     : base((됝) 2) {
   }
 
-  internal override 랗 CreateText(
+  internal override TextRunBase CreateText(
     袨 source,
     뛥 format,
     bool perGlyph)
@@ -682,7 +682,7 @@ internal class GdiRenderer : 륔 {
   private static readonly 豻 imageServices = new GdiImageServices();
 }
 
-internal class TransformState : 롉 {
+internal class TransformState : TransformStateBase {
   private System.Drawing.Drawing2D.Matrix matrix;
 
   internal override void 蘹() {

@@ -18,10 +18,10 @@ internal abstract partial class GradientBrushBase : ShapeFiller {
     protected virtual 酙 AdjustBounds(酙 bounds) {
         return bounds;
     }
-    protected void PaintWithRect(RectangleF bounds, 侤 paint) {
+    protected void PaintWithRect(RectangleF bounds, PaintStep paint) {
         PaintWithTransform(GeometryHelper.ToFloatRect(bounds), paint);
     }
-    protected void PaintWithTransform(酙 bounds, 侤 paint) {
+    protected void PaintWithTransform(酙 bounds, PaintStep paint) {
         try {
             if (state.__na51d692a2a39900fb89d01f7()
              && bounds.__na51d692a2a39900fb89d01f7() != 0f && bounds.__n3acd49dc108b274cd968b1cf() != 0f) {

@@ -138,7 +138,7 @@ internal class GdiRenderer2 : 議
 		{
 		case 蚒.Picture:
 		{
-			賔 picture = A_0 as 賔;
+			PictureShape picture = A_0 as PictureShape;
 			鄀 bounds = ((鈋)picture).__n3dbd8a0ced0f8fcadc81d608();
 			this.阷(A_1, bounds);
 			// The image is drawn only when the picture flag is set and the bounds have positive
