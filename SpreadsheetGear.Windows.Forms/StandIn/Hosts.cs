@@ -35,7 +35,7 @@ internal sealed class DropDownListControl : PopupButton
 	}
 }
 
-// The view factory's two creators under the names its base (溈) gives them: the default toolbar is the secondary
+// The view factory's two creators under the names its base (SelectionController) gives them: the default toolbar is the secondary
 // context, a handler for a kind is the context of that style.
 partial class ViewFactory
 {

@@ -179,7 +179,7 @@ namespace SpreadsheetGear.Windows.Forms
 }
 
 // The engine's common worksheet control and window, which this part's cell control and window extend: the window's
-// view factory is the Windows part's view factory base (溈).
+// view factory is the Windows part's view factory base (SelectionController).
 namespace SpreadsheetGear
 {
 	internal class CommonCellsWorksheetControl : global::SpreadsheetGear.IWorksheetControl
@@ -205,7 +205,7 @@ namespace SpreadsheetGear
 		public CommonCellsWorksheetWindow() { }
 		internal virtual global::SpreadsheetGear.EditorView CreateCellEditor(global::SpreadsheetGear.EditorKind kind) => default;
 		internal virtual global::SpreadsheetGear.RowColumnView CreateRowColumn() => default;
-		internal virtual global::溈 CreateViewFactory() => default;
+		internal virtual global::SelectionController CreateViewFactory() => default;
 		public CommonCellsWorksheetWindow(object p0, object p1) { }
 		public virtual dynamic GetCellEditorContext() => default;
 		public virtual dynamic GetRowColumnContext() => default;

@@ -1,4 +1,4 @@
-using ViewFactoryBase = 溈;
+using ViewFactoryBase = SelectionController;
 #pragma warning disable CS1591
 
 using SpreadsheetGear;

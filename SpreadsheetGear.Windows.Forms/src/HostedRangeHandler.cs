@@ -3,7 +3,7 @@
 /// </summary>
 internal class HostedRangeHandler : 惹
 {
-	internal HostedRangeHandler(憫 P_0, 溈 P_1)
+	internal HostedRangeHandler(憫 P_0, SelectionController P_1)
 		: base(P_0, P_1)
 	{
 	}

@@ -3,7 +3,7 @@ using 屴 = SpreadsheetGear.Commands.屴;
 /// <summary>
 /// Builds the primary, secondary and style-specific contexts, each bound to this factory.
 /// </summary>
-internal partial class ViewFactory : 溈
+internal partial class ViewFactory : SelectionController
 {
     internal ViewFactory(澓 painter, 屴 host)
         : base(painter, host)

@@ -36,6 +36,6 @@ internal class WorkbookWindowFactory : 牛
 
   internal override 汲 琘() => (汲) new ImageCachingRenderer(base.Ⳡ());
 
-  internal override 溈 냯() => (溈) new ViewFactory(base.Ⱞ(), this);
+  internal override SelectionController 냯() => (SelectionController) new ViewFactory(base.Ⱞ(), this);
 }
 #nullable restore

@@ -101,7 +101,7 @@ partial class 欎 {
 	public dynamic __nb1fc52e581a17bb45e0b942f() => default;
 	public dynamic __nc2d5df78c1455fd4954029ed() => default;
 } 
-partial class 溈 { 
+partial class SelectionController { 
 	internal virtual global::㚏 CreateContext() => default;
 	internal virtual global::忮 CreateSecondaryContext() => default;
 	internal virtual global::攥 CreateStyled(global::SpreadsheetGear.Commands.䨇 style) => default;

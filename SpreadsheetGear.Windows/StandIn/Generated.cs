@@ -7,7 +7,7 @@ internal partial class 㚏
 	public 㚏() { }
 	internal virtual global::忮 牛() => default;
 	internal virtual global::攥 犴(global::SpreadsheetGear.Windows.Controls.䂤 A_0) => default;
-	internal virtual global::溈 猍() => default;
+	internal virtual global::SelectionController 猍() => default;
 	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
 	public virtual dynamic __na51d692a2a39900fb89d01f7() => default;
 	public virtual dynamic __nc2d5df78c1455fd4954029ed() => default;
@@ -135,7 +135,7 @@ partial class 欎 {
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic esn { get; set; }
 } 
-partial class 溈 { 
+partial class SelectionController { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic fmi { get; set; }
 	public dynamic fmk { get; set; }
@@ -149,7 +149,7 @@ partial class 溈 {
 	public dynamic fns(object p0) => default;
 	public dynamic ㅥ() => default;
 	public dynamic ꅊ() => default;
-	public static implicit operator global::溈(global::SpreadsheetGear.Windows.Controls.뷌 value) => default;
+	public static implicit operator global::SelectionController(global::SpreadsheetGear.Windows.Controls.뷌 value) => default;
 } 
 partial class 满 { 
 	public dynamic __n0f2e93d0abc8becb5d4f6357(object p0) => default;

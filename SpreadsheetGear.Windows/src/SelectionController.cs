@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using SpreadsheetGear.Commands;
 using SpreadsheetGear.Shapes;
 
-internal abstract partial class 溈 : 墡
+internal abstract partial class SelectionController : 墡
 {
     private readonly 澓 owner;
     private 忮 defaultToolbar;
@@ -23,7 +23,7 @@ internal abstract partial class 溈 : 墡
     internal abstract 忮 createDefaultToolbar();
     internal abstract 攥 createHandler(䨇 kind);
 
-    internal 溈(澓 owner, 屴 panel) {
+    internal SelectionController(澓 owner, 屴 panel) {
         this.owner = owner;
         fmi = panel;
         defaultToolbar = createDefaultToolbar();

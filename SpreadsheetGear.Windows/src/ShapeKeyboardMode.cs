@@ -8,9 +8,9 @@ using SpreadsheetGear.Shapes;
 /// </summary>
 internal abstract partial class ShapeKeyboardMode : 忮
 {
-  private 溈 shapeState;
+  private SelectionController shapeState;
 
-  internal ShapeKeyboardMode(憫 owner, 溈 state)
+  internal ShapeKeyboardMode(憫 owner, SelectionController state)
     : base(owner)
   {
     this.shapeState = state;
@@ -136,7 +136,7 @@ internal abstract partial class ShapeKeyboardMode : 忮
 
   private 馱 ShapeView => this.ShapeState.ㅥ();
 
-  private 溈 ShapeState => this.shapeState;
+  private SelectionController ShapeState => this.shapeState;
 
   private 屴 Drawing => this.ShapeState.fnf();
 

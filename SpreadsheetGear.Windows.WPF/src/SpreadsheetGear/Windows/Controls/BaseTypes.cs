@@ -27,7 +27,7 @@ namespace SpreadsheetGear.Windows.Controls
             return null;
         }
 
-        internal override 溈 猍()
+        internal override SelectionController 猍()
         {
             return new 뷌(base.__n21c46a61a5a1bff62d72788a(), this);
         }
