@@ -109,7 +109,7 @@ partial class WorkbookSetUI {
 partial class WorksheetPane { partial class PaneList { 
 	public dynamic this[params object[] index] { get => default; set { } }
 } } 
-partial class 兔 { 
+partial class LinkedObjectHolder { 
 	public dynamic cos { get; set; }
 } 
 partial class ComponentRegistry { 

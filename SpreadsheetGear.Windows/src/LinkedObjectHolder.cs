@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-internal partial class 兔
+internal partial class LinkedObjectHolder
 {
     /// <summary>
     /// Plain holders for a linked object and two strings; nothing here checks or converts what is
