@@ -150,17 +150,17 @@ internal partial class WorkbookPainter : 澓
 		RenderBitmap(job, null);
 	}
 
-	protected override 满 CreateCellLayer()
+	protected override PaneViewBase CreateCellLayer()
 	{
 		return new 穚(this);
 	}
 
-	protected override 满 CreateHeaderLayer()
+	protected override PaneViewBase CreateHeaderLayer()
 	{
 		return new ElementFactory(this);
 	}
 
-	protected override 满 CreateOverlayLayer()
+	protected override PaneViewBase CreateOverlayLayer()
 	{
 		return new WorkbookWindowFactory(this);
 	}

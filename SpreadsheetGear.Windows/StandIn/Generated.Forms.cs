@@ -109,8 +109,8 @@ partial class SelectionController {
 	public dynamic __nb41abe4c845720c436dd2e2b() => default;
 	public dynamic __nddb00664ff8c7c4d4cb34d6e() => default;
 } 
-partial class 满 { 
-	public static implicit operator global::满(global::SpreadsheetGear.Advanced.Ink.穚 value) => default;
+partial class PaneViewBase { 
+	public static implicit operator global::PaneViewBase(global::SpreadsheetGear.Advanced.Ink.穚 value) => default;
 } 
 namespace SpreadsheetGear
 {

@@ -151,11 +151,11 @@ partial class SelectionController {
 	public dynamic ꅊ() => default;
 	public static implicit operator global::SelectionController(global::SpreadsheetGear.Windows.Controls.뷌 value) => default;
 } 
-partial class 满 { 
+partial class PaneViewBase { 
 	public dynamic __n0f2e93d0abc8becb5d4f6357(object p0) => default;
 	public dynamic __na6bc8b73adba120563242f72(object p0, object p1) => default;
-	public static implicit operator global::满(global::牛 value) => default;
-	public static implicit operator global::满(global::漺 value) => default;
+	public static implicit operator global::PaneViewBase(global::牛 value) => default;
+	public static implicit operator global::PaneViewBase(global::漺 value) => default;
 } 
 public class __n5025587e3e1976e895d409cb : global::딨
 {

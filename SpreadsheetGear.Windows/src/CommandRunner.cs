@@ -27,7 +27,7 @@ internal partial class CommandRunner
 	}
 
 	[SpecialName]
-	internal 满 GetContent()
+	internal PaneViewBase GetContent()
 	{
 		return this.GetLayout().ⲇ();
 	}

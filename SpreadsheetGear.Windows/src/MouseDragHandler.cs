@@ -60,7 +60,7 @@ internal abstract partial class MouseDragHandler
 	}
 
 	[SpecialName]
-	internal 满 GetContent()
+	internal PaneViewBase GetContent()
 	{
 		return this.GetLayout().ⲇ();
 	}

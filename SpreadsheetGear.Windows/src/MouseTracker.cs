@@ -78,7 +78,7 @@ internal abstract partial class 欎
   internal 浽 etm() => this.etq().奠();
 
   [SpecialName]
-  internal 满 etn() => this.eto().ⲇ();
+  internal PaneViewBase etn() => this.eto().ⲇ();
 
   [SpecialName]
   internal 澓 eto() => this.etq().娒();

@@ -65,9 +65,9 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 		if (A_0)
 		{
 			cnv.__na51d692a2a39900fb89d01f7(A_2);
-			cnv.__n3acd49dc108b274cd968b1cf(((满)cnr).ㄌ());
+			cnv.__n3acd49dc108b274cd968b1cf(((PaneViewBase)cnr).ㄌ());
 			cnv.__n21c46a61a5a1bff62d72788a(A_4);
-			cnv.__nbc987b8a2ef6c371173c3c4c(((满)cnr).ず());
+			cnv.__nbc987b8a2ef6c371173c3c4c(((PaneViewBase)cnr).ず());
 		}
 		else
 		{
@@ -77,9 +77,9 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 		// is emptied.
 		if (A_1)
 		{
-			cnu.__na51d692a2a39900fb89d01f7(((满)cnr).ㅥ());
+			cnu.__na51d692a2a39900fb89d01f7(((PaneViewBase)cnr).ㅥ());
 			cnu.__n3acd49dc108b274cd968b1cf(A_3);
-			cnu.__n21c46a61a5a1bff62d72788a(((满)cnr).コ());
+			cnu.__n21c46a61a5a1bff62d72788a(((PaneViewBase)cnr).コ());
 			cnu.__nbc987b8a2ef6c371173c3c4c(A_4);
 		}
 		else

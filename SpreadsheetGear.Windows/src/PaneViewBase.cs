@@ -1,4 +1,4 @@
-internal abstract partial class 满 : 阷.__nd3d5aef8d9089b9a45e08a37
+internal abstract partial class PaneViewBase : 阷.__nd3d5aef8d9089b9a45e08a37
 {
 	[System.Runtime.CompilerServices.SpecialName]
 	internal 鄀 ㆾ()
@@ -156,7 +156,7 @@ internal abstract partial class 满 : 阷.__nd3d5aef8d9089b9a45e08a37
 		return ael;
 	}
 
-	protected 满(澓 A_0)
+	protected PaneViewBase(澓 A_0)
 	{
 		aek = A_0;
 		// aen is created once at construction and never reassigned in this class.

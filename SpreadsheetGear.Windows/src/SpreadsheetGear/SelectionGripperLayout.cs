@@ -363,9 +363,9 @@ internal partial class SelectionGripperLayout
                     this.EntireRows = this.Selection.__nd4fe012e34da90638e4e5613(this.Area);
                     this.EntireColumns = this.Selection.__nbc987b8a2ef6c371173c3c4c(this.Area);
                     int centerX =
-                            this.Metrics.__n21c46a61a5a1bff62d72788a(((满)view).ㅥ() + ((满)view).コ() / 2);
+                            this.Metrics.__n21c46a61a5a1bff62d72788a(((PaneViewBase)view).ㅥ() + ((PaneViewBase)view).コ() / 2);
                     int centerY =
-                            this.Metrics.__nbc987b8a2ef6c371173c3c4c(((满)view).ㄌ() + ((满)view).ず() / 2);
+                            this.Metrics.__nbc987b8a2ef6c371173c3c4c(((PaneViewBase)view).ㄌ() + ((PaneViewBase)view).ず() / 2);
                     // For whole-row selections the grippers sit at the horizontal centre of the
                     // view, and for whole-column ones at the vertical centre, instead of at the
                     // area's corner.
