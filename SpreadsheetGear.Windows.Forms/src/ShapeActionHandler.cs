@@ -9,7 +9,7 @@ using SpreadsheetGear.Windows.Forms;
 /// </summary>
 internal class ShapeActionHandler : ShapeMouseHandler
 {
-	internal ShapeActionHandler(欎 P_0, SelectionController P_1)
+	internal ShapeActionHandler(MouseTracker P_0, SelectionController P_1)
 		: base(P_0, P_1)
 	{
 	}

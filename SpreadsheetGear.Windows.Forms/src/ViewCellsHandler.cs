@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewCellsHandler : 楑
 {
-	internal ViewCellsHandler(欎 P_0, 牛 P_1)
+	internal ViewCellsHandler(MouseTracker P_0, 牛 P_1)
 		: base(P_0, P_1)
 	{
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewColumnsHandler : 橜
 {
-	internal ViewColumnsHandler(欎 P_0, 牛 P_1)
+	internal ViewColumnsHandler(MouseTracker P_0, 牛 P_1)
 		: base(P_0, P_1)
 	{
 	}

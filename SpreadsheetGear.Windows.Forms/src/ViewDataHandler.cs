@@ -4,7 +4,7 @@ using 枔 = SpreadsheetGear.Commands.枔;
 /// </summary>
 internal class ViewDataHandler : 枔
 {
-	internal ViewDataHandler(欎 P_0, SelectionController P_1)
+	internal ViewDataHandler(MouseTracker P_0, SelectionController P_1)
 		: base(P_0, P_1)
 	{
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewEntriesHandler : 檵
 {
-	internal ViewEntriesHandler(欎 P_0, 牛 P_1)
+	internal ViewEntriesHandler(MouseTracker P_0, 牛 P_1)
 		: base(P_0, P_1)
 	{
 	}

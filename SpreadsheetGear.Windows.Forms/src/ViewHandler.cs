@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewHandler : 昰
 {
-	internal ViewHandler(欎 P_0)
+	internal ViewHandler(MouseTracker P_0)
 		: base(P_0)
 	{
 	}

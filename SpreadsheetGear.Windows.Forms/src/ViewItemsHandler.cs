@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewItemsHandler : 棸
 {
-	internal ViewItemsHandler(欎 P_0, 牛 P_1)
+	internal ViewItemsHandler(MouseTracker P_0, 牛 P_1)
 		: base(P_0, P_1)
 	{
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewOptionsHandler : 旗
 {
-	internal ViewOptionsHandler(欎 P_0, 㚏 P_1)
+	internal ViewOptionsHandler(MouseTracker P_0, 㚏 P_1)
 		: base(P_0, P_1)
 	{
 	}

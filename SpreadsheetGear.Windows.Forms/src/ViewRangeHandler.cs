@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewRangeHandler : 朻
 {
-	internal ViewRangeHandler(欎 P_0, SelectionController P_1)
+	internal ViewRangeHandler(MouseTracker P_0, SelectionController P_1)
 		: base(P_0, P_1)
 	{
 	}

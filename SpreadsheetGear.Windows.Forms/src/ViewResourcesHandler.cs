@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewResourcesHandler : 柭
 {
-	internal ViewResourcesHandler(欎 P_0)
+	internal ViewResourcesHandler(MouseTracker P_0)
 		: base(P_0)
 	{
 	}

@@ -3,7 +3,7 @@
 /// </summary>
 internal class ViewRowsHandler : 樃
 {
-	internal ViewRowsHandler(欎 P_0, 牛 P_1)
+	internal ViewRowsHandler(MouseTracker P_0, 牛 P_1)
 		: base(P_0, P_1)
 	{
 	}

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 /// Drives a workbook view with two Windows Forms timers: a 50 ms repeating refresh and a 250 ms
 /// delay that restarts on each request.
 /// </summary>
-internal class WorkbookViewAdapter : 欎
+internal class WorkbookViewAdapter : MouseTracker
 {
     private Timer updateTimer;
 

@@ -96,7 +96,7 @@ public class InteriorOptions
 }
 }
 } 
-partial class 欎 { 
+partial class MouseTracker { 
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 	public dynamic __nb1fc52e581a17bb45e0b942f() => default;
 	public dynamic __nc2d5df78c1455fd4954029ed() => default;

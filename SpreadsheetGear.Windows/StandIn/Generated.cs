@@ -131,7 +131,7 @@ partial class 哎 { partial class ik {
 	public dynamic dfc { get; set; }
 	public dynamic dfd { get; set; }
 } } 
-partial class 欎 { 
+partial class MouseTracker { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic esn { get; set; }
 } 

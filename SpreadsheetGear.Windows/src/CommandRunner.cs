@@ -15,7 +15,7 @@ internal partial class CommandRunner
 	}
 
 	[SpecialName]
-	internal 欎 GetViewState()
+	internal MouseTracker GetViewState()
 	{
 		return this.GetOwner().塕();
 	}

@@ -219,7 +219,7 @@ internal abstract partial class MouseDragHandler
 	}
 
 	[SpecialName]
-	private 欎 GetViewState()
+	private MouseTracker GetViewState()
 	{
 		return this.dzq.塕();
 	}

@@ -3,7 +3,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-internal abstract partial class 欎
+internal abstract partial class MouseTracker
 {
   private 攥 currentHandler;
   private 䢣 pressedButton;
@@ -33,7 +33,7 @@ internal abstract partial class 欎
 
   internal abstract void 萖();
 
-  internal 欎(廣 uiSite) => this.esn = uiSite;
+  internal MouseTracker(廣 uiSite) => this.esn = uiSite;
 
   [SpecialName]
   internal 䢣 ete() => this.pressedButton;

@@ -80,7 +80,7 @@ internal abstract partial class PaneViewBase : 阷.__nd3d5aef8d9089b9a45e08a37
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	internal 欎 ⶒ()
+	internal MouseTracker ⶒ()
 	{
 		return aey().塕();
 	}

@@ -71,7 +71,7 @@ internal abstract partial class SelectionController : 墡
     internal 憫 getView() {
         return getController().埼();
     }
-    internal 欎 getWorkbook() {
+    internal MouseTracker getWorkbook() {
         return getController().塕();
     }
     internal 攥 getBaseHandler() {

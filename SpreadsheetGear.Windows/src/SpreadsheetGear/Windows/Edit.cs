@@ -10,7 +10,7 @@ namespace SpreadsheetGear.Windows
     {
         #region Constructor
         internal Edit(
-            欎 workbook,
+            MouseTracker workbook,
             牛 inputBuffer) 
             : base(workbook, inputBuffer) 
             {}
@@ -287,7 +287,7 @@ namespace SpreadsheetGear.Windows
         internal abstract class DeleteOnlyEdit : Edit
         {
             internal DeleteOnlyEdit(
-                欎 workbook,
+                MouseTracker workbook,
                 牛 inputBuffer) 
                 : base(workbook, inputBuffer) 
                 {}

@@ -27,7 +27,7 @@ namespace SpreadsheetGear.Windows.Shapes
 
 		internal abstract Task 舀(ᡐ A_0, IShape A_1, bool A_2);
 
-		internal ShapeMouseHandler(欎 A_0, SelectionController A_1)
+		internal ShapeMouseHandler(MouseTracker A_0, SelectionController A_1)
 			: base(A_0, A_1)
 		{
 		}
@@ -369,7 +369,7 @@ namespace SpreadsheetGear.Windows.Shapes
 		{
 			private bool unselectedOnPress;
 
-			internal InteractiveShape(欎 A_0, SelectionController A_1)
+			internal InteractiveShape(MouseTracker A_0, SelectionController A_1)
 				: base(A_0, A_1)
 			{
 			}
