@@ -1,4 +1,4 @@
-internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
+internal partial class PaneBandPainter : 阷.__nd3d5aef8d9089b9a45e08a37
 {
 	[System.Runtime.CompilerServices.SpecialName]
 	internal bool cny()
@@ -31,7 +31,7 @@ internal partial class 傢 : 阷.__nd3d5aef8d9089b9a45e08a37
 		return cnu.__na51d692a2a39900fb89d01f7();
 	}
 
-	internal 傢(牛 A_0)
+	internal PaneBandPainter(牛 A_0)
 	{
 		cnr = A_0;
 		cns = new 鈋.__nd3d5aef8d9089b9a45e08a37();
