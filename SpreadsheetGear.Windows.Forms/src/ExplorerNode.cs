@@ -142,7 +142,7 @@ internal abstract partial class ExplorerNode : TreeNode
         object tag = base.Tag;
         if (tag != null)
         {
-            GetExplorer().ActivateInfo = 僻.__nd3d5aef8d9089b9a45e08a37(tag, null, A_0, A_1, true, false);
+            GetExplorer().ActivateInfo = ComponentOptions.__nd3d5aef8d9089b9a45e08a37(tag, null, A_0, A_1, true, false);
             base.Tag = null;
         }
     }

@@ -13,8 +13,8 @@ internal interface 奓
 	void __n02a8b70eb48c247004a43894(object owner);
 	void __n02a8b70eb48c247004a43894();
 	void __n898be670c7b6f30adb24fb30(UiJob uiJob, object sender, 㓟 e);
-	僻 __n80d0ef8d5329105c9cdcde91();
-	void __n9f0c27d0ec6f43f89beae433(僻 value);
+	ComponentOptions __n80d0ef8d5329105c9cdcde91();
+	void __n9f0c27d0ec6f43f89beae433(ComponentOptions value);
 	string __n46883c2d195aa99271477bbd();
 	int __nd0b324b150ca768164f4bb22();
 	int __n51237a2301164099147c862f();
@@ -32,7 +32,7 @@ internal interface 奓
 	/// <summary>The component's type name, which the registry lists.</summary>
 	string __nb1fc52e581a17bb45e0b942f() => __n46883c2d195aa99271477bbd();
 	/// <summary>Hands the options over; a new component gets them before its target.</summary>
-	void __nd3d5aef8d9089b9a45e08a37(僻 options) => __n9f0c27d0ec6f43f89beae433(options);
+	void __nd3d5aef8d9089b9a45e08a37(ComponentOptions options) => __n9f0c27d0ec6f43f89beae433(options);
 	/// <summary>Shows the component for its target (the owner window).</summary>
 	void __nd3d5aef8d9089b9a45e08a37(object target) => __n02a8b70eb48c247004a43894(target);
 	/// <summary>Brings an existing component back to the front.</summary>

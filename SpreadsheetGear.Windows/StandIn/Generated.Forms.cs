@@ -43,7 +43,7 @@ public class 㢲
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::㢥.㢲 value) => default;
 }
 } 
-partial class 僻 { 
+partial class ComponentOptions { 
 	public dynamic GetData() => default;
 	public dynamic Selection { get; set; }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 /// Holds a target object, a display name, four independent flags and a free state slot, passed as
 /// options when a component is created or reused.
 /// </summary>
-internal partial class 僻
+internal partial class ComponentOptions
 {
     private bool firstOption;
     private bool secondOption;
@@ -106,9 +106,9 @@ internal partial class 僻
     /// each is routed to its own setter, so callers must pass them in parameter order, not field
     /// order.
     /// </summary>
-    internal static 僻 cor(object targetObject, string displayName, bool third, bool second, bool first, bool fourth)
+    internal static ComponentOptions cor(object targetObject, string displayName, bool third, bool second, bool first, bool fourth)
     {
-        僻 result = new 僻();
+        ComponentOptions result = new ComponentOptions();
         result.coq(targetObject);
         result.cor(displayName);
         result.coq(third);

@@ -160,7 +160,7 @@ internal partial class ComponentRegistry
         return cpg(target, type, null);
     }
 
-    internal 奓 cpg(object target, string typeName, 僻 options, bool reportFailure)
+    internal 奓 cpg(object target, string typeName, ComponentOptions options, bool reportFailure)
     {
         Type type = cpg(typeName, reportFailure);
         if (type == null)
@@ -175,7 +175,7 @@ internal partial class ComponentRegistry
     /// if given, and is then refreshed; the target passed here is not applied to it. Neither path
     /// adds the component to the list.
     /// </summary>
-    internal 奓 cpg(object target, Type type, 僻 options)
+    internal 奓 cpg(object target, Type type, ComponentOptions options)
     {
         奓 component = cpd(type);
         if (component == null)

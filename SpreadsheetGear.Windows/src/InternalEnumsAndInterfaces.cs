@@ -372,9 +372,9 @@ internal interface ICommandHost
 internal interface IGridView
 {
 	[System.Runtime.CompilerServices.SpecialName]
-	僻 GetSource();
+	ComponentOptions GetSource();
 	[System.Runtime.CompilerServices.SpecialName]
-	void SetSource(僻 value);
+	void SetSource(ComponentOptions value);
 	[System.Runtime.CompilerServices.SpecialName]
 	int GetIndex1();
 	[System.Runtime.CompilerServices.SpecialName]

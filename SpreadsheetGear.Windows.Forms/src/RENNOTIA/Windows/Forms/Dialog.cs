@@ -15,7 +15,7 @@ namespace RENNOTIA.Windows.Forms
         ErrorProvider errorProvider;
         舀 dpiScaling;
         爂 uiManager;
-        僻 activateInfo;
+        ComponentOptions activateInfo;
         Control exceptionControl;
         bool stateChanged;
         bool validatingEntry;
@@ -228,7 +228,7 @@ namespace RENNOTIA.Windows.Forms
             this.MinimumSize = this.DefaultMinimumSize;
         }
 
-        internal 僻 ActivateInfo { get { return activateInfo; } set { activateInfo = value; } }
+        internal ComponentOptions ActivateInfo { get { return activateInfo; } set { activateInfo = value; } }
         internal IRange ActiveCell { get { return ActiveValidator.佋(); } }
         internal 㞚 ActiveValidator { get { return CommandManager.ActiveValidator; } }
         internal CommandManager CommandManager { get { return UIManager.㙃(); } }
@@ -468,12 +468,12 @@ namespace RENNOTIA.Windows.Forms
             OnStateChange(e);
         }
 
-        僻 奓.__n80d0ef8d5329105c9cdcde91()
+        ComponentOptions 奓.__n80d0ef8d5329105c9cdcde91()
         {
             return ActivateInfo;
         }
 
-        void 奓.__n9f0c27d0ec6f43f89beae433(僻 value)
+        void 奓.__n9f0c27d0ec6f43f89beae433(ComponentOptions value)
         {
             ActivateInfo = value;
         }
