@@ -18,6 +18,6 @@ partial class 낖 : 놡 {
   /// </summary>
   void gt(尛 A_0, int A_1, out int A_2, out 嬐 A_3) { A_2 = 10; A_3 = null; }
   void gt(尛 A_0, int A_1, out int A_2, out 寂 A_3) { A_2 = 10; A_3 = null; }
-  奓 gt(string A_0) { return UIManager.__nd3d5aef8d9089b9a45e08a37(OwnerWindow, A_0); }
-  奓 gt(string A_0, ComponentOptions A_1) { return UIManager.__nd3d5aef8d9089b9a45e08a37(OwnerWindow, A_0, A_1); }
+  IDialogComponent gt(string A_0) { return UIManager.__nd3d5aef8d9089b9a45e08a37(OwnerWindow, A_0); }
+  IDialogComponent gt(string A_0, ComponentOptions A_1) { return UIManager.__nd3d5aef8d9089b9a45e08a37(OwnerWindow, A_0, A_1); }
 }

@@ -1,7 +1,7 @@
 // Stand-in, written by hand from the callers: a component (a dialog of the WinForms part) that the UI manager's
 // registry ComponentRegistry creates, reuses, refreshes, closes and notifies. The dialogs implement it under their own member names;
 // the registry's calls name the same acts otherwise and are handed on to them here.
-internal interface 奓
+internal interface IDialogComponent
 {
 	void __na049ac2bc94715c1e3d90728();
 	void __nf3ea6c421ce6e82f5490499d();

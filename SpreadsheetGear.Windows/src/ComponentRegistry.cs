@@ -14,21 +14,21 @@ internal partial class ComponentRegistry
     /// </summary>
     private static readonly Dictionary<string, Type> registeredTypes = new Dictionary<string, Type>();
     private 爂 host;
-    private List<奓> components;
+    private List<IDialogComponent> components;
 
     internal ComponentRegistry(爂 owner)
     {
         host = owner;
-        components = new List<奓>();
+        components = new List<IDialogComponent>();
     }
 
     /// <summary>
     /// Keeps at most one component per exact runtime type: an existing one of the same type is
     /// removed before the new one is added.
     /// </summary>
-    internal void cpd(奓 component)
+    internal void cpd(IDialogComponent component)
     {
-        奓 existing = cpd(component.GetType());
+        IDialogComponent existing = cpd(component.GetType());
         if (existing != null)
         {
             cpg(existing);
@@ -63,7 +63,7 @@ internal partial class ComponentRegistry
     /// Creates a fresh instance each call without adding it to the list; throws if the name cannot
     /// be resolved, since a null type reaches the constructor lookup.
     /// </summary>
-    internal 奓 cpe(string typeName)
+    internal IDialogComponent cpe(string typeName)
     {
         return CreateComponent(cpg(typeName, true));
     }
@@ -73,11 +73,11 @@ internal partial class ComponentRegistry
         return (妬)(object)cpe(typeName);
     }
 
-    internal 奓 cpd(Type type)
+    internal IDialogComponent cpd(Type type)
     {
         for (int i = 0; i < ComponentCount(); i++)
         {
-            奓 component = components[i];
+            IDialogComponent component = components[i];
             if (component.GetType() == type)
             {
                 return component;
@@ -127,7 +127,7 @@ internal partial class ComponentRegistry
         return list;
     }
 
-    internal void cpg(奓 component)
+    internal void cpg(IDialogComponent component)
     {
         components.Remove(component);
     }
@@ -150,17 +150,17 @@ internal partial class ComponentRegistry
         }
     }
 
-    internal 奓 cpg(object target, string typeName, bool reportFailure)
+    internal IDialogComponent cpg(object target, string typeName, bool reportFailure)
     {
         return cpg(target, typeName, null, reportFailure);
     }
 
-    internal 奓 cpg(object target, Type type)
+    internal IDialogComponent cpg(object target, Type type)
     {
         return cpg(target, type, null);
     }
 
-    internal 奓 cpg(object target, string typeName, ComponentOptions options, bool reportFailure)
+    internal IDialogComponent cpg(object target, string typeName, ComponentOptions options, bool reportFailure)
     {
         Type type = cpg(typeName, reportFailure);
         if (type == null)
@@ -175,9 +175,9 @@ internal partial class ComponentRegistry
     /// if given, and is then refreshed; the target passed here is not applied to it. Neither path
     /// adds the component to the list.
     /// </summary>
-    internal 奓 cpg(object target, Type type, ComponentOptions options)
+    internal IDialogComponent cpg(object target, Type type, ComponentOptions options)
     {
-        奓 component = cpd(type);
+        IDialogComponent component = cpd(type);
         if (component == null)
         {
             component = CreateComponent(type);
@@ -240,7 +240,7 @@ internal partial class ComponentRegistry
     /// type of the workbook set. If none exists the lookup yields null and Invoke throws a
     /// NullReferenceException. A null workbook set throws on GetType.
     /// </summary>
-    private 奓 CreateComponent(Type type)
+    private IDialogComponent CreateComponent(Type type)
     {
         object[] parameters = new object[1] { WorkbookSet() };
         Type[] types = new Type[parameters.Length];
@@ -248,6 +248,6 @@ internal partial class ComponentRegistry
         {
             types[i] = parameters[i].GetType();
         }
-        return (奓)type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, types, null).Invoke(parameters);
+        return (IDialogComponent)type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, types, null).Invoke(parameters);
     }
 }

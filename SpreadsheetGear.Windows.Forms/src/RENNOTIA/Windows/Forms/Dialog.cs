@@ -10,7 +10,7 @@ using SpreadsheetGear.Commands;
 namespace RENNOTIA.Windows.Forms
 {
     [EditorBrowsable(EditorBrowsableState.Never)]
-    public partial class Dialog : Form, 奓, 莽
+    public partial class Dialog : Form, IDialogComponent, 莽
     {
         ErrorProvider errorProvider;
         舀 dpiScaling;
@@ -390,12 +390,12 @@ namespace RENNOTIA.Windows.Forms
             }
         }
 
-        void 奓.__na049ac2bc94715c1e3d90728()
+        void IDialogComponent.__na049ac2bc94715c1e3d90728()
         {
             Close();
         }
 
-        void 奓.__nf3ea6c421ce6e82f5490499d()
+        void IDialogComponent.__nf3ea6c421ce6e82f5490499d()
         {
             LoadSettings();
         }
@@ -404,7 +404,7 @@ namespace RENNOTIA.Windows.Forms
         /// Stores the size the settings store hands over before SaveSettings persists it; the base
         /// SettingSize setter ignores the value.
         /// </summary>
-        void 奓.__n1e136004583ba358ce91993f(int width, int height)
+        void IDialogComponent.__n1e136004583ba358ce91993f(int width, int height)
         {
             SettingSize = new Size(width, height);
             SaveSettings();
@@ -414,7 +414,7 @@ namespace RENNOTIA.Windows.Forms
         /// Reports the current position with the saved and default sizes; the base class gives an
         /// empty saved size, MinimumSize as default, and no DPI scaling.
         /// </summary>
-        void 奓.__n185b9370ab94fba5da8906fe(out int x, out int y, out int width, out int height,
+        void IDialogComponent.__n185b9370ab94fba5da8906fe(out int x, out int y, out int width, out int height,
             out int defaultWidth, out int defaultHeight, out bool scaleDPI)
         {
             Point location = Location;
@@ -429,7 +429,7 @@ namespace RENNOTIA.Windows.Forms
             scaleDPI = SettingScaleDPI;
         }
 
-        void 奓.__n1c218a44867c26e3f7bdc61c(object sender, 炞 e)
+        void IDialogComponent.__n1c218a44867c26e3f7bdc61c(object sender, 炞 e)
         {
         }
 
@@ -437,14 +437,14 @@ namespace RENNOTIA.Windows.Forms
         /// Restores a minimized dialog before activating it, since activating alone would leave it
         /// minimized.
         /// </summary>
-        void 奓.__n558542c6cddd8f055b83eb2d()
+        void IDialogComponent.__n558542c6cddd8f055b83eb2d()
         {
             if (WindowState == FormWindowState.Minimized)
                 WindowState = FormWindowState.Normal;
             Activate();
         }
 
-        void 奓.__n02a8b70eb48c247004a43894(object owner)
+        void IDialogComponent.__n02a8b70eb48c247004a43894(object owner)
         {
             艙.aac(UIManager, owner, this, ActivateInfo);
         }
@@ -463,38 +463,38 @@ namespace RENNOTIA.Windows.Forms
             (sender as TextBox).SelectAll();
         }
 
-        void 奓.__n898be670c7b6f30adb24fb30(UiJob uiJob, object sender, 㓟 e)
+        void IDialogComponent.__n898be670c7b6f30adb24fb30(UiJob uiJob, object sender, 㓟 e)
         {
             OnStateChange(e);
         }
 
-        ComponentOptions 奓.__n80d0ef8d5329105c9cdcde91()
+        ComponentOptions IDialogComponent.__n80d0ef8d5329105c9cdcde91()
         {
             return ActivateInfo;
         }
 
-        void 奓.__n9f0c27d0ec6f43f89beae433(ComponentOptions value)
+        void IDialogComponent.__n9f0c27d0ec6f43f89beae433(ComponentOptions value)
         {
             ActivateInfo = value;
         }
 
-        string 奓.__n46883c2d195aa99271477bbd()
+        string IDialogComponent.__n46883c2d195aa99271477bbd()
         {
             return GetType().Name;
         }
 
-        int 奓.__nd0b324b150ca768164f4bb22() { return Bottom; }
-        int 奓.__n51237a2301164099147c862f() { return Height; }
-        void 奓.__ndccf000fd0d202cf5c15d3ea(int value) { Height = value; }
-        int 奓.__na6a1ac219eb6c4786575d94c() { return Left; }
-        void 奓.__n9b0bc6712ad1aa2acf9243fb(int value) { Left = value; }
-        int 奓.__n32bf07464c6df2912148a44a() { return Right; }
-        int 奓.__n8296c8ad2b9182235e8c959b() { return Top; }
-        void 奓.__nda4624456f833e5553c0402b(int value) { Top = value; }
-        int 奓.__n7e54ea50a38fd18c5ac81b2c() { return Width; }
-        void 奓.__nebf04c9312747753f5a98056(int value) { Width = value; }
+        int IDialogComponent.__nd0b324b150ca768164f4bb22() { return Bottom; }
+        int IDialogComponent.__n51237a2301164099147c862f() { return Height; }
+        void IDialogComponent.__ndccf000fd0d202cf5c15d3ea(int value) { Height = value; }
+        int IDialogComponent.__na6a1ac219eb6c4786575d94c() { return Left; }
+        void IDialogComponent.__n9b0bc6712ad1aa2acf9243fb(int value) { Left = value; }
+        int IDialogComponent.__n32bf07464c6df2912148a44a() { return Right; }
+        int IDialogComponent.__n8296c8ad2b9182235e8c959b() { return Top; }
+        void IDialogComponent.__nda4624456f833e5553c0402b(int value) { Top = value; }
+        int IDialogComponent.__n7e54ea50a38fd18c5ac81b2c() { return Width; }
+        void IDialogComponent.__nebf04c9312747753f5a98056(int value) { Width = value; }
 
-        void 奓.__n02a8b70eb48c247004a43894()
+        void IDialogComponent.__n02a8b70eb48c247004a43894()
         {
             Show();
         }
