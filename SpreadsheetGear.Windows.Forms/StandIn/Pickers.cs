@@ -125,7 +125,7 @@ partial class IconPaletteLayout
 partial class RichCellEditor
 {
 	internal override 䐞 ヿ() => default;
-	internal override System.Threading.Tasks.Task<bool> __n1775baf5ce3259d10e664464(ᡐ context, 分.gp item) => default;
+	internal override System.Threading.Tasks.Task<bool> __n1775baf5ce3259d10e664464(ᡐ context, CellEditor.gp item) => default;
 	internal override System.Threading.Tasks.Task<bool> __n447c8415bda303d1f2581b75(ᡐ context, 䉡 args) => default;
 	internal override System.Threading.Tasks.Task<䏅> __n678544b44735ee619f1aa606(ᡐ context, 䓐 request, 䉡 args) => default;
 }

@@ -335,7 +335,7 @@ internal class LineDashStyleItems : PickerGridLayout<LineDashStyleItem> {
   }
 }
 
-internal partial class RichCellEditor : 分 {
+internal partial class RichCellEditor : CellEditor {
   private RichCellEditorPanel panel;
   internal RichCellEditor(劸 A_0) : base(A_0) {
     panel = new RichCellEditorPanel(this);
@@ -369,7 +369,7 @@ internal partial class RichCellEditor : 分 {
   /// <summary>
   /// The panel is added after base setup and removed before base teardown.
   /// </summary>
-  internal override void 磶(分.gp A_0) {
+  internal override void 磶(CellEditor.gp A_0) {
     base.磶(A_0);
     ParentWorkbookView().Controls.Add(panel);
   }
@@ -489,7 +489,7 @@ internal partial class RichCellEditor : 分 {
         Collapse();
         return;
       }
-      ((分)Owner()).__nd4fe012e34da90638e4e5613();
+      ((CellEditor)Owner()).__nd4fe012e34da90638e4e5613();
       try {
         EditorSelection selection = Selection();
         牛 sheet = selection.__n3acd49dc108b274cd968b1cf();
@@ -680,7 +680,7 @@ internal partial class RichCellEditor : 分 {
         right = Math.Min(right, maxRight);
         bottom = Math.Min(bottom, maxBottom);
         SetBounds(left, top, right - left, bottom - top);
-      } finally {((分)Owner()).__nd3d5aef8d9089b9a45e08a37();}
+      } finally {((CellEditor)Owner()).__nd3d5aef8d9089b9a45e08a37();}
     }
     /// <summary>
     /// Focus is passed on to the text box. A mouse down focuses the panel first, which then passes

@@ -1,9 +1,9 @@
 // Stand-in, written by hand from the WinForms part's calls: the WinForms rich cell editor derives from the cell editor
-// 分 and names some of its members otherwise; those hand on to 分's own where one matches, else return default.
+// CellEditor and names some of its members otherwise; those hand on to CellEditor's own where one matches, else return default.
 using System.Threading.Tasks;
 using SpreadsheetGear;
 
-partial class 分
+partial class CellEditor
 {
 	internal virtual Task RefreshAsync(UiJob job) => default;
 	/// <summary>A key press while editing.</summary>

@@ -115,12 +115,12 @@ partial class LinkedObjectHolder {
 partial class ComponentRegistry { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 } 
-partial class 分 { 
+partial class CellEditor { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic cpj { get; set; }
 	internal virtual global::SpreadsheetGear.崦 矫() => default;
 } 
-partial class 分 { partial class gp { 
+partial class CellEditor { partial class gp { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic 㘶(out dynamic[] p0) { p0 = default; return default; }
 	public dynamic 㘶(out global::SpreadsheetGear.硑.__nd3d5aef8d9089b9a45e08a37[] p0) { p0 = default; return default; }

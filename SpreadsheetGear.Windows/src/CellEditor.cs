@@ -3,11 +3,11 @@ using SpreadsheetGear.Commands;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
-internal abstract partial class 分
+internal abstract partial class CellEditor
 {
     internal abstract partial class gp
     {
-        private 分 cqi;
+        private CellEditor cqi;
 
         private 㛵 cqj;
 
@@ -38,7 +38,7 @@ internal abstract partial class 分
         /// Starts in mode 1 with the second state at 0. A null source makes cqr report the item as
         /// detached.
         /// </summary>
-        internal gp(分 owner, 㛵 source)
+        internal gp(CellEditor owner, 㛵 source)
         {
             cqi = owner;
             cqj = source;
@@ -71,7 +71,7 @@ internal abstract partial class 分
         }
 
         [SpecialName]
-        internal 分 ⲇ()
+        internal CellEditor ⲇ()
         {
             return cqi;
         }
@@ -278,7 +278,7 @@ internal abstract partial class 分
     /// <summary>
     /// Starts with mode 0, which cpu treats as inactive.
     /// </summary>
-    internal 分(劸 owner)
+    internal CellEditor(劸 owner)
     {
         cpj = owner;
         cpl = (䊺)0;

@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 /// </summary>
 internal partial class FormulaEntry : 딨
 {
-	private 分 formula;
+	private CellEditor formula;
 
 	private bool isShared;
 
@@ -20,13 +20,13 @@ internal partial class FormulaEntry : 딨
 	private 鄀 valueKind;
 
 	[SpecialName]
-	internal 分 GetFormula()
+	internal CellEditor GetFormula()
 	{
 		return formula;
 	}
 
 	[SpecialName]
-	internal void SetFormula(分 value)
+	internal void SetFormula(CellEditor value)
 	{
 		formula = value;
 	}
@@ -130,7 +130,7 @@ internal partial class FormulaEntry : 딨
 
 	internal virtual void ClearFormula()
 	{
-		SetFormula((分)null);
+		SetFormula((CellEditor)null);
 	}
 
 	internal void CopyFrom(FormulaEntry other)
