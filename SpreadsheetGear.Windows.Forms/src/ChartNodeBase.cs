@@ -659,7 +659,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 
 		internal override bool 蜷() { return true; }
 		internal override bool 螐() { return IsChartEditable(); }
-		internal override void 蟩() { ExecuteCommand(new 㟳.ⴹ(ChartObject(), series)); }
+		internal override void 蟩() { ExecuteCommand(new 㟳.SeriesDeleteCommand(ChartObject(), series)); }
 		internal override string 蓈() { return "Series"; }
 		internal SpreadsheetGear.Charts.ISeries GetSeries() { return series; }
 		/// <summary>
@@ -927,7 +927,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// </summary>
 		internal override void AddSeries() {
 			base.Tag = "AddSeries";
-			if (!ExecuteCommand(new 㟳.__nd3d5aef8d9089b9a45e08a37(ChartObject()))) {
+			if (!ExecuteCommand(new 㟳.AddSeriesCommand(ChartObject()))) {
 				base.Tag = null;
 			}
 		}
@@ -1059,7 +1059,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 
 		internal override bool 蜷() { return true; }
 		internal override bool 螐() { return IsChartEditable(); }
-		internal override void 蟩() { ExecuteCommand(new 㟳.ⶒ(ChartObject(), trendline)); }
+		internal override void 蟩() { ExecuteCommand(new 㟳.TrendlineDeleteCommand(ChartObject(), trendline)); }
 		internal override string 蓈() { return "Trendline"; }
 		internal SpreadsheetGear.Charts.ITrendline GetTrendline() { return trendline; }
 		/// <summary>
@@ -1122,7 +1122,7 @@ internal abstract partial class ChartNodeBase : ExplorerNode {
 		/// </summary>
 		internal override void AddTrendline() {
 			base.Tag = "AddTrendline";
-			if (!ExecuteCommand(new 㟳.__nd4fe012e34da90638e4e5613(ChartObject(), trendlineSeries))) {
+			if (!ExecuteCommand(new 㟳.AddTrendlineCommand(ChartObject(), trendlineSeries))) {
 				base.Tag = null;
 			}
 		}

@@ -70,7 +70,7 @@ internal partial class ChartTitlePanel : PanelBase
 		else if (A_0 == checkBoxIncludeInLayout)
 		{
 			bool includeInLayout = checkBoxIncludeInLayout.Checked;
-			㟳.__nbc0b6466571a030ee443aeda command2 = new 㟳.__nbc0b6466571a030ee443aeda(GetChart(), includeInLayout);
+			㟳.ChartTitleLayoutCommand command2 = new 㟳.ChartTitleLayoutCommand(GetChart(), includeInLayout);
 			ExecuteCommand(command2);
 		}
 	}

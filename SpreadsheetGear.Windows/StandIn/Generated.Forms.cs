@@ -14,25 +14,25 @@ partial class 㚏 {
 } 
 partial class 㟳 { 
 // The chart explorer's chart commands: this part's chart commands (SetChartCommand's) under the engine's names.
-internal class __nbc0b6466571a030ee443aeda : global::SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleLayoutCommand
+internal class ChartTitleLayoutCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleLayoutCommand
 {
-	internal __nbc0b6466571a030ee443aeda(global::SpreadsheetGear.Charts.IChart chart, bool includeInLayout) : base(chart, includeInLayout) { }
+	internal ChartTitleLayoutCommand(global::SpreadsheetGear.Charts.IChart chart, bool includeInLayout) : base(chart, includeInLayout) { }
 }
-internal class __nd3d5aef8d9089b9a45e08a37 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddSeriesCommand
+internal class AddSeriesCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddSeriesCommand
 {
-	internal __nd3d5aef8d9089b9a45e08a37(global::SpreadsheetGear.Charts.IChart chart) : base(chart) { }
+	internal AddSeriesCommand(global::SpreadsheetGear.Charts.IChart chart) : base(chart) { }
 }
-internal class __nd4fe012e34da90638e4e5613 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddTrendlineCommand
+internal class AddTrendlineCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddTrendlineCommand
 {
-	internal __nd4fe012e34da90638e4e5613(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
+	internal AddTrendlineCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-internal class ⴹ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesDeleteCommand
+internal class SeriesDeleteCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesDeleteCommand
 {
-	internal ⴹ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
+	internal SeriesDeleteCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-internal class ⶒ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.TrendlineDeleteCommand
+internal class TrendlineDeleteCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.TrendlineDeleteCommand
 {
-	internal ⶒ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ITrendline trendline) : base(chart, trendline) { }
+	internal TrendlineDeleteCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ITrendline trendline) : base(chart, trendline) { }
 }
 } 
 partial class 㢥 { 
