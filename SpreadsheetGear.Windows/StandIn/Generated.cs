@@ -125,7 +125,7 @@ partial class CellEditor { partial class gp {
 	public dynamic 㘶(out dynamic[] p0) { p0 = default; return default; }
 	public dynamic 㘶(out global::SpreadsheetGear.硑.__nd3d5aef8d9089b9a45e08a37[] p0) { p0 = default; return default; }
 } } 
-partial class 哎 { partial class ik { 
+partial class 哎 { partial class FillChanges { 
 	public dynamic dex { get; set; }
 	public dynamic dfb { get; set; }
 	public dynamic dfc { get; set; }

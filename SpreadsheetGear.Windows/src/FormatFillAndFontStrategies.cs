@@ -11,7 +11,7 @@ internal abstract partial class 哎 {
     /// (chart element or shapes) has an editable fill, and builds the undoable command plus the
     /// change record that is applied to it.
     /// </summary>
-    internal abstract class ih
+    internal abstract class FillStrategy
     {
         private 爂 owner;
 
@@ -51,16 +51,16 @@ internal abstract partial class 哎 {
             return owner;
         }
 
-        internal abstract void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.ik fillChanges);
+        internal abstract void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.FillChanges fillChanges);
 
         internal abstract void 䗛(out SpreadsheetGear.Shapes.IFillFormat fill, out bool isAutomatic, out bool isDefined);
 
-        internal ih(爂 owner)
+        internal FillStrategy(爂 owner)
         {
             this.owner = owner;
         }
 
-        internal class ii : 哎.ih
+        internal class ChartFillStrategy : 哎.FillStrategy
         {
             private 힓 formatSource;
 
@@ -120,7 +120,7 @@ internal abstract partial class 哎 {
             /// The command and the change record come from the same command instance, so the edits
             /// gathered in fillChanges are the ones the command applies.
             /// </summary>
-            internal override void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.ik fillChanges)
+            internal override void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.FillChanges fillChanges)
             {
                 㟳.be chartCommand = new 㟳.be(GetChart(), GetChartFormat());
                 command = chartCommand;
@@ -151,16 +151,16 @@ internal abstract partial class 哎 {
                 isDefined = defined && fill.TypeDefined && fill.VisibleDefined;
             }
 
-            internal ii(爂 owner, 힓 formatSource) : base(owner) => this.formatSource = formatSource;
+            internal ChartFillStrategy(爂 owner, 힓 formatSource) : base(owner) => this.formatSource = formatSource;
 
-            internal ii(爂 owner, 쿭 element) : this(owner, 힓.__nd4fe012e34da90638e4e5613(element))
+            internal ChartFillStrategy(爂 owner, 쿭 element) : this(owner, 힓.__nd4fe012e34da90638e4e5613(element))
             {
             }
         }
 
-        internal class ij : 哎.ih
+        internal class ShapeFillStrategy : 哎.FillStrategy
         {
-            internal ij(爂 owner) : base(owner)
+            internal ShapeFillStrategy(爂 owner) : base(owner)
             {
             }
 
@@ -204,7 +204,7 @@ internal abstract partial class 哎 {
                 return false;
             }
 
-            internal override void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.ik fillChanges)
+            internal override void 䖂(out SpreadsheetGear.Commands.Command command, out 哎.FillChanges fillChanges)
             {
                 㥗.dv shapeCommand = new 㥗.dv(GetShapeRange());
                 command = shapeCommand;
@@ -223,7 +223,7 @@ internal abstract partial class 哎 {
         }
     }
 
-    internal partial class ik
+    internal partial class FillChanges
     {
         private 樐 fillKind;
         private 楞 changedParts;
@@ -234,7 +234,7 @@ internal abstract partial class 哎 {
         private double stopPosition;
         private double gradientAngle;
 
-        internal ik()
+        internal FillChanges()
         {
             fillKind = 樐.Unchanged;
             changedParts = 楞.None;
