@@ -467,7 +467,7 @@ internal abstract partial class 唧 {
     /// shapes. While text is being edited (dfw()), the cell and shape variants act on the edited
     /// text's font instead of the selection.
     /// </summary>
-    internal abstract class il
+    internal abstract class FontStrategy
     {
         private 爂 owner;
 
@@ -534,14 +534,14 @@ internal abstract partial class 唧 {
         [Srec.SpecialName]
         internal abstract SpreadsheetGear.IFont 䛦();
 
-        internal abstract void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.ir fontChanges);
+        internal abstract void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.FontChanges fontChanges);
 
-        internal il(爂 owner)
+        internal FontStrategy(爂 owner)
         {
             this.owner = owner;
         }
 
-        internal class im : 唧.il
+        internal class ChartFontStrategy : 唧.FontStrategy
         {
             private 힓 formatSource;
 
@@ -585,21 +585,21 @@ internal abstract partial class 唧 {
                 return this.䛦() != null;
             }
 
-            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.ir fontChanges)
+            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.FontChanges fontChanges)
             {
                 㟳.bf chartCommand = new 㟳.bf(GetChart(), this.䛦());
                 command = chartCommand;
                 fontChanges = chartCommand.atz();
             }
 
-            internal im(爂 owner, 힓 formatSource) : base(owner) => this.formatSource = formatSource;
+            internal ChartFontStrategy(爂 owner, 힓 formatSource) : base(owner) => this.formatSource = formatSource;
 
-            internal im(爂 owner, 쿭 element) : this(owner, 힓.__nd4fe012e34da90638e4e5613(element))
+            internal ChartFontStrategy(爂 owner, 쿭 element) : this(owner, 힓.__nd4fe012e34da90638e4e5613(element))
             {
             }
         }
 
-        internal class io : 唧.il
+        internal class ConditionalFormatFontStrategy : 唧.FontStrategy
         {
             private SpreadsheetGear.IFormatCondition formatCondition;
 
@@ -646,19 +646,19 @@ internal abstract partial class 唧 {
                 return dfs().aks();
             }
 
-            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.ir fontChanges)
+            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.FontChanges fontChanges)
             {
                 㢥.ck conditionCommand = new 㢥.ck(GetRange(), formatCondition);
                 command = conditionCommand;
                 fontChanges = conditionCommand.bae();
             }
 
-            internal io(爂 owner, SpreadsheetGear.IFormatCondition formatCondition) : base(owner) => this.formatCondition = formatCondition;
+            internal ConditionalFormatFontStrategy(爂 owner, SpreadsheetGear.IFormatCondition formatCondition) : base(owner) => this.formatCondition = formatCondition;
         }
 
-        internal class ip : 唧.il
+        internal class CellFontStrategy : 唧.FontStrategy
         {
-            internal ip(爂 owner) : base(owner)
+            internal CellFontStrategy(爂 owner) : base(owner)
             {
             }
 
@@ -725,7 +725,7 @@ internal abstract partial class 唧 {
                 return 伾.㰬;
             }
 
-            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.ir fontChanges)
+            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.FontChanges fontChanges)
             {
                 if (dfw())
                 {
@@ -742,9 +742,9 @@ internal abstract partial class 唧 {
             }
         }
 
-        internal class iq : 唧.il
+        internal class ShapeFontStrategy : 唧.FontStrategy
         {
-            internal iq(爂 owner) : base(owner)
+            internal ShapeFontStrategy(爂 owner) : base(owner)
             {
             }
 
@@ -804,7 +804,7 @@ internal abstract partial class 唧 {
                 return dfs().akx();
             }
 
-            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.ir fontChanges)
+            internal override void 䜿(out SpreadsheetGear.Commands.Command command, out 唧.FontChanges fontChanges)
             {
                 if (dfw())
                 {
@@ -826,9 +826,9 @@ internal abstract partial class 唧 {
     /// Collects font edits. Each setter also sets its bit in changes, and dgx(IFont) writes only
     /// the flagged properties, so untouched properties keep their mixed or existing values.
     /// </summary>
-    internal class ir
+    internal class FontChanges
     {
-        internal enum it
+        internal enum ChangeFlags
         {
             None = 0,
             Name = 1,
@@ -855,11 +855,11 @@ internal abstract partial class 唧 {
         private bool subscript;
         private 峚 color;
         private SpreadsheetGear.UnderlineStyle underline;
-        private it changes;
+        private ChangeFlags changes;
 
-        internal ir()
+        internal FontChanges()
         {
-            changes = it.None;
+            changes = ChangeFlags.None;
         }
 
         [Srec.SpecialName]
@@ -912,117 +912,117 @@ internal abstract partial class 唧 {
         internal void dgx(string value)
         {
             name = value;
-            changes |= it.Name;
+            changes |= ChangeFlags.Name;
         }
 
         [Srec.SpecialName]
         internal void dgx(double value)
         {
             size = value;
-            changes |= it.Size;
+            changes |= ChangeFlags.Size;
         }
 
         [Srec.SpecialName]
         internal void dgy(bool value)
         {
             bold = value;
-            changes |= it.Bold;
+            changes |= ChangeFlags.Bold;
         }
 
         [Srec.SpecialName]
         internal void dgz(bool value)
         {
             italic = value;
-            changes |= it.Italic;
+            changes |= ChangeFlags.Italic;
         }
 
         [Srec.SpecialName]
         internal void dha(bool value)
         {
             strikethrough = value;
-            changes |= it.Strikethrough;
+            changes |= ChangeFlags.Strikethrough;
         }
 
         [Srec.SpecialName]
         internal void dhb(bool value)
         {
             superscript = value;
-            changes |= it.Superscript;
+            changes |= ChangeFlags.Superscript;
         }
 
         [Srec.SpecialName]
         internal void dgx(bool value)
         {
             subscript = value;
-            changes |= it.Subscript;
+            changes |= ChangeFlags.Subscript;
         }
 
         [Srec.SpecialName]
         internal void dgx(峚 value)
         {
             color = value;
-            changes |= it.Color;
+            changes |= ChangeFlags.Color;
         }
 
         [Srec.SpecialName]
         internal void dgx(SpreadsheetGear.UnderlineStyle value)
         {
             underline = value;
-            changes |= it.Underline;
+            changes |= ChangeFlags.Underline;
         }
 
         [Srec.SpecialName]
         private bool HasName()
         {
-            return (changes & it.Name) != 0;
+            return (changes & ChangeFlags.Name) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasSize()
         {
-            return (changes & it.Size) != 0;
+            return (changes & ChangeFlags.Size) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasBold()
         {
-            return (changes & it.Bold) != 0;
+            return (changes & ChangeFlags.Bold) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasItalic()
         {
-            return (changes & it.Italic) != 0;
+            return (changes & ChangeFlags.Italic) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasStrikethrough()
         {
-            return (changes & it.Strikethrough) != 0;
+            return (changes & ChangeFlags.Strikethrough) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasSuperscript()
         {
-            return (changes & it.Superscript) != 0;
+            return (changes & ChangeFlags.Superscript) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasSubscript()
         {
-            return (changes & it.Subscript) != 0;
+            return (changes & ChangeFlags.Subscript) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasColor()
         {
-            return (changes & it.Color) != 0;
+            return (changes & ChangeFlags.Color) != 0;
         }
 
         [Srec.SpecialName]
         private bool HasUnderline()
         {
-            return (changes & it.Underline) != 0;
+            return (changes & ChangeFlags.Underline) != 0;
         }
     }
 }
