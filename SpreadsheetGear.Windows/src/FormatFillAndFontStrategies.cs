@@ -1032,7 +1032,7 @@ internal abstract class 喀 {
     {
     }
 
-    internal class iu {
+    internal class HyperlinkState {
         internal string dhr;
 
         internal string dhs;
@@ -1053,7 +1053,7 @@ internal abstract class 喀 {
         /// Value comparison of two hyperlink states over every cached field. The dhy flag is not
         /// compared.
         /// </summary>
-        internal bool dhz(喀.iu object1)
+        internal bool dhz(喀.HyperlinkState object1)
         {
             return dhw == object1.dhw && dhx == object1.dhx && string.Equals(dhr, object1.dhr) && string.Equals(dhs, object1.dhs) && string.Equals(dht, object1.dht) && string.Equals(dhu, object1.dhu) && string.Equals(dhv, object1.dhv);
         }
