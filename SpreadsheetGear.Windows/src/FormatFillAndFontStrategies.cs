@@ -1175,7 +1175,7 @@ internal abstract partial class 嗙 {
     /// Strategy for the background (interior) dialog: either a conditional format's interior or the
     /// selected range's interior.
     /// </summary>
-    internal abstract class iv
+    internal abstract class InteriorStrategy
     {
         private 爂 owner;
 
@@ -1214,12 +1214,12 @@ internal abstract partial class 嗙 {
 
         internal abstract void 䦮(out SpreadsheetGear.Commands.Command command, out 椅 interiorChanges);
 
-        internal iv(爂 owner)
+        internal InteriorStrategy(爂 owner)
         {
             this.owner = owner;
         }
 
-        internal class iw : 嗙.iv
+        internal class ConditionalFormatInteriorStrategy : 嗙.InteriorStrategy
         {
             private SpreadsheetGear.IFormatCondition formatCondition;
 
@@ -1256,12 +1256,12 @@ internal abstract partial class 嗙 {
                 interiorChanges = conditionCommand.bgf();
             }
 
-            internal iw(爂 owner, SpreadsheetGear.IFormatCondition formatCondition) : base(owner) => this.formatCondition = formatCondition;
+            internal ConditionalFormatInteriorStrategy(爂 owner, SpreadsheetGear.IFormatCondition formatCondition) : base(owner) => this.formatCondition = formatCondition;
         }
 
-        internal class ix : 嗙.iv
+        internal class RangeInteriorStrategy : 嗙.InteriorStrategy
         {
-            internal ix(爂 owner) : base(owner)
+            internal RangeInteriorStrategy(爂 owner) : base(owner)
             {
             }
 
