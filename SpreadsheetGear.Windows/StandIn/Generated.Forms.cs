@@ -14,25 +14,25 @@ partial class 㚏 {
 } 
 partial class 㟳 { 
 // The chart explorer's chart commands: this part's chart commands (SetChartCommand's) under the engine's names.
-internal class __nbc0b6466571a030ee443aeda : global::SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleLayoutCommand
+internal class ChartTitleLayoutCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.ChartTitleLayoutCommand
 {
-	internal __nbc0b6466571a030ee443aeda(global::SpreadsheetGear.Charts.IChart chart, bool includeInLayout) : base(chart, includeInLayout) { }
+	internal ChartTitleLayoutCommand(global::SpreadsheetGear.Charts.IChart chart, bool includeInLayout) : base(chart, includeInLayout) { }
 }
-internal class __nd3d5aef8d9089b9a45e08a37 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddSeriesCommand
+internal class AddSeriesCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddSeriesCommand
 {
-	internal __nd3d5aef8d9089b9a45e08a37(global::SpreadsheetGear.Charts.IChart chart) : base(chart) { }
+	internal AddSeriesCommand(global::SpreadsheetGear.Charts.IChart chart) : base(chart) { }
 }
-internal class __nd4fe012e34da90638e4e5613 : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddTrendlineCommand
+internal class AddTrendlineCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.AddTrendlineCommand
 {
-	internal __nd4fe012e34da90638e4e5613(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
+	internal AddTrendlineCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-internal class ⴹ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesDeleteCommand
+internal class SeriesDeleteCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.SeriesDeleteCommand
 {
-	internal ⴹ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
+	internal SeriesDeleteCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ISeries series) : base(chart, series) { }
 }
-internal class ⶒ : global::SpreadsheetGear.Commands.Charts.SetChartCommand.TrendlineDeleteCommand
+internal class TrendlineDeleteCommand : global::SpreadsheetGear.Commands.Charts.SetChartCommand.TrendlineDeleteCommand
 {
-	internal ⶒ(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ITrendline trendline) : base(chart, trendline) { }
+	internal TrendlineDeleteCommand(global::SpreadsheetGear.Charts.IChart chart, global::SpreadsheetGear.Charts.ITrendline trendline) : base(chart, trendline) { }
 }
 } 
 partial class 㢥 { 
@@ -43,7 +43,7 @@ public class 㢲
 	public static implicit operator global::SpreadsheetGear.Commands.Command(global::㢥.㢲 value) => default;
 }
 } 
-partial class 僻 { 
+partial class ComponentOptions { 
 	public dynamic GetData() => default;
 	public dynamic Selection { get; set; }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
@@ -96,12 +96,12 @@ public class InteriorOptions
 }
 }
 } 
-partial class 欎 { 
+partial class MouseTracker { 
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 	public dynamic __nb1fc52e581a17bb45e0b942f() => default;
 	public dynamic __nc2d5df78c1455fd4954029ed() => default;
 } 
-partial class 溈 { 
+partial class SelectionController { 
 	internal virtual global::㚏 CreateContext() => default;
 	internal virtual global::忮 CreateSecondaryContext() => default;
 	internal virtual global::攥 CreateStyled(global::SpreadsheetGear.Commands.䨇 style) => default;
@@ -109,8 +109,8 @@ partial class 溈 {
 	public dynamic __nb41abe4c845720c436dd2e2b() => default;
 	public dynamic __nddb00664ff8c7c4d4cb34d6e() => default;
 } 
-partial class 满 { 
-	public static implicit operator global::满(global::SpreadsheetGear.Advanced.Ink.穚 value) => default;
+partial class PaneViewBase { 
+	public static implicit operator global::PaneViewBase(global::SpreadsheetGear.Advanced.Ink.穚 value) => default;
 } 
 namespace SpreadsheetGear
 {

@@ -7,7 +7,7 @@ internal partial class 㚏
 	public 㚏() { }
 	internal virtual global::忮 牛() => default;
 	internal virtual global::攥 犴(global::SpreadsheetGear.Windows.Controls.䂤 A_0) => default;
-	internal virtual global::溈 猍() => default;
+	internal virtual global::SelectionController 猍() => default;
 	public virtual dynamic __n21c46a61a5a1bff62d72788a() => default;
 	public virtual dynamic __na51d692a2a39900fb89d01f7() => default;
 	public virtual dynamic __nc2d5df78c1455fd4954029ed() => default;
@@ -109,33 +109,33 @@ partial class WorkbookSetUI {
 partial class WorksheetPane { partial class PaneList { 
 	public dynamic this[params object[] index] { get => default; set { } }
 } } 
-partial class 兔 { 
+partial class LinkedObjectHolder { 
 	public dynamic cos { get; set; }
 } 
 partial class ComponentRegistry { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 } 
-partial class 分 { 
+partial class CellEditor { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic cpj { get; set; }
 	internal virtual global::SpreadsheetGear.崦 矫() => default;
 } 
-partial class 分 { partial class gp { 
+partial class CellEditor { partial class gp { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic 㘶(out dynamic[] p0) { p0 = default; return default; }
 	public dynamic 㘶(out global::SpreadsheetGear.硑.__nd3d5aef8d9089b9a45e08a37[] p0) { p0 = default; return default; }
 } } 
-partial class 哎 { partial class ik { 
+partial class 哎 { partial class FillChanges { 
 	public dynamic dex { get; set; }
 	public dynamic dfb { get; set; }
 	public dynamic dfc { get; set; }
 	public dynamic dfd { get; set; }
 } } 
-partial class 欎 { 
+partial class MouseTracker { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic esn { get; set; }
 } 
-partial class 溈 { 
+partial class SelectionController { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic fmi { get; set; }
 	public dynamic fmk { get; set; }
@@ -149,13 +149,13 @@ partial class 溈 {
 	public dynamic fns(object p0) => default;
 	public dynamic ㅥ() => default;
 	public dynamic ꅊ() => default;
-	public static implicit operator global::溈(global::SpreadsheetGear.Windows.Controls.뷌 value) => default;
+	public static implicit operator global::SelectionController(global::SpreadsheetGear.Windows.Controls.뷌 value) => default;
 } 
-partial class 满 { 
+partial class PaneViewBase { 
 	public dynamic __n0f2e93d0abc8becb5d4f6357(object p0) => default;
 	public dynamic __na6bc8b73adba120563242f72(object p0, object p1) => default;
-	public static implicit operator global::满(global::牛 value) => default;
-	public static implicit operator global::满(global::漺 value) => default;
+	public static implicit operator global::PaneViewBase(global::牛 value) => default;
+	public static implicit operator global::PaneViewBase(global::漺 value) => default;
 } 
 public class __n5025587e3e1976e895d409cb : global::딨
 {

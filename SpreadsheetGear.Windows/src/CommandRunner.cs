@@ -15,7 +15,7 @@ internal partial class CommandRunner
 	}
 
 	[SpecialName]
-	internal 欎 GetViewState()
+	internal MouseTracker GetViewState()
 	{
 		return this.GetOwner().塕();
 	}
@@ -27,7 +27,7 @@ internal partial class CommandRunner
 	}
 
 	[SpecialName]
-	internal 满 GetContent()
+	internal PaneViewBase GetContent()
 	{
 		return this.GetLayout().ⲇ();
 	}

@@ -60,7 +60,7 @@ internal abstract partial class MouseDragHandler
 	}
 
 	[SpecialName]
-	internal 满 GetContent()
+	internal PaneViewBase GetContent()
 	{
 		return this.GetLayout().ⲇ();
 	}
@@ -219,7 +219,7 @@ internal abstract partial class MouseDragHandler
 	}
 
 	[SpecialName]
-	private 欎 GetViewState()
+	private MouseTracker GetViewState()
 	{
 		return this.dzq.塕();
 	}
