@@ -91,7 +91,7 @@ internal class PickerGridDropDown<T0> : global::System.Windows.Forms.Control whe
 	internal virtual global::PickerGrid<T0> 洤() => default;
 	internal virtual void 膧(global::System.Drawing.Graphics graphics, global::舀 style, global::System.Drawing.Rectangle rect, bool highlighted) { }
 }
-internal static class StandInExtensions_003
+internal static class FormsStandInExtensions
 {
 	public static dynamic Execute(this global::SpreadsheetGear.SheetCommands.SheetProtectionCommand? self, object p0, object p1, object p2) => default;
 	public static dynamic BeginInit(this global::System.Windows.Forms.ErrorProvider self) => default;

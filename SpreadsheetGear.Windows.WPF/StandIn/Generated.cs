@@ -1,7 +1,7 @@
 // Stand-in (generated from the compiler's errors over the spreadsheet fragments, then mended by hand): the engine is absent;
 // these types and members only let the fragments compile and run: properties store what is set, methods return default.
 #pragma warning disable
-internal static class StandInExtensions_006
+internal static class WpfStandInExtensions
 {
 	public static dynamic RunSynchronouslyInCurrentContext(this global::SpreadsheetGear.UIJobBase self, object p0) => default;
 	public static dynamic UpdateUIJobDependency(this global::SpreadsheetGear.UIJobBase self, object p0) => default;

@@ -43,7 +43,7 @@ partial class ControlsFactory : global::墡
 }
 }
 // Members the fragments call on stand-in types of stubs/SpreadsheetGear and SpreadsheetGear.Windows in a shape those lack.
-internal static class StandInExtensions_006b
+internal static class WpfFragmentCallExtensions
 {
 	extension(global::伾) { public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default; }
 	public static dynamic __na51d692a2a39900fb89d01f7(this global::閅 self) => default;

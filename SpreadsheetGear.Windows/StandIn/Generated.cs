@@ -19,7 +19,7 @@ internal partial class 㚏
 	public virtual dynamic zw() => default;
 	public 㚏(object p0, object p1) { }
 }
-internal static class StandInExtensions_009
+internal static class WindowsStandInExtensions
 {
 	public static dynamic ActivateAsync(this global::System.Collections.Generic.List<global::SpreadsheetGear.SheetView> self, object p0, object p1) => default;
 	public static dynamic AttachAsync(this global::System.Collections.Generic.List<global::SpreadsheetGear.SheetView> self, object p0, object p1) => default;
