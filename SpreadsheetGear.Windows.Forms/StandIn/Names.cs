@@ -16,7 +16,5 @@ global using 腎 = global::SpreadsheetGear.Windows.Forms.NumberType;
 global using WindowContentType = global::SpreadsheetGear.Windows.Forms.LayoutPanelType;
 // The chart explorer's nodes: the explorer names their base ChartExplorerNode, the nodes' own files ChartNodeBase.
 global using ChartExplorerNode = global::ChartNodeBase;
-// The engine's color value: the palette pages name it ColorChoice.
-global using ColorChoice = global::峚;
 // A panel imports the namespace of the WPF view's print document (SpreadsheetGear.Windows.WPF), which this part does not reference.
 namespace SpreadsheetGear.Windows.Printing { }

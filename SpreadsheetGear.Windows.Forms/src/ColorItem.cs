@@ -23,7 +23,7 @@ internal partial class ColorItem : PickerGridCell
 		SetColorValue(color);
 	}
 
-	internal ColorItem(int index, ColorPalettePanel panel, 峚 value)
+	internal ColorItem(int index, ColorPalettePanel panel, ColorChoice value)
 		: this(index, panel)
 	{
 		SetValue(value);
@@ -85,24 +85,24 @@ internal partial class ColorItem : PickerGridCell
 		dhx = value;
 	}
 
-	internal 峚 Value()
+	internal ColorChoice Value()
 	{
 		if (ColorPalettePanel.dju(this))
 		{
-			return 峚.__nd3d5aef8d9089b9a45e08a37;
+			return ColorChoice.__nd3d5aef8d9089b9a45e08a37;
 		}
 		if (ColorPalettePanel.djw(this))
 		{
-			return 峚.__nd4fe012e34da90638e4e5613;
+			return ColorChoice.__nd4fe012e34da90638e4e5613;
 		}
 		if (ItemKey() != null)
 		{
 			return dhx.__n21c46a61a5a1bff62d72788a(ItemKey());
 		}
-		return 峚.__nd4fe012e34da90638e4e5613;
+		return ColorChoice.__nd4fe012e34da90638e4e5613;
 	}
 
-	internal void SetValue(峚 value)
+	internal void SetValue(ColorChoice value)
 	{
 		dhx = ConvertValue(value);
 	}
@@ -110,7 +110,7 @@ internal partial class ColorItem : PickerGridCell
 	/// <summary>
 	/// With no key there is nothing to resolve against, so the value is transparent.
 	/// </summary>
-	internal ColorFormat ConvertValue(峚 value)
+	internal ColorFormat ConvertValue(ColorChoice value)
 	{
 		if (ItemKey() == null)
 		{

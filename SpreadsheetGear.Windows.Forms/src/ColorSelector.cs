@@ -91,17 +91,17 @@ internal partial class ColorSelector : PickerGrid<ColorItem>
 		return 䚚.__nd3d5aef8d9089b9a45e08a37<ColorFormat.__nbc987b8a2ef6c371173c3c4c>(first.ⲇ(), second.ⲇ(), (left, right) => left.__nd4fe012e34da90638e4e5613() == right.__nd4fe012e34da90638e4e5613() && Math.Round((double)left.__nd3d5aef8d9089b9a45e08a37(), 2) == Math.Round((double)right.__nd3d5aef8d9089b9a45e08a37(), 2));
 	}
 
-	internal 峚 SelectedColorValue()
+	internal ColorChoice SelectedColorValue()
 	{
 		ColorItem item = GetCurrentItem();
 		if (item == null)
 		{
-			return 峚.__nd3d5aef8d9089b9a45e08a37(SpreadsheetGear.Colors.Empty, IsAutomatic());
+			return ColorChoice.__nd3d5aef8d9089b9a45e08a37(SpreadsheetGear.Colors.Empty, IsAutomatic());
 		}
 		return item.Value();
 	}
 
-	internal void SetSelectedValue(峚 value)
+	internal void SetSelectedValue(ColorChoice value)
 	{
 		bool hasMatch = false;
 		bool changed = false;

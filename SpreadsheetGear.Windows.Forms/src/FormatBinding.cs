@@ -503,7 +503,7 @@ internal abstract partial class FormatBinding
             if (this.borderState.HasColor)
             {
                 if (this.borderState.BorderColor.__nc7445d8d9791d5c6b618d16d())
-                    this.colorBox.SetSelectedValue(峚.__nd3d5aef8d9089b9a45e08a37);
+                    this.colorBox.SetSelectedValue(ColorChoice.__nd3d5aef8d9089b9a45e08a37);
                 else
                     this.colorBox.SetSelectedValue(this.borderState.BorderColor);
             }
@@ -618,13 +618,13 @@ internal abstract partial class FormatBinding
         internal class BorderState
         {
             internal 嘿 LineStyle;
-            internal 峚 BorderColor;
+            internal ColorChoice BorderColor;
             internal bool HasColor;
             internal bool HasLineStyle;
             private bool firstPass;
             internal void ReadBorders(SpreadsheetGear.IBorders borders, 䁋 mask)
             {
-                this.BorderColor = 峚.__nd3d5aef8d9089b9a45e08a37;
+                this.BorderColor = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
                 this.LineStyle = 0;
                 // A zero mask marks both colour and line style as unknown, so the controls show no
                 // selection; the borders indexer is then never touched, which is why null is
@@ -657,18 +657,18 @@ internal abstract partial class FormatBinding
             {
                 if (this.HasColor)
                 {
-                    峚 color = border.㽍();
+                    ColorChoice color = border.㽍();
                     this.HasColor = ((SpreadsheetGear.IBorder)border).ColorDefined;
                     // The first border read only seeds the value; each later border keeps HasColor
                     // true only if its colour matches the previous one, so mixed colours across
                     // the masked edges show as undefined.
                     if (!this.firstPass && this.HasColor)
-                        this.HasColor = 峚.__nd4fe012e34da90638e4e5613(this.BorderColor, color);
+                        this.HasColor = ColorChoice.__nd4fe012e34da90638e4e5613(this.BorderColor, color);
 
                     this.BorderColor = color;
                 }
                 else
-                    this.BorderColor = 峚.__nd3d5aef8d9089b9a45e08a37;
+                    this.BorderColor = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
 
                 if (this.HasLineStyle)
                 {
@@ -712,7 +712,7 @@ internal abstract partial class FormatBinding
         private bool italicDefined;
         private SpreadsheetGear.UnderlineStyle underlineStyle;
         private bool underlineDefined;
-        private 峚 fontColor;
+        private ColorChoice fontColor;
         private bool colorDefined;
         private bool isStrikethrough;
         private bool strikethroughDefined;
@@ -788,7 +788,7 @@ internal abstract partial class FormatBinding
             bool isItalicDefined;
             SpreadsheetGear.UnderlineStyle underlineStyle;
             bool isUnderlineStyleDefined;
-            峚 color;
+            ColorChoice color;
             bool isColorDefined;
             bool strikethrough;
             bool isStrikethroughDefined;
@@ -839,12 +839,12 @@ internal abstract partial class FormatBinding
                 isItalicDefined = true;
                 underlineStyle = 0;
                 isUnderlineStyleDefined = true;
-                color = 峚.__nd3d5aef8d9089b9a45e08a37;
+                color = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
                 isColorDefined = true;
                 strikethrough = false;
                 isStrikethroughDefined = true;
             }
-            if (this.IsCommandFailed || fontName != this.fontName || fontNameDefined != this.fontNameDefined || fontSize != this.fontSize || fontSizeDefined != this.fontSizeDefined || bold != this.isBold || isBoldDefined != this.boldDefined || italic != this.isItalic || isItalicDefined != this.italicDefined || underlineStyle != this.underlineStyle || isUnderlineStyleDefined != this.underlineDefined || 峚.__nd3d5aef8d9089b9a45e08a37(color, this.fontColor) || isColorDefined != this.colorDefined || strikethrough != this.isStrikethrough || isStrikethroughDefined != this.strikethroughDefined)
+            if (this.IsCommandFailed || fontName != this.fontName || fontNameDefined != this.fontNameDefined || fontSize != this.fontSize || fontSizeDefined != this.fontSizeDefined || bold != this.isBold || isBoldDefined != this.boldDefined || italic != this.isItalic || isItalicDefined != this.italicDefined || underlineStyle != this.underlineStyle || isUnderlineStyleDefined != this.underlineDefined || ColorChoice.__nd3d5aef8d9089b9a45e08a37(color, this.fontColor) || isColorDefined != this.colorDefined || strikethrough != this.isStrikethrough || isStrikethroughDefined != this.strikethroughDefined)
             {
                 this.fontName = fontName;
                 this.fontNameDefined = fontNameDefined;
@@ -978,8 +978,8 @@ internal abstract partial class FormatBinding
 
         internal override void InternalEnabled()
         {
-            峚 color;
-            峚 patternColor;
+            ColorChoice color;
+            ColorChoice patternColor;
             SpreadsheetGear.Pattern pattern;
             if (this.akc.䢣())
             {
@@ -994,13 +994,13 @@ internal abstract partial class FormatBinding
             else
             {
                 this.hasBackground = (this.hasPatternColor = this.hasPattern = false);
-                color = patternColor = 峚.__nd4fe012e34da90638e4e5613;
+                color = patternColor = ColorChoice.__nd4fe012e34da90638e4e5613;
                 pattern = 0;
             }
             // A defined pattern of 0 means no fill, so the background box is given that colour
             // value instead of the stored colour.
             if (this.hasPattern && pattern == 0)
-                color = 峚.__nd4fe012e34da90638e4e5613;
+                color = ColorChoice.__nd4fe012e34da90638e4e5613;
             if (this.hasBackground)
                 this.foregroundBox.SetSelectedValue(color);
             else
@@ -1009,7 +1009,7 @@ internal abstract partial class FormatBinding
             if (this.hasPatternColor)
             {
                 if (patternColor.__nc7445d8d9791d5c6b618d16d())
-                    patternColor = 峚.__nd3d5aef8d9089b9a45e08a37;
+                    patternColor = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
 
                 this.backgroundBox.SetSelectedValue(patternColor);
             }
@@ -1028,8 +1028,8 @@ internal abstract partial class FormatBinding
         {
             if (this.akc.䢣())
             {
-                峚 backgroundColor = this.foregroundBox.SelectedColorValue();
-                峚 patternForeground = this.backgroundBox.SelectedColorValue();
+                ColorChoice backgroundColor = this.foregroundBox.SelectedColorValue();
+                ColorChoice patternForeground = this.backgroundBox.SelectedColorValue();
                 SpreadsheetGear.Pattern pattern = this.patternBox.GetPattern();
                 if (source == this.foregroundBox)
                 {
@@ -1042,7 +1042,7 @@ internal abstract partial class FormatBinding
                     {
                         this.hasPattern = true;
                         pattern = SpreadsheetGear.Pattern.None;
-                        backgroundColor = 峚.__nd3d5aef8d9089b9a45e08a37;
+                        backgroundColor = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
                     }
                     else if (this.hasPattern && pattern == SpreadsheetGear.Pattern.None)
                         pattern = SpreadsheetGear.Pattern.Solid;
@@ -1055,7 +1055,7 @@ internal abstract partial class FormatBinding
                     // Picking a pattern while the background holds the "no fill" value replaces
                     // it, so the pattern command is not cancelled by a none colour.
                     if (this.hasBackground && backgroundColor.__nc7445d8d9791d5c6b618d16d())
-                        backgroundColor = 峚.__nd3d5aef8d9089b9a45e08a37;
+                        backgroundColor = ColorChoice.__nd3d5aef8d9089b9a45e08a37;
                 }
 
                 SpreadsheetGear.Commands.Command command;

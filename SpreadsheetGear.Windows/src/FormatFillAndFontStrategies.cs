@@ -853,7 +853,7 @@ internal abstract partial class 唧 {
         private bool strikethrough;
         private bool superscript;
         private bool subscript;
-        private 峚 color;
+        private ColorChoice color;
         private SpreadsheetGear.UnderlineStyle underline;
         private ChangeFlags changes;
 
@@ -958,7 +958,7 @@ internal abstract partial class 唧 {
         }
 
         [Srec.SpecialName]
-        internal void dgx(峚 value)
+        internal void dgx(ColorChoice value)
         {
             color = value;
             changes |= ChangeFlags.Color;

@@ -67,13 +67,13 @@ public static class ColorFormatClashes
 	public static dynamic __nbc987b8a2ef6c371173c3c4c(this global::SpreadsheetGear.Shapes.ColorFormat self, object key) => default;
 }
 
-// The engine's color value (a swatch's color choice): the palette pages name it ColorChoice and take its automatic and
-// no-color values and its resolved color from it.
-public partial class 峚
+// The engine's color value (a swatch's color choice): the palette pages take its automatic and no-color
+// values and its resolved color from it.
+public partial class ColorChoice
 {
 	public static dynamic Automatic { get; set; }
 	public static dynamic None { get; set; }
-	public static implicit operator global::SpreadsheetGear.Drawing.SwatchColor(global::峚 value) => default;
+	public static implicit operator global::SpreadsheetGear.Drawing.SwatchColor(global::ColorChoice value) => default;
 	public virtual dynamic GetColor(object p0, object p1) => default;
 }
 

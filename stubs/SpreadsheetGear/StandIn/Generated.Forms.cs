@@ -61,7 +61,7 @@ partial class 匑 {
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 	public dynamic __nd4fe012e34da90638e4e5613() => default;
 } 
-partial class 峚 { 
+partial class ColorChoice { 
 	public dynamic __n3acd49dc108b274cd968b1cf(object p0, object p1) => default;
 	public dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
 	public dynamic __nc7445d8d9791d5c6b618d16d() => default;

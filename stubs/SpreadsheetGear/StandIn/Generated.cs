@@ -549,9 +549,9 @@ public class 媷
 	public 媷() { }
 	public virtual dynamic hv { get; set; }
 }
-public partial class 峚
+public partial class ColorChoice
 {
-	public 峚() { }
+	public ColorChoice() { }
 }
 public class 忮
 {
