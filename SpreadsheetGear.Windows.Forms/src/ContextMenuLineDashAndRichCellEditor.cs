@@ -345,7 +345,7 @@ internal partial class RichCellEditor : CellEditor {
     return (SpreadsheetGear.Windows.Forms.WorkbookView)(object)base.ㅥ();
   }
 
-  internal override 崦 矫() {
+  internal override ICellEditorTextBox 矫() {
     if (base.__nf948e5fa7573f70eb0bf311f()) 
       return base.Ⳡ().__nd4fe012e34da90638e4e5613();
     return TextEditor();
@@ -438,7 +438,7 @@ internal partial class RichCellEditor : CellEditor {
     return CompletedTask.__nd3d5aef8d9089b9a45e08a37;
   }
 
-  private 崦 TextEditor() {return panel.EditBox();}
+  private ICellEditorTextBox TextEditor() {return panel.EditBox();}
 
   internal partial class RichCellEditorPanel : Control {
     private RichCellEditor owner;

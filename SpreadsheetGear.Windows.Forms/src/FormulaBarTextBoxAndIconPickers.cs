@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using SpreadsheetGear;
 using Icon = SpreadsheetGear.Icon;
 
-internal partial class FormulaBarTextBox : TextBox, 崦, IFocusTarget
+internal partial class FormulaBarTextBox : TextBox, ICellEditorTextBox, IFocusTarget
 {
 	internal FormulaBarTextBox(SpreadsheetGear.Windows.Forms.FormulaBar formulaBar)
 	{
@@ -124,46 +124,46 @@ internal partial class FormulaBarTextBox : TextBox, 崦, IFocusTarget
 	{
 		Focus();
 	}
-	bool 崦.䋇()
+	bool ICellEditorTextBox.䋇()
 	{
 		return false;
 	}
-	IFont 崦.䌠()
+	IFont ICellEditorTextBox.䌠()
 	{
 		return null;
 	}
-	int 崦.SelectionLength => SelectionLength;
-	int 崦.䍹()
+	int ICellEditorTextBox.SelectionLength => SelectionLength;
+	int ICellEditorTextBox.䍹()
 	{
 		return SelectionStart;
 	}
-	void 崦.䏒()
+	void ICellEditorTextBox.䏒()
 	{
 	}
-	void 崦.㠀(int start, int length)
+	void ICellEditorTextBox.㠀(int start, int length)
 	{
 	}
-	void 崦.䐫()
+	void ICellEditorTextBox.䐫()
 	{
 		Cut();
 	}
-	void 崦.䒄()
+	void ICellEditorTextBox.䒄()
 	{
 		Copy();
 	}
-	void 崦.䓝()
+	void ICellEditorTextBox.䓝()
 	{
 		Paste();
 	}
-	void 崦.䔶()
+	void ICellEditorTextBox.䔶()
 	{
 		Select(Text.Length, 0);
 	}
-	void 崦.㡙(int start, int length)
+	void ICellEditorTextBox.㡙(int start, int length)
 	{
 		Select(start, length);
 	}
-	void 崦.㠀(匑 state)
+	void ICellEditorTextBox.㠀(匑 state)
 	{
 		ApplyEditState(state);
 	}

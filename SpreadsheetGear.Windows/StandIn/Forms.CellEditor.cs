@@ -32,7 +32,7 @@ namespace SpreadsheetGear
 	partial class 孩
 	{
 		/// <summary>The formula bar's text box.</summary>
-		public virtual 崦 __nd4fe012e34da90638e4e5613() => default;
+		public virtual ICellEditorTextBox __nd4fe012e34da90638e4e5613() => default;
 		public virtual void __nd3d5aef8d9089b9a45e08a37(匑 block) { }
 	}
 }

@@ -118,7 +118,7 @@ partial class ComponentRegistry {
 partial class CellEditor { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }
 	public dynamic cpj { get; set; }
-	internal virtual global::SpreadsheetGear.崦 矫() => default;
+	internal virtual global::SpreadsheetGear.ICellEditorTextBox 矫() => default;
 } 
 partial class CellEditor { partial class gp { 
 	public dynamic __n6e5d7e7008e69f84254b6691 { get; set; }

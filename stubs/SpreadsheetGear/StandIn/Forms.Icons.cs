@@ -17,7 +17,7 @@ public partial interface 寂
 namespace SpreadsheetGear
 {
 	/// <summary>A cell editor's text box: the cell editor focuses it.</summary>
-	public partial interface 崦
+	public partial interface ICellEditorTextBox
 	{
 		void 㤋() { }
 	}

@@ -2321,7 +2321,7 @@ public class ReportController
 	public ReportController() { }
 public enum PreviewMode { Cell }
 }
-public class RichCellTextBox : global::SpreadsheetGear.崦
+public class RichCellTextBox : global::SpreadsheetGear.ICellEditorTextBox
 {
 	public RichCellTextBox() { }
 	public RichCellTextBox(object p0) { }
@@ -3098,7 +3098,7 @@ public interface IWorkbookWindow
 public interface IWorksheetControl
 {
 }
-public partial interface 崦
+public partial interface ICellEditorTextBox
 {
 	bool 䋇() => default;
 	dynamic 㠀(object p0) => default;
