@@ -495,14 +495,14 @@ internal partial class RichCellEditor : CellEditor {
         牛 sheet = selection.__n3acd49dc108b274cd968b1cf();
         SpreadsheetGear.IRange cell = selection.__n31bf2dd0fe11c38dfb1669b9().MergeArea;
         毀 sheetLayout = sheet.__nbc0b6466571a030ee443aeda().__nd3d5aef8d9089b9a45e08a37(cell.Row, cell.Column, 㺎.Editing, true);
-        냼 grid = sheetLayout.コ();
+        SheetGrid grid = sheetLayout.コ();
         皔 area = 궂.__nd4fe012e34da90638e4e5613(cell);
         // When the cell is not in the grid's visible area, the panel shrinks to nothing.
-        if (!grid.__nd3d5aef8d9089b9a45e08a37(area.__n9139585261fde91a8abefa0e(), area.__n9585c29cb665133719204cff(), area.__n9139585261fde91a8abefa0e(), area.__n9585c29cb665133719204cff(), 냼.__nd3d5aef8d9089b9a45e08a37.Clipped)) {
+        if (!grid.__nd3d5aef8d9089b9a45e08a37(area.__n9139585261fde91a8abefa0e(), area.__n9585c29cb665133719204cff(), area.__n9139585261fde91a8abefa0e(), area.__n9585c29cb665133719204cff(), SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped)) {
           Collapse();
           return;
         }
-        鄀 cellRect = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+        鄀 cellRect = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
         int left = cellRect.__nc7445d8d9791d5c6b618d16d();
         int top = cellRect.__nb1fc52e581a17bb45e0b942f();
         int right = cellRect.__n21c46a61a5a1bff62d72788a();
@@ -605,7 +605,7 @@ internal partial class RichCellEditor : CellEditor {
           if (top > textTop) {
             瘻 hit = grid.__nd4fe012e34da90638e4e5613(left, textTop);
             area.__n21c46a61a5a1bff62d72788a(hit.__nbc987b8a2ef6c371173c3c4c());
-            鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+            鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
             int delta = top - grown.__nb1fc52e581a17bb45e0b942f();
             offsetY += delta;
             top = grown.__nb1fc52e581a17bb45e0b942f();
@@ -618,7 +618,7 @@ internal partial class RichCellEditor : CellEditor {
         if (bottom < textEnd) {
           瘻 hit = grid.__nd4fe012e34da90638e4e5613(left, textEnd);
           area.__nbc987b8a2ef6c371173c3c4c(hit.__nbc987b8a2ef6c371173c3c4c());
-          鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+          鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
           top = grown.__nb1fc52e581a17bb45e0b942f();
           bottom = grown.__nd4fe012e34da90638e4e5613();
         }
@@ -636,7 +636,7 @@ internal partial class RichCellEditor : CellEditor {
                 瘻 hitRight = grid.__nd4fe012e34da90638e4e5613(textRight, top);
                 area.__na51d692a2a39900fb89d01f7(hitLeft.__nb1fc52e581a17bb45e0b942f());
                 area.__n3acd49dc108b274cd968b1cf(hitRight.__nb1fc52e581a17bb45e0b942f());
-                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
                 int spanLeft = Math.Max(grown.__nc7445d8d9791d5c6b618d16d(), minLeft);
                 int spanRight = Math.Min(grown.__n21c46a61a5a1bff62d72788a(), maxRight);
                 int halfSpan = Math.Min(centerX - spanLeft, spanRight - centerX);
@@ -652,7 +652,7 @@ internal partial class RichCellEditor : CellEditor {
               int textLeft = right - textWidth;
               if (left > textLeft) {
                 area.__na51d692a2a39900fb89d01f7(grid.__nd4fe012e34da90638e4e5613(textLeft, top).__nb1fc52e581a17bb45e0b942f());
-                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
                 left = grown.__nc7445d8d9791d5c6b618d16d();
                 right = grown.__n21c46a61a5a1bff62d72788a();
                 offsetX = minLeft - left;
@@ -664,7 +664,7 @@ internal partial class RichCellEditor : CellEditor {
               if (right < textRight) {
                 瘻 hit = grid.__nd4fe012e34da90638e4e5613(textRight, top);
                 area.__n3acd49dc108b274cd968b1cf(hit.__nb1fc52e581a17bb45e0b942f());
-                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, 냼.__nd3d5aef8d9089b9a45e08a37.Clipped);
+                鄀 grown = grid.__nd3d5aef8d9089b9a45e08a37(area, true, SheetGrid.__nd3d5aef8d9089b9a45e08a37.Clipped);
                 left = grown.__nc7445d8d9791d5c6b618d16d();
                 right = grown.__n21c46a61a5a1bff62d72788a();
               }

@@ -534,12 +534,12 @@ internal abstract partial class CellEditor
         return __n6e5d7e7008e69f84254b6691.__nd3d5aef8d9089b9a45e08a37<匑>(null);
     }
 
-    internal virtual 鄀 뗍(냼 source, 皔 value)
+    internal virtual 鄀 뗍(SheetGrid source, 皔 value)
     {
         return 鄀.__n3acd49dc108b274cd968b1cf;
     }
 
-    internal virtual 瘻 똦(냼 source, int first, int second)
+    internal virtual 瘻 똦(SheetGrid source, int first, int second)
     {
         return default(瘻);
     }

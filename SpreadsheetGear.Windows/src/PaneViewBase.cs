@@ -199,7 +199,7 @@ internal abstract partial class PaneViewBase : 阷.__nd3d5aef8d9089b9a45e08a37
 		return null;
 	}
 
-	internal virtual SpreadsheetGear.IRange 樃(냼.__nd3d5aef8d9089b9a45e08a37 A_0)
+	internal virtual SpreadsheetGear.IRange 樃(SheetGrid.__nd3d5aef8d9089b9a45e08a37 A_0)
 	{
 		return null;
 	}

@@ -292,7 +292,7 @@ internal partial class SelectionGripperLayout
         set { this.columnHandle = value; }
     }
 
-    private 냼 Grid
+    private SheetGrid Grid
     {
         get { return this.Owner.fmf(); }
     }
@@ -345,7 +345,7 @@ internal partial class SelectionGripperLayout
                 {
                     詥 scale =
                             canvas.__n31bf2dd0fe11c38dfb1669b9();
-                    냼 grid =
+                    SheetGrid grid =
                             this.Grid;
                     귛 headers =
                             this.HeaderLayout;

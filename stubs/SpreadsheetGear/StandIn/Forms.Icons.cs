@@ -24,15 +24,15 @@ namespace SpreadsheetGear
 }
 
 /// <summary>
-/// The sheet grid 냼 names a nested type (how much of a cell block counts) where the WinForms part calls a method of
+/// The sheet grid names a nested type (how much of a cell block counts) where the WinForms part calls a method of
 /// the same name; C# holds no member beside a nested type of one name, so the calls go through these extensions.
 /// </summary>
-public static class 냼Clashes
+public static class SheetGridClashes
 {
 	/// <summary>Whether the block of rows and columns lies within the grid's visible area.</summary>
-	public static bool __nd3d5aef8d9089b9a45e08a37(this global::냼 self, int firstRow, int firstColumn, int lastRow, int lastColumn, global::냼.__nd3d5aef8d9089b9a45e08a37 mode) => default;
+	public static bool __nd3d5aef8d9089b9a45e08a37(this global::SheetGrid self, int firstRow, int firstColumn, int lastRow, int lastColumn, global::SheetGrid.__nd3d5aef8d9089b9a45e08a37 mode) => default;
 	/// <summary>The pixel rectangle of the cell area within the grid.</summary>
-	public static global::鄀 __nd3d5aef8d9089b9a45e08a37(this global::냼 self, global::皔 area, bool merged, global::냼.__nd3d5aef8d9089b9a45e08a37 mode) => default;
+	public static global::鄀 __nd3d5aef8d9089b9a45e08a37(this global::SheetGrid self, global::皔 area, bool merged, global::SheetGrid.__nd3d5aef8d9089b9a45e08a37 mode) => default;
 }
 
 /// <summary>An edited block of rich text: the rich cell editor asks whether another block holds the same.</summary>

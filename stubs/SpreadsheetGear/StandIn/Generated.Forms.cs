@@ -148,7 +148,7 @@ public class ShapeGeometryFactory
 	public ShapeGeometryFactory() { }
 }
 } 
-partial class 냼 { 
+partial class SheetGrid { 
 	public dynamic __nd4fe012e34da90638e4e5613(object p0, object p1) => default;
 	public dynamic __nd8d2aadf63aa358978a23c34() => default;
 	public dynamic 㐭() => default;

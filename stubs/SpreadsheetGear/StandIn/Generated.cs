@@ -1010,9 +1010,9 @@ public class 꼲
 	public static dynamic gb(object p0, object p1, object p2) => default;
 	public static dynamic gb(object p0, object p1, object p2, object p3) => default;
 }
-public partial class 냼
+public partial class SheetGrid
 {
-	public 냼() { }
+	public SheetGrid() { }
 	public virtual dynamic ColumnScrollFor(object p0, object p1) => default;
 	public virtual dynamic FirstColumn() => default;
 	public virtual dynamic LastColumn() => default;

@@ -132,7 +132,7 @@ namespace SpreadsheetGear.Windows
             int row_col = this.ero.eca();
             this.ejh().gha();
             毀 view = this.eiw();
-            냼 layout = view.ⲇ();
+            SheetGrid layout = view.ⲇ();
             IPane pane = view.ㆾ();
             if (this.ero.Ⱞ())
             {
