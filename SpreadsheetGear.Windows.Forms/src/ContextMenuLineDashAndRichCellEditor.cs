@@ -1,4 +1,4 @@
-using 偉 = SpreadsheetGear.Windows.Controls.偉;
+using ContextMenuBase = SpreadsheetGear.Windows.Controls.ContextMenuBase;
 using SpreadsheetGear;
 using Color = System.Drawing.Color;
 using System;
@@ -10,7 +10,7 @@ using System.Windows.Forms;
 using SpreadsheetGear.Shapes;
 using SpreadsheetGear.Windows.Forms.Properties;
 
-internal class ContextMenuController : 偉 {
+internal class ContextMenuController : ContextMenuBase {
   private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
 
   internal ContextMenuController(廣 A_0) : base(A_0) {}

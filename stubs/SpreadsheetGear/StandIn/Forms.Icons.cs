@@ -44,7 +44,7 @@ partial class 匑
 namespace SpreadsheetGear.Windows.Controls
 {
 	/// <summary>A context menu: before it opens, a job asks whether it may open.</summary>
-	partial class 偉
+	partial class ContextMenuBase
 	{
 		public virtual System.Threading.Tasks.Task<bool> __n21c46a61a5a1bff62d72788a(global::UiJob job) => default;
 	}

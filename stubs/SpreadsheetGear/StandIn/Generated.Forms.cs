@@ -3819,7 +3819,7 @@ partial class ControlUtils {
 partial class SpreadsheetControl { 
 	public static implicit operator global::SpreadsheetGear.Windows.Controls.SpreadsheetControl(global::爂 value) => default;
 } 
-partial class 偉 { 
+partial class ContextMenuBase { 
 	internal virtual void 瘮() { }
 	public global::廣 __nd4fe012e34da90638e4e5613() => default;
 } 

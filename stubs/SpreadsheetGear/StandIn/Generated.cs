@@ -8237,16 +8237,16 @@ public class 䂤
 {
 	public 䂤() { }
 }
-public partial class 偉
+public partial class ContextMenuBase
 {
-	public 偉() { }
+	public ContextMenuBase() { }
 	protected virtual global::尛 盠(global::䞘 A_0, global::䜿 A_1, string A_2, string A_3) => default;
 	protected virtual global::尛 眹() => default;
 	protected virtual void 皇(global::尛[] A_0) { }
 	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
 	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public 偉(object p0) { }
+	public ContextMenuBase(object p0) { }
 }
 public class 額
 {

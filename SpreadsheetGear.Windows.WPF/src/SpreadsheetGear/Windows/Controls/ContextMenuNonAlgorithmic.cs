@@ -2,7 +2,7 @@ using System.Windows;
 
 namespace SpreadsheetGear.Windows.Controls
 {
-    internal class ContextMenuNonAlgorithmic : 偉
+    internal class ContextMenuNonAlgorithmic : ContextMenuBase
     {
         private IContextMenu contextMenuStrip;
 
