@@ -60,7 +60,7 @@ partial class GdiRendererBase {
 	internal virtual global::謗 龚(global::SpreadsheetGear.Shapes.ShapeType shapeType) => default;
 	internal virtual global::谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
 	internal virtual global::谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
-	internal virtual global::豻 __n6a5abaa672b663831646373f() => default;
+	internal virtual global::ImageServices __n6a5abaa672b663831646373f() => default;
 	internal virtual global::躑 鰠() => default;
 	internal virtual global::TextRunBase CreateText(global::袨 source, global::뛥 format, bool perGlyph) => default;
 	internal virtual int GetArgb(global::SpreadsheetGear.Color.KnownColor knownColor) => default;
@@ -111,9 +111,9 @@ public class 谢
 	public 谢() { }
 	internal virtual void Dispose3() { }
 }
-public class 豻
+public class ImageServices
 {
-	public 豻() { }
+	public ImageServices() { }
 	internal virtual bool TryReadMargins(byte[] data, out double left, out double top, out double right, out double bottom, out double width, out double height) { left = default; top = default; right = default; bottom = default; width = default; height = default; return default; }
 	internal virtual byte[] ToBytes(byte[] data) => default;
 	internal virtual void GetPictureBounds(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat, out double left, out double top, out double right, out double bottom) { left = default; top = default; right = default; bottom = default; }

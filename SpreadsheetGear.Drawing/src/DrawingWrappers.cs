@@ -37,7 +37,7 @@ internal class GdiPicture : 谢 {
   }
 }
 
-internal class GdiImageServices : 豻 {
+internal class GdiImageServices : ImageServices {
   internal override void SetOrientation(Shapes2.__n21c46a61a5a1bff62d72788a value) {
     // An orientation value of 2 is ignored here; every other value is passed to the base.
     if (value != (Shapes2.__n21c46a61a5a1bff62d72788a) 2) {
@@ -627,7 +627,7 @@ internal class GdiRenderer : GdiRendererBase {
     return GraphicsPathShape.CreateFromShapeType(shapeType);
   }
 
-  internal override 豻 __n6a5abaa672b663831646373f() {
+  internal override ImageServices __n6a5abaa672b663831646373f() {
     return imageServices;
   }
 
@@ -679,7 +679,7 @@ internal class GdiRenderer : GdiRendererBase {
   /// <summary>
   /// One image-services instance is shared by every renderer.
   /// </summary>
-  private static readonly 豻 imageServices = new GdiImageServices();
+  private static readonly ImageServices imageServices = new GdiImageServices();
 }
 
 internal class TransformState : TransformStateBase {

@@ -188,8 +188,8 @@ internal partial class WpfRenderer : 詥 {
     internal override 謗 龚(SpreadsheetGear.Shapes.ShapeType type) {
         return WpfPathShape.ud(type);
     }
-    private static readonly 豻 sharedInstance;
-    internal override 豻 __n6a5abaa672b663831646373f() {
+    private static readonly ImageServices sharedInstance;
+    internal override ImageServices __n6a5abaa672b663831646373f() {
         return sharedInstance;
     }
     internal static void tt() {

@@ -7,7 +7,7 @@ public partial class 詥
 	internal virtual bool ꊻ() => default;
 	internal virtual global::SpreadsheetGear.谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
 	internal virtual global::SpreadsheetGear.谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
-	internal virtual global::SpreadsheetGear.豻 __n6a5abaa672b663831646373f() => default;
+	internal virtual global::SpreadsheetGear.ImageServices __n6a5abaa672b663831646373f() => default;
 	internal virtual global::躑 鰠() => default;
 	internal virtual global::謗 麏() => default;
 	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;

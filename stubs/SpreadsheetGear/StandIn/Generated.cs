@@ -4173,9 +4173,9 @@ public class 谢
 {
 	public 谢() { }
 }
-public class 豻
+public class ImageServices
 {
-	public 豻() { }
+	public ImageServices() { }
 }
 public class 귛
 {
@@ -4228,7 +4228,7 @@ public class 쓀
 	public 쓀() { }
 	public static dynamic vf(object p0) => default;
 }
-public class 씙 : global::SpreadsheetGear.豻
+public class 씙 : global::SpreadsheetGear.ImageServices
 {
 	public 씙() { }
 }
