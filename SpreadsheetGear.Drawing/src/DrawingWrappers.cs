@@ -356,7 +356,7 @@ internal class GdiResourceCache : System.IDisposable
   }
 }
 
-internal class PenStroke : 轃
+internal class PenStroke : Stroke
 {
   private System.Drawing.Pen pen;
   private bool ownsPen;
@@ -414,7 +414,7 @@ internal class PenStroke : 轃
     renderer.Canvas().DrawRectangle(this.pen, x, y, width, height);
   }
 
-  internal override bool IsEquivalentTo(轃 other) {
+  internal override bool IsEquivalentTo(Stroke other) {
     // Equivalence is reference identity of the pen. This relies on pens coming from the shared
     // cache, and it assumes other is a PenStroke, since the cast throws otherwise.
     return ((PenStroke) other).Pen() == this.Pen();

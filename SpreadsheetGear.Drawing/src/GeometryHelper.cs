@@ -159,10 +159,10 @@ internal partial class GeometryHelper : 蛫 {
         if (shape == null) { return null; }
         return ((GraphicsPathShape)shape).GetPath();
     }
-    internal static Pen GetPen(轃 stroke) {
+    internal static Pen GetPen(Stroke stroke) {
         return AsPen(stroke).Pen();
     }
-    internal static PenStroke AsPen(轃 stroke) {
+    internal static PenStroke AsPen(Stroke stroke) {
         return (PenStroke)stroke;
     }
     internal static System.Drawing.Point ToPoint(辜 point) {

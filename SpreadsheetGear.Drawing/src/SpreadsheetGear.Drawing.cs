@@ -131,7 +131,7 @@ internal class GdiRenderer2 : 議
 	{
 	}
 
-	internal override void 襚(阷 A_0, 翷 A_1, 轃 A_2)
+	internal override void 襚(阷 A_0, 翷 A_1, Stroke A_2)
 	{
 		蚒 kind = A_0.__n3acd49dc108b274cd968b1cf();
 		switch (kind)
@@ -197,7 +197,7 @@ internal class GdiRenderer2 : 議
 			bool drawLine = button.__na51d692a2a39900fb89d01f7();
 			翷 background;
 			翷 glyphFill;
-			轃 lineStroke;
+			Stroke lineStroke;
 			if (highlighted)
 			{
 				background = ῶ(薇.Linear);
@@ -213,7 +213,7 @@ internal class GdiRenderer2 : 議
 			this.阷(background, bounds);
 			if (highlighted)
 			{
-				轃 border = CreateStrokeForKind(蔮.Pressed);
+				Stroke border = CreateStrokeForKind(蔮.Pressed);
 				this.韴(border, bounds.__nc7445d8d9791d5c6b618d16d(), bounds.__nb1fc52e581a17bb45e0b942f(), bounds.__nc2d5df78c1455fd4954029ed() - 1, bounds.__na51d692a2a39900fb89d01f7() - 1);
 			}
 			锬(glyphFill, button.__nbc987b8a2ef6c371173c3c4c(), 0, button.__nbc987b8a2ef6c371173c3c4c().Length);
@@ -389,7 +389,7 @@ internal class GdiRenderer2 : 議
 	/// <summary>
 	/// As with fills, a theme stroke whose brush is unset is null, and nothing is drawn for it.
 	/// </summary>
-	internal override 轃 CreateStrokeForKind(蔮 A_0)
+	internal override Stroke CreateStrokeForKind(蔮 A_0)
 	{
 		if (UsesThemeColors())
 		{
@@ -420,34 +420,34 @@ internal class GdiRenderer2 : 議
 		return base.CreateStrokeForKind(A_0);
 	}
 
-	internal override 轃 軪(Color A_0)
+	internal override Stroke 軪(Color A_0)
 	{
 		return CreateStroke(CreatePen(A_0));
 	}
 
-	internal override 轃 轃(Color A_0, double A_1)
+	internal override Stroke 轃(Color A_0, double A_1)
 	{
 		return CreateStroke(CreatePen(A_0, A_1));
 	}
 
-	internal override 轃 辜(Color A_0, double A_1, LineCapKind A_2, LineJoinKind A_3, SpreadsheetGear.Shapes.LineDashStyle A_4)
+	internal override Stroke 辜(Color A_0, double A_1, LineCapKind A_2, LineJoinKind A_3, SpreadsheetGear.Shapes.LineDashStyle A_4)
 	{
 		return CreateStroke(CreatePen(A_0, A_1, A_2, A_3, A_4));
 	}
 
-	internal override 轃 迵(SpreadsheetGear.Shapes.ILineFormat A_0)
+	internal override Stroke 迵(SpreadsheetGear.Shapes.ILineFormat A_0)
 	{
 		return CreateStroke(CreatePen(A_0));
 	}
 
-	internal override 轃 過(SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, LineCapKind A_2, LineJoinKind A_3)
+	internal override Stroke 過(SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, LineCapKind A_2, LineJoinKind A_3)
 	{
 		return CreateStroke(CreatePen(A_0, A_1, GeometryHelper.ToLineCap(A_2), GeometryHelper.ToLineJoin(A_3)));
 	}
 
-	internal override void DrawCurve2(轃 A_0, 辜[] A_1, int A_2, int A_3, float A_4, 鄀 A_5)
+	internal override void DrawCurve2(Stroke A_0, 辜[] A_1, int A_2, int A_3, float A_4, 鄀 A_5)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Pen pen = GeometryHelper.GetPen(A_0);
 			// A_3 + 1 points are converted because DrawCurve's segment count refers to one point
@@ -474,21 +474,21 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 詥(翷 A_0, 轃 A_1, 鄀 A_2)
+	internal override void 詥(翷 A_0, Stroke A_1, 鄀 A_2)
 	{
 		this.観(A_0, A_2);
 		this.謗(A_1, A_2);
 	}
 
-	internal override void 誾(翷 A_0, 轃 A_1, int A_2, int A_3, int A_4, int A_5)
+	internal override void 誾(翷 A_0, Stroke A_1, int A_2, int A_3, int A_4, int A_5)
 	{
 		this.訌(A_0, A_2, A_3, A_4, A_5);
 		this.議(A_1, A_2, A_3, A_4, A_5);
 	}
 
-	internal override void 謗(轃 A_0, 鄀 A_1)
+	internal override void 謗(Stroke A_0, 鄀 A_1)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Pen pen = GeometryHelper.GetPen(A_0);
 			Rectangle rectangle = GeometryHelper.ToRectangle(A_1);
@@ -496,34 +496,34 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal virtual void 議(轃 A_0, int A_1, int A_2, int A_3, int A_4)
+	internal virtual void 議(Stroke A_0, int A_1, int A_2, int A_3, int A_4)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Pen pen = GeometryHelper.GetPen(A_0);
 			Canvas().DrawEllipse(pen, A_1, A_2, A_3, A_4);
 		}
 	}
 
-	internal override void 銽(轃 A_0, int A_1, int A_2, int A_3, int A_4)
+	internal override void 銽(Stroke A_0, int A_1, int A_2, int A_3, int A_4)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			GeometryHelper.AsPen(A_0).DrawLine2(this, A_1, A_2, A_3, A_4);
 		}
 	}
 
-	internal override void 錖(轃 A_0, 鉤 A_1)
+	internal override void 錖(Stroke A_0, 鉤 A_1)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			GeometryHelper.AsPen(A_0).DrawLine3(this, A_1);
 		}
 	}
 
-	internal override void 鍯(轃 A_0, 辜[] A_1, int A_2, int A_3)
+	internal override void 鍯(Stroke A_0, 辜[] A_1, int A_2, int A_3)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Pen pen = GeometryHelper.GetPen(A_0);
 			Point[] points = GeometryHelper.ToPoints(A_1, A_2, A_3);
@@ -540,15 +540,15 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 鑺(翷 A_0, 轃 A_1, 謗 A_2)
+	internal override void 鑺(翷 A_0, Stroke A_1, 謗 A_2)
 	{
 		鐡(A_0, A_2);
 		铓(A_1, A_2);
 	}
 
-	internal override void 铓(轃 A_0, 謗 A_1)
+	internal override void 铓(Stroke A_0, 謗 A_1)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			GraphicsPath path = GeometryHelper.GetPath(A_1);
 			GeometryHelper.AsPen(A_0).DrawPath2(this, path);
@@ -564,18 +564,18 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 閅(翷 A_0, 轃 A_1, 辜[] A_2, int A_3, int A_4)
+	internal override void 閅(翷 A_0, Stroke A_1, 辜[] A_2, int A_3, int A_4)
 	{
 		// Points are converted once and shared by the fill and the outline, and only when there is
 		// something to draw.
-		if (!(A_0 == (翷)null) || !(A_1 == (轃)null))
+		if (!(A_0 == (翷)null) || !(A_1 == (Stroke)null))
 		{
 			Point[] points = GeometryHelper.ToPoints(A_2, A_3, A_4);
 			if (A_0 != (翷)null)
 			{
 				GeometryHelper.AsPaint(A_0).FillPolygon(this, points);
 			}
-			if (A_1 != (轃)null)
+			if (A_1 != (Stroke)null)
 			{
 				Pen pen = GeometryHelper.GetPen(A_1);
 				Canvas().DrawPolygon(pen, points);
@@ -583,9 +583,9 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 闞(轃 A_0, 辜[] A_1, int A_2, int A_3)
+	internal override void 闞(Stroke A_0, 辜[] A_1, int A_2, int A_3)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Point[] points = GeometryHelper.ToPoints(A_1, A_2, A_3);
 			Pen pen = GeometryHelper.GetPen(A_0);
@@ -610,30 +610,30 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 雩(翷 A_0, 轃 A_1, 鄀 A_2)
+	internal override void 雩(翷 A_0, Stroke A_1, 鄀 A_2)
 	{
 		this.阷(A_0, A_2);
 		this.鞛(A_1, A_2);
 	}
 
-	internal override void 靂(翷 A_0, 轃 A_1, int A_2, int A_3, int A_4, int A_5)
+	internal override void 靂(翷 A_0, Stroke A_1, int A_2, int A_3, int A_4, int A_5)
 	{
 		隐(A_0, A_2, A_3, A_4, A_5);
 		this.韴(A_1, A_2, A_3, A_4, A_5);
 	}
 
-	internal override void 鞛(轃 A_0, 鄀 A_1)
+	internal override void 鞛(Stroke A_0, 鄀 A_1)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			Rectangle rectangle = GeometryHelper.ToRectangle(A_1);
 			GeometryHelper.AsPen(A_0).DrawRectangle3(this, rectangle);
 		}
 	}
 
-	internal override void 韴(轃 A_0, int A_1, int A_2, int A_3, int A_4)
+	internal override void 韴(Stroke A_0, int A_1, int A_2, int A_3, int A_4)
 	{
-		if (A_0 != (轃)null)
+		if (A_0 != (Stroke)null)
 		{
 			GeometryHelper.AsPen(A_0).DrawRectangle2(this, A_1, A_2, A_3, A_4);
 		}
@@ -1140,12 +1140,12 @@ internal class GdiRenderer2 : 議
 		return null;
 	}
 
-	private 轃 CreateStroke(Brush A_0)
+	private Stroke CreateStroke(Brush A_0)
 	{
 		return CreateStroke(A_0, 1.0);
 	}
 
-	private 轃 CreateStroke(Brush A_0, double A_1)
+	private Stroke CreateStroke(Brush A_0, double A_1)
 	{
 		if (A_0 != (Brush)null)
 		{
@@ -1154,7 +1154,7 @@ internal class GdiRenderer2 : 議
 		return null;
 	}
 
-	private 轃 CreateStroke(Pen A_0)
+	private Stroke CreateStroke(Pen A_0)
 	{
 		if (A_0 != (Pen)null)
 		{

@@ -42,7 +42,7 @@ internal class ArrowheadStyleItem : PickerGridCell
       嘲.LineCommandBatch.__nd3d5aef8d9089b9a45e08a37(㸵.MediumMedium, ref width, ref length);
       SpreadsheetGear.Color lineColor = this.grid.Color();
       int lineWidth = metrics.aaa(3);
-      轃 pen = context.轃(lineColor, (double) lineWidth);
+      Stroke pen = context.轃(lineColor, (double) lineWidth);
       翷 brush = context.邧(lineColor, false);
       羞 arrow = new 羞(this.Style(), width, length, true, false);
       arrow.__nd4fe012e34da90638e4e5613(new 辜(x, y), new 辜(right, y));

@@ -18,7 +18,7 @@ internal partial class SheetElementLayout {
         return Host.ur();
     }
 
-    internal void yi(딨 element, 翷 fill, 轃 stroke) {
+    internal void yi(딨 element, 翷 fill, Stroke stroke) {
         蚒 kind;
         kind = GetElementKind((閅)element);
         if (yh()) {
@@ -85,7 +85,7 @@ internal partial class SheetElementLayout {
         formatter.tq((閅)element, format);
     }
 
-    private void DrawElement(딨 element, 蚒 kind, 翷 fill, 轃 stroke) {
+    private void DrawElement(딨 element, 蚒 kind, 翷 fill, Stroke stroke) {
         int left;
         int top;
         int width;
@@ -177,7 +177,7 @@ internal partial class SheetElementLayout {
         Host.韴(stroke, left, top, width, height);
     }
 
-    private void ArrangeShape(딨 element, 蚒 kind, 翷 fill, 轃 stroke) {
+    private void ArrangeShape(딨 element, 蚒 kind, 翷 fill, Stroke stroke) {
         int left;
         int top;
         int width;
@@ -302,7 +302,7 @@ internal partial class SheetElementLayout {
         }
     }
 
-    private void ArrangeFormControl(딨 element, 翷 fill, 轃 stroke) {
+    private void ArrangeFormControl(딨 element, 翷 fill, Stroke stroke) {
         匑 control = element as 匑;
         bool showBackground = control.__n3dbd8a0ced0f8fcadc81d608();
         bool rotated = ((閅)element).㗪();
@@ -447,7 +447,7 @@ internal partial class SheetElementLayout {
         쉑.sw((System.Windows.FrameworkElement)view, left, top, width, height);
     }
 
-    private void ArrangeHeader(딨 element, 蚒 kind, 翷 fill, 轃 stroke) {
+    private void ArrangeHeader(딨 element, 蚒 kind, 翷 fill, Stroke stroke) {
         int left;
         int top;
         int width;

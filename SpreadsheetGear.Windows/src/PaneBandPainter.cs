@@ -108,14 +108,14 @@ internal partial class PaneBandPainter : 阷.__nd3d5aef8d9089b9a45e08a37
 				if (singleLine)
 				{
 					int num3 = cnr.ㄌ().ezb();
-					轃 a = surface.__nc9f6b6a204f9322f702088b6((蔮)10);
+					Stroke a = surface.__nc9f6b6a204f9322f702088b6((蔮)10);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a, num, num2, num3, num2);
 				}
 				else
 				{
 					int num4 = cnu.__n21c46a61a5a1bff62d72788a();
 					int num5 = cnu.__nd4fe012e34da90638e4e5613();
-					轃 a2 = surface.__nc9f6b6a204f9322f702088b6((蔮)1);
+					Stroke a2 = surface.__nc9f6b6a204f9322f702088b6((蔮)1);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a2, num, num2, num4, num2);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a2, num, num5, num4, num5);
 				}
@@ -127,14 +127,14 @@ internal partial class PaneBandPainter : 阷.__nd3d5aef8d9089b9a45e08a37
 				if (singleLine)
 				{
 					int num8 = cnr.ㄌ().ezc();
-					轃 a3 = surface.__nc9f6b6a204f9322f702088b6((蔮)10);
+					Stroke a3 = surface.__nc9f6b6a204f9322f702088b6((蔮)10);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a3, num6, num7, num6, num8);
 				}
 				else
 				{
 					int num9 = cnv.__n21c46a61a5a1bff62d72788a();
 					int num10 = cnv.__nd4fe012e34da90638e4e5613();
-					轃 a4 = surface.__nc9f6b6a204f9322f702088b6((蔮)1);
+					Stroke a4 = surface.__nc9f6b6a204f9322f702088b6((蔮)1);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a4, num6, num7, num6, num10);
 					cnt.__nd3d5aef8d9089b9a45e08a37(surface, a4, num9, num7, num9, num10);
 				}
@@ -153,7 +153,7 @@ internal partial class PaneBandPainter : 阷.__nd3d5aef8d9089b9a45e08a37
 			}
 			if (cny())
 			{
-				轃 a7 = surface.__nc9f6b6a204f9322f702088b6((蔮)6);
+				Stroke a7 = surface.__nc9f6b6a204f9322f702088b6((蔮)6);
 				cnt.__nd3d5aef8d9089b9a45e08a37(surface, a7, cnw, cnx);
 			}
 			// Elements not reused in this paint are removed before the surface call with true ends

@@ -173,18 +173,18 @@ internal partial class SelectionGripperLayout
         if (this.HasStartGripper)
         {
             翷 fill = canvas.ῶ(薇.SelectionGripper);
-            轃 pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.SelectionGripper);
+            Stroke pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.SelectionGripper);
             canvas.詥(fill, pen, this.StartGripper);
         }
         if (this.HasEndGripper)
         {
             翷 fill = canvas.ῶ(薇.SelectionGripper);
-            轃 pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.SelectionGripper);
+            Stroke pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.SelectionGripper);
             canvas.詥(fill, pen, this.EndGripper);
         }
         if (this.HasColumnHandle)
         {
-            轃 pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.HeaderResizeHandle);
+            Stroke pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.HeaderResizeHandle);
             鄀 bounds = this.ColumnHandle;
             // Column handles are moved by the vertical origin only, and row handles by the
             // horizontal one; each is drawn as two parallel lines along its long sides.
@@ -198,7 +198,7 @@ internal partial class SelectionGripperLayout
         }
         if (this.HasRowHandle)
         {
-            轃 pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.HeaderResizeHandle);
+            Stroke pen = canvas.__nc9f6b6a204f9322f702088b6(蔮.HeaderResizeHandle);
             鄀 bounds = this.RowHandle;
             bounds.__nd3d5aef8d9089b9a45e08a37(-this.OriginX, 0);
             int x1 = bounds.__nc7445d8d9791d5c6b618d16d();

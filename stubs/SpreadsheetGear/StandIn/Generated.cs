@@ -782,40 +782,40 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual global::翷 邧(global::SpreadsheetGear.Color A_0, bool A_1) => default;
 	internal virtual global::芿 跟(global::阷 A_0) => default;
 	internal virtual global::謗 躑() => default;
-	internal virtual global::轃 CreateStrokeForKind(global::蔮 A_0) => default;
-	internal virtual global::轃 軪(global::SpreadsheetGear.Color A_0) => default;
-	internal virtual global::轃 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
-	internal virtual global::轃 辜(global::SpreadsheetGear.Color A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3, global::SpreadsheetGear.Shapes.LineDashStyle A_4) => default;
-	internal virtual global::轃 迵(global::SpreadsheetGear.Shapes.ILineFormat A_0) => default;
-	internal virtual global::轃 過(global::SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3) => default;
+	internal virtual global::Stroke CreateStrokeForKind(global::蔮 A_0) => default;
+	internal virtual global::Stroke 軪(global::SpreadsheetGear.Color A_0) => default;
+	internal virtual global::Stroke 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
+	internal virtual global::Stroke 辜(global::SpreadsheetGear.Color A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3, global::SpreadsheetGear.Shapes.LineDashStyle A_4) => default;
+	internal virtual global::Stroke 迵(global::SpreadsheetGear.Shapes.ILineFormat A_0) => default;
+	internal virtual global::Stroke 過(global::SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3) => default;
 	internal virtual int 鄀() => default;
-	internal virtual void DrawCurve2(global::轃 A_0, global::辜[] A_1, int A_2, int A_3, float A_4, global::鄀 A_5) { }
+	internal virtual void DrawCurve2(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3, float A_4, global::鄀 A_5) { }
 	internal virtual void 褁(global::阷 A_0) { }
-	internal virtual void 襚(global::阷 A_0, global::翷 A_1, global::轃 A_2) { }
+	internal virtual void 襚(global::阷 A_0, global::翷 A_1, global::Stroke A_2) { }
 	internal virtual void 観(global::翷 A_0, global::鄀 A_1) { }
 	internal virtual void 訌(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 詥(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 誾(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 謗(global::轃 A_0, global::鄀 A_1) { }
+	internal virtual void 詥(global::翷 A_0, global::Stroke A_1, global::鄀 A_2) { }
+	internal virtual void 誾(global::翷 A_0, global::Stroke A_1, int A_2, int A_3, int A_4, int A_5) { }
+	internal virtual void 謗(global::Stroke A_0, global::鄀 A_1) { }
 	internal virtual void 酙(int A_0, global::阷 A_1) { }
 	internal virtual void 醲(global::鄀 A_0) { }
 	internal virtual void 鈋(global::System.Collections.Generic.List<global::鄀> A_0) { }
-	internal virtual void 銽(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 錖(global::轃 A_0, global::鉤 A_1) { }
-	internal virtual void 鍯(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
+	internal virtual void 銽(global::Stroke A_0, int A_1, int A_2, int A_3, int A_4) { }
+	internal virtual void 錖(global::Stroke A_0, global::鉤 A_1) { }
+	internal virtual void 鍯(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 鏈(global::딨 A_0) { }
 	internal virtual void 鐡(global::翷 A_0, global::謗 A_1) { }
-	internal virtual void 鑺(global::翷 A_0, global::轃 A_1, global::謗 A_2) { }
-	internal virtual void 铓(global::轃 A_0, global::謗 A_1) { }
+	internal virtual void 鑺(global::翷 A_0, global::Stroke A_1, global::謗 A_2) { }
+	internal virtual void 铓(global::Stroke A_0, global::謗 A_1) { }
 	internal virtual void 锬(global::翷 A_0, global::辜[] A_1, int A_2, int A_3) { }
-	internal virtual void 閅(global::翷 A_0, global::轃 A_1, global::辜[] A_2, int A_3, int A_4) { }
-	internal virtual void 闞(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
+	internal virtual void 閅(global::翷 A_0, global::Stroke A_1, global::辜[] A_2, int A_3, int A_4) { }
+	internal virtual void 闞(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 阷(global::翷 A_0, global::鄀 A_1) { }
 	internal virtual void 隐(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 雩(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 靂(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 鞛(global::轃 A_0, global::鄀 A_1) { }
-	internal virtual void 韴(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
+	internal virtual void 雩(global::翷 A_0, global::Stroke A_1, global::鄀 A_2) { }
+	internal virtual void 靂(global::翷 A_0, global::Stroke A_1, int A_2, int A_3, int A_4, int A_5) { }
+	internal virtual void 鞛(global::Stroke A_0, global::鄀 A_1) { }
+	internal virtual void 韴(global::Stroke A_0, int A_1, int A_2, int A_3, int A_4) { }
 	internal virtual void 額(global::阷 A_0) { }
 	internal virtual void 颦() { }
 	internal virtual void 饘() { }
@@ -859,10 +859,10 @@ public class 踸
 	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 	public 踸(object p0, object p1, object p2, object p3) { }
 }
-public class 轃
+public class Stroke
 {
-	public 轃() { }
-	internal virtual bool IsEquivalentTo(global::轃 other) => default;
+	public Stroke() { }
+	internal virtual bool IsEquivalentTo(global::Stroke other) => default;
 	internal virtual float __nfc41353bf854edaa82a9c178() => default;
 	internal virtual global::SpreadsheetGear.Color Color() => default;
 	internal virtual void Dispose() { }
