@@ -54,10 +54,10 @@ partial class TransformStateBase {
 	public dynamic __nd4fe012e34da90638e4e5613() => default;
 } 
 partial class GdiRendererBase { 
-	internal virtual global::謗 麏() => default;
-	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
-	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool outline) => default;
-	internal virtual global::謗 龚(global::SpreadsheetGear.Shapes.ShapeType shapeType) => default;
+	internal virtual global::PathShape 麏() => default;
+	internal virtual global::PathShape 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
+	internal virtual global::PathShape 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool outline) => default;
+	internal virtual global::PathShape 龚(global::SpreadsheetGear.Shapes.ShapeType shapeType) => default;
 	internal virtual global::谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
 	internal virtual global::谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
 	internal virtual global::ImageServices __n6a5abaa672b663831646373f() => default;
@@ -65,7 +65,7 @@ partial class GdiRendererBase {
 	internal virtual global::TextRunBase CreateText(global::袨 source, global::뛥 format, bool perGlyph) => default;
 	internal virtual int GetArgb(global::SpreadsheetGear.Color.KnownColor knownColor) => default;
 	internal virtual void Flush(global::딨 value) { }
-	internal virtual void RenderShape(global::謗 path, global::鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) { }
+	internal virtual void RenderShape(global::PathShape path, global::鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) { }
 	internal virtual void 鱹() { }
 	internal virtual void 鿳(global::SpreadsheetGear.IPageSetup pageSetup) { }
 	public dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;

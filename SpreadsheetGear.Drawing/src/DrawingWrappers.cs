@@ -604,24 +604,24 @@ internal class GdiRenderer : GdiRendererBase {
     return GdiPicture.FromGraphic(graphic);
   }
 
-  internal override 謗 麏() {
+  internal override PathShape 麏() {
     return GraphicsPathShape.CreateEmpty();
   }
 
-  internal override 謗 黨(
+  internal override PathShape 黨(
     SpreadsheetGear.Shapes.AutoShapeType autoShapeType)
   {
     return GraphicsPathShape.CreateFromAutoShape(autoShapeType);
   }
 
-  internal override 謗 齁(
+  internal override PathShape 齁(
     SpreadsheetGear.Shapes.AutoShapeType autoShapeType,
     bool outline)
   {
     return GraphicsPathShape.CreateFromAutoShapeOutline(autoShapeType, outline);
   }
 
-  internal override 謗 龚(
+  internal override PathShape 龚(
     SpreadsheetGear.Shapes.ShapeType shapeType)
   {
     return GraphicsPathShape.CreateFromShapeType(shapeType);
@@ -667,7 +667,7 @@ internal class GdiRenderer : GdiRendererBase {
   }
 
   internal override void RenderShape(
-    謗 path,
+    PathShape path,
     鄀 bounds,
     double rotation,
     bool flipHorizontal,

@@ -155,7 +155,7 @@ internal partial class GeometryHelper : 蛫 {
     internal static き AsStroke(谢 stroke) {
         return (き)stroke;
     }
-    internal static GraphicsPath GetPath(謗 shape) {
+    internal static GraphicsPath GetPath(PathShape shape) {
         if (shape == null) { return null; }
         return ((GraphicsPathShape)shape).GetPath();
     }
@@ -265,7 +265,7 @@ internal partial class GeometryHelper : 蛫 {
         return System.Drawing.SystemColors.Window.R == 0 && System.Drawing.SystemColors.Window.G == 0
              && System.Drawing.SystemColors.Window.B == 0;
     }
-    internal static void ApplyTransform(謗 shape, 鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) {
+    internal static void ApplyTransform(PathShape shape, 鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) {
         ApplyTransform(GetPath(shape), ToRectangle(bounds), rotation, flipHorizontal, flipVertical);
     }
     internal static void ApplyTransform(GraphicsPath path, System.Drawing.Rectangle bounds, double rotation, bool flipHorizontal, bool flipVertical) {

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-internal class GraphicsPathShape : 謗 {
+internal class GraphicsPathShape : PathShape {
     internal GraphicsPathShape(GraphicsPath graphicsPath) {
         path = graphicsPath;
     }
@@ -63,19 +63,19 @@ internal class GraphicsPathShape : 謗 {
         GetPath().Reset();
         GetPath().FillMode = System.Drawing.Drawing2D.FillMode.Winding;
     }
-    internal static 謗 CreateEmpty() {
+    internal static PathShape CreateEmpty() {
         return Wrap(new GraphicsPath());
     }
-    internal static 謗 CreateFromAutoShape(SpreadsheetGear.Shapes.AutoShapeType shapeType) {
+    internal static PathShape CreateFromAutoShape(SpreadsheetGear.Shapes.AutoShapeType shapeType) {
         return Wrap(GeometryHelper.CreateShapePath(shapeType));
     }
-    internal static 謗 CreateFromAutoShapeOutline(SpreadsheetGear.Shapes.AutoShapeType shapeType, bool closed) {
+    internal static PathShape CreateFromAutoShapeOutline(SpreadsheetGear.Shapes.AutoShapeType shapeType, bool closed) {
         return Wrap(GeometryHelper.CreateArcPath(shapeType, closed));
     }
-    internal static 謗 CreateFromShapeType(SpreadsheetGear.Shapes.ShapeType shapeType) {
+    internal static PathShape CreateFromShapeType(SpreadsheetGear.Shapes.ShapeType shapeType) {
         return Wrap(GeometryHelper.CreateLinePath(shapeType));
     }
-    internal static 謗 Wrap(GraphicsPath graphicsPath) {
+    internal static PathShape Wrap(GraphicsPath graphicsPath) {
         return new GraphicsPathShape(graphicsPath);
     }
     private readonly GraphicsPath path;

@@ -324,7 +324,7 @@ internal class GdiRenderer2 : 議
 		return base.ῶ(A_0);
 	}
 
-	internal override 翷 诉(IFillFormat A_0, 謗 A_1, [Optional] [DefaultParameterValue(false)] bool A_2)
+	internal override 翷 诉(IFillFormat A_0, PathShape A_1, [Optional] [DefaultParameterValue(false)] bool A_2)
 	{
 		return CreateFill(A_0, new 軪.__nd3d5aef8d9089b9a45e08a37(A_1, true, false), A_2);
 	}
@@ -381,7 +381,7 @@ internal class GdiRenderer2 : 議
 		return Cache().GetSolidBrush(SpreadsheetGear.Drawing.Color.GetDrawingColor(ὄ(A_0, A_1)));
 	}
 
-	internal override 謗 躑()
+	internal override PathShape 躑()
 	{
 		return base.__n31bf2dd0fe11c38dfb1669b9().麏();
 	}
@@ -531,7 +531,7 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 鐡(翷 A_0, 謗 A_1)
+	internal override void 鐡(翷 A_0, PathShape A_1)
 	{
 		if (A_0 != (翷)null)
 		{
@@ -540,13 +540,13 @@ internal class GdiRenderer2 : 議
 		}
 	}
 
-	internal override void 鑺(翷 A_0, Stroke A_1, 謗 A_2)
+	internal override void 鑺(翷 A_0, Stroke A_1, PathShape A_2)
 	{
 		鐡(A_0, A_2);
 		铓(A_1, A_2);
 	}
 
-	internal override void 铓(Stroke A_0, 謗 A_1)
+	internal override void 铓(Stroke A_0, PathShape A_1)
 	{
 		if (A_0 != (Stroke)null)
 		{

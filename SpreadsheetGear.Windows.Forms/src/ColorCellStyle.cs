@@ -35,7 +35,7 @@ internal class ColorCellStyle : CellStyleBase
 	/// </summary>
 	internal override bool ꚁ(㗪.__nd3d5aef8d9089b9a45e08a37 job, 詥 layout, int x, int y)
 	{
-		謗 hitTester = layout.麏();
+		PathShape hitTester = layout.麏();
 		try
 		{
 			hitTester.ᨍ(job.__n21c46a61a5a1bff62d72788a());

@@ -4,7 +4,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using SpreadsheetGear.Shapes;
 
-internal class WpfPathShape : 謗
+internal class WpfPathShape : PathShape
 {
 	private readonly Path path;
 
@@ -260,27 +260,27 @@ internal class WpfPathShape : 謗
 		ud((Geometry)null);
 	}
 
-	internal static 謗 ud()
+	internal static PathShape ud()
 	{
 		return ud(new Path());
 	}
 
-	internal static 謗 ud(AutoShapeType A_0)
+	internal static PathShape ud(AutoShapeType A_0)
 	{
 		return ud(쉑.sw(A_0));
 	}
 
-	internal static 謗 ud(AutoShapeType A_0, bool A_1)
+	internal static PathShape ud(AutoShapeType A_0, bool A_1)
 	{
 		return ud(쉑.sw(A_0, A_1));
 	}
 
-	internal static 謗 ud(ShapeType A_0)
+	internal static PathShape ud(ShapeType A_0)
 	{
 		return ud(쉑.sw(A_0));
 	}
 
-	internal static 謗 ud(Path A_0)
+	internal static PathShape ud(Path A_0)
 	{
 		return new WpfPathShape(A_0);
 	}

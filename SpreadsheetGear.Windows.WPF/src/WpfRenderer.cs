@@ -176,16 +176,16 @@ internal partial class WpfRenderer : 詥 {
     internal override 谢 鸶(SpreadsheetGear.Printing.IGraphic graphic) {
         return 쓀.vf(graphic);
     }
-    internal override 謗 麏() {
+    internal override PathShape 麏() {
         return WpfPathShape.ud();
     }
-    internal override 謗 黨(SpreadsheetGear.Shapes.AutoShapeType autoShapeType) {
+    internal override PathShape 黨(SpreadsheetGear.Shapes.AutoShapeType autoShapeType) {
         return WpfPathShape.ud(autoShapeType);
     }
-    internal override 謗 齁(SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) {
+    internal override PathShape 齁(SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) {
         return WpfPathShape.ud(autoShapeType, noText);
     }
-    internal override 謗 龚(SpreadsheetGear.Shapes.ShapeType type) {
+    internal override PathShape 龚(SpreadsheetGear.Shapes.ShapeType type) {
         return WpfPathShape.ud(type);
     }
     private static readonly ImageServices sharedInstance;
@@ -383,7 +383,7 @@ internal partial class WpfRenderer : 詥 {
     internal override bool ꊻ() {
         return true;
     }
-    internal override void ꌔ(謗 graphic, 鄀 layout, double zoom, bool horzFlip, bool vertFlip) {
+    internal override void ꌔ(PathShape graphic, 鄀 layout, double zoom, bool horzFlip, bool vertFlip) {
         쉑.sw(graphic, layout, zoom, horzFlip, vertFlip);
     }
     /// <summary>

@@ -9,10 +9,10 @@ public partial class 詥
 	internal virtual global::SpreadsheetGear.谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
 	internal virtual global::SpreadsheetGear.ImageServices __n6a5abaa672b663831646373f() => default;
 	internal virtual global::躑 鰠() => default;
-	internal virtual global::謗 麏() => default;
-	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
-	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) => default;
-	internal virtual global::謗 龚(global::SpreadsheetGear.Shapes.ShapeType type) => default;
+	internal virtual global::PathShape 麏() => default;
+	internal virtual global::PathShape 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
+	internal virtual global::PathShape 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) => default;
+	internal virtual global::PathShape 龚(global::SpreadsheetGear.Shapes.ShapeType type) => default;
 	internal virtual int __ne43308f9eb04022f2d19cbb3(global::SpreadsheetGear.Color.KnownColor kc) => default;
 	internal virtual int 鶄(global::蚒 mode, global::我 font) => default;
 	internal virtual void 鱹() { }
@@ -24,7 +24,7 @@ public partial class 詥
 	internal virtual void ꆰ(global::蚒 mode, global::SpreadsheetGear.硑.__nd3d5aef8d9089b9a45e08a37[] genAlign, ref global::SpreadsheetGear.硑 ct, global::我 font, int merges, double indentSize, out double width, out double height) { width = default; height = default; }
 	internal virtual void ꈉ(global::딨 wpaMeas) { }
 	internal virtual void ꉢ(global::蚒 mode, string str, global::我 font, out double width, out double height) { width = default; height = default; }
-	internal virtual void ꌔ(global::謗 graphic, global::鄀 layout, double zoom, bool horzFlip, bool vertFlip) { }
+	internal virtual void ꌔ(global::PathShape graphic, global::鄀 layout, double zoom, bool horzFlip, bool vertFlip) { }
 	public static dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
 	public virtual dynamic __n3acd49dc108b274cd968b1cf { get; set; }
 	public virtual dynamic __na51d692a2a39900fb89d01f7() => default;

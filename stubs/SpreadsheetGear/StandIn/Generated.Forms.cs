@@ -132,8 +132,8 @@ partial class 皔 {
 	public dynamic __na51d692a2a39900fb89d01f7(object p0) => default;
 	public dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
 } 
-partial class 謗 { 
-	public static implicit operator global::謗(global::SpreadsheetGear.Shapes.AutoShapeType value) => default;
+partial class PathShape { 
+	public static implicit operator global::PathShape(global::SpreadsheetGear.Shapes.AutoShapeType value) => default;
 } 
 partial class 議 { 
 	public static implicit operator global::議(global::SpreadsheetGear.Advanced.Ink.PaintState value) => default;

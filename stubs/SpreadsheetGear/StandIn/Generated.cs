@@ -728,9 +728,9 @@ public class __nd3d5aef8d9089b9a45e08a37
 	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
 }
 }
-public partial class 謗
+public partial class PathShape
 {
-	public 謗() { }
+	public PathShape() { }
 	internal virtual bool ḹ(int A_0, int A_1) => default;
 	internal virtual bool Ẓ(int A_0, int A_1, int A_2) => default;
 	internal virtual global::酙 __n9751e458f18fc0b93525a7e5() => default;
@@ -773,7 +773,7 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual double 趆(global::딨 A_0) => default;
 	internal virtual global::SpreadsheetGear.Color ὄ(global::SpreadsheetGear.Color A_0, bool A_1) => default;
 	internal virtual global::翷 ῶ(global::薇 A_0) => default;
-	internal virtual global::翷 诉(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::謗 A_1, bool A_2) => default;
+	internal virtual global::翷 诉(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::PathShape A_1, bool A_2) => default;
 	internal virtual global::翷 谢(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::SpreadsheetGear.Shapes.軪 A_1, bool A_2) => default;
 	internal virtual global::翷 豻(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::辜[] A_1, bool A_2, bool A_3) => default;
 	internal virtual global::翷 賔(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::鄀 A_1, bool A_2, bool A_3, bool A_4, bool A_5) => default;
@@ -781,7 +781,7 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual global::翷 踸(global::HatchKind A_0, global::SpreadsheetGear.Color A_1, global::SpreadsheetGear.Color A_2) => default;
 	internal virtual global::翷 邧(global::SpreadsheetGear.Color A_0, bool A_1) => default;
 	internal virtual global::芿 跟(global::阷 A_0) => default;
-	internal virtual global::謗 躑() => default;
+	internal virtual global::PathShape 躑() => default;
 	internal virtual global::Stroke CreateStrokeForKind(global::蔮 A_0) => default;
 	internal virtual global::Stroke 軪(global::SpreadsheetGear.Color A_0) => default;
 	internal virtual global::Stroke 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
@@ -804,9 +804,9 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual void 錖(global::Stroke A_0, global::鉤 A_1) { }
 	internal virtual void 鍯(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 鏈(global::딨 A_0) { }
-	internal virtual void 鐡(global::翷 A_0, global::謗 A_1) { }
-	internal virtual void 鑺(global::翷 A_0, global::Stroke A_1, global::謗 A_2) { }
-	internal virtual void 铓(global::Stroke A_0, global::謗 A_1) { }
+	internal virtual void 鐡(global::翷 A_0, global::PathShape A_1) { }
+	internal virtual void 鑺(global::翷 A_0, global::Stroke A_1, global::PathShape A_2) { }
+	internal virtual void 铓(global::Stroke A_0, global::PathShape A_1) { }
 	internal virtual void 锬(global::翷 A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 閅(global::翷 A_0, global::Stroke A_1, global::辜[] A_2, int A_3, int A_4) { }
 	internal virtual void 闞(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
@@ -6907,7 +6907,7 @@ public class ShapeDictionary
 {
 	public ShapeDictionary() { }
 }
-public class ShapePath : global::謗
+public class ShapePath : global::PathShape
 {
 	public ShapePath() { }
 }
