@@ -5,7 +5,7 @@ using System.Windows;
 /// <summary>
 /// Clipboard and print services backed by the WPF system clipboard.
 /// </summary>
-class WpfPlatformServices : 壺 {
+class WpfPlatformServices : PlatformServices {
   [System.Runtime.CompilerServices.SpecialName]
   bool __nd3d5aef8d9089b9a45e08a37() { return true; }
   [System.Runtime.CompilerServices.SpecialName]
@@ -27,7 +27,7 @@ class WpfPlatformServices : 壺 {
   /// <summary>
   /// Blocks on the task form so both read paths share one implementation.
   /// </summary>
-  object __nd4fe012e34da90638e4e5613(string A_0) { return 㑹.__nd3d5aef8d9089b9a45e08a37<object>((System.Threading.Tasks.Task<object>)((壺)this).__nc2d5df78c1455fd4954029ed(A_0)); }
+  object __nd4fe012e34da90638e4e5613(string A_0) { return 㑹.__nd3d5aef8d9089b9a45e08a37<object>((System.Threading.Tasks.Task<object>)((PlatformServices)this).__nc2d5df78c1455fd4954029ed(A_0)); }
   void __nd3d5aef8d9089b9a45e08a37(object A_0, string A_1, string A_2) {
   var dataObject = new System.Windows.DataObject();
   dataObject.SetData(ClipboardFormatNames.__nd3d5aef8d9089b9a45e08a37, A_0);

@@ -538,9 +538,9 @@ public class 埯
 	public 埯() { }
 	public static dynamic doe(object p0) => default;
 }
-public class 壺
+public class PlatformServices
 {
-	public 壺() { }
+	public PlatformServices() { }
 	public virtual dynamic __nc2d5df78c1455fd4954029ed(object p0) => default;
 	public virtual dynamic fe { get; set; }
 }
