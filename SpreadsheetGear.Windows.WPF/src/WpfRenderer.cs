@@ -12,7 +12,7 @@ internal class WpfBrushPaint : 삔 {
         return 쉑.sw(this.볁());
     }
 }
-internal partial class WpfFontMetrics : 衏 {
+internal partial class WpfFontMetrics : FontMetrics {
     private 셆 metrics;
     internal readonly int tb;
     internal WpfFontMetrics(WpfRenderer owner, 我 font) {
@@ -124,7 +124,7 @@ internal partial class WpfRenderer : 詥 {
             cached.藠();
         }
         WpfFontMetrics created = new WpfFontMetrics(this, font);
-        font.__nd3d5aef8d9089b9a45e08a37((衏)created);
+        font.__nd3d5aef8d9089b9a45e08a37((FontMetrics)created);
         return created.tc();
     }
     internal 셆 tq(褁 run) {

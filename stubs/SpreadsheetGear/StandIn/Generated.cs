@@ -4159,9 +4159,9 @@ public class 蛫
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0, object p1, object p2) => default;
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0, ref double p1, ref double p2) => default;
 }
-public class 衏
+public class FontMetrics
 {
-	public 衏() { }
+	public FontMetrics() { }
 	internal virtual void 藠() { }
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
 }
