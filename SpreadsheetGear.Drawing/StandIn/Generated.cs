@@ -54,18 +54,18 @@ partial class TransformStateBase {
 	public dynamic __nd4fe012e34da90638e4e5613() => default;
 } 
 partial class GdiRendererBase { 
-	internal virtual global::謗 麏() => default;
-	internal virtual global::謗 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
-	internal virtual global::謗 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool outline) => default;
-	internal virtual global::謗 龚(global::SpreadsheetGear.Shapes.ShapeType shapeType) => default;
+	internal virtual global::PathShape 麏() => default;
+	internal virtual global::PathShape 黨(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType) => default;
+	internal virtual global::PathShape 齁(global::SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool outline) => default;
+	internal virtual global::PathShape 龚(global::SpreadsheetGear.Shapes.ShapeType shapeType) => default;
 	internal virtual global::谢 鷝(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat) => default;
 	internal virtual global::谢 鸶(global::SpreadsheetGear.Printing.IGraphic graphic) => default;
-	internal virtual global::豻 __n6a5abaa672b663831646373f() => default;
+	internal virtual global::ImageServices __n6a5abaa672b663831646373f() => default;
 	internal virtual global::躑 鰠() => default;
 	internal virtual global::TextRunBase CreateText(global::袨 source, global::뛥 format, bool perGlyph) => default;
 	internal virtual int GetArgb(global::SpreadsheetGear.Color.KnownColor knownColor) => default;
 	internal virtual void Flush(global::딨 value) { }
-	internal virtual void RenderShape(global::謗 path, global::鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) { }
+	internal virtual void RenderShape(global::PathShape path, global::鄀 bounds, double rotation, bool flipHorizontal, bool flipVertical) { }
 	internal virtual void 鱹() { }
 	internal virtual void 鿳(global::SpreadsheetGear.IPageSetup pageSetup) { }
 	public dynamic __nd3d5aef8d9089b9a45e08a37(object p0, object p1, object p2, object p3, object p4, object p5) => default;
@@ -111,9 +111,9 @@ public class 谢
 	public 谢() { }
 	internal virtual void Dispose3() { }
 }
-public class 豻
+public class ImageServices
 {
-	public 豻() { }
+	public ImageServices() { }
 	internal virtual bool TryReadMargins(byte[] data, out double left, out double top, out double right, out double bottom, out double width, out double height) { left = default; top = default; right = default; bottom = default; width = default; height = default; return default; }
 	internal virtual byte[] ToBytes(byte[] data) => default;
 	internal virtual void GetPictureBounds(global::SpreadsheetGear.Shapes.IPictureFormat pictureFormat, out double left, out double top, out double right, out double bottom) { left = default; top = default; right = default; bottom = default; }

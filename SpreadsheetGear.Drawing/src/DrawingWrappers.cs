@@ -37,7 +37,7 @@ internal class GdiPicture : 谢 {
   }
 }
 
-internal class GdiImageServices : 豻 {
+internal class GdiImageServices : ImageServices {
   internal override void SetOrientation(Shapes2.__n21c46a61a5a1bff62d72788a value) {
     // An orientation value of 2 is ignored here; every other value is passed to the base.
     if (value != (Shapes2.__n21c46a61a5a1bff62d72788a) 2) {
@@ -356,7 +356,7 @@ internal class GdiResourceCache : System.IDisposable
   }
 }
 
-internal class PenStroke : 轃
+internal class PenStroke : Stroke
 {
   private System.Drawing.Pen pen;
   private bool ownsPen;
@@ -414,7 +414,7 @@ internal class PenStroke : 轃
     renderer.Canvas().DrawRectangle(this.pen, x, y, width, height);
   }
 
-  internal override bool IsEquivalentTo(轃 other) {
+  internal override bool IsEquivalentTo(Stroke other) {
     // Equivalence is reference identity of the pen. This relies on pens coming from the shared
     // cache, and it assumes other is a PenStroke, since the cast throws otherwise.
     return ((PenStroke) other).Pen() == this.Pen();
@@ -604,30 +604,30 @@ internal class GdiRenderer : GdiRendererBase {
     return GdiPicture.FromGraphic(graphic);
   }
 
-  internal override 謗 麏() {
+  internal override PathShape 麏() {
     return GraphicsPathShape.CreateEmpty();
   }
 
-  internal override 謗 黨(
+  internal override PathShape 黨(
     SpreadsheetGear.Shapes.AutoShapeType autoShapeType)
   {
     return GraphicsPathShape.CreateFromAutoShape(autoShapeType);
   }
 
-  internal override 謗 齁(
+  internal override PathShape 齁(
     SpreadsheetGear.Shapes.AutoShapeType autoShapeType,
     bool outline)
   {
     return GraphicsPathShape.CreateFromAutoShapeOutline(autoShapeType, outline);
   }
 
-  internal override 謗 龚(
+  internal override PathShape 龚(
     SpreadsheetGear.Shapes.ShapeType shapeType)
   {
     return GraphicsPathShape.CreateFromShapeType(shapeType);
   }
 
-  internal override 豻 __n6a5abaa672b663831646373f() {
+  internal override ImageServices __n6a5abaa672b663831646373f() {
     return imageServices;
   }
 
@@ -667,7 +667,7 @@ internal class GdiRenderer : GdiRendererBase {
   }
 
   internal override void RenderShape(
-    謗 path,
+    PathShape path,
     鄀 bounds,
     double rotation,
     bool flipHorizontal,
@@ -679,7 +679,7 @@ internal class GdiRenderer : GdiRendererBase {
   /// <summary>
   /// One image-services instance is shared by every renderer.
   /// </summary>
-  private static readonly 豻 imageServices = new GdiImageServices();
+  private static readonly ImageServices imageServices = new GdiImageServices();
 }
 
 internal class TransformState : TransformStateBase {

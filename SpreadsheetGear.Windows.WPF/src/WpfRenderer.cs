@@ -12,7 +12,7 @@ internal class WpfBrushPaint : 삔 {
         return 쉑.sw(this.볁());
     }
 }
-internal partial class WpfFontMetrics : 衏 {
+internal partial class WpfFontMetrics : FontMetrics {
     private 셆 metrics;
     internal readonly int tb;
     internal WpfFontMetrics(WpfRenderer owner, 我 font) {
@@ -124,7 +124,7 @@ internal partial class WpfRenderer : 詥 {
             cached.藠();
         }
         WpfFontMetrics created = new WpfFontMetrics(this, font);
-        font.__nd3d5aef8d9089b9a45e08a37((衏)created);
+        font.__nd3d5aef8d9089b9a45e08a37((FontMetrics)created);
         return created.tc();
     }
     internal 셆 tq(褁 run) {
@@ -176,20 +176,20 @@ internal partial class WpfRenderer : 詥 {
     internal override 谢 鸶(SpreadsheetGear.Printing.IGraphic graphic) {
         return 쓀.vf(graphic);
     }
-    internal override 謗 麏() {
+    internal override PathShape 麏() {
         return WpfPathShape.ud();
     }
-    internal override 謗 黨(SpreadsheetGear.Shapes.AutoShapeType autoShapeType) {
+    internal override PathShape 黨(SpreadsheetGear.Shapes.AutoShapeType autoShapeType) {
         return WpfPathShape.ud(autoShapeType);
     }
-    internal override 謗 齁(SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) {
+    internal override PathShape 齁(SpreadsheetGear.Shapes.AutoShapeType autoShapeType, bool noText) {
         return WpfPathShape.ud(autoShapeType, noText);
     }
-    internal override 謗 龚(SpreadsheetGear.Shapes.ShapeType type) {
+    internal override PathShape 龚(SpreadsheetGear.Shapes.ShapeType type) {
         return WpfPathShape.ud(type);
     }
-    private static readonly 豻 sharedInstance;
-    internal override 豻 __n6a5abaa672b663831646373f() {
+    private static readonly ImageServices sharedInstance;
+    internal override ImageServices __n6a5abaa672b663831646373f() {
         return sharedInstance;
     }
     internal static void tt() {
@@ -383,7 +383,7 @@ internal partial class WpfRenderer : 詥 {
     internal override bool ꊻ() {
         return true;
     }
-    internal override void ꌔ(謗 graphic, 鄀 layout, double zoom, bool horzFlip, bool vertFlip) {
+    internal override void ꌔ(PathShape graphic, 鄀 layout, double zoom, bool horzFlip, bool vertFlip) {
         쉑.sw(graphic, layout, zoom, horzFlip, vertFlip);
     }
     /// <summary>

@@ -61,7 +61,7 @@ partial class 匑 {
 	public dynamic __na51d692a2a39900fb89d01f7() => default;
 	public dynamic __nd4fe012e34da90638e4e5613() => default;
 } 
-partial class 峚 { 
+partial class ColorChoice { 
 	public dynamic __n3acd49dc108b274cd968b1cf(object p0, object p1) => default;
 	public dynamic __n3dbd8a0ced0f8fcadc81d608() => default;
 	public dynamic __nc7445d8d9791d5c6b618d16d() => default;
@@ -132,8 +132,8 @@ partial class 皔 {
 	public dynamic __na51d692a2a39900fb89d01f7(object p0) => default;
 	public dynamic __nbc987b8a2ef6c371173c3c4c(object p0) => default;
 } 
-partial class 謗 { 
-	public static implicit operator global::謗(global::SpreadsheetGear.Shapes.AutoShapeType value) => default;
+partial class PathShape { 
+	public static implicit operator global::PathShape(global::SpreadsheetGear.Shapes.AutoShapeType value) => default;
 } 
 partial class 議 { 
 	public static implicit operator global::議(global::SpreadsheetGear.Advanced.Ink.PaintState value) => default;
@@ -148,7 +148,7 @@ public class ShapeGeometryFactory
 	public ShapeGeometryFactory() { }
 }
 } 
-partial class 냼 { 
+partial class SheetGrid { 
 	public dynamic __nd4fe012e34da90638e4e5613(object p0, object p1) => default;
 	public dynamic __nd8d2aadf63aa358978a23c34() => default;
 	public dynamic 㐭() => default;
@@ -2321,7 +2321,7 @@ public class ReportController
 	public ReportController() { }
 public enum PreviewMode { Cell }
 }
-public class RichCellTextBox : global::SpreadsheetGear.崦
+public class RichCellTextBox : global::SpreadsheetGear.ICellEditorTextBox
 {
 	public RichCellTextBox() { }
 	public RichCellTextBox(object p0) { }
@@ -3098,7 +3098,7 @@ public interface IWorkbookWindow
 public interface IWorksheetControl
 {
 }
-public partial interface 崦
+public partial interface ICellEditorTextBox
 {
 	bool 䋇() => default;
 	dynamic 㠀(object p0) => default;
@@ -3819,7 +3819,7 @@ partial class ControlUtils {
 partial class SpreadsheetControl { 
 	public static implicit operator global::SpreadsheetGear.Windows.Controls.SpreadsheetControl(global::爂 value) => default;
 } 
-partial class 偉 { 
+partial class ContextMenuBase { 
 	internal virtual void 瘮() { }
 	public global::廣 __nd4fe012e34da90638e4e5613() => default;
 } 

@@ -538,9 +538,9 @@ public class 埯
 	public 埯() { }
 	public static dynamic doe(object p0) => default;
 }
-public class 壺
+public class PlatformServices
 {
-	public 壺() { }
+	public PlatformServices() { }
 	public virtual dynamic __nc2d5df78c1455fd4954029ed(object p0) => default;
 	public virtual dynamic fe { get; set; }
 }
@@ -549,9 +549,9 @@ public class 媷
 	public 媷() { }
 	public virtual dynamic hv { get; set; }
 }
-public partial class 峚
+public partial class ColorChoice
 {
-	public 峚() { }
+	public ColorChoice() { }
 }
 public class 忮
 {
@@ -728,9 +728,9 @@ public class __nd3d5aef8d9089b9a45e08a37
 	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
 }
 }
-public partial class 謗
+public partial class PathShape
 {
-	public 謗() { }
+	public PathShape() { }
 	internal virtual bool ḹ(int A_0, int A_1) => default;
 	internal virtual bool Ẓ(int A_0, int A_1, int A_2) => default;
 	internal virtual global::酙 __n9751e458f18fc0b93525a7e5() => default;
@@ -773,7 +773,7 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual double 趆(global::딨 A_0) => default;
 	internal virtual global::SpreadsheetGear.Color ὄ(global::SpreadsheetGear.Color A_0, bool A_1) => default;
 	internal virtual global::翷 ῶ(global::薇 A_0) => default;
-	internal virtual global::翷 诉(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::謗 A_1, bool A_2) => default;
+	internal virtual global::翷 诉(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::PathShape A_1, bool A_2) => default;
 	internal virtual global::翷 谢(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::SpreadsheetGear.Shapes.軪 A_1, bool A_2) => default;
 	internal virtual global::翷 豻(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::辜[] A_1, bool A_2, bool A_3) => default;
 	internal virtual global::翷 賔(global::SpreadsheetGear.Shapes.IFillFormat A_0, global::鄀 A_1, bool A_2, bool A_3, bool A_4, bool A_5) => default;
@@ -781,41 +781,41 @@ public partial class 議 : global::쑧, global::System.IDisposable
 	internal virtual global::翷 踸(global::HatchKind A_0, global::SpreadsheetGear.Color A_1, global::SpreadsheetGear.Color A_2) => default;
 	internal virtual global::翷 邧(global::SpreadsheetGear.Color A_0, bool A_1) => default;
 	internal virtual global::芿 跟(global::阷 A_0) => default;
-	internal virtual global::謗 躑() => default;
-	internal virtual global::轃 CreateStrokeForKind(global::蔮 A_0) => default;
-	internal virtual global::轃 軪(global::SpreadsheetGear.Color A_0) => default;
-	internal virtual global::轃 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
-	internal virtual global::轃 辜(global::SpreadsheetGear.Color A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3, global::SpreadsheetGear.Shapes.LineDashStyle A_4) => default;
-	internal virtual global::轃 迵(global::SpreadsheetGear.Shapes.ILineFormat A_0) => default;
-	internal virtual global::轃 過(global::SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3) => default;
+	internal virtual global::PathShape 躑() => default;
+	internal virtual global::Stroke CreateStrokeForKind(global::蔮 A_0) => default;
+	internal virtual global::Stroke 軪(global::SpreadsheetGear.Color A_0) => default;
+	internal virtual global::Stroke 轃(global::SpreadsheetGear.Color A_0, double A_1) => default;
+	internal virtual global::Stroke 辜(global::SpreadsheetGear.Color A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3, global::SpreadsheetGear.Shapes.LineDashStyle A_4) => default;
+	internal virtual global::Stroke 迵(global::SpreadsheetGear.Shapes.ILineFormat A_0) => default;
+	internal virtual global::Stroke 過(global::SpreadsheetGear.Shapes.ILineFormat A_0, double A_1, global::LineCapKind A_2, global::LineJoinKind A_3) => default;
 	internal virtual int 鄀() => default;
-	internal virtual void DrawCurve2(global::轃 A_0, global::辜[] A_1, int A_2, int A_3, float A_4, global::鄀 A_5) { }
+	internal virtual void DrawCurve2(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3, float A_4, global::鄀 A_5) { }
 	internal virtual void 褁(global::阷 A_0) { }
-	internal virtual void 襚(global::阷 A_0, global::翷 A_1, global::轃 A_2) { }
+	internal virtual void 襚(global::阷 A_0, global::翷 A_1, global::Stroke A_2) { }
 	internal virtual void 観(global::翷 A_0, global::鄀 A_1) { }
 	internal virtual void 訌(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 詥(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 誾(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 謗(global::轃 A_0, global::鄀 A_1) { }
+	internal virtual void 詥(global::翷 A_0, global::Stroke A_1, global::鄀 A_2) { }
+	internal virtual void 誾(global::翷 A_0, global::Stroke A_1, int A_2, int A_3, int A_4, int A_5) { }
+	internal virtual void 謗(global::Stroke A_0, global::鄀 A_1) { }
 	internal virtual void 酙(int A_0, global::阷 A_1) { }
 	internal virtual void 醲(global::鄀 A_0) { }
 	internal virtual void 鈋(global::System.Collections.Generic.List<global::鄀> A_0) { }
-	internal virtual void 銽(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 錖(global::轃 A_0, global::鉤 A_1) { }
-	internal virtual void 鍯(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
+	internal virtual void 銽(global::Stroke A_0, int A_1, int A_2, int A_3, int A_4) { }
+	internal virtual void 錖(global::Stroke A_0, global::鉤 A_1) { }
+	internal virtual void 鍯(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 鏈(global::딨 A_0) { }
-	internal virtual void 鐡(global::翷 A_0, global::謗 A_1) { }
-	internal virtual void 鑺(global::翷 A_0, global::轃 A_1, global::謗 A_2) { }
-	internal virtual void 铓(global::轃 A_0, global::謗 A_1) { }
+	internal virtual void 鐡(global::翷 A_0, global::PathShape A_1) { }
+	internal virtual void 鑺(global::翷 A_0, global::Stroke A_1, global::PathShape A_2) { }
+	internal virtual void 铓(global::Stroke A_0, global::PathShape A_1) { }
 	internal virtual void 锬(global::翷 A_0, global::辜[] A_1, int A_2, int A_3) { }
-	internal virtual void 閅(global::翷 A_0, global::轃 A_1, global::辜[] A_2, int A_3, int A_4) { }
-	internal virtual void 闞(global::轃 A_0, global::辜[] A_1, int A_2, int A_3) { }
+	internal virtual void 閅(global::翷 A_0, global::Stroke A_1, global::辜[] A_2, int A_3, int A_4) { }
+	internal virtual void 闞(global::Stroke A_0, global::辜[] A_1, int A_2, int A_3) { }
 	internal virtual void 阷(global::翷 A_0, global::鄀 A_1) { }
 	internal virtual void 隐(global::翷 A_0, int A_1, int A_2, int A_3, int A_4) { }
-	internal virtual void 雩(global::翷 A_0, global::轃 A_1, global::鄀 A_2) { }
-	internal virtual void 靂(global::翷 A_0, global::轃 A_1, int A_2, int A_3, int A_4, int A_5) { }
-	internal virtual void 鞛(global::轃 A_0, global::鄀 A_1) { }
-	internal virtual void 韴(global::轃 A_0, int A_1, int A_2, int A_3, int A_4) { }
+	internal virtual void 雩(global::翷 A_0, global::Stroke A_1, global::鄀 A_2) { }
+	internal virtual void 靂(global::翷 A_0, global::Stroke A_1, int A_2, int A_3, int A_4, int A_5) { }
+	internal virtual void 鞛(global::Stroke A_0, global::鄀 A_1) { }
+	internal virtual void 韴(global::Stroke A_0, int A_1, int A_2, int A_3, int A_4) { }
 	internal virtual void 額(global::阷 A_0) { }
 	internal virtual void 颦() { }
 	internal virtual void 饘() { }
@@ -859,10 +859,10 @@ public class 踸
 	public virtual dynamic __nd4fe012e34da90638e4e5613(object p0) => default;
 	public 踸(object p0, object p1, object p2, object p3) { }
 }
-public class 轃
+public class Stroke
 {
-	public 轃() { }
-	internal virtual bool IsEquivalentTo(global::轃 other) => default;
+	public Stroke() { }
+	internal virtual bool IsEquivalentTo(global::Stroke other) => default;
 	internal virtual float __nfc41353bf854edaa82a9c178() => default;
 	internal virtual global::SpreadsheetGear.Color Color() => default;
 	internal virtual void Dispose() { }
@@ -1010,9 +1010,9 @@ public class 꼲
 	public static dynamic gb(object p0, object p1, object p2) => default;
 	public static dynamic gb(object p0, object p1, object p2, object p3) => default;
 }
-public partial class 냼
+public partial class SheetGrid
 {
-	public 냼() { }
+	public SheetGrid() { }
 	public virtual dynamic ColumnScrollFor(object p0, object p1) => default;
 	public virtual dynamic FirstColumn() => default;
 	public virtual dynamic LastColumn() => default;
@@ -4159,9 +4159,9 @@ public class 蛫
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0, object p1, object p2) => default;
 	public static dynamic __nd4fe012e34da90638e4e5613(object p0, ref double p1, ref double p2) => default;
 }
-public class 衏
+public class FontMetrics
 {
-	public 衏() { }
+	public FontMetrics() { }
 	internal virtual void 藠() { }
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37 { get; set; }
 }
@@ -4173,9 +4173,9 @@ public class 谢
 {
 	public 谢() { }
 }
-public class 豻
+public class ImageServices
 {
-	public 豻() { }
+	public ImageServices() { }
 }
 public class 귛
 {
@@ -4228,7 +4228,7 @@ public class 쓀
 	public 쓀() { }
 	public static dynamic vf(object p0) => default;
 }
-public class 씙 : global::SpreadsheetGear.豻
+public class 씙 : global::SpreadsheetGear.ImageServices
 {
 	public 씙() { }
 }
@@ -6907,7 +6907,7 @@ public class ShapeDictionary
 {
 	public ShapeDictionary() { }
 }
-public class ShapePath : global::謗
+public class ShapePath : global::PathShape
 {
 	public ShapePath() { }
 }
@@ -8237,16 +8237,16 @@ public class 䂤
 {
 	public 䂤() { }
 }
-public partial class 偉
+public partial class ContextMenuBase
 {
-	public 偉() { }
+	public ContextMenuBase() { }
 	protected virtual global::尛 盠(global::䞘 A_0, global::䜿 A_1, string A_2, string A_3) => default;
 	protected virtual global::尛 眹() => default;
 	protected virtual void 皇(global::尛[] A_0) { }
 	public virtual dynamic __n31bf2dd0fe11c38dfb1669b9() => default;
 	public virtual dynamic __nc7445d8d9791d5c6b618d16d() => default;
 	public virtual dynamic __nd3d5aef8d9089b9a45e08a37(object p0) => default;
-	public 偉(object p0) { }
+	public ContextMenuBase(object p0) { }
 }
 public class 額
 {
