@@ -911,7 +911,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     LegacyFile f = (LegacyFile)TieTable[tno];
 
     // Byte locking requires access bit 131072 as well as a matching pass number.
-    if (0 == (131072 & f.Access) || passno != f.PassNo)
+    if (0 == ((int)LegacyFile.AccessMatrixVal.FLOCK & f.Access) || passno != f.PassNo)
       throw new FileAccessError();
 
     if (lockFlag)
@@ -1663,7 +1663,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
       throw new NonceError(); // name clash
 
     // Extended duplicate needs access bit 16384.
-    if (0 == (16384 & file.Access) || orgpassno != file.PassNo)
+    if (0 == ((int)LegacyFile.AccessMatrixVal.FDUP & file.Access) || orgpassno != file.PassNo)
       throw new FileAccessError();
 
     try
@@ -1774,7 +1774,7 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
     if (0 == (f.Flag & AplFile.FReadOnly))
       throw new NonceError();
 
-    if (0 == (128 & f.Access) || passno != f.PassNo)
+    if (0 == ((int)LegacyFile.AccessMatrixVal.FRENAME & f.Access) || passno != f.PassNo)
       throw new FileAccessError();
 
     try
