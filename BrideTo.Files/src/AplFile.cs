@@ -376,14 +376,14 @@ public abstract class AplFile : IDisposable {
             var newopenmode = 0;
             if ((Flag & 0x2) != 0x0) //write
                 if ((Flag & 0x8) != 0x0) //wait
-                    newopenmode = 18; //100010
+                    newopenmode = (int)FileOpenMode.OPEN_LOCK; //100010
                 else
-                    newopenmode = 2; //000010
+                    newopenmode = (int)FileOpenMode.OPEN_RW; //000010
             else
             if ((Flag & 0x8) != 0x0)
-                newopenmode = 66; //1 000 010
+                newopenmode = (int)FileOpenMode.OPEN_RWDN; //1 000 010
             else
-                newopenmode = 2;
+                newopenmode = (int)FileOpenMode.OPEN_RW;
 
             try {
                 fsi = Open(ShortName, newopenmode);

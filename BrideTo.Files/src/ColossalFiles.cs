@@ -127,7 +127,7 @@ public class ColossalFiles : AplFiles {
     long now = DateTime.UtcNow.ToFileTime(); 
     // Requested mode 66 is the share value 64 plus read/write (2). STieFile may replace it with
     // the mode it actually opened.
-    int? openMode = 66;
+    int? openMode = (int)FileOpenMode.OPEN_RWDN;
     // The tie-number check comes before the file is created on disk. If it came after, a clash
     // would leave a new file behind.
     if ( VerifyTie( (uint)fileArgs.TieNo ) ) 
@@ -1464,7 +1464,7 @@ public class ColossalFiles : AplFiles {
     InstallTie( (uint)tn, file );
   }
   internal void CFTieWithOpenMode(string fname, int tn, 
-                                  bool checkTaint = true, int openmode = 18) 
+                                  bool checkTaint = true, int openmode = (int)FileOpenMode.OPEN_LOCK) 
   {
     string fullName = OS.GetFullName(fname);
     int RtieNo = FindTieByName(fullName);

@@ -306,7 +306,7 @@ public class NativeFiles : AplFiles
             LibNo = -1,
             Flag = 0,
             ShortName = nativeFileName,
-            OpenMode = 18,
+            OpenMode = (int)FileOpenMode.OPEN_LOCK,
             ExFlag = ExFlag.Trad
         };
         // If the tie cannot be installed, the file just created is deleted so no empty file is
@@ -644,7 +644,7 @@ public class NativeFiles : AplFiles
             // After a failed move, the old name is reopened, read-write (18) first and then
             // read-only (16). Failure of both removes the tie because the file can no longer be
             // reached.
-            int openMode = 18;
+            int openMode = (int)FileOpenMode.OPEN_LOCK;
             FileStream fs1;
             try
             {
@@ -652,7 +652,7 @@ public class NativeFiles : AplFiles
             }
             catch
             {
-                openMode = 16;
+                openMode = (int)FileOpenMode.OPEN_RDLOCK;
                 try
                 {
                     fs1 = AplFile.Open(file.ShortName, openMode);
@@ -679,7 +679,7 @@ public class NativeFiles : AplFiles
         Removenf(t);
 
         {
-            int openMode = 18;
+            int openMode = (int)FileOpenMode.OPEN_LOCK;
             FileStream fs1;
             try
             {
@@ -694,7 +694,7 @@ public class NativeFiles : AplFiles
                     NativeFile.DErr(e);
                 }
 
-                openMode = 16;
+                openMode = (int)FileOpenMode.OPEN_RDLOCK;
                 try
                 {
                     fs1 = AplFile.Open(newShortname, openMode);

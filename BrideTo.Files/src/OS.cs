@@ -146,7 +146,7 @@ internal class OS {
         try {
             FileStream fs = new(filename, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
             if (openmode != null)
-                openmode = 18; // 100010
+                openmode = (int)FileOpenMode.OPEN_LOCK; // 100010
             return fs;
         }
         catch (Exception exc) {
@@ -156,7 +156,7 @@ internal class OS {
                 try {
                     FileStream fs = new(filename, FileMode.Open, FileAccess.Read, FileShare.None);
                     if (openmode != null)
-                        openmode = 16; //10 000
+                        openmode = (int)FileOpenMode.OPEN_RDLOCK; //10 000
                     return fs;
                 }
                 catch (Exception e) {
@@ -196,7 +196,7 @@ internal class OS {
         try {
             FileStream fs = new(filename, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
             if (openmode != null)
-                openmode = 66; //1 000 010
+                openmode = (int)FileOpenMode.OPEN_RWDN; //1 000 010
             return fs;
         }
         catch (Exception exc) {
@@ -206,7 +206,7 @@ internal class OS {
                 try {
                     FileStream fs = new(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     if (openmode != null)
-                        openmode = 64;
+                        openmode = (int)FileOpenMode.OPEN_RN;
                     return fs;
                 }
                 catch (Exception e) {
