@@ -116,14 +116,14 @@ public class ColossalFiles : AplFiles {
         throw new DomainError();
       holeDirSize = fileArgs.Size32A;
     }
-    else holeDirSize = 768;
+    else holeDirSize = (int)CONSTS.DEFHOLEDIRSIZE;
     uint dirSize = 0;
     if ( fileArgs.ArgCount >= 3 ) {
-      if ( fileArgs.DirSize < 4 ) 
+      if ( fileArgs.DirSize < (uint)CONSTS.MINDIRSIZE ) 
         throw new DomainError();
       dirSize = fileArgs.DirSize;
     }
-    else dirSize = 4096;
+    else dirSize = (uint)CONSTS.DEFDIRSIZE;
     long now = DateTime.UtcNow.ToFileTime(); 
     // Requested mode 66 is the share value 64 plus read/write (2). STieFile may replace it with
     // the mode it actually opened.
