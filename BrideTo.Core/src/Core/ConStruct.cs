@@ -770,7 +770,7 @@ namespace BrideTo.Core {
                     case KW.ICSONLY: Signal_Error(FnErr.InlineOnly, -1); break;
                     // Keyword values of 100 and above are not table keywords and are reported as
                     // Unknown.
-                    default: if (ErrorStatementIndex < 0 && (int)CurrentKeyword < 100) Signal_Error(FnErr.Unexpected, 0); else Signal_Error(FnErr.Unknown, 0); break;
+                    default: if (ErrorStatementIndex < 0 && CurrentKeyword < KW.NONE) Signal_Error(FnErr.Unexpected, 0); else Signal_Error(FnErr.Unknown, 0); break;
                     }
                 }
             }
@@ -915,7 +915,7 @@ namespace BrideTo.Core {
 
                 // Keywords whose table flags include ITV_MT or NTA are rejected anywhere inside
                 // :TRYALL.
-                if (TryAllDepth > 0 && (int)CurrentKeyword < 100 && (Parser.kwtab[(int)CurrentKeyword].flags & (KWF.ITV_MT | KWF.NTA)) != 0x0) {
+                if (TryAllDepth > 0 && CurrentKeyword < KW.NONE && (Parser.kwtab[(int)CurrentKeyword].flags & (KWF.ITV_MT | KWF.NTA)) != 0x0) {
                     Signal_Error(FnErr.NotInTryAll, 0);
                 }
 

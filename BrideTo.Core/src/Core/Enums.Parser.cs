@@ -3,7 +3,7 @@ namespace BrideTo.Core
     /// <summary>
     /// Control-structure keywords (:IF, :FOR, …) and the statement kinds ConStruct.ClassifyStmt gives
     /// to lines that are not keywords. A keyword's value indexes Parser.kwtab, so every keyword lies
-    /// below 100 (ConStruct checks `(int)CurrentKeyword &lt; 100` before reading kwtab) and is not 0
+    /// below 100, NONE (ConStruct checks `CurrentKeyword &lt; KW.NONE` before reading kwtab) and is not 0
     /// (SynContext returns 0 for "no keyword"); Undefined (0) is the dummy entry that LookupKW's
     /// default reads. The statement kinds from 100 on have no kwtab entry.
     /// </summary>
