@@ -1359,7 +1359,7 @@ namespace BrideTo.Data
     {
 
       // Accepts only exact integers from 0 to 2^31-1. NaN fails isexint and is rejected too.
-      if (x > 2147483647.0 || x < 0) { throw new DomainError(""); }
+      if (x > DataLimits.dMaxInt || x < 0) { throw new DomainError(""); }
       if (!isexint(x)) { throw new DomainError(""); }
 
       return (int)(x);

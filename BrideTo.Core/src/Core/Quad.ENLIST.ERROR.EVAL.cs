@@ -560,7 +560,7 @@ private static Aval EMBRCS_ProcessStringArg(Apl apl, string rArg)
             int neg = 0;
             if (ScanNum(apl, agetChars, ref src, ref r, ref neg, false, false) == 0) throw new SyntaxError("");
             // Emergency conversion to float if integer would overflow
-            if (tZ == DT.Int && (r < -2147483648.0 || r > 2147483647.0))
+            if (tZ == DT.Int && (r < Limits.dMinInt || r > Limits.dMaxInt))
             {
               var floatProto = protoBearer.MakeLike(DT.Double);
               tZ = DT.Double;
