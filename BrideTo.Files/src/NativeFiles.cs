@@ -233,7 +233,7 @@ public class NativeFiles : AplFiles
         }
 
         // Same byte limit as in NREAD, so the int casts below stay in range.
-        if (nBytes > 2147483591L)
+        if (nBytes > Aval.ByteArrayMaxLength)
         {
             throw new LimitError();
         }
@@ -553,7 +553,7 @@ public class NativeFiles : AplFiles
 
         // Byte counts above this limit raise LIMIT ERROR. This keeps the later (int)nBytes casts
         // from overflowing.
-        if (nBytes > 2147483591L)
+        if (nBytes > Aval.ByteArrayMaxLength)
         {
             throw new LimitError();
         }
@@ -784,7 +784,7 @@ public class NativeFiles : AplFiles
                 throw new DomainError();
         }
 
-        if (nBytes > 2147483591L)
+        if (nBytes > Aval.ByteArrayMaxLength)
         {
             throw new LimitError();
         }
