@@ -71,12 +71,12 @@ internal partial class Code
                 // Axis map entries at 255 or above mark cell axes; below 255 they mark frame
                 // positions.
                 var axmap = Prim.MakeAxisMap(aAxis, sixX.sixGFrame.Rank, sixX.sixGCell.Rank, apl.QuadIO);
-                int axval = 255;
+                int axval = Prim.CELLP;
                 // Gives cell axes the offsets 255, 256 and so on in their order, so that
                 // subtracting 255 gives the cell index.
                 for (int i = 0; i < sixgmain.Rank; i++)
                 {
-                    if (!(255 > axmap[i]))
+                    if (!(Prim.CELLP > axmap[i]))
                     {
                         axmap[i] =  axval;
                         axval++;
@@ -86,9 +86,9 @@ internal partial class Code
                 for (int s = 0; s < sixgmain.Rank; s++)
                 {
                     int axax = axmap[s];
-                    if (!(255 > axax))
+                    if (!(Prim.CELLP > axax))
                     {
-                        axax                          -= 255;
+                        axax                          -= Prim.CELLP;
                         sixX.sixGCell.Dimension[axax] =  sixgmain.Dimension[s];
                         sixX.sixGCell.Weight[axax]    =  sixgmain.Weight[s];
                         sixX.sixGCell.DimWeight[axax] =  sixgmain.DimWeight[s];
