@@ -47,7 +47,7 @@ internal partial class Code
                 z.Right = apl.ValueStack[lp - 1];
                 int ln = z.Left.Rank, rn = z.Right.Rank;
                 // The result rank is the sum of both argument ranks, and it may not exceed 255.
-                if (ln + rn > 255)
+                if (ln + rn > Aval.MaxRank)
                     throw new LimitError();
                 int[] shp = new int[ln + rn];
                 Array.Copy(z.Left.Shape,0,shp,0,ln);

@@ -64,7 +64,7 @@ internal partial class Quad {
         int itmNelm = aval[0].Nelm;
         int itmRank = aval[0].Rank; //and, result.rank := itmrank + r-axis
         // The result rank is the outer rank plus the item rank, e.g. 200+60 exceeds the 255 limit.
-        if ((rank + itmRank) > 255) { // would exceed rank limit //.ISI+4
+        if ((rank + itmRank) > Aval.MaxRank) { // would exceed rank limit //.ISI+4
             throw new LimitError();
         }
         int[] itmShp = aval[0].Shape; //.same shape for all items...

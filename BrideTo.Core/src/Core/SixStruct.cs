@@ -20,10 +20,10 @@ namespace BrideTo.Core
 
         public SixStruct() 
         { 
-            Dimension = new int[255];
-            Weight = new int[255];
-            Index = new int[255];
-            DimWeight = new int[255];
+            Dimension = new int[Aval.MaxRank];
+            Weight = new int[Aval.MaxRank];
+            Index = new int[Aval.MaxRank];
+            DimWeight = new int[Aval.MaxRank];
             Rank = 0; NotComplete = false; Composite = 0; Nelm = 0;
         }
 
