@@ -400,7 +400,7 @@ namespace BrideTo.Data
 
         private static bool[] Init_isChar()
         {
-            bool[] isChar = new bool[10];
+            bool[] isChar = new bool[(int)DT._count];
             isChar[(int)DT.Zc]     = true;
             isChar[(int)DT.Char]   = true;
             isChar[(int)DT.Ucs]    = true;
@@ -410,7 +410,7 @@ namespace BrideTo.Data
 
         private static bool[] Init_isNum()
         {
-            bool[] isNum = new bool[10];
+            bool[] isNum = new bool[(int)DT._count];
             isNum[(int)DT.Bool]   = true;
             isNum[(int)DT.Int]    = true;
             isNum[(int)DT.Double] = true;
@@ -3349,9 +3349,9 @@ namespace BrideTo.Data
             CastDelegate domainError = DomainErrorCast;
             CastDelegate noCast = NoCast;
             // 10 by 10 covers type codes 0 to 9; the same size is assumed by _isChar and _isNum.
-            CastDelegate[,] c = new CastDelegate[10, 10];
-            for (int from = 0; from < 10; from++)
-                for (int to = 0; to < 10; to++)
+            CastDelegate[,] c = new CastDelegate[(int)DT._count, (int)DT._count];
+            for (int from = 0; from < (int)DT._count; from++)
+                for (int to = 0; to < (int)DT._count; to++)
                     c[from, to] = to == from ? noCast : domainError;
 
             int b = (int)DT.Bool, i = (int)DT.Int, d = (int)DT.Double;

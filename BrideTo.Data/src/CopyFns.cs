@@ -38,7 +38,7 @@ namespace BrideTo.Data
                 lock (FnsLock)
                 if (_Fns == null)
                 {
-                    var fns = _Building = new CopyFn[10, 10];
+                    var fns = _Building = new CopyFn[(int)DT._count, (int)DT._count];
 
                     // Rows give the source type and columns give the destination, in the order z,
                     // c, u, s, b, i, d, a. Copy00 marks a conversion that is not allowed, such as

@@ -81,10 +81,10 @@ namespace BrideTo.Data
             {
                 // Every cell starts as Aval. That way DT values with no row or column below,
                 // meaning bytes 8 and 9, join to Aval.
-                _joinTypes = new DT[10, 10];
-                for (int i = 0; i < 10; ++i)
+                _joinTypes = new DT[(int)DT._count, (int)DT._count];
+                for (int i = 0; i < (int)DT._count; ++i)
                 {
-                    for (int j = 0; j < 10; ++j)
+                    for (int j = 0; j < (int)DT._count; ++j)
                     {
                         _joinTypes[i, j] = DT.Aval;
                     }
