@@ -3590,7 +3590,7 @@ namespace BrideTo.Data
 
         private static Aval[] Init_Const()
         {
-            Aval[] c = new Aval[39];
+            Aval[] c = new Aval[(int)MC.MCNELM];
             c[0] = new Aval(DT.Bool, 0);
             c[1] = new Aval(DT.Zc, 0);
             c[2] = new Aval(c[0]);
@@ -3621,7 +3621,7 @@ namespace BrideTo.Data
             c[36] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_⎕", true);
             c[37] = new Aval(DT.String, new int[] { 1, 1 }, new string[] { "DBNull" });
             c[38] = new Aval(4);
-            for (int i = 0; i < 39; i++)
+            for (int i = 0; i < (int)MC.MCNELM; i++)
                 c[i]?.SetShared();
             return c;
         }
