@@ -133,11 +133,11 @@ namespace BrideTo.Core
                     if (keywordMatchCount != 1)
                         if (keywordMatchCount > 1)
                         {
-                            DrZip.ZipError(1003);
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_UNIQUE);
                         }
                         else
                         {
-                            DrZip.ZipError(1004);
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_RECOGNIZED);
                         }
                     // GetValue accepts no sign, so -1 means bad syntax. A negative level cannot be
                     // written as complevel=-1; use default_compression instead.
@@ -149,28 +149,28 @@ namespace BrideTo.Core
                             if (ival != -1)
                                 level = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pmemlevel:
                             ival = GetValue();
                             if (ival != -1)
                                 memLevel = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pwindowsize:
                             ival = GetValue();
                             if (ival != -1)
                                 windowSize = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pblocksize:
                             ival = GetValue();
                             if (ival != -1)
                                 blocksize = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pwrapl:
                             ival = GetValue();
@@ -179,7 +179,7 @@ namespace BrideTo.Core
                             if (ival == 0 || ival == 1)
                                 wrapl = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pno_compression:
                             level = 0;
@@ -223,17 +223,17 @@ namespace BrideTo.Core
                             if (ival != -1)
                                 result_size_estimate = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.presult_size_limit:
                             ival = GetValue();
                             if (ival != -1)
                                 result_size_limit = ival;
                             else
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         default:
-                            DrZip.ZipError(1004);  //internal error: received an impossible keyword
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_RECOGNIZED);  //internal error: received an impossible keyword
                             break;
                     }//switch
                 }//while
@@ -309,36 +309,36 @@ namespace BrideTo.Core
                     if (keywordMatchCount != 1)
                     {
                         if (keywordMatchCount > 1)
-                            DrZip.ZipError(1003);
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_UNIQUE);
                         else
-                            DrZip.ZipError(1004);
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_RECOGNIZED);
                         return 0;
                     }
                     switch (paramValue)
                     {
                         case PARAMVALUE.pcomplevel:
-                            if (retCode == 0) DrZip.ZipError(1001);
+                            if (retCode == 0) DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             level = keyi32;
                             break;
                         case PARAMVALUE.pmemlevel:
-                            if (retCode == 0) DrZip.ZipError(1001);
+                            if (retCode == 0) DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             memLevel = keyi32;
                             break;
                         case PARAMVALUE.pwindowsize:
-                            if (retCode == 0) DrZip.ZipError(1001);
+                            if (retCode == 0) DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             windowSize = keyi32;
                             break;
                         case PARAMVALUE.pblocksize:
-                            if (retCode == 0) DrZip.ZipError(1001);
+                            if (retCode == 0) DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             blocksize = keyi32;
                             break;
                         case PARAMVALUE.pwrapl:
-                            if (retCode == 0) DrZip.ZipError(1001);
+                            if (retCode == 0) DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             wrapl = keyi32;
                             // wrapl is stored first and only then range-checked, so only 0 or 1
                             // passes.
                             if (wrapl != 0 && wrapl != 1)
-                                DrZip.ZipError(1001);
+                                DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR);
                             break;
                         case PARAMVALUE.pno_compression:
                             level = 0;
@@ -377,15 +377,15 @@ namespace BrideTo.Core
                             header = DrZip.ZIPHEADER.noheader;
                             break;
                         case PARAMVALUE.presult_size_estimate:
-                            if (retCode == 0) { DrZip.ZipError(1001); return 0; }
+                            if (retCode == 0) { DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR); return 0; }
                             result_size_estimate = keyi32;
                             break;
                         case PARAMVALUE.presult_size_limit:
-                            if (retCode == 0) { DrZip.ZipError(1001); return 0; }
+                            if (retCode == 0) { DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_VALUE_ERROR); return 0; }
                             result_size_limit = keyi32;
                             break;
                         default:
-                            DrZip.ZipError(1004);
+                            DrZip.ZipError((int)DrZip.ZLOCAL_ERRORS.ZL_KEYWORD_NOT_RECOGNIZED);
                             return 0;
                     }//switch
                 }//for (can get I1 I2 ...)

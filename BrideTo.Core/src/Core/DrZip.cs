@@ -761,15 +761,15 @@ namespace BrideTo.Core
                     throw new ZlibError("Buffer Error");
                 case -6:
                     throw new ZlibError("Version Error");
-                case 1001:
+                case (int)ZLOCAL_ERRORS.ZL_VALUE_ERROR:
                     throw new ZlibError("Incorrect value specified for keyword");
-                case 1002:
+                case (int)ZLOCAL_ERRORS.ZL_EXCESS_DATA_ERROR:
                     throw new ZlibError("More data than expected during inflate");
-                case 1003:
+                case (int)ZLOCAL_ERRORS.ZL_KEYWORD_NOT_UNIQUE:
                     throw new ZlibError("Specified keyword not unique");
-                case 1004:
+                case (int)ZLOCAL_ERRORS.ZL_KEYWORD_NOT_RECOGNIZED:
                     throw new ZlibError("Unrecognized keyword");
-                case 1005:
+                case (int)ZLOCAL_ERRORS.ZL_KEYWORD_CONFLICT:
                     throw new ZlibError("Conflicting keywords specified");
                 default:
                     throw new ZlibError("Unknown Zlib Error");
