@@ -183,7 +183,7 @@ namespace BrideTo.Files
 
         private const int HeaderSize = 1024;
 
-        private byte[] HeaderBuffer = new byte[1024];
+        private byte[] HeaderBuffer = new byte[HeaderSize];
 
         private Wrapl _wrapl;
 
@@ -1430,12 +1430,12 @@ namespace BrideTo.Files
 
                 uint j = 1024;
 
-                byte[] nf3c = new byte[4096];
+                byte[] nf3c = new byte[BLKSIZ3];
 
                 for (int loffset = 0; loffset < j; loffset++)
                     Array.Copy(BitConverter.GetBytes(nbfe[loffset]), 0, nf3c, loffset * 4, 4);
 
-                WriteOrError(nf3c, 4096, HostErrorNo.WruCommonErr4, 0, destFs);
+                WriteOrError(nf3c, (int)BLKSIZ3, HostErrorNo.WruCommonErr4, 0, destFs);
             }
 
             if (Stage != (int)FileStage.FIRST)
@@ -1444,7 +1444,7 @@ namespace BrideTo.Files
 
                 uint n = 128;
 
-                byte[] ndirarray = new byte[1024];
+                byte[] ndirarray = new byte[CFBSIZ];
 
                 for (int loffset = 0; loffset < n; loffset++)
                 {
@@ -1452,7 +1452,7 @@ namespace BrideTo.Files
                     Array.Copy(BitConverter.GetBytes(nryci[loffset].cl), 0, ndirarray, loffset * 8 + 4, 4);
                 }
 
-                WriteOrError(ndirarray, 1024, HostErrorNo.WruCommonErr5, 0, destFs);
+                WriteOrError(ndirarray, (int)CFBSIZ, HostErrorNo.WruCommonErr5, 0, destFs);
 
                 // The header pointer for the last block is stored here. The earlier ones were
                 // stored by UpNdir as it moved past each block.
@@ -1568,8 +1568,8 @@ namespace BrideTo.Files
                 offset = BitConverter.ToUInt32(HeaderBuffer, DirOffset + ((cn >> 17) * 4));
                 if (offset != od3seek)
                 {
-                    oryrd = new byte[4096];
-                    Readbg(offset, oryrd, 4096, srcFs);
+                    oryrd = new byte[BLKSIZ3];
+                    Readbg(offset, oryrd, (int)BLKSIZ3, srcFs);
                     uint j = 1024;
                     for (ushort loffset = 0; loffset < j; loffset++)
                         odir3[loffset] = (BitConverter.ToUInt32(oryrd, loffset * 4));
@@ -1590,8 +1590,8 @@ namespace BrideTo.Files
             // copy this happens once every 128 components.
             if (offset != odseek)
             {
-                oryrd = new byte[1024];
-                Readbg(offset, oryrd, 1024, srcFs);
+                oryrd = new byte[CFBSIZ];
+                Readbg(offset, oryrd, (int)CFBSIZ, srcFs);
                 uint j = 128;
                 for (ushort loffset = 0; loffset < j; loffset++)
                 {
@@ -1629,12 +1629,12 @@ namespace BrideTo.Files
 
                         SeekOrError(nd3seek, SeekOrigin.Begin, 0, HostErrorNo.UpNdirErr1, destFs);
 
-                        oryrd = new byte[4096];
+                        oryrd = new byte[BLKSIZ3];
                         uint j = 1024;
                         for (ushort loffset = 0; loffset < j; loffset++)
                             Array.Copy(BitConverter.GetBytes(ndir3[loffset]), 0, oryrd, loffset * 4, 4);
 
-                        WriteOrError(oryrd, 4096, HostErrorNo.UpNdirErr2, 0, destFs);
+                        WriteOrError(oryrd, (int)BLKSIZ3, HostErrorNo.UpNdirErr2, 0, destFs);
 
                         // After writing a directory block, the stream returns to the end of the
                         // file, where the next component will be appended.
@@ -1668,7 +1668,7 @@ namespace BrideTo.Files
 
                     SeekOrError(ndseek, SeekOrigin.Begin, 0, HostErrorNo.UpNdirErr4, destFs);
 
-                    oryrd = new byte[1024];
+                    oryrd = new byte[CFBSIZ];
                     uint j = 128;
                     for (ushort loffset = 0; loffset < j; loffset++)
                     {
@@ -1676,7 +1676,7 @@ namespace BrideTo.Files
                         Array.Copy(BitConverter.GetBytes(ndir[loffset].cl), 0, oryrd, loffset * 8 + 4, 4);
                     }
 
-                    WriteOrError(oryrd, 1024, HostErrorNo.UpNdirErr5, 0, destFs);
+                    WriteOrError(oryrd, (int)CFBSIZ, HostErrorNo.UpNdirErr5, 0, destFs);
 
                     SeekOrError(0, SeekOrigin.End, 0, HostErrorNo.UpNdirErr6, destFs);
 
