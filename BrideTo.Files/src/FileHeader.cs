@@ -96,18 +96,18 @@ namespace BrideTo.Files
         /// </summary>
         internal void TaintFile()
         {
-            this.HeaderMap.Flag00 |= 1;
+            this.HeaderMap.Flag00 |= (int)FLAG00.Tainted;
             this.WriteHeader(0);
         }
 
         internal bool FileTainted()
         {
-            return (this.HeaderMap.Flag00 & 1) != 0;
+            return (this.HeaderMap.Flag00 & (int)FLAG00.Tainted) != 0;
         }
 
         internal void UnTaintFile()
         {
-            this.HeaderMap.Flag00 &= ~1;
+            this.HeaderMap.Flag00 &= ~(int)FLAG00.Tainted;
             this.WriteHeader(0);
         }
 
