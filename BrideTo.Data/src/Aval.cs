@@ -400,7 +400,7 @@ namespace BrideTo.Data
 
         private static bool[] Init_isChar()
         {
-            bool[] isChar = new bool[10];
+            bool[] isChar = new bool[(int)DT._count];
             isChar[(int)DT.Zc]     = true;
             isChar[(int)DT.Char]   = true;
             isChar[(int)DT.Ucs]    = true;
@@ -410,7 +410,7 @@ namespace BrideTo.Data
 
         private static bool[] Init_isNum()
         {
-            bool[] isNum = new bool[10];
+            bool[] isNum = new bool[(int)DT._count];
             isNum[(int)DT.Bool]   = true;
             isNum[(int)DT.Int]    = true;
             isNum[(int)DT.Double] = true;
@@ -3349,9 +3349,9 @@ namespace BrideTo.Data
             CastDelegate domainError = DomainErrorCast;
             CastDelegate noCast = NoCast;
             // 10 by 10 covers type codes 0 to 9; the same size is assumed by _isChar and _isNum.
-            CastDelegate[,] c = new CastDelegate[10, 10];
-            for (int from = 0; from < 10; from++)
-                for (int to = 0; to < 10; to++)
+            CastDelegate[,] c = new CastDelegate[(int)DT._count, (int)DT._count];
+            for (int from = 0; from < (int)DT._count; from++)
+                for (int to = 0; to < (int)DT._count; to++)
                     c[from, to] = to == from ? noCast : domainError;
 
             int b = (int)DT.Bool, i = (int)DT.Int, d = (int)DT.Double;
@@ -3590,38 +3590,38 @@ namespace BrideTo.Data
 
         private static Aval[] Init_Const()
         {
-            Aval[] c = new Aval[39];
-            c[0] = new Aval(DT.Bool, 0);
-            c[1] = new Aval(DT.Zc, 0);
-            c[2] = new Aval(c[0]);
-            c[3] = new Aval(DT.Bool, new int[2]);
-            c[4] = new Aval(DT.Zc, new int[2]);
-            c[5] = new Aval(false);
-            c[6] = new Aval(true);
-            c[7] = new Aval(2);
-            c[8] = new Aval(-1);
-            c[9] = new Aval(-2);
-            c[10] = new Aval((byte)' ');
+            Aval[] c = new Aval[(int)MC.MCNELM];
+            c[(int)MC.MC0RHO0] = new Aval(DT.Bool, 0);
+            c[(int)MC.MC0RHOC] = new Aval(DT.Zc, 0);
+            c[(int)MC.MCE0RHO0] = new Aval(c[(int)MC.MC0RHO0]);
+            c[(int)MC.MC00RHO0] = new Aval(DT.Bool, new int[2]);
+            c[(int)MC.MC00RHOC] = new Aval(DT.Zc, new int[2]);
+            c[(int)MC.MCZERO] = new Aval(false);
+            c[(int)MC.MCONE] = new Aval(true);
+            c[(int)MC.MCTWO] = new Aval(2);
+            c[(int)MC.MCNEGONE] = new Aval(-1);
+            c[(int)MC.MCNEGTWO] = new Aval(-2);
+            c[(int)MC.MCSPACE] = new Aval((byte)' ');
             byte[] all = new byte[256];
             for (int i = 0; i < 256; i++)
                 all[i] = (byte)i;
-            c[20] = new Aval(all);
-            c[21] = new Aval((byte)13);
-            c[22] = new Aval((byte)10);
-            c[23] = new Aval((byte)0);
-            c[24] = new Aval(new byte[] { 149, 84, 72, 82, 79, 87, 32, 149, 68, 77 });
-            c[25] = new Aval((byte)42);
-            c[26] = new Aval(new byte[] { 149, 68, 77 });
-            c[27] = new Aval(new byte[] { 13, 10 });
-            c[31] = new Aval(double.NaN);
-            c[32] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZ", true);
-            c[35] = MakeChars("abcdefghijklmnopqrstuvwxyz", true);
-            c[33] = MakeChars("0123456789", true);
-            c[34] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_", true);
-            c[36] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_⎕", true);
-            c[37] = new Aval(DT.String, new int[] { 1, 1 }, new string[] { "DBNull" });
-            c[38] = new Aval(4);
-            for (int i = 0; i < 39; i++)
+            c[(int)MC.MCQAV] = new Aval(all);
+            c[(int)MC.MCQTCNL] = new Aval((byte)13);
+            c[(int)MC.MCQTCLF] = new Aval((byte)10);
+            c[(int)MC.MCQTCNUL] = new Aval((byte)0);
+            c[(int)MC.MCTHROWDM] = new Aval(new byte[] { 149, 84, 72, 82, 79, 87, 32, 149, 68, 77 });
+            c[(int)MC.MCSTAR] = new Aval((byte)42);
+            c[(int)MC.MCDM] = new Aval(new byte[] { 149, 68, 77 });
+            c[(int)MC.MCCRLF] = new Aval(new byte[] { 13, 10 });
+            c[(int)MC.MC_NAN] = new Aval(double.NaN);
+            c[(int)MC.MC_QA] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZ", true);
+            c[(int)MC.MC_QAL] = MakeChars("abcdefghijklmnopqrstuvwxyz", true);
+            c[(int)MC.MC_QD] = MakeChars("0123456789", true);
+            c[(int)MC.MC_QL] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_", true);
+            c[(int)MC.MC_WORDREPLA] = MakeChars("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789∆⍙_⎕", true);
+            c[(int)MC.MC_DBNULL] = new Aval(DT.String, new int[] { 1, 1 }, new string[] { "DBNull" });
+            c[(int)MC.ACV_4] = new Aval(4);
+            for (int i = 0; i < (int)MC.MCNELM; i++)
                 c[i]?.SetShared();
             return c;
         }

@@ -116,18 +116,18 @@ public class ColossalFiles : AplFiles {
         throw new DomainError();
       holeDirSize = fileArgs.Size32A;
     }
-    else holeDirSize = 768;
+    else holeDirSize = (int)CONSTS.DEFHOLEDIRSIZE;
     uint dirSize = 0;
     if ( fileArgs.ArgCount >= 3 ) {
-      if ( fileArgs.DirSize < 4 ) 
+      if ( fileArgs.DirSize < (uint)CONSTS.MINDIRSIZE ) 
         throw new DomainError();
       dirSize = fileArgs.DirSize;
     }
-    else dirSize = 4096;
+    else dirSize = (uint)CONSTS.DEFDIRSIZE;
     long now = DateTime.UtcNow.ToFileTime(); 
     // Requested mode 66 is the share value 64 plus read/write (2). STieFile may replace it with
     // the mode it actually opened.
-    int? openMode = 66;
+    int? openMode = (int)FileOpenMode.OPEN_RWDN;
     // The tie-number check comes before the file is created on disk. If it came after, a clash
     // would leave a new file behind.
     if ( VerifyTie( (uint)fileArgs.TieNo ) ) 
@@ -1464,7 +1464,7 @@ public class ColossalFiles : AplFiles {
     InstallTie( (uint)tn, file );
   }
   internal void CFTieWithOpenMode(string fname, int tn, 
-                                  bool checkTaint = true, int openmode = 18) 
+                                  bool checkTaint = true, int openmode = (int)FileOpenMode.OPEN_LOCK) 
   {
     string fullName = OS.GetFullName(fname);
     int RtieNo = FindTieByName(fullName);
