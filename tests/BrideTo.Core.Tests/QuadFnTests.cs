@@ -106,6 +106,18 @@ public class QuadFnTests
         Assert.Equal("3 3", output);
     }
 
+    /// <summary>Every handler of an edit event reads the name of the object the event is for.</summary>
+    [Fact]
+    public void EditEvents_EachHandlerReadsTheObjectName()
+    {
+        ServiceLocator.SetInstance(new NoServices());
+        var session = new SessToApl(new Apl((IServiceLocator)null));
+        session.Exec("1 ⎕EDITEVENTS 'EditSaved' 'A←⎕EDITINFO ''GetObjName''' 'S'");
+        session.Exec("1 ⎕EDITEVENTS 'EditSaved' 'B←⎕EDITINFO ''GetObjName''' 'S'");
+        session.Apl.editEventsObject.RunEditSavedEventHandlers("fn");
+        Assert.Equal("fn fn", session.GetVar("A").GetString() + " " + session.GetVar("B").GetString());
+    }
+
     /// <summary>A host's ⎕PF services: one list of definitions, a new definition each time one is asked for.</summary>
     private sealed class PfServices : NoServices
     {

@@ -64,10 +64,9 @@ public class EditEventObject
                 apl.CallAsync(subscription.EhText, null, Aval.MakeChars(objName), Who.Session, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};EditStarted]").Wait();
             else
                 apl.ExecAsync(subscription.EhText, Who.Session, Guid.NewGuid(), ExStepFlags.None, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};EditStarted]").Wait();
-            // Clears the name after the handler returns. Any later handler in the same loop sees
-            // an empty name.
-            EditEventsObjectName = "";
         }
+        // Clears the name after the last handler returns, so every handler sees it.
+        EditEventsObjectName = "";
     }
 
     /// <summary>
@@ -82,8 +81,8 @@ public class EditEventObject
                 apl.CallAsync(subscription.EhText, null, Aval.MakeChars(objName), Who.Session, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};EditSaved]").Wait();
             else
                 apl.ExecAsync(subscription.EhText, Who.Session, Guid.NewGuid(), ExStepFlags.None, si => $">[⎕EditEvents:{ObjectNameOrNA(objName)};EditSaved]").Wait();
-            EditEventsObjectName = "";
         }
+        EditEventsObjectName = "";
     }
 
     /// <summary>
@@ -98,8 +97,8 @@ public class EditEventObject
                 apl.CallAsync(subscription.EhText, null, Aval.MakeChars(objName), Who.Session, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};EditEnded]").Wait();
             else
                 apl.ExecAsync(subscription.EhText, Who.Session, Guid.NewGuid(), ExStepFlags.None, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};EditEnded]").Wait();
-            EditEventsObjectName = "";
         }
+        EditEventsObjectName = "";
     }
 
     /// <summary>
@@ -114,8 +113,8 @@ public class EditEventObject
                 apl.CallAsync(subscription.EhText, null, Aval.MakeChars(objName), Who.Session, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};ObjectNameSelected]").Wait();
             else
                 apl.ExecAsync(subscription.EhText, Who.Session, Guid.NewGuid(), ExStepFlags.None, si => $">[⎕EditEvents: ObjectName: {ObjectNameOrNA(objName)};ObjectNameSelected]").Wait();
-            EditEventsObjectName = "";
         }
+        EditEventsObjectName = "";
     }
 
     /// <summary>
