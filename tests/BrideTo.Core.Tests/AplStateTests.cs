@@ -42,6 +42,17 @@ public class AplStateTests
         Assert.Equal(-1, apl.StackIndex);
     }
 
+    [Fact]
+    public void LocalQuadVariable_LeavesTheGlobalValueWhenUncloned()
+    {
+        var apl = NewApl();
+        QDef pp = Quad.Def(Q.PP);
+        QDef local = pp.LocalClone();
+        local.Set(apl, new Aval(3));
+        Assert.Same(pp, local.LocalUnclone(apl));
+        Assert.Equal(10, pp.Get(apl).GetInt());
+    }
+
     [Theory]
     [InlineData("  abc  ", "abc")]
     [InlineData("a b", null)]

@@ -197,15 +197,13 @@ namespace BrideTo.Core
 		}
 
 		/// <summary>
-		/// On leaving scope, a value that was set locally is written back through the original's
-		/// Set and then its reference is released. If it was never set, the original is left as it
-		/// was.
+		/// On leaving scope, a value that was set locally has its reference released; it never
+		/// reaches the original, which keeps the value it had before.
 		/// </summary>
 		public override QDef LocalUnclone(Apl apl)
 		{
 			if (hasValue && value != null)
 			{
-				qdef.Set(apl, value);
 				value.ReleaseRef();
 			}
 
