@@ -172,8 +172,9 @@ internal partial class ChartAxisValuePanel : PanelBase
       // A linear axis still shows base 10, so ticking Logarithmic starts from that base and not
       // from whatever the box held before.
       double logBase = logarithmic ? _GetAxis().LogBase : 10.0;
-      _checkBoxLogarithmic.Checked = logarithmic;
+      // The base is set before the checkbox, whose CheckedChanged may read the box.
       _LogBase.SetValue(logBase.ToString());
+      _checkBoxLogarithmic.Checked = logarithmic;
     }
 
     if (_GetAxisCrossesIsSupported())
