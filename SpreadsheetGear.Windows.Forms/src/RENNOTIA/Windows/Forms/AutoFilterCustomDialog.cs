@@ -679,11 +679,11 @@ internal partial class AutoFilterCustomDialog : Dialog
     {
       case ComparisonOperator.EqualsEnds:
       case ComparisonOperator.NotEqualEnds:
-        symbolEnd = true;
+        symbolBegin = true;
         break;
       case ComparisonOperator.EqualsBegins:
       case ComparisonOperator.NotEqualBegins:
-        symbolBegin = true;
+        symbolEnd = true;
         break;
       case ComparisonOperator.EqualsBeginsAndEnds:
       case ComparisonOperator.NotEqualBeginsAndEnds:
