@@ -60,8 +60,8 @@ namespace SpreadsheetGear.Windows.Wpf.Drawing
 		/// </summary>
 		internal override void Rotate(double angle)
 		{
-			// The same rotate object is reused, so a second call changes the angle of the first
-			// entry and adds the same object again.
+			// The rotate object is reused only while it is not already in the chain, so a second
+			// call adds its own entry and leaves the first one's angle alone.
 			if (angle != 0)
 			{
 				RotateTransform();
@@ -101,8 +101,8 @@ namespace SpreadsheetGear.Windows.Wpf.Drawing
 		}
 
 		/// <summary>
-		/// A zero offset is skipped. As with rotation, the single translate object is shared, so
-		/// later calls change earlier entries too.
+		/// A zero offset is skipped. As with rotation, the translate object is reused only while it
+		/// is not already in the chain.
 		/// </summary>
 		internal override void Translate(double x, double y)
 		{
@@ -133,19 +133,19 @@ namespace SpreadsheetGear.Windows.Wpf.Drawing
 
 		void RotateTransform()
 		{
-			if (this._rotateTransform == null)
+			if (this._rotateTransform == null || this._transformGroup.Children.Contains(this._rotateTransform))
 				this._rotateTransform = new RotateTransform();
 		}
 
 		void ScaleTransform()
 		{
-			if (this._scaleTransform == null)
+			if (this._scaleTransform == null || this._transformGroup.Children.Contains(this._scaleTransform))
 				this._scaleTransform = new ScaleTransform();
 		}
 
 		void TranslateTransform()
 		{
-			if (this._translateTransform == null)
+			if (this._translateTransform == null || this._transformGroup.Children.Contains(this._translateTransform))
 				this._translateTransform = new TranslateTransform();
 		}
 	}
