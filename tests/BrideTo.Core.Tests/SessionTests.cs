@@ -206,6 +206,12 @@ public class SessionTests
     }
 
     [Fact]
+    public void ValenceQuadNames_OfAnInnerFunctionCalledByItsCompoundName_GiveADyadicCall()
+    {
+        Assert.Equal(["2 1 0"], RunWith(["z←outer\r:def z←{l} inner r\rz←⎕VALENCE ⎕DYADIC ⎕MONADIC\r:enddef\rz←0\r→0"], "1 outer.inner 2"));
+    }
+
+    [Fact]
     public void QuadCrOfAVariable_IsEmpty_AndQuadVrOfAPlainName_IsItsText()
     {
         Assert.Equal(["0", "    ∇ z←foo\r[1]   z←1\r[2]   →0\r    ∇\r"], RunWith(["z←foo\rz←1\r→0"], "v←1", "⍴⎕CR 'v'", "⎕VR 'foo'"));

@@ -60,7 +60,7 @@ namespace BrideTo.Core
                     else
                     {
                         // POLISH MAKES IT HARDER.
-                        apl.PushSi(SiType.FNDEF, codeBlock, SiFlags.SFNORM);
+                        apl.PushSi(SiType.FNDEF, codeBlock, SiFlags.SFDYADIC);
                         codeBlock.LeftName.SetAval(apl, _left);  // Left
                         codeBlock.RightName.SetAval(apl, _right); // Right
                     }
