@@ -346,8 +346,8 @@ namespace AlbeTix.APL64WpfSession
             this.axesIo = aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.CurrentQuadIO
                 ? apl.QuadIO
                 : aplEditorOptions.VarEdRowNumsIndexOriginOpt == AplEditorOptions.VarEdRowNumsIndexOriginOpts.Zero
-                    ? 1
-                    : 0;
+                    ? 0
+                    : 1;
 
             ToolTipBehavior.ResetToolTipBehavior(this);
 
