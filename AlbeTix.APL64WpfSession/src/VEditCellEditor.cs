@@ -151,9 +151,7 @@ namespace AlbeTix.APL64WpfSession
         case DT.Zc:
         case DT.Char:
         case DT.Ucs:
-          MaxLen = 0;
-          // With MaxLen set to zero just above, any character value that holds at least one
-          // element cancels the edit.
+          // A character value longer than MaxLen cancels the edit.
           if (WasAval.Rank > 1 || WasAval.Nelm > MaxLen) {
             e.Cancel = true;
             return;
@@ -161,7 +159,6 @@ namespace AlbeTix.APL64WpfSession
           WasText = UCVEdit.AvalToText(WasAval);
           break;
         case DT.String:
-          MaxLen = 0;
           if (WasAval.Rank > 1 || WasAval.Nelm != 1 || WasAval.StringValues[0].Length > MaxLen) {
             e.Cancel = true;
             return;
