@@ -2609,9 +2609,9 @@ namespace BrideTo.Files
         public void FileHistory(out int userWhoCreate, 
 			    out DateTime timeCreated,
 			    out int userWhoLastChange,
-			    DateTime timeLastChanged,
+			    out DateTime timeLastChanged,
 			    out int userWhoSetAccess, 
-			    DateTime timeAccessSet,
+			    out DateTime timeAccessSet,
                 LegacyFiles legacyFiles=null)
         {
             int utwscre, utwschg, utwsacc;

@@ -80,4 +80,13 @@ public class FileTests : IDisposable
         f.FDUP(C(Name("t")), V(1));
         Assert.Single(Directory.GetFiles(_dir));
     }
+
+    [Fact]
+    public void HistoryByDateTimeGivesTheLastChangeAndAccessTimes()
+    {
+        using var lf = LegacyFile.CreateEx(Name("h"), FileShare.None, 1);
+        lf.FileHistory(out _, out DateTime created, out _, out DateTime changed, out _, out DateTime accessSet);
+        Assert.Equal(created, changed);
+        Assert.Equal(created, accessSet);
+    }
 }
