@@ -94,8 +94,9 @@ public class LegacyFiles(IAplToFiles aplToFiles, int userNum, bool checkComponen
   void Instnf(AplFile file, int[] args, int type)
   {
     // A tie already holding this name is untied first, so one file name never has two trad ties.
-    if (TieTable.FindTieByName(file.ShortName, ExFlag.Trad, false, false) != 0)
-      Removenf(args[0]);
+    int tno2 = TieTable.FindTieByName(file.ShortName, ExFlag.Trad, false, false);
+    if (tno2 != 0)
+      Removenf(tno2);
 
     try
     {

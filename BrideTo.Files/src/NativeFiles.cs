@@ -137,9 +137,10 @@ public class NativeFiles : AplFiles
     /// </summary>
     private void Instnf(AplFile file, int tn, bool caseSensitive = false)
     {
-        if (TieTable.FindTieByName(file.ShortName, ExFlag.Trad, caseSensitive, false) != 0)
+        int oldIndex = TieTable.FindTieByName(file.ShortName, ExFlag.Trad, caseSensitive, false);
+        if (oldIndex != 0)
         {
-            Removenf(tn);
+            Removenf(oldIndex);
         }
 
         try

@@ -89,4 +89,18 @@ public class FileTests : IDisposable
         Assert.Equal(created, changed);
         Assert.Equal(created, accessSet);
     }
+
+    [Fact]
+    public void CreatingAgainTheNameOfADeletedTiedFileMovesItsTieToTheNewNumber()
+    {
+        var n = new NativeFiles();
+        n.NCREATE(C(Name("n")), V(-1));
+        File.Delete(Name("n"));
+        n.NCREATE(C(Name("n")), V(-2));
+        Assert.Equal([-2], n.NNUMS().IntValues);
+        _f.FCREATE(C(Name("C")), V(1));
+        File.Delete(Name("C.sf"));
+        _f.FCREATE(C(Name("C")), V(2));
+        Assert.Equal([2], _f.FNUMS().IntValues);
+    }
 }
