@@ -80,4 +80,27 @@ public class FileTests : IDisposable
         f.FDUP(C(Name("t")), V(1));
         Assert.Single(Directory.GetFiles(_dir));
     }
+
+    [Fact]
+    public void HistoryByDateTimeGivesTheLastChangeAndAccessTimes()
+    {
+        using var lf = LegacyFile.CreateEx(Name("h"), FileShare.None, 1);
+        lf.FileHistory(out _, out DateTime created, out _, out DateTime changed, out _, out DateTime accessSet);
+        Assert.Equal(created, changed);
+        Assert.Equal(created, accessSet);
+    }
+
+    [Fact]
+    public void CreatingAgainTheNameOfADeletedTiedFileMovesItsTieToTheNewNumber()
+    {
+        var n = new NativeFiles();
+        n.NCREATE(C(Name("n")), V(-1));
+        File.Delete(Name("n"));
+        n.NCREATE(C(Name("n")), V(-2));
+        Assert.Equal([-2], n.NNUMS().IntValues);
+        _f.FCREATE(C(Name("C")), V(1));
+        File.Delete(Name("C.sf"));
+        _f.FCREATE(C(Name("C")), V(2));
+        Assert.Equal([2], _f.FNUMS().IntValues);
+    }
 }
