@@ -57,8 +57,8 @@ public class SqlTests : IDisposable
 
     /// <summary>
     /// A table created, filled through parameters (a quote goes through as a value), one insert rolled back and one
-    /// committed, queried back as a matrix with a substituted value, a query of no row as a 0-row matrix, then a bad
-    /// statement and a closed instance.
+    /// committed, queried back as a matrix with a substituted value, a row found by a substituted value that holds a quote,
+    /// a query of no row as a 0-row matrix, then a bad statement and a closed instance.
     /// </summary>
     private void TableRoundTrip(string quad, string connection, string syntaxError)
     {
@@ -70,12 +70,13 @@ public class SqlTests : IDisposable
             $"'@' {quad} 'BeginTransaction'", $"'@' {quad} 'ExecInsertQuery' 't' 'id,name,price' (4 'box' 4.5)",
             $"'@' {quad} 'CommitTransaction'",
             $"x←'@' {quad} 'ExecSelect&Get' 'SELECT id, name, price FROM t WHERE price > {{0}} ORDER BY id' 1",
-            "⍴x", "⍕x[;1]", "∊x[;2]", "x[;3]", $"⍴'@' {quad} 'ExecSelect&Get' 'SELECT id, name FROM t WHERE id > {{0}}' 9",
+            "⍴x", "⍕x[;1]", "∊x[;2]", "x[;3]", $"∊'@' {quad} 'ExecSelect&Get' 'SELECT id FROM t WHERE name = \"{{0}}\"' 'pen''s'",
+            $"⍴'@' {quad} 'ExecSelect&Get' 'SELECT id, name FROM t WHERE id > {{0}}' 9",
             $"'@' {quad} 'Exec' 'SELEC bad'", $"'@' {quad} 'Close'", $"'@' {quad} 'Exec' 'SELECT 1'");
-        Assert.Equal([_name, "1", "3 3", "1 2 4", "pen'sinkbox", "1.5 20.25 4.5", "0 2"], output[..7]);
-        Assert.Contains(syntaxError, output[7]);
-        Assert.StartsWith("DOMAIN ERROR", output[8]);
-        Assert.Equal(9, output.Count);
+        Assert.Equal([_name, "1", "3 3", "1 2 4", "pen'sinkbox", "1.5 20.25 4.5", "1", "0 2"], output[..8]);
+        Assert.Contains(syntaxError, output[8]);
+        Assert.StartsWith("DOMAIN ERROR", output[9]);
+        Assert.Equal(10, output.Count);
     }
 
     [Fact]

@@ -125,20 +125,22 @@ public class OdbcInstance
         }
     }
 
-    public int Exec(string command)
+    public int Exec(string command, params object[] subValues)
     {
         if (!_connected) throw new AplError("No connection exists");
 
         try
         {
             // Every double quote becomes a single quote and every 'ý' becomes '-' before the text
-            // is sent, so neither character can reach the driver as typed.
+            // is sent, so neither character can reach the driver as typed in the text; the values
+            // bound to its '?' markers go as they are.
             command = Replace(command, '\"', '\'', 'ý', '-');
             myCommand = new OdbcCommand();
             myCommand.Connection = myConnection;
             if (_trans) myCommand.Transaction = myTrans;
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = command;
+            for (var i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
             var retval = myCommand.ExecuteNonQuery();
 
             return retval;
@@ -149,7 +151,7 @@ public class OdbcInstance
         }
     }
 
-    public int ExecuteDeleteQuery(string command)
+    public int ExecuteDeleteQuery(string command, params object[] subValues)
     {
         if (!_connected) throw new AplError("No connection exists");
 
@@ -161,6 +163,7 @@ public class OdbcInstance
             if (_trans) myCommand.Transaction = myTrans;
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = command;
+            for (var i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
             var retval = myCommand.ExecuteNonQuery();
 
             return retval;
@@ -182,7 +185,7 @@ public class OdbcInstance
         return str;
     }
 
-    public int ExecuteSelectQuery(string command)
+    public int ExecuteSelectQuery(string command, params object[] subValues)
     {
         if (!_connected) throw new AplError("No connection exists");
 
@@ -194,6 +197,7 @@ public class OdbcInstance
             if (_trans) myCommand.Transaction = myTrans;
             myCommand.CommandType = CommandType.Text;
             myCommand.CommandText = command;
+            for (var i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
             var dataReader = myCommand.ExecuteReader();
             // Ids start at 102, because the counter starts at 101 and is bumped before use. They
             // only ever grow, so an id is never reused within one instance.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Data.Odbc;      // for OdbcType
 using System.Data;
 
@@ -206,9 +207,9 @@ namespace BrideTo.Core.Odbc
                 case "EXEC":
 
 
-                    string execSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
+                    string execSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] execSqlValues);
 
-                    retAval = new Aval(dictOdbcInstances[instanceName].Exec(execSql));
+                    retAval = new Aval(dictOdbcInstances[instanceName].Exec(execSql, execSqlValues));
                     break;
 
 
@@ -218,9 +219,9 @@ namespace BrideTo.Core.Odbc
                 case "EXECDELETE":
 
 
-                    string delSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
+                    string delSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] delSqlValues);
 
-                    int rowsDeleted = dictOdbcInstances[instanceName].ExecuteDeleteQuery(delSql);
+                    int rowsDeleted = dictOdbcInstances[instanceName].ExecuteDeleteQuery(delSql, delSqlValues);
                     retAval = new Aval(rowsDeleted);
                     break;
 
@@ -252,9 +253,9 @@ namespace BrideTo.Core.Odbc
                 case "EXECSELECTQUERY":
                 case "EXECSELECT":
 
-                    string selSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
+                    string selSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] selSqlValues);
 
-                    int rcdSetId = dictOdbcInstances[instanceName].ExecuteSelectQuery(selSql);
+                    int rcdSetId = dictOdbcInstances[instanceName].ExecuteSelectQuery(selSql, selSqlValues);
                     retAval = new Aval(rcdSetId);
                     break;
 
@@ -262,9 +263,9 @@ namespace BrideTo.Core.Odbc
 
                 case "EXECSELECT&GET":
 
-                    string selAndGetSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
+                    string selAndGetSql = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] selAndGetSqlValues);
 
-                    int rcdSetAndGetId = dictOdbcInstances[instanceName].ExecuteSelectQuery(selAndGetSql);
+                    int rcdSetAndGetId = dictOdbcInstances[instanceName].ExecuteSelectQuery(selAndGetSql, selAndGetSqlValues);
                     retAval = dictOdbcInstances[instanceName].GetAllRecords(apl, rcdSetAndGetId);
                     break;
 
@@ -529,13 +530,19 @@ namespace BrideTo.Core.Odbc
             return retAval;
         }
 
-        private static string ExecActionsGetCmd(Aval? odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction)
+        /// <summary>
+        /// The substitution values come back in subValues, to be bound in turn to the '?' markers that take the
+        /// place of each bare '{x}' and each quoted text holding '{x}'s: the value itself, or the quoted text with
+        /// the values formatted into it.
+        /// </summary>
+        private static string ExecActionsGetCmd(Aval? odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction, out object[] subValues)
         {
             OdbcSharedMethods.ExceptionIfIsOdbcObject(isOdbcObject, odbcAction);
             OdbcSharedMethods.ExceptionIfOdbcInstanceDoesNotExist(instanceName);
             OdbcSharedMethods.ExceptionIfOdbcActionArgsIsNull(odbcActionArgs);
 
             string cmdText = odbcActionArgs.Pick(0).GetString();
+            subValues = new object[0];
 
             if (odbcActionArgs.Shape[0] > 1)
             {
@@ -570,7 +577,20 @@ namespace BrideTo.Core.Odbc
 
 
                 }
-                cmdText = string.Format(cmdText, cmdArgs.ToArray());
+                List<object> bound = new List<object>();
+                cmdText = Regex.Replace(cmdText, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                {
+                    if (m.Groups[1].Success)
+                        bound.Add(cmdArgs[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value[0] == '{' || m.Value[0] == '}')
+                        return m.Value.Substring(1);
+                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                        return string.Format(m.Value, cmdArgs.ToArray());
+                    else
+                        bound.Add(string.Format(m.Value.Substring(1, m.Length - 2).Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), cmdArgs.ToArray()));
+                    return "?";
+                });
+                subValues = bound.ToArray();
             }
             return cmdText;
         }

@@ -153,7 +153,7 @@ namespace BrideTo.Core.Sql
 
         #region "Query" Methods
 
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -168,6 +168,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
                 int result = myCommand.ExecuteNonQuery();
 
                 return result;
@@ -178,7 +179,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -193,6 +194,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
                 int result = myCommand.ExecuteNonQuery();
 
                 return result;
@@ -203,7 +205,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -218,6 +220,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
                 DB2DataReader reader = myCommand.ExecuteReader();
 
                 _readcnt++;

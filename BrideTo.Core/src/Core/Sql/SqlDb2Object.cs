@@ -229,13 +229,13 @@ public class SqlDb2Object
             case "EXEC":
                 {
                     // ExecActionsGetCmd takes the marker, instance and argument checks and builds
-                    // the command text from cmdText and any substitution values, so no separate
-                    // guard appears here.
+                    // the command text from cmdText, giving any substitution values to bind as its
+                    // parameters, so no separate guard appears here.
                     string cmdString = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object,
-                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
+                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
 
                     // The Int32 returned is the record-set id listed in the help text.
-                    aVal = new Aval(dictSqlDb2Instances[instanceName].Exec(cmdString));
+                    aVal = new Aval(dictSqlDb2Instances[instanceName].Exec(cmdString, subValues));
                     break;
                 }
             case "EXECDELETEQUERY":
@@ -244,9 +244,9 @@ public class SqlDb2Object
             case "EXECDELETE":
                 {
                     string cmdString = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object,
-                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
+                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
 
-                    aVal = new Aval(dictSqlDb2Instances[instanceName].ExecuteDeleteQuery(cmdString));
+                    aVal = new Aval(dictSqlDb2Instances[instanceName].ExecuteDeleteQuery(cmdString, subValues));
                     break;
                 }
             case "EXECINSERTQUERY":
@@ -277,21 +277,21 @@ public class SqlDb2Object
             case "EXECSELECT":
                 {
                     string cmdString = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object,
-                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
+                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
 
                     // The id names a record set kept by the instance; GetRecord, GetRecords and
                     // GetAllRecords take this id to fetch its rows.
-                    int id = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmdString);
+                    int id = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmdString, subValues);
                     aVal = new Aval(id);
                     break;
                 }
             case "EXECSELECT&GET":
                 {
                     string cmdString = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object,
-                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
+                                        sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
                     // Runs the query and fetches every row at once, returning the matrix in place
                     // of the record-set id.
-                    int id = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmdString);
+                    int id = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmdString, subValues);
 
                     aVal = dictSqlDb2Instances[instanceName].GetAllRecords(apl, id);
                     break;

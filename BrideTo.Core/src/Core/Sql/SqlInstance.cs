@@ -168,7 +168,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (!_connected) throw new AplError("No connection exists");
 
@@ -185,6 +185,7 @@ namespace BrideTo.Core.Sql
 
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 int r = myCommand.ExecuteNonQuery();
 
                 return r;
@@ -195,7 +196,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected) throw new AplError("No connection exists");
 
@@ -207,6 +208,7 @@ namespace BrideTo.Core.Sql
                 if (_trans) myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 int r = myCommand.ExecuteNonQuery();
 
@@ -218,7 +220,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected) throw new AplError("No connection exists");
 
@@ -230,6 +232,7 @@ namespace BrideTo.Core.Sql
                 if (_trans) myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 // Only one reader can be open on a connection unless the connection string enables
                 // MARS. Until this reader is closed, later commands fail.

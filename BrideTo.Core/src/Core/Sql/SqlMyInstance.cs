@@ -176,7 +176,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -193,6 +193,7 @@ namespace BrideTo.Core.Sql
                     mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 int n = mySqlCommand.ExecuteNonQuery();
                 return n;
             }
@@ -202,7 +203,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -215,6 +216,7 @@ namespace BrideTo.Core.Sql
                     mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 int n = mySqlCommand.ExecuteNonQuery();
                 return n;
             }
@@ -229,7 +231,7 @@ namespace BrideTo.Core.Sql
         /// GetRecord, GetRecords and GetAllRecords expect. The reader stays on the connection until
         /// it is read to the end, so other commands may fail while it is pending.
         /// </summary>
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -242,6 +244,7 @@ namespace BrideTo.Core.Sql
                     mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 MySqlDataReader reader = mySqlCommand.ExecuteReader();
                 _readcnt = _readcnt + 1;
                 readers["rs_" + _readcnt.ToString()] = reader;

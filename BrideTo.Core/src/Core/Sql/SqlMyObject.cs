@@ -230,10 +230,11 @@ namespace BrideTo.Core.Sql
                                                                           instanceName,
                                                                           isSqlObject,
                                                                           sqlAction,
-                                                                          sqlTypes);
+                                                                          sqlTypes,
+                                                                          out object[] subValues);
                         // The indexer throws KeyNotFoundException if instanceName has no entry.
                         // This branch adds no existence check of its own before the lookup.
-                        retValue = new Aval(dictSqlMyInstances[instanceName].Exec(cmd));
+                        retValue = new Aval(dictSqlMyInstances[instanceName].Exec(cmd, subValues));
                         break;
                     }
 
@@ -244,8 +245,9 @@ namespace BrideTo.Core.Sql
                                                                           instanceName,
                                                                           isSqlObject,
                                                                           sqlAction,
-                                                                          sqlTypes);
-                        retValue = new Aval(dictSqlMyInstances[instanceName].ExecuteDeleteQuery(cmd));
+                                                                          sqlTypes,
+                                                                          out object[] subValues);
+                        retValue = new Aval(dictSqlMyInstances[instanceName].ExecuteDeleteQuery(cmd, subValues));
                         break;
                     }
 
@@ -285,8 +287,9 @@ namespace BrideTo.Core.Sql
                                                                           instanceName,
                                                                           isSqlObject,
                                                                           sqlAction,
-                                                                          sqlTypes);
-                        var rcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(cmd);
+                                                                          sqlTypes,
+                                                                          out object[] subValues);
+                        var rcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(cmd, subValues);
                         retValue = new Aval(rcdSetId);
                         break;
                     }
@@ -297,11 +300,12 @@ namespace BrideTo.Core.Sql
                                                                           instanceName,
                                                                           isSqlObject,
                                                                           sqlAction,
-                                                                          sqlTypes);
+                                                                          sqlTypes,
+                                                                          out object[] subValues);
                         // Runs the select and then fetches every record of the new record set in
                         // one call. The result is the matrix of values rather than the record-set
                         // id that EXECSELECTQUERY returns.
-                        var rcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(cmd);
+                        var rcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(cmd, subValues);
                         retValue = dictSqlMyInstances[instanceName].GetAllRecords(apl, rcdSetId);
                         break;
                     }

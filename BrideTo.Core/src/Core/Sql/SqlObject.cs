@@ -166,14 +166,14 @@ public class SqlObject {
 		case "EXEC":
 			// ExecActionsGetCmd carries out all of the validation for the Exec family. The
 			// indexing on the next line assumes it has already confirmed that instanceName exists.
-			string execCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
-			resultAval = new Aval(dictSqlInstances[instanceName].Exec(execCmd));
+			string execCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] execCmdValues);
+			resultAval = new Aval(dictSqlInstances[instanceName].Exec(execCmd, execCmdValues));
 			break;
 		// The long and short spellings share one case, so both names reach the same code. The same
 		// holds for the Insert, Select and record-fetch actions.
 		case "EXECDELETE": case "EXECDELETEQUERY":
-			string cmdText = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
-			int recordsDeleted = dictSqlInstances[instanceName].ExecuteDeleteQuery(cmdText);
+			string cmdText = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] cmdTextValues);
+			int recordsDeleted = dictSqlInstances[instanceName].ExecuteDeleteQuery(cmdText, cmdTextValues);
 			resultAval = new Aval(recordsDeleted);
 			break;
 		case "EXECINSERT": case "EXECINSERTQUERY":
@@ -198,15 +198,15 @@ public class SqlObject {
 			resultAval = null;
 			break;
 		case "EXECSELECT": case "EXECSELECTQUERY":
-			string cmdText2 = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
-			int recordSetId = dictSqlInstances[instanceName].ExecuteSelectQuery(cmdText2);
+			string cmdText2 = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] cmdText2Values);
+			int recordSetId = dictSqlInstances[instanceName].ExecuteSelectQuery(cmdText2, cmdText2Values);
 			resultAval = new Aval(recordSetId);
 			break;
 		case "EXECSELECT&GET":
-			string cmdText3 = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
+			string cmdText3 = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] cmdText3Values);
 			// ExecSelect&Get runs the query and then fetches every row of the new record set, so
 			// the record set id never reaches the caller.
-			int recordSetId3 = dictSqlInstances[instanceName].ExecuteSelectQuery(cmdText3);
+			int recordSetId3 = dictSqlInstances[instanceName].ExecuteSelectQuery(cmdText3, cmdText3Values);
 			resultAval = dictSqlInstances[instanceName].GetAllRecords(apl, recordSetId3);
 			break;
 		case "EXECSTOREDPROC":

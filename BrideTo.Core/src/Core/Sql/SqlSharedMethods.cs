@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 
 namespace BrideTo.Core.Sql
 {
@@ -377,12 +378,14 @@ namespace BrideTo.Core.Sql
         //  Common preamble processing of Exec action.
         //  Action Cmd may need to be formatted with an APL Kind of 'Chars'.
         //  This is done under circumstances where the caller may need to find the proper RcdSet.
-        public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType)
+        //  The substitution values come back in subValues, to be bound as the command's parameters @p0, @p1...
+        public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType, out object[] subValues)
         {
             ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
             ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
             ExceptionIfSqlActionArgsIsNull(sqlActionArgs, sqlType);
             string cmd = sqlActionArgs.Pick(0).GetString();
+            subValues = new object[0];
 
             if (sqlActionArgs.Shape[0] > 1)
             {
@@ -425,8 +428,24 @@ namespace BrideTo.Core.Sql
                     }
                 }
                 // We need to reset the ExecCmd on the basis of the action args.
-                // We rely on the .Net formatting with a '{x}' format specifier with avals numbered left to right x substitutions (sqlActionArgs x).
-                cmd = string.Format(cmd, sqlSubValues.ToArray());
+                // A '{x}' format specifier stands for sqlActionArgs x (avals numbered left to right). The values are
+                // not pasted into the text: each bare '{x}' and each quoted text holding '{x}'s becomes a parameter
+                // @p0, @p1... in turn, bound to the value, or to the quoted text with the values formatted into it by
+                // the .Net formatting.
+                List<object> bound = new List<object>();
+                cmd = Regex.Replace(cmd, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                {
+                    if (m.Groups[1].Success)
+                        bound.Add(sqlSubValues[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value[0] == '{' || m.Value[0] == '}')
+                        return m.Value.Substring(1);
+                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                        return string.Format(m.Value, sqlSubValues.ToArray());
+                    else
+                        bound.Add(string.Format(ReplaceChars(m.Value.Substring(1, m.Length - 2), '"', '\'', 'ý', '-').Replace("''", "'"), sqlSubValues.ToArray()));
+                    return "@p" + (bound.Count - 1);
+                });
+                subValues = bound.ToArray();
             }
 
             return cmd;

@@ -155,7 +155,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -172,6 +172,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 // Returns the count of rows affected as reported by SQLite.
                 int result = myCommand.ExecuteNonQuery();
@@ -183,7 +184,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -198,6 +199,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 int result = myCommand.ExecuteNonQuery();
                 return result;
@@ -208,7 +210,7 @@ namespace BrideTo.Core.Sql
             }
         }
 
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -223,6 +225,7 @@ namespace BrideTo.Core.Sql
                     myCommand.Transaction = myTrans;
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 // The reader is left open and kept in `readers` so GetRecord, GetRecords and
                 // GetAllRecords can page through it later by id.

@@ -200,18 +200,18 @@ public class SqliteObject
             case "EXEC":
                 // Form, existence and argument checks for Exec, ExecDelete, ExecSelect and
                 // ExecSelect&Get are left to ExecActionsGetCmd, which also builds the command text
-                // from cmdText and the sub-values. This case runs no checks of its own before
-                // indexing the dictionary.
-                string sqlExecQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
-                theReturnValue = new Aval(dictSqliteInstances[instanceName].Exec(sqlExecQueryStr));
+                // from cmdText and gives the sub-values to bind as its parameters. This case runs no
+                // checks of its own before indexing the dictionary.
+                string sqlExecQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] sqlExecQueryValues);
+                theReturnValue = new Aval(dictSqliteInstances[instanceName].Exec(sqlExecQueryStr, sqlExecQueryValues));
                 break;
 
             // EXEC A DELETE QUERY                                               Syntax: Int32(#rcds affected) ←instanceName ⎕Sqlite 'ExecDelete' cmdText [subValue1] [subValue2] ...
             case "EXECDELETEQUERY":
             case "EXECDELETE":
-                string sqlDeleteQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
+                string sqlDeleteQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] sqlDeleteQueryValues);
                 // The result is the number of rows the instance reports as deleted.
-                int nRowsDeleted = dictSqliteInstances[instanceName].ExecuteDeleteQuery(sqlDeleteQueryStr);
+                int nRowsDeleted = dictSqliteInstances[instanceName].ExecuteDeleteQuery(sqlDeleteQueryStr, sqlDeleteQueryValues);
                 theReturnValue = new Aval(nRowsDeleted);
                 break;
 
@@ -242,21 +242,21 @@ public class SqliteObject
             // EXEC SELECT QUERY                                                  Syntax: Int32(rcdSetId) ←instanceName ⎕Sqlite 'ExecSelect' cmdText [subValue1] [subValue2] ...
             case "EXECSELECTQUERY":
             case "EXECSELECT":
-                string sqlSelectQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
+                string sqlSelectQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] sqlSelectQueryValues);
                 // The result is an id for the stored result set. Pass it to GetRecord, GetRecords
                 // or GetAllRecords to page through the rows.
-                int rcdsId = dictSqliteInstances[instanceName].ExecuteSelectQuery(sqlSelectQueryStr);
+                int rcdsId = dictSqliteInstances[instanceName].ExecuteSelectQuery(sqlSelectQueryStr, sqlSelectQueryValues);
                 theReturnValue = new Aval(rcdsId);
                 break;
 
             // EXEC SELECT QUERY AND THEN DISPLAY RECORDS, BECAUSE THAT IS WHAT HAPPENS IN ALMOST ALL INSTANCES
                 // Syntax: matrix of values ←instanceName ⎕Sqlite 'ExecSelect&Get' cmdText [subValue1] [subValue2] ...
             case "EXECSELECT&GET":
-                string sqlSelectGetQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
+                string sqlSelectGetQueryStr = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] sqlSelectGetQueryValues);
                 // rcdsId is declared in the ExecSelect section above. All switch sections share
                 // one scope, so removing or moving that declaration breaks this case and the Get
                 // cases below.
-                rcdsId = dictSqliteInstances[instanceName].ExecuteSelectQuery(sqlSelectGetQueryStr);
+                rcdsId = dictSqliteInstances[instanceName].ExecuteSelectQuery(sqlSelectGetQueryStr, sqlSelectGetQueryValues);
                 // This runs the query and fetches every row in one step, so the caller never sees
                 // the result-set id.
                 theReturnValue = dictSqliteInstances[instanceName].GetAllRecords(apl, rcdsId);
