@@ -4,6 +4,7 @@ using System;
 using System.Data.Odbc;
 using System.Data;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -148,16 +149,16 @@ namespace AlbeTix.SqlTools.Odbc
 
 
                 case "EXEC":
-                    string exec = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
-                    int qdValue = dictOdbcInstances[instanceName].Exec(exec);
+                    string exec = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] execValues);
+                    int qdValue = dictOdbcInstances[instanceName].Exec(exec, execValues);
                     aV = new Aval(qdValue);
                     break;
 
 
                 case "EXECDELETE":
                 case "EXECDELETEQUERY":
-                    string execDelete = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
-                    int execDeleteValue = dictOdbcInstances[instanceName].ExecuteDeleteQuery(execDelete);
+                    string execDelete = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] execDeleteValues);
+                    int execDeleteValue = dictOdbcInstances[instanceName].ExecuteDeleteQuery(execDelete, execDeleteValues);
                     aV = new Aval(execDeleteValue);
                     break;
 
@@ -181,15 +182,15 @@ namespace AlbeTix.SqlTools.Odbc
 
                 case "EXECSELECT":
                 case "EXECSELECTQUERY":
-                    string execSelect = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
-                    int execSelValue = dictOdbcInstances[instanceName].ExecuteSelectQuery(execSelect);
+                    string execSelect = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] execSelectValues);
+                    int execSelValue = dictOdbcInstances[instanceName].ExecuteSelectQuery(execSelect, execSelectValues);
                     aV = new Aval(execSelValue);
                     break;
 
 
                 case "EXECSELECT&GET":
-                    string execSelectGet = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction);
-                    int value = dictOdbcInstances[instanceName].ExecuteSelectQuery(execSelectGet);
+                    string execSelectGet = ExecActionsGetCmd(odbcActionArgs, instanceName, isOdbcObject, odbcAction, out object[] execSelectGetValues);
+                    int value = dictOdbcInstances[instanceName].ExecuteSelectQuery(execSelectGet, execSelectGetValues);
                     aV = dictOdbcInstances[instanceName].GetAllRecords(apl, value);
                     break;
 
@@ -363,12 +364,18 @@ namespace AlbeTix.SqlTools.Odbc
             return aV;
         }
 
-        private static string ExecActionsGetCmd(Aval odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction)
+        /// <summary>
+        /// The substitution values come back in subValues, to be bound in turn to the '?' markers that take the
+        /// place of each bare '{x}' and each quoted text holding '{x}'s: the value itself, or the quoted text with
+        /// the values formatted into it.
+        /// </summary>
+        private static string ExecActionsGetCmd(Aval odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction, out object[] subValues)
         {
             OdbcSharedMethods.ExceptionIfIsOdbcObject(isOdbcObject, odbcAction);
             OdbcSharedMethods.ExceptionIfOdbcInstanceDoesNotExist(instanceName);
             OdbcSharedMethods.ExceptionIfOdbcActionArgsIsNull(odbcActionArgs);
             string execItem = odbcActionArgs!.Pick(0).GetString();
+            subValues = new object[0];
             int errorCode = 0;
             string? errorMessage = null;
             if (odbcActionArgs.Shape[0] > 1)
@@ -389,7 +396,20 @@ namespace AlbeTix.SqlTools.Odbc
                     else
                         items.Add(elt);
                 }
-                execItem = string.Format(execItem, items.ToArray());
+                List<object?> bound = new();
+                execItem = Regex.Replace(execItem, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                {
+                    if (m.Groups[1].Success)
+                        bound.Add(items[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value[0] == '{' || m.Value[0] == '}')
+                        return m.Value.Substring(1);
+                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                        return string.Format(m.Value, items.ToArray());
+                    else
+                        bound.Add(string.Format(m.Value.Substring(1, m.Length - 2).Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), items.ToArray()));
+                    return "?";
+                });
+                subValues = bound.ToArray()!;
             }
             return execItem;
         }

@@ -212,7 +212,7 @@ namespace AlbeTix.SqlTools.Odbc
         /// Returns the affected row count from ExecuteNonQuery, which drivers may report as -1 for
         /// statements that touch no rows.
         /// </summary>
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -221,7 +221,7 @@ namespace AlbeTix.SqlTools.Odbc
             {
                 // Every double quote becomes a single quote and every 'ý' becomes '-' before
                 // execution. So a literal double quote or 'ý' can never reach the database through
-                // this path.
+                // this path's text; the values bound to its '?' markers go as they are.
                 command = Replace(command, '"', '\'', 'ý', '-');
 
                 myCommand = new OdbcCommand();
@@ -232,6 +232,7 @@ namespace AlbeTix.SqlTools.Odbc
 
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return myCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -244,7 +245,7 @@ namespace AlbeTix.SqlTools.Odbc
         /// Does exactly the same as Exec, including the character replacement and transaction
         /// enlistment.
         /// </summary>
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -261,6 +262,7 @@ namespace AlbeTix.SqlTools.Odbc
 
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return myCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -282,7 +284,7 @@ namespace AlbeTix.SqlTools.Odbc
         /// GetRecord, GetRecords and GetAllRecords expect. Without MARS each reader may tie up the
         /// connection until it is closed.
         /// </summary>
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -299,6 +301,7 @@ namespace AlbeTix.SqlTools.Odbc
 
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 OdbcDataReader reader = myCommand.ExecuteReader();
                 // Incremented before storing, so the returned id always equals the key's suffix.
                 _readcnt++;

@@ -172,7 +172,7 @@ public class SqlDb2Instance
 	/// </summary>
 	/// <param name="command">SQL command</param>
 	/// <returns></returns>
-	public int Exec(string command)
+	public int Exec(string command, params object[] subValues)
 	{
 		if(!_connected)
 			throw new AplError("No connection exists");
@@ -190,6 +190,7 @@ public class SqlDb2Instance
 				myCommand.Transaction = myTrans;
 			myCommand.CommandType = CommandType.Text;
 			myCommand.CommandText = command;
+			for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
 			int rows = myCommand.ExecuteNonQuery();
 			return rows;
 		}
@@ -204,7 +205,7 @@ public class SqlDb2Instance
 	/// </summary>
 	/// <param name="command">Sql Delete command</param>
 	/// <returns>number of rows affected</returns>
-	public int ExecuteDeleteQuery(string command)
+	public int ExecuteDeleteQuery(string command, params object[] subValues)
 	{
 		if (!_connected)
 			throw new AplError("No connection exists");
@@ -223,6 +224,7 @@ public class SqlDb2Instance
 				myCommand.Transaction = myTrans;
 			myCommand.CommandType = CommandType.Text;
 			myCommand.CommandText = command;
+			for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
 			int rows = myCommand.ExecuteNonQuery();
 			return rows;
 		}
@@ -237,7 +239,7 @@ public class SqlDb2Instance
 	/// </summary>
 	/// <param name="command">Select Sql command</param>
 	/// <returns>the record set id</returns>
-	public int ExecuteSelectQuery(string command)
+	public int ExecuteSelectQuery(string command, params object[] subValues)
 	{
 		if(!_connected)
 			throw new AplError("No connection exists");
@@ -256,6 +258,7 @@ public class SqlDb2Instance
 				myCommand.Transaction = myTrans;
 			myCommand.CommandType = CommandType.Text;
 			myCommand.CommandText = command;
+			for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.Add(new DB2Parameter("@p" + i, subValues[i]));
 			// The reader is left open and stored so that later calls can fetch rows from it; it is
 			// removed from the table and closed only once GetRecord finds no more rows.
 			DB2DataReader myReader = myCommand.ExecuteReader();

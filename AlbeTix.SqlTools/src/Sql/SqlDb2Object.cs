@@ -187,11 +187,11 @@ namespace AlbeTix.SqlTools.Sql
                 case "EXEC":
                     {
                         // ExecActionsGetCmd validates the call and builds the command text from
-                        // cmdText and any substitution values. The dictionary lookup that follows
+                        // cmdText, giving any substitution values to bind as its parameters. The dictionary lookup that follows
                         // depends on that validation having passed.
-                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
+                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
                         // The result is an Int32, described in the help text as a record-set id.
-                        res = new Aval(dictSqlDb2Instances[instanceName].Exec(cmd));
+                        res = new Aval(dictSqlDb2Instances[instanceName].Exec(cmd, subValues));
                         break;
                     }
 
@@ -200,8 +200,8 @@ namespace AlbeTix.SqlTools.Sql
                 case "EXECDELETE":
                 case "EXECDELETEQUERY":
                     {
-                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
-                        res = new Aval(dictSqlDb2Instances[instanceName].ExecuteDeleteQuery(cmd));
+                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
+                        res = new Aval(dictSqlDb2Instances[instanceName].ExecuteDeleteQuery(cmd, subValues));
                         break;
                     }
 
@@ -224,8 +224,8 @@ namespace AlbeTix.SqlTools.Sql
                 case "EXECSELECT":
                 case "EXECSELECTQUERY":
                     {
-                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
-                        res = new Aval(dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmd));
+                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
+                        res = new Aval(dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmd, subValues));
                         break;
                     }
 
@@ -233,8 +233,8 @@ namespace AlbeTix.SqlTools.Sql
                 // the record-set id.
                 case "EXECSELECT&GET":
                     {
-                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2);
-                        int rcdSetId = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmd);
+                        string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlDb2Object, sqlDb2Action, SqlSharedMethods.SqlTypes.SQLDB2, out object[] subValues);
+                        int rcdSetId = dictSqlDb2Instances[instanceName].ExecuteSelectQuery(cmd, subValues);
                         res = dictSqlDb2Instances[instanceName].GetAllRecords(apl, rcdSetId);
                         break;
                     }

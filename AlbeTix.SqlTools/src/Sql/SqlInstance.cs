@@ -196,7 +196,7 @@ namespace AlbeTix.SqlTools.Sql
         /// º into “ý”.
         /// There are no return results.
         /// </summary>
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             
             // Check if no connection exists
@@ -213,6 +213,7 @@ namespace AlbeTix.SqlTools.Sql
                 if (_trans) myCommand.Transaction = myTrans;
                 myCommand.CommandType = System.Data.CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return myCommand.ExecuteNonQuery();
             }
             catch (Exception e)
@@ -233,7 +234,7 @@ namespace AlbeTix.SqlTools.Sql
         /// º into “ý”.
         /// Returns the number of rows affected.
         /// </summary>
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             // Check if no connection exists
             if (_connected == false) throw new BrideTo.Data.AplError("No connection exists");
@@ -245,6 +246,7 @@ namespace AlbeTix.SqlTools.Sql
                 if (_trans) myCommand.Transaction = myTrans;
                 myCommand.CommandType = System.Data.CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return myCommand.ExecuteNonQuery(); 
             }
             catch (Exception e)
@@ -262,7 +264,7 @@ namespace AlbeTix.SqlTools.Sql
         /// An error will be thrown for an invalid command.
         /// Successful execution will return a result set id for the query
         /// </summary>
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             
             // Check if no connection exists
@@ -275,6 +277,7 @@ namespace AlbeTix.SqlTools.Sql
                 if ( _trans) myCommand.Transaction = myTrans;
                 myCommand.CommandType = System.Data.CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 SqlDataReader newreader = myCommand.ExecuteReader();
                 // Ids start at 102 and only increase, so ids are not reused within this instance
                 // even after a reader is removed.

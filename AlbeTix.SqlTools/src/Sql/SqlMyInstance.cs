@@ -158,7 +158,7 @@ namespace AlbeTix.SqlTools.Sql
             }
         }
 
-        public int Exec(string command)
+        public int Exec(string command, params object[] subValues)
         {
             if (_connected == false)
                 throw new AplError("No connection exists");
@@ -172,6 +172,7 @@ namespace AlbeTix.SqlTools.Sql
                 if (_trans) mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return mySqlCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -180,7 +181,7 @@ namespace AlbeTix.SqlTools.Sql
             }
         }
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (_connected == false)
                 throw new AplError("No connection exists");
@@ -192,6 +193,7 @@ namespace AlbeTix.SqlTools.Sql
                 if (_trans) mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return mySqlCommand.ExecuteNonQuery();
             }
             catch (Exception ex)
@@ -200,7 +202,7 @@ namespace AlbeTix.SqlTools.Sql
             }
         }
 
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (_connected == false)
                 throw new AplError("No connection exists");
@@ -212,6 +214,7 @@ namespace AlbeTix.SqlTools.Sql
                 if (_trans) mySqlCommand.Transaction = mySqlTrans;
                 mySqlCommand.CommandType = CommandType.Text;
                 mySqlCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) mySqlCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 
                 MySqlDataReader reader = mySqlCommand.ExecuteReader();
                 // Record-set ids start at 102 and only increase, so an id that was closed and

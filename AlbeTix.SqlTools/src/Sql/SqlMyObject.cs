@@ -150,12 +150,12 @@ public class SqlMyObject {
 		case "EXEC":
 			// ExecActionsGetCmd does the '#' and instance checks itself, so they are not repeated
 			// here before the dictionary lookup.
-			string? ExecCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
-			rc = new Aval(dictSqlMyInstances[instanceName].Exec(ExecCmd));
+			string? ExecCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType, out object[] ExecCmdValues);
+			rc = new Aval(dictSqlMyInstances[instanceName].Exec(ExecCmd, ExecCmdValues));
 			break;
 		case "EXECDELETEQUERY" or "EXECDELQUERY":
-			string? ExecDelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
-			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteDeleteQuery(ExecDelQueryCmd));
+			string? ExecDelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType, out object[] ExecDelQueryCmdValues);
+			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteDeleteQuery(ExecDelQueryCmd, ExecDelQueryCmdValues));
 			break;
 		case "EXECINSERTQUERY" or "EXECINSQUERY":
 			SqlSharedMethods.ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
@@ -173,14 +173,14 @@ public class SqlMyObject {
 			rc = null;
 			break;
 		case "EXECSELECTQUERY" or "EXECSELQUERY":
-			string? ExecSelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
-			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteSelectQuery(ExecSelQueryCmd));
+			string? ExecSelQueryCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType, out object[] ExecSelQueryCmdValues);
+			rc = new Aval(dictSqlMyInstances[instanceName].ExecuteSelectQuery(ExecSelQueryCmd, ExecSelQueryCmdValues));
 			break;
 		case "EXECSELECT&GET":
-			string? SelExecRcdCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType);
+			string? SelExecRcdCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqlObject, sqlAction, sqlType, out object[] SelExecRcdCmdValues);
 			// Runs the query and at once reads every row of the new record set, so one call
 			// replaces ExecSelectQuery followed by GetAllRecords.
-			int ExecSelQueryRcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(SelExecRcdCmd);
+			int ExecSelQueryRcdSetId = dictSqlMyInstances[instanceName].ExecuteSelectQuery(SelExecRcdCmd, SelExecRcdCmdValues);
 			rc = dictSqlMyInstances[instanceName].GetAllRecords(apl, ExecSelQueryRcdSetId);
 			break;
 		case "EXECSTOREDPROC":

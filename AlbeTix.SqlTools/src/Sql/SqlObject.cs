@@ -229,19 +229,19 @@ namespace AlbeTix.SqlTools.Sql
 
         case "EXEC":
           {
-            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
+            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] subValues);
             // The command text from ExecActionsGetCmd is run as is. The result is wrapped as a
             // scalar (the record-set id, per the help text).
-            aplArray = new Aval(dictSqlInstances[instanceName].Exec(cmd));
+            aplArray = new Aval(dictSqlInstances[instanceName].Exec(cmd, subValues));
             break;
           }
 
         case "EXECDELETE":
         case "EXECDELETEQUERY":
           {
-            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
+            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] subValues);
             // Returns the integer produced by ExecuteDeleteQuery.
-            aplArray = new Aval(dictSqlInstances[instanceName].ExecuteDeleteQuery(cmd));
+            aplArray = new Aval(dictSqlInstances[instanceName].ExecuteDeleteQuery(cmd, subValues));
             break;
           }
 
@@ -278,18 +278,18 @@ namespace AlbeTix.SqlTools.Sql
         case "EXECSELECT":
         case "EXECSELECTQUERY":
           {
-            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
-            aplArray = new Aval(dictSqlInstances[instanceName].ExecuteSelectQuery(cmd));
+            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] subValues);
+            aplArray = new Aval(dictSqlInstances[instanceName].ExecuteSelectQuery(cmd, subValues));
             break;
           }
 
         case "EXECSELECT&GET":
           {
-            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL);
+            string cmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs!, instanceName, isSqlObject, sqlAction, SqlSharedMethods.SqlTypes.SQL, out object[] subValues);
 
             // The record-set id from the select goes straight into GetAllRecords, so one call runs
             // the query and fetches every row.
-            int rcdSetId = dictSqlInstances[instanceName].ExecuteSelectQuery(cmd);
+            int rcdSetId = dictSqlInstances[instanceName].ExecuteSelectQuery(cmd, subValues);
             aplArray = dictSqlInstances[instanceName].GetAllRecords(apl, rcdSetId);
             break;
           }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Text.RegularExpressions;
 using BrideTo.Core;
 using BrideTo.Data;
 
@@ -378,14 +379,16 @@ namespace AlbeTix.SqlTools.Sql
 
         }
 
-        // Execute actions: Update/Insert/Delete returns the command string built from the APL arguments
-        public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType)
+        // Execute actions: Update/Insert/Delete returns the command string built from the APL arguments, and in
+        // subValues the substitution values to bind as its parameters @p0, @p1...
+        public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType, out object[] subValues)
         {
             ExceptionIfIsSqlObject(isSqlObject, sqlAction, sqlType);
             ExceptionIfSqlInstanceDoesNotExist(instanceName, sqlType);
             ExceptionIfSqlActionArgsIsNull(sqlActionArgs, sqlType);
 
             String command = sqlActionArgs.Pick(0).GetString();
+            subValues = new object[0];
             var retCode = 0;
             string arglog = null;
 
@@ -422,7 +425,23 @@ namespace AlbeTix.SqlTools.Sql
                     }
                 }
 
-                command = string.Format(command, arguments.ToArray());
+                // A '{x}' stands for argument x. The values are not pasted into the text: each bare '{x}' and each
+                // quoted text holding '{x}'s becomes a parameter @p0, @p1... in turn, bound to the value, or to the
+                // quoted text with the values formatted into it.
+                var bound = new List<Object>();
+                command = Regex.Replace(command, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                {
+                    if (m.Groups[1].Success)
+                        bound.Add(arguments[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value[0] == '{' || m.Value[0] == '}')
+                        return m.Value.Substring(1);
+                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                        return string.Format(m.Value, arguments.ToArray());
+                    else
+                        bound.Add(string.Format(ReplaceChars(m.Value.Substring(1, m.Length - 2), '"', '\'', 'ý', '-').Replace("''", "'"), arguments.ToArray()));
+                    return "@p" + (bound.Count - 1);
+                });
+                subValues = bound.ToArray();
             }
 
             return command;

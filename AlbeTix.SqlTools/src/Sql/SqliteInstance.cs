@@ -148,7 +148,7 @@ namespace AlbeTix.SqlTools.Sql
 			}
 		}
 
-		public int Exec(string command)
+		public int Exec(string command, params object[] subValues)
 		{
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -167,6 +167,7 @@ namespace AlbeTix.SqlTools.Sql
                 }
                 myCommand.CommandType = CommandType.Text;
 				myCommand.CommandText = command;
+				for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
 		        return myCommand.ExecuteNonQuery();  				
 			}
 			catch(Exception ex)
@@ -175,7 +176,7 @@ namespace AlbeTix.SqlTools.Sql
 			}
 		}
 
-        public int ExecuteDeleteQuery(string command)
+        public int ExecuteDeleteQuery(string command, params object[] subValues)
         {
             if (!_connected)
                 throw new AplError("No connection exists");
@@ -191,6 +192,7 @@ namespace AlbeTix.SqlTools.Sql
                 }
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 return myCommand.ExecuteNonQuery();
             }
             catch(Exception ex)
@@ -199,7 +201,7 @@ namespace AlbeTix.SqlTools.Sql
             }
         }
 
-        public int ExecuteSelectQuery(string command)
+        public int ExecuteSelectQuery(string command, params object[] subValues)
         {
             if (!_connected)
             {
@@ -217,6 +219,7 @@ namespace AlbeTix.SqlTools.Sql
                 }
                 myCommand.CommandType = CommandType.Text;
                 myCommand.CommandText = command;
+                for (int i = 0; i < subValues.Length; i++) myCommand.Parameters.AddWithValue("@p" + i, subValues[i]);
                 SQLiteDataReader reader = myCommand.ExecuteReader();
 
                 // Registers the open reader under its id and returns that id. The reader stays

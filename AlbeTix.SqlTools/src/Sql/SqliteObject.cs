@@ -192,18 +192,18 @@ public class SqliteObject
 
             case "EXEC":
                 // ExecActionsGetCmd does the argument and existence checks for Exec, ExecDelete
-                // and ExecSelect and builds the command text from cmdText and any substitution
-                // values.
+                // and ExecSelect and builds the command text from cmdText, giving any substitution
+                // values to bind as its parameters.
                 string execCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject,
-                    sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
-                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].Exec(execCmd));
+                    sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] execValues);
+                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].Exec(execCmd, execValues));
                 break;
 
             case "EXECDELETE":
             case "EXECDELETEQUERY":
                 string execDeleteCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName, isSqliteObject,
-                    sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
-                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].ExecuteDeleteQuery(execDeleteCmd));
+                    sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] execDeleteValues);
+                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].ExecuteDeleteQuery(execDeleteCmd, execDeleteValues));
                 break;
             case "EXECINSERT":
             case "EXECINSERTQUERY":
@@ -240,15 +240,15 @@ public class SqliteObject
             case "EXECSELECT":
             case "EXECSELECTQUERY":
                 string execSelectCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName,
-                    isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
-                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].ExecuteSelectQuery(execSelectCmd));
+                    isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] execSelectValues);
+                result = new Aval(SqliteObject.dictSqliteInstances[instanceName].ExecuteSelectQuery(execSelectCmd, execSelectValues));
                 break;
             case "EXECSELECT&GET":
                 string execSelGetCmd = SqlSharedMethods.ExecActionsGetCmd(sqlActionArgs, instanceName,
-                    isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite);
+                    isSqliteObject, sqliteAction, SqlSharedMethods.SqlTypes.SQLite, out object[] execSelGetValues);
                 // The id returned by ExecuteSelectQuery is passed straight to GetAllRecords, so
                 // this is the same as ExecSelect followed by GetAllRecords.
-                int execSelGetResult = SqliteObject.dictSqliteInstances[instanceName].ExecuteSelectQuery(execSelGetCmd);
+                int execSelGetResult = SqliteObject.dictSqliteInstances[instanceName].ExecuteSelectQuery(execSelGetCmd, execSelGetValues);
                 result = SqliteObject.dictSqliteInstances[instanceName].GetAllRecords(apl, execSelGetResult);
                 break;
             case "EXECSTOREDPROC":
