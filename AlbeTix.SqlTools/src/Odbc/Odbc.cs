@@ -366,8 +366,8 @@ namespace AlbeTix.SqlTools.Odbc
 
         /// <summary>
         /// The substitution values come back in subValues, to be bound in turn to the '?' markers that take the
-        /// place of each bare '{x}' and each quoted text holding '{x}'s: the value itself, or the quoted text with
-        /// the values formatted into it.
+        /// place of each bare '{x}' of text and each quoted text holding '{x}'s: the value itself, or the quoted text
+        /// with the values formatted into it. Numbers are formatted in as before; comments are left as they are.
         /// </summary>
         private static string ExecActionsGetCmd(Aval odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction, out object[] subValues)
         {
@@ -397,16 +397,20 @@ namespace AlbeTix.SqlTools.Odbc
                         items.Add(elt);
                 }
                 List<object?> bound = new();
-                execItem = Regex.Replace(execItem, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                execItem = Regex.Replace(execItem, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
                 {
-                    if (m.Groups[1].Success)
+                    if (m.Groups[1].Success && !(items[int.Parse(m.Groups[1].Value)] is string))
+                        return string.Format(m.Value, items.ToArray());
+                    else if (m.Groups[1].Success)
                         bound.Add(items[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                        return m.Value;
                     else if (m.Value[0] == '{' || m.Value[0] == '}')
                         return m.Value.Substring(1);
                     else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
                         return string.Format(m.Value, items.ToArray());
                     else
-                        bound.Add(string.Format(m.Value.Substring(1, m.Length - 2).Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), items.ToArray()));
+                        bound.Add(string.Format(m.Value.TrimStart('N', 'n')[1..^1].Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), items.ToArray()));
                     return "?";
                 });
                 subValues = bound.ToArray()!;

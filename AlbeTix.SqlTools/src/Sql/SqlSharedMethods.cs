@@ -425,20 +425,24 @@ namespace AlbeTix.SqlTools.Sql
                     }
                 }
 
-                // A '{x}' stands for argument x. The values are not pasted into the text: each bare '{x}' and each
-                // quoted text holding '{x}'s becomes a parameter @p0, @p1... in turn, bound to the value, or to the
-                // quoted text with the values formatted into it.
+                // A '{x}' stands for argument x. Text values are not pasted into the text: each bare '{x}' of text and
+                // each quoted text holding '{x}'s becomes a parameter @p0, @p1... in turn, bound to the value, or to the
+                // quoted text with the values formatted into it. Numbers are formatted in; comments are left as they are.
                 var bound = new List<Object>();
-                command = Regex.Replace(command, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                command = Regex.Replace(command, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
                 {
-                    if (m.Groups[1].Success)
+                    if (m.Groups[1].Success && !(arguments[int.Parse(m.Groups[1].Value)] is string))
+                        return string.Format(m.Value, arguments.ToArray());
+                    else if (m.Groups[1].Success)
                         bound.Add(arguments[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                        return m.Value;
                     else if (m.Value[0] == '{' || m.Value[0] == '}')
                         return m.Value.Substring(1);
                     else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
                         return string.Format(m.Value, arguments.ToArray());
                     else
-                        bound.Add(string.Format(ReplaceChars(m.Value.Substring(1, m.Length - 2), '"', '\'', 'ý', '-').Replace("''", "'"), arguments.ToArray()));
+                        bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), arguments.ToArray()));
                     return "@p" + (bound.Count - 1);
                 });
                 subValues = bound.ToArray();

@@ -532,8 +532,8 @@ namespace BrideTo.Core.Odbc
 
         /// <summary>
         /// The substitution values come back in subValues, to be bound in turn to the '?' markers that take the
-        /// place of each bare '{x}' and each quoted text holding '{x}'s: the value itself, or the quoted text with
-        /// the values formatted into it.
+        /// place of each bare '{x}' of text and each quoted text holding '{x}'s: the value itself, or the quoted text
+        /// with the values formatted into it. Numbers are formatted in as before; comments are left as they are.
         /// </summary>
         private static string ExecActionsGetCmd(Aval? odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction, out object[] subValues)
         {
@@ -578,16 +578,20 @@ namespace BrideTo.Core.Odbc
 
                 }
                 List<object> bound = new List<object>();
-                cmdText = Regex.Replace(cmdText, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                cmdText = Regex.Replace(cmdText, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
                 {
-                    if (m.Groups[1].Success)
+                    if (m.Groups[1].Success && !(cmdArgs[int.Parse(m.Groups[1].Value)] is string))
+                        return string.Format(m.Value, cmdArgs.ToArray());
+                    else if (m.Groups[1].Success)
                         bound.Add(cmdArgs[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                        return m.Value;
                     else if (m.Value[0] == '{' || m.Value[0] == '}')
                         return m.Value.Substring(1);
                     else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
                         return string.Format(m.Value, cmdArgs.ToArray());
                     else
-                        bound.Add(string.Format(m.Value.Substring(1, m.Length - 2).Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), cmdArgs.ToArray()));
+                        bound.Add(string.Format(m.Value.TrimStart('N', 'n')[1..^1].Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), cmdArgs.ToArray()));
                     return "?";
                 });
                 subValues = bound.ToArray();

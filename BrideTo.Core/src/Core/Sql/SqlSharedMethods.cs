@@ -428,21 +428,25 @@ namespace BrideTo.Core.Sql
                     }
                 }
                 // We need to reset the ExecCmd on the basis of the action args.
-                // A '{x}' format specifier stands for sqlActionArgs x (avals numbered left to right). The values are
-                // not pasted into the text: each bare '{x}' and each quoted text holding '{x}'s becomes a parameter
-                // @p0, @p1... in turn, bound to the value, or to the quoted text with the values formatted into it by
-                // the .Net formatting.
+                // A '{x}' format specifier stands for sqlActionArgs x (avals numbered left to right). Text values are
+                // not pasted into the text: each bare '{x}' of text and each quoted text holding '{x}'s becomes a
+                // parameter @p0, @p1... in turn, bound to the value, or to the quoted text with the values formatted
+                // into it by the .Net formatting. Numbers are formatted in as before; comments are left as they are.
                 List<object> bound = new List<object>();
-                cmd = Regex.Replace(cmd, @"['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+                cmd = Regex.Replace(cmd, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
                 {
-                    if (m.Groups[1].Success)
+                    if (m.Groups[1].Success && !(sqlSubValues[int.Parse(m.Groups[1].Value)] is string))
+                        return string.Format(m.Value, sqlSubValues.ToArray());
+                    else if (m.Groups[1].Success)
                         bound.Add(sqlSubValues[int.Parse(m.Groups[1].Value)]);
+                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                        return m.Value;
                     else if (m.Value[0] == '{' || m.Value[0] == '}')
                         return m.Value.Substring(1);
                     else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
                         return string.Format(m.Value, sqlSubValues.ToArray());
                     else
-                        bound.Add(string.Format(ReplaceChars(m.Value.Substring(1, m.Length - 2), '"', '\'', 'ý', '-').Replace("''", "'"), sqlSubValues.ToArray()));
+                        bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), sqlSubValues.ToArray()));
                     return "@p" + (bound.Count - 1);
                 });
                 subValues = bound.ToArray();
