@@ -4,7 +4,6 @@ using System;
 using System.Data.Odbc;
 using System.Data;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Linq;
 using System.Collections.Generic;
 
@@ -396,24 +395,7 @@ namespace AlbeTix.SqlTools.Odbc
                     else
                         items.Add(elt);
                 }
-                List<object?> bound = new();
-                execItem = Regex.Replace(execItem, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
-                {
-                    if (m.Groups[1].Success && !(items[int.Parse(m.Groups[1].Value)] is string))
-                        return string.Format(m.Value, items.ToArray());
-                    else if (m.Groups[1].Success)
-                        bound.Add(items[int.Parse(m.Groups[1].Value)]);
-                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
-                        return m.Value;
-                    else if (m.Value[0] == '{' || m.Value[0] == '}')
-                        return m.Value.Substring(1);
-                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
-                        return string.Format(m.Value, items.ToArray());
-                    else
-                        bound.Add(string.Format(m.Value.TrimStart('N', 'n')[1..^1].Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), items.ToArray()));
-                    return "?";
-                });
-                subValues = bound.ToArray()!;
+                execItem = Sql.SqlSharedMethods.BindSubValues(execItem, items!, n => "?", out subValues);
             }
             return execItem;
         }

@@ -379,6 +379,34 @@ namespace AlbeTix.SqlTools.Sql
 
         }
 
+        //  Makes the substitutions of an Exec action's command: a '{x}' stands for value x. Text values are not pasted
+        //  into the command: each bare '{x}' of text and each quoted text holding '{x}'s becomes a parameter, marked
+        //  marker(n) for the n-th, bound to the value, or to the quoted text with the values formatted into it by the
+        //  .Net formatting. Numbers are formatted in; comments are left as they are. The values to bind come back in
+        //  subValues.
+        public static string BindSubValues(string command, List<object> values, Func<int, string> marker, out object[] subValues)
+        {
+            var bound = new List<object>();
+            command = Regex.Replace(command, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+            {
+                if (m.Groups[1].Success && !(values[int.Parse(m.Groups[1].Value)] is string))
+                    return string.Format(m.Value, values.ToArray());
+                else if (m.Groups[1].Success)
+                    bound.Add(values[int.Parse(m.Groups[1].Value)]);
+                else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                    return m.Value;
+                else if (m.Value[0] == '{' || m.Value[0] == '}')
+                    return m.Value.Substring(1);
+                else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                    return string.Format(m.Value, values.ToArray());
+                else
+                    bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), values.ToArray()));
+                return marker(bound.Count - 1);
+            });
+            subValues = bound.ToArray();
+            return command;
+        }
+
         // Execute actions: Update/Insert/Delete returns the command string built from the APL arguments, and in
         // subValues the substitution values to bind as its parameters @p0, @p1...
         public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType, out object[] subValues)
@@ -425,27 +453,9 @@ namespace AlbeTix.SqlTools.Sql
                     }
                 }
 
-                // A '{x}' stands for argument x. Text values are not pasted into the text: each bare '{x}' of text and
-                // each quoted text holding '{x}'s becomes a parameter @p0, @p1... in turn, bound to the value, or to the
-                // quoted text with the values formatted into it. Numbers are formatted in; comments are left as they are.
-                var bound = new List<Object>();
-                command = Regex.Replace(command, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
-                {
-                    if (m.Groups[1].Success && !(arguments[int.Parse(m.Groups[1].Value)] is string))
-                        return string.Format(m.Value, arguments.ToArray());
-                    else if (m.Groups[1].Success)
-                        bound.Add(arguments[int.Parse(m.Groups[1].Value)]);
-                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
-                        return m.Value;
-                    else if (m.Value[0] == '{' || m.Value[0] == '}')
-                        return m.Value.Substring(1);
-                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
-                        return string.Format(m.Value, arguments.ToArray());
-                    else
-                        bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), arguments.ToArray()));
-                    return "@p" + (bound.Count - 1);
-                });
-                subValues = bound.ToArray();
+                // A '{x}' stands for argument x; the arguments of text become the parameters @p0, @p1... (see
+                // BindSubValues).
+                command = BindSubValues(command, arguments, n => "@p" + n, out subValues);
             }
 
             return command;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Data.Odbc;      // for OdbcType
 using System.Data;
 
@@ -577,24 +576,7 @@ namespace BrideTo.Core.Odbc
 
 
                 }
-                List<object> bound = new List<object>();
-                cmdText = Regex.Replace(cmdText, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
-                {
-                    if (m.Groups[1].Success && !(cmdArgs[int.Parse(m.Groups[1].Value)] is string))
-                        return string.Format(m.Value, cmdArgs.ToArray());
-                    else if (m.Groups[1].Success)
-                        bound.Add(cmdArgs[int.Parse(m.Groups[1].Value)]);
-                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
-                        return m.Value;
-                    else if (m.Value[0] == '{' || m.Value[0] == '}')
-                        return m.Value.Substring(1);
-                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
-                        return string.Format(m.Value, cmdArgs.ToArray());
-                    else
-                        bound.Add(string.Format(m.Value.TrimStart('N', 'n')[1..^1].Replace('"', '\'').Replace('ý', '-').Replace("''", "'"), cmdArgs.ToArray()));
-                    return "?";
-                });
-                subValues = bound.ToArray();
+                cmdText = Sql.SqlSharedMethods.BindSubValues(cmdText, cmdArgs, n => "?", out subValues);
             }
             return cmdText;
         }

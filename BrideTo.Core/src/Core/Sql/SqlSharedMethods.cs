@@ -374,6 +374,34 @@ namespace BrideTo.Core.Sql
             }
         }
 
+        //  Makes the substitutions of an Exec action's command: a '{x}' stands for value x. Text values are not pasted
+        //  into the command: each bare '{x}' of text and each quoted text holding '{x}'s becomes a parameter, marked
+        //  marker(n) for the n-th, bound to the value, or to the quoted text with the values formatted into it by the
+        //  .Net formatting. Numbers are formatted in; comments are left as they are. The values to bind come back in
+        //  subValues.
+        public static string BindSubValues(string command, List<object> values, Func<int, string> marker, out object[] subValues)
+        {
+            var bound = new List<object>();
+            command = Regex.Replace(command, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
+            {
+                if (m.Groups[1].Success && !(values[int.Parse(m.Groups[1].Value)] is string))
+                    return string.Format(m.Value, values.ToArray());
+                else if (m.Groups[1].Success)
+                    bound.Add(values[int.Parse(m.Groups[1].Value)]);
+                else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
+                    return m.Value;
+                else if (m.Value[0] == '{' || m.Value[0] == '}')
+                    return m.Value.Substring(1);
+                else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
+                    return string.Format(m.Value, values.ToArray());
+                else
+                    bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), values.ToArray()));
+                return marker(bound.Count - 1);
+            });
+            subValues = bound.ToArray();
+            return command;
+        }
+
         #region Exec Action Support
         //  Common preamble processing of Exec action.
         //  Action Cmd may need to be formatted with an APL Kind of 'Chars'.
@@ -428,28 +456,9 @@ namespace BrideTo.Core.Sql
                     }
                 }
                 // We need to reset the ExecCmd on the basis of the action args.
-                // A '{x}' format specifier stands for sqlActionArgs x (avals numbered left to right). Text values are
-                // not pasted into the text: each bare '{x}' of text and each quoted text holding '{x}'s becomes a
-                // parameter @p0, @p1... in turn, bound to the value, or to the quoted text with the values formatted
-                // into it by the .Net formatting. Numbers are formatted in as before; comments are left as they are.
-                List<object> bound = new List<object>();
-                cmd = Regex.Replace(cmd, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
-                {
-                    if (m.Groups[1].Success && !(sqlSubValues[int.Parse(m.Groups[1].Value)] is string))
-                        return string.Format(m.Value, sqlSubValues.ToArray());
-                    else if (m.Groups[1].Success)
-                        bound.Add(sqlSubValues[int.Parse(m.Groups[1].Value)]);
-                    else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
-                        return m.Value;
-                    else if (m.Value[0] == '{' || m.Value[0] == '}')
-                        return m.Value.Substring(1);
-                    else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
-                        return string.Format(m.Value, sqlSubValues.ToArray());
-                    else
-                        bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), sqlSubValues.ToArray()));
-                    return "@p" + (bound.Count - 1);
-                });
-                subValues = bound.ToArray();
+                // A '{x}' format specifier stands for sqlActionArgs x (avals numbered left to right); the values of text
+                // become the parameters @p0, @p1... (see BindSubValues).
+                cmd = BindSubValues(cmd, sqlSubValues, n => "@p" + n, out subValues);
             }
 
             return cmd;
