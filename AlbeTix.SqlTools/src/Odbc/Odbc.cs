@@ -395,7 +395,7 @@ namespace AlbeTix.SqlTools.Odbc
                     else
                         items.Add(elt);
                 }
-                execItem = Sql.SqlSharedMethods.BindSubValues(execItem, items!, n => "?", out subValues);
+                execItem = BrideTo.Core.Sql.SqlSharedMethods.BindSubValues(execItem, items!, n => "?", out subValues);
             }
             return execItem;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.Text.RegularExpressions;
 using BrideTo.Core;
 using BrideTo.Data;
 
@@ -379,34 +378,6 @@ namespace AlbeTix.SqlTools.Sql
 
         }
 
-        //  Makes the substitutions of an Exec action's command: a '{x}' stands for value x. Text values are not pasted
-        //  into the command: each bare '{x}' of text and each quoted text holding '{x}'s becomes a parameter, marked
-        //  marker(n) for the n-th, bound to the value, or to the quoted text with the values formatted into it by the
-        //  .Net formatting. Numbers are formatted in; comments are left as they are. The values to bind come back in
-        //  subValues.
-        public static string BindSubValues(string command, List<object> values, Func<int, string> marker, out object[] subValues)
-        {
-            var bound = new List<object>();
-            command = Regex.Replace(command, @"--[^\r\n]*|/\*[\s\S]*?\*/|(?:(?<!\w)[Nn])?['""](?:[^'""]|['""]{2})*['""]|\{\{|\}\}|\{(\d+)[^{}]*\}", m =>
-            {
-                if (m.Groups[1].Success && !(values[int.Parse(m.Groups[1].Value)] is string))
-                    return string.Format(m.Value, values.ToArray());
-                else if (m.Groups[1].Success)
-                    bound.Add(values[int.Parse(m.Groups[1].Value)]);
-                else if (m.Value.StartsWith("--") || m.Value.StartsWith("/*"))
-                    return m.Value;
-                else if (m.Value[0] == '{' || m.Value[0] == '}')
-                    return m.Value.Substring(1);
-                else if (!Regex.IsMatch(m.Value, @"\{\d+[^{}]*\}"))
-                    return string.Format(m.Value, values.ToArray());
-                else
-                    bound.Add(string.Format(ReplaceChars(m.Value.TrimStart('N', 'n')[1..^1], '"', '\'', 'ý', '-').Replace("''", "'"), values.ToArray()));
-                return marker(bound.Count - 1);
-            });
-            subValues = bound.ToArray();
-            return command;
-        }
-
         // Execute actions: Update/Insert/Delete returns the command string built from the APL arguments, and in
         // subValues the substitution values to bind as its parameters @p0, @p1...
         public static string ExecActionsGetCmd(Aval sqlActionArgs, string instanceName, bool isSqlObject, string sqlAction, SqlTypes sqlType, out object[] subValues)
@@ -453,9 +424,9 @@ namespace AlbeTix.SqlTools.Sql
                     }
                 }
 
-                // A '{x}' stands for argument x; the arguments of text become the parameters @p0, @p1... (see
-                // BindSubValues).
-                command = BindSubValues(command, arguments, n => "@p" + n, out subValues);
+                // A '{x}' stands for argument x; the arguments of text become the parameters @p0, @p1... (see the
+                // interpreter's BindSubValues).
+                command = BrideTo.Core.Sql.SqlSharedMethods.BindSubValues(command, arguments, n => "@p" + n, out subValues);
             }
 
             return command;
