@@ -366,7 +366,7 @@ namespace AlbeTix.SqlTools.Odbc
         /// <summary>
         /// The substitution values come back in subValues, to be bound in turn to the '?' markers that take the
         /// place of each bare '{x}' of text and each quoted text holding '{x}'s: the value itself, or the quoted text
-        /// with the values formatted into it. Numbers are formatted in as before; comments are left as they are.
+        /// with the values formatted into it. Numbers are formatted in; comments are left as they are.
         /// </summary>
         private static string ExecActionsGetCmd(Aval odbcActionArgs, string instanceName, bool isOdbcObject, string odbcAction, out object[] subValues)
         {
