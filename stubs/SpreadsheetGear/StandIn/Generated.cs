@@ -2178,7 +2178,7 @@ public class FillRect
 	public virtual dynamic GetLeft() => default;
 	public virtual dynamic GetTop() => default;
 	public virtual dynamic GetWidth() => default;
-	public virtual dynamic Offset(object p0, object p1) => default;
+	public virtual dynamic Inflate(object p0, object p1) => default;
 public class Collection
 {
 	public Collection() { }

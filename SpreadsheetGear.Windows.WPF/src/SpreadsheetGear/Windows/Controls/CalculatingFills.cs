@@ -90,11 +90,11 @@ namespace SpreadsheetGear.Windows.Controls
 				// rectangle. Example: 30 x 40 gives a diagonal of 50 and a radius of 25.
 				float fillDiagonal = (float)Math.Sqrt(fillWidth * fillWidth + fillHeight * fillHeight);
 				float radius = fillDiagonal / 2;
-				// The rectangle is moved by half the difference between the diagonal and each
-				// side. Example: with 30 x 40 and a diagonal of 50, it moves by 10 and 5.
+				// The rectangle grows on each side by half the difference between the diagonal and
+				// each side, keeping its center. Example: with 30 x 40 and a diagonal of 50, by 10 and 5.
 				float dx = (fillDiagonal - fillWidth) / 2;
 				float dy = (fillDiagonal - fillHeight) / 2;
-				fillRect.Offset(dx, dy);
+				fillRect.Inflate(dx, dy);
 				System.Windows.Point center = MediaConvert.ToMedia(GraphicsUtil.GetCenter(fillRect));
 				brush.Center = center;
 				// Origin and center coincide, so the gradient spreads evenly from the middle.
