@@ -147,16 +147,18 @@ namespace SpreadsheetGear.Windows.Controls
             }
 
             /// <summary>
-            /// Offsets are counted in TextPointer symbols from the first position inside a Run, not
-            /// in characters. Element tags between paragraphs therefore also count toward start and
-            /// length. If the document has no Run, nothing is selected.
+            /// Start and length are counted in insertion positions from the first position inside a
+            /// Run, the same caret stops that SelectionStart counts, so element tags between runs
+            /// and paragraphs do not count. If the document has no Run, nothing is selected.
             /// </summary>
             internal void Select(int start, int length)
             {
                 var tp1 = this.FindRun(this.ContentStart);
                 if (tp1 == null) { return; }
-                var tp2 = tp1.GetPositionAtOffset(start, LogicalDirection.Forward);
-                var tp3 = tp2.GetPositionAtOffset(length, LogicalDirection.Forward);
+                var tp2 = tp1;
+                for (var i = 0; i < start; ++i) { tp2 = tp2.GetNextInsertionPosition(LogicalDirection.Forward); }
+                var tp3 = tp2;
+                for (var i = 0; i < length; ++i) { tp3 = tp3.GetNextInsertionPosition(LogicalDirection.Forward); }
                 this.Selection.Select(tp2, tp3);
             }
 
@@ -191,8 +193,7 @@ namespace SpreadsheetGear.Windows.Controls
 
             /// <summary>
             /// Counts insertion positions walking backward from the selection start until none is
-            /// left. The result is a caret-stop index, which can differ from the symbol offsets
-            /// that Select uses.
+            /// left. The result is a caret-stop index, the unit that Select takes.
             /// </summary>
             int SelectionStart
             {
