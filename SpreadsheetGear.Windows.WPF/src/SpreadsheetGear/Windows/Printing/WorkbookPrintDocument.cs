@@ -205,11 +205,13 @@ namespace SpreadsheetGear.Windows.Printing
 		public override IDocumentPaginatorSource Source { get { return null; } }
 
 		/// <summary>
-		/// Every call renders afresh from PrintArea. pageNumber is not used here, so the page
-		/// chosen depends on the print job's own page counter.
+		/// Every call renders afresh from PrintArea. The print job's own page counter chooses the
+		/// page; a request for the first page resets it, so each pass from page 0 starts again.
 		/// </summary>
 		public override DocumentPage GetPage(int pageNumber)
 		{
+			if (pageNumber == 0)
+				this.ResetPageNumber();
 			double PageWidth = this.PrintArea.GetPrintableSize().Width;
 			double PageHeight = this.PrintArea.GetPrintableSize().Height;
 			return new DocumentPage(this.OnPrintPage(),
