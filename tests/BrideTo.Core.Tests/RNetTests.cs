@@ -41,4 +41,13 @@ public class RNetTests
         var error = Assert.Throws<DomainError>(() => Quad.RNET(apl, null, V("Evaluate", "stop('no such thing')")));
         Assert.Contains("no such thing", error.Message);
     }
+
+    [RFact]
+    public void ALogicalColumnWhoseNameRCannotTakeAfterDollarBecomesLogical()
+    {
+        var apl = new Apl((IServiceLocator)null);
+        Quad.RNET(apl, null, V("InitR", RFactAttribute.RHome));
+        Quad.RNET(apl, null, V("Cdf", "bf", new Aval(DT.Bool, 2, 1), new Aval(true), new Aval(false), new Aval(false), V("is ok")));
+        Assert.Equal("logical", Quad.RNET(apl, null, V("GetSymbol", "class(bf[[1]])")).Pick(0).GetString());
+    }
 }

@@ -202,7 +202,8 @@ namespace BrideTo.Core
                 }
 
                 // Logical columns are sent as 0/1 numbers and only turned into R logicals after
-                // the frame exists. The conversion refers to the column by the name given here.
+                // the frame exists. The conversion refers to the column by its number (R counts
+                // from 1), as R may change the name given here.
                 try
                 {
                     var df = REngineExtension.CreateDataFrame(apl.rEngine, dfCols, colNames, rowNames, checkRows, checkNames, stringsAsFactors);
@@ -210,8 +211,8 @@ namespace BrideTo.Core
 
                     for (int i = 0; i < logicalColumns.Count; i++)
                     {
-                        string collumnName = colNames[logicalColumns[i]];
-                        string logicalString = $"{dataFrameName}${collumnName} <- as.logical({dataFrameName}${collumnName})";
+                        int columnNumber = logicalColumns[i] + 1;
+                        string logicalString = $"{dataFrameName}[[{columnNumber}]] <- as.logical({dataFrameName}[[{columnNumber}]])";
                         apl.rEngine.Evaluate(logicalString);
                     }
                 }
@@ -276,8 +277,8 @@ namespace BrideTo.Core
 
                     for (int i = 0; i < logicalColumns.Count; i++)
                     {
-                        string collumnName = colNames[logicalColumns[i]];
-                        string logicalString = $"{dataFrameName}${collumnName} <- as.logical({dataFrameName}${collumnName})";
+                        int columnNumber = logicalColumns[i] + 1;
+                        string logicalString = $"{dataFrameName}[[{columnNumber}]] <- as.logical({dataFrameName}[[{columnNumber}]])";
                         apl.rEngine.Evaluate(logicalString);
                     }
                 }
