@@ -87,6 +87,16 @@ public class ComponentObjectTests
     }
 
     [Fact]
+    public void PDist_DirichletDensityTakesVectorWhoseSumRoundsBelowOne()
+    {
+        var apl = NewApl();
+        Quad.PDIST(apl, S("#"), V("New", "d1", "MersenneTwister", "42", "Dirichlet", new Aval(new[] { 2.0, 3, 4 })));
+        var xs = new Aval(new[] { 0.7, 0.2, 0.1 });   // adds to 0.9999999999999999
+        Assert.True(Quad.PDIST(apl, S("d1"), V("Density", xs)).GetDouble() > 0);
+        Assert.True(double.IsFinite(Quad.PDIST(apl, S("d1"), V("DensityLn", xs)).GetDouble()));
+    }
+
+    [Fact]
     public void PDist_ErrorsForUnknownActionInstanceAndParameters()
     {
         var apl = NewApl();

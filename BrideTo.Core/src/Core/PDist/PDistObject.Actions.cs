@@ -109,9 +109,9 @@ internal partial class PDistObject {
                         double sum = 0.0;
                         for (int i = 0; i < xs.Length; i++) 
                             sum += xs[i];
-                        // The Dirichlet argument must sum to exactly 1 by exact floating
-                        // comparison, so, for example, 0.1 0.2 0.7 can fail from rounding.
-                        if (sum != 1)
+                        // The Dirichlet argument must sum to 1 within ⎕CT, so rounding in the
+                        // sum (0.7 0.2 0.1 adds to 0.9999999999999999) does not reject it.
+                        if (Num.qctcomp(1, sum, apl.QuadCT) != 0)
                             throw new DomainError("⎕PDist: Dirichlet: 1≠+/args");
                         rslt = new Aval(pDistInst.dist.Density(xs));
                         break;
@@ -148,7 +148,7 @@ internal partial class PDistObject {
                             double sum = 0.0;
                             for (int i = 0; i < xs.Length; i++)
                                 sum += xs[i];
-                            if (sum != 1)
+                            if (Num.qctcomp(1, sum, apl.QuadCT) != 0)
                                 throw new DomainError("⎕PDist: Dirichlet: 1≠+/args");
                             rslt = new Aval(pDistInst.dist.DensityLn(xs));
                         }
