@@ -296,10 +296,7 @@ namespace AlbeTix.XL
 					}
 					else
 					{
-						// Indexing the range again by the same address makes the address relative
-						// to the range. It matches the intended cells only when the range starts
-						// at A1. A blank entry throws here.
-						targetRng[ranges[i]].Rows.AutoFit();
+						targetRng.Rows.AutoFit();
 					}
 				}
 

@@ -115,6 +115,14 @@ public class XLToolsTests : IDisposable
     }
 
     [Fact]
+    public void AutofitRowsOfABlankEntryFitsTheWholeSheet()
+    {
+        var wb = P("rows.xlsx");
+        Ok(xl.FromAPLToRange(wb, "S", "A3", XLDateTimeOpts.XLDATETIME, Aval.MakeChars("x")));
+        Ok(xl.Autofit(wb, "S", "ROWS", [""]));
+    }
+
+    [Fact]
     public void AddressesConvertBetweenA1AndRowColumnNumbers()
     {
         Assert.Equal("$AB$1", Ok(xl.GetA1AddrFromAbsR1C1Addr(1, 28, 1, "OPENWB")).GetString());
