@@ -1920,7 +1920,7 @@ namespace AlbeTix.APL64WpfSession
                         : PriorVarName;
 
                     _txt.Append($"In the editor this variables's name was changed from '{_oldName}' to '{ObjectName}'.");
-                    var _typeText = _cl == SessionNameClass.AS_VARIABLE ? "function" : "variable";
+                    var _typeText = _cl == SessionNameClass.AS_VARIABLE ? "variable" : "function";
                     _txt.Append($" {ObjectName} already exists in the workspace as a {_typeText}.");
                     _txt.AppendLine();
                     _txt.AppendLine();
