@@ -406,11 +406,10 @@ namespace AlbeTix.APL64WpfSession
                 }
                 else
                 {
-                    ucMiniFindRepl_FnEdCompareCurr.aplFindOptions.FindTextEditor = ucMiniFindRepl_FnEdCompareCurr.TextEditorKVP;
-
                     ucMiniFindRepl_FnEdCompareCurr.aplFindOptions = aplFindOptions;
                     ucMiniFindRepl_FnEdCompareCurr.TextEditorKVP = new KeyValuePair<TextEditor, string>
                         (avEditCurr, aplFnInfo.FnName + " (Compare Changes)");
+                    ucMiniFindRepl_FnEdCompareCurr.aplFindOptions.FindTextEditor = ucMiniFindRepl_FnEdCompareCurr.TextEditorKVP;
                 }
             }
         }
