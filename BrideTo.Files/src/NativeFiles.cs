@@ -662,9 +662,8 @@ public class NativeFiles : AplFiles
                 {
                     Removenf(t); // the file is now unavailable.
                     DiskError.Throw(e);
+                    throw new HostAccessError();
                 }
-
-                throw new HostAccessError();
             }
 
             // The reopened stream goes back onto the same tie. FILENAME ERROR then reports that
@@ -703,9 +702,8 @@ public class NativeFiles : AplFiles
                 catch (Exception e1)
                 {
                     NativeFile.DErr(e1);
+                    throw new HostAccessError();
                 }
-
-                throw new HostAccessError();
             }
 
             file.Fs = fs1;
@@ -1133,8 +1131,10 @@ public class NativeFiles : AplFiles
                     throw new FileAccessError();
                 }
             }
-
-            DiskError.Throw(e);
+            else
+            {
+                DiskError.Throw(e);
+            }
         }
 
         var nativeFile = new NativeFile()
