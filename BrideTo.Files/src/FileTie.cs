@@ -61,7 +61,7 @@ public class FileTie
                     {
                         il = Convert.ToInt32(de.Key);
                         aplFile = (AplFile)de.Value;
-                        if (aplFile.LongName.Length == 0 && string.Equals(aplFile.ShortName, path, StringComparison.OrdinalIgnoreCase) || aplFile.LongName.Length > 0 && string.Equals(aplFile.LongName, path, StringComparison.OrdinalIgnoreCase))
+                        if (aplFile.ExFlag == flag && (aplFile.LongName.Length == 0 && string.Equals(aplFile.ShortName, path, StringComparison.OrdinalIgnoreCase) || aplFile.LongName.Length > 0 && string.Equals(aplFile.LongName, path, StringComparison.OrdinalIgnoreCase)))
                         {
                             paths.Add(aplFile.LongName);
                             tieNos.Add(il);
