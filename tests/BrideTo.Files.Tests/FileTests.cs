@@ -103,4 +103,25 @@ public class FileTests : IDisposable
         _f.FCREATE(C(Name("C")), V(2));
         Assert.Equal([2], _f.FNUMS().IntValues);
     }
+
+    [Fact]
+    public void TyingAReadOnlyNativeFileWithoutAModeTiesItForReading()
+    {
+        var n = new NativeFiles();
+        File.WriteAllText(Name("ro"), "abc");
+        File.SetAttributes(Name("ro"), FileAttributes.ReadOnly);
+        n.NTIE(C(Name("ro")), V(-1));
+        Assert.Equal(3, n.NSIZE(null, V(-1)).GetInt());
+        n.NUNTIE(null, V(-1));
+    }
+
+    [Fact]
+    public void ExtendedTieOfAFileKeepsItsNativeTie()
+    {
+        var n = new NativeFiles();
+        File.WriteAllText(Name("x"), "");
+        n.NTIE(C(Name("x")), V(-1, 66));
+        n.XNTIE(C(Name("x")), V(-2, 66));
+        Assert.Equal([-1], n.NNUMS().IntValues);
+    }
 }
