@@ -406,16 +406,15 @@ namespace BrideTo.Data
             {
                 var fromd = from.d[from.x];
                 int fromint;
-                // A double becomes a bool only if it is near an integer. Any near-integer other
-                // than 1 becomes false, so for example 2.0 is stored as 0. A non-integer such as
-                // 0.5 raises DomainError.
+                // A double becomes a bool only if it is near 0 or 1. Any other value, such as 2.0
+                // or 0.5, raises DomainError.
                 if (!Num.isnearint(fromd, out fromint))
                 {
                     throw new DomainError();
                 }
                 while (--ncopy >= 0)
                 {
-                    tob.SetNext(fromint == 1);
+                    tob.SetNext(Num.CheckBool(fromint));
                 }
                 return;
             }
@@ -426,7 +425,7 @@ namespace BrideTo.Data
                 {
                     throw new DomainError();
                 }
-                tob.SetNext(fromint == 1);
+                tob.SetNext(Num.CheckBool(fromint));
             }
         }
 

@@ -71,4 +71,12 @@ public class AvalTests
         Assert.Equal(new[] { -1, 5 }, Num.ParseNums("0xFFFFFFFF 5").IntValues);
         Assert.Equal(new[] { int.MinValue, 1 }, Num.ParseNums("0b10000000000000000000000000000000 1").IntValues);
     }
+
+    [Fact]
+    public void DoubleToBoolCopyRefusesIntegersOtherThanZeroAndOne()
+    {
+        var to = new CopyCs(new Aval(DT.Bool, new[] { 2 }, new[] { false, false }));
+        var from = new CopyCs(new Aval(new[] { 1.0, 2.0 })) { count = 2 };
+        Assert.Throws<DomainError>(() => CopyFns.For(DT.Double, DT.Bool)(from, to));
+    }
 }
