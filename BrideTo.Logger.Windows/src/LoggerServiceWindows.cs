@@ -37,7 +37,7 @@ public class LoggerServiceWindows : ILoggerService
     out string outLogFilename)
   {
     // An empty logFilename throws at the dot check below.
-    outLogFilename = "";
+    outLogFilename = logFilePath;
 
     // Append a timestamp if the logfile name contains *.
     if (logFilename.Contains('*'))
@@ -55,8 +55,8 @@ public class LoggerServiceWindows : ILoggerService
         applicationName);
       logFilename = logFilename[1..];
     }
-    // Without a leading dot, outLogFilename is still empty here, so the result is the bare file
-    // name, relative to the working directory, and logFilePath is ignored.
+    // Without a leading dot, outLogFilename is still logFilePath here, so the file is put in that
+    // folder.
     outLogFilename = Path.Combine(outLogFilename, logFilename);
     // Construct the log file.
     LoggingConfiguration configuration = new();

@@ -18,4 +18,13 @@ public class LoggerServiceTests
         Assert.Equal("shown", File.ReadAllText(file));
         Directory.Delete(dir, true);
     }
+
+    [Fact]
+    public void LogOpenPutsANameWithoutADotInTheGivenFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        new LoggerServiceWindows().LogOpen("App", dir, "plain.log", out string file);
+        NLog.LogManager.Shutdown();
+        Assert.Equal(Path.Combine(dir, "plain.log"), file);
+    }
 }
