@@ -19,7 +19,7 @@ public class LoggerService : ILoggerService
     public ILogger LogOpen(string applicationName, string logFilePath, string logFilename,
         out string outLogFilename)
     {
-        outLogFilename = "";
+        outLogFilename = logFilePath;
 
         // Each '*' becomes a UTC timestamp that sorts in time order, for example
         // 20250918203255444.
@@ -38,8 +38,8 @@ public class LoggerService : ILoggerService
             logFilename = logFilename.Substring(1);
         }
 
-        // Without a leading '.', outLogFilename is still empty, so the name is used as given and
-        // logFilePath is ignored.
+        // Without a leading '.', outLogFilename is still logFilePath, so the file is put in that
+        // folder.
         outLogFilename = Path.Combine(outLogFilename, logFilename);
 
         // Configure NLog programmatically
