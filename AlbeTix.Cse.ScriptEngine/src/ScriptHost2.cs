@@ -79,7 +79,8 @@ namespace AlbeTix.Cse.ScriptEngine {
 ";
         /// <summary>
         /// Custom handlers take the event's own parameter list, inserted at {3}. They forward the
-        /// parameter names, inserted at {4}, to OnCustomEventCallback as its params array.
+        /// parameter names, inserted at {4} each after a comma, to OnCustomEventCallback as its
+        /// params array.
         /// </summary>
         const string _eventCustomTemplateFunction = @"
         public void _APLCustomEvent_{2}({3})
@@ -93,7 +94,7 @@ namespace AlbeTix.Cse.ScriptEngine {
             
             try
             {{
-               _myHost2.OnCustomEventCallback(""{0}"", ""{1}"", {4});
+               _myHost2.OnCustomEventCallback(""{0}"", ""{1}""{4});
             }}
             finally
             {{
@@ -1843,7 +1844,7 @@ namespace AlbeTix.Cse.ScriptEngine {
                     throw new ApplicationException("Event: " + eventName + " not found");
                 }
                 // The regex captures everything between the first "(" and the next ")". For
-                // example, "Changed(Object sender, Int32 value)" yields "Object sender, Int32
+                // example, "Changed(Object sender,Int32 value)" yields "Object sender,Int32
                 // value".
                 Match m = Regex.Match(eventSig, @"\(([^)]*)\)");
                 string eventArguments = m.Groups[1].Value;
@@ -1897,17 +1898,19 @@ namespace AlbeTix.Cse.ScriptEngine {
         {
             StringBuilder outputVar = new StringBuilder();
 
-            // The list is split on commas and spaces, and every second piece starting at index 1
-            // is kept as a parameter name.
-            var varNames = eventArguments.Split(new char[] { ',', ' ' });
+            // The list is split on spaces, as type names hold none but may hold commas
+            // ("Double[,]"). Each piece after the first starts with a parameter name, up to the
+            // comma before the next parameter's type.
+            var varNames = eventArguments.Split(' ');
 
-            for (int i = 1; i < varNames.Length; i = i + 2)
+            for (int i = 1; i < varNames.Length; i++)
             {
-                outputVar.Append(varNames[i]);
                 outputVar.Append(",");
+                outputVar.Append(varNames[i].Split(',')[0]);
             }
-            // The final character is the trailing comma added by the loop, so it is dropped.
-            return outputVar.ToString(0, outputVar.Length - 1);
+            // Each name follows its own comma, so with no parameters nothing is forwarded and the
+            // callback gets an empty array.
+            return outputVar.ToString();
         }
 
 

@@ -71,4 +71,28 @@ public class ScriptHostTests
         Assert.Equal(0, fired);
         host.Close();
     }
+
+    [Fact]
+    public async Task CustomEventWithoutParametersReachesTheHost()
+    {
+        var host = await Host("class Src { public event System.Action Done; public void Raise() => Done?.Invoke(); } var s = new Src();");
+        object[] got = null;
+        host.CustomEventCallback += (obj, evt, args) => got = args;
+        Assert.Equal(0, (await host.SetCustomEvent("s", "Done")).responseCode);
+        Assert.Equal(0, (await host.Execute("s.Raise();")).responseCode);
+        Assert.Equal(new object[0], got);
+        host.Close();
+    }
+
+    [Fact]
+    public async Task CustomEventWithAMatrixParameterForwardsItsArgs()
+    {
+        var host = await Host("class Src { public event System.Action<double[,], int> Data; public void Raise() => Data?.Invoke(new double[1, 1] { { 2.5 } }, 3); } var s = new Src();");
+        object[] got = null;
+        host.CustomEventCallback += (obj, evt, args) => got = args;
+        Assert.Equal(0, (await host.SetCustomEvent("s", "Data")).responseCode);
+        Assert.Equal(0, (await host.Execute("s.Raise();")).responseCode);
+        Assert.Equal(new object[] { new double[1, 1] { { 2.5 } }, 3 }, got);
+        host.Close();
+    }
 }
