@@ -152,7 +152,7 @@ namespace AlbeTix.WSEngine
             {
                 // A fresh source is made for each call, because AsyncCancel disposes the previous
                 // one and sets it to null.
-                cancellationTokenSource = new CancellationTokenSource();
+                CancellationTokenSource source = cancellationTokenSource = new CancellationTokenSource();
                 cancellationToken = cancellationTokenSource.Token;
 
                 IsAsyncTaskRunning = true;
@@ -168,8 +168,8 @@ namespace AlbeTix.WSEngine
                 // The callee takes the left argument before the right, while this method's
                 // parameters are ordered right then left.
                 asyncCallTask = serverApl.CallAsync(clientApl, fnName, lArg, rArg,
-                (result, error) => CallAsyncCompletionEH(result, error),
-                (progress) => CallAsyncProgressEH(progress),
+                (result, error) => CallAsyncCompletionEH(result, error, context, source),
+                (progress) => CallAsyncProgressEH(progress, context),
                 cancellationToken);
 
                 return (asyncCallTask, "");
@@ -214,18 +214,19 @@ namespace AlbeTix.WSEngine
             return r1;
         }
 
-        private void CallAsyncCompletionEH(Aval result, Exception error)
+        private void CallAsyncCompletionEH(Aval result, Exception error, Aval context, CancellationTokenSource source)
         {
             // Cleared before the event is delivered, so the handler can start the next async call
-            // on this instance.
-            IsAsyncTaskRunning = false;
+            // on this instance. A call cancelled and followed by a new one leaves the new call's
+            // flag alone.
+            if (source == cancellationTokenSource) IsAsyncTaskRunning = false;
 
-            CallAsyncEventEH(result, error, null);
+            CallAsyncEventEH(result, error, null, context);
         }
 
-        private void CallAsyncProgressEH(Aval progress)
+        private void CallAsyncProgressEH(Aval progress, Aval context)
         {
-            CallAsyncEventEH(null, null, progress);
+            CallAsyncEventEH(null, null, progress, context);
         }
 
         /// <summary>
@@ -233,7 +234,7 @@ namespace AlbeTix.WSEngine
         /// then either stores it into the client's FOFI_RESULT or passes it to the client's async
         /// handler function.
         /// </summary>
-        private void CallAsyncEventEH(Aval result, Exception error, Aval progress)
+        private void CallAsyncEventEH(Aval result, Exception error, Aval progress, Aval context)
         {
             bool complete = false;
 
@@ -244,15 +245,15 @@ namespace AlbeTix.WSEngine
                 Aval AsyncEventResult = new Aval(DT.Aval, 4);
                 AsyncEventResult.UnPick(0, Aval.MakeChars(instanceName));
 
-                // A null context is sent as an empty character vector, so element 1 always holds a
-                // value.
-                if (asyncContext == null)
+                // The context is the one its own call was started with. A null context is sent as
+                // an empty character vector, so element 1 always holds a value.
+                if (context == null)
                 {
                     AsyncEventResult.UnPick(1, Aval.MakeChars(""));
                 }
                 else
                 {
-                    AsyncEventResult.UnPick(1, asyncContext);
+                    AsyncEventResult.UnPick(1, context);
                 }
 
                 string eventType;
