@@ -47,4 +47,13 @@ public class EngineFactoryTests
             new EngineFactory().CreateAplEngine(Text("not a workspace"), Text("<Other/>"), "T", new()));
         Assert.Equal("Unable to create application workspace.", e.Message);
     }
+
+    [Fact]
+    public void SessionLoggerPutsALogNameWithoutADotInTheGivenFolder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        new APL64.ClassLibraryServices.Fakes.LoggerService().LogOpen("App", dir, "plain.log", out string file);
+        NLog.LogManager.Shutdown();
+        Assert.Equal(Path.Combine(dir, "plain.log"), file);
+    }
 }
