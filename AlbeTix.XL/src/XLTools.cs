@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace AlbeTix.XL
 {
@@ -439,12 +440,14 @@ namespace AlbeTix.XL
 						if (!decimalSeparator.Equals(".") || !fieldSeparator.Equals(","))
 						{
 							var fileContents = File.ReadAllText(tgtCsvPath);
-							// Fields are converted before decimals. A decimalSeparator of ","
-							// would then also turn the new field separators... only when
-							// fieldSeparator contains ".". Every "," and "." in the file is
-							// replaced, including those inside text.
-							fileContents=fileContents.Replace(",", fieldSeparator);
-							fileContents= fileContents.Replace(".", decimalSeparator);
+							// Only the field separators between fields become fieldSeparator, and
+							// "." becomes decimalSeparator only in an unquoted number, so text keeps
+							// its "," and "."; a text holding fieldSeparator is quoted.
+							fileContents = Regex.Replace(fileContents, "\"(?:[^\"]|\"\")*\"|,|[^,\"\r\n]+", m =>
+								m.Value == "," ? fieldSeparator
+								: m.Value[0] == '"' ? m.Value
+								: double.TryParse(m.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) ? m.Value.Replace(".", decimalSeparator)
+								: m.Value.Contains(fieldSeparator) ? "\"" + m.Value + "\"" : m.Value);
 							File.WriteAllText(tgtCsvPath, fileContents);
 						}
 
@@ -1135,12 +1138,15 @@ namespace AlbeTix.XL
 			{
 				Encoding enc=new UTF8Encoding();
 				var fileContents = File.ReadAllText(wbPath, enc);
-				// The decimal separator is replaced before the field separator. If the two were
-				// swapped, for example ";" fields with "," decimals, converting fields first would
-				// merge decimal commas into field commas. Replacements are plain text and also
-				// change quoted text.
-				fileContents=fileContents.Replace(decimalSeparator, ".");
-				fileContents = fileContents.Replace(fieldSeparator, ",");
+				// Only the field separators between fields become ",", and decimalSeparator becomes
+				// "." only in an unquoted number, so quoted text is kept as it is; an unquoted text
+				// holding "," is quoted.
+				var fldSep = Regex.Escape(fieldSeparator);
+				fileContents = Regex.Replace(fileContents, $"\"(?:[^\"]|\"\")*\"|{fldSep}|(?:(?!{fldSep})[^\"\r\n])+", m =>
+					m.Value[0] == '"' ? m.Value
+					: m.Value == fieldSeparator ? ","
+					: double.TryParse(m.Value.Replace(decimalSeparator, "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) ? m.Value.Replace(decimalSeparator, ".")
+					: m.Value.Contains(',') ? "\"" + m.Value + "\"" : m.Value);
 				var wBook = wbSet.Workbooks.OpenFromMemory(enc.GetBytes(fileContents));
 				// A CSV opened from memory has a single sheet, read here by the name "Sheet1".
 				var rngs = wBook.Worksheets["Sheet1"].Cells;
@@ -1432,9 +1438,9 @@ namespace AlbeTix.XL
 				for (int i = 0; i < aIdx; i++)
 				{
 					// Bijective base-26 column letters: "A" is 1, "Z" is 26, "AA" is 27. For
-					// example "AB" is 26*1 + 2 = 28. Only upper-case letters are handled, because
-					// the offset is taken from 'A'.
-					sumVal = 26 * sumVal + (a1CellAddr[i] - 'A') + 1;
+					// example "AB" is 26*1 + 2 = 28. Letters are upper-cased before the offset
+					// from 'A' is taken, so "ab" gives 28 too.
+					sumVal = 26 * sumVal + (char.ToUpperInvariant(a1CellAddr[i]) - 'A') + 1;
 				}
 				rcDict.Add("col", sumVal);
 				rcDict.Add("row", int.Parse(a1CellAddr[aIdx..]));

@@ -140,4 +140,22 @@ public class XLToolsTests : IDisposable
         Assert.Contains("Unrecognized Excel format", Fail(xl.GetA1ColNameFromColNum(1, 1, "XLSB")));
         Assert.Throws<Exception>(() => xl.GetR1C1AddrFromA1Addr("A70000", 1, "EXCEL8"));
     }
+
+    [Fact]
+    public void LowerCaseColumnLettersGiveTheSameColumns()
+    {
+        Assert.Equal([3, 28, 3, 28], Ints(Ok(xl.GetR1C1AddrFromA1Addr("ab3", 1, "OPENWB"))));
+    }
+
+    [Fact]
+    public void CsvWithOtherSeparatorsKeepsTheTextsCommasAndPeriods()
+    {
+        var wb = P("sep.xlsx");
+        Ok(xl.FromAPLToRange(wb, "Sheet1", "A1:C1", XLDateTimeOpts.XLDATETIME, Items(Aval.MakeChars("a,b. c"), new Aval(1.5), Aval.MakeChars("x;y"))));
+        Ok(xl.SaveWorksheetAsCsv(wb, "Sheet1", P("sep.csv"), true, ",", ";"));
+        Assert.Equal("\"a,b. c\";1,5;\"x;y\"", File.ReadLines(P("sep.csv")).First());
+        var back = Ok(xl.ToAPLFromCsv(P("sep.csv"), [0], [0, 1, 2], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0), ",", ";"));
+        Assert.Equal(["a,b. c", "x;y"], new[] { back.Pick(0).GetString(), back.Pick(2).GetString() });
+        Assert.Equal(1.5, back.Pick(1).GetDouble());
+    }
 }
