@@ -186,8 +186,11 @@ namespace AlbeTix.Cse.ScriptEngine {
             hostAssemblyResolver?.Dispose();
             // References collected for the previous load context are dropped. A new context is
             // built next, and the old assemblies must not be registered again or reported as
-            // duplicates.
+            // duplicates. The packages loaded before are forgotten too, so that loading one again
+            // references it in the new session.
             _scriptReferences.Clear();
+            _loadedPackages.Clear();
+            _loadedAssemblies.Clear();
             // The resolver is installed before the load context is created because the context is
             // given the resolver to delegate to.
             hostAssemblyResolver = HostAssemblyResolver.Install();

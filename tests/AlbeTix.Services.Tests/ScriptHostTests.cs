@@ -95,4 +95,17 @@ public class ScriptHostTests
         Assert.Equal(new object[] { new double[1, 1] { { 2.5 } }, 3 }, got);
         host.Close();
     }
+
+    [Fact]
+    public async Task NugetPackageLoadedBeforeCloseIsReferencedAgainInTheNextSession()
+    {
+        var host = await Host();
+        Assert.Equal(0, host.LoadNugetPackage("Humanizer.Core", "2.14.1").responseCode);
+        host.Close();
+        await host.InitializeScriptEngine([]);
+        Assert.Equal(0, host.LoadNugetPackage("Humanizer.Core", "2.14.1").responseCode);
+        Assert.Equal(0, (await host.Execute("var w = Humanizer.ToQuantityExtensions.ToQuantity(\"case\", 2);")).responseCode);
+        Assert.Equal("2 cases", (await host.GetValue("w")).responseData);
+        host.Close();
+    }
 }
