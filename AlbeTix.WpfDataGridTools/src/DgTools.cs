@@ -350,13 +350,12 @@ namespace AlbeTix.WpfDataGridTools
         }
 
         /// <summary>
-        /// row is typed as DataGrid here; a non-ContentPresenter result leaves cp null and the next
-        /// line throws.
+        /// Null when the cell's content is not a ContentPresenter holding a TextBox.
         /// </summary>
-        public static TextBox? GetTextBoxFromColnAndRowViaCell(this DataGrid dg, DataGrid row, int colN)
+        public static TextBox? GetTextBoxFromColnAndRowViaCell(this DataGrid dg, DataGridRow row, int colN)
         {
-            ContentPresenter cp = dg.Columns[colN].GetCellContent(row) as ContentPresenter;
-            return cp.Content as TextBox;
+            ContentPresenter? cp = dg.Columns[colN].GetCellContent(row) as ContentPresenter;
+            return cp?.Content as TextBox;
 
         }
         /// <summary>

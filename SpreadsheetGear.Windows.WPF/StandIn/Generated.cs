@@ -99,9 +99,6 @@ partial class TreeView {
 	void global::ITreeView.__n21c46a61a5a1bff62d72788a(double A_0) { }
 	void global::ITreeView.__n3acd49dc108b274cd968b1cf(double A_0) { }
 } 
-partial class TreeViewItem { partial class fb { 
-	public dynamic CheckBox { get; set; }
-} } 
 }
 namespace SpreadsheetGear
 {

@@ -18,8 +18,8 @@ namespace RENNOTIA.Windows.Xaml
 			TreeViewItem.fb t = new TreeViewItem.fb();
 			// The check box raises Checked and Unchecked separately, so both handlers are needed
 			// to track the item's state.
-			t.CheckBox.Checked += check;
-			t.CheckBox.Unchecked += uncheck;
+			t.apu().Checked += check;
+			t.apu().Unchecked += uncheck;
 			return t;
 		}
 
