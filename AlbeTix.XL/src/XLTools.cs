@@ -1139,13 +1139,13 @@ namespace AlbeTix.XL
 				Encoding enc=new UTF8Encoding();
 				var fileContents = File.ReadAllText(wbPath, enc);
 				// Only the field separators between fields become ",", and decimalSeparator becomes
-				// "." only in an unquoted number, so quoted text is kept as it is; an unquoted text
-				// holding "," is quoted.
+				// "." only in a number, quoted or not, so quoted text is kept as it is; an unquoted
+				// text holding "," is quoted.
 				var fldSep = Regex.Escape(fieldSeparator);
 				fileContents = Regex.Replace(fileContents, $"\"(?:[^\"]|\"\")*\"|{fldSep}|(?:(?!{fldSep})[^\"\r\n])+", m =>
-					m.Value[0] == '"' ? m.Value
-					: m.Value == fieldSeparator ? ","
-					: double.TryParse(m.Value.Replace(decimalSeparator, "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) ? m.Value.Replace(decimalSeparator, ".")
+					m.Value == fieldSeparator ? ","
+					: double.TryParse(m.Value.Trim('"').Replace(decimalSeparator, "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _) ? m.Value.Replace(decimalSeparator, ".")
+					: m.Value[0] == '"' ? m.Value
 					: m.Value.Contains(',') ? "\"" + m.Value + "\"" : m.Value);
 				var wBook = wbSet.Workbooks.OpenFromMemory(enc.GetBytes(fileContents));
 				// A CSV opened from memory has a single sheet, read here by the name "Sheet1".

@@ -157,5 +157,7 @@ public class XLToolsTests : IDisposable
         var back = Ok(xl.ToAPLFromCsv(P("sep.csv"), [0], [0, 1, 2], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0), ",", ";"));
         Assert.Equal(["a,b. c", "x;y"], new[] { back.Pick(0).GetString(), back.Pick(2).GetString() });
         Assert.Equal(1.5, back.Pick(1).GetDouble());
+        File.WriteAllText(P("q.csv"), "\"1,5\";2\r\n");
+        Assert.Equal(1.5, Ok(xl.ToAPLFromCsv(P("q.csv"), [0], [0], XLTextOpts.APLCHAR, XLDateTimeOpts.XLDATETIME, new Aval(0), new Aval(0), ",", ";")).Pick(0).GetDouble());
     }
 }
